@@ -1,0 +1,17 @@
+namespace Interfaces
+{
+    /// <summary>
+    /// Defines arm disarm operations
+    /// </summary>
+    public enum ArmDisarm
+    {
+        /// <summary>
+        /// Arm
+        /// </summary>
+        Arm = 0,
+        /// <summary>
+        /// Disarm
+        /// </summary>
+        Disarm = 1
+    }
+}

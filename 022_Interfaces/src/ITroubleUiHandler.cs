@@ -1,0 +1,23 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Media;
+
+namespace Interfaces
+{
+    /// <summary>
+    /// Defines the interface for ITroubleUiHandler
+    /// </summary>
+    public interface ITroubleUiHandler
+    {
+        /// <summary>
+        /// Gets the Troubles
+        /// </summary>
+        /// <value>The Troubles</value>
+        Dictionary <ImageSource, string> Troubles { get; }
+
+        /// <summary>
+        /// Defines the UpdateUi
+        /// </summary>
+        event EventHandler UpdateUi;
+    }
+}

@@ -1,0 +1,41 @@
+using System.Collections.Generic;
+
+using LanneDex.CrossFire.Common.DataServiceLayer;
+
+namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.JournalMessageType
+{
+    /// <summary>
+    ///     The Jalvaro Journal Message Format - Failed Allocation User Expired
+    ///     message formatter for [Database].[JournalMessages] table.
+    /// </summary>
+    public class JournalJalvaroMessageFormatFailedAllocationUserExpired : JournalJalvaroMessageFormat
+    {
+        /// <summary>
+        /// Gets the Id of the journal message.
+        /// </summary>
+        public override int MessageId => 250;
+
+        /// <summary>
+        /// Gets the unique Key for the message format.
+        /// </summary>
+        public override string FormatKey => JournalJalvaroMessageFormatFailedAllocationUserExpired;
+
+        /// <summary>
+        /// Gets the default format of the message.
+        /// </summary>
+        public override string DefaultFormatString => FailedAllocationUserExpiredTypeFormat;
+
+        /// <summary>
+        /// Gets all of the tags that can used within the message format string.
+        /// </summary>
+        public override FormatTagData[] MessageItemTags => new List<FormatTagData>
+        {
+             new FormatTagData(TagPrimaryObjectName, LogFormatTranslationOptions.Description),
+             new FormatTagData(TagTerminalID, LogFormatTranslationOptions.None),
+             new FormatTagData(TagDateTime, LogFormatTranslationOptions.None),
+             new FormatTagData(TagPersonnelName, LogFormatTranslationOptions.None),
+             new FormatTagData(TagBankName, LogFormatTranslationOptions.None),
+             new FormatTagData(TagCompanyName, LogFormatTranslationOptions.None),
+        }.ToArray();
+    }
+}

@@ -1,0 +1,41 @@
+using System.Collections.Generic;
+
+using LanneDex.CrossFire.Common.DataServiceLayer;
+
+namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.JournalMessageType
+{
+    /// <summary>
+    ///     The Jalvaro Journal Message Format - Failed Allocation User Not Yet Valid
+    ///     message formatter for [Database].[JournalMessages] table.
+    /// </summary>
+    public class JournalJalvaroMessageFormatFailedAllocationUserNotYetValid : JournalJalvaroMessageFormat
+    {
+        /// <summary>
+        /// Gets the Id of the journal message.
+        /// </summary>
+        public override int MessageId => 251;
+
+        /// <summary>
+        /// Gets the unique Key for the message format.
+        /// </summary>
+        public override string FormatKey => JournalJalvaroMessageFormatFailedAllocationUserNotYetValid;
+
+        /// <summary>
+        /// Gets the default format of the message.
+        /// </summary>
+        public override string DefaultFormatString => FailedAllocationUserNotYetValidTypeFormat;
+
+        /// <summary>
+        /// Gets all of the tags that can used within the message format string.
+        /// </summary>
+        public override FormatTagData[] MessageItemTags => new List<FormatTagData>
+        {
+             new FormatTagData(TagPrimaryObjectName, LogFormatTranslationOptions.Description),
+             new FormatTagData(TagTerminalID, LogFormatTranslationOptions.None),
+             new FormatTagData(TagDateTime, LogFormatTranslationOptions.None),
+             new FormatTagData(TagPersonnelName, LogFormatTranslationOptions.None),
+             new FormatTagData(TagBankName, LogFormatTranslationOptions.None),
+             new FormatTagData(TagCompanyName, LogFormatTranslationOptions.None),
+        }.ToArray();
+    }
+}

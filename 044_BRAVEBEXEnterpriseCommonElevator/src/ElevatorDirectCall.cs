@@ -1,0 +1,190 @@
+using System;
+using System.ComponentModel;
+using System.Data;
+using System.Runtime.Serialization;
+using System.Security.Cryptography;
+using System.Runtime.InteropServices;
+using LanneDex.CrossFire.Common.Core;
+using LanneDex.CrossFire.Common.DataServiceLayer;
+
+namespace BRAVEBEX.Enterprise.Common.ElevatorObjects
+{
+    /// <summary>
+    ///     The ElevatorDirectCall object class
+    /// </summary>
+    [DataContract(Namespace="BRAVEBEX.Enterprise.Common.ElevatorObjects")]
+    [PersistentClass("ElevatorDirectCall", false)]
+    public class ElevatorDirectCall: CoreFolder
+    {
+        #region constructors 
+        /// <summary>
+        /// A parameterless constructor is kept so the persistence layer and data contract
+        /// serializer can create instances.
+        /// </summary>
+        public ElevatorDirectCall()
+        {
+        }
+        #endregion
+
+        #region persistent properties 
+        /// <summary>
+        /// Property to store the GUID of the parent elevator for this mapping object
+        /// </summary>
+        [PersistentProperty("ElevatorGUID", DbType.Guid, Nullable=false, IsIndex=false)]
+        public virtual Guid ElevatorGUID
+        {
+            get
+            {
+                object obj = this["ElevatorGUID"];
+                // Declared non-nullable, but an unsaved mapping reads as the all-zero GUID until a
+                // parent is assigned.
+                if (obj == null) return new Guid("00000000000000000000000000000000");
+                return (Guid)obj;
+            }
+            set
+            {
+                this["ElevatorGUID"] = value;
+            }
+        }
+        /// <summary>
+        /// Property to store the Object ID of the parent elevator for this mapping object
+        /// </summary>
+        [PersistentProperty("ElevatorObjectID", DbType.Int32, Nullable=false, IsIndex=false)]
+        public virtual int ElevatorObjectID
+        {
+            get
+            {
+                object obj = this["ElevatorObjectID"];
+                // int.MinValue means no parent elevator object ID has been set.
+                if (obj == null) return int.MinValue;
+                return (int)obj;
+            }
+            set
+            {
+                this["ElevatorObjectID"] = value;
+            }
+        }
+        /// <summary>
+        /// Property to store the id of the personal group
+        /// </summary>
+        [PersistentProperty("PersonalGroupID", DbType.Int32, Nullable=true, IsIndex=false)]
+        public virtual int PersonalGroupID
+        {
+            get
+            {
+                object obj = this["PersonalGroupID"];
+                // The column is nullable; int.MinValue means no personal group is linked.
+                if (obj == null) return int.MinValue;
+                return (int)obj;
+            }
+            set
+            {
+                this["PersonalGroupID"] = value;
+            }
+        }
+        /// <summary>
+        /// Property to store the FolderID of the folder where this object resides
+        /// </summary>
+        [PersistentProperty("FolderID", DbType.Int32, Nullable=true, IsIndex=false)]
+        public virtual int FolderID
+        {
+            get
+            {
+                object obj = this["FolderID"];
+                // An unset folder reads as int.MinValue.
+                if (obj == null) return int.MinValue;
+                return (int)obj;
+            }
+            set
+            {
+                this["FolderID"] = value;
+            }
+        }
+        /// <summary>
+        /// Property to store the description for this object
+        /// </summary>
+        [PersistentProperty("Description", DbType.String, Size=500, Nullable=true, IsIndex=false)]
+        public virtual string Description
+        {
+            get
+            {
+                // The column is limited to 500 characters; this setter does not enforce that
+                // limit.
+                object obj = this["Description"];
+                if (obj == null) return "";
+                return (string)obj;
+            }
+            set
+            {
+                this["Description"] = value;
+            }
+        }
+        #endregion
+
+        #region inherited properties 
+        #region core properties 
+        #region partition property
+        public override int PartitionID
+        {
+            get
+            {
+                // Unlike the device classes, the partition is read from this object's own bag, so
+                // an unset value reads as int.MinValue.
+                object obj = this["PartitionID"];
+                if (obj == null) return int.MinValue;
+                return (int)obj;
+            }
+            set
+            {
+                this["PartitionID"] = value;
+            }
+        }
+        #endregion
+        /// <summary>
+        /// Property to store the globally unique identifier of this object
+        /// </summary>
+        [PersistentProperty("GUID", DbType.Guid, AutoGenerated = true, IsIndex = false)]
+        public override Guid GUID
+        {
+            get
+            {
+                object obj = this["GUID"];
+                // The GUID is generated on save, so it reads as all zeros until then.
+                if (obj == null) return new Guid("00000000000000000000000000000000");
+                return (Guid)obj;
+            }
+            set
+            {
+                this["GUID"] = value;
+            }
+        }
+        #endregion
+        #region xPort
+        #region from basesettings
+        public override int ObjectID
+        {
+            get
+            {
+                // Read-only; assigned by the base class.
+                return base.ObjectID;
+            }
+        }
+        public override string Name
+        {
+            get
+            {
+                object obj = this["Name"];
+                // A missing name reads as an empty string.
+                if (obj == null) return "";
+                return (string)obj;
+            }
+            set
+            {
+                this["Name"] = value;
+            }
+        }
+        #endregion
+        #endregion
+        #endregion
+    }
+}

@@ -1,0 +1,155 @@
+using System;
+using LanneDex.CrossFire.Client.ClientComponentsFramework;
+using LanneDex.CrossFire.Client.Core;
+using LanneDex.CrossFire.Client.Actions;
+using LanneDex.CrossFire.Common.Interfaces;
+using BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureObjects;
+using LanneDex.CrossFire.Common.Actions;
+using System.Collections.Generic;
+using System.Linq;
+using LanneDex.CrossFire.Common.Objects;
+using LanneDex.CrossFire.Common.ClientInterfaceLayer;
+using LanneDex.CrossFire.Common.Core;
+using LanneDex.CrossFire.Common.DataServiceLayer;
+using BRAVEBEX.Enterprise.Intrusion.Galaxy.Common.EventArgs;
+using BRAVEBEX.Enterprise.Intrusion.Galaxy.Common.Objects;
+
+namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
+{
+    public class OutputActiveAction : OutputActiveClientComponent
+    {
+    }
+    /// <summary>
+    /// Sends an activate request for the selected outputs, or for every output in the selected
+    /// groups.
+    /// </summary>
+    public class OutputActiveClientComponent : ManualActionExecutor
+    {
+        public OutputActiveClientComponent()
+            : base("Activate", null, new ActivateOutputCommand(), true)
+        {
+        }
+        public override object Execute(System.EventArgs args)
+        {
+            if (ClientComponent != null)
+            {
+                // Maps a device ID to the output indexes to switch on that device. For example,
+                // outputs 2 and 7 on device 5 and output 1 on device 9 give {5: [2, 7], 9: [1]}.
+                Dictionary<int, List<int>> outputIndexesForEachDevice = new Dictionary<int, List<int>>();
+                GalaxyCCureOutput galaxyActiveOutput = null;
+                foreach (ObjectKey objectKey in ClientComponent.DataObjectKeys)
+                {
+                    Group outputGroup = ClientServerConnection.Instance.FindObject(objectKey as ObjectKey, false) as Group;
+                    if (outputGroup != null)
+                    {
+                        IDataServiceCollection dataCollection = ClientServerConnection.Instance.FindCollection(typeof(GroupMember), "GroupID = ?", outputGroup.ObjectID) as IDataServiceCollection;
+                        if (dataCollection != null)
+                        {
+                            List<int> outputObjectIds = new List<int>();
+                            // Null members are skipped. A member whose TargetObjectID does not
+                            // resolve to an output is dropped in the loop below.
+                            outputObjectIds.AddRange(dataCollection.Where<DataServiceObject>(groupObjectOfoutputs => groupObjectOfoutputs != null).Select(groupObjectOfoutputs => Convert.ToInt32(groupObjectOfoutputs["TargetObjectID"])));
+                            if (outputObjectIds.Count > 0)
+                            {
+                                for (int index = 0; index < outputObjectIds.Count; index++)
+                                {
+                                    int outputId = outputObjectIds[index];
+                                    galaxyActiveOutput = ClientServerConnection.Instance.FindObject(typeof(GalaxyCCureOutput), outputId, false) as GalaxyCCureOutput;
+                                    if (galaxyActiveOutput != null)
+                                    {
+                                        // Outputs from all selected groups are merged per device,
+                                        // so one batched request covers them. The same index can
+                                        // be listed twice.
+                                        if (outputIndexesForEachDevice.ContainsKey(galaxyActiveOutput.DeviceID))
+                                        {
+                                            outputIndexesForEachDevice[galaxyActiveOutput.DeviceID].Add(galaxyActiveOutput.OutputIndex);
+                                        }
+                                        else
+                                        {
+                                            outputIndexesForEachDevice.Add(galaxyActiveOutput.DeviceID, new List<int> { galaxyActiveOutput.OutputIndex });
+                                        }
+                                    }
+
+                                }
+                            }
+                        }
+                    }
+                    else
+                    {
+                        galaxyActiveOutput = ClientServerConnection.Instance.FindObject(objectKey as ObjectKey, false) as GalaxyCCureOutput;
+                        if (galaxyActiveOutput != null)
+                        {
+                            // A single selected output gets its own request.
+                            outputIndexesForEachDevice.Add(galaxyActiveOutput.DeviceID, new List<int> { galaxyActiveOutput.OutputIndex });
+                            GalaxyOutputActivateEventArgs eventArgsForOutputCommand = new GalaxyOutputActivateEventArgs(null, outputIndexesForEachDevice);
+                            // The entry is taken back out, so the batched request after the loop
+                            // does not send this output again.
+                            outputIndexesForEachDevice.Remove(galaxyActiveOutput.DeviceID);
+                            ClientServerConnection.Instance.ServiceRequest(typeof(IClientInterfaceEngine).FullName, "Notify", galaxyActiveOutput, eventArgsForOutputCommand, true);
+                        }
+
+                    }
+
+
+                }
+                // Group outputs go in one request. That request uses the last output looked up as
+                // its target object.
+                if (outputIndexesForEachDevice.Count > 0 && galaxyActiveOutput != null)
+                {
+                    GalaxyOutputActivateEventArgs eventArgsForOutputCommand = new GalaxyOutputActivateEventArgs(null, outputIndexesForEachDevice);
+                    ClientServerConnection.Instance.ServiceRequest(typeof(IClientInterfaceEngine).FullName, "Notify", galaxyActiveOutput, eventArgsForOutputCommand, true);
+                }
+            }
+
+            return null;
+        }
+
+        protected override bool CanExecute()
+        {
+            return false;
+        }
+        /// <summary>
+        /// The menu item shows only when every selected output is enabled and its panel is enabled,
+        /// online and not synchronizing or failed to synchronize.
+        /// </summary>
+        public override bool ShowOnContextMenu
+        {
+            get
+            {
+
+                bool shouldShow = false;
+                if (ClientComponent.DataObjectKeys != null)
+                {
+                    // The panel is looked up again only when the device ID changes from the
+                    // previous output, so a run of outputs on one panel is checked once.
+                    int dvcId = 0;
+                    foreach (ObjectKey objectKey in ClientComponent.DataObjectKeys)
+                    {
+                        if (objectKey.ClassType == typeof(GalaxyCCureOutput))
+                        {
+                            GalaxyCCureOutput outputObject = ClientServerConnection.Instance.FindObject(objectKey, false) as GalaxyCCureOutput;
+                            if (outputObject == null || outputObject.Enabled == false) { return false; }
+                            if (dvcId != outputObject.DeviceID)
+                            {
+                                dvcId = outputObject.DeviceID;
+                                GalaxyCCurePanel panel = ClientServerConnection.Instance.FindObject(new ObjectKey(typeof(GalaxyCCurePanel), outputObject.DeviceID), false) as GalaxyCCurePanel;
+                                if (panel == null || panel.Enabled == false || panel.CommandChannelStatus != BRAVEBEX.Enterprise.Common.IntrusionObjects.ChannelStatusEnum.Online || panel.SynchronizationStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelSynchronizeStatus.Synchronizing || panel.SynchronizationStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelSynchronizeStatus.SynchronizationFailed)
+                                {
+                                    return false;
+                                }
+                            }
+                            shouldShow = true;
+                        }
+                        else if (objectKey.ClassType == typeof(Group))
+                        {
+                            return global::GalaxyCCureClient.ClientUtility.CanShowInContextMenuForOutputGroup(objectKey);
+                        }
+                    }
+                    return shouldShow;
+                }
+                return false;
+            }
+
+        }
+    }
+}

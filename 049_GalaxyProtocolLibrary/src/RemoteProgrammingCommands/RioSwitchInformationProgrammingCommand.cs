@@ -1,0 +1,33 @@
+using ProtocolInterface;
+using System.Collections.Generic;
+
+namespace GalaxyProtocolLibrary.RemoteProgrammingCommands
+{
+    /// <summary>
+    /// Wraps a single RioSwitchInformationProgramming message; Execute always returns null.
+    /// </summary>
+    public class RioSwitchInformationProgrammingCommand : IProtocolCommand
+    {
+        private Dictionary<string, object> dictionaryParameter = null;
+
+        public List<IProtocolMessage> GetMessageSequence()
+        {
+            return new List<IProtocolMessage>
+                   {
+                       new RioSwitchInformationProgramming()
+                   };
+        }
+        public object Parameter
+        {
+            get { return dictionaryParameter; }
+            // Throws InvalidCastException unless the value is a Dictionary<string, object> or
+            // null.
+            set { dictionaryParameter = (Dictionary<string, object>)value; }
+        }
+        public byte[] Execute()
+        {
+           
+            return null;
+        }
+    }
+}

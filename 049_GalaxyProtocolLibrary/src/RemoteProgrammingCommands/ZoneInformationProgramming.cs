@@ -1,0 +1,77 @@
+using System;
+using System.Collections.Generic;
+using GalaxyProtocolLibrary.Common;
+using GalaxyProtocolLibrary.Messages;
+using System.Text;
+
+namespace GalaxyProtocolLibrary.RemoteProgrammingCommands
+{
+    public class ZoneInformationProgramming : ProtocolMessageBase
+    {
+        Dictionary<string, object> dictionaryParameter;
+        public override object Parameter
+        {
+            get
+            {
+                return dictionaryParameter;
+            }
+            set
+            {
+                dictionaryParameter = (Dictionary<string, object>)value;
+            }
+        }
+
+        public override bool IsAckNeeded
+        {
+            get
+            {
+                return false;
+            }
+        }
+
+        public override byte[] PrepareData(ref object context)
+        {
+            StringBuilder sb = new StringBuilder();
+
+            // Command
+            string commandInHexBuffer = Helper.GetDescriptionString(Helper.StringToEnum<CommandType>("ZoneInformationProgramming"));
+            sb.Append(commandInHexBuffer);
+
+            string synchronizationCommand = (string)dictionaryParameter["SynchronizationCommand"];
+
+            // The parameter has the form "command/index", for example "xx/3". With no '/',
+            // Substring throws.
+            int index = synchronizationCommand.IndexOf('/');
+            string command = synchronizationCommand.Substring(0, index);
+            int zoneIndex = Convert.ToInt32(synchronizationCommand.Substring(index + 1));
+
+            string strSyncCommandInHexString = Helper.FormSynchronizationCommand(command);
+            sb.Append(strSyncCommandInHexString);
+
+            // Checksum
+            sb.Append(Helper.GenerateChecksum(commandInHexBuffer + strSyncCommandInHexString));
+
+            CommonMessages commonMessages = new CommonMessages
+            {
+                MessageType = MessageType.ZoneInformationProgramming,
+                AccountNumber = (int)dictionaryParameter["AccountNumber"],
+                MessageTime = DateTime.Now,
+                MessageString = sb.ToString()
+            };
+
+            ProtocolLayerContext protocolLayerContext = context as ProtocolLayerContext;
+
+            if (protocolLayerContext != null)
+            {
+                protocolLayerContext.CommonMessages = commonMessages;
+                protocolLayerContext.LastSentMsg = CommandType.ZoneInformationProgramming;
+                // The command and zone index are kept on the context for
+                // ZoneInformationProgrammingResponse to read.
+                protocolLayerContext.CommandZoneInfo = command;
+                protocolLayerContext.ZoneIndex = zoneIndex;
+            }
+
+            return Helper.HexString2Bytes(commonMessages.MessageString.ToUpper());
+        }
+    }
+}

@@ -1,0 +1,48 @@
+using System.Linq;
+using System.Collections.Generic;
+using LanneDex.CrossFire.Common.DataServiceLayer;
+
+namespace BRAVEBEX.Enterprise.Elevator.Veldadex.Victor.JournalMessageTypes
+{
+    /// <summary>
+    /// Journal entry for Destination Dispatch (ELI) server E coming online; 10027 is the matching
+    /// offline entry.
+    /// </summary>
+    public class JournalVeldadexMessageFormatString26 : JournalVeldadexMessageFormat
+    {
+        public JournalVeldadexMessageFormatString26() { }
+
+        /// <summary>
+        /// objectThatChanged must not be null, since ContainsKey is called on it; a Name entry must
+        /// hold a string, or the cast throws.
+        /// </summary>
+        public JournalVeldadexMessageFormatString26(CoreDSO objectThatChanged, object objectName, object enumState)
+        {
+            string activeRecordName = string.Empty;
+            if (objectThatChanged.ContainsKey("Name")) activeRecordName = (string)objectThatChanged["Name"];
+            else if (objectThatChanged.ContainsKey("GUID")) objectThatChanged["GUID"].ToString();
+            BuildJournalMessage(new List<CoreDSO>() { objectThatChanged }, new List<object>() { objectName, enumState });
+        }
+
+        /// <summary>
+        /// 10000 plus the suffix 26.
+        /// </summary>
+        public override int MessageId { get { return 10026; } }
+
+        public override string FormatKey { get { return "JournalVeldadexMessageFormatString26"; } }
+
+        public override string DefaultFormatString { get { return "'{0}' Destination Dispatch(ELI) Server E is Online"; } }
+
+        public override FormatTagData[] MessageItemTags
+        {
+            get
+            {
+                return new List<FormatTagData>()
+                {
+                    new FormatTagData(TAG_Primary_ObjectName, LogFormatTranslationOptions.ObjectName),
+                    new FormatTagData(TAG_EnumType, LogFormatTranslationOptions.Enumerations)
+                }.ToArray();
+            }
+        }
+    }
+}

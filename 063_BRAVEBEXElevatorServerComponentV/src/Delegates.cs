@@ -1,0 +1,12 @@
+#region
+
+
+#endregion
+
+namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
+{
+    /// <summary>
+    ///   Unbound method for retry scheduler.
+    /// </summary>
+    public delegate void SharedRetryMessageCallBack(CommandStructure objecTimerMessage);
+}

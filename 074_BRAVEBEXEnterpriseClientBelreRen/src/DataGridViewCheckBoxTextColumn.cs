@@ -1,0 +1,13 @@
+namespace BRAVEBEX.Enterprise.Client.BelreRen
+{
+    using System.Windows.Forms;
+    
+    class DataGridViewCheckBoxTextColumn : DataGridViewCheckBoxColumn
+    {
+        public override DataGridViewCell CellTemplate
+        {
+            // Each read returns a fresh text-carrying checkbox cell for new rows.
+            get { return new DataGridViewCheckBoxTextCell(); }
+        }
+    }
+}

@@ -1,0 +1,30 @@
+namespace BRAVEBEX.Enterprise.Common.IxteRex {
+    /// <summary>
+    /// Simple wrapper class for the communication mode enumeration.
+    /// </summary>
+    public class CommunicationModeEnumClass {
+        
+        /// <summary>
+        /// The constructor has no body; the type only serves as a container for the nested
+        /// CommunicationModeEnum.
+        /// </summary>
+        public CommunicationModeEnumClass() {
+        }
+        
+        /// <summary>
+        /// Permitted Values.
+        /// </summary>
+        public enum CommunicationModeEnum : int {
+            
+            /// <summary>
+            /// Broadcast.
+            /// </summary>
+            Broadcast = 0,
+            
+            /// <summary>
+            /// Unicast.
+            /// </summary>
+            Unicast = 1,
+        }
+    }
+}

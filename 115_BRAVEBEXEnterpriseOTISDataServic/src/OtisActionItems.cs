@@ -1,0 +1,238 @@
+using System;
+using System.Data;
+using System.Runtime.InteropServices;
+using System.Runtime.Serialization;
+using LanneDex.CrossFire.Common.Authorization;
+using LanneDex.CrossFire.Common.Core;
+using LanneDex.CrossFire.Common.DataServiceLayer;
+using LanneDex.CrossFire.Common.ClientInterfaceLayer;
+
+namespace BRAVEBEX.Enterprise.OTISDataServiceObjects
+{
+    [DataContract(Namespace = "BRAVEBEX.Enterprise.OTISDataServiceObjects")]
+    [Guid("8FD03D93-04AD-440A-84E7-EE27837C2F08")]
+    [PersistentClass("ElevatorAction", false)]
+    public partial class OtisActionItems : DataServiceObject
+    {
+		/// <summary>
+		/// This defines the Template property.  
+		/// </summary>
+		[PersistentProperty("Template", DbType.Boolean, Nullable = true, DefaultValue = false)]
+		public virtual Boolean Template
+		{
+			// A database null reads as false.
+			get
+			{
+				object template = this["Template"];
+				return template == null ? default(Boolean) : (Boolean)template;
+			}
+			set
+			{
+				this["Template"] = value;
+			}
+		}
+
+		/// <summary>
+		/// This defines the DeviceType property.  
+		/// </summary>
+		[PersistentProperty("DeviceType", DbType.String, Nullable = true, Size = 255, DefaultValue = "")]
+		public virtual String DeviceType
+		{
+			get
+			{
+				// A database null reads as an empty string, so null and "" cannot be told apart.
+				object deviceType = this["DeviceType"];
+				return deviceType == null ? string.Empty : (String)deviceType;
+			}
+			set
+			{
+				this["DeviceType"] = value;
+			}
+		}
+
+		/// <summary>
+		/// This defines the DeviceID property.  
+		/// </summary>
+		[PersistentProperty("DeviceID", DbType.Int32, Nullable = true)]
+		public virtual Int32 DeviceID
+		{
+			get
+			{
+				// An unset device reads as Int32.MinValue, so check for it before looking the
+				// device up.
+				object deviceID = this["DeviceID"];
+				return deviceID == null ? Int32.MinValue : (Int32)deviceID;
+			}
+			set
+			{
+				this["DeviceID"] = value;
+			}
+		}
+
+		/// <summary>
+		/// This defines the ParentObjectID property.  
+		/// </summary>
+		[PersistentProperty("ParentObjectID", DbType.Int32, Nullable = false)]
+		public virtual Int32 ParentObjectID
+		{
+			get
+			{
+				// An unset parent reads as Int32.MinValue, until Validate copies it from the
+				// owning action.
+				object parentObjectID = this["ParentObjectID"];
+				return parentObjectID == null ? Int32.MinValue : (Int32)parentObjectID;
+			}
+            set
+            {
+                this["ParentObjectID"] = value;
+            }
+		}
+
+		/// <summary>
+		/// This defines the DeviceGUID property.  
+		/// </summary>
+		[PersistentProperty("DeviceGUID", DbType.Guid, Nullable = true)]
+		public virtual Guid DeviceGUID
+		{
+			get
+			{
+				// A missing Guid is reported as Guid.Empty. The same pattern is used for
+				// ActionGUID and GUID below.
+				object deviceGUID = this["DeviceGUID"];
+				object g = deviceGUID;
+				if ((object)deviceGUID == null)
+				{
+					g = new Guid("00000000000000000000000000000000");
+				}
+
+				return (Guid)g;
+			}
+			set
+			{
+				this["DeviceGUID"] = value;
+			}
+		}
+
+		/// <summary>
+		/// This defines the ActionType property.  
+		/// </summary>
+		[PersistentProperty("ActionType", DbType.String, Nullable = true, Size = 255, DefaultValue = "")]
+		public virtual String ActionType
+		{
+			get
+			{
+				// An unset action type reads as an empty string.
+				object actionType = this["ActionType"];
+				return actionType == null ? string.Empty : (String)actionType;
+			}
+			set
+			{
+				this["ActionType"] = value;
+			}
+		}
+
+		/// <summary>
+		/// This defines the ActionID property.  
+		/// </summary>
+		[PersistentProperty("ActionID", DbType.Int32, Nullable = true)]
+		public virtual Int32 ActionID
+		{
+			get
+			{
+				// An unset action reads as Int32.MinValue.
+				object actionID = this["ActionID"];
+				return actionID == null ? Int32.MinValue : (Int32)actionID;
+			}
+			set
+			{
+				this["ActionID"] = value;
+			}
+		}
+
+		/// <summary>
+		/// This defines the ActionGUID property.  
+		/// </summary>
+		[PersistentProperty("ActionGUID", DbType.Guid, Nullable = true)]
+		public virtual Guid ActionGUID
+		{
+			get
+			{
+				object actionGUID = this["ActionGUID"];
+				object g = actionGUID;
+				if ((object)actionGUID == null)
+				{
+					g = new Guid("00000000000000000000000000000000");
+				}
+
+				return (Guid)g;
+			}
+			set
+			{
+				this["ActionGUID"] = value;
+			}
+		}
+
+		/// <summary>
+		/// This defines the ClassType property.  
+		/// </summary>
+		[PersistentProperty("ClassType", DbType.String, Nullable = false, Size = 300)]
+		[NoAuditDetail(NoAuditDetailAttributeOptions.UpdateableField | NoAuditDetailAttributeOptions.Required)]
+		public override Type ClassType
+		{
+			get
+			{
+				return base.ClassType;
+			}
+		}
+
+		/// <summary>
+		/// This defines the GUID property.  
+		/// </summary>
+		[PersistentProperty("GUID", DbType.Guid, AutoGenerated = true)]
+		public virtual Guid GUID
+		{
+			get
+			{
+				object aGUID = this["GUID"];
+				object g = aGUID;
+				if ((object)aGUID == null)
+				{
+					g = new Guid("00000000000000000000000000000000");
+				}
+
+				return (Guid)g;
+			}
+            set
+            {
+                this["GUID"] = value;
+            }
+		}
+
+		/// <summary>
+		/// This defines the ObjectID property.  
+		/// </summary>
+		[PersistentProperty("ObjectID", DbType.Int32, PrimaryKey = true, AutoGenerated = true, IsIndex = true)]
+		public virtual Int32 ObjectID
+		{
+			get
+			{
+				// This cast throws until the row has been saved.
+				return (Int32) this["ObjectID"];
+			}
+		}
+
+        /// <summary>
+        /// The parent link is filled in at validation time, so items added to an OtisAction's
+        /// container pick up its ObjectID. If the parent is unsaved, that ObjectID may not exist
+        /// yet.
+        /// </summary>
+        protected override void Validate()
+        {
+            // Items whose aggregate is not an OtisAction keep whatever ParentObjectID they already
+            // have.
+            if (Aggregate is OtisAction)
+
+                ParentObjectID = (Aggregate as OtisAction).ObjectID;
+        }
+    }
+}

@@ -1,0 +1,150 @@
+using LanneDex.CrossFire.Client.ClientComponentsFramework;
+using LanneDex.CrossFire.Common.ClientInterfaceLayer;
+using LanneDex.CrossFire.Common.Core;
+using LanneDex.CrossFire.Common.DataServiceLayer;
+using LanneDex.CrossFire.Common.Interfaces;
+using LanneDex.CrossFire.Common.Objects;
+using System;
+using System.Diagnostics;
+using System.Drawing;
+using System.Linq;
+using BRAVEBEX.Enterprise.Common.IntrusionObjects;
+using BRAVEBEX.Intrusion.Common.ITV2CCureObjects;
+
+namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
+{
+    /// <summary>
+    /// Context menu "Bypass" entry for zones and zone groups; the menu entry is only offered when
+    /// every selected zone and its panel are ready.
+    /// </summary>
+    public class BypassZoneClientComponent : ManualActionExecutor
+    {
+        public BypassZoneClientComponent()
+          : base("Bypass", (Icon)null, (ICauseListAction)new BypassZoneCommand(), true)
+        {
+        }
+
+        public override bool ShowOnContextMenu
+        {
+            get
+            {
+                // With no selection the entry is hidden, because the property falls through to
+                // false.
+                if (this.ClientComponent.DataObjectKeys != null)
+                {
+                    string str = string.Empty;
+                    var args = new System.Collections.Generic.List<object>();
+                    int num = 0;
+                    foreach (ObjectKey dataObjectKey in this.ClientComponent.DataObjectKeys)
+                    {
+                        // Builds "ObjectID = ? OR ObjectID = ? ..." with one argument per zone, so
+                        // the query fetches all selected zones in one call.
+                        if (dataObjectKey.ClassType == typeof(Itv2CCureZone))
+                        {
+                            str += "ObjectID = ?";
+                            // The separator test counts every selected key, not only zones, so a
+                            // mixed selection can leave a trailing " OR " in the filter.
+                            if (num + 1 < this.ClientComponent.DataObjectKeys.Count)
+                                str += " OR ";
+                            args.Add(dataObjectKey.ObjectIdentifier.Values[0]);
+                            ++num;
+                        }
+                        else if (dataObjectKey.ClassType == typeof(Group))
+                        {
+                            // The first group in the selection decides the result alone; zones
+                            // that were gathered before it are not checked.
+                            return ClientUtility.CanShowInContextMenuForZoneGroup(dataObjectKey);
+                        }                        
+                    }
+                    // An empty filter means no zones were selected, and the entry is hidden.
+                    if (!string.IsNullOrEmpty(str) && ClientServerConnection.Instance.FindCollection(typeof(Itv2CCureZone), str, args.ToArray()) is DataServiceCollection collection)
+                    {
+                        // A single disabled zone hides the entry for the whole selection.
+                        if (collection.Any(p => !(bool)p["Enabled"]))
+                            return false;
+                        foreach (Itv2CCureZone itv2CcureZone in collection)
+                        {
+                            // A zone that is already being bypassed or shunted must not receive a
+                            // second request.
+                            if (itv2CcureZone.BypassStatus == ZoneBypassStatusEnum.BypassInProgress || itv2CcureZone.BypassStatus == ZoneBypassStatusEnum.ShuntInProgress)
+                                return false;
+                            if (!itv2CcureZone.IsBypassable)
+                                return false;
+                            // The panel is looked up by the zone's DeviceID, and deleted panels
+                            // are not returned, so a deleted panel counts as missing.
+                            Itv2CCurePanel objectAsUndeleted = ClientServerConnection.Instance.FindObject(new ObjectKey(typeof(Itv2CCurePanel), new object[]{itv2CcureZone.DeviceID}), false) as Itv2CCurePanel;
+                            // The panel must be enabled and online, must not be waiting on or
+                            // failing synchronization, and must not be downloading firmware.
+                            if (objectAsUndeleted == null || !objectAsUndeleted.Enabled || (objectAsUndeleted.OnlineStatus != OnlineStatusEnum.Online || objectAsUndeleted.SynchronizationStatus == PanelSynchronizeStatus.Waiting_Action || (objectAsUndeleted.SynchronizationStatus == PanelSynchronizeStatus.Error_Synchronizing || objectAsUndeleted.FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Downloading)))
+                                return false;
+                        }
+                        return true;
+                    }
+                }
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Always false; the menu is governed by ShowOnContextMenu.
+        /// </summary>
+        protected override bool CanExecute()
+        {
+            return false;
+        }
+
+        /// <summary>
+        /// Sends a bypass for each selected zone and for each member zone of each selected group.
+        /// Exceptions are only traced, and the method always returns null.
+        /// </summary>
+        public override object Execute(EventArgs args)
+        {
+            try
+            {
+                if (this.ClientComponent != null)
+                {
+                    foreach (var key in this.ClientComponent.DataObjectKeys)
+                    {
+
+                        // Group members are bypassed only when their panel is online. Other panel
+                        // readiness checks are left to ShowOnContextMenu.
+                        if (ClientServerConnection.Instance.FindObject(key as ObjectKey) is Group groupObject)
+                        {
+                            if (ClientServerConnection.Instance.FindCollection(typeof (GroupMember), "GroupID = ?", (object) groupObject.ObjectID) is IDataServiceCollection collection)
+                            {
+                                foreach (DataServiceObject dataServiceObject in (System.Collections.Generic.IEnumerable<DataServiceObject>) collection)
+                                {
+                                    if (dataServiceObject != null && ClientServerConnection.Instance.FindObject(typeof (Itv2CCureZone), Convert.ToInt32(dataServiceObject["TargetObjectID"])) is Itv2CCureZone itv2CcureZone)
+                                    {
+                                        Itv2CCurePanel itv2CcurePanel = ClientServerConnection.Instance.FindObject(new ObjectKey(typeof (Itv2CCurePanel), (object) itv2CcureZone.DeviceID)) as Itv2CCurePanel;
+                                        if (itv2CcurePanel != null && itv2CcurePanel.OnlineStatus == OnlineStatusEnum.Online)
+                                        {
+                                            ZoneBypassManualAction bypassManualAction = new ZoneBypassManualAction(itv2CcureZone);
+                                            // Each action is created to send the bypass, then its
+                                            // object-key callback is unregistered at once so
+                                            // nothing stays subscribed.
+                                            bypassManualAction.UnRegisterObjectKeyClientCallback();
+                                        }
+                                    }
+                                }
+                            }
+                        }
+                        // This runs for group keys too. The cast to zone gives null for a group,
+                        // so a group is never bypassed as a zone.
+                        Itv2CCureZone objectAsUndeleted = ClientServerConnection.Instance.FindObject(key as ObjectKey, false) as Itv2CCureZone;
+                        if (objectAsUndeleted != null)
+                        {
+                            ZoneBypassManualAction bypassManualAction = new ZoneBypassManualAction(objectAsUndeleted);
+                            bypassManualAction.UnRegisterObjectKeyClientCallback();
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Trace.WriteLine(ex.Message);
+            }
+            return (object)null;
+        }
+    }
+}

@@ -1,0 +1,5 @@
+using JALBERIO.Unified.Client.Core.Misc;
+
+namespace IntrusionLiteObjects
+{
+}

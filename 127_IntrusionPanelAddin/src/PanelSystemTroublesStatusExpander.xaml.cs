@@ -1,0 +1,170 @@
+using System.ComponentModel;
+using System.Data;
+using System.Windows;
+using System.Windows.Controls;
+using JALBERIO.Unified.Client.Framework.AddIn;
+using IntrusionLiteObjects;
+using JALBERIO.Unified.Client.Framework.ViewObjects.Mosaic;
+using System.AddIn;
+using JALBERIO.Unified.Client.Framework;
+using JALBERIO.Unified.Client.Framework.Utilities;
+
+namespace IntrusionPanelAddin
+{
+    /// <summary>
+    /// Interaction logic for PanelSystemTroublesStatusExpander.xaml
+    /// </summary>
+    public partial class PanelSystemTroublesStatusExpander : UserControlBase, INotifyPropertyChanged
+    {
+        private Itv2PanelLite _panelLite;
+
+        /// <summary>
+        /// The expanded flag is stored as a local value, overriding the registered default of
+        /// false.
+        /// </summary>
+        public PanelSystemTroublesStatusExpander(bool expanded)
+        {
+            InitializeComponent();
+            // DataContext is set on Loaded so that a DataObject assigned after construction is
+            // still seen, as long as it arrives before the first load.
+            Loaded += PanelSystemTroubles_Loaded;
+            InitiallyExpanded = expanded;
+        }
+
+        /// <summary>
+        /// Methods to be implemented by derived class in order to publish their
+        /// events and methods. This is done to make the Framework stable against
+        /// updates to the existing applications. When new interfaces need to be
+        /// added, simply add a new version of UsercontrolBase instead of updating
+        /// it. The old versions will still be supported.
+        /// Remember to call the base class (UsercontrolBase) method to ensure all
+        /// framework necessities are fullfilled.
+        /// </summary>
+        public override void PublishEventsAndMethods()
+        {
+        }
+
+        /// <summary>
+        /// Method called when the application is shutting down. Release references
+        /// and cleanup if nessacery. Remember to call the base class (UsercontrolBase)
+        /// method to ensure all framework necessities are fullfilled.
+        /// </summary>
+        public override void Shutdown()
+        {
+            base.Shutdown();
+        }
+
+        /// <summary>
+        /// Method is being called by the Framework. It supplyes the Addin with a
+        /// reference to the Framework AppServices. The services provided allows
+        /// message communication between addins. Remember to call the base class
+        /// (UsercontrolBase) method to ensure all framework necessities are
+        /// fullfilled.
+        /// </summary>
+        /// <param name="appServices"></param>
+        /// <param name="uniqueInstance"></param>
+        /// <param name="optionalArgs"></param>
+        public override void Initialize(JALBERIO.Unified.Client.Framework.Interfaces.IAppServices appServices, string uniqueInstance, DataSet optionalArgs)
+        {
+            // Call the UserControlBase Initialize.
+            base.Initialize(appServices, uniqueInstance, optionalArgs);
+        }
+
+        /// <summary>
+        /// Binds the section to the panel passed in DataObject. A null DataObject, or one of
+        /// another type, leaves DataContext null.
+        /// </summary>
+        private void PanelSystemTroubles_Loaded(object sender, RoutedEventArgs e)
+        {
+            _panelLite = DataObject as Itv2PanelLite;
+            DataContext = _panelLite;
+            // Loaded fires again on every re-entry into the visual tree, and detaching keeps the
+            // first DataContext. A DataObject set after the first load does not reach DataContext.
+            Loaded -= PanelSystemTroubles_Loaded;
+        }
+
+        public bool InitiallyExpanded
+        {
+            get { return (bool)GetValue(InitiallyExpandedProperty); }
+            set { SetValue(InitiallyExpandedProperty, value); }
+        }
+
+        // Using a DependencyProperty as the backing store for InitiallyExpanded.  This enables animation, styling, binding, etc...
+
+        public static readonly DependencyProperty InitiallyExpandedProperty = DependencyProperty.Register("InitiallyExpanded",
+                                                                                                             typeof(bool),
+                                                                                                             typeof(PanelSystemTroublesStatusExpander),
+                                                                                                             new UIPropertyMetadata(false));
+
+
+
+        /// <summary>
+        /// Defaults to true when nothing sets it.
+        /// </summary>
+        public bool DisplayExpander
+        {
+            get { return (bool)GetValue(DisplayExpanderProperty); }
+            set { SetValue(DisplayExpanderProperty, value); }
+        }
+
+        // Using a DependencyProperty as the backing store for DisplayExpander.  This enables animation, styling, binding, etc...
+
+        public static readonly DependencyProperty DisplayExpanderProperty = DependencyProperty.Register("DisplayExpander",
+                                                                                                         typeof(bool),
+                                                                                                         typeof(PanelSystemTroublesStatusExpander),
+                                                                                                         new UIPropertyMetadata(true));
+
+
+
+        /// <summary>
+        /// The registered default is a fixed English header, replaced by any value a caller sets.
+        /// </summary>
+        public object HeaderTitle
+        {
+            get { return GetValue(HeaderTitleProperty); }
+            set { SetValue(HeaderTitleProperty, value); }
+        }
+
+        // Using a DependencyProperty as the backing store for HeaderTitle.  This enables animation, styling, binding, etc...
+        public static readonly DependencyProperty HeaderTitleProperty = DependencyProperty.Register("HeaderTitle",
+                                                                                                     typeof(object),
+                                                                                                     typeof(PanelSystemTroublesStatusExpander),
+                                                                                                     new UIPropertyMetadata("System Troubles Status"));
+
+
+        /// <summary>
+        /// PropertyChanged is raised only through this wrapper. Bindings and XAML call SetValue
+        /// directly and raise nothing.
+        /// </summary>
+        public object DataObject
+        {
+            get { return GetValue(DataObjectProperty); }
+            set { SetValue(DataObjectProperty, value); OnPropertyChanged("DataObject"); }
+        }
+
+        // Using a DependencyProperty as the backing store for DataObject.  This enables animation, styling, binding, etc...
+        public static readonly DependencyProperty DataObjectProperty = DependencyProperty.Register("DataObject", typeof(object), typeof(PanelSystemTroublesStatusExpander));
+
+
+
+        #region INotifyPropertyChanged Members
+
+        /// <summary>
+        /// Skips raising when no handler is attached.
+        /// </summary>
+        public void OnPropertyChanged(string property)
+        {
+
+            if (PropertyChanged != null)
+            {
+                PropertyChanged(this, new PropertyChangedEventArgs(property));
+            }
+        }
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        #endregion
+
+
+    }
+}

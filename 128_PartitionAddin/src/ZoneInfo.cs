@@ -1,0 +1,15 @@
+using System;
+using BRAVEBEX.Intrusion.Client.ITV2ClientObjects;
+
+namespace PartitionAddin
+{
+    /// <summary>
+    /// Plain holder with no checks, so any name, number or GUID is accepted.
+    /// </summary>
+    public class ZoneInfo
+    {
+        public string Name { get; set; }
+        public int ZoneNumber { get; set; }
+        public Guid GUID { get; set; }
+    }
+}

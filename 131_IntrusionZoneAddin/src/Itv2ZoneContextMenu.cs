@@ -1,0 +1,108 @@
+using JALBERIO.Unified.Client.Framework;
+using JALBERIO.Unified.Client.Framework.AddIn;
+using JALBERIO.Unified.Client.Framework.Interfaces;
+using JALBERIO.Unified.Client.Framework.Utilities;
+using JALBERIO.Unified.Client.Core.Misc;
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Globalization;
+using System.Windows;
+using System.Windows.Automation;
+using System.Windows.Controls;
+
+namespace IntrusionZoneAddin
+{
+    /// <summary>
+    /// Zone context menu, filled once in Initialize from the verb list the host returns for this
+    /// add-in type.
+    /// </summary>
+    public class Itv2ZoneContextMenu : ContextMenu, ISystemClient
+    {
+        private IAppServices appServices2;
+
+        public Itv2ZoneContextMenu()
+        {
+        }
+
+        public void Initialize(IAppServices appServices, string uniqueInstance, DataSet optionalArgs)
+        {
+            this.InstanceId = uniqueInstance;
+            this.appServices2 = appServices;
+            // Default add-in type, replaced only when optionalArgs carries a non-empty "Datatype".
+            string addInFromType = "ITV2ZoneAddin";
+            if (Utilities.HasArg(optionalArgs, "Datatype"))
+            {
+                string str4 = Utilities.GetArgValue<string>(optionalArgs, "Datatype", string.Empty);
+                if (!string.IsNullOrEmpty(str4))
+                {
+                    addInFromType = GuiStaticLibrary.GetAddInFromType(str4, appServices);
+                }
+            }
+            List<AddInVerb> listVerbs = GuiStaticLibrary.GetListVerbsForContextMenu(appServices, optionalArgs, addInFromType);
+            MenuItem item = null;
+            // num holds the last group seen. Starting at 0 means a first verb whose group is above
+            // 0 also gets a leading separator.
+            int num = 0;
+            int num2 = 0;
+            foreach (AddInVerb verb in listVerbs)
+            {
+                // Verbs are expected in ascending GroupNumber order; a lower group after a higher
+                // one gets no separator.
+                if (verb.GroupNumber > num)
+                {
+                    base.Items.Add(new Separator());
+                    num = verb.GroupNumber;
+                }
+                MenuItem item2 = new MenuItem
+                {
+                    Header = verb.DisplayName,
+                    Icon = verb.Icon,
+                    IsEnabled = verb.CanExecute(appServices)
+                };
+                item2.Click += new RoutedEventHandler(verb.Execute);
+                item2.Tag = verb;
+                // num2 counts every verb, including those moved into the submenu, so automation
+                // ids stay distinct when verbs share a name, e.g. ".X.0" and ".X.3".
+                AutomationProperties.SetAutomationId(item2, "Core.Event.DSCZoneContextMenu." + verb.CoreVerbFullName + "." + num2.ToString(CultureInfo.InvariantCulture));
+                if (string.Compare(verb.CoreVerbFullName, "DenyExecuteClientAction", StringComparison.OrdinalIgnoreCase) == 0)
+                {
+                    // The submenu is created only on the first client action, so a list without
+                    // any adds no empty entry.
+                    if (item == null)
+                    {
+                        item = new MenuItem
+                        {
+                            Header = ManagedResources.FindResourceString("ClientActions")
+                        };
+                        Image image = ManagedResources.FindResourceImage("_05_Actions_design", GuiStaticLibrary.SmallIconSize);
+                        item.Icon = image;
+                    }
+                    item.Items.Add(item2);
+                }
+                else
+                {
+                    base.Items.Add(item2);
+                }
+                num2++;
+            }
+            // The submenu always goes last, after all top-level items, wherever its verbs fell in
+            // the list.
+            if (item != null)
+            {
+                base.Items.Add(item);
+            }
+        }
+
+        public void Shutdown()
+        {
+        }
+
+        public void Startup() 
+        {
+            this.appServices2.UnloadAddIn(this.InstanceId);
+        }
+
+        public string InstanceId { get; private set; }
+    }
+}

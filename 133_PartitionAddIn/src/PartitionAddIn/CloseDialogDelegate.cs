@@ -1,0 +1,7 @@
+namespace PartitionAddIn
+{
+    /// <summary>
+    /// Delegate used for closing the dialog
+    /// </summary>
+    public delegate void CloseDialogDelegate();
+}

@@ -1,0 +1,48 @@
+using System;
+using System.Collections.Generic;
+using ITV2ProtocolLibrary.Helper;
+
+namespace ITV2ProtocolLibrary.Messages.V129
+{
+    /// <summary>
+    /// Parses a partition zone-bypass report: a length-prefixed partition, with the status in the
+    /// last byte.
+    /// </summary>
+    public class PartitionZoneBypassStatusNotification : BaseItv2ProtocolMessage
+    {
+        public override Dictionary<string, object> ParseData(byte[] data, ref object protocolLayerContext)
+        {
+            try
+            {
+                byte[] bytesForParsing = MessageHelper.ExtractMessageData(data, ref protocolLayerContext, false);
+                if (bytesForParsing == null)
+                {
+                    return null;
+                }
+
+                var protocolParameter = new Dictionary<string, object>();
+                // The partition span is length + 1 bytes, including its length prefix; a payload
+                // shorter than that throws and leads to null.
+                int length = System.Convert.ToInt32(bytesForParsing[0]);
+                byte[] byteArray = new byte[length + 1];
+                Array.Copy(bytesForParsing, 0, byteArray, 0, length + 1);
+                int posPartArray;
+                int partition = Helper.Helper.ConvertVariableBytesToInt(byteArray, out posPartArray);
+                protocolParameter.Add("Partition", partition);
+                // The final byte is parsed as the bypass status enum; Enum.Parse accepts undefined
+                // numbers as well.
+                object status = Enum.Parse(typeof(PartitionZoneBypassStatusProtocolEnum), bytesForParsing[bytesForParsing.Length - 1].ToString());
+                protocolParameter.Add("Status", status);
+
+                Helper.Helper.AddResetKeyIfPanelResets(protocolLayerContext, ref protocolParameter);
+                LogHelper.PrintParseValues(GetType().Name, protocolParameter);
+                return protocolParameter;
+            }
+            catch (Exception ex)
+            {
+                LogHelper.WriteTraceLogOnParseFailed(GetType().Name, ex);
+                return null;
+            }
+        }
+    }
+}
