@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Media;
 
-namespace Interfaces
+namespace BRAVEBEX.Intrusion.Common.Interfaces
 {
     /// <summary>
     /// Defines the interface for ITroubleUiHandler

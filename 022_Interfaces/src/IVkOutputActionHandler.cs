@@ -1,4 +1,4 @@
-namespace Interfaces
+namespace BRAVEBEX.Intrusion.Common.Interfaces
 {
     /// <summary>
     /// Defines interface for output related actions

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace Interfaces
+namespace BRAVEBEX.Intrusion.Common.Interfaces
 {
     /// <summary>
     /// Defines interface for output UI handler

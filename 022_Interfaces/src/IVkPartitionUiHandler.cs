@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 
-namespace Interfaces
+namespace BRAVEBEX.Intrusion.Common.Interfaces
 {
     /// <summary>
     /// Defines interface for Partition UI handler

@@ -1,6 +1,6 @@
 using System;
 
-namespace Interfaces
+namespace BRAVEBEX.Intrusion.Common.Interfaces
 {
     /// <summary>
     /// Defines Interface for zone UI handler

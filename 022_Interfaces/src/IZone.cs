@@ -1,6 +1,6 @@
 using System.Windows.Media;
 
-namespace Interfaces
+namespace BRAVEBEX.Intrusion.Common.Interfaces
 {
     /// <summary>
     /// Defines interface for IZone

@@ -1,0 +1,70 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using BRAVEBEX.Enterprise.Server.ConcurrentQueueProcessor;
+using Xunit;
+
+namespace Integrations.Tests
+{
+    public class ConcurrentQueueProcessorTests
+    {
+        private class LoggingCommand : ICommand
+        {
+            private readonly string _name;
+            private readonly bool _isResponseNeeded;
+            private readonly List<string> _log;
+            private readonly CountdownEvent _done;
+
+            public LoggingCommand(string name, bool isResponseNeeded, List<string> log, CountdownEvent done)
+            {
+                _name = name;
+                _isResponseNeeded = isResponseNeeded;
+                _log = log;
+                _done = done;
+            }
+
+            public int QueueIdentifier { get; set; }
+            public int Timeout { get; set; }
+            public int RetryCount { get; set; }
+            public event EventHandler<CommandEventArguments> ProcessingCompleted;
+
+            public void Process()
+            {
+                lock (_log) { _log.Add(_name); }
+                ProcessingCompleted?.Invoke(this, new CommandEventArguments(_isResponseNeeded, 1, Timeout, QueueIdentifier));
+                _done.Signal();
+            }
+        }
+
+        [Fact]
+        public void QueueProcessor_RunsInOrder_RetriesUnansweredThenFails_ResumeReleasesNext()
+        {
+            const int queueId = 7;
+            var processor = new QueueProcessor();
+            var log = new List<string>();
+            var done = new CountdownEvent(4);
+            // "ask" gets no response: run, retried once after its timeout, then reported failed.
+            var ask = new LoggingCommand("ask", true, log, done) { QueueIdentifier = queueId, Timeout = 100, RetryCount = 2 };
+            var first = new LoggingCommand("first", false, log, done) { QueueIdentifier = queueId, Timeout = 5000, RetryCount = 1 };
+            var second = new LoggingCommand("second", false, log, done) { QueueIdentifier = queueId, Timeout = 5000, RetryCount = 1 };
+            object failedSender = null;
+            List<string> logAtFailure = null;
+            processor.OperationFailed += (sender, e) =>
+            {
+                failedSender = sender;
+                lock (log) { logAtFailure = new List<string>(log); }
+                processor.ResumeNextInQueue(queueId);
+            };
+
+            processor.Enqueue(queueId, ask);
+            processor.Enqueue(queueId, first);
+            processor.Enqueue(queueId, second);
+
+            Assert.True(done.Wait(5000));
+            Assert.Same(ask, failedSender);
+            Assert.Equal(new[] { "ask", "ask" }, logAtFailure);
+            Assert.Equal(new[] { "ask", "ask", "first", "second" }, log);
+            Assert.Equal(0, processor.QueueCommandCount(queueId));
+        }
+    }
+}
