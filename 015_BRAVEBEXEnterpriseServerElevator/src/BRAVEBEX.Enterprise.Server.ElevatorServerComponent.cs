@@ -61,9 +61,7 @@ namespace BRAVEBEX.Enterprise.Server.ElevatorServerComponent {
 				// DateTime.Now is read again here, so MessageTime and MessageUtc can differ by the
 				// few ticks between the two reads.
 				msgFormatParameterDictionary.Add("MessageUtc", DateTime.Now.ToUniversalTime());
-				// The state value is passed to the format as given here, independent of the method
-				// name.
-				msgFormatParameterDictionary.Add("NewStateChange", CommunicationStateEnum.Offline);
+				msgFormatParameterDictionary.Add("NewStateChange", CommunicationStateEnum.Online);
 				
 				journalHelper.MsgFormatParameterDictionary = msgFormatParameterDictionary;
 				JournalMessage(journalHelper);	//--Send journal message to Journal Log Client/message Server
@@ -104,7 +102,7 @@ namespace BRAVEBEX.Enterprise.Server.ElevatorServerComponent {
                 msgFormatParameterDictionary.Add("PrimaryObject", primaryObject);
                 msgFormatParameterDictionary.Add("MessageTime", DateTime.Now.ToString(CultureInfo.InvariantCulture));
                 msgFormatParameterDictionary.Add("MessageUtc", DateTime.Now.ToUniversalTime());
-                msgFormatParameterDictionary.Add("NewStateChange", CommunicationStateEnum.Online);
+                msgFormatParameterDictionary.Add("NewStateChange", CommunicationStateEnum.Offline);
 
                 journalHelper.MsgFormatParameterDictionary = msgFormatParameterDictionary;
                 JournalMessage(journalHelper);	//--Send journal message to Journal Log Client/message Server
@@ -149,7 +147,7 @@ namespace BRAVEBEX.Enterprise.Server.ElevatorServerComponent {
                 msgFormatParameterDictionary.Add("SecondaryObject", secondaryObject);
                 msgFormatParameterDictionary.Add("MessageTime", DateTime.Now.ToString(CultureInfo.InvariantCulture));
 				msgFormatParameterDictionary.Add("MessageUtc", DateTime.Now.ToUniversalTime());
-                msgFormatParameterDictionary.Add("NewStateChange", CommunicationStateEnum.Offline);
+                msgFormatParameterDictionary.Add("NewStateChange", CommunicationStateEnum.Online);
 
                 journalHelper.MsgFormatParameterDictionary = msgFormatParameterDictionary;
                 JournalMessage(journalHelper);	//--Send journal message to Journal Log Client/message Server
@@ -190,7 +188,7 @@ namespace BRAVEBEX.Enterprise.Server.ElevatorServerComponent {
                 msgFormatParameterDictionary.Add("SecondaryObject", secondaryObject);
                 msgFormatParameterDictionary.Add("MessageTime", DateTime.Now.ToString(CultureInfo.InvariantCulture));
                 msgFormatParameterDictionary.Add("MessageUtc", DateTime.Now.ToUniversalTime());
-                msgFormatParameterDictionary.Add("NewStateChange", CommunicationStateEnum.Online);
+                msgFormatParameterDictionary.Add("NewStateChange", CommunicationStateEnum.Offline);
 
                 journalHelper.MsgFormatParameterDictionary = msgFormatParameterDictionary;
                 JournalMessage(journalHelper);	//--Send journal message to Journal Log Client/message Server

@@ -30,9 +30,9 @@ namespace BRAVEBEX.Enterprise.Server.IntrusionServerComponent
             if (panelType.BaseType == typeof (IntrusionPanel))
             {
 
-                // The sync status property name is spelled "Synchonizing" style here and must
-                // match the name checked in PanelObjectChanged.
-                List<string[]> list = new List<string[]> {new[] {"SynchonizationStatus"}};
+                // The sync status property name here must match the name checked in
+                // PanelObjectChanged.
+                List<string[]> list = new List<string[]> {new[] {"SynchronizationStatus"}};
                 List<string[]> clientNotificationProperties = list;
               
                 ClientServerConnection.Instance.RegisterTypeClientCallback(typeof (ObjectChangedEventArgs),
@@ -75,8 +75,8 @@ namespace BRAVEBEX.Enterprise.Server.IntrusionServerComponent
             PropertyChangedEventArgs[] propertyArgs = objectArg.ChangedProperties;
             foreach (PropertyChangedEventArgs prop in propertyArgs)
             {
-                // A sync starts only when the status property changed and now reads SyncRequested.
-                if (panel != null && (prop.Property == "SynchonizationStatus" && panel.SynchronizationStatus == PanelSynchronizeStatus.SyncRequested))
+                // A sync starts only when the status property changed and now reads StartSynchronization.
+                if (panel != null && (prop.Property == "SynchronizationStatus" && panel.SynchronizationStatus == PanelSynchronizeStatus.StartSynchronization))
                 {
                     // On success the status moves to Synchronizing with the current time; on
                     // failure only the status is set.
@@ -84,13 +84,13 @@ namespace BRAVEBEX.Enterprise.Server.IntrusionServerComponent
                     if (success)
                     {
                         ClientServerConnection.Instance.UpdateObject(((DataServiceObject)panel).ObjectKey,
-                                             new[] { "SynchonizationStatus,LastSynchronizeTime" },
+                                             new[] { "SynchronizationStatus", "LastSynchronizeTime" },
                                              new object[] { PanelSynchronizeStatus.Synchronizing, DateTime.Now });
                     }
                     else
                     {
                         ClientServerConnection.Instance.UpdateObject(((DataServiceObject)panel).ObjectKey,
-                                            new[] { "SynchonizationStatus" },
+                                            new[] { "SynchronizationStatus" },
                                             new object[] { PanelSynchronizeStatus.SynchronizationFailed });
 
                     }

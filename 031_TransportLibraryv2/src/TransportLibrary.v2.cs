@@ -10,7 +10,8 @@ namespace TransportLibrary.v2
     {
         Unknown,
         Connected,
-        Disconnected
+        Disconnected,
+        Error
     }
 
     public enum ConnectionType

@@ -186,9 +186,10 @@ namespace TransportLibrary.v2
 
                     if (_socket != null)
                     {
-                        // This IOControl code is Windows-only, so Connect throws on other
-                        // platforms and is reported through ErrorOccured.
-                        _socket.IOControl((int)SIO_UDP_CONNRESET, new Byte[] { Convert.ToByte(false) }, null);
+                        // This IOControl code is Windows-only (elsewhere IOControl throws), so
+                        // it is set on Windows alone.
+                        if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                            _socket.IOControl((int)SIO_UDP_CONNRESET, new Byte[] { Convert.ToByte(false) }, null);
                         // Connecting filters incoming datagrams to the one remote end point. A
                         // bound socket stays unconnected so it can receive from any sender.
                         if (_localPortNumber2Bind == 0)

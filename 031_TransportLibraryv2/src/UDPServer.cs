@@ -94,7 +94,10 @@ namespace TransportLibrary.v2
                     int IOC_IN = unchecked((Int32)0x80000000);
                     uint IOC_VENDOR = 0x18000000;
                     uint SIO_UDP_CONNRESET = (uint)IOC_IN | IOC_VENDOR | 12;
-                    _socket.IOControl((int)SIO_UDP_CONNRESET, new Byte[] { Convert.ToByte(false) }, null);
+                    // The control code is Windows-only (elsewhere IOControl throws), so it is set
+                    // on Windows alone.
+                    if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                        _socket.IOControl((int)SIO_UDP_CONNRESET, new Byte[] { Convert.ToByte(false) }, null);
                     _socket.Bind(localEp);
                     _socket.BeginReceiveFrom(_receiveBuffer, 0, _receiveBufferCapacity, SocketFlags.None, ref _remoteEndPoint, new AsyncCallback(OnDataReceived), null);
                 }

@@ -9,7 +9,7 @@ using GalaxyProtocolLibrary.Messages;
 
 namespace GalaxyProtocolLibrary
 {
-    public class Helper
+    public static class Helper
     {
 
         /// <summary>
@@ -124,7 +124,7 @@ namespace GalaxyProtocolLibrary
         /// </summary>
         /// <param name="dataArray"></param>
         /// <returns></returns>
-        public static byte[] EncodeDecodeData(byte[] dataArray)
+        public static byte[] EncodeDecodeData(this byte[] dataArray)
         {
             // The key is eight bytes applied cyclically by position, so byte 9 of the input is
             // combined with coder[0] again.
@@ -326,7 +326,7 @@ namespace GalaxyProtocolLibrary
         /// </summary>
         /// <param name="message"></param>
         /// <returns></returns>
-        public static string ProcessResponseMessageString(string message)
+        public static string ProcessResponseMessageString(this string message)
         {
             try
             {

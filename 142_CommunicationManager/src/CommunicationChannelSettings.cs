@@ -15,7 +15,7 @@ namespace CommunicationManager
         public Guid ChannelId { get; set; }
 
         /// <summary>
-        /// <para> ConnectionType indicates the protocol being used (SERIAL, ENET, TCP_CLIENT) 
+        /// <para> ConnectionType indicates the protocol being used (SerialPort, TcpClient) 
         /// </summary>
         public TransportLibrary.v2.ConnectionType ConnectionType { get; set; }
 

@@ -117,7 +117,7 @@ namespace CommunicationManager
             // before any validation message.
             switch (channelSettings.ConnectionType)
             {
-                case ConnectionType.TCP_CLIENT:
+                case ConnectionType.TcpClient:
                     {
                         CommunicationChannel newChannel = new CommunicationChannel(_currentDeviceGuid)
                         {
@@ -142,7 +142,7 @@ namespace CommunicationManager
                         ClientConnection clientConnection =
                             ClientConnection.GetClientConnection(new Dictionary<string, object>()
                                                                      {
-                                                                         { ConnectionParamsNames.CONNECTION_TYPE,ConnectionType.TCP_CLIENT},
+                                                                         { ConnectionParamsNames.CONNECTION_TYPE,ConnectionType.TcpClient},
                                                                          { ConnectionParamsNames.IP_ADDRESS,channelSettings.TransportParameters[TransportLayerConstants.IPADDRESS].ToString()},
                                                                          {ConnectionParamsNames.PORT,channelSettings.TransportParameters[TransportLayerConstants.IPPORT]}
                                                                      });
@@ -162,7 +162,7 @@ namespace CommunicationManager
                                 "Device Manager is not able to create a TCP Client channel"));
                     }
 
-                case ConnectionType.SERIAL:
+                case ConnectionType.SerialPort:
                     {
                         CommunicationChannel newChannel = new CommunicationChannel(_currentDeviceGuid)
                         {
@@ -179,7 +179,7 @@ namespace CommunicationManager
                         SerialCommParams.DataBitsEnum dataBits = SerialCommParams.DataBitsEnum.DATA_BITS_8;
                         SerialCommParams.FlowControlEnum flowControl = SerialCommParams.FlowControlEnum.FLOW_CONTROL_NONE;
                         System.IO.Ports.Handshake handShake = System.IO.Ports.Handshake.None;
-                        System.IO.Ports.StopBits stopBits = System.IO.Ports.StopBits.None;
+                        System.IO.Ports.StopBits stopBits = System.IO.Ports.StopBits.One;
                         System.IO.Ports.Parity parity = System.IO.Ports.Parity.None;
 
                         // TryParse leaves the out value as default(T) on failure, not the 115200
@@ -214,7 +214,7 @@ namespace CommunicationManager
                         ClientConnection clientConnection =
                             ClientConnection.GetClientConnection(new Dictionary<string, object>()
                                                                      {
-                                                                         { ConnectionParamsNames.CONNECTION_TYPE,ConnectionType.SERIAL},
+                                                                         { ConnectionParamsNames.CONNECTION_TYPE,ConnectionType.SerialPort},
                                                                           { ConnectionParamsNames.COM_PORT_NAME,channelSettings.TransportParameters[TransportLayerConstants.SERIALPORT].ToString()},
                                                                           { ConnectionParamsNames.BAUD_RATE,baudRate},
                                                                           { ConnectionParamsNames.DATA_BIT,dataBits},
@@ -234,15 +234,15 @@ namespace CommunicationManager
                                 "Device manager could not create a serial channel to the device"));
                     }
 
-                case ConnectionType.UDP_SERVER:
+                case ConnectionType.UdpServer:
                     throw new NotSupportedException("Communication Layer does not support UDP connections yet.");
-                case ConnectionType.TCP_SERVER:
+                case ConnectionType.TcpServer:
                     throw new NotSupportedException("Communication Layer does not support TCP Server connections yet.");
 
-                case ConnectionType.UDP_CLIENT:
+                case ConnectionType.UdpClient:
                     throw new NotSupportedException("Communication Layer does not support UDP connections yet.");
 
-                case ConnectionType.UDP_MIXED:
+                case ConnectionType.UdpMulticast:
                     throw new NotSupportedException("Communication Layer does not support UDP connections yet.");
 
                 default:

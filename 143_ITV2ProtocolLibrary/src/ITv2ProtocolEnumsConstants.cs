@@ -268,6 +268,40 @@ namespace ITV2ProtocolLibrary
         FirePreAlertInProgress = 0x20,
 
         /// <summary>
+        /// States the partition status helper decodes from the status bit groups, and the
+        /// summary states the server names; numbered on from 0x21. Default marks a bit that is
+        /// off and reports nothing.
+        /// </summary>
+        ArmedWithBypass = 0x21,
+        ForceArmed = 0x22,
+        InstantArmed = 0x23,
+        ZoneTestOn = 0x24,
+        ArmingTimerOn = 0x25,
+        ArmingTimerNotOn = 0x26,
+        EntryDelayTimerOn = 0x27,
+        EntryDelayTimerNotOn = 0x28,
+        ExitDelayOn = 0x29,
+        ExitDelayNotOn = 0x2A,
+        FaultAlarmsInMemoryOn = 0x2B,
+        FaultAlarmsInMemoryNotOn = 0x2C,
+        ReadyToArmalertOn = 0x2D,
+        ReadyToArmalertNotOn = 0x2E,
+        ReadyToForceArmalertOn = 0x2F,
+        ReadyToForceArmalertNotOn = 0x30,
+        NotReadyToArmalertOn = 0x31,
+        NotReadyToArmalertNotOn = 0x32,
+        SummeryBlockOn = 0x33,
+        SummeryBlockNotOn = 0x34,
+        AllInstantArmed = 0x35,
+        EntryDelay = 0x36,
+        ExitDelay = 0x37,
+        NonAlarmInMemory = 0x38,
+        NotPresent = 0x39,
+        PartitionArmed = 0x3A,
+        PartitionDisarmed = 0x3B,
+        Default = 0x3C,
+
+        /// <summary>
         /// -1 is outside 0x00 to 0xFF, so casting a single received byte can never produce Unknown;
         /// it only appears when code assigns it.
         /// </summary>
@@ -384,6 +418,12 @@ namespace ITV2ProtocolLibrary
         V129 = 0x81,
         V202 = 0xCA,
         V223 = 0xDF,
+
+        /// <summary>
+        /// ITv2 protocol 1.xx, the version a connection starts with before Open Session tells
+        /// the panel's own; Open Session maps 1.28 and 1.29 to V129, so this is V129.
+        /// </summary>
+        ITv2VersionOne = V129,
         Unknown = -1
     }
 
@@ -420,7 +460,8 @@ namespace ITV2ProtocolLibrary
         /// Unlike the other Unknown members this one is 0xFF, so it fits in a byte and can result
         /// from casting a received byte.
         /// </summary>
-        Unkonwn = 0xFF
+        Unkonwn = 0xFF,
+        Stopped = EntryDelayStopped
     }
     #endregion Enum - Entry Delay
 
@@ -450,6 +491,11 @@ namespace ITV2ProtocolLibrary
         /// Exit Delay urgency
         /// </summary>
         ExitDelayUrgency = 0x84,
+
+        /// <summary>
+        /// Bit 7 with bit 0 set: the exit delay is running (same value as AudibleExitDelay).
+        /// </summary>
+        ExitDelayHasStarted = 0x81,
 
         /// <summary>
         /// Only this member has the 0x80 bit clear; the others are 0x80 plus 1, 2 or 4 (0x81, 0x82,

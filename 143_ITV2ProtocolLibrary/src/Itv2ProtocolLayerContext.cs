@@ -18,7 +18,7 @@ namespace ITV2ProtocolLibrary
         public bool IsReceivedSeqNumberZero { get; set; }
         public bool IsEncryptionEnabled { get; set; }
         public bool IsRequestAccessSent { get; set; }
-        public Itv2ProtocolVersion ProtocolVersion { get; set; }
+        public Itv2ProtocolVersion ProtocolVersion { get; set; } = Itv2ProtocolVersion.Unknown;
         public int RxBufferSize { get; set; }
         public int TxBufferSize { get; set; }
         public int EncyrptionType { get; set; }

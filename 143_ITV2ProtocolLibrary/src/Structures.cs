@@ -210,7 +210,9 @@ namespace ITV2ProtocolLibrary
         /// </summary>
         Unknown = 0xFF,
         Off = 0x00,
-        On = 0x01
+        On = 0x01,
+        OutputInactive = Off,
+        OutputActive = On
     }
 
     /// <summary>
@@ -408,7 +410,9 @@ namespace ITV2ProtocolLibrary
     public enum PartitionTroubleStatusProtocolEnum
     {
         NoTroublesPresent = 0X00,
-        TroublesPresent = 0X01
+        TroublesPresent = 0X01,
+        No = NoTroublesPresent,
+        Yes = TroublesPresent
     }
 
     public enum PartitionBusyStatusProtocolEnum
@@ -420,7 +424,9 @@ namespace ITV2ProtocolLibrary
     public enum PartitionZoneBypassStatusProtocolEnum
     {
         NoZonesBypassed = 0X00,
-        ZonesAreBypassed = 0X01
+        ZonesAreBypassed = 0X01,
+        No = NoZonesBypassed,
+        Yes = ZonesAreBypassed
     }
 
     public enum Itv2UserAttributesEnum

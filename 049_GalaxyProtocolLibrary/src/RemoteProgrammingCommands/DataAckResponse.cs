@@ -4,7 +4,6 @@ using System.Globalization;
 using GalaxyProtocolLibrary.Common;
 using GalaxyProtocolLibrary.Messages;
 
-using BRAVEBEX.Enterprise.Server.ProtocolInterface;
 
 namespace GalaxyProtocolLibrary.RemoteProgrammingCommands
 {

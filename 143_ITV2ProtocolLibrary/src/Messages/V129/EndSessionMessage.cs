@@ -1,6 +1,5 @@
 namespace ITV2ProtocolLibrary.Messages.V129
 {
-    using BRAVEBEX.Enterprise.Server.ProtocolInterface;
     using ITV2ProtocolLibrary.Helper;
 
     /// <summary>

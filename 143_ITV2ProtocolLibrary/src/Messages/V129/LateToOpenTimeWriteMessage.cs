@@ -2,7 +2,6 @@ namespace ITV2ProtocolLibrary.Messages.V129
 {
     using System;
     using System.Collections.Generic;
-    using BRAVEBEX.Enterprise.Server.ProtocolInterface;
     using ITV2ProtocolLibrary.Exceptions;
     using ITV2ProtocolLibrary.Helper;
 
@@ -58,7 +57,7 @@ namespace ITV2ProtocolLibrary.Messages.V129
 
             // A missing key throws KeyNotFoundException and a non-int value throws
             // InvalidCastException, since the value is unboxed directly as int.
-            byte[] partition = Helper.Helper.VariableBytesFromNumericValue((int)parameters["Partition"]);
+            byte[] partition = Helper.VariableBytesFromNumericValue((int)parameters["Partition"]);
             // 14 is seven days times an hour byte and a minute byte; a one-byte partition gives 15
             // bytes of command data.
             int commandDataLength = partition.Length + 14;

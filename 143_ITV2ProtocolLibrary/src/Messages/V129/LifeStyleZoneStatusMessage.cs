@@ -49,7 +49,7 @@ namespace ITV2ProtocolLibrary.Messages.V129
                     { Itv2ProtocolResponseKeyConstants.ZoneNumber, zoneNumber },
                     { Itv2ProtocolResponseKeyConstants.Status, zoneStatus.ToString() },
                 };
-                Helper.Helper.AddResetKeyIfPanelResets(protocolLayerContext, ref response);
+                Helper.AddResetKeyIfPanelResets(protocolLayerContext, ref response);
                 LogHelper.PrintParseValues(this.GetType().Name, response);
 
                 return response;

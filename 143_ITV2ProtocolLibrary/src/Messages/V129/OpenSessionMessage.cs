@@ -4,7 +4,6 @@ namespace ITV2ProtocolLibrary.Messages.V129
     using System.Collections.Generic;
     using System.Globalization;
     using ITV2ProtocolLibrary.Exceptions;
-    using BRAVEBEX.Enterprise.Server.ProtocolInterface;
     using ITV2ProtocolLibrary.Helper;
 
     /// <summary>
@@ -136,7 +135,7 @@ namespace ITV2ProtocolLibrary.Messages.V129
                     {Itv2ProtocolResponseKeyConstants.RxBuffer, rxBufferSize},
                     {"EncryptionType", encryptionFlag}
                 };
-                Helper.Helper.AddResetKeyIfPanelResets(protocolLayerContext, ref response);
+                Helper.AddResetKeyIfPanelResets(protocolLayerContext, ref response);
 
                 Itv2ProtocolLayerContext layerConext = protocolLayerContext as Itv2ProtocolLayerContext;
 

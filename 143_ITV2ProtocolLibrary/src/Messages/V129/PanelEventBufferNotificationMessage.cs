@@ -36,7 +36,7 @@ namespace ITV2ProtocolLibrary.Messages.V129
 
                 int index = 0;
                 // Reads the variable-length partition and moves index past it.
-                int partition = Helper.Helper.GetFirstVariableBytesAsIntFromByteArray(responseData, ref index);
+                int partition = Helper.GetFirstVariableBytesAsIntFromByteArray(responseData, ref index);
                 int indexOfEventCode = index;
 
                 // The byte just after the event code's length byte is taken as the category.
@@ -46,7 +46,7 @@ namespace ITV2ProtocolLibrary.Messages.V129
                 var panelEventCategory = Enum.Parse(typeof(EventsCategoryEnum), category.ToString("X"));
 
                 // Continues from the same index, so the event code is read after the partition.
-                int eventCode = Helper.Helper.GetFirstVariableBytesAsIntFromByteArray(responseData, ref index);
+                int eventCode = Helper.GetFirstVariableBytesAsIntFromByteArray(responseData, ref index);
 
                 Dictionary<string, object> response = new Dictionary<string, object>
                 {
@@ -54,7 +54,7 @@ namespace ITV2ProtocolLibrary.Messages.V129
                     { Itv2ProtocolResponseKeyConstants.EventCode, eventCode },
                     { Itv2ProtocolResponseKeyConstants.Category, panelEventCategory }
                 };
-                Helper.Helper.AddResetKeyIfPanelResets(protocolLayerContext, ref response);
+                Helper.AddResetKeyIfPanelResets(protocolLayerContext, ref response);
 
                 LogHelper.PrintParseValues(this.GetType().Name, response);
 

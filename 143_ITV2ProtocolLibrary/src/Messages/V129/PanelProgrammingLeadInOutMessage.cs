@@ -84,7 +84,7 @@ namespace ITV2ProtocolLibrary.Messages.V129
                     { Itv2ProtocolResponseKeyConstants.Mode, mode },
                     { Itv2ProtocolResponseKeyConstants.TimeStamp, timeStamp }
                 };
-                Helper.Helper.AddResetKeyIfPanelResets(protocolLayerContext, ref response);
+                Helper.AddResetKeyIfPanelResets(protocolLayerContext, ref response);
 
                 LogHelper.PrintParseValues(this.GetType().Name, response);
 

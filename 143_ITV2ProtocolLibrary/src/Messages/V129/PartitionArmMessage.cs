@@ -84,7 +84,7 @@ namespace ITV2ProtocolLibrary.Messages.V129
             }
 
             // Set partition
-            byte[] partitionBytes = Helper.Helper.VariableBytesFromNumericValue(partition);
+            byte[] partitionBytes = Helper.VariableBytesFromNumericValue(partition);
             cmdDataLen += partitionBytes.Length;
 
             // Set Arm Mode

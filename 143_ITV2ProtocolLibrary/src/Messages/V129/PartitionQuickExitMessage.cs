@@ -70,7 +70,7 @@ namespace ITV2ProtocolLibrary.Messages.V129
             }
             
             // Partition number
-            this.CommandData = Helper.Helper.VariableBytesFromNumericValue(Convert.ToInt32(parameters[ITV2ProtocolRequestKeyConstants.PartitionNumber]));
+            this.CommandData = Helper.VariableBytesFromNumericValue(Convert.ToInt32(parameters[ITV2ProtocolRequestKeyConstants.PartitionNumber]));
             
         }
         #endregion

@@ -102,7 +102,7 @@ namespace ITV2ProtocolLibrary.Messages.V129
                 {
                     { "PartitionStatus", partitionWisePartitionStatus }
                 };
-                Helper.Helper.AddResetKeyIfPanelResets(protocolLayerContext, ref response);
+                Helper.AddResetKeyIfPanelResets(protocolLayerContext, ref response);
 
                 LogHelper.PrintParseValues(this.GetType().Name, response);
 

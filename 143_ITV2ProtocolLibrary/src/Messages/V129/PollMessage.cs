@@ -1,7 +1,6 @@
 namespace ITV2ProtocolLibrary.Messages.V129
 {
     using System.Collections.Generic;
-    using BRAVEBEX.Enterprise.Server.ProtocolInterface;
 
     /// <summary>
     /// Class containing implementation of PollMessage

@@ -2,7 +2,6 @@ namespace ITV2ProtocolLibrary.Messages.V129
 {
     using System.Collections.Generic;
     using System.Text;
-    using BRAVEBEX.Enterprise.Server.ProtocolInterface;
     using ITV2ProtocolLibrary.Helper;
 
     /// <summary>
@@ -124,7 +123,7 @@ namespace ITV2ProtocolLibrary.Messages.V129
                     (protocolLayerContext as Itv2ProtocolLayerContext).RemoteInitEncryptionKey = rm;
 
                     // The MAC text comes from the length-prefixed field at the start of the data.
-                    string macAddress = Helper.Helper.PrintByteArrayAsString(data_to_parse, 1, data_to_parse[0]);
+                    string macAddress = Helper.PrintByteArrayAsString(data_to_parse, 1, data_to_parse[0]);
 
                     Dictionary<string, object> response1 = new Dictionary<string, object>
                     {
@@ -134,7 +133,7 @@ namespace ITV2ProtocolLibrary.Messages.V129
                         { Itv2ProtocolResponseKeyConstants.PostDecruptionReceivedData, (byte[])strDecrypt },
                         { Itv2ProtocolResponseKeyConstants.KeyUsedTODecrypt, globalEncryptionKey.Key }
                     };
-                    Helper.Helper.AddResetKeyIfPanelResets(protocolLayerContext, ref response1);
+                    Helper.AddResetKeyIfPanelResets(protocolLayerContext, ref response1);
 
                     // Key material and decrypted data are removed from the copy that is logged,
                     // while the caller still receives them.
@@ -156,13 +155,13 @@ namespace ITV2ProtocolLibrary.Messages.V129
                         return null;
                     }
 
-                    string macAddress = Helper.Helper.PrintByteArrayAsString(data_to_parse, 1, data_to_parse[0]);
+                    string macAddress = Helper.PrintByteArrayAsString(data_to_parse, 1, data_to_parse[0]);
 
                     Dictionary<string, object> response = new Dictionary<string, object>
                     {
                         { Itv2ProtocolResponseKeyConstants.DeviceMacAddress, macAddress }
                     };
-                    Helper.Helper.AddResetKeyIfPanelResets(protocolLayerContext, ref response);
+                    Helper.AddResetKeyIfPanelResets(protocolLayerContext, ref response);
 
                     LogHelper.PrintParseValues(this.GetType().Name, response);
 

@@ -4,8 +4,7 @@ namespace ITV2ProtocolLibrary.Messages.V129
     using System.Collections.Generic;
     using ITV2ProtocolLibrary.Helper;
     using ITV2ProtocolLibrary.Messages.CommonCodeHelpers;
-    using ITV2ProtocolLibrary.KeyConstants;
-    using BRAVEBEX.Enterprise.Server.ProtocolInterface;
+    using static ITV2ProtocolLibrary.KeyConstants;
 
     /// <summary>
     /// Class containing implementation of section read message

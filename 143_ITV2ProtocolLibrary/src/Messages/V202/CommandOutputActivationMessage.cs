@@ -72,7 +72,7 @@ namespace ITV2ProtocolLibrary.Messages.V202
             // PartitionBitMask must be a byte array; another type makes this cast throw.
             byte[] partitionBitMask = (byte[])_parameter["PartitionBitMask"];
 
-            byte[] outputNumberArray = Helper.Helper.VariableBytesFromNumericValue(outputNumber);
+            byte[] outputNumberArray = Helper.VariableBytesFromNumericValue(outputNumber);
 
             // The mask length prefix lets the receiver know how many mask bytes follow before the
             // output number.
@@ -131,7 +131,7 @@ namespace ITV2ProtocolLibrary.Messages.V202
                 int outPutNumber = 0;
                 if (messageData.Length >= intindex)
                 {
-                    outPutNumber = Helper.Helper.GetFirstVariableBytesAsIntFromByteArray(messageData, ref intindex);
+                    outPutNumber = Helper.GetFirstVariableBytesAsIntFromByteArray(messageData, ref intindex);
                 }
 
                 // Status is always read from the last byte of the message rather than from the
@@ -145,7 +145,7 @@ namespace ITV2ProtocolLibrary.Messages.V202
                     { "Status", status },
                 };
 
-                Helper.Helper.AddResetKeyIfPanelResets(protocolLayerContext, ref result);
+                Helper.AddResetKeyIfPanelResets(protocolLayerContext, ref result);
 
                 LogHelper.PrintParseValues(GetType().Name, result);
 

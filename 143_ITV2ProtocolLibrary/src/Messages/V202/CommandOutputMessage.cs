@@ -72,9 +72,9 @@ namespace ITV2ProtocolLibrary.Messages.V202
 
                 byte activationType = Convert.ToByte(dictionary["ActivationType"]);
 
-                byte[] bPartitionNumber = Helper.Helper.VariableBytesFromNumericValue(partitionNumber);
+                byte[] bPartitionNumber = Helper.VariableBytesFromNumericValue(partitionNumber);
 
-                byte[] bOutputNumber = Helper.Helper.VariableBytesFromNumericValue(outputNumber);
+                byte[] bOutputNumber = Helper.VariableBytesFromNumericValue(outputNumber);
 
                 // The access code is optional; when absent the payload ends after the activation
                 // type byte.
@@ -126,9 +126,9 @@ namespace ITV2ProtocolLibrary.Messages.V202
                 }
 
                 int index = 0;
-                int partitionNumber = Helper.Helper.GetFirstVariableBytesAsIntFromByteArray(messageData, ref index);
+                int partitionNumber = Helper.GetFirstVariableBytesAsIntFromByteArray(messageData, ref index);
 
-                int outputNumber = Helper.Helper.GetFirstVariableBytesAsIntFromByteArray(messageData, ref index);
+                int outputNumber = Helper.GetFirstVariableBytesAsIntFromByteArray(messageData, ref index);
 
                 var status = (ActivationType)messageData[index];
 
@@ -139,7 +139,7 @@ namespace ITV2ProtocolLibrary.Messages.V202
                                 { "ActivationType", status },
                               };
 
-                Helper.Helper.AddResetKeyIfPanelResets(protocolLayerContext, ref result);
+                Helper.AddResetKeyIfPanelResets(protocolLayerContext, ref result);
                 LogHelper.PrintParseValues(GetType().Name, result);
 
                 return result;

@@ -78,7 +78,7 @@ namespace ITV2ProtocolLibrary.Messages.V202
                     // A length byte of 2 copies three bytes: the count plus two value bytes.
                     Array.Copy(messageData, index, moduleTypeArray, 0, arraySize + 1);
                     var output = 0;
-                    int moduleType = Helper.Helper.ConvertVariableBytesToInt(moduleTypeArray, out output);
+                    int moduleType = Helper.ConvertVariableBytesToInt(moduleTypeArray, out output);
 
                     index = index + arraySize + 1;
 
@@ -94,7 +94,7 @@ namespace ITV2ProtocolLibrary.Messages.V202
 
                         Array.Copy(messageData, index, troubleTypeByteArray, 0, troubleTypeBytesLength + 1);
                         var output1 = 0;
-                        int troubletype = Helper.Helper.ConvertVariableBytesToInt(troubleTypeByteArray, out output1);
+                        int troubletype = Helper.ConvertVariableBytesToInt(troubleTypeByteArray, out output1);
 
                         index = index + troubleTypeBytesLength + 1;
 
@@ -107,7 +107,7 @@ namespace ITV2ProtocolLibrary.Messages.V202
                 }
 
                 result.Add("Data", moduleTypes);
-                Helper.Helper.AddResetKeyIfPanelResets(protocolLayerContext, ref result);
+                Helper.AddResetKeyIfPanelResets(protocolLayerContext, ref result);
                 LogHelper.PrintParseValues(GetType().Name, result);
                 return result;
             }

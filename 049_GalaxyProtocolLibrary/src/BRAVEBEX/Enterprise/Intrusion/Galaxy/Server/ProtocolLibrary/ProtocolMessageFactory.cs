@@ -1,5 +1,6 @@
-using BRAVEBEX.Enterprise.Server.ProtocolInterface;
+using ProtocolInterface;
 using GalaxyProtocolLibrary;
+using GalaxyProtocolLibrary.RemoteProgrammingCommands;
 
 namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ProtocolLibrary
 {

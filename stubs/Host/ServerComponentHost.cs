@@ -1,0 +1,134 @@
+// Stand-in for the LanneDex CrossFire server's component host: creates a server component by type
+// name the way the host does (factory CreateServerComponent), calls Connect, then Heartbeat every
+// interval, and Shutdown at the end, against the in-memory data service (seeded from a small file).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using LanneDex.CrossFire.Common.ClientInterfaceLayer;
+using LanneDex.CrossFire.Common.Core;
+using LanneDex.CrossFire.Common.DataServiceLayer;
+
+namespace Host
+{
+    public class ServerComponentHost : IDisposable
+    {
+        private Timer heartbeatTimer;
+        private int beating;
+
+        /// <summary>The running component.</summary>
+        public ServerComponent Component { get; private set; }
+
+        /// <summary>Number of Heartbeat calls made, and how many returned false.</summary>
+        public int Heartbeats { get; private set; }
+        public int FailedHeartbeats { get; private set; }
+
+        /// <summary>Finds a type by full name in the loaded assemblies (and those beside the host).</summary>
+        public static Type FindType(string typeName)
+        {
+            Type t = Type.GetType(typeName, false);
+            if (t != null) return t;
+            foreach (var a in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                t = a.GetType(typeName, false);
+                if (t != null) return t;
+            }
+            return null;
+        }
+
+        /// <summary>Creates the class by name; when it is a factory (has CreateServerComponent), the
+        /// component it creates is the one run.</summary>
+        public static ServerComponent CreateServerComponent(string typeName)
+        {
+            Type t = FindType(typeName);
+            if (t == null) throw new TypeLoadException("Type not found: " + typeName);
+            object o = Activator.CreateInstance(t);
+            MethodInfo factory = t.GetMethod("CreateServerComponent", Type.EmptyTypes);
+            if (factory != null && typeof(ServerComponent).IsAssignableFrom(factory.ReturnType))
+                return (ServerComponent)factory.Invoke(o, null);
+            return (ServerComponent)o;
+        }
+
+        /// <summary>Creates the component, calls Connect and starts the periodic Heartbeat.</summary>
+        public ServerComponent Start(string typeName, TimeSpan heartbeatInterval)
+        {
+            return Start(CreateServerComponent(typeName), heartbeatInterval);
+        }
+
+        public ServerComponent Start(ServerComponent component, TimeSpan heartbeatInterval)
+        {
+            Component = component;
+            Component.Connect();
+            heartbeatTimer = new Timer(_ => Beat(), null, heartbeatInterval, heartbeatInterval);
+            return Component;
+        }
+
+        private void Beat()
+        {
+            if (Interlocked.Exchange(ref beating, 1) == 1) return;
+            try
+            {
+                bool ok;
+                try { ok = Component.Heartbeat(); }
+                catch (Exception e) { Console.Error.WriteLine("Heartbeat: " + e.Message); ok = false; }
+                Heartbeats++;
+                if (!ok) FailedHeartbeats++;
+            }
+            finally { Interlocked.Exchange(ref beating, 0); }
+        }
+
+        /// <summary>Stops the heartbeat and calls Shutdown.</summary>
+        public void Shutdown()
+        {
+            if (heartbeatTimer != null) { heartbeatTimer.Dispose(); heartbeatTimer = null; }
+            while (Interlocked.CompareExchange(ref beating, 1, 0) == 1) Thread.Sleep(5);
+            if (Component != null) { Component.Shutdown(); Component = null; }
+            Interlocked.Exchange(ref beating, 0);
+        }
+
+        public void Dispose() { Shutdown(); }
+
+        /// <summary>Saves objects into the in-memory data service, one a line:
+        /// "Type.Full.Name Prop=Value Prop=Value" (values without spaces; '#' starts a comment).
+        /// A value is converted to the property's type (enums by name or number). Returns the objects.</summary>
+        public static List<DataServiceObject> Seed(TextReader reader)
+        {
+            var saved = new List<DataServiceObject>();
+            string line;
+            while ((line = reader.ReadLine()) != null)
+            {
+                line = line.Trim();
+                if (line.Length == 0 || line.StartsWith("#", StringComparison.Ordinal)) continue;
+                string[] parts = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+                Type t = FindType(parts[0]);
+                if (t == null) throw new TypeLoadException("Type not found: " + parts[0]);
+                var dso = (DataServiceObject)ClientServerConnection.Instance.CreateObject(t);
+                foreach (string assignment in parts.Skip(1))
+                {
+                    int eq = assignment.IndexOf('=');
+                    string name = assignment.Substring(0, eq), text = assignment.Substring(eq + 1);
+                    PropertyInfo p = t.GetProperty(name, BindingFlags.Public | BindingFlags.Instance);
+                    if (p != null && p.CanWrite && p.GetIndexParameters().Length == 0)
+                        p.SetValue(dso, Convert(text, p.PropertyType), null);
+                    else
+                        dso[name] = text;
+                }
+                ClientServerConnection.Instance.PersistObject(dso);
+                saved.Add(dso);
+            }
+            return saved;
+        }
+
+        private static object Convert(string text, Type type)
+        {
+            Type u = Nullable.GetUnderlyingType(type) ?? type;
+            if (u == typeof(string)) return text;
+            if (u.IsEnum) return Enum.Parse(u, text, true);
+            if (u == typeof(Guid)) return Guid.Parse(text);
+            return System.Convert.ChangeType(text, u, CultureInfo.InvariantCulture);
+        }
+    }
+}

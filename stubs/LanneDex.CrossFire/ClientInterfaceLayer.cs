@@ -1,0 +1,387 @@
+// Stand-in for the LanneDex CrossFire server's client interface layer
+// (LanneDex.CrossFire.Common.ClientInterfaceLayer): the connection to the data service, kept here in
+// memory (objects by type and id; simple "Prop = ?" where-clauses joined by AND), client callbacks
+// delivered in-process, named services (ServiceRequest), and the client interface engine's Notify.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using LanneDex.CrossFire.Common.Core;
+using LanneDex.CrossFire.Common.DataServiceLayer;
+
+namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
+{
+    /// <summary>The host service that sends notifications to clients.</summary>
+    public interface IClientInterfaceEngine
+    {
+        void Notify(object sender, EventArgs args, bool immediate);
+    }
+
+    /// <summary>How a journal message is stored and delivered.</summary>
+    public enum NotificationType
+    {
+        None = 0,
+        Unknown,
+        DatabaseAndLog,
+        DatabaseStorageOnly,
+        LogStorageOnly,
+        Journal,
+        JournalMessage,
+        JournalMessageRequeue,
+        PersistJournalMessage,
+        NotPersistJournalMessage,
+        LanneDexEventMessage,
+        LogItemArrived,
+        NonPersistent,
+        Persistent,
+        PersistentAlarm,
+        Persistentmessage,
+        PersistentmessagebuthidefromSecurityCentreMessageflow,
+        Report,
+        WriteBackOnly,
+    }
+
+    /// <summary>Types the host's serializer must know to carry notifications.</summary>
+    public static class ServiceKnownTypesProvider
+    {
+        private static readonly List<Type> known = new List<Type>();
+        public static void AddServiceKnownTypes(Type[] types)
+        {
+            lock (known) foreach (var t in types) if (!known.Contains(t)) known.Add(t);
+        }
+        public static Type[] KnownTypes { get { lock (known) return known.ToArray(); } }
+    }
+
+    internal enum StoreChangeKind { Created, Changed, Deleted }
+
+    internal class StoreChangeEventArgs : EventArgs
+    {
+        public StoreChangeKind Kind;
+        public Type Type;
+        public int ObjectID;
+        public Dictionary<string, object> Values;
+        public EventArgs EventArgs;
+    }
+
+    /// <summary>The in-process client interface engine: Notify delivers to the registered client
+    /// callbacks and keeps what it was sent.</summary>
+    public class ClientInterfaceEngine : IClientInterfaceEngine
+    {
+        private readonly List<KeyValuePair<object, EventArgs>> sent = new List<KeyValuePair<object, EventArgs>>();
+        public void Notify(object sender, EventArgs args, bool immediate)
+        {
+            lock (sent) sent.Add(new KeyValuePair<object, EventArgs>(sender, args));
+            ClientServerConnection.Instance.Deliver(sender, args, null);
+        }
+        /// <summary>Notifications sent so far (sender, args), oldest first.</summary>
+        public KeyValuePair<object, EventArgs>[] Sent { get { lock (sent) return sent.ToArray(); } }
+    }
+
+    /// <summary>The server components' connection to the data service.</summary>
+    public class ClientServerConnection
+    {
+        private static ClientServerConnection instance = new ClientServerConnection();
+        public static ClientServerConnection Instance { get { return instance; } }
+
+        /// <summary>Starts again with an empty store, no callbacks and a fresh client interface engine.</summary>
+        public static void Reset() { instance = new ClientServerConnection(); }
+
+        private readonly object sync = new object();
+        private readonly Dictionary<Type, SortedDictionary<int, Dictionary<string, object>>> store = new Dictionary<Type, SortedDictionary<int, Dictionary<string, object>>>();
+        private readonly List<Callback> callbacks = new List<Callback>();
+        private readonly Dictionary<string, object> services = new Dictionary<string, object>();
+        private int nextId = 1;
+
+        internal event EventHandler<StoreChangeEventArgs> StoreChanged;
+
+        private class Callback
+        {
+            public Type ArgsType;
+            public string[] TypeNames;
+            public EventHandler Handler;
+            public NotificationReturn Return;
+            public List<string[]> Properties;
+        }
+
+        public ClientServerConnection()
+        {
+            Engine = new ClientInterfaceEngine();
+            RegisterService(typeof(IClientInterfaceEngine).FullName, Engine);
+        }
+
+        /// <summary>The in-process engine behind the IClientInterfaceEngine service.</summary>
+        public ClientInterfaceEngine Engine { get; private set; }
+
+        /// <summary>Makes an object answer ServiceRequest calls for the service name.</summary>
+        public void RegisterService(string serviceTypeName, object service)
+        {
+            lock (sync) services[serviceTypeName] = service;
+        }
+
+        #region objects
+
+        /// <summary>A new, unsaved object of the type.</summary>
+        public object CreateObject(Type type)
+        {
+            var o = Activator.CreateInstance(type, true);
+            var dso = o as DataServiceObject;
+            if (dso != null) dso.State = ObjectState.Added;
+            return o;
+        }
+
+        /// <summary>Validates and saves the object and its Container, giving new ones an id and GUID.</summary>
+        public object PersistObject(DataServiceObject dso, object currentOperator = null)
+        {
+            dso.RunValidate(currentOperator as IDataServiceObject);
+            StoreChangeEventArgs change;
+            lock (sync)
+            {
+                var table = Table(dso.GetType());
+                bool isNew = dso.ObjectID <= 0 || !table.ContainsKey(dso.ObjectID);
+                if (isNew)
+                {
+                    if (dso.ObjectID <= 0) dso.Values["ObjectID"] = nextId++;
+                    else nextId = Math.Max(nextId, dso.ObjectID + 1);
+                    if (dso.GUID == Guid.Empty) dso.GUID = Guid.NewGuid();
+                    table[dso.ObjectID] = new Dictionary<string, object>(dso.Values);
+                    change = new StoreChangeEventArgs { Kind = StoreChangeKind.Created, EventArgs = new ObjectCreatedEventArgs(dso.GetType(), dso.GUID, dso.Name) };
+                }
+                else
+                {
+                    var old = table[dso.ObjectID];
+                    var changed = dso.Values.Where(kv => !old.ContainsKey(kv.Key) || !Equals(old[kv.Key], kv.Value))
+                        .Select(kv => new Core.PropertyChangedEventArgs(kv.Key, old.ContainsKey(kv.Key) ? old[kv.Key] : null, kv.Value)).ToArray();
+                    table[dso.ObjectID] = new Dictionary<string, object>(dso.Values);
+                    change = new StoreChangeEventArgs { Kind = StoreChangeKind.Changed, EventArgs = new ObjectChangedEventArgs(changed) };
+                }
+                change.Type = dso.GetType();
+                change.ObjectID = dso.ObjectID;
+                change.Values = new Dictionary<string, object>(dso.Values);
+            }
+            dso.State = ObjectState.Existing;
+            foreach (DataServiceObject child in dso.Container.ToList())
+            {
+                child.Aggregate = dso;
+                PersistObject(child, currentOperator);
+            }
+            Raise(change);
+            return dso;
+        }
+
+        /// <summary>The object with this key (loaded with its aggregates), or null.</summary>
+        public object FindObject(ObjectKey key)
+        {
+            Dictionary<string, object> row;
+            lock (sync)
+            {
+                if (key == null || key.ClassType == null || !Table(key.ClassType).TryGetValue(key.ObjectID, out row)) return null;
+                row = new Dictionary<string, object>(row);
+            }
+            return Materialize(key.ClassType, row, true);
+        }
+
+        /// <summary>Objects of the type (or derived) matching the where-clause ("A = ? AND B = ?"; null = all).</summary>
+        public object FindCollection(Type type, string whereClause, object[] arguments)
+        {
+            return FindCollection(new CollectionCriteria(type.FullName, whereClause, arguments));
+        }
+
+        public object FindCollection(CollectionCriteria criteria)
+        {
+            var coll = new DataServiceCollection();
+            coll.Pending = Select(criteria).Select(r => (Func<DataServiceObject>)(() => Materialize(r.Key, r.Value, coll.LoadContainerOnEnumeration))).ToList();
+            return coll;
+        }
+
+        /// <summary>Light copies of the matching objects, able to follow changes (LiveData).</summary>
+        public object FindObservableCollection(CollectionCriteria criteria, bool flag, CultureInfo culture = null)
+        {
+            return new ObservableDSOCollection(criteria, Select(criteria).Select(r => new CoreDSO(Materialize(r.Key, r.Value, false))).ToList());
+        }
+
+        /// <summary>Sets the named properties (through the object's own property when it has one) and
+        /// notifies the ObjectChanged callbacks. Names and values go pairwise.</summary>
+        public void UpdateObject(ObjectKey key, string[] propertyNames, object[] values)
+        {
+            if (propertyNames == null || values == null || propertyNames.Length != values.Length)
+                throw new ArgumentException("propertyNames and values must pair up");
+            Dictionary<string, object> row;
+            lock (sync)
+            {
+                if (!Table(key.ClassType).TryGetValue(key.ObjectID, out row)) throw new InvalidOperationException("No object " + key);
+            }
+            var dso = Materialize(key.ClassType, new Dictionary<string, object>(row), false);
+            for (int i = 0; i < propertyNames.Length; i++)
+            {
+                PropertyInfo p = dso.GetType().GetProperty(propertyNames[i], BindingFlags.Public | BindingFlags.Instance);
+                if (p == null || !p.CanWrite || p.GetIndexParameters().Length > 0)
+                    throw new ArgumentException("No property " + propertyNames[i] + " on " + dso.GetType().FullName);
+                p.SetValue(dso, values[i], null);
+            }
+            var changed = propertyNames.Select((n, i) => new Core.PropertyChangedEventArgs(n, null, values[i])).ToArray();
+            lock (sync) Table(key.ClassType)[key.ObjectID] = new Dictionary<string, object>(dso.Values);
+            Raise(new StoreChangeEventArgs { Kind = StoreChangeKind.Changed, Type = key.ClassType, ObjectID = key.ObjectID, Values = new Dictionary<string, object>(dso.Values), EventArgs = new ObjectChangedEventArgs(changed) });
+        }
+
+        /// <summary>Deletes the object through its own Delete.</summary>
+        public void DeleteObject(ObjectKey key)
+        {
+            var dso = FindObject(key) as DataServiceObject;
+            if (dso != null) dso.RunDelete();
+        }
+
+        internal void RemoveStored(DataServiceObject dso)
+        {
+            Dictionary<string, object> row;
+            lock (sync)
+            {
+                var table = Table(dso.GetType());
+                if (!table.TryGetValue(dso.ObjectID, out row)) return;
+                table.Remove(dso.ObjectID);
+            }
+            dso.State = ObjectState.Deleted;
+            Raise(new StoreChangeEventArgs { Kind = StoreChangeKind.Deleted, Type = dso.GetType(), ObjectID = dso.ObjectID, Values = row, EventArgs = new ObjectDeletedEventArgs(dso.ObjectKey) });
+        }
+
+        #endregion
+
+        #region callbacks and services
+
+        /// <summary>Calls the handler when args of that type are raised for an object of one of the
+        /// named types (or a type derived from one); for object changes, only when one of the listed
+        /// properties changed.</summary>
+        public void RegisterTypeClientCallback(Type eventArgsType, string[] typeFullNames, EventHandler callback, NotificationReturn notificationReturn, List<string[]> clientNotificationProperties)
+        {
+            lock (sync) callbacks.Add(new Callback { ArgsType = eventArgsType, TypeNames = typeFullNames, Handler = callback, Return = notificationReturn, Properties = clientNotificationProperties });
+        }
+
+        /// <summary>Calls a method of a named service with the arguments.</summary>
+        public object ServiceRequest(string serviceTypeName, string methodName, params object[] arguments)
+        {
+            object service;
+            lock (sync)
+            {
+                if (!services.TryGetValue(serviceTypeName, out service)) throw new InvalidOperationException("No service " + serviceTypeName);
+            }
+            int n = arguments == null ? 0 : arguments.Length;
+            MethodInfo m = service.GetType().GetMethods().FirstOrDefault(x => x.Name == methodName && x.GetParameters().Length == n);
+            if (m == null) throw new MissingMethodException(serviceTypeName, methodName);
+            try { return m.Invoke(service, arguments); }
+            catch (TargetInvocationException e) { throw e.InnerException; }
+        }
+
+        internal void Deliver(object sender, EventArgs args, Func<object> objectParent)
+        {
+            if (sender == null || args == null) return;
+            Type senderType = sender is CoreDSO ? ((CoreDSO)sender).ObjectType : sender.GetType();
+            List<Callback> targets;
+            lock (sync)
+            {
+                targets = callbacks.Where(c => c.ArgsType.IsInstanceOfType(args) && c.TypeNames != null && TypeChain(senderType).Any(t => c.TypeNames.Contains(t.FullName))).ToList();
+            }
+            foreach (var c in targets)
+            {
+                var changedArgs = args as ObjectChangedEventArgs;
+                if (changedArgs != null && c.Properties != null && c.Properties.Count > 0)
+                {
+                    var wanted = c.Properties.SelectMany(p => p).ToList();
+                    if (!changedArgs.ChangedProperties.Any(p => wanted.Contains(p.Property))) continue;
+                }
+                object s = c.Return == NotificationReturn.ReturnObjectParent && objectParent != null ? objectParent() : sender;
+                c.Handler(s, args);
+            }
+        }
+
+        private void Raise(StoreChangeEventArgs e)
+        {
+            var h = StoreChanged;
+            if (h != null) h(this, e);
+            var values = e.Values;
+            var type = e.Type;
+            var copy = new CoreDSO(Materialize(type, values, false));
+            Deliver(copy, e.EventArgs, () => Materialize(type, values, false));
+        }
+
+        #endregion
+
+        #region store helpers
+
+        private SortedDictionary<int, Dictionary<string, object>> Table(Type type)
+        {
+            SortedDictionary<int, Dictionary<string, object>> t;
+            if (!store.TryGetValue(type, out t)) store[type] = t = new SortedDictionary<int, Dictionary<string, object>>();
+            return t;
+        }
+
+        private List<KeyValuePair<Type, Dictionary<string, object>>> Select(CollectionCriteria criteria)
+        {
+            var result = new List<KeyValuePair<Type, Dictionary<string, object>>>();
+            lock (sync)
+            {
+                foreach (var table in store)
+                    foreach (var row in table.Value.Values)
+                        if (Matches(table.Key, row, criteria.TypeFullName, criteria.WhereClause, criteria.Arguments))
+                            result.Add(new KeyValuePair<Type, Dictionary<string, object>>(table.Key, new Dictionary<string, object>(row)));
+            }
+            if (criteria.PageSize > 0)
+                result = result.Skip(Math.Max(0, criteria.PageNumber - 1) * criteria.PageSize).Take(criteria.PageSize).ToList();
+            return result;
+        }
+
+        private static IEnumerable<Type> TypeChain(Type t)
+        {
+            for (; t != null; t = t.BaseType) yield return t;
+        }
+
+        internal static bool Matches(Type type, Dictionary<string, object> row, string typeFullName, string whereClause, object[] arguments)
+        {
+            if (typeFullName != null && !TypeChain(type).Any(t => t.FullName == typeFullName)) return false;
+            if (string.IsNullOrWhiteSpace(whereClause)) return true;
+            string[] terms = Regex.Split(whereClause.Trim(), @"\s+AND\s+", RegexOptions.IgnoreCase);
+            int arg = 0;
+            foreach (string term in terms)
+            {
+                Match m = Regex.Match(term.Trim().Trim('(', ')'), @"^\[?(\w+)\]?\s*=\s*\?$");
+                if (!m.Success) throw new NotSupportedException("The in-memory data service answers only 'Prop = ?' clauses: " + whereClause);
+                object want = arguments != null && arg < arguments.Length ? arguments[arg] : null;
+                arg++;
+                object have;
+                if (!row.TryGetValue(m.Groups[1].Value, out have))
+                {
+                    var k = row.Keys.FirstOrDefault(x => string.Equals(x.Trim(), m.Groups[1].Value, StringComparison.OrdinalIgnoreCase));
+                    have = k == null ? null : row[k];
+                }
+                if (!SameValue(have, want)) return false;
+            }
+            return true;
+        }
+
+        private static bool SameValue(object a, object b)
+        {
+            if (a == null || b == null) return a == null && b == null;
+            if (a.Equals(b)) return true;
+            if ((a is Enum || IsIntegral(a)) && (b is Enum || IsIntegral(b)))
+                return Convert.ToInt64(a, CultureInfo.InvariantCulture) == Convert.ToInt64(b, CultureInfo.InvariantCulture);
+            return string.Equals(Convert.ToString(a, CultureInfo.InvariantCulture), Convert.ToString(b, CultureInfo.InvariantCulture), StringComparison.OrdinalIgnoreCase);
+        }
+
+        private static bool IsIntegral(object o)
+        {
+            return o is int || o is long || o is short || o is byte || o is uint || o is ushort || o is sbyte || o is ulong;
+        }
+
+        /// <summary>A fresh object of the type holding a copy of the values, as loaded from storage.</summary>
+        internal static DataServiceObject Materialize(Type type, Dictionary<string, object> values, bool loadAggregates)
+        {
+            var dso = (DataServiceObject)Activator.CreateInstance(type, true);
+            dso.Values = new Dictionary<string, object>(values);
+            dso.State = ObjectState.Existing;
+            dso.RunInitialize(loadAggregates);
+            return dso;
+        }
+
+        #endregion
+    }
+}

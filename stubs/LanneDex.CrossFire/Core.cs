@@ -1,0 +1,233 @@
+// Stand-in for the LanneDex CrossFire server's Core library (LanneDex.CrossFire.Common.Core):
+// server-component base, object keys, notification contracts, event args, error log, type scan.
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+
+namespace LanneDex.CrossFire.Common.Core
+{
+    /// <summary>Host base of every server component: the host creates it, calls Connect once,
+    /// Heartbeat periodically (false = unhealthy) and Shutdown at the end.</summary>
+    public abstract class ServerComponent
+    {
+        public virtual void Connect() { }
+        public virtual bool Heartbeat() { return true; }
+        public virtual void Shutdown() { }
+    }
+
+    /// <summary>Identifies one persistent object: its class and id.</summary>
+    [Serializable]
+    public class ObjectKey
+    {
+        public ObjectKey() { }
+        public ObjectKey(Type classType, int objectID) { ClassType = classType; ObjectID = objectID; }
+        public Type ClassType { get; set; }
+        public int ObjectID { get; set; }
+        public Guid GUID { get; set; }
+        public override bool Equals(object obj)
+        {
+            var k = obj as ObjectKey;
+            return k != null && k.ClassType == ClassType && k.ObjectID == ObjectID;
+        }
+        public override int GetHashCode() { return ObjectID ^ (ClassType == null ? 0 : ClassType.GetHashCode()); }
+        public override string ToString() { return (ClassType == null ? "" : ClassType.FullName) + ":" + ObjectID; }
+    }
+
+    /// <summary>An object that can be the subject of a notification or a journal entry.</summary>
+    public interface INotifier
+    {
+        object OptimizedObject { get; }
+        ObjectKey ObjectKey { get; }
+    }
+
+    /// <summary>Event args that can be sent to web-service clients.</summary>
+    public interface IWSNotification
+    {
+        WSNotification ExtractWSNotification(INotifier sender, CultureInfo culture);
+    }
+
+    /// <summary>What a web-service client receives for one notification.</summary>
+    [Serializable]
+    public class WSNotification
+    {
+        public WSNotification(object sender, string eventArgsTypeName) { Sender = sender; EventArgsTypeName = eventArgsTypeName; }
+        public object Sender { get; private set; }
+        public string EventArgsTypeName { get; private set; }
+    }
+
+    /// <summary>How a client callback is handed the changed object.</summary>
+    public enum NotificationReturn
+    {
+        None,
+        ReturnObjectParent,
+    }
+
+    /// <summary>Where a data-service request is answered from.</summary>
+    public enum RemoteProxyOption
+    {
+        None,
+        Default,
+    }
+
+    /// <summary>One changed property in an ObjectChangedEventArgs.</summary>
+    [Serializable]
+    public class PropertyChangedEventArgs : EventArgs
+    {
+        public PropertyChangedEventArgs(string property, object oldValue, object newValue) { Property = property; OldValue = oldValue; NewValue = newValue; }
+        public string Property { get; private set; }
+        public object OldValue { get; private set; }
+        public object NewValue { get; private set; }
+    }
+
+    /// <summary>Sent to client callbacks when a persistent object changed.</summary>
+    [Serializable]
+    public class ObjectChangedEventArgs : EventArgs
+    {
+        public ObjectChangedEventArgs(PropertyChangedEventArgs[] changedProperties) { ChangedProperties = changedProperties; }
+        public PropertyChangedEventArgs[] ChangedProperties { get; private set; }
+    }
+
+    /// <summary>Sent when an object was created.</summary>
+    [Serializable]
+    public class ObjectCreatedEventArgs : EventArgs
+    {
+        public ObjectCreatedEventArgs(Type objectType, Guid guid, string name) { ObjectType = objectType; Guid = guid; Name = name; }
+        public Type ObjectType { get; private set; }
+        public Guid Guid { get; private set; }
+        public string Name { get; private set; }
+    }
+
+    /// <summary>Sent when an object was deleted.</summary>
+    [Serializable]
+    public class ObjectDeletedEventArgs : EventArgs
+    {
+        public ObjectDeletedEventArgs(ObjectKey key) { Key = key; }
+        public ObjectKey Key { get; private set; }
+    }
+
+    /// <summary>The host's event-log writer; here it keeps the entries in memory (and traces them).</summary>
+    public class ErrorLogger
+    {
+        private static readonly List<KeyValuePair<string, string>> entries = new List<KeyValuePair<string, string>>();
+        private readonly string source;
+        public ErrorLogger(string source) { this.source = source; }
+        public void WriteLogEntry(string message, EventLogEntryType type)
+        {
+            lock (entries) entries.Add(new KeyValuePair<string, string>(source, message));
+            Trace.WriteLine(source + " " + type + ": " + message);
+        }
+        /// <summary>Entries written so far (source, message), oldest first.</summary>
+        public static KeyValuePair<string, string>[] Entries { get { lock (entries) return entries.ToArray(); } }
+    }
+
+    /// <summary>Finds types across the assemblies loaded in the host process.</summary>
+    public class TypeManager
+    {
+        private static readonly TypeManager instance = new TypeManager();
+        public static TypeManager Instance { get { return instance; } }
+
+        /// <summary>Concrete public types with a parameterless constructor implementing the interface.</summary>
+        public Type[] FindTypesByInterface(Type interfaceType)
+        {
+            LoadBinFolder();
+            var found = new List<Type>();
+            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                Type[] types;
+                try { types = a.GetTypes(); }
+                catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
+                catch (Exception) { continue; }
+                foreach (Type t in types)
+                    if (t.IsClass && !t.IsAbstract && interfaceType.IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null)
+                        found.Add(t);
+            }
+            return found.ToArray();
+        }
+
+        /// <summary>The host scans the assemblies of its bin folder, loaded or not yet.</summary>
+        private static void LoadBinFolder()
+        {
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            if (string.IsNullOrEmpty(dir) || !System.IO.Directory.Exists(dir)) return;
+            var loaded = new HashSet<string>(AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetName().Name), StringComparer.OrdinalIgnoreCase);
+            foreach (string dll in System.IO.Directory.GetFiles(dir, "*.dll"))
+            {
+                string name = System.IO.Path.GetFileNameWithoutExtension(dll);
+                if (loaded.Contains(name)) continue;
+                try { Assembly.Load(AssemblyName.GetAssemblyName(dll)); }
+                catch (Exception) { }
+            }
+        }
+    }
+
+    /// <summary>Options of the NoAuditDetail attribute.</summary>
+    [Flags]
+    public enum NoAuditDetailAttributeOptions
+    {
+        None = 0,
+        AuditNone = 1,
+        GUIDLookup = 2,
+        LeaveOut = 4,
+        Both = 8,
+        NoCreation = 16,
+        NoEdit = 32,
+        AllowException = 64,
+        UseDecoration = 128,
+        Audit_POST_AddNew = 256,
+        Audit_POST_Update = 512,
+        ExcludeFromCreate = 1024,
+        ExcludeFromLogicalDelete = 2048,
+        ExcludeFromLogicalUndelete = 4096,
+        ExcludeFromModify = 8192,
+    }
+
+    /// <summary>Marks how a property is audited.</summary>
+    [AttributeUsage(AttributeTargets.All, AllowMultiple = true)]
+    public class NoAuditDetailAttribute : Attribute
+    {
+        public NoAuditDetailAttribute(NoAuditDetailAttributeOptions options) { Options = options; }
+        public NoAuditDetailAttributeOptions Options { get; private set; }
+    }
+}
+
+namespace LanneDex.CrossFire.Common.Core
+{
+    /// <summary>What the data service is asked for: a type, a where-clause with its arguments, a page.</summary>
+    public class CollectionCriteria
+    {
+        public CollectionCriteria() { }
+        public CollectionCriteria(string typeFullName, string whereClause, params object[] arguments)
+        {
+            TypeFullName = typeFullName; WhereClause = whereClause; Arguments = arguments;
+        }
+        public string TypeFullName { get; set; }
+        public string WhereClause { get; set; }
+        public object[] Arguments { get; set; }
+        public RemoteProxyOption RemoteProxyOption { get; set; }
+        public int PageNumber { get; set; }
+        public int PageSize { get; set; }
+    }
+}
+
+namespace LanneDex.CrossFire.Common.Core
+{
+    /// <summary>An object shown under a hardware folder in the tree.</summary>
+    public interface IHardwareObject
+    {
+        int ParentObjectID { get; set; }
+        Type ParentObjectType { get; set; }
+    }
+}
+
+namespace LanneDex.CrossFire.Common.Core
+{
+    /// <summary>What a server request (e.g. a journal send) reports; Exception is set on failure.</summary>
+    [Serializable]
+    public class ServerResult
+    {
+        public Exception Exception { get; set; }
+    }
+}

@@ -1,0 +1,362 @@
+// Stand-in for the LanneDex CrossFire server's data service object model
+// (LanneDex.CrossFire.Common.DataServiceLayer): persistent objects keep their values in a property
+// bag, collections and the light CoreDSO copies used by caches and callbacks, persistence attributes.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Runtime.Serialization;
+using LanneDex.CrossFire.Common.ClientInterfaceLayer;
+using LanneDex.CrossFire.Common.Core;
+
+namespace LanneDex.CrossFire.Common.DataServiceLayer
+{
+    /// <summary>Life state of a persistent object.</summary>
+    public enum ObjectState
+    {
+        Added,
+        Existing,
+        Modified,
+        Deleted,
+    }
+
+    /// <summary>Communication state of a device.</summary>
+    public enum CommunicationStateEnum
+    {
+        Unknown = 0,
+        Online = 1,
+        Offline = 2,
+        Off = 3,
+    }
+
+    /// <summary>A persistent object as the data service hands it around.</summary>
+    public interface IDataServiceObject : INotifier
+    {
+        object this[string propertyName] { get; set; }
+        int ObjectID { get; }
+        Guid GUID { get; set; }
+        string Name { get; set; }
+    }
+
+    /// <summary>Base of every persistent object: values live in a property bag keyed by column name.</summary>
+    [DataContract]
+    [Serializable]
+    public class DataServiceObject : IDataServiceObject
+    {
+        private Dictionary<string, object> values = new Dictionary<string, object>();
+        private DataServiceCollection container;
+
+        public DataServiceObject() { State = ObjectState.Added; }
+
+        /// <summary>The stored value of a column, or null when none is stored.</summary>
+        public virtual object this[string propertyName]
+        {
+            get { object v; return values.TryGetValue(propertyName, out v) ? v : null; }
+            set { values[propertyName] = value; }
+        }
+
+        internal Dictionary<string, object> Values { get { return values; } set { values = value; } }
+
+        public virtual int ObjectID
+        {
+            get { object v = this["ObjectID"]; return v == null ? 0 : (int)v; }
+            set { this["ObjectID"] = value; }
+        }
+        public virtual Guid GUID
+        {
+            get { object v = this["GUID"]; return v == null ? Guid.Empty : (Guid)v; }
+            set { this["GUID"] = value; }
+        }
+        public virtual string Name
+        {
+            get { return this["Name"] as string; }
+            set { this["Name"] = value; }
+        }
+        public virtual string Description
+        {
+            get { return this["Description"] as string; }
+            set { this["Description"] = value; }
+        }
+        public virtual bool Enabled
+        {
+            get { object v = this["Enabled"]; return v != null && (bool)v; }
+            set { this["Enabled"] = value; }
+        }
+        public virtual bool Template
+        {
+            get { object v = this["Template"]; return v != null && (bool)v; }
+            set { this["Template"] = value; }
+        }
+        public virtual int PartitionID
+        {
+            get { object v = this["PartitionID"]; return v == null ? 0 : (int)v; }
+            set { this["PartitionID"] = value; }
+        }
+        public virtual Type ClassType { get { return GetType(); } }
+
+        public ObjectState State { get; set; }
+
+        /// <summary>Key of this object in the data service.</summary>
+        public ObjectKey ObjectKey { get { return new ObjectKey(GetType(), ObjectID) { GUID = GUID }; } }
+
+        /// <summary>Light copy of this object's values.</summary>
+        public virtual object OptimizedObject { get { return new CoreDSO(this); } }
+
+        /// <summary>Child objects saved and loaded with this one.</summary>
+        public DataServiceCollection Container
+        {
+            get { return container ?? (container = new DataServiceCollection(this)); }
+        }
+
+        /// <summary>The object whose Container holds this one.</summary>
+        public DataServiceObject Aggregate { get; internal set; }
+
+        /// <summary>Called by the data service after loading; loads aggregates when asked.</summary>
+        protected virtual void Initialize(bool loadAggregateCollection)
+        {
+            Initialize(loadAggregateCollection, RemoteProxyOption.Default);
+        }
+        protected virtual void Initialize(bool loadAggregateCollection, RemoteProxyOption proxyOption) { }
+
+        /// <summary>Called by the data service before saving.</summary>
+        protected virtual void Validate() { }
+        protected virtual void Validate(IDataServiceObject currentOperator) { Validate(); }
+
+        /// <summary>Called by the data service to delete; the base removes this object.</summary>
+        protected virtual void Delete() { ClientServerConnection.Instance.RemoveStored(this); }
+
+        internal void RunInitialize(bool loadAggregateCollection) { Initialize(loadAggregateCollection); }
+        internal void RunValidate(IDataServiceObject currentOperator) { Validate(currentOperator); }
+        internal void RunDelete() { Delete(); }
+
+        public override string ToString() { return Name ?? base.ToString(); }
+    }
+
+    /// <summary>Light copy of a persistent object's values (what caches and callbacks carry).</summary>
+    [Serializable]
+    public class CoreDSO : IDataServiceObject
+    {
+        private readonly Dictionary<string, object> values;
+        private readonly Type type;
+
+        public CoreDSO(DataServiceObject dso)
+        {
+            type = dso.GetType();
+            values = new Dictionary<string, object>(dso.Values);
+        }
+
+        public object this[string propertyName]
+        {
+            get { object v; return values.TryGetValue(propertyName, out v) ? v : null; }
+            set { values[propertyName] = value; }
+        }
+        internal Dictionary<string, object> Values { get { return values; } }
+        public Type ObjectType { get { return type; } }
+        public int ObjectID { get { object v = this["ObjectID"]; return v == null ? 0 : (int)v; } }
+        public Guid GUID { get { object v = this["GUID"]; return v == null ? Guid.Empty : (Guid)v; } set { this["GUID"] = value; } }
+        public string Name { get { return this["Name"] as string; } set { this["Name"] = value; } }
+        public ObjectKey ObjectKey { get { return new ObjectKey(type, ObjectID) { GUID = GUID }; } }
+        public object OptimizedObject { get { return this; } }
+
+        /// <summary>The full object these values belong to.</summary>
+        public DataServiceObject ToDataServiceObject()
+        {
+            return ClientServerConnection.Materialize(type, values, false);
+        }
+    }
+
+    /// <summary>A collection of persistent objects.</summary>
+    public interface IDataServiceCollection : IEnumerable
+    {
+        int Count { get; }
+        object this[int index] { get; }
+    }
+
+    /// <summary>Objects found by the data service, or the Container of an object.</summary>
+    public class DataServiceCollection : IDataServiceCollection, IEnumerable<DataServiceObject>
+    {
+        private readonly List<DataServiceObject> items = new List<DataServiceObject>();
+        private readonly DataServiceObject owner;
+
+        public DataServiceCollection() { LoadContainerOnEnumeration = true; }
+        internal DataServiceCollection(DataServiceObject owner) : this() { this.owner = owner; }
+
+        /// <summary>Whether each object's own Container is loaded as the collection is walked.</summary>
+        public bool LoadContainerOnEnumeration { get; set; }
+
+        internal List<Func<DataServiceObject>> Pending { get; set; }
+
+        private void Load()
+        {
+            if (Pending == null) return;
+            var p = Pending; Pending = null;
+            foreach (var make in p) items.Add(make());
+        }
+
+        public void Add(DataServiceObject item)
+        {
+            Load();
+            if (owner != null) item.Aggregate = owner;
+            items.Add(item);
+        }
+        public bool Remove(DataServiceObject item) { Load(); return items.Remove(item); }
+        public int Count { get { Load(); return items.Count; } }
+        public object this[int index] { get { Load(); return items[index]; } }
+
+        public IEnumerator<DataServiceObject> GetEnumerator()
+        {
+            if (Pending != null)
+            {
+                // Materialized on enumeration, so LoadContainerOnEnumeration set after the find applies.
+                var p = Pending; Pending = null;
+                foreach (var make in p) items.Add(make());
+            }
+            return items.GetEnumerator();
+        }
+        IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
+    }
+
+    /// <summary>A collection of light copies that can follow the data service live.</summary>
+    public class ObservableDSOCollection : IEnumerable<CoreDSO>, IDisposable
+    {
+        private readonly List<CoreDSO> items = new List<CoreDSO>();
+        private readonly CollectionCriteria criteria;
+        private EventHandler created, changed, deleted;
+        private bool live;
+
+        internal ObservableDSOCollection(CollectionCriteria criteria, IEnumerable<CoreDSO> initial)
+        {
+            this.criteria = criteria;
+            items.AddRange(initial);
+        }
+
+        public int Count { get { lock (items) return items.Count; } }
+
+        /// <summary>Follows creations, changes and deletions of matching objects, calling the handlers
+        /// with the light copy as sender.</summary>
+        public void LiveData(bool keepLive, EventHandler createdCallback, EventHandler changedCallback, EventHandler deletedCallback)
+        {
+            created = createdCallback; changed = changedCallback; deleted = deletedCallback;
+            if (keepLive && !live) { ClientServerConnection.Instance.StoreChanged += OnStoreChanged; live = true; }
+            if (!keepLive && live) { ClientServerConnection.Instance.StoreChanged -= OnStoreChanged; live = false; }
+        }
+
+        private void OnStoreChanged(object sender, StoreChangeEventArgs e)
+        {
+            CoreDSO copy = null;
+            lock (items)
+            {
+                int i = items.FindIndex(c => c.ObjectType == e.Type && c.ObjectID == e.ObjectID);
+                if (e.Kind == StoreChangeKind.Created)
+                {
+                    if (!ClientServerConnection.Matches(e.Type, e.Values, criteria.TypeFullName, criteria.WhereClause, criteria.Arguments)) return;
+                    copy = new CoreDSO(ClientServerConnection.Materialize(e.Type, e.Values, false));
+                    items.Add(copy);
+                }
+                else if (i < 0)
+                {
+                    return;
+                }
+                else if (e.Kind == StoreChangeKind.Changed)
+                {
+                    copy = new CoreDSO(ClientServerConnection.Materialize(e.Type, e.Values, false));
+                    items[i] = copy;
+                }
+                else
+                {
+                    copy = items[i];
+                    items.RemoveAt(i);
+                }
+            }
+            EventHandler h = e.Kind == StoreChangeKind.Created ? created : e.Kind == StoreChangeKind.Changed ? changed : deleted;
+            if (h != null) h(copy, e.EventArgs);
+        }
+
+        public IEnumerator<CoreDSO> GetEnumerator() { lock (items) return items.ToList().GetEnumerator(); }
+        IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
+
+        public void Dispose()
+        {
+            if (live) { ClientServerConnection.Instance.StoreChanged -= OnStoreChanged; live = false; }
+            lock (items) items.Clear();
+        }
+    }
+
+    /// <summary>A device object.</summary>
+    [DataContract]
+    [Serializable]
+    public class CoreDevice : DataServiceObject
+    {
+        public virtual CommunicationStateEnum CommunicationStatus
+        {
+            get { object v = this["CommunicationStatus"]; return v == null ? CommunicationStateEnum.Unknown : (CommunicationStateEnum)v; }
+            set { this["CommunicationStatus"] = value; }
+        }
+        public virtual int FolderID
+        {
+            get { object v = this["FolderID"]; return v == null ? 0 : (int)v; }
+            set { this["FolderID"] = value; }
+        }
+    }
+
+    /// <summary>A device that hangs off another device (zone, output, reader...).</summary>
+    [DataContract]
+    [Serializable]
+    public class CoreEdgeDevice : CoreDevice
+    {
+        public virtual Guid DeviceGUID
+        {
+            get { object v = this["DeviceGUID"]; return v == null ? Guid.Empty : (Guid)v; }
+            set { this["DeviceGUID"] = value; }
+        }
+    }
+
+    /// <summary>A folder in the object tree.</summary>
+    [DataContract]
+    [Serializable]
+    public class CoreFolder : DataServiceObject { }
+
+    /// <summary>A group of objects.</summary>
+    [DataContract]
+    [Serializable]
+    public class CoreGroup : DataServiceObject { }
+
+    /// <summary>A link from a parent object to a child object.</summary>
+    [DataContract]
+    [Serializable]
+    public class CoreObjectLink : DataServiceObject { }
+
+    /// <summary>Maps a class to its table.</summary>
+    [AttributeUsage(AttributeTargets.Class)]
+    public class PersistentClassAttribute : Attribute
+    {
+        public PersistentClassAttribute(string tableName) { TableName = tableName; }
+        public PersistentClassAttribute(string tableName, bool flag) { TableName = tableName; }
+        public string TableName { get; private set; }
+    }
+
+    /// <summary>Maps a property to its column.</summary>
+    [AttributeUsage(AttributeTargets.Property)]
+    public class PersistentPropertyAttribute : Attribute
+    {
+        public PersistentPropertyAttribute(string columnName, DbType dbType) { ColumnName = columnName; DbType = dbType; }
+        public string ColumnName { get; private set; }
+        public DbType DbType { get; private set; }
+        public bool Nullable { get; set; }
+        public bool IsIndex { get; set; }
+        public int Size { get; set; }
+        public bool PrimaryKey { get; set; }
+        public bool AutoGenerated { get; set; }
+        public object DefaultValue { get; set; }
+        public DateTimeKind DateTimeKind { get; set; }
+    }
+
+    /// <summary>Marks a property whose value the client caches with another property.</summary>
+    [AttributeUsage(AttributeTargets.Property)]
+    public class PropertyCacheEnabledAttribute : Attribute
+    {
+        public PropertyCacheEnabledAttribute(string propertyName) { PropertyName = propertyName; }
+        public string PropertyName { get; private set; }
+    }
+}

@@ -1,0 +1,173 @@
+// Stand-in for the LanneDex CrossFire server's journal (LanneDex.CrossFire.Common.Objects journal
+// objects, LanneDex.CrossFire.Common.ObjectDefinitions, and the journal codes in
+// LanneDex.CrossFire.Common.Shared): a journal entry is filled and sent; this stand-in records every
+// entry sent instead of writing the journal database.
+using System;
+using System.Collections.Generic;
+using LanneDex.CrossFire.Common.Core;
+using LanneDex.CrossFire.Common.DataServiceLayer;
+using LanneDex.CrossFire.Common.Shared;
+
+namespace LanneDex.CrossFire.Common.Shared
+{
+    /// <summary>Kinds of journal message.</summary>
+    public enum JournalLogMessageTypes
+    {
+        Journal = 0,
+    }
+
+    /// <summary>Which object's partition a journal entry belongs to.</summary>
+    public enum JournalPartitionRule
+    {
+        PrimaryObject = 0,
+    }
+
+    /// <summary>Message-item tags of a manual-action entry.</summary>
+    public enum JournalXmlTagManualAction
+    {
+        LogAction, Start, End, ObjectType, Operator, Status, ActualRunType,
+    }
+
+    /// <summary>Message-item tags of an object state-change entry.</summary>
+    public enum JournalXmlTagObjectChangedState
+    {
+        LogAction, State, Description,
+    }
+
+    /// <summary>Journal state codes.</summary>
+    public enum JournalLogStateCode
+    {
+        CardRejected = 10002,
+    }
+
+    /// <summary>Journal action codes (the value is the message id).</summary>
+    public enum JournalLogActionCode
+    {
+        InfoManualActionRun = 65537,
+        InfoManualActionDba = 1179649,
+        InfoManualActionDbaItemChg = 1179650,
+    }
+}
+
+namespace LanneDex.CrossFire.Common.ObjectDefinitions
+{
+    /// <summary>Status of a manual action.</summary>
+    public enum ManualActionStatus
+    {
+        Pending = 0,
+        Run = 1,
+        ExecuteManually = 2,
+        ExecuteScheduled = 3,
+        Save = 4,
+    }
+}
+
+namespace LanneDex.CrossFire.Common.Objects
+{
+    /// <summary>One journal entry being filled.</summary>
+    public interface IJournalLog
+    {
+        string MessageType { get; set; }
+        int MessageTypeId { get; set; }
+        JournalPartitionRule PartitionIDRule { get; set; }
+        DateTime MessageUTC { get; set; }
+        DateTime MessageDateTime { get; set; }
+        DateTime ServerUTC { get; set; }
+        DateTime ServerDateTime { get; set; }
+        ObjectKey PrimaryObjectKey { get; set; }
+        string PrimaryObjectName { get; set; }
+        ObjectKey SecondaryObjectKey { get; set; }
+        string SecondaryObjectName { get; set; }
+        void AddMessageItem(string tag, object value);
+        void AddObjectType(string tag, Type type);
+        void SetMessageCode(string tag, string text, int messageId);
+    }
+
+    /// <summary>A journal entry as a persistent object (sent through the client interface engine).</summary>
+    [Serializable]
+    public class JournalLog : DataServiceObject, IJournalLog
+    {
+        private readonly List<KeyValuePair<string, object>> items = new List<KeyValuePair<string, object>>();
+        public string MessageType { get; set; }
+        public int MessageTypeId { get; set; }
+        public JournalPartitionRule PartitionIDRule { get; set; }
+        public DateTime MessageUTC { get; set; }
+        public DateTime MessageDateTime { get; set; }
+        public DateTime ServerUTC { get; set; }
+        public DateTime ServerDateTime { get; set; }
+        public ObjectKey PrimaryObjectKey { get; set; }
+        public string PrimaryObjectName { get; set; }
+        public ObjectKey SecondaryObjectKey { get; set; }
+        public string SecondaryObjectName { get; set; }
+        public int MessageId { get; private set; }
+        public List<KeyValuePair<string, object>> MessageItems { get { return items; } }
+        public void AddMessageItem(string tag, object value) { items.Add(new KeyValuePair<string, object>(tag, value)); }
+        public void AddObjectType(string tag, Type type) { items.Add(new KeyValuePair<string, object>(tag, type)); }
+        public void SetMessageCode(string tag, string text, int messageId) { items.Add(new KeyValuePair<string, object>(tag, text)); MessageId = messageId; }
+    }
+
+    /// <summary>Base log type of journal entries.</summary>
+    public class JournalLogBase { }
+
+    /// <summary>A journal entry of a given log type, sent straight to the journal. The stand-in keeps
+    /// every entry sent (Sent).</summary>
+    public class Journaling : IJournalLog
+    {
+        private static readonly List<Journaling> sent = new List<Journaling>();
+        private readonly List<KeyValuePair<string, object>> items = new List<KeyValuePair<string, object>>();
+
+        public Journaling(Type logType) { LogType = logType; }
+
+        public Type LogType { get; private set; }
+        public string MessageType { get; set; }
+        public int MessageTypeId { get; set; }
+        public JournalPartitionRule PartitionIDRule { get; set; }
+        public DateTime MessageUTC { get; set; }
+        public DateTime MessageDateTime { get; set; }
+        public DateTime ServerUTC { get; set; }
+        public DateTime ServerDateTime { get; set; }
+        public ObjectKey PrimaryObjectKey { get; set; }
+        public string PrimaryObjectName { get; set; }
+        public ObjectKey SecondaryObjectKey { get; set; }
+        public string SecondaryObjectName { get; set; }
+        public int MessageId { get; private set; }
+        public List<KeyValuePair<string, object>> MessageItems { get { return items; } }
+
+        public void AddMessageItem(string tag, object value) { items.Add(new KeyValuePair<string, object>(tag, value)); }
+        public void AddObjectType(string tag, Type type) { items.Add(new KeyValuePair<string, object>(tag, type)); }
+        public void SetMessageCode(string tag, string text, int messageId) { items.Add(new KeyValuePair<string, object>(tag, text)); MessageId = messageId; }
+
+        /// <summary>Sends the entry to the journal (here: records it).</summary>
+        public ServerResult Send()
+        {
+            lock (sent) sent.Add(this);
+            return new ServerResult();
+        }
+
+        /// <summary>Entries sent so far, oldest first.</summary>
+        public static Journaling[] Sent { get { lock (sent) return sent.ToArray(); } }
+        public static void ClearSent() { lock (sent) sent.Clear(); }
+    }
+
+    /// <summary>Second-generation journal entry (manual actions).</summary>
+    public class Journaling2 : Journaling
+    {
+        public Journaling2(Type logType) : base(logType) { }
+    }
+
+    /// <summary>Fourth-generation journal entry.</summary>
+    public class Journaling4 : Journaling
+    {
+        public Journaling4(Type logType) : base(logType) { }
+    }
+
+    /// <summary>A manual action (an operator's command with a time window).</summary>
+    [Serializable]
+    public class ManualAction : DataServiceObject
+    {
+        public DateTime StartTime { get { object v = this["StartTime"]; return v == null ? DateTime.MinValue : (DateTime)v; } set { this["StartTime"] = value; } }
+        public DateTime EndTime { get { object v = this["EndTime"]; return v == null ? DateTime.MinValue : (DateTime)v; } set { this["EndTime"] = value; } }
+        public string OperatorName { get { return this["OperatorName"] as string; } set { this["OperatorName"] = value; } }
+        public string TargetName { get { return this["TargetName"] as string; } set { this["TargetName"] = value; } }
+    }
+}

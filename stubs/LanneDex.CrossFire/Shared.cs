@@ -1,0 +1,55 @@
+// Stand-in for the LanneDex CrossFire server's Shared library (LanneDex.CrossFire.Common.Shared):
+// class/property decoration attributes read by the host's client and type system.
+using System;
+
+namespace LanneDex.CrossFire.Common.Shared
+{
+    /// <summary>How a class or property may be chosen by users.</summary>
+    [Flags]
+    public enum UserSelectableParams
+    {
+        None = 0,
+        Creation = 1,
+        Pinnable = 2,
+    }
+
+    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Property, AllowMultiple = true)]
+    public class UserSelectableAttribute : Attribute
+    {
+        public UserSelectableAttribute(UserSelectableParams options) { Options = options; }
+        public UserSelectableParams Options { get; private set; }
+    }
+
+    /// <summary>The resource name of a class's description.</summary>
+    [AttributeUsage(AttributeTargets.Class)]
+    public class ClassDescriptionAttribute : Attribute
+    {
+        public ClassDescriptionAttribute(Type type, string resourceName) { Type = type; ResourceName = resourceName; }
+        public Type Type { get; private set; }
+        public string ResourceName { get; private set; }
+    }
+
+    /// <summary>The resource name of a property's tool tip.</summary>
+    [AttributeUsage(AttributeTargets.Property)]
+    public class ToolTipTextAttribute : Attribute
+    {
+        public ToolTipTextAttribute(Type type, string resourceName) { Type = type; ResourceName = resourceName; }
+        public Type Type { get; private set; }
+        public string ResourceName { get; private set; }
+    }
+
+    /// <summary>Which client control edits a property.</summary>
+    [AttributeUsage(AttributeTargets.Property)]
+    public class UserInterfacePropertyAttribute : Attribute
+    {
+        public string ControlType { get; set; }
+        public bool QuickSearch { get; set; }
+    }
+
+    /// <summary>Objects stored as the named base type are read back as this type.</summary>
+    [AttributeUsage(AttributeTargets.Class)]
+    public class ForceUpcastFromBaseTypeAttribute : Attribute
+    {
+        public string BaseTypeToUpcast { get; set; }
+    }
+}

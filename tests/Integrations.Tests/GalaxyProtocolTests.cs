@@ -1,0 +1,164 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using GalaxyProtocolLibrary;
+using GalaxyProtocolLibrary.Common;
+using ProtocolInterface;
+using Xunit;
+
+namespace Integrations.Tests
+{
+    /// <summary>
+    /// 049 Galaxy protocol library, driven as the Galaxy server component drives it: commands from the
+    /// protocol layer's factory, frames from their messages, replies through the layer's parser choice.
+    /// </summary>
+    public class GalaxyProtocolTests
+    {
+        private static byte[] Hex(string hex)
+        {
+            return Enumerable.Range(0, hex.Length / 2).Select(i => Convert.ToByte(hex.Substring(i * 2, 2), 16)).ToArray();
+        }
+
+        private static byte[] Ascii(string text)
+        {
+            // Two header bytes, the text, one trailing (checksum) byte, as a panel packet.
+            return new byte[] { 0x11, 0x84 }.Concat(System.Text.Encoding.ASCII.GetBytes(text)).Concat(new byte[] { 0x00 }).ToArray();
+        }
+
+        private static Dictionary<string, object> Params(string key = null, object value = null)
+        {
+            var p = new Dictionary<string, object> { { "AccountNumber", 1234 } };
+            if (key != null) p.Add(key, value);
+            return p;
+        }
+
+        private static byte[] Frame(string commandName, Dictionary<string, object> parameters, object context, int messageIndex = 0)
+        {
+            IProtocolCommand command = new ProtocolLayer().GetCommandFactory().GetCommand(commandName);
+            IProtocolMessage message = command.GetMessageSequence()[messageIndex];
+            message.Parameter = parameters;
+            return message.PrepareData(ref context);
+        }
+
+        [Fact]
+        public void CommandFrames_AreBuiltWithTheirChecksum()
+        {
+            var context = new ProtocolLayerContext();
+
+            // logon steps of the connect sequence (fixed frames, checksum last)
+            Assert.Equal(Hex("0005A237129B"), Frame("ConnectToPanel", Params(), context, 1));
+            Assert.Equal(Hex("0006B52F6DD5D8"), Frame("ConnectToPanel", Params(), context, 2));
+            Assert.Equal(Hex("0006B52F6DD4D7"), Frame("ConnectToPanel", Params(), context, 3));
+            Assert.Equal(Hex("0006B52F6DD7DA"), Frame("ConnectToPanel", Params(), context, 4));
+            Assert.Equal(CommandType.ThirdLogonComamnd, context.LastSentMsg);
+
+            Assert.Equal(Hex("0001AB"), Frame("PollCommand", Params(), context));
+            Assert.Equal(CommandType.PollCommand, context.LastSentMsg);
+
+            // area 3 as the server component passes it ("previous/area"): area byte 02, 03 = arm, 00 = disarm
+            Assert.Equal(Hex("0005FA03E81001080203B4"), Frame("ArmSystemCommand", Params("AreaNumberList", "2/3"), context));
+            Assert.Equal(CommandType.ArmSystemCommand, context.LastSentMsg);
+            Assert.Equal(new[] { 3 }, context.AreaNumberList);
+            Assert.Equal(Hex("0005FA03E81001080200B1"), Frame("DisarmSystemCommand", Params("AreaNumberList", "2/3"), context));
+
+            // zone 21: 01 = bypass, 02 = reset
+            Assert.Equal(Hex("0005FA03E81001001501BD"), Frame("BypassZoneCommand", Params("ZoneNumberList", 21), context));
+            Assert.Equal(new[] { 21 }, context.ZoneNumberList);
+            Assert.Equal(Hex("0005FA03E81001001502BE"), Frame("ResetBypassedZoneCommand", Params("ZoneNumberList", 21), context));
+            Assert.Equal(CommandType.ResetBypassedZoneCommand, context.LastSentMsg);
+
+            // output 7: 01 = on, 02 = off
+            Assert.Equal(Hex("0005FA03E81001040701B3"), Frame("OutputActiveCommand", Params("OutputNumberList", 7), context));
+            Assert.Equal(Hex("0005FA03E81001040702B4"), Frame("OutputInActiveCommand", Params("OutputNumberList", 7), context));
+        }
+
+        [Fact]
+        public void CommandFrames_TakeTheSyncByteFromTheContext_AndLongZoneNumbersInTwoBytes()
+        {
+            // sync byte 21 instead of the default 10 changes the frame and its checksum
+            var context = new ProtocolLayerContext { Syncbyte = "21" };
+            Assert.Equal(Hex("0005FA03E82101001501CE"), Frame("BypassZoneCommand", Params("ZoneNumberList", 21), context));
+
+            // a zone number of three or more digits goes out as two bytes, without the 00 pad
+            Assert.Equal(Hex("0005FA03E8100103E90195"), Frame("BypassZoneCommand", Params("ZoneNumberList", 1001), new ProtocolLayerContext()));
+        }
+
+        [Fact]
+        public void CommandFactory_NamesIgnoreCase_AndUnknownNamesGiveNull()
+        {
+            IProtocolCommandFactory factory = new ProtocolLayer().GetCommandFactory();
+            Assert.IsType<GalaxyProtocolLibrary.RemoteProgrammingCommands.ArmSystemcmd>(factory.GetCommand("armsystemcommand"));
+            Assert.Null(factory.GetCommand("NoSuchCommand"));
+            Assert.Null(factory.GetCommand(null));
+        }
+
+        [Fact]
+        public void StatusResponse_IsParsedIntoZoneOutputAndAreaNumbersAndStates()
+        {
+            IProtocolLayer layer = new ProtocolLayer();
+            object context = new ProtocolLayerContext { LastSentMsg = CommandType.StatusRequest };
+            layer.ParseData(new byte[0], ref context, out IList<IProtocolMessage> messages, out byte[] next);
+            IProtocolMessage parser = Assert.Single(messages);
+
+            // 11 85, header 0000, zone 0x0015 state 01, output 0x0405 state 02, area 0x0802 state 03, trailing byte
+            byte[] reply = Hex("1185" + "0000" + "0015" + "01" + "0405" + "02" + "0802" + "03" + "00");
+            Dictionary<string, object> values = parser.ParseData(reply, ref context);
+
+            Assert.Equal(1, values["ZoneCount"]);
+            Assert.Equal("1026", ((string[])values["ZoneNumberList"])[0]);   // zone 21: line 1, module 2, zone 6
+            Assert.Equal("01", ((string[])values["ZoneStatusList"])[0]);
+            Assert.Equal(1, values["OutputCount"]);
+            Assert.Equal("1012", ((string[])values["OutputNumberList"])[0]); // output 5: line 1, module 1, output 2
+            Assert.Equal("02", ((string[])values["OutputStatusList"])[0]);
+            Assert.Equal(1, values["AreaCount"]);
+            Assert.Equal("3", ((string[])values["AreaNumberList"])[0]);      // area byte 02 is area 3
+            Assert.Equal("03", ((string[])values["AreaStatusList"])[0]);
+        }
+
+        [Fact]
+        public void StatusResponse_FailedCommandReplyGivesNoValues()
+        {
+            object context = new ProtocolLayerContext();
+            var parser = new GalaxyProtocolLibrary.RemoteProgrammingCommands.StatusRequestResponse();
+            Assert.Empty(parser.ParseData(Hex("1100" + "0000" + "0015" + "01" + "00"), ref context));
+        }
+
+        [Fact]
+        public void EventReport_ThreeLinesAfterAPollBecomeAnEventInfo()
+        {
+            IProtocolLayer layer = new ProtocolLayer();
+            object context = new ProtocolLayerContext { LastSentMsg = CommandType.PollCommand };
+            var lines = new[] { "#001234", "NBA1026/ri01/id005", "A1INTRUDER  1026" };
+            Dictionary<string, object> values = null;
+            foreach (var line in lines)
+            {
+                layer.ParseData(Ascii(line), ref context, out IList<IProtocolMessage> messages, out byte[] next);
+                values = Assert.Single(messages).ParseData(Ascii(line), ref context);
+            }
+
+            var info = Assert.IsType<EventInfo>(values["GalaxyEventInfo"]);
+            Assert.Equal("BA", info.EventCode);
+            Assert.Equal("1026", info.ZoneNumber);
+            Assert.Equal("01", info.GroupModifier);
+            Assert.Equal("005", info.UserModifier);
+            Assert.Equal("INTRUDER  1026", info.EventMessage);
+            Assert.Equal("Intruder zone alarm", info.ActualMessage);
+            Assert.Equal("Zone", info.Type);
+        }
+
+        [Fact]
+        public void EventReport_NoEventBeforeThreeLines_AndAHashLineStartsOver()
+        {
+            object context = new ProtocolLayerContext();
+            var parser = new GalaxyProtocolLibrary.RemoteProgrammingCommands.DataAckResponse();
+            Assert.Empty(parser.ParseData(Ascii("#001234"), ref context));
+            Assert.Empty(parser.ParseData(Ascii("NBA1026/ri01"), ref context));
+            // a new report restarts the collection, so the earlier two lines are dropped
+            Assert.Empty(parser.ParseData(Ascii("#001234"), ref context));
+            Assert.Empty(parser.ParseData(Ascii("NBR1026/ri01"), ref context));
+            var info = (EventInfo)parser.ParseData(Ascii("A1INTRUDER  1026"), ref context)["GalaxyEventInfo"];
+            Assert.Equal("BR", info.EventCode);
+            Assert.Equal("Intruder zone restored", info.ActualMessage);
+        }
+    }
+}
