@@ -1,0 +1,71 @@
+// Stand-ins for the JALBERIO client's editor controls our add-ins place: the editor container, the
+// loading placeholder, the name/description panel and the object selector. Plain WPF elements with
+// the members called.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Windows;
+using System.Windows.Controls;
+using JALBERIO.Unified.Client.Framework.Interfaces;
+
+namespace JALBERIO.Unified.Client.Core.Misc
+{
+    public delegate bool ValidateCoreDsoHandler(object sender, EventArgs e);
+
+    /// <summary>Hosts an editor's panels over one data object; the host's save raises ValidateCoreDSO.</summary>
+    public class EditorContainer : UserControl, IDisposable
+    {
+        public event ValidateCoreDsoHandler ValidateCoreDSO;
+
+        public IList<UserControl> Panels { get; private set; } = new List<UserControl>();
+
+        public static EditorContainer CreateGui(UserControl[] panels, object dataObject)
+        {
+            var container = new EditorContainer { DataContext = dataObject };
+            var stack = new StackPanel();
+            foreach (UserControl panel in panels)
+            {
+                // Each panel that has a DataObject property edits the container's object.
+                var dataObjectProperty = panel.GetType().GetProperty("DataObject");
+                if (dataObjectProperty != null && dataObjectProperty.CanWrite) { dataObjectProperty.SetValue(panel, dataObject, null); }
+                container.Panels.Add(panel);
+                stack.Children.Add(panel);
+            }
+            container.Content = stack;
+            return container;
+        }
+
+        /// <summary>Initialises each panel that is a system client, with the editor's services and arguments.</summary>
+        public void Initialize(IAppServices appServices, string uniqueInstance, DataSet optionalArgs)
+        {
+            foreach (UserControl panel in Panels)
+            {
+                var client = panel as ISystemClient;
+                if (client != null) { client.Initialize(appServices, uniqueInstance, optionalArgs); }
+            }
+        }
+
+        public void Dispose() { }
+    }
+
+    public class LoadingControl : UserControl
+    {
+        public string LoadingText { get; set; }
+    }
+
+    public class NameDescriptionControl : UserControl
+    {
+        public NameDescriptionControl(bool innerControl) { }
+        public bool ShowEnabled { get; set; }
+    }
+
+    /// <summary>A dialog listing objects of a type (filtered by a where-clause) to pick from.</summary>
+    public class ObjectSelectorWindow : Window
+    {
+        public ObjectSelectorWindow(Type liteType, string whereClause, object[] arguments, bool showAll)
+        {
+        }
+        public SelectionMode ObjectSelectionMode { get; set; }
+        public List<object> SelectedObjectList { get; } = new List<object>();
+    }
+}
