@@ -46,7 +46,7 @@ namespace BRAVEBEX.Enterprise.Client.VictorIntrusionResourceObjects
         /// <summary>
         /// MessageId 
         /// </summary>
-        public override int MessageId { get { return 1002; } }
+        public override int MessageId { get { return 1012; } }
 
         /// <summary>
         /// Format key for this string - must match the name of the class!!!

@@ -10,8 +10,8 @@ using BRAVEBEX.Enterprise.Elevator.OTISVictorJournalMessageTypes;
 namespace BRAVEBEX.Enterprise.Elevator.OTISVictorJournalHelper
 {
     /// <summary>
-    /// One helper per message type: MessageType names the journal message it builds and the
-    /// contract is Single.
+    /// One helper per message type: MessageType names the message type the OTIS driver sends
+    /// (as 097 does) and the contract is Single.
     /// </summary>
     public class OTISJournalHelper : IJournalMessageContract
     {
@@ -138,7 +138,7 @@ namespace BRAVEBEX.Enterprise.Elevator.OTISVictorJournalHelper
 
         public string MessageType()
         {
-            return "JournalOTISElevatorMessage";
+            return "JournalOTISElevatorMessageType";
         }
 
         public ContractType MessageContractType

@@ -230,9 +230,8 @@ namespace BRAVEBEX.Intrusion.Common.ITV2VictorJournalHelper
 
                     case "JournalITV2MessageFormatString1011":
 
-                        // Format 1011 builds the 1010 layout and passes the command name where
-                        // 1010 passes the firmware message; only the transport is named for 1011.
-                        JournalITV2MessageFormatString1010 journalITV2MessageFormatString1011 = new JournalITV2MessageFormatString1010(firstDso, data["ITV2CommandName"], data["PrimaryDsoObjectName"]);
+                        // Format 1011 carries the command name that got no response.
+                        JournalITV2MessageFormatString1011 journalITV2MessageFormatString1011 = new JournalITV2MessageFormatString1011(firstDso, data["ITV2CommandName"], data["PrimaryDsoObjectName"]);
                         journalTransport = JournalTransport.CreateJournalTransport(typeof(JournalITV2Message), journalITV2MessageFormatString1011);
                         break;
 

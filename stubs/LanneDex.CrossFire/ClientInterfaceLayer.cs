@@ -109,6 +109,7 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
         {
             Engine = new ClientInterfaceEngine();
             RegisterService(typeof(IClientInterfaceEngine).FullName, Engine);
+            RegisterService(typeof(IDataServiceEngine).FullName, new DataServiceEngine());
         }
 
         /// <summary>The in-process engine behind the IClientInterfaceEngine service.</summary>
@@ -132,7 +133,7 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
         }
 
         /// <summary>Validates and saves the object and its Container, giving new ones an id and GUID.</summary>
-        public object PersistObject(DataServiceObject dso, object currentOperator = null)
+        public ServerResult PersistObject(DataServiceObject dso, object currentOperator = null)
         {
             dso.RunValidate(currentOperator as IDataServiceObject);
             StoreChangeEventArgs change;
@@ -167,7 +168,7 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
                 PersistObject(child, currentOperator);
             }
             Raise(change);
-            return dso;
+            return new ServerResult { OperationResult = dso };
         }
 
         /// <summary>The object with this key (loaded with its aggregates), or null.</summary>
@@ -182,8 +183,32 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
             return Materialize(key.ClassType, row, true);
         }
 
+        /// <summary>The object of the type with this id, or null.</summary>
+        public object FindObject(Type type, int objectID)
+        {
+            return FindObject(new ObjectKey(type, objectID));
+        }
+
+        /// <summary>The first object of the type (or derived) matching the where-clause, or null.</summary>
+        public object FindObject(Type type, string whereClause, params object[] arguments)
+        {
+            return ((DataServiceCollection)FindCollection(type, whereClause, arguments)).FirstOrDefault();
+        }
+
+        /// <summary>Light copy of the identified object (found by type and id), or null.</summary>
+        public object FindCoreDSO(ObjectIdentifier identifier, bool flag)
+        {
+            return FindCoreDSO(identifier.TypeFullName, "ObjectID = ?", new object[] { identifier.ObjectID }, flag);
+        }
+
+        /// <summary>Light copy of the first object of the type matching the where-clause, or null.</summary>
+        public object FindCoreDSO(string typeFullName, string whereClause, object[] arguments, bool flag)
+        {
+            return Select(new CollectionCriteria(typeFullName, whereClause, arguments)).Select(r => new CoreDSO(Materialize(r.Key, r.Value, false))).FirstOrDefault();
+        }
+
         /// <summary>Objects of the type (or derived) matching the where-clause ("A = ? AND B = ?"; null = all).</summary>
-        public object FindCollection(Type type, string whereClause, object[] arguments)
+        public object FindCollection(Type type, string whereClause, params object[] arguments)
         {
             return FindCollection(new CollectionCriteria(type.FullName, whereClause, arguments));
         }
@@ -252,13 +277,19 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
         /// <summary>Calls the handler when args of that type are raised for an object of one of the
         /// named types (or a type derived from one); for object changes, only when one of the listed
         /// properties changed.</summary>
-        public void RegisterTypeClientCallback(Type eventArgsType, string[] typeFullNames, EventHandler callback, NotificationReturn notificationReturn, List<string[]> clientNotificationProperties)
+        public void RegisterTypeClientCallback(Type eventArgsType, string[] typeFullNames, EventHandler callback, NotificationReturn notificationReturn = NotificationReturn.None, List<string[]> clientNotificationProperties = null)
         {
             lock (sync) callbacks.Add(new Callback { ArgsType = eventArgsType, TypeNames = typeFullNames, Handler = callback, Return = notificationReturn, Properties = clientNotificationProperties });
         }
 
+        /// <summary>Stops calling the handler for args of that type.</summary>
+        public void UnregisterClientCallback(Type eventArgsType, EventHandler callback)
+        {
+            lock (sync) callbacks.RemoveAll(c => c.ArgsType == eventArgsType && c.Handler == callback);
+        }
+
         /// <summary>Calls a method of a named service with the arguments.</summary>
-        public object ServiceRequest(string serviceTypeName, string methodName, params object[] arguments)
+        public ServerResult ServiceRequest(string serviceTypeName, string methodName, params object[] arguments)
         {
             object service;
             lock (sync)
@@ -268,7 +299,7 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
             int n = arguments == null ? 0 : arguments.Length;
             MethodInfo m = service.GetType().GetMethods().FirstOrDefault(x => x.Name == methodName && x.GetParameters().Length == n);
             if (m == null) throw new MissingMethodException(serviceTypeName, methodName);
-            try { return m.Invoke(service, arguments); }
+            try { object r = m.Invoke(service, arguments); return r as ServerResult ?? new ServerResult { OperationResult = r }; }
             catch (TargetInvocationException e) { throw e.InnerException; }
         }
 
@@ -279,7 +310,7 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
             List<Callback> targets;
             lock (sync)
             {
-                targets = callbacks.Where(c => c.ArgsType.IsInstanceOfType(args) && c.TypeNames != null && TypeChain(senderType).Any(t => c.TypeNames.Contains(t.FullName))).ToList();
+                targets = callbacks.Where(c => c.ArgsType.IsInstanceOfType(args) && (c.TypeNames == null ? c.ArgsType != typeof(EventArgs) : TypeChain(senderType).Any(t => c.TypeNames.Contains(t.FullName)))).ToList();
             }
             foreach (var c in targets)
             {

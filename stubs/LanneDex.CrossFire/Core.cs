@@ -16,6 +16,10 @@ namespace LanneDex.CrossFire.Common.Core
         public virtual void Connect() { }
         public virtual bool Heartbeat() { return true; }
         public virtual void Shutdown() { }
+        /// <summary>Whether the host runs the component in its own Windows service, under that name, and more than once.</summary>
+        public virtual bool RunAsWindowsSerivce { get { return false; } }
+        public virtual string WindowsSerivceName { get { return null; } }
+        public virtual bool SupportMultipleInstance { get { return false; } }
     }
 
     /// <summary>Identifies one persistent object: its class and id.</summary>
@@ -27,6 +31,9 @@ namespace LanneDex.CrossFire.Common.Core
         public Type ClassType { get; set; }
         public int ObjectID { get; set; }
         public Guid GUID { get; set; }
+        public Guid Guid { get { return GUID; } set { GUID = value; } }
+        /// <summary>Extra values carried with the key (e.g. PartitionID).</summary>
+        public System.Collections.Generic.Dictionary<string, object> Tag { get; } = new System.Collections.Generic.Dictionary<string, object>();
         public override bool Equals(object obj)
         {
             var k = obj as ObjectKey;
@@ -63,6 +70,10 @@ namespace LanneDex.CrossFire.Common.Core
     {
         None,
         ReturnObjectParent,
+        Once = 2,
+        CallbackAll = 3,
+        Pooled = 4,
+        OneConfirmation = 5,
     }
 
     /// <summary>Where a data-service request is answered from.</summary>
@@ -70,6 +81,13 @@ namespace LanneDex.CrossFire.Common.Core
     {
         None,
         Default,
+        Local,
+        Connected,
+        OnlineWithOfflineFallBack,
+        ContextMenu,
+        OfflineOnly,
+        NoRemote,
+        UseExisting = 3,
     }
 
     /// <summary>One changed property in an ObjectChangedEventArgs.</summary>
@@ -114,6 +132,7 @@ namespace LanneDex.CrossFire.Common.Core
         private static readonly List<KeyValuePair<string, string>> entries = new List<KeyValuePair<string, string>>();
         private readonly string source;
         public ErrorLogger(string source) { this.source = source; }
+        public ErrorLogger(bool useEventLog) : this((string)null) { }
         public void WriteLogEntry(string message, EventLogEntryType type)
         {
             lock (entries) entries.Add(new KeyValuePair<string, string>(source, message));
@@ -121,6 +140,8 @@ namespace LanneDex.CrossFire.Common.Core
         }
         /// <summary>Entries written so far (source, message), oldest first.</summary>
         public static KeyValuePair<string, string>[] Entries { get { lock (entries) return entries.ToArray(); } }
+        /// <summary>Releases the logger (nothing held here).</summary>
+        public void Dispose() { }
     }
 
     /// <summary>Finds types across the assemblies loaded in the host process.</summary>
@@ -182,12 +203,40 @@ namespace LanneDex.CrossFire.Common.Core
         ExcludeFromLogicalDelete = 2048,
         ExcludeFromLogicalUndelete = 4096,
         ExcludeFromModify = 8192,
+        All = 16383,
+        Select = 16384,
+        Insert = 32768,
+        Update = 65536,
+        AllMethods = All,
+        NoAuditActions = 131072,
+        NoAuditCreate = 262144,
+        NoAuditUpdate = 524288,
+        AuditDetailOff = 1048576,
+        AuditDetailOn = 2097152,
+        ReportingOff = 4194304,
+        Change = 8388608,
+        DisableAuditingOfNewObjects = 16777216,
+        DoNotAuditValue = 25165824,
+        Encrypt = 33554432,
+        NoDeleteEvent = 41943040,
+        NoModifyEvent = 50331648,
+        NoNewEvent = 58720256,
+        SuppressReadAndObjectCreatedObjectChanged = 67108864,
+        UpdateOnly = 75497472,
+        View = 83886080,
+        Add = 134217728,
+        Delete = 268435456,
+        Event = 536870912,
+        OneWhenUpdated = 1073741824,
+        AlwaysZero = 0,
+        DataChange = 92274688,
     }
 
     /// <summary>Marks how a property is audited.</summary>
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true)]
     public class NoAuditDetailAttribute : Attribute
     {
+        public NoAuditDetailAttribute() { }
         public NoAuditDetailAttribute(NoAuditDetailAttributeOptions options) { Options = options; }
         public NoAuditDetailAttributeOptions Options { get; private set; }
     }
@@ -209,6 +258,8 @@ namespace LanneDex.CrossFire.Common.Core
         public RemoteProxyOption RemoteProxyOption { get; set; }
         public int PageNumber { get; set; }
         public int PageSize { get; set; }
+        /// <summary>Properties to load (null = all); the in-memory store always loads all.</summary>
+        public string[] Properties { get; set; }
     }
 }
 
@@ -229,5 +280,17 @@ namespace LanneDex.CrossFire.Common.Core
     public class ServerResult
     {
         public Exception Exception { get; set; }
+        /// <summary>A fault the server reported instead of throwing (none here).</summary>
+        public CrossFireServerFault Fault { get; set; }
+        /// <summary>What the request produced (the saved object, the executed procedure...).</summary>
+        public object OperationResult { get; set; }
+    }
+
+    /// <summary>A fault reported by the server for a request.</summary>
+    [Serializable]
+    public class CrossFireServerFault
+    {
+        public string Message { get; set; }
+        public override string ToString() { return Message ?? base.ToString(); }
     }
 }

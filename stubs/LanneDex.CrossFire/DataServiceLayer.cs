@@ -19,6 +19,8 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
         Existing,
         Modified,
         Deleted,
+        New,
+        Unmodified,
     }
 
     /// <summary>Communication state of a device.</summary>
@@ -28,6 +30,14 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
         Online = 1,
         Offline = 2,
         Off = 3,
+        AppStart = 4,
+        StartingUp = 5,
+        NotConnected = 6,
+        Disconnected = 7,
+        Reconnecting = 8,
+        Uninitialized = 9,
+        OfflineByGroup = 10,
+        OfflineByPollConfiguration = 11,
     }
 
     /// <summary>A persistent object as the data service hands it around.</summary>
@@ -37,6 +47,8 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
         int ObjectID { get; }
         Guid GUID { get; set; }
         string Name { get; set; }
+        /// <summary>Set on a Container child to delete it when its aggregate is saved or deleted.</summary>
+        bool MarkForDeletion { get; set; }
     }
 
     /// <summary>Base of every persistent object: values live in a property bag keyed by column name.</summary>
@@ -48,6 +60,13 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
         private DataServiceCollection container;
 
         public DataServiceObject() { State = ObjectState.Added; }
+
+        /// <summary>Names of the common columns (as the host's generated descriptors give them: constants, usable in attributes).</summary>
+        public static class ObjectIDProperty { public const string PropertyName = "ObjectID", MethodName = "ObjectID"; }
+        public static class GUIDProperty { public const string PropertyName = "GUID", MethodName = "GUID"; }
+        public static class NameProperty { public const string PropertyName = "Name", MethodName = "Name"; }
+        public static class DescriptionProperty { public const string PropertyName = "Description", MethodName = "Description"; }
+        public static class FolderIDProperty { public const string PropertyName = "FolderID", MethodName = "FolderID"; }
 
         /// <summary>The stored value of a column, or null when none is stored.</summary>
         public virtual object this[string propertyName]
@@ -94,6 +113,20 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
             set { this["PartitionID"] = value; }
         }
         public virtual Type ClassType { get { return GetType(); } }
+        public virtual bool MarkForDeletion
+        {
+            get { object v = this["MarkForDeletion"]; return v != null && (bool)v; }
+            set { this["MarkForDeletion"] = value; }
+        }
+
+        /// <summary>Copies this object's plain values to a new object (the client's copy command).</summary>
+        public virtual void CopyTo(IDataServiceObject newObject) { }
+
+        /// <summary>What the audit log records for a create/change/delete (here: the message type and changes).</summary>
+        protected virtual object[] ObjectAuditInfo(string messageType, PropertyChangedEventArgs[] args, Hashtable noAuditDetailList, Hashtable auditProperties, bool enableFieldAudit, bool enableNoDetailAudit, object reserved)
+        {
+            return new object[] { messageType, args };
+        }
 
         public ObjectState State { get; set; }
 
@@ -144,7 +177,13 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
         {
             type = dso.GetType();
             values = new Dictionary<string, object>(dso.Values);
+            State = dso.State == ObjectState.Added ? ObjectState.New : dso.State;
         }
+
+        /// <summary>The object's state when copied (an unsaved object is New).</summary>
+        public ObjectState State { get; set; }
+        public string TypeFullName { get { return type.FullName; } }
+        public ObjectIdentifier ObjectIdentifier { get { return new ObjectIdentifier { TypeFullName = TypeFullName, ObjectID = ObjectID, Guid = GUID }; } }
 
         public object this[string propertyName]
         {
@@ -152,7 +191,10 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
             set { values[propertyName] = value; }
         }
         internal Dictionary<string, object> Values { get { return values; } }
+        /// <summary>Whether a value is stored under the property name.</summary>
+        public bool ContainsKey(string propertyName) { return values.ContainsKey(propertyName); }
         public Type ObjectType { get { return type; } }
+        public bool MarkForDeletion { get; set; }
         public int ObjectID { get { object v = this["ObjectID"]; return v == null ? 0 : (int)v; } }
         public Guid GUID { get { object v = this["GUID"]; return v == null ? Guid.Empty : (Guid)v; } set { this["GUID"] = value; } }
         public string Name { get { return this["Name"] as string; } set { this["Name"] = value; } }
@@ -167,7 +209,7 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
     }
 
     /// <summary>A collection of persistent objects.</summary>
-    public interface IDataServiceCollection : IEnumerable
+    public interface IDataServiceCollection : IEnumerable<DataServiceObject>, IDisposable
     {
         int Count { get; }
         object this[int index] { get; }
@@ -200,7 +242,21 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
             if (owner != null) item.Aggregate = owner;
             items.Add(item);
         }
+        public void Add(IDataServiceObject item) { Add((DataServiceObject)item); }
         public bool Remove(DataServiceObject item) { Load(); return items.Remove(item); }
+        /// <summary>The objects as a table: one row an object, one column a stored property.</summary>
+        public DataTable DataTable
+        {
+            get
+            {
+                Load();
+                var table = new DataTable { Locale = System.Globalization.CultureInfo.InvariantCulture };
+                foreach (string name in items.SelectMany(i => i.Values.Keys).Distinct()) table.Columns.Add(name, typeof(object));
+                foreach (DataServiceObject item in items) table.Rows.Add(table.Columns.Cast<DataColumn>().Select(c => item[c.ColumnName] ?? DBNull.Value).ToArray());
+                return table;
+            }
+        }
+        public void Dispose() { }
         public int Count { get { Load(); return items.Count; } }
         public object this[int index] { get { Load(); return items[index]; } }
 
@@ -298,6 +354,11 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
             get { object v = this["FolderID"]; return v == null ? 0 : (int)v; }
             set { this["FolderID"] = value; }
         }
+        public virtual DateTime LastModifiedTime
+        {
+            get { object v = this["LastModifiedTime"]; return v == null ? DateTime.MinValue : (DateTime)v; }
+            set { this["LastModifiedTime"] = value; }
+        }
     }
 
     /// <summary>A device that hangs off another device (zone, output, reader...).</summary>
@@ -310,6 +371,31 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
             get { object v = this["DeviceGUID"]; return v == null ? Guid.Empty : (Guid)v; }
             set { this["DeviceGUID"] = value; }
         }
+        public virtual string Altitude
+        {
+            get { return this["Altitude"] as string; }
+            set { this["Altitude"] = value; }
+        }
+        public virtual string Device
+        {
+            get { return this["Device"] as string; }
+            set { this["Device"] = value; }
+        }
+        public virtual string Latitude
+        {
+            get { return this["Latitude"] as string; }
+            set { this["Latitude"] = value; }
+        }
+        public virtual string Longitude
+        {
+            get { return this["Longitude"] as string; }
+            set { this["Longitude"] = value; }
+        }
+        public virtual string Zoom
+        {
+            get { return this["Zoom"] as string; }
+            set { this["Zoom"] = value; }
+        }
     }
 
     /// <summary>A folder in the object tree.</summary>
@@ -320,7 +406,19 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
     /// <summary>A group of objects.</summary>
     [DataContract]
     [Serializable]
-    public class CoreGroup : DataServiceObject { }
+    public class CoreGroup : DataServiceObject
+    {
+        public virtual bool IsSite
+        {
+            get { object v = this["IsSite"]; return v != null && (bool)v; }
+            set { this["IsSite"] = value; }
+        }
+        public virtual bool Protected
+        {
+            get { object v = this["Protected"]; return v != null && (bool)v; }
+            set { this["Protected"] = value; }
+        }
+    }
 
     /// <summary>A link from a parent object to a child object.</summary>
     [DataContract]

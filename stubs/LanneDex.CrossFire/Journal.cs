@@ -14,6 +14,9 @@ namespace LanneDex.CrossFire.Common.Shared
     public enum JournalLogMessageTypes
     {
         Journal = 0,
+        CardValid = 1,
+        LPRFacility = 2,
+        CardSwipe = 3,
     }
 
     /// <summary>Which object's partition a journal entry belongs to.</summary>
@@ -59,6 +62,35 @@ namespace LanneDex.CrossFire.Common.ObjectDefinitions
         ExecuteManually = 2,
         ExecuteScheduled = 3,
         Save = 4,
+    }
+
+    /// <summary>How the journal processes (stores, queues, forwards) an entry sent to it. The journal
+    /// message types name it with different member sets; this holds every member they name.</summary>
+    public enum JournalLogProcessControlEnum
+    {
+        None = 0,
+        Both,
+        BothPersistAndTransientDatabase,
+        DispatchMessageOnly,
+        Enqueue,
+        File,
+        Forward,
+        InitialQueue,
+        JournalLogDiscard,
+        JournalLogPersistToDb,
+        JournalLogPersistToMemory,
+        JournalLogSendOnly,
+        LowLevelDatabase,
+        NoSend,
+        Persist,
+        PersistAndForward,
+        PersistDb,
+        PersistDbAndInitialQueue,
+        TransientDatabase,
+        UpdatePersistDatabase,
+        WriteToJournalLogAndForwardToServer,
+        WriteToJournalLogOnly,
+        WriteToJournalLogOnlyNoMessageProcessing,
     }
 }
 
@@ -132,6 +164,10 @@ namespace LanneDex.CrossFire.Common.Objects
         public string SecondaryObjectName { get; set; }
         public int MessageId { get; private set; }
         public List<KeyValuePair<string, object>> MessageItems { get { return items; } }
+        /// <summary>How the journal is to process the entry (kept as set).</summary>
+        public LanneDex.CrossFire.Common.ObjectDefinitions.JournalLogProcessControlEnum PersistOption { get; set; }
+        /// <summary>Whether the entry is kept from being forwarded further (kept as set).</summary>
+        public bool NoForward { get; set; }
 
         public void AddMessageItem(string tag, object value) { items.Add(new KeyValuePair<string, object>(tag, value)); }
         public void AddObjectType(string tag, Type type) { items.Add(new KeyValuePair<string, object>(tag, type)); }
@@ -143,6 +179,11 @@ namespace LanneDex.CrossFire.Common.Objects
             lock (sent) sent.Add(this);
             return new ServerResult();
         }
+
+        /// <summary>The entry's text as the journal shows it: its log type's format with this MessageId,
+        /// the text read from the log type's resources (FormatKey), else DefaultFormatString, filled
+        /// with the message items in the order of the format's tags.</summary>
+        public string Text { get { return JournalLogTranslator.Translate(this); } }
 
         /// <summary>Entries sent so far, oldest first.</summary>
         public static Journaling[] Sent { get { lock (sent) return sent.ToArray(); } }
@@ -159,6 +200,11 @@ namespace LanneDex.CrossFire.Common.Objects
     public class Journaling4 : Journaling
     {
         public Journaling4(Type logType) : base(logType) { }
+        /// <summary>Further objects the entry is about (kept as set).</summary>
+        public DataServiceObject ThirdObject { get; set; }
+        public DataServiceObject FourthObject { get; set; }
+        /// <summary>Releases the entry (nothing held here).</summary>
+        public void Dispose() { }
     }
 
     /// <summary>A manual action (an operator's command with a time window).</summary>

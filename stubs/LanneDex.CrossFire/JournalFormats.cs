@@ -1,7 +1,11 @@
 // Stand-in for the LanneDex CrossFire server's journal message formats
 // (LanneDex.CrossFire.Common.DataServiceLayer format bases, LanneDex.CrossFire.Common.Shared log types):
-// the base types the journal message types derive from.
+// the base types the journal message types derive from, and the journal viewer's translation of an
+// entry into its text.
 using System;
+using System.Linq;
+using System.Resources;
+using LanneDex.CrossFire.Common.DataServiceLayer;
 
 namespace LanneDex.CrossFire.Common.DataServiceLayer
 {
@@ -48,11 +52,15 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
         TranslateReferenceObjectName = 1L << 35,
         TranslateString = 1L << 36,
         UsernameTranslation = 1L << 37,
+        ANY_PIVOTS_TO_USERS = 1L << 38,
     }
 
     /// <summary>One message item (tag) of a format, with how it is translated.</summary>
     public class FormatTagData
     {
+        /// <summary>Tags standing for the journal entry's own primary/secondary object names.</summary>
+        public const string PrimaryObjectName = "PrimaryObjectName";
+        public const string SecondaryObjectName = "SecondaryObjectName";
         public FormatTagData(string tag) : this(tag, LogFormatTranslationOptions.None) { }
         public FormatTagData(string tag, LogFormatTranslationOptions options) { Tag = tag; Options = options; }
         public string Tag { get; private set; }
@@ -77,5 +85,42 @@ namespace LanneDex.CrossFire.Common.Shared
         public virtual Type FormatBaseType { get { return null; } }
         public virtual string Name { get { return GetType().Name; } }
         public virtual string ResourceName { get { return null; } }
+    }
+
+    /// <summary>The journal viewer's translation of an entry into its text (see Journaling.Text).</summary>
+    public static class JournalLogTranslator
+    {
+        public static string Translate(LanneDex.CrossFire.Common.Objects.Journaling entry)
+        {
+            var logType = Activator.CreateInstance(entry.LogType) as JournalLogTypeBase;
+            if (logType == null || logType.FormatBaseType == null) return null;
+            Type baseType = logType.FormatBaseType;
+            MessageFormatBase format = null;
+            foreach (Type t in baseType.Assembly.GetTypes())
+            {
+                if (t.IsAbstract || !baseType.IsAssignableFrom(t) || t.GetConstructor(Type.EmptyTypes) == null) continue;
+                var candidate = (MessageFormatBase)Activator.CreateInstance(t);
+                if (candidate.MessageId == entry.MessageId) { format = candidate; break; }
+            }
+            if (format == null) return null;
+            string text = null;
+            if (logType.ResourceName != null && format.FormatKey != null)
+            {
+                try { text = new ResourceManager(logType.ResourceName, entry.LogType.Assembly).GetString(format.FormatKey); }
+                catch (MissingManifestResourceException) { }
+            }
+            if (string.IsNullOrEmpty(text)) text = format.DefaultFormatString;
+            var values = format.MessageItemTags.Select(tag => Value(entry, tag.Tag)).ToArray();
+            return string.Format(text, values);
+        }
+
+        private static object Value(LanneDex.CrossFire.Common.Objects.Journaling entry, string tag)
+        {
+            var items = entry.MessageItems.Where(i => i.Key == tag).ToList();
+            if (items.Count > 0) return items[items.Count - 1].Value;
+            if (tag == FormatTagData.PrimaryObjectName) return entry.PrimaryObjectName;
+            if (tag == FormatTagData.SecondaryObjectName) return entry.SecondaryObjectName;
+            return null;
+        }
     }
 }

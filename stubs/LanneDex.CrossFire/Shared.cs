@@ -11,12 +11,33 @@ namespace LanneDex.CrossFire.Common.Shared
         None = 0,
         Creation = 1,
         Pinnable = 2,
+        AddOnly = 4,
+        Admin = 8,
+        Configurable = 16,
+        Default = 32,
+        DisplayInContext = 64,
+        DisplayInDetail = 128,
+        Edit = 256,
+        ExceptionOnChange = 512,
+        Mandatory = 1024,
+        Never = 2048,
+        NoDisplay = 4096,
+        ReadOnly = 8192,
+        Standard = 16384,
+        View = 32768,
+        GeneralEditable = 65536,
+        Insert = 131072,
+        InsertAndUpdate = 262144,
+        DefinedAsChild = 524288,
+        LabelToTopToRight = 1048576,
     }
 
     [AttributeUsage(AttributeTargets.Class | AttributeTargets.Property, AllowMultiple = true)]
     public class UserSelectableAttribute : Attribute
     {
+        public UserSelectableAttribute() { }
         public UserSelectableAttribute(UserSelectableParams options) { Options = options; }
+        public UserSelectableAttribute(UserSelectableParams[] options) { foreach (var o in options) Options |= o; }
         public UserSelectableParams Options { get; private set; }
     }
 

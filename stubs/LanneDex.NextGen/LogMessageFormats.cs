@@ -5,8 +5,11 @@ namespace LanneDex.NextGen.Common.LogMessageFormats
     public class CardRejected { }
 
     /// <summary>Message format of card-rejected entries.</summary>
-    public class CardRejectedFormat
+    public class CardRejectedFormat : LanneDex.CrossFire.Common.DataServiceLayer.MessageFormatBase
     {
+        /// <summary>Resources holding the format's text.</summary>
+        public virtual string ResourceName { get { return null; } }
+
         /// <summary>Why a card was rejected.</summary>
         public enum JournalLogCardRejectCode
         {

@@ -2,8 +2,11 @@
 // message of a log type with its format, sent to the journal; this stand-in records what is sent.
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Resources;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.Core;
+using LanneDex.CrossFire.Common.DataServiceLayer;
 
 namespace TORLEVO.Enterprise.Common.Journal
 {
@@ -13,6 +16,48 @@ namespace TORLEVO.Enterprise.Common.Journal
         public virtual Type FormatBaseType { get { return null; } }
         public virtual string Name { get { return GetType().Name; } }
         public virtual string ResourceName { get { return null; } }
+    }
+
+    /// <summary>Base of a journal message format: its id, resource key, default text and item tags; a
+    /// format's constructor hands it the objects the message is about and the values of its tags.</summary>
+    public abstract class CoreMessageFormatBase
+    {
+        private readonly List<CoreDSO> messageObjects = new List<CoreDSO>();
+        private readonly List<object> messageItems = new List<object>();
+
+        public virtual int MessageId { get { return 0; } }
+        public virtual string FormatKey { get { return null; } }
+        public virtual string DefaultFormatString { get { return null; } }
+        public virtual FormatTagData[] MessageItemTags { get { return new FormatTagData[0]; } }
+
+        /// <summary>Keeps the objects and the item values (in MessageItemTags order) of this message.</summary>
+        protected void BuildJournalMessage(List<CoreDSO> objects, List<object> items)
+        {
+            messageObjects.Clear(); messageObjects.AddRange(objects);
+            messageItems.Clear(); messageItems.AddRange(items);
+        }
+
+        public List<CoreDSO> MessageObjects { get { return messageObjects; } }
+        public List<object> MessageItems { get { return messageItems; } }
+
+        /// <summary>Tag and value of each message item, paired in order.</summary>
+        public Dictionary<string, object> TaggedItems
+        {
+            get
+            {
+                var d = new Dictionary<string, object>();
+                FormatTagData[] tags = MessageItemTags;
+                for (int i = 0; i < tags.Length && i < messageItems.Count; i++) d[tags[i].Tag] = messageItems[i];
+                return d;
+            }
+        }
+
+        /// <summary>The message as the journal shows it: the format text with the items filled in.</summary>
+        public string Format(string formatText)
+        {
+            try { return string.Format(formatText, messageItems.ToArray()); }
+            catch (FormatException) { return formatText; }
+        }
     }
 
     /// <summary>One journal message on its way to the journal.</summary>
@@ -33,6 +78,26 @@ namespace TORLEVO.Enterprise.Common.Journal
         public NotificationType PersistOption { get; set; }
         public DateTime MessageUTC { get; set; }
         public DateTime MessageDateTime { get; set; }
+
+        /// <summary>The text the journal shows: the format's entry in the log type's resources (by
+        /// FormatKey), else its default text, with the items filled in.</summary>
+        public string Text
+        {
+            get
+            {
+                var format = MessageFormat as CoreMessageFormatBase;
+                if (format == null) return null;
+                string text = null;
+                try
+                {
+                    var logType = (CoreJournalLogTypeBase)Activator.CreateInstance(LogType);
+                    if (LogType.Assembly.GetManifestResourceNames().Contains(logType.ResourceName + ".resources"))
+                        text = new ResourceManager(logType.ResourceName, LogType.Assembly).GetString(format.FormatKey);
+                }
+                catch (Exception) { }
+                return format.Format(text ?? format.DefaultFormatString);
+            }
+        }
 
         /// <summary>Sends the message to the journal (here: records it).</summary>
         public ServerResult Send()

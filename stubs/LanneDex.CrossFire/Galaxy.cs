@@ -1,0 +1,49 @@
+// Stand-in for LanneDex CrossFire host objects first needed by the Galaxy driver's parts (025, 038, 109):
+// schedules (TimeSpec) and their time intervals (TimeInterval, DaysOfWeekTypes) in
+// LanneDex.CrossFire.Common.Objects. Plain property-bag objects, as the rest of the stand-in.
+using System;
+using System.Runtime.Serialization;
+using LanneDex.CrossFire.Common.DataServiceLayer;
+
+namespace LanneDex.CrossFire.Common.Objects
+{
+    /// <summary>Days of a time interval.</summary>
+    public enum DaysOfWeekTypes
+    {
+        Sun = 0,
+        Mon = 1,
+        Tue = 2,
+        Wed = 3,
+        Thu = 4,
+        Fri = 5,
+        Sat = 6,
+        Unknown = 7,
+    }
+
+    /// <summary>A schedule: active while one of its time intervals holds.</summary>
+    [DataContract]
+    [Serializable]
+    public class TimeSpec : DataServiceObject
+    {
+        public virtual bool Active { get { object v = this["Active"]; return v != null && (bool)v; } set { this["Active"] = value; } }
+        public virtual DateTime StartDateTime { get { object v = this["StartDateTime"]; return v == null ? DateTime.MinValue : (DateTime)v; } set { this["StartDateTime"] = value; } }
+    }
+
+    /// <summary>One interval of a schedule: start time, duration and the days it applies to.</summary>
+    [DataContract]
+    [Serializable]
+    public class TimeInterval : DataServiceObject
+    {
+        public virtual int ScheduleID { get { object v = this["ScheduleID"]; return v == null ? 0 : (int)v; } set { this["ScheduleID"] = value; } }
+        public virtual TimeSpan StartTime { get { object v = this["StartTime"]; return v == null ? TimeSpan.Zero : (TimeSpan)v; } set { this["StartTime"] = value; } }
+        public virtual TimeSpan DurationTime { get { object v = this["DurationTime"]; return v == null ? TimeSpan.Zero : (TimeSpan)v; } set { this["DurationTime"] = value; } }
+        public virtual bool Sunday { get { return Day("Sunday"); } set { this["Sunday"] = value; } }
+        public virtual bool Monday { get { return Day("Monday"); } set { this["Monday"] = value; } }
+        public virtual bool Tuesday { get { return Day("Tuesday"); } set { this["Tuesday"] = value; } }
+        public virtual bool Wednesday { get { return Day("Wednesday"); } set { this["Wednesday"] = value; } }
+        public virtual bool Thursday { get { return Day("Thursday"); } set { this["Thursday"] = value; } }
+        public virtual bool Friday { get { return Day("Friday"); } set { this["Friday"] = value; } }
+        public virtual bool Saturday { get { return Day("Saturday"); } set { this["Saturday"] = value; } }
+        private bool Day(string name) { object v = this[name]; return v != null && (bool)v; }
+    }
+}

@@ -1,0 +1,178 @@
+// Stand-in for LanneDex CrossFire host members first needed by the Jalvaro elevator parts (005, 048, 100, 102):
+// the LookUpID import attribute (LanneDex.CrossFire.Common.DataServiceLayer),
+// groups, folders, schedules and user-defined fields (LanneDex.CrossFire.Common.Objects), and the action
+// marker interfaces (LanneDex.CrossFire.Common.Interfaces). Plain property-bag objects, as the rest of the stand-in.
+using System;
+using System.Runtime.Serialization;
+using LanneDex.CrossFire.Common.DataServiceLayer;
+
+namespace LanneDex.CrossFire.Common.DataServiceLayer
+{
+    /// <summary>How an import finds the object a property refers to.</summary>
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public class LookUpIDAttribute : Attribute
+    {
+        public LookUpIDAttribute(Type lookUpType, string sourceProperty, string targetProperty, string keyProperty, string displayProperty)
+        { LookUpType = lookUpType; SourceProperty = sourceProperty; TargetProperty = targetProperty; }
+        public LookUpIDAttribute(Type lookUpType, string sourceProperty, string targetProperty, bool flag)
+        { LookUpType = lookUpType; SourceProperty = sourceProperty; TargetProperty = targetProperty; }
+        public LookUpIDAttribute(Type lookUpType, string sourceProperty, string targetProperty)
+        { LookUpType = lookUpType; SourceProperty = sourceProperty; TargetProperty = targetProperty; }
+        public Type LookUpType { get; private set; }
+        public string SourceProperty { get; private set; }
+        public string TargetProperty { get; private set; }
+        public bool IsImportable { get; set; }
+    }
+}
+
+namespace LanneDex.CrossFire.Common.Objects
+{
+    /// <summary>A folder object.</summary>
+    [DataContract]
+    [Serializable]
+    public class CoreFolderObject : CoreFolder { }
+
+    /// <summary>A device object.</summary>
+    [DataContract]
+    [Serializable]
+    public class CoreDeviceObject : CoreDevice { }
+
+    /// <summary>A group of objects (e.g. a personnel group).</summary>
+    [DataContract]
+    [Serializable]
+    public class GroupObject : CoreGroup { }
+
+    [DataContract]
+    [Serializable]
+    public class Group : GroupObject { }
+
+    /// <summary>A schedule (time-zone pair); Active while its time window is on.</summary>
+    [DataContract]
+    [Serializable]
+    public class ScheduleTimeZonePair : DataServiceObject
+    {
+        public virtual bool Active { get { object v = this["Active"]; return v != null && Convert.ToBoolean(v); } set { this["Active"] = value; } }
+    }
+
+    public enum UdfFieldType { Text = 0, Integer = 1, Enumeration = 2, Date = 3, Logical = 4 }
+    public enum UdfMandatory { Optional = 0, Mandatory = 1 }
+    public enum UdfUniqueness { NotUnique = 0, AlwaysUnique = 1 }
+
+    /// <summary>A type that can carry user-defined fields.</summary>
+    [Serializable]
+    public class CoreUdfSupportedType : DataServiceObject { }
+
+    [Serializable]
+    public class UdfSupportedType : CoreUdfSupportedType { }
+
+    /// <summary>The definition of one user-defined field.</summary>
+    [Serializable]
+    public class CoreUdfFieldDef : DataServiceObject
+    {
+        public UdfFieldType FieldType { get { object v = this["FieldType"]; return v == null ? UdfFieldType.Text : (UdfFieldType)v; } set { this["FieldType"] = value; } }
+        public UdfMandatory Mandatory { get { object v = this["Mandatory"]; return v == null ? UdfMandatory.Optional : (UdfMandatory)v; } set { this["Mandatory"] = value; } }
+        public UdfUniqueness Uniqueness { get { object v = this["Uniqueness"]; return v == null ? UdfUniqueness.NotUnique : (UdfUniqueness)v; } set { this["Uniqueness"] = value; } }
+        public string DefaultValue { get { return this["DefaultValue"] as string; } set { this["DefaultValue"] = value; } }
+        public string MinValue { get { return this["MinValue"] as string; } set { this["MinValue"] = value; } }
+        public string MaxValue { get { return this["MaxValue"] as string; } set { this["MaxValue"] = value; } }
+        public int MinLength { get { object v = this["MinLength"]; return v == null ? 0 : (int)v; } set { this["MinLength"] = value; } }
+        public int MaxLength { get { object v = this["MaxLength"]; return v == null ? 0 : (int)v; } set { this["MaxLength"] = value; } }
+        public int UdfSupportedTypeID { get { object v = this["UdfSupportedTypeID"]; return v == null ? 0 : (int)v; } set { this["UdfSupportedTypeID"] = value; } }
+    }
+
+    [Serializable]
+    public class UdfFieldDef : CoreUdfFieldDef
+    {
+        public string XmlEncodedLabels { get { return this["XmlEncodedLabels"] as string; } set { this["XmlEncodedLabels"] = value; } }
+    }
+
+    /// <summary>One value of an enumeration user-defined field.</summary>
+    [Serializable]
+    public class UdfEnumValue : DataServiceObject
+    {
+        public string DisplayableLabels { get { return this["DisplayableLabels"] as string; } set { this["DisplayableLabels"] = value; } }
+        public int FieldID { get { object v = this["FieldID"]; return v == null ? 0 : (int)v; } set { this["FieldID"] = value; } }
+    }
+}
+
+namespace LanneDex.CrossFire.Common.Interfaces
+{
+    /// <summary>An action that targets objects.</summary>
+    public interface ITargetAction { }
+
+    /// <summary>An action the host runs through an executor.</summary>
+    public interface IActionExecutor { }
+}
+
+namespace LanneDex.CrossFire.Common.DataServiceLayer
+{
+    /// <summary>Why the data service refused an operation.</summary>
+    public enum DataServiceLayerExceptionCode
+    {
+        Unknown = 0,
+        CannotDeleteObject,
+        ProceedWithConfirmation,
+        RequiredFieldsMissing,
+        ObjectNotFound,
+        NOT_UNIQUE,
+    }
+
+    /// <summary>Thrown by an object's Validate/Delete to refuse the operation; the message is a resource key.</summary>
+    [Serializable]
+    public class DataServiceException : Exception
+    {
+        public DataServiceException(string messageKey, Type resourceType) : base(messageKey) { ResourceType = resourceType; }
+        public DataServiceException(string messageKey) : base(messageKey) { }
+        public DataServiceException(string messageKey, Type resourceType, object[] arguments) : base(messageKey) { ResourceType = resourceType; Arguments = arguments; }
+        public object[] Arguments { get; private set; }
+        public Type ResourceType { get; private set; }
+        public DataServiceLayerExceptionCode ReasonCode { get; set; }
+    }
+}
+
+namespace LanneDex.CrossFire.Common.EventServer
+{
+    /// <summary>A message the event server passes on (card swipes and other transactions).</summary>
+    [Serializable]
+    public class MessageProxyEventArgs : EventArgs
+    {
+        public string MessageType { get; set; }
+        public DateTime MessageTime { get; set; }
+        public string StateCode { get; set; }
+        public object PrimaryObject { get; set; }
+        public object SecondaryObject { get; set; }
+    }
+}
+
+namespace LanneDex.CrossFire.Common.Objects
+{
+    /// <summary>Membership of an object in a group.</summary>
+    [Serializable]
+    public class GroupMember : DataServiceObject
+    {
+        public int GroupID { get { object v = this["GroupID"]; return v == null ? 0 : Convert.ToInt32(v); } set { this["GroupID"] = value; } }
+        public int TargetObjectID { get { object v = this["TargetObjectID"]; return v == null ? 0 : Convert.ToInt32(v); } set { this["TargetObjectID"] = value; } }
+    }
+
+    /// <summary>An action of an event: what to do (ActionType) to which kind of object (TargetType).</summary>
+    [Serializable]
+    public class ActionItem : DataServiceObject
+    {
+        public Type TargetType { get; set; }
+        public string ActionType { get { return this["ActionType"] as string; } set { this["ActionType"] = value; } }
+        public int TargetID { get { object v = this["TargetID"]; return v == null ? 0 : Convert.ToInt32(v); } set { this["TargetID"] = value; } }
+    }
+
+    /// <summary>An event of the event server.</summary>
+    [Serializable]
+    public class XFEvent : DataServiceObject
+    {
+        public LanneDex.CrossFire.Common.ObjectDefinitions.EventStateCode ActiveStatus { get; set; }
+    }
+}
+
+namespace LanneDex.CrossFire.Common.ObjectDefinitions
+{
+    /// <summary>State of an event.</summary>
+    public enum EventStateCode { Inactive = 0, Active, Under_Investigation }
+}

@@ -1,0 +1,12 @@
+// Stand-in for LanneDex NextGen security objects the ITV2 parts (137, 144) name.
+using System;
+using System.Runtime.Serialization;
+using LanneDex.CrossFire.Common.DataServiceLayer;
+
+namespace LanneDex.NextGen.Common.SecurityObjects
+{
+    /// <summary>A cluster of servers (its maintenance-mode tool tip is used by device objects).</summary>
+    [DataContract]
+    [Serializable]
+    public class Cluster : DataServiceObject { }
+}

@@ -1,0 +1,115 @@
+// Stand-in for LanneDex NextGen security objects (LanneDex.NextGen.Common.SecurityObjects) first needed by the
+// Jalvaro elevator parts: personnel, credentials, clearances and their links, card formats. Property-bag objects
+// of the in-memory data service; members are the ones our parts read or write.
+using System;
+using System.Runtime.Serialization;
+using LanneDex.CrossFire.Common.DataServiceLayer;
+
+namespace LanneDex.NextGen.Common.SecurityObjects
+{
+    /// <summary>A cardholder.</summary>
+    [DataContract]
+    [Serializable]
+    public class Personnel : DataServiceObject
+    {
+        public virtual string FirstName { get { return this["FirstName"] as string; } set { this["FirstName"] = value; } }
+        public virtual string LastName { get { return this["LastName"] as string; } set { this["LastName"] = value; } }
+        public virtual bool Disabled { get { object v = this["Disabled"]; return v != null && Convert.ToBoolean(v); } set { this["Disabled"] = value; } }
+        public virtual int PersonnelTypeID { get { object v = this["PersonnelTypeID"]; return v == null ? 0 : Convert.ToInt32(v); } set { this["PersonnelTypeID"] = value; } }
+        public virtual DateTime LastModifiedTime { get { object v = this["LastModifiedTime"]; return v == null ? DateTime.MinValue : Convert.ToDateTime(v, System.Globalization.CultureInfo.InvariantCulture); } set { this["LastModifiedTime"] = value; } }
+    }
+
+    /// <summary>A card (credential) of a cardholder.</summary>
+    [DataContract]
+    [Serializable]
+    public class Credential : DataServiceObject, LanneDex.NextGen.Common.SecurityObjectDefinitions.ICredential
+    {
+        public virtual long AgencyCode { get { object v = this["AgencyCode"]; return v == null ? 0 : Convert.ToInt64(v); } set { this["AgencyCode"] = value; } }
+        public virtual long FacilityCode { get { object v = this["FacilityCode"]; return v == null ? 0 : Convert.ToInt64(v); } set { this["FacilityCode"] = value; } }
+        public virtual long IssueCode { get { object v = this["IssueCode"]; return v == null ? 0 : Convert.ToInt64(v); } set { this["IssueCode"] = value; } }
+        public virtual int PersonnelID { get { object v = this["PersonnelID"]; return v == null ? 0 : Convert.ToInt32(v); } set { this["PersonnelID"] = value; } }
+        public virtual long CardNumber { get { object v = this["CardNumber"]; return v == null ? 0 : Convert.ToInt64(v); } set { this["CardNumber"] = value; } }
+        public virtual DateTime ActivationDateTime { get { object v = this["ActivationDateTime"]; return v == null ? DateTime.MinValue : Convert.ToDateTime(v, System.Globalization.CultureInfo.InvariantCulture); } set { this["ActivationDateTime"] = value; } }
+        public virtual DateTime ExpirationDateTime { get { object v = this["ExpirationDateTime"]; return v == null ? DateTime.MinValue : Convert.ToDateTime(v, System.Globalization.CultureInfo.InvariantCulture); } set { this["ExpirationDateTime"] = value; } }
+        public virtual bool Stolen { get { object v = this["Stolen"]; return v != null && Convert.ToBoolean(v); } set { this["Stolen"] = value; } }
+        public virtual bool Lost { get { object v = this["Lost"]; return v != null && Convert.ToBoolean(v); } set { this["Lost"] = value; } }
+        public virtual bool Disabled { get { object v = this["Disabled"]; return v != null && Convert.ToBoolean(v); } set { this["Disabled"] = value; } }
+        public virtual bool DisabledByInactivity { get { object v = this["DisabledByInactivity"]; return v != null && Convert.ToBoolean(v); } set { this["DisabledByInactivity"] = value; } }
+        public virtual bool IsExp { get { object v = this["IsExp"]; return v != null && Convert.ToBoolean(v); } set { this["IsExp"] = value; } }
+        /// <summary>The cardholder (loaded from PersonnelID).</summary>
+        public virtual object Personnel { get { return LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.FindObject(typeof(Personnel), "ObjectID = ?", PersonnelID); } }
+    }
+
+    /// <summary>A clearance (access right).</summary>
+    [DataContract]
+    [Serializable]
+    public class Clearance : DataServiceObject { }
+
+    /// <summary>Links a cardholder to a clearance.</summary>
+    [DataContract]
+    [Serializable]
+    public class PersonnelClearancePair : DataServiceObject
+    {
+        public virtual int PersonnelID { get { object v = this["PersonnelID"]; return v == null ? 0 : Convert.ToInt32(v); } set { this["PersonnelID"] = value; } }
+        public virtual int ClearanceID { get { object v = this["ClearanceID"]; return v == null ? 0 : Convert.ToInt32(v); } set { this["ClearanceID"] = value; } }
+        public virtual string ClearanceName { get { object v = this["ClearanceName"]; return v == null ? null : Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture); } set { this["ClearanceName"] = value; } }
+        /// <summary>The cardholder (loaded from PersonnelID).</summary>
+        public virtual object Personnel { get { return LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.FindObject(typeof(Personnel), "ObjectID = ?", PersonnelID); } }
+    }
+
+    /// <summary>The kind of a cardholder.</summary>
+    [DataContract]
+    [Serializable]
+    public class PersonnelType : DataServiceObject { }
+
+    /// <summary>A card format.</summary>
+    [DataContract]
+    [Serializable]
+    public class CardFormat : DataServiceObject, LanneDex.NextGen.Common.SecurityObjectDefinitions.ICardFormat
+    {
+        public virtual int Length { get { object v = this["Length"]; return v == null ? 0 : Convert.ToInt32(v); } set { this["Length"] = value; } }
+        public virtual LanneDex.NextGen.Common.SecurityObjectDefinitions.ReverseReadType ReversibleRead { get { object v = this["ReversibleRead"]; return v == null ? 0 : (LanneDex.NextGen.Common.SecurityObjectDefinitions.ReverseReadType)v; } set { this["ReversibleRead"] = value; } }
+        public virtual LanneDex.NextGen.Common.SecurityObjectDefinitions.ICardFormatField[] CardFormatFields { get { return new LanneDex.NextGen.Common.SecurityObjectDefinitions.ICardFormatField[0]; } }
+    }
+}
+
+namespace LanneDex.NextGen.Common.SecurityObjectDefinitions
+{
+    /// <summary>Which credential value a card-format field carries.</summary>
+    public enum CredentialFieldId { AgencyCodeBitField = 0, AgencyCode, FacilityCode, IssueCode, CardNumber }
+
+    /// <summary>Kind of a card-format field.</summary>
+    public enum CardFormatFieldType { FixedValue = 0, FixedNumber, FacilityCode, IssueCode, ADM, Checksum, Even, Odd }
+
+    /// <summary>How a card's bits are read back.</summary>
+    public enum ReverseReadType { None = 0, Hex, Binary }
+
+    /// <summary>The values of a card.</summary>
+    public interface ICredential
+    {
+        long AgencyCode { get; }
+        long FacilityCode { get; }
+        long IssueCode { get; }
+        long CardNumber { get; }
+    }
+
+    /// <summary>One field of a card format.</summary>
+    public interface ICardFormatField
+    {
+        CardFormatFieldType FieldType { get; }
+        CredentialFieldId CredentialFieldType { get; }
+        string FieldData { get; }
+        int FieldLength { get; }
+        int StartPosition { get; }
+        int ParityStart { get; }
+    }
+
+    /// <summary>A card format: its bit length and fields.</summary>
+    public interface ICardFormat
+    {
+        string Name { get; }
+        int Length { get; }
+        ReverseReadType ReversibleRead { get; }
+        ICardFormatField[] CardFormatFields { get; }
+    }
+}
