@@ -148,7 +148,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Victor.GroupAddin
             {
                 // A comma is taken as the sign of a serialized identifier. The "0" default has
                 // none, so a missing argument skips the lookup.
-                ObjectIdentifier oi = optionalArgs.GetArgValue("DataObject", "0").XmlDeserializeObjectIdentifier();
+                LanneDex.CrossFire.Common.DataServiceLayer.ObjectIdentifier oi = optionalArgs.GetArgValue("DataObject", "0").XmlDeserializeObjectIdentifier();
 
                 coreDso = ClientServerConnection.Instance.FindCoreDSO(oi, false) as CoreDSO;
             }
@@ -214,9 +214,9 @@ namespace BRAVEBEX.Enterprise.Elevator.Victor.GroupAddin
                 }
 
                 // Create edit panels
-                _personalGroupEditor = new ElevatorPersonalGroupEditor(showDescription: true);
+                _personalGroupEditor = new ElevatorPersonalGroupEditor(expanded: true);
 
-                _personalGroupMembers = new ElevatorPersonalGroupMembers(ShowNamePortion: true, (GroupLite)_dataObject);
+                _personalGroupMembers = new ElevatorPersonalGroupMembers(expanded: true, (GroupLite)_dataObject);
 
                 var nameDescEditor = new NameDescriptionControl(innerControl: true) { ShowEnabled = false, IsEnabled = true };
 

@@ -4,7 +4,6 @@ using JALBERIO.Unified.Client.Core.MiscControls;
 using JALBERIO.Unified.Client.Framework;
 using JALBERIO.Unified.Client.Framework.AddIn;
 using JALBERIO.Unified.Client.Framework.Interfaces;
-using JALBERIO.Unified.Client.Framework.Utilities;
 using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.NextGen.AccessMisc;
@@ -26,7 +25,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.UserTypeAddin
 	public partial class Edit : UserControlBase, INotifyPropertyChanged, IDisposable
 	{
 		#region Private Fields
-		private OtisEsElevatorDirectCallLite _dataObject;
+		private TelmerioEsElevatorDirectCallLite _dataObject;
         private JALBERIO.Unified.Client.Framework.Interfaces.IAppServices _appServices;
 		private string _uniqueInstance;
 		private DataSet _optionalArgs;
@@ -160,7 +159,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.UserTypeAddin
             else if (Utilities.GetArgValue<string>(optionalArgs, "DataObject", "0").Contains(","))
             {
                 // Try to de-serialize string into ObjectIdentifier.
-                ObjectIdentifier objectIdentifier = GuiStaticLibrary.XmlDeserializeObjectIdentifier(Utilities.GetArgValue<string>(optionalArgs, "DataObject", "0"));
+                LanneDex.CrossFire.Common.DataServiceLayer.ObjectIdentifier objectIdentifier = GuiStaticLibrary.XmlDeserializeObjectIdentifier(Utilities.GetArgValue<string>(optionalArgs, "DataObject", "0"));
 
                 // Try to find the actual data object instance.
                 coreDso = LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.FindCoreDSO(objectIdentifier, false) as CoreDSO;
@@ -169,7 +168,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.UserTypeAddin
             if (coreDso != null)
             {
                 // Create a lite instance of the device
-                _dataObject = GuiStaticLibrary.GetLiteDsoFromCoreDso(coreDso) as OtisEsElevatorDirectCallLite;
+                _dataObject = GuiStaticLibrary.GetLiteDsoFromCoreDso(coreDso) as TelmerioEsElevatorDirectCallLite;
 
                 // Set tab image
                 Image image = appServices.CreateUIElement(GuiStaticLibrary.GetClientTypeFromDsoType(coreDso.TypeFullName), "ClassImage", null) as Image;
@@ -272,7 +271,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.UserTypeAddin
 
         private void Edit_DataContextChanged(object sender, System.Windows.DependencyPropertyChangedEventArgs e)
         {
-            var dsoLite = (OtisEsElevatorDirectCallLite)DataObject;
+            var dsoLite = (TelmerioEsElevatorDirectCallLite)DataObject;
             
             _directElevatorDetails.SaveDone();
         }
@@ -354,7 +353,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.UserTypeAddin
         {
             // Compares only this tab's data object against args. A data object of any other type
             // is passed as null.
-            bool ret = GuiStaticLibrary.EditorCompare((DsoLiteBase)(DataObject as OtisEsElevatorDirectCallLite), args);
+            bool ret = GuiStaticLibrary.EditorCompare((DsoLiteBase)(DataObject as TelmerioEsElevatorDirectCallLite), args);
             return ret;
         }
         #region Public Properties
@@ -408,7 +407,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.UserTypeAddin
             // a null handler.
             PropertyChangedEventHandler handler = PropertyChanged;
             if (handler != null)
-                handler(this, new PropertyChangedEventArgs(property));
+                handler(this, new System.ComponentModel.PropertyChangedEventArgs(property));
         }
 
         public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;

@@ -15,12 +15,9 @@ using JALBERIO.Unified.Client.Framework;
 using JALBERIO.Unified.Client.Framework.AddIn;
 using JALBERIO.Unified.Client.Framework.Contracts;
 using JALBERIO.Unified.Client.Framework.Interfaces;
-using JALBERIO.Unified.Client.Framework.Utilities;
-using JALBERIO.Unified.Client.Core.Objects;
 using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.CrossFire.Common.Objects;
-using LanneDex.CrossFire.Common.SecurityObjectServiceLayer;
 using BRAVEBEX.Enterprise.Elevator.Telmerio.LiteObjects;
 
 namespace BRAVEBEX.Enterprise.Elevator.Telmerio.UserTypeAddin

@@ -13,15 +13,12 @@ using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using TORLEVO.Enterprise.Client.Core.Objects;
 using BRAVEBEX.Enterprise.Elevator.Telmerio.LiteObjects;
 using JALBERIO.Unified.Client.Framework.AddIn;
-using JALBERIO.Unified.Client.Framework.Utilities;
 using JALBERIO.Unified.Client.Framework;
+using JALBERIO.Unified.Client.Framework.Interfaces;
 using System.Text.RegularExpressions;
 using JALBERIO.Unified.Client.Core.Misc;
 using JALBERIO.Unified.Client.Core.MiscControls;
 using LanneDex.NextGen.AccessMisc;
-using LanneDex.CrossFire.Common.SecurityObjectServiceLayer;
-using LanneDex.CrossFire.Common.Request;
-using JALBERIO.Unified.Client.Framework.AddIn.PresentationDescription;   
 
 namespace BRAVEBEX.Enterprise.Elevator.Telmerio.UserTypeAddin
 {
@@ -247,7 +244,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.UserTypeAddin
         {
             if (this.PropertyChanged != null)
             {
-                this.PropertyChanged(this, new PropertyChangedEventArgs(property));
+                this.PropertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(property));
             }
         }
 

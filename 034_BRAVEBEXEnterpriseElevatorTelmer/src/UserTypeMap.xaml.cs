@@ -7,14 +7,12 @@ using JALBERIO.Unified.Client.Core.Misc;
 using JALBERIO.Unified.Client.Framework;
 using JALBERIO.Unified.Client.Framework.AddIn;
 using JALBERIO.Unified.Client.Framework.Interfaces;
-using JALBERIO.Unified.Client.Framework.Utilities;
 using System.Windows;
 using System.Windows.Controls;
 using System.Globalization;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.CrossFire.Common.Objects;
 using BRAVEBEX.Enterprise.Elevator.Telmerio.LiteObjects;
-using JALBERIO.Unified.Client.Core.Objects;
 using System.Windows.Threading;
 
 namespace BRAVEBEX.Enterprise.Elevator.Telmerio.UserTypeAddin

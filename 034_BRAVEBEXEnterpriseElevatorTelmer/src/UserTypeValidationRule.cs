@@ -5,7 +5,6 @@ using JALBERIO.Unified.Client.Core.Misc;
 using JALBERIO.Unified.Client.Framework;
 using JALBERIO.Unified.Client.Framework.AddIn;
 using JALBERIO.Unified.Client.Framework.Interfaces;
-using JALBERIO.Unified.Client.Framework.Utilities;
 using BRAVEBEX.Enterprise.Elevator.Telmerio.LiteObjects;
 
 namespace BRAVEBEX.Enterprise.Elevator.Telmerio.UserTypeAddin

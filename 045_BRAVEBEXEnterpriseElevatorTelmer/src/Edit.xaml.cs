@@ -61,7 +61,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.FloorAddin
             }
         }           
 
-        BRAVEBEX.Enterprise.Elevator.Telmerio.LiteObjects.OtisEsFloorLite _dataObject;
+        BRAVEBEX.Enterprise.Elevator.Telmerio.LiteObjects.TelmerioEsFloorLite _dataObject;
 		JALBERIO.Unified.Client.Framework.Interfaces.IAppServices _appServices;
 		string _uniqueInstance;
 		DataSet _optionalArgs;
@@ -167,7 +167,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.FloorAddin
 			if (coreDsoObject != null)
 			{
 				_dataObject =
-				GuiStaticLibrary.GetLiteDsoFromCoreDso(coreDsoObject) as BRAVEBEX.Enterprise.Elevator.Telmerio.LiteObjects.OtisEsFloorLite;
+				GuiStaticLibrary.GetLiteDsoFromCoreDso(coreDsoObject) as BRAVEBEX.Enterprise.Elevator.Telmerio.LiteObjects.TelmerioEsFloorLite;
 				System.Windows.Controls.Image iconImage =
 				appServices.CreateUIElement(GuiStaticLibrary.GetClientTypeFromDsoType(coreDsoObject.TypeFullName),
 				"ClassImage",
@@ -266,7 +266,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.FloorAddin
 
         void Edit_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
-            var o = (BRAVEBEX.Enterprise.Elevator.Telmerio.LiteObjects.OtisEsFloorLite)DataObject;
+            var o = (BRAVEBEX.Enterprise.Elevator.Telmerio.LiteObjects.TelmerioEsFloorLite)DataObject;
             _floorDetails.SaveDone();
         }
 
@@ -295,7 +295,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.FloorAddin
 
         public override bool Compare(System.Data.DataSet args, bool subset)
         {
-		return GuiStaticLibrary.EditorCompare(DataObject as BRAVEBEX.Enterprise.Elevator.Telmerio.LiteObjects.OtisEsFloorLite, args);
+		return GuiStaticLibrary.EditorCompare(DataObject as BRAVEBEX.Enterprise.Elevator.Telmerio.LiteObjects.TelmerioEsFloorLite, args);
         }
         public void Dispose()
         {

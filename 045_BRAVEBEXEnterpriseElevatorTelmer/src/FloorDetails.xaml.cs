@@ -34,7 +34,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.FloorAddin
         /// Validation reads Name, LandingIndex and State from this field, so it must be set before
         /// either check runs. It is set on Loaded and again after a successful save.
         /// </summary>
-        private OtisEsFloorLite _floorLite;
+        private TelmerioEsFloorLite _floorLite;
 
         #endregion Member Variables
 
@@ -72,7 +72,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.FloorAddin
                     var criteria = new CollectionCriteria
                                    {
                                        TypeFullName =
-                                           GuiStaticLibrary.GetDsoTypeFromClientType(typeof(OtisEsFloorLite)),
+                                           GuiStaticLibrary.GetDsoTypeFromClientType(typeof(TelmerioEsFloorLite)),
                                        WhereClause = "Name = ?",
                                        Arguments = criteriaParams,
                                        PageSize = int.MaxValue,
@@ -108,7 +108,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.FloorAddin
                                            TypeFullName =
                                                GuiStaticLibrary
                                                    .GetDsoTypeFromClientType(
-                                                       typeof(OtisEsFloorLite)),
+                                                       typeof(TelmerioEsFloorLite)),
                                            WhereClause = "Name = ?",
                                            Arguments = criteriaParams,
                                            PageSize = int.MaxValue,
@@ -162,7 +162,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.FloorAddin
                 }
 
                 // Re-read after validation so the field follows whatever DataObject now holds.
-                this._floorLite = this.DataObject as OtisEsFloorLite;
+                this._floorLite = this.DataObject as TelmerioEsFloorLite;
 
                 return true;
             }
@@ -232,7 +232,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.FloorAddin
                     var criteria = new CollectionCriteria
                                    {
                                        TypeFullName =
-                                           GuiStaticLibrary.GetDsoTypeFromClientType(typeof(OtisEsFloorLite)),
+                                           GuiStaticLibrary.GetDsoTypeFromClientType(typeof(TelmerioEsFloorLite)),
                                        WhereClause = "LandingIndex = ?",
                                        Arguments = criteriaParams,
                                        PageSize = int.MaxValue,
@@ -307,11 +307,11 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.FloorAddin
 
         /// <summary>
         /// Runs only on the first Loaded, because it unhooks itself. XAML bindings resolve against
-        /// the floor, and the floor is null when DataObject is not an OtisEsFloorLite.
+        /// the floor, and the floor is null when DataObject is not an TelmerioEsFloorLite.
         /// </summary>
         private void ReceiverGeneralEditor_Loaded(object sender, RoutedEventArgs e)
         {
-            this._floorLite = this.DataObject as OtisEsFloorLite;
+            this._floorLite = this.DataObject as TelmerioEsFloorLite;
             this.DataContext = this._floorLite;
 
             this.Loaded -= this.ReceiverGeneralEditor_Loaded;
@@ -391,7 +391,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.FloorAddin
         {
             if (this.PropertyChanged != null)
             {
-                this.PropertyChanged(this, new PropertyChangedEventArgs(property));
+                this.PropertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(property));
             }
         }
 

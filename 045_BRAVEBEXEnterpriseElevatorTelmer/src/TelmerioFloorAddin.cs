@@ -213,13 +213,13 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.FloorAddin
                     {
                         // EnumValueNames and TranslatedEnumValueNames are paired by position, so
                         // both arrays must keep the same order and length.
-                        EnumType = typeof(FloorStatus),
+                        EnumType = typeof(BRAVEBEX.Enterprise.Elevator.Helper.FloorStatus),
                         EnumValueNames = new string[] { "Normal", "Secure", "Unsecure" },
                         TranslatedEnumValueNames = new string[] 
                         { 
-                            ManagedResources.GetTranslatedEnumValue(typeof(FloorStatus) , FloorStatus.Normal.ToString()),
-                            ManagedResources.GetTranslatedEnumValue(typeof(FloorStatus) , FloorStatus.Secure.ToString()),
-                            ManagedResources.GetTranslatedEnumValue(typeof(FloorStatus), FloorStatus.Unsecure.ToString())
+                            ManagedResources.GetTranslatedEnumValue(typeof(BRAVEBEX.Enterprise.Elevator.Helper.FloorStatus) , BRAVEBEX.Enterprise.Elevator.Helper.FloorStatus.Normal.ToString()),
+                            ManagedResources.GetTranslatedEnumValue(typeof(BRAVEBEX.Enterprise.Elevator.Helper.FloorStatus) , BRAVEBEX.Enterprise.Elevator.Helper.FloorStatus.Secure.ToString()),
+                            ManagedResources.GetTranslatedEnumValue(typeof(BRAVEBEX.Enterprise.Elevator.Helper.FloorStatus), BRAVEBEX.Enterprise.Elevator.Helper.FloorStatus.Unsecure.ToString())
                         }
                     }
                 });
@@ -478,7 +478,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.FloorAddin
 
                  // The landing ID is read from the data service object's ObjectID column. The
                  // Notify request sends the desired status to the server.
-                 floorArgs = new FloorStatusArgs(Convert.ToInt32(dso.ToDataServiceObject()["ObjectID"]), FloorStatus.Secure);
+                 floorArgs = new FloorStatusArgs(Convert.ToInt32(dso.ToDataServiceObject()["ObjectID"]), BRAVEBEX.Enterprise.Elevator.Helper.FloorStatus.Secure);
                 ClientServerConnection.Instance.ServiceRequest(typeof(IClientInterfaceEngine).FullName, "Notify", dso, floorArgs, true);
                 }
             }
@@ -495,7 +495,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.FloorAddin
                 {
                     FloorStatusArgs floorArgs;
 
-                floorArgs = new FloorStatusArgs(Convert.ToInt32(dso.ToDataServiceObject()["ObjectID"]), FloorStatus.Normal);
+                floorArgs = new FloorStatusArgs(Convert.ToInt32(dso.ToDataServiceObject()["ObjectID"]), BRAVEBEX.Enterprise.Elevator.Helper.FloorStatus.Normal);
                 ClientServerConnection.Instance.ServiceRequest(typeof(IClientInterfaceEngine).FullName, "Notify", dso, floorArgs, true);
                 }
             }
@@ -552,7 +552,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.FloorAddin
                 {
                     FloorStatusArgs floorArgs;
 
-                floorArgs = new FloorStatusArgs(Convert.ToInt32(dso.ToDataServiceObject()["ObjectID"]), FloorStatus.Unsecure);
+                floorArgs = new FloorStatusArgs(Convert.ToInt32(dso.ToDataServiceObject()["ObjectID"]), BRAVEBEX.Enterprise.Elevator.Helper.FloorStatus.Unsecure);
                 ClientServerConnection.Instance.ServiceRequest(typeof(IClientInterfaceEngine).FullName, "Notify", dso, floorArgs, true);
                 }
 
@@ -691,9 +691,9 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.FloorAddin
                 StateImageDescriptionKeys = new string[] 
                 {
                     "ACVS.Enterprise.Client.Core.Objects.IconStateStandard",
-                    FloorStatus.Normal.ToString(),
-                    FloorStatus.Secure.ToString(),
-                    FloorStatus.Unsecure.ToString(),
+                    BRAVEBEX.Enterprise.Elevator.Helper.FloorStatus.Normal.ToString(),
+                    BRAVEBEX.Enterprise.Elevator.Helper.FloorStatus.Secure.ToString(),
+                    BRAVEBEX.Enterprise.Elevator.Helper.FloorStatus.Unsecure.ToString(),
                 };
             }
             /// <summary>
@@ -754,9 +754,9 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.FloorAddin
                 StateImageDescriptionKeys = new string[] 
                 {
                     "ACVS.Enterprise.Client.Core.Objects.IconStateStandard",
-                    FloorStatus.Normal.ToString(),
-                    FloorStatus.Secure.ToString(),
-                    FloorStatus.Unsecure.ToString(),
+                    BRAVEBEX.Enterprise.Elevator.Helper.FloorStatus.Normal.ToString(),
+                    BRAVEBEX.Enterprise.Elevator.Helper.FloorStatus.Secure.ToString(),
+                    BRAVEBEX.Enterprise.Elevator.Helper.FloorStatus.Unsecure.ToString(),
                 };
 
             }

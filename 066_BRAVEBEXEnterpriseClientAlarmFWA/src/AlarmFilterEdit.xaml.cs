@@ -135,7 +135,7 @@ namespace BRAVEBEX.Enterprise.Client.AlarmFWAddin
                 string instanceProp = Utilities.GetArgValue(optionalArgs, "DataObject", "0");
                 if (instanceProp.Contains(","))
                 {
-                    ObjectIdentifier identifier = GuiStaticLibrary.XmlDeserializeObjectIdentifier(instanceProp);
+                    LanneDex.CrossFire.Common.DataServiceLayer.ObjectIdentifier identifier = GuiStaticLibrary.XmlDeserializeObjectIdentifier(instanceProp);
                     // A lookup result that is not a CoreDSO leaves coreDataObject null.
                     coreDataObject = LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.FindCoreDSO(identifier, false) as CoreDSO;
                 }

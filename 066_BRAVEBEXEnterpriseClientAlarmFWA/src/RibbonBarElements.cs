@@ -11,7 +11,6 @@ using TORLEVO.Enterprise.Client.Framework.Interfaces;
 using System.Data;
 using System.Diagnostics;
 using TORLEVO.Enterprise.Client.Core.Objects;
-using LanneDex.CrossFire.Common.Core.RescindPrivilege;
 using BRAVEBEX.Enterprise.Client.AlarmFWVictorObjects;
 
 namespace BRAVEBEX.Enterprise.Client.AlarmFWAddin

@@ -73,10 +73,10 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ActionAddin
             AutomationProperties.SetAutomationId(ribbonGroup, ribbonGroup.Name);
             ribbonTabControl_Setup.Items.Add(ribbonGroup);
 
-            // Tag carries the full name of OtisActionLite, the same type name passed to the
+            // Tag carries the full name of TelmerioActionLite, the same type name passed to the
             // drop-down builder.
-            RibbonMenuButton button = new RibbonMenuButton { Tag = typeof(OtisActionLite).FullName, Name = "OtisActionAddinRibbonMenuButton", 
-                Label = ManagedResources.FindResourceString("BRAVEBEX.Enterprise.Elevator.Otis.LiteObjects.OtisActionLite"),
+            RibbonMenuButton button = new RibbonMenuButton { Tag = typeof(TelmerioActionLite).FullName, Name = "OtisActionAddinRibbonMenuButton", 
+                Label = ManagedResources.FindResourceString("BRAVEBEX.Enterprise.Elevator.Otis.LiteObjects.TelmerioActionLite"),
                 LargeImageSource = ManagedResources.FindResourceImageSource("gpiaction", GuiStaticLibrary.LargeIconSize),
                 SmallImageSource = ManagedResources.FindResourceImageSource("gpiaction", GuiStaticLibrary.SmallIconSize),
                 ToolTipTitle = ManagedResources.FindResourceString("OtisPanelDeviceTooltip"),
@@ -104,7 +104,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ActionAddin
                 // so the items are built once and reused.
                 if (ribbonMenuButton.Items.Count == 0)
                 {
-                    GuiStaticLibrary.BuildRibbonDropDown(_appServices, "OtisActionAddin", typeof(OtisActionLite).FullName, ribbonMenuButton);
+                    GuiStaticLibrary.BuildRibbonDropDown(_appServices, "OtisActionAddin", typeof(TelmerioActionLite).FullName, ribbonMenuButton);
                 }
                 else
                 {

@@ -8,7 +8,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ClmAddin
     using System.Windows.Input;
 
     using BRAVEBEX.Enterprise.Elevator.Telmerio.LiteObjects;
-    using BRAVEBEX.Enterprise.Elevator.Telmerio.LiteObjects.Definitions;
+    using static BRAVEBEX.Enterprise.Elevator.Telmerio.LiteObjects.Definitions;
     using TORLEVO.Enterprise.Client.Core.Objects;
     using JALBERIO.Unified.Client.Core.Misc;
     using JALBERIO.Unified.Client.Framework;
@@ -28,7 +28,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ClmAddin
         #region Data
        
         // Database record to create or edit
-        private OtisEsDopClearanceLandingMatrixLite _dopClearanceLandingMatrixLite;
+        private TelmerioEsDopClearanceLandingMatrixLite _dopClearanceLandingMatrixLite;
 
         // The dependency properties
         public static readonly DependencyProperty InitiallyExpandedProperty = DependencyProperty.Register(
@@ -106,7 +106,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ClmAddin
                     // record, any match is a duplicate.
                     nameCriteria = new CollectionCriteria
                     {
-                        TypeFullName = GuiStaticLibrary.GetDsoTypeFromClientType(typeof(OtisEsDopClearanceLandingMatrixLite)),
+                        TypeFullName = GuiStaticLibrary.GetDsoTypeFromClientType(typeof(TelmerioEsDopClearanceLandingMatrixLite)),
                         WhereClause = "Name = ?",
                         Arguments = args,
                         PageSize = int.MaxValue,
@@ -141,7 +141,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ClmAddin
 
                         nameCriteria = new CollectionCriteria
                         {
-                            TypeFullName = GuiStaticLibrary.GetDsoTypeFromClientType(typeof(OtisEsDopClearanceLandingMatrixLite)),
+                            TypeFullName = GuiStaticLibrary.GetDsoTypeFromClientType(typeof(TelmerioEsDopClearanceLandingMatrixLite)),
                             WhereClause = "Name = ?",
                             Arguments = args,
                             PageSize = int.MaxValue,
@@ -221,7 +221,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ClmAddin
                 // DataObject is read again here, so the current object is saved even if it was
                 // replaced after Loaded. If it is not this record type, nothing is written and the
                 // method still returns true.
-                _dopClearanceLandingMatrixLite = this.DataObject as OtisEsDopClearanceLandingMatrixLite;
+                _dopClearanceLandingMatrixLite = this.DataObject as TelmerioEsDopClearanceLandingMatrixLite;
                 if (_dopClearanceLandingMatrixLite != null)
                 {
                     // tempSide changes only through the radio buttons. It keeps the enum default
@@ -303,18 +303,18 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ClmAddin
         private void ReceiverGeneralEditor_Loaded(object sender, RoutedEventArgs e)
         {
             // set the context
-            this._dopClearanceLandingMatrixLite = this.DataObject as OtisEsDopClearanceLandingMatrixLite;
+            this._dopClearanceLandingMatrixLite = this.DataObject as TelmerioEsDopClearanceLandingMatrixLite;
             this.DataContext = this._dopClearanceLandingMatrixLite;
 
             // Setting IsChecked here raises the button's Checked handler, which copies the side
             // into tempSide. A save without touching the buttons therefore keeps the stored side.
             // A side that is neither Front nor Rear leaves both buttons clear and tempSide at its
             // default.
-            if (_dopClearanceLandingMatrixLite != null && _dopClearanceLandingMatrixLite.HomeFloorSide == FloorSide.Front)
+            if (_dopClearanceLandingMatrixLite != null && _dopClearanceLandingMatrixLite.HomeFloorSide == FloorSide.FRONT)
             {
                 rdFront.IsChecked = true;
             }
-            else if (_dopClearanceLandingMatrixLite != null && _dopClearanceLandingMatrixLite.HomeFloorSide == FloorSide.Rear)
+            else if (_dopClearanceLandingMatrixLite != null && _dopClearanceLandingMatrixLite.HomeFloorSide == FloorSide.REAR)
             {
                 rdRear.IsChecked = true;
             }
@@ -408,7 +408,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ClmAddin
         {
             if (this.PropertyChanged != null)
             {
-                this.PropertyChanged(this, new PropertyChangedEventArgs(property));
+                this.PropertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(property));
             }
         }
 
@@ -475,7 +475,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ClmAddin
         {
             if (this.rdFront.IsChecked == true)
             {
-                this.tempSide = FloorSide.Front;
+                this.tempSide = FloorSide.FRONT;
                 // Unchecking rdRear raises Unchecked, not Checked, so tempSide stays Front.
                 this.rdRear.IsChecked = false;
             }
@@ -490,7 +490,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ClmAddin
         {
             if (this.rdRear.IsChecked == true)
             {
-                this.tempSide = FloorSide.Rear;
+                this.tempSide = FloorSide.REAR;
                 // Unchecking rdFront raises Unchecked, not Checked, so tempSide stays Rear.
                 this.rdFront.IsChecked = false;
             }

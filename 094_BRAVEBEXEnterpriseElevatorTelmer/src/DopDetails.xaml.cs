@@ -25,8 +25,8 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.DopAddin
     {
         #region Properties
 
-        private OtisEsDopLite _dopLite;
-        private OtisDecLite _dopDecLite;
+        private TelmerioEsDopLite _dopLite;
+        private TelmerioDecLite _dopDecLite;
 
           public static readonly DependencyProperty InitiallyExpandedProperty = DependencyProperty.Register("InitiallyExpanded",
                                                                                                              typeof(bool), typeof(DopDetails),
@@ -125,7 +125,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.DopAddin
                 {
                     object[] arg = { _dopLite.Name };
                     CollectionCriteria clctCriteria = new CollectionCriteria();
-                    clctCriteria.TypeFullName = GuiStaticLibrary.GetDsoTypeFromClientType(typeof(OtisEsDopLite));
+                    clctCriteria.TypeFullName = GuiStaticLibrary.GetDsoTypeFromClientType(typeof(TelmerioEsDopLite));
                     
                     clctCriteria.WhereClause = "Name = ?";
                     clctCriteria.Arguments = arg;
@@ -146,7 +146,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.DopAddin
                     {
                         object[] arg = { _dopLite.Name };
                         CollectionCriteria clctCriteria = new CollectionCriteria();
-                        clctCriteria.TypeFullName = GuiStaticLibrary.GetDsoTypeFromClientType(typeof(OtisEsDopLite));
+                        clctCriteria.TypeFullName = GuiStaticLibrary.GetDsoTypeFromClientType(typeof(TelmerioEsDopLite));
                         
                         clctCriteria.WhereClause = "Name = ?";
                         clctCriteria.Arguments = arg;
@@ -192,7 +192,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.DopAddin
         {
             try
             {
-                _dopLite = DataObject as OtisEsDopLite;
+                _dopLite = DataObject as TelmerioEsDopLite;
 
                 if (_dopLite != null)
                 {
@@ -347,7 +347,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.DopAddin
                 {
                     object[] arg = { TxtServerAAddress.Text, _dopLite.ObjectID };
                     clctCriteria = new CollectionCriteria();
-                    clctCriteria.TypeFullName = GuiStaticLibrary.GetDsoTypeFromClientType(typeof(OtisDecLite));
+                    clctCriteria.TypeFullName = GuiStaticLibrary.GetDsoTypeFromClientType(typeof(TelmerioDecLite));
                     
                     clctCriteria.WhereClause = "IpAddress = ? and KioskObjectID != ?";
                     clctCriteria.Arguments = arg;
@@ -359,7 +359,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.DopAddin
                 {
                     object[] arg = { TxtServerAAddress.Text };
                     clctCriteria = new CollectionCriteria();
-                    clctCriteria.TypeFullName = GuiStaticLibrary.GetDsoTypeFromClientType(typeof(OtisDecLite));
+                    clctCriteria.TypeFullName = GuiStaticLibrary.GetDsoTypeFromClientType(typeof(TelmerioDecLite));
                     
                     clctCriteria.WhereClause = "IpAddress = ?";
                     clctCriteria.Arguments = arg;
@@ -395,7 +395,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.DopAddin
                     {
                         object[] parms = { _dopLite.DoorID };
                         IDataServiceCollection collection = ClientServerConnection.Instance.FindCollection(
-                            typeof(OtisEsDopLite),
+                            typeof(TelmerioEsDopLite),
                             "DoorID = ?", parms) as IDataServiceCollection;
 
                         if (collection != null && collection.Count > 0)
@@ -420,7 +420,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.DopAddin
             {
                 object[] arg = { _dopLite.DoorID, _dopLite.ObjectID };
                 CollectionCriteria clctCriteria = new CollectionCriteria();
-                clctCriteria.TypeFullName = GuiStaticLibrary.GetDsoTypeFromClientType(typeof(OtisEsDopLite));
+                clctCriteria.TypeFullName = GuiStaticLibrary.GetDsoTypeFromClientType(typeof(TelmerioEsDopLite));
                 
                 clctCriteria.WhereClause = "DoorID = ? and ObjectID != ?";
                 clctCriteria.Arguments = arg;
@@ -532,11 +532,11 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.DopAddin
         /// <summary>
         /// The order matters. SetElevatorSystemName must run before SetKioskID, because the address
         /// fallback reads primaryIPAddress. SetOperationMode reads _dopLite.State, so DataObject
-        /// must already hold an OtisEsDopLite.
+        /// must already hold an TelmerioEsDopLite.
         /// </summary>
         private void ReceiverGeneralEditor_Loaded(object sender, RoutedEventArgs e)
         {
-            _dopLite = DataObject as OtisEsDopLite;
+            _dopLite = DataObject as TelmerioEsDopLite;
 
             DataContext = _dopLite;
             
@@ -547,13 +547,13 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.DopAddin
             {
                 if (_dopLite != null && _dopLite.State != ObjectState.New && _dopLite.Container.Count > 0)
                 {
-                    // Uses the last item whose exact type is OtisDecLite; subclasses do not match.
+                    // Uses the last item whose exact type is TelmerioDecLite; subclasses do not match.
                     // If none is found, _dopDecLite stays null.
                     foreach (object obj in _dopLite.Container.ToCollection())
                     {
-                        if (obj.GetType() == typeof(OtisDecLite))
+                        if (obj.GetType() == typeof(TelmerioDecLite))
                         {
-                            _dopDecLite = obj as OtisDecLite;
+                            _dopDecLite = obj as TelmerioDecLite;
                         }
                     }
                 }
@@ -561,7 +561,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.DopAddin
                 {
                     // New kiosks and kiosks with an empty container start from fresh settings, so
                     // both checkboxes load as unchecked.
-                    _dopDecLite = new OtisDecLite();
+                    _dopDecLite = new TelmerioDecLite();
                 }
 
                 if (_dopDecLite != null)
@@ -666,12 +666,12 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.DopAddin
                 int objectId = _dopLite.ObjectID;
                 // The address is read from the stored record on the server, not from the in-memory
                 // object.
-                CoreDSO dopLite = ClientServerConnection.Instance.FindCoreDSO(GuiStaticLibrary.GetDsoTypeFromClientType(typeof(OtisEsDopLite).FullName),
+                CoreDSO dopLite = ClientServerConnection.Instance.FindCoreDSO(GuiStaticLibrary.GetDsoTypeFromClientType(typeof(TelmerioEsDopLite).FullName),
                                 "ObjectID = ?", new object[]{objectId}, false) as CoreDSO;
-                OtisEsDopLite dop = null;
+                TelmerioEsDopLite dop = null;
                 if (dopLite != null)
                 {
-                    dop = GuiStaticLibrary.GetLiteDsoFromCoreDso(dopLite) as OtisEsDopLite;
+                    dop = GuiStaticLibrary.GetLiteDsoFromCoreDso(dopLite) as TelmerioEsDopLite;
                 }
                 
 
@@ -713,7 +713,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.DopAddin
             var handler = PropertyChanged;
             if (handler != null)
             {
-                handler(this, new PropertyChangedEventArgs(property));
+                handler(this, new System.ComponentModel.PropertyChangedEventArgs(property));
             }
         }
 

@@ -15,7 +15,7 @@ using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.CrossFire.Common.Objects;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using BRAVEBEX.Enterprise.Elevator.Telmerio.LiteObjects;
-using BRAVEBEX.Enterprise.Elevator.Telmerio.LiteObjects.Definitions;
+using static BRAVEBEX.Enterprise.Elevator.Telmerio.LiteObjects.Definitions;
 
 namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ElevatorAddin
 {
@@ -24,7 +24,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ElevatorAddin
     /// </summary>
     public partial class ElevatorReceiverCommunication : UserControlBase, INotifyPropertyChanged
     {
-        private TelmerioEsLite elevatorLite;
+        private OtisEsLite elevatorLite;
 
         /// <summary>
         /// Bound OneWay to Expander.IsExpanded, so when the user expands or collapses the panel,
@@ -112,7 +112,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ElevatorAddin
         {
             if (this.PropertyChanged != null)
             {
-                this.PropertyChanged(this, new PropertyChangedEventArgs(property));
+                this.PropertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(property));
             }
         }
 
@@ -126,7 +126,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ElevatorAddin
         }
 
         /// <summary>
-        /// Returns false if any TelmerioEsLite already stored under the current name is found. A
+        /// Returns false if any OtisEsLite already stored under the current name is found. A
         /// new object is always checked. An existing one is checked only when "Name" is in
         /// changedProps. elevatorLite must already be set by Loaded or SaveReceiver.
         /// </summary>
@@ -140,7 +140,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ElevatorAddin
                     obj[0] = elevatorLite.Name;
 
                     CollectionCriteria collection = new CollectionCriteria();
-                    collection.TypeFullName = GuiStaticLibrary.GetDsoTypeFromClientType(typeof(TelmerioEsLite));
+                    collection.TypeFullName = GuiStaticLibrary.GetDsoTypeFromClientType(typeof(OtisEsLite));
                     collection.WhereClause = "Name = ?";
                     collection.Arguments = obj;
                     // All matches are fetched in a single page, and any count above zero rejects
@@ -165,7 +165,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ElevatorAddin
                         obj[0] = elevatorLite.Name;
 
                         CollectionCriteria collection = new CollectionCriteria();
-                        collection.TypeFullName = GuiStaticLibrary.GetDsoTypeFromClientType(typeof(TelmerioEsLite));
+                        collection.TypeFullName = GuiStaticLibrary.GetDsoTypeFromClientType(typeof(OtisEsLite));
                         collection.WhereClause = "Name = ?";
                         collection.Arguments = obj;
                         collection.PageSize = int.MaxValue;
@@ -195,13 +195,13 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ElevatorAddin
         /// <summary>
         /// The address boxes are bound OneWay, so the user's edits reach the lite object only
         /// through this copy. Returns true without writing anything when DataObject is not a
-        /// TelmerioEsLite.
+        /// OtisEsLite.
         /// </summary>
         public bool SaveReceiver(CoreDSO dso)
         {
             try
             {
-                elevatorLite = DataObject as TelmerioEsLite;
+                elevatorLite = DataObject as OtisEsLite;
                 if (elevatorLite != null)
                 {
                     // GroupID is set to 1 on every save, whatever it held before.
@@ -234,7 +234,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ElevatorAddin
 
         /// <summary>
         /// Shows only personnel groups and allows a single selection. The chosen group's ObjectID
-        /// is written to GlobalConnectedLandingMatrixID.
+        /// is written to ExemptionGroup.
         /// </summary>
         private void AddExemptionGroup(object sender, RoutedEventArgs e)
         {
@@ -258,7 +258,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ElevatorAddin
                             // If parsing fails, sysFuncID stays 0, the same value the Remove
                             // handlers use to clear a field.
                             int.TryParse(tempObject["ObjectID"].ToString(), out sysFuncID);
-                            elevatorLite.GlobalConnectedLandingMatrixID = sysFuncID;
+                            elevatorLite.ExemptionGroup = sysFuncID;
                         }
                     }
                 }
@@ -298,7 +298,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ElevatorAddin
         /// </summary>
         private void ReceiverGeneralEditor_Loaded(Object sender, EventArgs e)
         {
-            elevatorLite = DataObject as TelmerioEsLite;
+            elevatorLite = DataObject as OtisEsLite;
 
             DataContext = elevatorLite;
 

@@ -22,7 +22,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ElevatorAddin
                 return;
             }
 
-            TelmerioEsLite temp = GuiStaticLibrary.GetLiteDsoFromCoreDso(_dataObject) as TelmerioEsLite;
+            OtisEsLite temp = GuiStaticLibrary.GetLiteDsoFromCoreDso(_dataObject) as OtisEsLite;
             if (temp == null)
             {
                 return;

@@ -14,22 +14,15 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Interop;
 using System.Windows.Media;
-using TORLEVO.Enterprise.Client.Core.Misc;
 using TORLEVO.Enterprise.Client.Core.Objects;
 using JALBERIO.Unified.Client.Core.Misc;
 using JALBERIO.Unified.Client.Core.MiscControls;
-using JALBERIO.Unified.Client.Core.MiscControls.MapManagement.Management.MapObjectManager.Controls;
-using JALBERIO.Unified.Client.Core.Objects;
 using JALBERIO.Unified.Client.Framework;
 using JALBERIO.Unified.Client.Framework.AddIn;
 using JALBERIO.Unified.Client.Framework.Contracts;
 using JALBERIO.Unified.Client.Framework.Interfaces;
 using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.DataServiceLayer;
-using LanneDex.CrossFire.Common.ExceptionManagement;
-using LanneDex.CrossFire.Common.ExceptionManagement.Events;
-using acvs.ClientWN.Internal;
-using acvs.ClientWN.Info.Internal;
 using LanneDex.NextGen.AccessMisc;
 using BRAVEBEX.Enterprise.Elevator.Telmerio.LiteObjects;
 using JALBERIO.Unified.Client.Core.Misc.HealthMonitoring;
@@ -38,7 +31,7 @@ using System.Linq;
 using BRAVEBEX.Enterprise.Elevator.Telmerio.ClmAddin;
 using BRAVEBEX.Enterprise.Elevator.Telmerio.FloorAddin;
 using BRAVEBEX.Enterprise.Elevator.Telmerio.UserTypeAddin;
-using EnumInfo = JALBERIO.Unified.Client.Core.Misc.EnumInfo;
+using EnumInfo = JALBERIO.Unified.Client.Core.Misc.HealthMonitoring.EnumInfo;
 
 namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ElevatorAddin
 {
@@ -53,7 +46,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ElevatorAddin
         {
         }
 
-        private Type _liteObjectType = typeof(TelmerioEsLite);
+        private Type _liteObjectType = typeof(OtisEsLite);
         public static readonly string DenyNewLanding = "TelmerioFloorAddin.NewLanding";
         public static readonly string DenyNewUserType = "UserTypeAddin.NewUserType";
         public static readonly string DenyNewDopClm = "TelmerioClearanceAddin.NewDopClm";
@@ -89,7 +82,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ElevatorAddin
                 // not reset.
                 if (_dataObject != null)
                 {
-                    if (GuiStaticLibrary.GetLiteDsoFromCoreDso(_dataObject) is TelmerioEsLite serverLite)
+                    if (GuiStaticLibrary.GetLiteDsoFromCoreDso(_dataObject) is OtisEsLite serverLite)
                     {
                         // Online wins over Offline: if either the primary or the backup link is
                         // Online the icon shows Online, even when the other link is Offline. Only
@@ -113,7 +106,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ElevatorAddin
                     else
                     {
                         // Index 0 is the plain "4605-Elevator" image in StateImageKeys, used when
-                        // the data object does not resolve to a TelmerioEsLite.
+                        // the data object does not resolve to a OtisEsLite.
                         _currentKey = 0;
                     }
                 }
@@ -190,7 +183,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ElevatorAddin
                 // With no data object, CurrentKey is left unchanged.
                 if (DataObject != null)
                 {
-                    if (GuiStaticLibrary.GetLiteDsoFromCoreDso(DataObject) is TelmerioEsLite serverLite)
+                    if (GuiStaticLibrary.GetLiteDsoFromCoreDso(DataObject) is OtisEsLite serverLite)
                     {
                         if (serverLite.CommunicationStatus == CommunicationStateEnum.Online || serverLite.BackupCommunicationStatus == CommunicationStateEnum.Online)
                         {
@@ -376,14 +369,14 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ElevatorAddin
             
 
             // This method is keyed by the lite type's full name rather than by the add-in name, so
-            // it is called for TelmerioEsLite objects.
+            // it is called for OtisEsLite objects.
             methods.Rows.Add(
                 new object[]
                 {
-                    typeof(TelmerioEsLite).FullName, "GetHealthInfo", "in, out", "CoreDSO, HealthInfo", "DataObject, HealthInfo",
+                    typeof(OtisEsLite).FullName, "GetHealthInfo", "in, out", "CoreDSO, HealthInfo", "DataObject, HealthInfo",
                     "Retrieve the Telmerio Elevator System's health information"
                 });
-            RegisterMethodHandler(typeof(TelmerioEsLite).FullName, "GetHealthInfo", GetHealthInfo);
+            RegisterMethodHandler(typeof(OtisEsLite).FullName, "GetHealthInfo", GetHealthInfo);
 
             methods.Rows.Add(
                         new object[]
@@ -403,7 +396,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ElevatorAddin
 
         /// <summary>
         /// Returns a null HealthInfo, not an exception, when the DataObject argument is missing or
-        /// is not a TelmerioEsLite.
+        /// is not a OtisEsLite.
         /// </summary>
         public DataSet GetHealthInfo(DataSet methodArgs)
         {
@@ -412,7 +405,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ElevatorAddin
             {
                 return Utilities.GenerateArgs("HealthInfo", null);
             }
-            if (GuiStaticLibrary.GetLiteDsoFromCoreDso(coreDso) is TelmerioEsLite serverLite)
+            if (GuiStaticLibrary.GetLiteDsoFromCoreDso(coreDso) is OtisEsLite serverLite)
             {
                 var healthInfo = new HealthInfo();
                 IEnumerable<DeviceInfoProperty> deviceProperties = GetDeviceInfo(serverLite);
@@ -429,7 +422,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ElevatorAddin
             }
             return Utilities.GenerateArgs("HealthInfo", null);
         }
-        private static IEnumerable<DeviceInfoProperty> GetDeviceInfo(TelmerioEsLite serverLite)
+        private static IEnumerable<DeviceInfoProperty> GetDeviceInfo(OtisEsLite serverLite)
         {
             return new List<DeviceInfoProperty> { new DeviceInfoProperty { PropertyName = "Name", DisplayName = ManagedResources.FindResourceString("ACVS.Enterprise.Client.Core.Misc.DsoLiteBase_Name"), PropertyValue = serverLite.Name } };
         }
@@ -438,7 +431,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ElevatorAddin
         /// Always returns both entries, primary first and then backup. The two getters never return
         /// null, so the null checks never drop anything.
         /// </summary>
-        private static IEnumerable<StatusInfoProperty> GetStatusInfo(TelmerioEsLite serverLite)
+        private static IEnumerable<StatusInfoProperty> GetStatusInfo(OtisEsLite serverLite)
         {
             var statusInfoProperties = new List<StatusInfoProperty>();
             StatusInfoProperty onlineStatus = GetOnlineStatusInfo(serverLite);
@@ -463,7 +456,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ElevatorAddin
         /// <summary>
         /// Reports the primary link. Name and DisplayName are the untranslated property name.
         /// </summary>
-        private static StatusInfoProperty GetOnlineStatusInfo(TelmerioEsLite serverLite)
+        private static StatusInfoProperty GetOnlineStatusInfo(OtisEsLite serverLite)
         {
             var onlineStatus = new StatusInfoProperty { Name = "CommunicationStatus", DisplayName = "CommunicationStatus", Type = typeof(CommunicationStateEnum) };
             if (_onlineStateDictionary == null)
@@ -489,7 +482,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ElevatorAddin
         /// Same as the online status, but for BackupCommunicationStatus. It uses its own cache,
         /// which holds the same three states.
         /// </summary>
-        private static StatusInfoProperty GetBackupStatusInfo(TelmerioEsLite serverLite)
+        private static StatusInfoProperty GetBackupStatusInfo(OtisEsLite serverLite)
         {
             var backupStatus = new StatusInfoProperty { Name = "BackupCommunicationStatus", DisplayName = "BackupCommunicationStatus", Type = typeof(CommunicationStateEnum) };
             if (_backupStateDictionary == null)
@@ -516,7 +509,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ElevatorAddin
         /// </summary>
         public DataSet GetJournalToAlertMaps(DataSet methodArgs)
         {
-            var datatypes = new Type[] { typeof(TelmerioEsLite) };
+            var datatypes = new Type[] { typeof(OtisEsLite) };
             var map = new Dictionary<string, EnumInfo[]>
             {
                 {
@@ -542,8 +535,8 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ElevatorAddin
         }
 
         /// <summary>
-        /// Registers the UI classes for TelmerioEsLite, one per verb: Edit, ClassImage, ContextMenu
-        /// and HealthImage. _liteObjectType and typeof(TelmerioEsLite) name the same type here.
+        /// Registers the UI classes for OtisEsLite, one per verb: Edit, ClassImage, ContextMenu
+        /// and HealthImage. _liteObjectType and typeof(OtisEsLite) name the same type here.
         /// </summary>
         public override DataSet UITypeNames
         {
@@ -558,7 +551,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ElevatorAddin
 
                 DataTable table = uiTypeNames.Tables[0];
                 Utilities.AddRowToTable(ref table, 
-                                        "Type", typeof(TelmerioEsLite).ToString(),
+                                        "Type", typeof(OtisEsLite).ToString(),
                                         "Verb", "ClassImage",
                                         "Assembly", Assembly.GetExecutingAssembly().Location,
                                         "Class", typeof(ElevatorAddin.TelmerioElevatorAddin.ClassImage).FullName);
@@ -571,7 +564,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ElevatorAddin
                     "Class", typeof(ReceiverContextMenu).FullName);
 
                 Utilities.AddRowToTable(ref table,
-                    "Type", typeof(TelmerioEsLite).FullName,
+                    "Type", typeof(OtisEsLite).FullName,
                     "Verb", "HealthImage",
                     "Assembly", Assembly.GetExecutingAssembly().Location,
                     "Class", typeof(ServerHealthImage).FullName);
@@ -604,7 +597,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ElevatorAddin
                         "IsGUI", true,
                         "GUIPosition", "",
                         "HasVerbs", true,
-                        "RoleBaseTypeList", new Type[] { _liteObjectType, typeof(TelmerioEsLite) },
+                        "RoleBaseTypeList", new Type[] { _liteObjectType, typeof(OtisEsLite) },
                         "RoleTabTypeList", new[] { "TelmerioEsAddin_Setup" },
                         "RoleGroupTypeList", new[] { "TelmerioEsAddin_Group" },
                         "RoleIconTypeList", new[] { "4605-Elevator" }
@@ -657,7 +650,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ElevatorAddin
                 verbs.Add(new AddInVerb(typeof(TelmerioFloorAddin).FullName, typeof(TelmerioEsFloorLite).FullName, coreDsos,
                                         DenyNewLanding, "New TELMERIO Landing", null, 0, true, null));
 
-                verbs.Add(new AddInVerb(typeof(UserTypeAddin).FullName, typeof(TelmerioEsElevatorDirectCallLite).FullName,
+                verbs.Add(new AddInVerb(typeof(UserTypeAddin.UserTypeAddin).FullName, typeof(TelmerioEsElevatorDirectCallLite).FullName,
                                         coreDsos,
                                         DenyNewUserType, "New TELMERIO User type", null, 0, true, null));
 
@@ -672,7 +665,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ElevatorAddin
             else if (verbContext == VerbContext.TreeBlankSpace)
             {
                 Image img;
-                if (datatype == typeof(TelmerioEsLite).FullName)
+                if (datatype == typeof(OtisEsLite).FullName)
                     img = ManagedResources.FindResourceImage("4605-Elevator");
                 else
                     img = ManagedResources.FindResourceImage("4605-Elevator");
@@ -685,7 +678,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ElevatorAddin
                                         1, true, ExecuteVerb_New));
 
                 Image showIcon;
-                if (datatype == typeof(TelmerioEsLite).FullName) 
+                if (datatype == typeof(OtisEsLite).FullName) 
                     showIcon = ManagedResources.FindResourceImage("4605-Elevator");
                 else
                     showIcon = ManagedResources.FindResourceImage("4605-Elevator");
@@ -717,7 +710,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ElevatorAddin
                 verbs.Add(new AddInVerb(typeof(TelmerioFloorAddin).FullName, typeof(TelmerioEsFloorLite).FullName, coreDsos,
                                         DenyNewLanding, "New TELMERIO Landing", newLandingIcon, 0, true, ExecuteVerb_NewLanding));
 
-                verbs.Add(new AddInVerb(typeof(UserTypeAddin).FullName, typeof(TelmerioEsElevatorDirectCallLite).FullName,
+                verbs.Add(new AddInVerb(typeof(UserTypeAddin.UserTypeAddin).FullName, typeof(TelmerioEsElevatorDirectCallLite).FullName,
                                         coreDsos,
                                         DenyNewUserType, "New TELMERIO User Type", newUserTypeIcon, 0, true, ExecuteVerb_NewRcgif));
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using JALBERIO.Unified.Client.Core.Misc;
 using JALBERIO.Unified.Client.Framework;
 using TORLEVO.Enterprise.Client.Core.Objects;
-using LanneDex.CrossFire.Common.Constants;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.NextGen.AccessMisc;
 
@@ -48,14 +47,14 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.LiteObjects
 
         /// <summary>
         /// Parameterless and dso-only constructors fix the type name to
-        /// OtisLiteType.ElevatorTypeFullName; the others take it from the caller.
+        /// TelmerioLiteType.ElevatorTypeFullName; the others take it from the caller.
         /// </summary>
         public OtisEsLite()
-            : base(OtisLiteType.ElevatorTypeFullName)
+            : base(TelmerioLiteType.ElevatorTypeFullName)
         { }
 
         public OtisEsLite(CoreDSO dso)
-            : base(dso, OtisLiteType.ElevatorTypeFullName)
+            : base(dso, TelmerioLiteType.ElevatorTypeFullName)
         { }
 
         public OtisEsLite(string type)

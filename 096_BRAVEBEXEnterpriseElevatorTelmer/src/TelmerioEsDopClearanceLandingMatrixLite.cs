@@ -1,6 +1,4 @@
 using System;
-using BRAVEBEX.Enterprise.Elevator.Telmerio.Interfaces;
-using BRAVEBEX.Enterprise.Common.TELMERIOObjects;
 using TORLEVO.Enterprise.Client.Core.Objects;
 using JALBERIO.Unified.Client.Core.Misc;
 using LanneDex.CrossFire.Common.DataServiceLayer;

@@ -1,5 +1,4 @@
 using System;
-using BRAVEBEX.Enterprise.Common.TELMERIOObjects;
 using JALBERIO.Unified.Client.Core.Misc;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 

@@ -4,7 +4,6 @@ using LanneDex.CrossFire.Common.DataServiceLayer;
 using TORLEVO.Enterprise.Client.Core.Objects;
 using LanneDex.NextGen.AccessMisc;
 using JALBERIO.Unified.Client.Core.Misc;
-using JALBERIO.Unified.Client.Framework.Utilities;
 
 namespace BRAVEBEX.Enterprise.Elevator.Telmerio.LiteObjects
 {

@@ -1,9 +1,6 @@
 using System;
-using BRAVEBEX.Enterprise.Elevator.Telmerio.Interfaces;
-using BRAVEBEX.Enterprise.Common.TELMERIOObjects;
 using JALBERIO.Unified.Client.Core.Misc;
 using LanneDex.CrossFire.Common.DataServiceLayer;
-using JALBERIO.Unified.Client.Framework.Utilities;
 
 namespace BRAVEBEX.Enterprise.Elevator.Telmerio.LiteObjects
 {

@@ -4,7 +4,6 @@ using TORLEVO.Enterprise.Client.Core.Objects;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.NextGen.AccessMisc;
 using JALBERIO.Unified.Client.Framework;
-using JALBERIO.Unified.Client.Framework.Utilities;
 using System.Collections.Generic;
 
 namespace BRAVEBEX.Enterprise.Elevator.Telmerio.LiteObjects

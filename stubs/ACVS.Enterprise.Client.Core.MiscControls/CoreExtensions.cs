@@ -7,6 +7,15 @@ namespace TORLEVO.Enterprise.Client.Framework.Utilities
 {
     public static class CoreExtensions
     {
+        /// <summary>The object identifier an editor argument carries as XML.</summary>
+        public static ObjectIdentifier XmlDeserializeObjectIdentifier(this string xml)
+        {
+            using (var reader = new System.IO.StringReader(xml))
+            {
+                return (ObjectIdentifier)new System.Xml.Serialization.XmlSerializer(typeof(ObjectIdentifier)).Deserialize(reader);
+            }
+        }
+
         /// <summary>The data-service values behind an edited object: a lite's CoreDSO, or the CoreDSO itself.</summary>
         public static CoreDSO GetDataObject(this object dataObject)
         {

@@ -11,7 +11,7 @@ using LanneDex.CrossFire.Common.DataServiceLayer;
 
 namespace TORLEVO.Enterprise.Client.Core.Misc
 {
-    public abstract class DsoLiteBase
+    public abstract partial class DsoLiteBase
     {
         /// <summary>The wrapped data-service object's values.</summary>
         protected CoreDSO _dataObject;
@@ -36,6 +36,12 @@ namespace TORLEVO.Enterprise.Client.Core.Misc
 
         /// <summary>True for a lite made without an existing object (not yet stored).</summary>
         public bool IsNew { get; private set; }
+
+        /// <summary>New for a lite made without an existing object, else the wrapped object's state.</summary>
+        public ObjectState State { get { return IsNew ? ObjectState.New : _dataObject.State; } }
+
+        /// <summary>Identifies the wrapped object.</summary>
+        public ObjectIdentifier ObjectIdentifier { get { return _dataObject.ObjectIdentifier; } }
 
         /// <summary>Child lites saved with this one.</summary>
         public LiteContainer Container { get; private set; }
@@ -87,6 +93,11 @@ namespace TORLEVO.Enterprise.Client.Core.Misc
     /// <summary>The child lites of a lite.</summary>
     public class LiteContainer : List<DsoLiteBase>
     {
+        public Collection<DsoLiteBase> ToCollection()
+        {
+            return new Collection<DsoLiteBase>(this.ToList());
+        }
+
         public Collection<T> ToCollection<T>()
         {
             return new Collection<T>(this.OfType<T>().ToList());

@@ -200,6 +200,19 @@ namespace TORLEVO.Enterprise.Client.Core.Misc
             return host.InvokeMethod(verb.AddInName, "*", "LayoutManager", "DisplayContent", args) != null;
         }
 
+        /// <summary>A concrete lite class with (), (CoreDSO) constructors; false for a type that cannot be
+        /// loaded here (e.g. one with WPF-typed members under Mono).</summary>
+        private static bool IsLiteType(Type t)
+        {
+            try
+            {
+                return !t.IsAbstract && typeof(DsoLiteBase).IsAssignableFrom(t)
+                    && t.GetConstructor(Type.EmptyTypes) != null && t.GetConstructor(new[] { typeof(CoreDSO) }) != null;
+            }
+            catch (TypeLoadException) { return false; }
+            catch (System.IO.FileNotFoundException) { return false; }
+        }
+
         private static IEnumerable<Type> LiteTypes()
         {
             foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
@@ -210,8 +223,7 @@ namespace TORLEVO.Enterprise.Client.Core.Misc
                 catch (Exception) { continue; }
                 foreach (Type t in types)
                 {
-                    if (!t.IsAbstract && typeof(DsoLiteBase).IsAssignableFrom(t)
-                        && t.GetConstructor(Type.EmptyTypes) != null && t.GetConstructor(new[] { typeof(CoreDSO) }) != null)
+                    if (IsLiteType(t))
                     {
                         yield return t;
                     }

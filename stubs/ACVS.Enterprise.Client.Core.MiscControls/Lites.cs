@@ -42,14 +42,14 @@ namespace TORLEVO.Enterprise.Client.Core.Objects
     using TORLEVO.Enterprise.Client.Core.Misc;
 
     /// <summary>Base of the device lites (panels, controllers) kept as data-service devices.</summary>
-    public abstract class CoreDeviceLite : DsoLiteBase
+    public abstract partial class CoreDeviceLite : JALBERIO.Unified.Client.Core.Misc.DsoLiteBase
     {
         protected CoreDeviceLite(string dsoType) : base(dsoType) { }
         protected CoreDeviceLite(CoreDSO dataObject, string dsoType) : base(dataObject, dsoType) { }
     }
 
     /// <summary>The source of actions attached to an object.</summary>
-    public class ActionSourceLite : DsoLiteBase
+    public partial class ActionSourceLite : JALBERIO.Unified.Client.Core.Misc.DsoLiteBase
     {
         public const string ActionSourceDsoType = "LanneDex.CrossFire.Common.Objects.ActionSource";
 

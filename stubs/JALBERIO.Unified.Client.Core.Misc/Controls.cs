@@ -15,7 +15,13 @@ namespace JALBERIO.Unified.Client.Core.Misc
     /// <summary>Hosts an editor's panels over one data object; the host's save raises ValidateCoreDSO.</summary>
     public class EditorContainer : UserControl, IDisposable
     {
-        public event ValidateCoreDsoHandler ValidateCoreDSO;
+        public delegate bool ValidateEventHandler(object sender, EventArgs e);
+
+        public event ValidateEventHandler ValidateCoreDSO;
+
+        /// <summary>The container's save buttons (an editor may hide them).</summary>
+        public Button SaveButton { get; } = new Button();
+        public Button SaveNewButton { get; } = new Button();
 
         public IList<UserControl> Panels { get; private set; } = new List<UserControl>();
 
@@ -53,7 +59,7 @@ namespace JALBERIO.Unified.Client.Core.Misc
         public string LoadingText { get; set; }
     }
 
-    public class NameDescriptionControl : UserControl
+    public class NameDescriptionControl : EditorSprite
     {
         public NameDescriptionControl(bool innerControl) { }
         public bool ShowEnabled { get; set; }
@@ -63,6 +69,10 @@ namespace JALBERIO.Unified.Client.Core.Misc
     public class ObjectSelectorWindow : Window
     {
         public ObjectSelectorWindow(Type liteType, string whereClause, object[] arguments, bool showAll)
+        {
+        }
+        /// <summary>A selector over the objects of the given lite types.</summary>
+        public ObjectSelectorWindow(IEnumerable<Type> liteTypes, bool showAll)
         {
         }
         public SelectionMode ObjectSelectionMode { get; set; }

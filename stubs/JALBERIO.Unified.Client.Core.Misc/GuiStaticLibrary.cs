@@ -22,7 +22,34 @@ namespace JALBERIO.Unified.Client.Core.Misc
         Design,
         ContextMenu,
         Host,
-        Instance
+        Instance,
+        New,
+        Tab,
+        SearchResults,
+        Maps,
+        Tree,
+        EditScreenWriter,
+        Find,
+        FindHideShowAll,
+        Action,
+        ConfigurationTreeView,
+        MapObjectManager,
+        TreeBlankSpace,
+        TreeObject,
+        None,
+        SingleInstance,
+        MultiInstance,
+        Toolbar,
+        ObjectBlock,
+        SearchResult,
+        DataChecklist,
+        History,
+        All,
+        Form,
+        List,
+        Map,
+        caRibbon,
+        caContextMenu
     }
 
     /// <summary>One action an add-in offers for a lite type (menus, ribbons, toolbars).</summary>
@@ -39,6 +66,27 @@ namespace JALBERIO.Unified.Client.Core.Misc
             GroupNumber = groupNumber;
         }
 
+        /// <summary>A verb without icon or handler (what the operator may do, for the privilege lists).</summary>
+        public AddInVerb(string addInName, string dataType, CoreDSO[] dsos, string coreVerbFullName, string displayName)
+            : this(addInName, dataType, dsos, coreVerbFullName, displayName, (ImageSource)null, 0)
+        {
+        }
+
+        /// <summary>A verb with its icon element (or image), enabled state and execute handler.</summary>
+        public AddInVerb(string addInName, string dataType, CoreDSO[] dsoList, string verbName, string displayName, object imageSource = null,
+            int groupNumber = 0, bool enabled = true, ExecuteEventHandler executor = null)
+            : this(addInName, dataType, dsoList, verbName, displayName, imageSource as ImageSource ?? (imageSource is System.Windows.Controls.Image ? ((System.Windows.Controls.Image)imageSource).Source : null), groupNumber)
+        {
+            _verbEnabled = enabled;
+            _verbExecute = executor;
+        }
+
+        private readonly bool _verbEnabled = true;
+        private readonly ExecuteEventHandler _verbExecute;
+
+        /// <summary>The handler a verb runs when chosen (the verb is the sender).</summary>
+        public delegate bool ExecuteEventHandler(object sender, EventArgs e);
+
         public string AddInName { get; private set; }
         public string DataType { get; private set; }
         public List<CoreDSO> DsoList { get; private set; }
@@ -48,16 +96,28 @@ namespace JALBERIO.Unified.Client.Core.Misc
         public int GroupNumber { get; private set; }
 
         /// <summary>The host checks the operator's privilege for CoreVerbFullName; the stand-in allows every verb.</summary>
-        public virtual bool CanExecute(IAppServices appServices) { return true; }
+        public virtual bool CanExecute(IAppServices appServices) { return _verbEnabled; }
 
-        /// <summary>A plain verb has no handler; commands run theirs.</summary>
-        public virtual void Execute(object sender, RoutedEventArgs e) { }
+        /// <summary>Runs the verb's handler (if it was given one) with the verb as sender.</summary>
+        public virtual void Execute(object sender, RoutedEventArgs e) { if (_verbExecute != null) { _verbExecute(this, e); } }
     }
 
     /// <summary>A verb with an execute handler.</summary>
     public class AddInCommand : AddInVerb
     {
         private readonly Func<object, EventArgs, bool> _execute;
+
+        /// <summary>A command with an icon but no handler (a permission name shown with its image).</summary>
+        public AddInCommand(string addInName, string dataType, CoreDSO[] dsos, string coreVerbFullName, string displayName, ImageSource icon)
+            : this(addInName, dataType, dsos, coreVerbFullName, displayName, icon, 0, true, null)
+        {
+        }
+
+        /// <summary>A command without icon or handler (a permission name for the privilege lists).</summary>
+        public AddInCommand(string addInName, string dataType, CoreDSO[] dsos, string coreVerbFullName, string displayName)
+            : this(addInName, dataType, dsos, coreVerbFullName, displayName, null, 0, true, null)
+        {
+        }
 
         public AddInCommand(string addInName, string dataType, CoreDSO[] dsos, string coreVerbFullName, string displayName, ImageSource icon,
             int groupNumber, bool enabled, Func<object, EventArgs, bool> execute)
@@ -78,10 +138,16 @@ namespace JALBERIO.Unified.Client.Core.Misc
         }
     }
 
-    public static class GuiStaticLibrary
+    public static partial class GuiStaticLibrary
     {
         public const double SmallIconSize = 16;
         public const double LargeIconSize = 32;
+
+        /// <summary>The object identifier an editor argument carries as XML.</summary>
+        public static ObjectIdentifier XmlDeserializeObjectIdentifier(string xml)
+        {
+            return TORLEVO.Enterprise.Client.Framework.Utilities.CoreExtensions.XmlDeserializeObjectIdentifier(xml);
+        }
 
         /// <summary>The lite record (of the lite class for the object's type) wrapping the object.</summary>
         public static object GetLiteDsoFromCoreDso(CoreDSO coreDso)

@@ -2,9 +2,9 @@
 // a class and its states, by resource keys.
 namespace JALBERIO.Unified.Client.Core.MiscControls
 {
-    public class StateImageSourceBase
+    public partial class StateImageSourceBase
     {
-        public string[] StateImageKeys { get; set; }
+        public virtual string[] StateImageKeys { get; set; }
         public string[] StateImageDescriptionKeys { get; set; }
     }
 }

@@ -44,8 +44,13 @@ namespace JALBERIO.Unified.Client.Framework
         public static ReadOnlyCollection<CultureInfo> CultureInfoList { get { return new List<CultureInfo> { _uiCulture }.AsReadOnly(); } }
 
         public static string FindResourceString(string key) { return key; }
+        /// <summary>The translated name of an enum member; the stand-in gives the member name back.</summary>
+        public static string GetTranslatedEnumValue(System.Type enumType, string valueName) { return valueName; }
         public static ImageSource FindResourceImageSource(string key) { return null; }
         public static ImageSource FindResourceImageSource(string key, double size) { return null; }
+        /// <summary>An image with modifier overlays; the stand-in has no images.</summary>
+        public static ImageSource CombineResourceImageSource(string key, double size, string[] modifierKeys) { return null; }
         public static Image FindResourceImage(string key, double size) { return new Image { Width = size, Height = size }; }
+        public static Image FindResourceImage(string key) { return new Image(); }
     }
 }

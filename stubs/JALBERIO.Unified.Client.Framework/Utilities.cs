@@ -12,6 +12,12 @@ namespace JALBERIO.Unified.Client.Framework
 {
     public static class Utilities
     {
+        /// <summary>The host traces the exception; so does the stand-in.</summary>
+        public static void ExceptionTrace(Exception exception)
+        {
+            if (exception != null) { Trace.WriteLine("Exception: " + exception); }
+        }
+
         public const string ArgsTableName = "Args";
         private const char ListSeparator = ';';
 

@@ -103,6 +103,7 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
             public EventHandler Handler;
             public NotificationReturn Return;
             public List<string[]> Properties;
+            public ObjectKey Key;
         }
 
         public ClientServerConnection()
@@ -183,6 +184,36 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
             return Materialize(key.ClassType, row, true);
         }
 
+        /// <summary>The object with this key, or null (aggregates loaded when asked).</summary>
+        public object FindObject(ObjectKey key, bool loadAggregates)
+        {
+            return FindObject(key);
+        }
+
+        /// <summary>The first object of the type matching the where-clause, or null.</summary>
+        public IDataServiceObject FindObject(Type type, string whereClause, object[] arguments, bool loadAggregates)
+        {
+            return ((DataServiceCollection)FindCollection(type, whereClause, arguments)).FirstOrDefault();
+        }
+
+        /// <summary>Applies several updates, each an object[] { ObjectKey, string[] propertyNames, object[] values }.</summary>
+        public void BulkUpdateObject(object[] updates, bool flag = false)
+        {
+            foreach (object[] u in updates)
+                if (u != null) UpdateObject((ObjectKey)u[0], (string[])u[1], (object[])u[2]);
+        }
+
+        /// <summary>Deletes the identified objects.</summary>
+        public ServerResult DeleteObjectsById(DataServiceLayer.ObjectIdentifier[] identifiers)
+        {
+            foreach (var id in identifiers ?? new DataServiceLayer.ObjectIdentifier[0])
+            {
+                var dso = FindCoreDSO(id, false) as CoreDSO;
+                if (dso != null) DeleteObject(dso.ObjectKey);
+            }
+            return new ServerResult();
+        }
+
         /// <summary>The object of the type with this id, or null.</summary>
         public object FindObject(Type type, int objectID)
         {
@@ -196,7 +227,7 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
         }
 
         /// <summary>Light copy of the identified object (found by type and id), or null.</summary>
-        public object FindCoreDSO(ObjectIdentifier identifier, bool flag)
+        public object FindCoreDSO(DataServiceLayer.ObjectIdentifier identifier, bool flag)
         {
             return FindCoreDSO(identifier.TypeFullName, "ObjectID = ?", new object[] { identifier.ObjectID }, flag);
         }
@@ -205,6 +236,12 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
         public object FindCoreDSO(string typeFullName, string whereClause, object[] arguments, bool flag)
         {
             return Select(new CollectionCriteria(typeFullName, whereClause, arguments)).Select(r => new CoreDSO(Materialize(r.Key, r.Value, false))).FirstOrDefault();
+        }
+
+        /// <summary>As FindCollection, sorted by the named properties (the in-memory store keeps id order).</summary>
+        public object FindCollection(Type type, string whereClause, object[] arguments, string[] orderBy)
+        {
+            return FindCollection(type, whereClause, arguments);
         }
 
         /// <summary>Objects of the type (or derived) matching the where-clause ("A = ? AND B = ?"; null = all).</summary>
@@ -221,14 +258,14 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
         }
 
         /// <summary>Light copies of the matching objects, able to follow changes (LiveData).</summary>
-        public object FindObservableCollection(CollectionCriteria criteria, bool flag, CultureInfo culture = null)
+        public object FindObservableCollection(CollectionCriteria criteria, bool flag = false, CultureInfo culture = null)
         {
             return new ObservableDSOCollection(criteria, Select(criteria).Select(r => new CoreDSO(Materialize(r.Key, r.Value, false))).ToList());
         }
 
         /// <summary>Sets the named properties (through the object's own property when it has one) and
         /// notifies the ObjectChanged callbacks. Names and values go pairwise.</summary>
-        public void UpdateObject(ObjectKey key, string[] propertyNames, object[] values)
+        public ServerResult UpdateObject(ObjectKey key, string[] propertyNames, object[] values)
         {
             if (propertyNames == null || values == null || propertyNames.Length != values.Length)
                 throw new ArgumentException("propertyNames and values must pair up");
@@ -245,16 +282,18 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
                     throw new ArgumentException("No property " + propertyNames[i] + " on " + dso.GetType().FullName);
                 p.SetValue(dso, values[i], null);
             }
-            var changed = propertyNames.Select((n, i) => new Core.PropertyChangedEventArgs(n, null, values[i])).ToArray();
+            var changed = propertyNames.Select((n, i) => new Core.PropertyChangedEventArgs(n, row.ContainsKey(n) ? row[n] : null, values[i])).ToArray();
             lock (sync) Table(key.ClassType)[key.ObjectID] = new Dictionary<string, object>(dso.Values);
             Raise(new StoreChangeEventArgs { Kind = StoreChangeKind.Changed, Type = key.ClassType, ObjectID = key.ObjectID, Values = new Dictionary<string, object>(dso.Values), EventArgs = new ObjectChangedEventArgs(changed) });
+            return new ServerResult { OperationResult = dso };
         }
 
         /// <summary>Deletes the object through its own Delete.</summary>
-        public void DeleteObject(ObjectKey key)
+        public ServerResult DeleteObject(ObjectKey key)
         {
             var dso = FindObject(key) as DataServiceObject;
             if (dso != null) dso.RunDelete();
+            return new ServerResult { OperationResult = dso };
         }
 
         internal void RemoveStored(DataServiceObject dso)
@@ -282,6 +321,12 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
             lock (sync) callbacks.Add(new Callback { ArgsType = eventArgsType, TypeNames = typeFullNames, Handler = callback, Return = notificationReturn, Properties = clientNotificationProperties });
         }
 
+        /// <summary>Calls the handler when args of that type are sent for the object with that key.</summary>
+        public void RegisterObjectKeyClientCallback(Type eventArgsType, ObjectKey key, EventHandler callback)
+        {
+            lock (sync) callbacks.Add(new Callback { ArgsType = eventArgsType, Key = key, Handler = callback });
+        }
+
         /// <summary>Stops calling the handler for args of that type.</summary>
         public void UnregisterClientCallback(Type eventArgsType, EventHandler callback)
         {
@@ -289,13 +334,14 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
         }
 
         /// <summary>Calls a method of a named service with the arguments.</summary>
-        public ServerResult ServiceRequest(string serviceTypeName, string methodName, params object[] arguments)
+        public ServerResult ServiceRequest(string serviceTypeName, string methodName, params object[] parameters)
         {
             object service;
             lock (sync)
             {
                 if (!services.TryGetValue(serviceTypeName, out service)) throw new InvalidOperationException("No service " + serviceTypeName);
             }
+            object[] arguments = parameters;
             int n = arguments == null ? 0 : arguments.Length;
             MethodInfo m = service.GetType().GetMethods().FirstOrDefault(x => x.Name == methodName && x.GetParameters().Length == n);
             if (m == null) throw new MissingMethodException(serviceTypeName, methodName);
@@ -310,7 +356,7 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
             List<Callback> targets;
             lock (sync)
             {
-                targets = callbacks.Where(c => c.ArgsType.IsInstanceOfType(args) && (c.TypeNames == null ? c.ArgsType != typeof(EventArgs) : TypeChain(senderType).Any(t => c.TypeNames.Contains(t.FullName)))).ToList();
+                targets = callbacks.Where(c => c.ArgsType.IsInstanceOfType(args) && (c.Key != null ? sender is INotifier && c.Key.Equals(((INotifier)sender).ObjectKey) : c.TypeNames == null ? c.ArgsType != typeof(EventArgs) : TypeChain(senderType).Any(t => c.TypeNames.Contains(t.FullName)))).ToList();
             }
             foreach (var c in targets)
             {
@@ -320,7 +366,7 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
                     var wanted = c.Properties.SelectMany(p => p).ToList();
                     if (!changedArgs.ChangedProperties.Any(p => wanted.Contains(p.Property))) continue;
                 }
-                object s = c.Return == NotificationReturn.ReturnObjectParent && objectParent != null ? objectParent() : sender;
+                object s = (c.Return == NotificationReturn.ReturnObjectParent || c.Return == NotificationReturn.Once) && objectParent != null ? objectParent() : sender;
                 c.Handler(s, args);
             }
         }
@@ -353,12 +399,26 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
             {
                 foreach (var table in store)
                     foreach (var row in table.Value.Values)
-                        if (Matches(table.Key, row, criteria.TypeFullName, criteria.WhereClause, criteria.Arguments))
+                        if (Matches(table.Key, row, criteria.TypeFullName, criteria.WhereClause, criteria.Arguments) && InMatches(row, criteria.InStatementInfo))
                             result.Add(new KeyValuePair<Type, Dictionary<string, object>>(table.Key, new Dictionary<string, object>(row)));
             }
             if (criteria.PageSize > 0)
                 result = result.Skip(Math.Max(0, criteria.PageNumber - 1) * criteria.PageSize).Take(criteria.PageSize).ToList();
             return result;
+        }
+
+        private static bool InMatches(Dictionary<string, object> row, InStatementInfo info)
+        {
+            if (info == null || info.InStatementPropertyName == null) return true;
+            object have;
+            row.TryGetValue(info.InStatementPropertyName, out have);
+            return (info.InStatementValues ?? new object[0]).Any(v => SameValue(have, v));
+        }
+
+        /// <summary>The object of the type with that id, or null.</summary>
+        public object FindObject(Type type, int objectID, bool loadAggregates)
+        {
+            return FindObject(new ObjectKey(type, objectID));
         }
 
         private static IEnumerable<Type> TypeChain(Type t)

@@ -24,14 +24,23 @@ namespace LanneDex.CrossFire.Common.Core
 
     /// <summary>Identifies one persistent object: its class and id.</summary>
     [Serializable]
-    public class ObjectKey
+    public class ObjectKey : ObjectIdentifier
     {
         public ObjectKey() { }
         public ObjectKey(Type classType, int objectID) { ClassType = classType; ObjectID = objectID; }
+        public ObjectKey(Type classType, object[] values) { ClassType = classType; ObjectID = Convert.ToInt32(values[0]); }
+        public ObjectKey(LanneDex.CrossFire.Common.DataServiceLayer.ObjectIdentifier identifier)
+        {
+            ObjectID = identifier.ObjectID; GUID = identifier.Guid;
+            foreach (var a in AppDomain.CurrentDomain.GetAssemblies()) { var t = a.GetType(identifier.TypeFullName ?? "", false); if (t != null) { ClassType = t; break; } }
+        }
+        /// <summary>The key's values (the object id).</summary>
+        public override object[] Values { get { return new object[] { ObjectID }; } }
         public Type ClassType { get; set; }
         public int ObjectID { get; set; }
         public Guid GUID { get; set; }
         public Guid Guid { get { return GUID; } set { GUID = value; } }
+        public DataServiceLayer.ObjectIdentifier ObjectIdentifier { get { return (DataServiceLayer.ObjectIdentifier)this; } }
         /// <summary>Extra values carried with the key (e.g. PartitionID).</summary>
         public System.Collections.Generic.Dictionary<string, object> Tag { get; } = new System.Collections.Generic.Dictionary<string, object>();
         public override bool Equals(object obj)
@@ -41,6 +50,10 @@ namespace LanneDex.CrossFire.Common.Core
         }
         public override int GetHashCode() { return ObjectID ^ (ClassType == null ? 0 : ClassType.GetHashCode()); }
         public override string ToString() { return (ClassType == null ? "" : ClassType.FullName) + ":" + ObjectID; }
+        public static explicit operator DataServiceLayer.ObjectIdentifier(ObjectKey key)
+        {
+            return key == null ? null : new DataServiceLayer.ObjectIdentifier { TypeFullName = key.ClassType == null ? null : key.ClassType.FullName, ObjectID = key.ObjectID, Guid = key.GUID };
+        }
     }
 
     /// <summary>An object that can be the subject of a notification or a journal entry.</summary>
@@ -74,6 +87,25 @@ namespace LanneDex.CrossFire.Common.Core
         CallbackAll = 3,
         Pooled = 4,
         OneConfirmation = 5,
+        // members the Galaxy driver (109) names
+        Always = 6,
+        BackgroundProcess = 7,
+        Immediate = 8,
+        MultipleVoteFailInterupt = 9,
+        New = 10,
+        OpenResult = 11,
+        // members the DSC add-ins (133) name
+        Dispatch = 12,
+        ReturnNext = 13,
+        // members the ITV2 driver (144) names
+        AREmailAndMessageboard = 14,
+        ARStandardReturnViaClientInterface = 15,
+        Confirmation = 16,
+        ExecuteAndForget = 17,
+        ImmediateReturn = 18,
+        NotifyServerna = 19,
+        OnlyForLocalEvent = 20,
+        WaitForExecution = 21,
     }
 
     /// <summary>Where a data-service request is answered from.</summary>
@@ -88,6 +120,14 @@ namespace LanneDex.CrossFire.Common.Core
         OfflineOnly,
         NoRemote,
         UseExisting = 3,
+        // members the Galaxy driver (109) names
+        DsoCollection = 8,
+        HybridOnly = 9,
+        // members the Galaxy lite objects (111) name
+        Client = 10,
+        // members the ITV2 driver (144) names
+        LocalOnly = 40,
+        NoProxy = 41,
     }
 
     /// <summary>One changed property in an ObjectChangedEventArgs.</summary>
@@ -113,6 +153,8 @@ namespace LanneDex.CrossFire.Common.Core
     public class ObjectCreatedEventArgs : EventArgs
     {
         public ObjectCreatedEventArgs(Type objectType, Guid guid, string name) { ObjectType = objectType; Guid = guid; Name = name; }
+        /// <summary>Identifies the transaction that made the change (null here).</summary>
+        public string TransactionIdentifier { get; set; }
         public Type ObjectType { get; private set; }
         public Guid Guid { get; private set; }
         public string Name { get; private set; }
@@ -123,6 +165,9 @@ namespace LanneDex.CrossFire.Common.Core
     public class ObjectDeletedEventArgs : EventArgs
     {
         public ObjectDeletedEventArgs(ObjectKey key) { Key = key; }
+        public string TransactionIdentifier { get; set; }
+        /// <summary>Values the deleted object held (property, value).</summary>
+        public PropertyValuePair[] DeletedProperties { get; set; }
         public ObjectKey Key { get; private set; }
     }
 
@@ -150,6 +195,12 @@ namespace LanneDex.CrossFire.Common.Core
         private static readonly TypeManager instance = new TypeManager();
         public static TypeManager Instance { get { return instance; } }
 
+        /// <summary>The loaded type of this full name (null when none).</summary>
+        public Type this[string typeFullName]
+        {
+            get { return AppDomain.CurrentDomain.GetAssemblies().Select(a => { try { return a.GetType(typeFullName, false); } catch (Exception) { return null; } }).FirstOrDefault(t => t != null); }
+        }
+
         /// <summary>Concrete public types with a parameterless constructor implementing the interface.</summary>
         public Type[] FindTypesByInterface(Type interfaceType)
         {
@@ -162,8 +213,11 @@ namespace LanneDex.CrossFire.Common.Core
                 catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
                 catch (Exception) { continue; }
                 foreach (Type t in types)
-                    if (t.IsClass && !t.IsAbstract && interfaceType.IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null)
-                        found.Add(t);
+                {
+                    // A type whose base cannot load here (e.g. needs WPF, absent under Mono) is skipped.
+                    try { if (t.IsClass && !t.IsAbstract && interfaceType.IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null) found.Add(t); }
+                    catch (TypeLoadException) { }
+                }
             }
             return found.ToArray();
         }
@@ -230,6 +284,13 @@ namespace LanneDex.CrossFire.Common.Core
         OneWhenUpdated = 1073741824,
         AlwaysZero = 0,
         DataChange = 92274688,
+        // members the Galaxy objects (038) name
+        NoUpdateAudit = 1073741825,
+        NoReadAudit = 1073741826,
+        IgnoreDelete = 1073741827,
+        IgnoreCreate = 1073741828,
+        Remove = 1073741829,
+        Copy = 1073741830,
     }
 
     /// <summary>Marks how a property is audited.</summary>
@@ -248,6 +309,7 @@ namespace LanneDex.CrossFire.Common.Core
     public class CollectionCriteria
     {
         public CollectionCriteria() { }
+        public CollectionCriteria(Type type, string whereClause = null, params object[] arguments) : this(type.FullName, whereClause, arguments) { }
         public CollectionCriteria(string typeFullName, string whereClause, params object[] arguments)
         {
             TypeFullName = typeFullName; WhereClause = whereClause; Arguments = arguments;
@@ -258,6 +320,8 @@ namespace LanneDex.CrossFire.Common.Core
         public RemoteProxyOption RemoteProxyOption { get; set; }
         public int PageNumber { get; set; }
         public int PageSize { get; set; }
+        /// <summary>Also requires a property to hold one of a list of values (SQL IN).</summary>
+        public InStatementInfo InStatementInfo { get; set; }
         /// <summary>Properties to load (null = all); the in-memory store always loads all.</summary>
         public string[] Properties { get; set; }
     }

@@ -19,8 +19,15 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
         Existing,
         Modified,
         Deleted,
-        New,
-        Unmodified,
+        Unmodified = 5,
+        FakeDeleted,
+        Add,
+        AddModified,
+        /// <summary>The host's name for an object not yet saved (the same state as Added).</summary>
+        New = Added,
+        Change = 6,
+        Create = 7,
+        Changed = 8,
     }
 
     /// <summary>Communication state of a device.</summary>
@@ -31,13 +38,15 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
         Offline = 2,
         Off = 3,
         AppStart = 4,
-        StartingUp = 5,
+        StartingUp = Online, // the Jalvaro driver (102) marks a device up with StartingUp and checks Online: one state here
         NotConnected = 6,
         Disconnected = 7,
         Reconnecting = 8,
         Uninitialized = 9,
         OfflineByGroup = 10,
         OfflineByPollConfiguration = 11,
+        // members the Galaxy objects (038) name
+        Connected = Online,
     }
 
     /// <summary>A persistent object as the data service hands it around.</summary>
@@ -54,7 +63,7 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
     /// <summary>Base of every persistent object: values live in a property bag keyed by column name.</summary>
     [DataContract]
     [Serializable]
-    public class DataServiceObject : IDataServiceObject
+    public class DataServiceObject : IDataServiceObject, IDisposable
     {
         private Dictionary<string, object> values = new Dictionary<string, object>();
         private DataServiceCollection container;
@@ -75,7 +84,23 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
             set { values[propertyName] = value; }
         }
 
-        internal Dictionary<string, object> Values { get { return values; } set { values = value; } }
+        internal Dictionary<string, object> Values { get { return values; } set { values = value; loaded = new Dictionary<string, object>(value); } }
+        private Dictionary<string, object> loaded = new Dictionary<string, object>();
+
+        /// <summary>Properties changed since the object was loaded, with their old and new values.</summary>
+        protected Dictionary<string, Core.PropertyChangedEventArgs> ChangedPropertyDictionary
+        {
+            get
+            {
+                var d = new Dictionary<string, Core.PropertyChangedEventArgs>();
+                foreach (var kv in values)
+                {
+                    object old; loaded.TryGetValue(kv.Key, out old);
+                    if (!Equals(old, kv.Value)) d[kv.Key] = new Core.PropertyChangedEventArgs(kv.Key, old, kv.Value);
+                }
+                return d;
+            }
+        }
 
         public virtual int ObjectID
         {
@@ -113,6 +138,13 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
             set { this["PartitionID"] = value; }
         }
         public virtual Type ClassType { get { return GetType(); } }
+        public virtual string ApplicationServer { get { return this["ApplicationServer"] as string; } set { this["ApplicationServer"] = value; } }
+        public virtual string ContextId { get { return this["ContextId"] as string; } set { this["ContextId"] = value; } }
+        public virtual string ExtendedType { get { return this["ExtendedType"] as string; } set { this["ExtendedType"] = value; } }
+        public virtual string ExternalID { get { return this["ExternalID"] as string; } set { this["ExternalID"] = value; } }
+        public virtual string RoutingInfo { get { return this["RoutingInfo"] as string; } set { this["RoutingInfo"] = value; } }
+        public virtual string cacheID { get { return this["cacheID"] as string; } set { this["cacheID"] = value; } }
+        public virtual object Tag { get { return this["Tag"]; } set { this["Tag"] = value; } }
         public virtual bool MarkForDeletion
         {
             get { object v = this["MarkForDeletion"]; return v != null && (bool)v; }
@@ -164,6 +196,9 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
         internal void RunDelete() { Delete(); }
 
         public override string ToString() { return Name ?? base.ToString(); }
+
+        /// <summary>Releases the object (nothing held here).</summary>
+        public void Dispose() { }
     }
 
     /// <summary>Light copy of a persistent object's values (what caches and callbacks carry).</summary>
@@ -173,11 +208,39 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
         private readonly Dictionary<string, object> values;
         private readonly Type type;
 
+        /// <summary>A new (unsaved) object's values, of the named type.</summary>
+        public CoreDSO(string typeFullName) : this(new ObjectIdentifier { TypeFullName = typeFullName })
+        {
+            values.Clear();
+            State = ObjectState.New;
+        }
+
+        /// <summary>A light copy holding only the identified object's key values.</summary>
+        public CoreDSO(ObjectKey key) : this((ObjectIdentifier)key) { }
+
+        public CoreDSO(ObjectIdentifier identifier)
+        {
+            type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(identifier.TypeFullName, false)).FirstOrDefault(t => t != null) ?? typeof(DataServiceObject);
+            values = new Dictionary<string, object> { { "ObjectID", identifier.ObjectID }, { "GUID", identifier.Guid } };
+        }
+
         public CoreDSO(DataServiceObject dso)
         {
             type = dso.GetType();
             values = new Dictionary<string, object>(dso.Values);
             State = dso.State == ObjectState.Added ? ObjectState.New : dso.State;
+            original = new Dictionary<string, object>(dso.Values);
+        }
+
+        private readonly Dictionary<string, object> original;
+
+        /// <summary>Names of the properties set to another value since this copy was made.</summary>
+        public string[] ChangedProperties
+        {
+            get
+            {
+                return values.Where(kv => { object o; return !original.TryGetValue(kv.Key, out o) || !Equals(o, kv.Value); }).Select(kv => kv.Key).ToArray();
+            }
         }
 
         /// <summary>The object's state when copied (an unsaved object is New).</summary>
@@ -194,12 +257,26 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
         /// <summary>Whether a value is stored under the property name.</summary>
         public bool ContainsKey(string propertyName) { return values.ContainsKey(propertyName); }
         public Type ObjectType { get { return type; } }
+        /// <summary>The values by property name.</summary>
+        public CoreDSO Indexer { get { return this; } }
         public bool MarkForDeletion { get; set; }
         public int ObjectID { get { object v = this["ObjectID"]; return v == null ? 0 : (int)v; } }
         public Guid GUID { get { object v = this["GUID"]; return v == null ? Guid.Empty : (Guid)v; } set { this["GUID"] = value; } }
         public string Name { get { return this["Name"] as string; } set { this["Name"] = value; } }
         public ObjectKey ObjectKey { get { return new ObjectKey(type, ObjectID) { GUID = GUID }; } }
         public object OptimizedObject { get { return this; } }
+
+        /// <summary>Light copies of the object's aggregates (loaded as the data service loads them), each
+        /// carrying its type's full name under "ClassType".</summary>
+        public IEnumerable<CoreDSO> Container
+        {
+            get
+            {
+                return ClientServerConnection.Materialize(type, values, true).Container
+                    .Select(child => { var copy = new CoreDSO(child); copy["ClassType"] = child.GetType().FullName; return copy; })
+                    .ToList();
+            }
+        }
 
         /// <summary>The full object these values belong to.</summary>
         public DataServiceObject ToDataServiceObject()
@@ -213,6 +290,7 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
     {
         int Count { get; }
         object this[int index] { get; }
+        bool LoadContainerOnEnumeration { get; set; }
     }
 
     /// <summary>Objects found by the data service, or the Container of an object.</summary>
@@ -244,6 +322,9 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
         }
         public void Add(IDataServiceObject item) { Add((DataServiceObject)item); }
         public bool Remove(DataServiceObject item) { Load(); return items.Remove(item); }
+        public bool Contains(IDataServiceObject item) { Load(); return items.Contains(item as DataServiceObject); }
+        /// <summary>The objects as an array.</summary>
+        public DataServiceObject[] ToArray() { Load(); return items.ToArray(); }
         /// <summary>The objects as a table: one row an object, one column a stored property.</summary>
         public DataTable DataTable
         {
@@ -258,7 +339,11 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
         }
         public void Dispose() { }
         public int Count { get { Load(); return items.Count; } }
-        public object this[int index] { get { Load(); return items[index]; } }
+        public DataServiceObject this[int index] { get { Load(); return items[index]; } }
+        object IDataServiceCollection.this[int index] { get { return this[index]; } }
+
+        /// <summary>Light copies of the objects.</summary>
+        public CoreDSO[] ToShellArray() { return this.Select(d => new CoreDSO(d)).ToArray(); }
 
         public IEnumerator<DataServiceObject> GetEnumerator()
         {
@@ -344,6 +429,8 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
     [Serializable]
     public class CoreDevice : DataServiceObject
     {
+        /// <summary>Raised when a property of the device changes (bound views); the stand-in never raises it.</summary>
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged { add { } remove { } }
         public virtual CommunicationStateEnum CommunicationStatus
         {
             get { object v = this["CommunicationStatus"]; return v == null ? CommunicationStateEnum.Unknown : (CommunicationStateEnum)v; }
@@ -440,6 +527,7 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
     {
         public PersistentPropertyAttribute(string columnName, DbType dbType) { ColumnName = columnName; DbType = dbType; }
         public string ColumnName { get; private set; }
+        public string SourceColumn { get { return ColumnName; } }
         public DbType DbType { get; private set; }
         public bool Nullable { get; set; }
         public bool IsIndex { get; set; }

@@ -1,6 +1,8 @@
 // Stand-in for LanneDex CrossFire host objects first needed by the Galaxy driver's parts (025, 038, 109):
 // schedules (TimeSpec) and their time intervals (TimeInterval, DaysOfWeekTypes) in
-// LanneDex.CrossFire.Common.Objects. Plain property-bag objects, as the rest of the stand-in.
+// LanneDex.CrossFire.Common.Objects; the import marker interfaces of LanneDex.CrossFire.Common.ObjectDefinitions;
+// for 038 the key base ObjectIdentifier (Core), Operator (Objects) and ObjectUtils (DataServiceLayer).
+// Plain property-bag objects, as the rest of the stand-in.
 using System;
 using System.Runtime.Serialization;
 using LanneDex.CrossFire.Common.DataServiceLayer;
@@ -18,12 +20,21 @@ namespace LanneDex.CrossFire.Common.Objects
         Fri = 5,
         Sat = 6,
         Unknown = 7,
+        // names the ITV2 driver (144) uses
+        Sunday = Sun,
+        Monday = Mon,
+        Tuesday = Tue,
+        Wednesday = Wed,
+        Thursday = Thu,
+        Friday = Fri,
+        Saturday = Sat,
+        All = 8,
     }
 
     /// <summary>A schedule: active while one of its time intervals holds.</summary>
     [DataContract]
     [Serializable]
-    public class TimeSpec : DataServiceObject
+    public class TimeSpec : ScheduleItem
     {
         public virtual bool Active { get { object v = this["Active"]; return v != null && (bool)v; } set { this["Active"] = value; } }
         public virtual DateTime StartDateTime { get { object v = this["StartDateTime"]; return v == null ? DateTime.MinValue : (DateTime)v; } set { this["StartDateTime"] = value; } }
@@ -45,5 +56,45 @@ namespace LanneDex.CrossFire.Common.Objects
         public virtual bool Friday { get { return Day("Friday"); } set { this["Friday"] = value; } }
         public virtual bool Saturday { get { return Day("Saturday"); } set { this["Saturday"] = value; } }
         private bool Day(string name) { object v = this[name]; return v != null && (bool)v; }
+    }
+}
+
+namespace LanneDex.CrossFire.Common.ObjectDefinitions
+{
+    /// <summary>An object the host's import can create or update (object-definitions flavour; first named by 038).</summary>
+    public interface IImportableEntity { }
+
+    /// <summary>An object that takes part in an import (object-definitions flavour; first named by 038).</summary>
+    public interface IImportable { }
+}
+
+namespace LanneDex.CrossFire.Common.Core
+{
+    /// <summary>Base of object keys: the values that identify an object (first named by 038).</summary>
+    [Serializable]
+    public abstract class ObjectIdentifier
+    {
+        public abstract object[] Values { get; }
+    }
+}
+
+namespace LanneDex.CrossFire.Common.Objects
+{
+    /// <summary>The operator (user) saving an object; CanDoType answers whether the operator may run an
+    /// executor on a type in a partition. The stand-in allows everything (first named by 038).</summary>
+    [Serializable]
+    public class Operator : DataServiceObject
+    {
+        public bool CanDoType(string executorType, string objectType, int partitionId) { return true; }
+    }
+}
+
+namespace LanneDex.CrossFire.Common.DataServiceLayer
+{
+    /// <summary>Helpers on persistent objects (first named by 038).</summary>
+    public static class ObjectUtils
+    {
+        /// <summary>Copies the state images of one object to another (no images here).</summary>
+        public static void CopyStateImages(DataServiceObject source, DataServiceObject target) { }
     }
 }

@@ -109,6 +109,7 @@ namespace LanneDex.CrossFire.Common.Shared
         ReadOnly = 32,
         UpdateOnly = 64,
         UserDefined = 128,
+        Insert = 256,
     }
 
     [AttributeUsage(AttributeTargets.Property | AttributeTargets.Class, AllowMultiple = true)]
@@ -176,4 +177,39 @@ namespace LanneDex.CrossFire.Common.Objects
     [DataContract]
     [Serializable]
     public class Partition : DataServiceObject { }
+}
+
+namespace LanneDex.CrossFire.Common.ObjectDefinitions
+{
+    /// <summary>Column names of the host's object definitions (used as property names in updates).</summary>
+    public enum ObjectDefinitionColumns
+    {
+        AlarmInMemoryStatus,
+        AlarmState,
+        ArmStatus,
+        ReadyState,
+    }
+}
+
+namespace LanneDex.CrossFire.Common.Misc
+{
+    /// <summary>The host's general helpers.</summary>
+    public static class Utility
+    {
+        /// <summary>Whether the text is a plain value (not markup or script).</summary>
+        public static bool IsExpectedData(string text) { return text == null || text.IndexOfAny(new[] { '<', '>' }) < 0; }
+
+        /// <summary>Whether the host runs with partitions (here: no).</summary>
+        public static bool IsPartitionedSystem() { return false; }
+    }
+}
+
+namespace LanneDex.CrossFire.Common.Core
+{
+    /// <summary>The host's system variables (here: none set, so each read gives its default).</summary>
+    public static class CCureSystemVariables
+    {
+        public static bool GetSystemVariableBool(string category, string name) { return false; }
+        public static int GetSystemVariableInt(string category, string name, int defaultValue, bool flag) { return defaultValue; }
+    }
 }

@@ -84,6 +84,7 @@ namespace LanneDex.CrossFire.Common.Objects
     public class UdfFieldDef : CoreUdfFieldDef
     {
         public string XmlEncodedLabels { get { return this["XmlEncodedLabels"] as string; } set { this["XmlEncodedLabels"] = value; } }
+        public string DatabaseFieldName { get { return this["DatabaseFieldName"] as string; } set { this["DatabaseFieldName"] = value; } }
     }
 
     /// <summary>One value of an enumeration user-defined field.</summary>
@@ -115,6 +116,14 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
         RequiredFieldsMissing,
         ObjectNotFound,
         NOT_UNIQUE,
+        // members the Galaxy objects (038) name
+        ObjectNotExist = 6,
+        NonExistentParent = 7,
+        // members the Galaxy objects (038) name
+        ForeignKeyException = 8,
+        OperationFailed = 9,
+        DuplicateRecord = 10,
+        NameMustBeUnique = 11,
     }
 
     /// <summary>Thrown by an object's Validate/Delete to refuse the operation; the message is a resource key.</summary>
@@ -152,6 +161,8 @@ namespace LanneDex.CrossFire.Common.Objects
     {
         public int GroupID { get { object v = this["GroupID"]; return v == null ? 0 : Convert.ToInt32(v); } set { this["GroupID"] = value; } }
         public int TargetObjectID { get { object v = this["TargetObjectID"]; return v == null ? 0 : Convert.ToInt32(v); } set { this["TargetObjectID"] = value; } }
+        /// <summary>The type of the member object.</summary>
+        public Type GroupType { get { return this["GroupType"] as Type; } set { this["GroupType"] = value; } }
     }
 
     /// <summary>An action of an event: what to do (ActionType) to which kind of object (TargetType).</summary>
@@ -168,11 +179,98 @@ namespace LanneDex.CrossFire.Common.Objects
     public class XFEvent : DataServiceObject
     {
         public LanneDex.CrossFire.Common.ObjectDefinitions.EventStateCode ActiveStatus { get; set; }
+        /// <summary>Id of the schedule that activates the event (0/1: none).</summary>
+        public int ActiveScheduleID { get { object v = this["ActiveScheduleID"]; return v == null ? 0 : Convert.ToInt32(v); } set { this["ActiveScheduleID"] = value; } }
     }
 }
 
 namespace LanneDex.CrossFire.Common.ObjectDefinitions
 {
     /// <summary>State of an event.</summary>
-    public enum EventStateCode { Inactive = 0, Active, Under_Investigation }
+    public enum EventStateCode { Inactive = 0, Active, Under_Investigation, Idle }
+}
+
+namespace LanneDex.CrossFire.Common.Core
+{
+    /// <summary>A property and the value it held.</summary>
+    [Serializable]
+    public class PropertyValuePair
+    {
+        public string Property { get; set; }
+        public object Value { get; set; }
+    }
+
+    /// <summary>"Property IN (values)" part of a collection criteria.</summary>
+    [Serializable]
+    public class InStatementInfo
+    {
+        public string InStatementPropertyName { get; set; }
+        public string InStatementType { get; set; }
+        public object[] InStatementValues { get; set; }
+    }
+}
+
+namespace LanneDex.CrossFire.Common.Objects
+{
+    /// <summary>Base of schedules.</summary>
+    [DataContract]
+    [Serializable]
+    public class ScheduleItem : DataServiceObject
+    {
+        public bool Active { get { object v = this["Active"]; return v != null && (bool)v; } set { this["Active"] = value; } }
+    }
+}
+
+namespace LanneDex.CrossFire.Common.DataServiceLayer
+{
+    /// <summary>A partition (security domain).</summary>
+    public interface ICorePartition
+    {
+        string Name { get; }
+    }
+
+    [Serializable]
+    public class CorePartition : DataServiceObject, ICorePartition { }
+
+    /// <summary>Describes one field of a type (host type description).</summary>
+    public class FieldDescriptor
+    {
+        public string Name { get; set; }
+        public string FieldName { get; set; }
+        public bool IsUdf { get; set; }
+        public PersistentPropertyAttribute PersistentProperty { get; set; }
+        public Attribute[] Attributes { get; set; }
+        public LanneDex.CrossFire.Common.Shared.UserSelectableAttribute UserSelectable { get; set; }
+    }
+
+    /// <summary>The host's type-description service; the stand-in knows no user-defined fields.</summary>
+    public class DataTypeService
+    {
+        private static readonly DataTypeService instance = new DataTypeService();
+        public static DataTypeService Instance { get { return instance; } }
+        public System.Collections.Generic.IEnumerable<FieldDescriptor> GetTypeDescription(string typeFullName) { return new FieldDescriptor[0]; }
+    }
+}
+
+namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
+{
+    public enum ApplicationServerStatus { Unknown = 0, Running, Stopped }
+
+    /// <summary>One application server of the installation.</summary>
+    public class ApplicationServer
+    {
+        public bool IsMasterApplicationServer { get; set; }
+        public ApplicationServerStatus Status { get; set; }
+        public string ApplicationServerUri { get; set; }
+    }
+
+    /// <summary>The multi-server client; here a single server that is its own master.</summary>
+    public class ApplicationServerClient
+    {
+        private static readonly ApplicationServerClient instance = new ApplicationServerClient();
+        public static ApplicationServerClient Instance { get { return instance; } }
+        public bool IsMultiServerEnvironmentAuthorized { get { return false; } }
+        public ApplicationServer ApplicationServer { get; } = new ApplicationServer { IsMasterApplicationServer = true, Status = ApplicationServerStatus.Running };
+        public ApplicationServer MasterApplicationServer { get { return ApplicationServer; } }
+    }
 }

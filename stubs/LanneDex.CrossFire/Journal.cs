@@ -62,6 +62,10 @@ namespace LanneDex.CrossFire.Common.ObjectDefinitions
         ExecuteManually = 2,
         ExecuteScheduled = 3,
         Save = 4,
+        // members the Galaxy driver (109) names
+        Triggered = 5,
+        // members the ITV2 driver (144) names
+        Enable = 40,
     }
 
     /// <summary>How the journal processes (stores, queues, forwards) an entry sent to it. The journal

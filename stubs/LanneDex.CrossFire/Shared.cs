@@ -30,6 +30,17 @@ namespace LanneDex.CrossFire.Common.Shared
         InsertAndUpdate = 262144,
         DefinedAsChild = 524288,
         LabelToTopToRight = 1048576,
+        // members the Galaxy objects (038) name
+        Custom = 1048577,
+        Writeable = 1048578,
+        StandardUserSelectable = 1048579,
+        SaveRequired = 1048580,
+        NotSelectable = 1048581,
+        EditDefault = 1048582,
+        ConfigAfterAdd = 1048583,
+        UiRetrievableReadOnly = 1048584,
+        Required = 1048585,
+        ClientOnly = 1048586,
     }
 
     [AttributeUsage(AttributeTargets.Class | AttributeTargets.Property, AllowMultiple = true)]
@@ -37,6 +48,7 @@ namespace LanneDex.CrossFire.Common.Shared
     {
         public UserSelectableAttribute() { }
         public UserSelectableAttribute(UserSelectableParams options) { Options = options; }
+        public UserSelectableParams UserSelectableParam { get { return Options; } }
         public UserSelectableAttribute(UserSelectableParams[] options) { foreach (var o in options) Options |= o; }
         public UserSelectableParams Options { get; private set; }
     }

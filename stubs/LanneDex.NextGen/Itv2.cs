@@ -10,3 +10,12 @@ namespace LanneDex.NextGen.Common.SecurityObjects
     [Serializable]
     public class Cluster : DataServiceObject { }
 }
+
+namespace LanneDex.NextGen.Common.SecurityObjects
+{
+    /// <summary>The host's PIN helpers: a personnel PIN is kept as its number; decoding gives its digits.</summary>
+    public static class SecurityObjectUtilities
+    {
+        public static int decodePIN(int flag, int pin, int pinLength, bool padded) { return pin; }
+    }
+}

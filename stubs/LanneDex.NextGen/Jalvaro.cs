@@ -14,6 +14,9 @@ namespace LanneDex.NextGen.Common.SecurityObjects
     {
         public virtual string FirstName { get { return this["FirstName"] as string; } set { this["FirstName"] = value; } }
         public virtual string LastName { get { return this["LastName"] as string; } set { this["LastName"] = value; } }
+        /// <summary>The personnel PIN as stored (kept as its number here), and decoded.</summary>
+        public virtual int PIN { get { object v = this["PIN"]; return v == null ? 0 : Convert.ToInt32(v); } set { this["PIN"] = value; } }
+        public virtual int DecodedPIN { get { return PIN; } }
         public virtual bool Disabled { get { object v = this["Disabled"]; return v != null && Convert.ToBoolean(v); } set { this["Disabled"] = value; } }
         public virtual int PersonnelTypeID { get { object v = this["PersonnelTypeID"]; return v == null ? 0 : Convert.ToInt32(v); } set { this["PersonnelTypeID"] = value; } }
         public virtual DateTime LastModifiedTime { get { object v = this["LastModifiedTime"]; return v == null ? DateTime.MinValue : Convert.ToDateTime(v, System.Globalization.CultureInfo.InvariantCulture); } set { this["LastModifiedTime"] = value; } }
@@ -57,10 +60,29 @@ namespace LanneDex.NextGen.Common.SecurityObjects
         public virtual object Personnel { get { return LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.FindObject(typeof(Personnel), "ObjectID = ?", PersonnelID); } }
     }
 
+    /// <summary>A door (reader) of the access-control hardware.</summary>
+    [DataContract]
+    [Serializable]
+    public class iStarDoor : DataServiceObject { }
+
     /// <summary>The kind of a cardholder.</summary>
     [DataContract]
     [Serializable]
     public class PersonnelType : DataServiceObject { }
+
+    /// <summary>One field of a card format.</summary>
+    [DataContract]
+    [Serializable]
+    public class CardFormatField : DataServiceObject, LanneDex.NextGen.Common.SecurityObjectDefinitions.ICardFormatField
+    {
+        public virtual int CardFormatID { get { object v = this["CardFormatID"]; return v == null ? 0 : Convert.ToInt32(v); } set { this["CardFormatID"] = value; } }
+        public virtual LanneDex.NextGen.Common.SecurityObjectDefinitions.CardFormatFieldType FieldType { get { object v = this["FieldType"]; return v == null ? 0 : (LanneDex.NextGen.Common.SecurityObjectDefinitions.CardFormatFieldType)v; } set { this["FieldType"] = value; } }
+        public virtual LanneDex.NextGen.Common.SecurityObjectDefinitions.CredentialFieldId CredentialFieldType { get { object v = this["CredentialFieldType"]; return v == null ? 0 : (LanneDex.NextGen.Common.SecurityObjectDefinitions.CredentialFieldId)v; } set { this["CredentialFieldType"] = value; } }
+        public virtual byte[] FieldData { get { return this["FieldData"] as byte[]; } set { this["FieldData"] = value; } }
+        public virtual int FieldLength { get { object v = this["FieldLength"]; return v == null ? 0 : Convert.ToInt32(v); } set { this["FieldLength"] = value; } }
+        public virtual int StartPosition { get { object v = this["StartPosition"]; return v == null ? 0 : Convert.ToInt32(v); } set { this["StartPosition"] = value; } }
+        public virtual int ParityStart { get { object v = this["ParityStart"]; return v == null ? 0 : Convert.ToInt32(v); } set { this["ParityStart"] = value; } }
+    }
 
     /// <summary>A card format.</summary>
     [DataContract]
@@ -76,10 +98,10 @@ namespace LanneDex.NextGen.Common.SecurityObjects
 namespace LanneDex.NextGen.Common.SecurityObjectDefinitions
 {
     /// <summary>Which credential value a card-format field carries.</summary>
-    public enum CredentialFieldId { AgencyCodeBitField = 0, AgencyCode, FacilityCode, IssueCode, CardNumber }
+    public enum CredentialFieldId { AgencyCodeBitField = 0, AgencyCode, FacilityCode, IssueCode, CardNumber, CardData }
 
     /// <summary>Kind of a card-format field.</summary>
-    public enum CardFormatFieldType { FixedValue = 0, FixedNumber, FacilityCode, IssueCode, ADM, Checksum, Even, Odd }
+    public enum CardFormatFieldType { FixedValue = 0, FixedNumber, FacilityCode, IssueCode, ADM, Checksum, Even, Odd, Parity, ParityEven }
 
     /// <summary>How a card's bits are read back.</summary>
     public enum ReverseReadType { None = 0, Hex, Binary }
@@ -98,7 +120,7 @@ namespace LanneDex.NextGen.Common.SecurityObjectDefinitions
     {
         CardFormatFieldType FieldType { get; }
         CredentialFieldId CredentialFieldType { get; }
-        string FieldData { get; }
+        byte[] FieldData { get; }
         int FieldLength { get; }
         int StartPosition { get; }
         int ParityStart { get; }

@@ -1,0 +1,240 @@
+// Stand-in for the LanneDex CrossFire client's component framework
+// (LanneDex.CrossFire.Client.ClientComponentsFramework): the base of every client component, its
+// default executors (new, edit, the view variants, delete) and the editor window an edit control is
+// shown in. Objects come from and are saved to the in-memory data service (ClientServerConnection).
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using LanneDex.CrossFire.Client.Core;
+using LanneDex.CrossFire.Common.ClientInterfaceLayer;
+using LanneDex.CrossFire.Common.DataServiceLayer;
+
+namespace LanneDex.CrossFire.Client.ClientComponentsFramework
+{
+    /// <summary>A client component's executors by key (the executor's full type name).</summary>
+    public class ExecutorCollection : Dictionary<string, IExecutor> { }
+
+    /// <summary>Base of every client component: its [ClientComponent] attribute names the object type,
+    /// its [ClientComponentEditUI] property builds the edit control; the client calls RegisterExecutors
+    /// once after creating it and sets DataObjects to the selection before running an executor.</summary>
+    public class PlatformClientComponent : IClientComponent
+    {
+        private readonly ExecutorCollection executors = new ExecutorCollection();
+        private readonly List<IDataServiceObject> dataObjects = new List<IDataServiceObject>();
+
+        public ExecutorCollection Executors { get { return executors; } }
+
+        /// <summary>The selected objects.</summary>
+        public List<IDataServiceObject> DataObjects { get { return dataObjects; } }
+
+        /// <summary>Registers the framework's default executors.</summary>
+        public virtual void RegisterExecutors()
+        {
+            executors[NewExecutor.MenuID] = new NewExecutor();
+            executors[EditExecutor.MenuID] = new EditExecutor();
+            executors[ViewExecutor.MenuID] = new ViewExecutor();
+            executors[PopupViewExecutor.MenuID] = new PopupViewExecutor();
+            executors[ViewCurrentTabExecutor.MenuID] = new ViewCurrentTabExecutor();
+            executors[DeleteExecutor.MenuID] = new DeleteExecutor();
+        }
+
+        /// <summary>The framework's icon for a state; this stand-in has no state images.</summary>
+        public virtual Image StateImage(int stateEnumValue, bool defaults)
+        {
+            return null;
+        }
+
+        private ClientComponentAttribute Attribute
+        {
+            get { return (ClientComponentAttribute)GetType().GetCustomAttributes(typeof(ClientComponentAttribute), true).FirstOrDefault(); }
+        }
+
+        /// <summary>The data-service type named by the [ClientComponent] attribute.</summary>
+        public Type ObjectType { get { var a = Attribute; return a == null ? null : a.ObjectType; } }
+
+        /// <summary>The executor key run on double-click, from the [ClientComponent] attribute.</summary>
+        public string DefaultVerb { get { var a = Attribute; return a == null ? null : a.DefaultVerb; } }
+
+        /// <summary>(Stand-in helper) A new edit control read from the [ClientComponentEditUI] property.</summary>
+        public Control CreateEditUI()
+        {
+            PropertyInfo p = GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
+                .FirstOrDefault(x => x.IsDefined(typeof(ClientComponentEditUIAttribute), true));
+            if (p == null) throw new InvalidOperationException(GetType().FullName + " has no [ClientComponentEditUI] property");
+            return (Control)p.GetValue(this, null);
+        }
+    }
+
+    /// <summary>Common part of the default executors.</summary>
+    public abstract class DefaultExecutorBase : IExecutor
+    {
+        public IClientComponent ClientComponent { get; set; }
+        public abstract string DisplayName { get; }
+        public abstract object Execute(EventArgs args);
+        protected PlatformClientComponent Component { get { return ClientComponent as PlatformClientComponent; } }
+    }
+
+    /// <summary>Opens the editor window for the first selected object (read afresh from the data
+    /// service); Save writes it back. Returns the shown window.</summary>
+    public class EditExecutor : DefaultExecutorBase
+    {
+        public static readonly string MenuID = typeof(EditExecutor).FullName;
+        public override string DisplayName { get { return "Edit"; } }
+        protected virtual bool ReadOnly { get { return false; } }
+
+        public override object Execute(EventArgs args)
+        {
+            if (Component == null || Component.DataObjects.Count == 0) return null;
+            IDataServiceObject selected = Component.DataObjects[0];
+            var dso = ClientServerConnection.Instance.FindObject(selected.ObjectKey) as DataServiceObject ?? selected as DataServiceObject;
+            var form = new ClientComponentForm(Component.CreateEditUI(), dso, ReadOnly);
+            form.Show();
+            return form;
+        }
+    }
+
+    /// <summary>The editor window with the fields disabled and no save.</summary>
+    public class ViewExecutor : EditExecutor
+    {
+        public static readonly new string MenuID = typeof(ViewExecutor).FullName;
+        public override string DisplayName { get { return "View"; } }
+        protected override bool ReadOnly { get { return true; } }
+    }
+
+    /// <summary>As ViewExecutor (the client shows it as a pop-up).</summary>
+    public class PopupViewExecutor : ViewExecutor
+    {
+        public static readonly new string MenuID = typeof(PopupViewExecutor).FullName;
+    }
+
+    /// <summary>As ViewExecutor (the client shows it in the current tab).</summary>
+    public class ViewCurrentTabExecutor : ViewExecutor
+    {
+        public static readonly new string MenuID = typeof(ViewCurrentTabExecutor).FullName;
+    }
+
+    /// <summary>Opens the editor window for a new, unsaved object of the component's type; Save
+    /// stores it. Returns the shown window.</summary>
+    public class NewExecutor : DefaultExecutorBase
+    {
+        public static readonly string MenuID = typeof(NewExecutor).FullName;
+        public override string DisplayName { get { return "New"; } }
+
+        public override object Execute(EventArgs args)
+        {
+            if (Component == null || Component.ObjectType == null) return null;
+            var dso = (DataServiceObject)ClientServerConnection.Instance.CreateObject(Component.ObjectType);
+            var form = new ClientComponentForm(Component.CreateEditUI(), dso, false);
+            form.Show();
+            return form;
+        }
+    }
+
+    /// <summary>Deletes the selected objects through the data service (each object's own Delete).</summary>
+    public class DeleteExecutor : DefaultExecutorBase
+    {
+        public static readonly string MenuID = typeof(DeleteExecutor).FullName;
+        public override string DisplayName { get { return "Delete"; } }
+
+        public override object Execute(EventArgs args)
+        {
+            if (Component == null) return null;
+            foreach (IDataServiceObject o in Component.DataObjects.ToList())
+                ClientServerConnection.Instance.DeleteObject(o.ObjectKey);
+            return null;
+        }
+    }
+
+    /// <summary>The client's editor window: the edit control above Save and Cancel. Save runs the
+    /// control's Saving, stores the object (its Validate runs in the data service) and runs Saved;
+    /// Cancel (or closing the window) runs Canceled and stores nothing.</summary>
+    public class ClientComponentForm : Form
+    {
+        private readonly IClientComponentControlEvents events;
+        private readonly Button saveButton;
+        private readonly Button cancelButton;
+        private bool done;
+
+        public ClientComponentForm(Control editor, DataServiceObject dataObject, bool readOnly)
+        {
+            Editor = editor;
+            DataObject = dataObject;
+            events = editor as IClientComponentControlEvents;
+            var builder = editor as IClientComponentControlBuilder;
+            ClientComponentFormBehavior behavior = null;
+            if (builder != null)
+            {
+                builder.DataObject = dataObject;
+                behavior = builder.Behavior;
+            }
+
+            SuspendLayout();
+            saveButton = new Button { Name = "saveButton", Text = "Save and Close", AutoSize = true };
+            cancelButton = new Button { Name = "cancelButton", Text = "Cancel", AutoSize = true };
+            saveButton.Click += (s, e) => Save();
+            cancelButton.Click += (s, e) => Cancel();
+            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 36, Padding = new Padding(4) };
+            buttons.Controls.Add(cancelButton);
+            buttons.Controls.Add(saveButton);
+            editor.Dock = DockStyle.Fill;
+            Controls.Add(editor);
+            Controls.Add(buttons);
+            ClientSize = new Size(editor.Width, editor.Height + buttons.Height);
+            FormBorderStyle = behavior != null && behavior.Sizable ? FormBorderStyle.Sizable : FormBorderStyle.FixedDialog;
+            StartPosition = FormStartPosition.CenterScreen;
+            Text = (dataObject.State == ObjectState.Added ? "New " : "") + dataObject.GetType().Name
+                + (string.IsNullOrEmpty(dataObject.Name) ? "" : " - " + dataObject.Name);
+            if (readOnly)
+            {
+                editor.Enabled = false;
+                saveButton.Enabled = false;
+            }
+            AcceptButton = saveButton;
+            CancelButton = cancelButton;
+            ResumeLayout(false);
+        }
+
+        /// <summary>The edit control.</summary>
+        public Control Editor { get; private set; }
+
+        /// <summary>The object edited (the one saved).</summary>
+        public DataServiceObject DataObject { get; private set; }
+
+        /// <summary>Whether Save stored the object.</summary>
+        public bool Saved { get; private set; }
+
+        /// <summary>Runs the save (as the Save button does); false when the edit control stopped it.</summary>
+        public bool Save()
+        {
+            var args = new SaveObjectEventArgs(DataObject);
+            if (events != null) events.Saving(this, args);
+            if (args.CancelArgs.Cancel) return false;
+            ClientServerConnection.Instance.PersistObject(DataObject);
+            if (events != null) events.Saved(this, args);
+            Saved = done = true;
+            DialogResult = DialogResult.OK;
+            Close();
+            return true;
+        }
+
+        /// <summary>Closes without saving (as the Cancel button does).</summary>
+        public void Cancel()
+        {
+            DialogResult = DialogResult.Cancel;
+            Close();
+        }
+
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            if (!done)
+            {
+                done = true;
+                if (events != null) events.Canceled(this, EventArgs.Empty);
+            }
+            base.OnFormClosed(e);
+        }
+    }
+}

@@ -1,0 +1,81 @@
+// Stand-in for the LanneDex CrossFire client's Core library (LanneDex.CrossFire.Client.Core): the
+// attributes that mark a client component and its edit UI, the client-component and executor
+// contracts, and the contracts between an edit control and the editor window that hosts it.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using LanneDex.CrossFire.Common.DataServiceLayer;
+
+namespace LanneDex.CrossFire.Client.Core
+{
+    /// <summary>Marks a client component and names the data-service type it handles.</summary>
+    [AttributeUsage(AttributeTargets.Class)]
+    public class ClientComponentAttribute : Attribute
+    {
+        public ClientComponentAttribute(Type objectType) { ObjectType = objectType; }
+        public Type ObjectType { get; private set; }
+        /// <summary>Key (executor full type name) of the executor run on double-click.</summary>
+        public string DefaultVerb { get; set; }
+        public string IconResourceName { get; set; }
+        public string ImageResourceName { get; set; }
+    }
+
+    /// <summary>Marks the property of a client component that builds its edit control.</summary>
+    [AttributeUsage(AttributeTargets.Property)]
+    public class ClientComponentEditUIAttribute : Attribute { }
+
+    /// <summary>A client component: the selected objects its executors act on.</summary>
+    public interface IClientComponent
+    {
+        List<IDataServiceObject> DataObjects { get; }
+    }
+
+    /// <summary>A menu action of a client component.</summary>
+    public interface IExecutor
+    {
+        IClientComponent ClientComponent { get; set; }
+        string DisplayName { get; }
+        object Execute(EventArgs args);
+    }
+
+    /// <summary>How the editor window around an edit control looks.</summary>
+    public class ClientComponentFormBehavior
+    {
+        /// <summary>The window's own name/description/enabled fields (not drawn by this stand-in:
+        /// editors that set this show those fields themselves).</summary>
+        public bool ShowDefaultControls { get; set; }
+        /// <summary>Whether the window can be resized.</summary>
+        public bool Sizable { get; set; }
+    }
+
+    /// <summary>An edit control as the editor window sees it: the object it edits and the
+    /// window behavior it asks for.</summary>
+    public interface IClientComponentControlBuilder
+    {
+        ClientComponentFormBehavior Behavior { get; }
+        IDataServiceObject DataObject { get; set; }
+    }
+
+    /// <summary>What the editor window tells its edit control around a save or a cancel.</summary>
+    public interface IClientComponentControlEvents
+    {
+        /// <summary>Before the object is saved; setting args.CancelArgs.Cancel stops the save.</summary>
+        void Saving(object sender, SaveObjectEventArgs args);
+        /// <summary>After the object was saved.</summary>
+        void Saved(object sender, SaveObjectEventArgs args);
+        /// <summary>The user closed the window without saving.</summary>
+        void Canceled(object sender, EventArgs args);
+    }
+
+    /// <summary>Args of Saving/Saved: the object being saved and the means to stop the save.</summary>
+    public class SaveObjectEventArgs : EventArgs
+    {
+        public SaveObjectEventArgs(IDataServiceObject dataObject)
+        {
+            DataObject = dataObject;
+            CancelArgs = new CancelEventArgs();
+        }
+        public IDataServiceObject DataObject { get; private set; }
+        public CancelEventArgs CancelArgs { get; private set; }
+    }
+}
