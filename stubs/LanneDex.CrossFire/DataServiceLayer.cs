@@ -38,7 +38,7 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
         Offline = 2,
         Off = 3,
         AppStart = 4,
-        StartingUp = Online, // the Jalvaro driver (102) marks a device up with StartingUp and checks Online: one state here
+        StartingUp = 5,
         NotConnected = 6,
         Disconnected = 7,
         Reconnecting = 8,
@@ -46,7 +46,7 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
         OfflineByGroup = 10,
         OfflineByPollConfiguration = 11,
         // members the Galaxy objects (038) name
-        Connected = Online,
+        Connected = 12,
     }
 
     /// <summary>A persistent object as the data service hands it around.</summary>
