@@ -5,7 +5,6 @@ using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using ConnectedPro.Common.DSC.Objects;
 using JALBERIO.Unified.Client.Core.Misc;
-using JALBERIO.Unified.Client.Framework.Utilities;
 
 namespace BRAVEBEX.Intrusion.Common.DSC.ClientObjectsLite
 {

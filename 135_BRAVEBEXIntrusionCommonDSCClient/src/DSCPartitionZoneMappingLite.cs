@@ -3,7 +3,6 @@ using LanneDex.CrossFire.Common;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using JALBERIO.Unified.Client.Core.Misc;
-using JALBERIO.Unified.Client.Framework.Utilities;
 using ConnectedPro.Common.DSC.Objects;
 
 namespace BRAVEBEX.Intrusion.Common.DSC.ClientObjectsLite

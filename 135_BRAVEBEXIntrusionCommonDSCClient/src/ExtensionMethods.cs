@@ -1,6 +1,5 @@
 using JALBERIO.Unified.Client.Core.Misc;
 using ConnectedPro.Common.DSC.Objects;
-using JALBERIO.Unified.Client.Framework.Utilities.Logging;
 using JALBERIO.Unified.Client.Framework;
 
 namespace BRAVEBEX.Intrusion.Common.DSC.ClientObjectsLite

@@ -2,12 +2,8 @@ using System;
 using System.Collections.ObjectModel;
 using System.Globalization;
 using TORLEVO.Enterprise.Client.Core.Objects;
-using TORLEVO.Enterprise.Common.Utils;
-using capability;
 using ConnectedPro.Common.DSC;
-using ConnectedPro.Common.DSC.Custom;
 using ConnectedPro.Common.DSC.Objects;
-using DSCEventArgs;
 using JALBERIO.Unified.Client.Core.Misc;
 using JALBERIO.Unified.Client.Framework;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
@@ -65,7 +61,7 @@ namespace BRAVEBEX.Intrusion.Common.DSC.ClientObjectsLite
         {
             get
             {
-                uint value = OnlineStatus.GetHealthStatus() | TamperStatus.GetHealthStatus() | TroubleStatus.GetHealthStatus();
+                HealthStates value = OnlineStatus.GetHealthStatus() | TamperStatus.GetHealthStatus() | TroubleStatus.GetHealthStatus();
                 return HealthMonitoringHelper.GetHealthStateBitMask(value);
             }
         }

@@ -3,7 +3,6 @@ using System.Data;
 using System.Windows;
 using System.Windows.Controls;
 using JALBERIO.Unified.Client.Core.Misc;
-using JALBERIO.Unified.Client.Core.Objects;
 using JALBERIO.Unified.Client.Framework;
 using JALBERIO.Unified.Client.Framework.AddIn;
 using JALBERIO.Unified.Client.Framework.Interfaces;

@@ -1,4 +1,5 @@
 using JALBERIO.Unified.Client.Core.MiscControls;
+using JALBERIO.Unified.Client.Core.Misc;
 using BRAVEBEX.Intrusion.Common.DSC.ClientObjectsLite;
 
 namespace PartitionAddIn

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -17,6 +18,7 @@ using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using JALBERIO.Unified.Client.Core.MiscControls;
 using LanneDex.CrossFire.Common.Core;
+using ObjectIdentifier = LanneDex.CrossFire.Common.DataServiceLayer.ObjectIdentifier;
 using BRAVEBEX.Intrusion.Common.DSC.ClientObjectsLite;
 using System.Collections;
 using TORLEVO.Enterprise.Client.PartitionAddin;

@@ -1,12 +1,6 @@
-using TORLEVO.Enterprise.Client.Core.GuiObjects;
 using TORLEVO.Enterprise.Client.Core.Objects;
-using TORLEVO.Enterprise.Client.Framework.AddInFramework;
-using ConnectedPro.Common.DSC.Audit;
-using ConnectedPro.Common.DSC.Common;
 using ConnectedPro.Common.DSC.Objects;
-using HealthExt;
-using JALBERIO.CrossFire.Client.Core.ObjectManagement;
-using JALBERIO.CrossFire.Client.Framework.ObjectManagement;
+using ConnectedPro.Common.DSC.Common;
 using JALBERIO.Unified.Client.Core.MiscControls;
 using JALBERIO.Unified.Client.Core.Misc;
 using JALBERIO.Unified.Client.Core.Misc.HealthMonitoring;
@@ -17,7 +11,6 @@ using JALBERIO.Unified.Client.Framework.Interfaces;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.DataServiceLayer;
-using LanneDex.CrossFire.Common.GuiLibrary;
 using System;
 using System.AddIn;
 using System.Collections.Generic;
@@ -28,9 +21,7 @@ using System.Resources;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using BRAVEBEX.Intrusion.Common.DSC.ClientObjects;
 using BRAVEBEX.Intrusion.Common.DSC.ClientObjectsLite;
-using BRAVEBEX.Intrusion.Common.DSC.Objects;
 using DSCPartitionStatus = ConnectedPro.Common.DSC.Objects.DSCPartitionStatus;
 
 namespace PartitionAddIn
@@ -630,7 +621,7 @@ namespace PartitionAddIn
                 }
                 // Only a partition that is both not ready and disarmed is refused; a not-ready
                 // partition that is already armed passes, so it can still be disarmed.
-                if ((int)liteDSO["ReadyStatus"] == (int)ReadyStatus.NotReady && (int)liteDSO["ArmedStatus"] == (int)ArmedStatus.Disarmed)
+                if ((int)liteDSO["ReadyStatus"] == (int)DSCPartitionReadyStatus.NotReady && (int)liteDSO["ArmedStatus"] == (int)DSCPartitionArmedStatus.Disarmed)
                 {
                     GuiStaticLibrary.DisplayMessageBox(ManagedResources.FindResourceString("MessagePartitionIsNotReady"), ManagedResources.FindResourceString("MessageBoxCaption"), MessageBoxButton.OK, MessageBoxImage.Stop);
                     return false;
@@ -638,7 +629,7 @@ namespace PartitionAddIn
                 if (panel == null)
                     return false;
                 // Any panel status other than Online, including unknown states, blocks the action.
-                if ((int)panel["OnlineStatus"] != (int)OnlineStatus.Online)
+                if ((int)panel["OnlineStatus"] != (int)DSCPanelOnlineStatus.Online)
                 {
                     GuiStaticLibrary.DisplayMessageBox(ManagedResources.FindResourceString("MessagePanelNotOnline"), ManagedResources.FindResourceString("MessageBoxCaption"), MessageBoxButton.OK, MessageBoxImage.Stop);
                     return false;

@@ -1,5 +1,6 @@
 using System.Windows;
 using JALBERIO.Unified.Client.Core.MiscControls;
+using JALBERIO.Unified.Client.Core.Misc;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using BRAVEBEX.Intrusion.Common.DSC.ClientObjectsLite;
 

@@ -8,12 +8,10 @@ using System.ComponentModel;
 
 using JALBERIO.Unified.Client.Framework.Interfaces;
 using JALBERIO.Unified.Client.Framework.AddIn;
-using JALBERIO.Unified.Client.Framework.Utilities;
 using JALBERIO.Unified.Client.Framework;
 
 
 using JALBERIO.Unified.Client.Core.Misc;
-using JALBERIO.Unified.Client.Core.Objects;
 
 using LanneDex.CrossFire.Common.DataServiceLayer;
 
@@ -32,7 +30,6 @@ using System.Dynamic;
 using BRAVEBEX.Intrusion.Common.DSC.ClientObjectsLite;
 
 using TORLEVO.Enterprise.Client.Core.Objects;
-using TORLEVO.Enterprise.Client.Core.Misc;
 using ConnectedPro.Common.DSC.Objects;
 
 using TORLEVO.Enterprise.Common.EventManagement;

@@ -7,8 +7,6 @@ using JALBERIO.Unified.Client.Framework.AddIn;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using JALBERIO.Unified.Client.Framework.Interfaces;
 using JALBERIO.Unified.Client.Core.Misc;
-using JALBERIO.Unified.Client.Core.Objects;
-using TORLEVO.Enterprise.Client.PartitionAddin.HandlerGeneratedClass;
 
 namespace TORLEVO.Enterprise.Client.PartitionAddin
 {

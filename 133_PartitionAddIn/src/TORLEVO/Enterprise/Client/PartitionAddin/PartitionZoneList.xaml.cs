@@ -1,8 +1,7 @@
-using ConnectedPro.Common.RENBELIX.Objects;
+using ConnectedPro.Common.DSC.Objects;
 using JALBERIO.Unified.Client.Framework;
 using JALBERIO.Unified.Client.Framework.AddIn;
 using JALBERIO.Unified.Client.Framework.Interfaces;
-using JALBERIO.Unified.Client.Framework.Utilities;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using System;
@@ -10,7 +9,7 @@ using System.ComponentModel;
 using System.Data;
 using System.Windows;
 using System.Windows.Controls;
-using BRAVEBEX.Intrusion.Common.RENBELIX.ClientObjectsLite;
+using BRAVEBEX.Intrusion.Common.DSC.ClientObjectsLite;
 
 namespace TORLEVO.Enterprise.Client.PartitionAddin
 {
@@ -71,11 +70,11 @@ namespace TORLEVO.Enterprise.Client.PartitionAddin
             var dso = (DataObject as PartitionLite).GetDso();
             foreach (CoreDSO value in dso.Container)
             {
-                if (value["ClassType"].ToString() != "ConnectedPro.Common.RENBELIX.Objects.RENBELIXPartitionZoneMapping") continue;
+                if (value["ClassType"].ToString() != "ConnectedPro.Common.DSC.Objects.DSCPartitionZoneMapping") continue;
                 else
                 {
-                    var currentBrokenModule = ClientServerConnection.Instance.FindCoreDSO("ConnectedPro.Common.RENBELIX.Objects.RENBELIXZone",
-                   "ObjectID = ?", new object[] { value["RENBELIXZoneID"] }, false) as CoreDSO;
+                    var currentBrokenModule = ClientServerConnection.Instance.FindCoreDSO("ConnectedPro.Common.DSC.Objects.DSCZone",
+                   "ObjectID = ?", new object[] { value["DSCZoneID"] }, false) as CoreDSO;
 
                     // A mapping whose zone is not found adds no row, so the list can be shorter
                     // than the number of mappings.
@@ -87,7 +86,7 @@ namespace TORLEVO.Enterprise.Client.PartitionAddin
                     {
                        currentBrokenModule["Name"],
                        currentBrokenModule["ZoneNumber"],
-                       ManagedResources.FindResourceString("ConnectedPro.Common.RENBELIX.Objects.RENBELIXZoneStatus_" + ((RENBELIXZoneStatus)currentBrokenModule["ZoneStatus"]).ToString())
+                       ManagedResources.FindResourceString("ConnectedPro.Common.DSC.Objects.DSCZoneStatus_" + ((DSCZoneStatus)currentBrokenModule["ZoneStatus"]).ToString())
                     });
                 }
             }
