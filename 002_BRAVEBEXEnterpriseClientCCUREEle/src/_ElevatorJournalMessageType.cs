@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using LanneDex.CrossFire.Common.DataServiceLayer;
+using JournalElevatorMessageFormatStringData = BRAVEBEX.Enterprise.Client.CCUREVeldadexElevatorJournalMessageType.JournalVeldadexElevatorMessageFormat;
 
 namespace BRAVEBEX.Enterprise.Client.CCUREElevatorJournalMessageType
 {

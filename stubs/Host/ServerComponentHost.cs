@@ -60,6 +60,7 @@ namespace Host
 
         public ServerComponent Start(ServerComponent component, TimeSpan heartbeatInterval)
         {
+            Itv2StoredProcedures.Register();
             Component = component;
             Component.Connect();
             heartbeatTimer = new Timer(_ => Beat(), null, heartbeatInterval, heartbeatInterval);

@@ -45,7 +45,33 @@ namespace Itv2PanelDevice
         /// <summary>Open Session (0x060A) as a panel sends it when it connects.</summary>
         public void SendOpenSession()
         {
-            Send("HANDSHAKE", new Dictionary<string, object>
+            lock (sync) SendFrame(BuildOpenSession());
+        }
+
+        /// <summary>Connects the session as a panel does: its first Open Session is only looked at by the
+        /// driver (which then accepts the connection); the next one, sent again unchanged (same sequence
+        /// number) until the driver acknowledges it, opens the session. False when no answer came.</summary>
+        public bool OpenSession(TimeSpan timeout)
+        {
+            SendOpenSession();
+            byte[] frame = BuildOpenSession();
+            DateTime end = DateTime.UtcNow + timeout;
+            while (DateTime.UtcNow < end)
+            {
+                SendFrame(frame);
+                DateTime wait = DateTime.UtcNow.AddMilliseconds(300);
+                while (DateTime.UtcNow < wait)
+                {
+                    if (Received.Length > 0) return true;
+                    Thread.Sleep(20);
+                }
+            }
+            return false;
+        }
+
+        private byte[] BuildOpenSession()
+        {
+            return Build("HANDSHAKE", new Dictionary<string, object>
             {
                 { "DeviceType", (byte)1 }, { "DeviceID", new byte[2] }, { "SWVersion", new byte[] { 1, 0 } },
                 { "ProtocolVersion", new byte[] { 1, 0x81 } }, { "TxBuffer", new byte[] { 0x08, 0x00 } },
@@ -63,9 +89,38 @@ namespace Itv2PanelDevice
         /// <summary>Builds the first message of the named 143 command with the parameters and sends it.</summary>
         public byte[] Send(string commandName, Dictionary<string, object> parameters)
         {
-            byte[] frame = Build(commandName, parameters);
-            SendFrame(frame);
+            // Built and sent under one lock, so frames leave in the order of their sequence numbers.
+            lock (sync)
+            {
+                byte[] frame = Build(commandName, parameters);
+                SendFrame(frame);
+                return frame;
+            }
+        }
+
+        /// <summary>Builds the named 143 message with the parameters, in the panel's sequence, and sends it
+        /// (for notifications a panel sends, which have no command of their own).</summary>
+        public byte[] SendMessage(Itv2ProtocolMessage messageName, Dictionary<string, object> parameters)
+        {
+            byte[] frame;
+            lock (sync)
+            {
+                IProtocolMessage message = Itv2ProtocolMessageFactory.GetMessage(messageName, Itv2ProtocolVersion.ITv2VersionOne);
+                message.Parameter = parameters;
+                frame = message.PrepareData(ref context);
+                SendFrame(frame);
+            }
             return frame;
+        }
+
+        /// <summary>Arm/Disarm Notification (0x0232): the partition was armed or disarmed in the given way.</summary>
+        public void SendArmDisarmNotification(int partition, Itv2ProtocolArmTypes armType, int userNumber)
+        {
+            SendMessage(Itv2ProtocolMessage.ArmDisarmNotification, new Dictionary<string, object>
+            {
+                { "Partition", new[] { (byte)1, (byte)partition } }, { "ArmMode", (byte)armType }, { "Method", (byte)0 },
+                { "UserNumber", new[] { (byte)1, (byte)userNumber } },
+            });
         }
 
         /// <summary>Builds the frame of the first message of the named 143 command, in the panel's

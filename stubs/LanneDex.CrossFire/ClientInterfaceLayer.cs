@@ -203,6 +203,12 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
                 if (u != null) UpdateObject((ObjectKey)u[0], (string[])u[1], (object[])u[2]);
         }
 
+        /// <summary>Sets the named properties of the object with the key (as UpdateObject).</summary>
+        public ServerResult UpdateObjectById(ObjectKey key, string[] propertyNames, object[] values, bool flag)
+        {
+            return UpdateObject(key, propertyNames, values);
+        }
+
         /// <summary>Deletes the identified objects.</summary>
         public ServerResult DeleteObjectsById(DataServiceLayer.ObjectIdentifier[] identifiers)
         {
@@ -221,7 +227,7 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
         }
 
         /// <summary>The first object of the type (or derived) matching the where-clause, or null.</summary>
-        public object FindObject(Type type, string whereClause, params object[] arguments)
+        public DataServiceObject FindObject(Type type, string whereClause, params object[] arguments)
         {
             return ((DataServiceCollection)FindCollection(type, whereClause, arguments)).FirstOrDefault();
         }

@@ -29,6 +29,9 @@ namespace LanneDex.CrossFire.Common.Core
         public ObjectKey() { }
         public ObjectKey(Type classType, int objectID) { ClassType = classType; ObjectID = objectID; }
         public ObjectKey(Type classType, object[] values) { ClassType = classType; ObjectID = Convert.ToInt32(values[0]); }
+        public ObjectKey(Type classType, object objectID) { ClassType = classType; ObjectID = Convert.ToInt32(objectID); }
+        /// <summary>The key of the object of the type with the GUID (id looked up when the object is stored).</summary>
+        public ObjectKey(Type classType, Guid guid) { ClassType = classType; GUID = guid; }
         public ObjectKey(LanneDex.CrossFire.Common.DataServiceLayer.ObjectIdentifier identifier)
         {
             ObjectID = identifier.ObjectID; GUID = identifier.Guid;

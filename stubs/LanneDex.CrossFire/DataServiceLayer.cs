@@ -28,6 +28,8 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
         Change = 6,
         Create = 7,
         Changed = 8,
+        // members the ITV2 CCURE objects (137) name
+        Unchanged = 60,
     }
 
     /// <summary>Communication state of a device.</summary>
@@ -38,7 +40,6 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
         Offline = 2,
         Off = 3,
         AppStart = 4,
-        StartingUp = 5,
         NotConnected = 6,
         Disconnected = 7,
         Reconnecting = 8,
@@ -289,7 +290,7 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
     public interface IDataServiceCollection : IEnumerable<DataServiceObject>, IDisposable
     {
         int Count { get; }
-        object this[int index] { get; }
+        DataServiceObject this[int index] { get; }
         bool LoadContainerOnEnumeration { get; set; }
     }
 
@@ -340,7 +341,6 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
         public void Dispose() { }
         public int Count { get { Load(); return items.Count; } }
         public DataServiceObject this[int index] { get { Load(); return items[index]; } }
-        object IDataServiceCollection.this[int index] { get { return this[index]; } }
 
         /// <summary>Light copies of the objects.</summary>
         public CoreDSO[] ToShellArray() { return this.Select(d => new CoreDSO(d)).ToArray(); }
@@ -493,7 +493,7 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
     /// <summary>A group of objects.</summary>
     [DataContract]
     [Serializable]
-    public class CoreGroup : DataServiceObject
+    public class CoreGroup : CoreFolder
     {
         public virtual bool IsSite
         {

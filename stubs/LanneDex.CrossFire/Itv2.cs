@@ -206,10 +206,40 @@ namespace LanneDex.CrossFire.Common.Misc
 
 namespace LanneDex.CrossFire.Common.Core
 {
-    /// <summary>The host's system variables (here: none set, so each read gives its default).</summary>
-    public static class CCureSystemVariables
+    /// <summary>Fixed values of the platform.</summary>
+    public static class PlatformValues
     {
-        public static bool GetSystemVariableBool(string category, string name) { return false; }
-        public static int GetSystemVariableInt(string category, string name, int defaultValue, bool flag) { return defaultValue; }
+        /// <summary>The smallest date the platform stores (SQL Server's datetime minimum).</summary>
+        public static readonly DateTime MinDate = new DateTime(1753, 1, 1);
+        public static readonly DateTime MicrosoftMinDate = DateTime.MinValue;
+    }
+
+    /// <summary>Names of the operations the audit log records.</summary>
+    public static class OperationPropertyValues
+    {
+        public static class Operation
+        {
+            public const string Create = "ObjectCreated";
+            public const string Change = "ObjectChanged";
+            public const string Delete = "ObjectDeleted";
+        }
+    }
+}
+
+namespace LanneDex.CrossFire.Common.LogMessageFormats
+{
+    /// <summary>Message types of the audit log, by name.</summary>
+    public static class Messages
+    {
+        public const string ObjectChangedLogMessageType = PredefinedMessageTypes.ObjectChanged;
+    }
+}
+
+namespace LanneDex.CrossFire.Common.DataServiceLayer.Import
+{
+    /// <summary>The host's import: objects it saves carry its context id.</summary>
+    public static class ImportProcessor
+    {
+        public const string Context = "ImportProcessor";
     }
 }

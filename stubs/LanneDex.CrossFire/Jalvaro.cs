@@ -124,6 +124,13 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
         OperationFailed = 9,
         DuplicateRecord = 10,
         NameMustBeUnique = 11,
+        // members the ITV2 CCURE objects (137) name
+        ObjectInvalid = 60,
+        DataValidationException = 61,
+        FailedValidation = 62,
+        DataObjectValidationFailed = 63,
+        ParentObjectDoesNotExist = 64,
+        NoPrivilege = 65,
     }
 
     /// <summary>Thrown by an object's Validate/Delete to refuse the operation; the message is a resource key.</summary>

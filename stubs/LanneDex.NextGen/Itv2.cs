@@ -19,3 +19,13 @@ namespace LanneDex.NextGen.Common.SecurityObjects
         public static int decodePIN(int flag, int pin, int pinLength, bool padded) { return pin; }
     }
 }
+
+namespace LanneDex.NextGen.Common.SecurityObjects
+{
+    /// <summary>The host's system variables (here: none set, so each read gives its default).</summary>
+    public static class CCureSystemVariables
+    {
+        public static bool GetSystemVariableBool(string category, string name) { return false; }
+        public static int GetSystemVariableInt(string category, string name, int defaultValue, bool flag) { return defaultValue; }
+    }
+}

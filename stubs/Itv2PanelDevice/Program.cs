@@ -1,0 +1,34 @@
+// Stand-in for an ITV2 intrusion panel, run on its own: connects to the driver's alarm port, opens its
+// session, requests access and then answers the driver's commands until stopped.
+using System;
+using System.Globalization;
+using System.Threading;
+
+namespace Itv2PanelDevice
+{
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            if (args.Length < 2)
+            {
+                Console.WriteLine("usage: mono Itv2PanelDevice.exe <driver host> <alarm port> [<account number>] [--seconds <n>]");
+                return 1;
+            }
+            int i = Array.IndexOf(args, "--seconds");
+            string seconds = i >= 0 && i + 1 < args.Length ? args[i + 1] : null;
+            using (var panel = new Itv2Panel())
+            {
+                if (args.Length > 2 && args[2] != "--seconds") panel.AccountNumber = args[2];
+                panel.Connect(args[0], int.Parse(args[1], CultureInfo.InvariantCulture));
+                if (!panel.OpenSession(TimeSpan.FromSeconds(15))) Console.WriteLine("no answer from the driver");
+                panel.SendRequestAccess();
+                Console.WriteLine("panel " + panel.AccountNumber + " connected to " + args[0] + ":" + args[1]);
+                if (seconds != null) Thread.Sleep(TimeSpan.FromSeconds(double.Parse(seconds, CultureInfo.InvariantCulture)));
+                else Console.ReadLine();
+                Console.WriteLine("frames received from the driver: " + panel.Received.Length);
+            }
+            return 0;
+        }
+    }
+}
