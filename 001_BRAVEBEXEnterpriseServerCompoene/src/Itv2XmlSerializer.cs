@@ -112,7 +112,9 @@ namespace BRAVEBEX.Enterprise.ServerCompoenent.ITV2ImportExport
             {
                 using (TextReader reader = new StringReader(xmlData))
                 {
-                    var encryptionSerializer = new XmlSerializer(typeof(T));
+                    var encryptionSerializer = !string.IsNullOrEmpty(rootElementName)
+                        ? new XmlSerializer(typeof(T), new XmlRootAttribute(rootElementName))
+                        : new XmlSerializer(typeof(T));
                     return (T)encryptionSerializer.Deserialize(reader);
                 }
             }

@@ -32,5 +32,7 @@ namespace BRAVEBEX.Enterprise.Common.IntrusionObjects
         /// </summary>
         [EnumMember]
         Online,
+        // members the Galaxy objects (038) name
+        Idle = 4,
     }
 }

@@ -43,5 +43,10 @@ namespace BRAVEBEX.Enterprise.Common.IntrusionObjects
         /// </summary>
         [EnumMember]
         SynchronizationStopped,
+        // members the Galaxy server component (109) names
+        NotSynchronized = 6,
+        PartitialSynchronized = 7,
+        // members the ITV2 server component (144) names
+        Failed = 8,
     }
 }

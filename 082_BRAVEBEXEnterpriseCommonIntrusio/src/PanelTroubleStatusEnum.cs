@@ -27,5 +27,7 @@ namespace BRAVEBEX.Enterprise.Common.IntrusionObjects
         /// </summary>
         [EnumMember]
         TroublesPresent,
+        // members the Galaxy server component (109) names
+        ACFailure = 3,
     }
 }

@@ -27,5 +27,8 @@ namespace BRAVEBEX.Enterprise.Common.IntrusionObjects
         /// </summary>
         [EnumMember]
         SynchronizeToPanel,
+        // members the Galaxy server component (109) names
+        All = 3,
+        Standard = 4,
     }
 }

@@ -25,5 +25,7 @@ namespace BRAVEBEX.Enterprise.Common.IntrusionObjects
         /// </summary>
         [EnumMember]
         Alarm = 1,
+        // members the ITV2 server component (144) names
+        Normal = 2,
     }
 }

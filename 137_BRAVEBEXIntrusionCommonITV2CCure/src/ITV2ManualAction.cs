@@ -1,7 +1,6 @@
 using System;
 using BRAVEBEX.Intrusion.Common.ITV2Objects;
 using LanneDex.CrossFire.Common.Interfaces;
-using LanneDex.CrossFire.Common.DataObjects;
 using System.Globalization;
 using LanneDex.CrossFire.Common.Actions;
 

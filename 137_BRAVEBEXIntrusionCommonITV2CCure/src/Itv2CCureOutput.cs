@@ -552,10 +552,10 @@ namespace BRAVEBEX.Intrusion.Common.ITV2CCureObjects
 
                 switch (this.ActiveStatus)
                 {
-                    case OutputActiveStatusEnum.OUTPUTACTIVATED:
+                    case OutputActiveStatusEnum.Active:
                         return Itv2OutputMonitorState.Active;
 
-                    case OutputActiveStatusEnum.OUTPUTRESTORED:
+                    case OutputActiveStatusEnum.Inactive:
                         return Itv2OutputMonitorState.Inactive;
 
                     // Any status other than OUTPUTACTIVATED and OUTPUTRESTORED, including values

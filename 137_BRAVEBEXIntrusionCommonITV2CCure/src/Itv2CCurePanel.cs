@@ -16,7 +16,6 @@ using LanneDex.CrossFire.Common.Shared;
 using LanneDex.NextGen.Common.SecurityObjects;
 using BRAVEBEX.Intrusion.Common.ITV2Objects;
 using BRAVEBEX.Enterprise.Common.IntrusionObjects;
-using LanneDex.NextGen.Common.ClientInterfaceLayer;
 using System.Collections;
 using LanneDex.CrossFire.Common.ObjectDefinitions;
 using BRAVEBEX.Enterprise.Common.AlarmFWInterface;

@@ -6,6 +6,7 @@ using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.CrossFire.Common.Shared;
 using LanneDex.CrossFire.Common.Interfaces;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
+using ObjectIdentifier = LanneDex.CrossFire.Common.Core.ObjectIdentifier;
 using LanneDex.CrossFire.Common.LogMessageFormats;
 using LanneDex.CrossFire.Common.ObjectDefinitions;
 using BRAVEBEX.Intrusion.Common.ITV2Objects;
@@ -445,7 +446,7 @@ namespace BRAVEBEX.Intrusion.Common.ITV2CCureObjects
 				{
 					return Itv2PartitionMonitorState.Disabled;
 				}
-				else if (AlarmInMemoryStatus == PartitionAlarmInMemoryStatusEnum.Alarm)
+				else if (AlarmInMemoryStatus == PartitionAlarmInMemoryStatusEnum.AlarmsInMemory)
 				{
 					return Itv2PartitionMonitorState.Alarm;
 				}

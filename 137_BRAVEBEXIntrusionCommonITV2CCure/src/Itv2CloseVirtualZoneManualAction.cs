@@ -21,9 +21,9 @@ namespace BRAVEBEX.Intrusion.Common.ITV2CCureObjects
             // This property name must match the target's property exactly, since SetProperty looks
             // it up by this string.
             Property = "OpenCloseStatus";
-            // Writes ZoneOpenCloseStatus.Show as its integer value; the parse round trip gives
+            // Writes ZoneOpenCloseStatus.Close as its integer value; the parse round trip gives
             // back the same member.
-            Value = Convert.ToInt32(Enum.Parse(typeof(ZoneOpenCloseStatus), ZoneOpenCloseStatus.Show.ToString()), CultureInfo.InvariantCulture);
+            Value = Convert.ToInt32(Enum.Parse(typeof(ZoneOpenCloseStatus), ZoneOpenCloseStatus.Close.ToString()), CultureInfo.InvariantCulture);
             ConfigurationType = configurationtype;
         }
         #endregion

@@ -11,15 +11,15 @@ namespace BRAVEBEX.Intrusion.Common.ITV2CCureObjects
     {
         #region Constructors
         /// <summary>
-        /// Opens a virtual zone by writing ZoneOpenCloseStatus.Hide to OpenCloseStatus.
+        /// Opens a virtual zone by writing ZoneOpenCloseStatus.Open to OpenCloseStatus.
         /// ConfigurationType is stored unchanged, and command subclasses supply it.
         /// </summary>
         public Itv2OpenVirtualZoneManualAction(string configurationtype)
             : base()
         {
             Property = "OpenCloseStatus";
-            // The parse round trip gives back the same member, so Value holds the integer of Hide.
-            Value = Convert.ToInt32(Enum.Parse(typeof(ZoneOpenCloseStatus), ZoneOpenCloseStatus.Hide.ToString()), CultureInfo.InvariantCulture);
+            // The parse round trip gives back the same member, so Value holds the integer of Open.
+            Value = Convert.ToInt32(Enum.Parse(typeof(ZoneOpenCloseStatus), ZoneOpenCloseStatus.Open.ToString()), CultureInfo.InvariantCulture);
             ConfigurationType = configurationtype;         
         }
         #endregion

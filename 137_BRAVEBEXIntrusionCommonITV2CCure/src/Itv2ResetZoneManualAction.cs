@@ -12,13 +12,13 @@ namespace BRAVEBEX.Intrusion.Common.ITV2CCureObjects
 
         #region Constructors
         /// <summary>
-        /// Reset clears zone bypass by writing ZoneBypassStatusEnum.UnBypassed to BypassStatus.
+        /// Reset clears zone bypass by writing ZoneBypassStatusEnum.NotBypassed to BypassStatus.
         /// </summary>
         public Itv2ResetZoneManualAction(string configurationtype) : base()
         {
             Property = "BypassStatus";
             // The stored number is the underlying integer of UnBypassed.
-            Value = Convert.ToInt32(Enum.Parse(typeof(ZoneBypassStatusEnum), ZoneBypassStatusEnum.UnBypassed.ToString()), CultureInfo.InvariantCulture);
+            Value = Convert.ToInt32(Enum.Parse(typeof(ZoneBypassStatusEnum), ZoneBypassStatusEnum.NotBypassed.ToString()), CultureInfo.InvariantCulture);
             ConfigurationType = configurationtype;
         }
 

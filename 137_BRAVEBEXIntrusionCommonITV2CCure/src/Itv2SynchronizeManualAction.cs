@@ -20,7 +20,7 @@ namespace BRAVEBEX.Intrusion.Common.ITV2CCureObjects
             // The spelling must stay as is, since it has to match the target's property name
             // exactly.
             Property = "SynchonizationStatus";
-            Value = Convert.ToInt32(Enum.Parse(typeof(PanelSynchronizeStatus), PanelSynchronizeStatus.Synchronising.ToString()), CultureInfo.InvariantCulture); 
+            Value = Convert.ToInt32(Enum.Parse(typeof(PanelSynchronizeStatus), PanelSynchronizeStatus.Synchronizing.ToString()), CultureInfo.InvariantCulture); 
             ConfigurationType = configurationtype;
         }
         

@@ -4,7 +4,6 @@ namespace BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs
     using System.Collections.Generic;
     using System.Runtime.Serialization;
     using LanneDex.CrossFire.Common.Core;
-    using BRAVEBEX.Enterprise.DALROMEX.RENBELIXObjectType;
 
     /// <summary>
     /// The contract carries a single int-to-int map and nothing else.

@@ -3,7 +3,6 @@ namespace BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs
     using System;
     using System.Runtime.Serialization;
     using LanneDex.CrossFire.Common.Core;
-    using BRAVEBEX.Enterprise.DALROMEX.RENBELIXObjectType;
     /// <summary>
     /// This mirrors ActivateOutputEventArgs member for member. Only the class name, and so the
     /// notification type name, tells the two apart.

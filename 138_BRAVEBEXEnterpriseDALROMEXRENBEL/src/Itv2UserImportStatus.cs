@@ -4,7 +4,6 @@ namespace BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs
     using System.Collections.Generic;
     using System.Runtime.Serialization;
     using LanneDex.CrossFire.Common.Core;
-    using BRAVEBEX.Enterprise.DALROMEX.RENBELIXObjectType;
 
     /// <summary>
     /// Here ImportEnabled is a string and both maps are int to int. The serialized data therefore

@@ -3,7 +3,6 @@ namespace BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs
     using System;
     using System.Runtime.Serialization;
     using LanneDex.CrossFire.Common.Core;
-    using BRAVEBEX.Enterprise.DALROMEX.RENBELIXObjectType;
     /// <summary>
     /// The class is Itv2UserValidationStatus. Its full name, not the file name, is what the
     /// notification carries.

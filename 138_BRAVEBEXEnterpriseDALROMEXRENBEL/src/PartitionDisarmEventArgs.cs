@@ -3,7 +3,6 @@ namespace BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs
     using System;
     using System.Runtime.Serialization;
     using LanneDex.CrossFire.Common.Core;
-    using BRAVEBEX.Enterprise.DALROMEX.RENBELIXObjectType;
 
     /// <summary>
     /// Same members as PartitionArmEventArgs apart from ArmMode. The class name is the only thing

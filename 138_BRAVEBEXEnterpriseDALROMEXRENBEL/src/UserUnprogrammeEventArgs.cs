@@ -3,7 +3,6 @@ namespace BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs
     using System;
     using System.Runtime.Serialization;
     using LanneDex.CrossFire.Common.Core;
-    using BRAVEBEX.Enterprise.DALROMEX.RENBELIXObjectType;
 
     /// <summary>
     /// Serialized under the LanneDex.CrossFire.Common.Core contract namespace, as

@@ -4,7 +4,6 @@ namespace BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs
     using System.Collections.Generic;
     using System.Runtime.Serialization;
     using LanneDex.CrossFire.Common.Core;
-    using BRAVEBEX.Enterprise.DALROMEX.RENBELIXObjectType;
 
     /// <summary>
     /// This uses the LanneDex.CrossFire.Common.Core contract namespace. Changing it alters the

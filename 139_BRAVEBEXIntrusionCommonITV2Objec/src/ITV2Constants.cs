@@ -6,7 +6,9 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
     public enum ITV2VirtualZoneActions
     {
         Activate,
-        Deactivate
+        Deactivate,
+        Bypass = 2,
+        Unbypass = 3,
     }
     /// <summary>
     /// Bypass is 0, so a default ITV2ZoneActions value reads as Bypass.
@@ -14,7 +16,8 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
     public enum ITV2ZoneActions
     {
         Bypass,
-        Reset
+        Reset,
+        Unbypass = 2,
     }
     /// <summary>
     /// StayArm is 0, so a default ITV2PartitionActions value reads as StayArm, not Disarm.
@@ -23,14 +26,17 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
     {
         StayArm, 
         AwayArm,
-        Disarm
+        Disarm,
+        Arm = 3,
+        ArmStay = 4,
     }
     /// <summary>
     /// Synchronize is the only member and is 0.
     /// </summary>
     public enum ITV2PanelActions
     {
-        Synchronize
+        Synchronize,
+        Sync = 1,
     }
     /// <summary>
     /// Active is 0, so a default ITV2OutputActions value reads as Active.
@@ -62,7 +68,15 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
         [System.Runtime.Serialization.EnumMember]
         ImportFailed,
         [System.Runtime.Serialization.EnumMember]
-        ImportCompleted
+        ImportCompleted,
+        Completed = 5,
+        ImportPending = 6,
+        ImportStatusComplete = 7,
+        ImportTemplateInprogress = 8,
+        InProgress = 9,
+        Pending = 10,
+        Queued = 11,
+        Running = 12,
 
     }
 
@@ -102,7 +116,12 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
         [System.Runtime.Serialization.EnumMember] InvalidOrInactiveSession,
         [System.Runtime.Serialization.EnumMember] SystemIsLockedOut,
         [System.Runtime.Serialization.EnumMember] PowerUpShuntInEffect,
-        [System.Runtime.Serialization.EnumMember] PanelAccountNumberMismatch
+        [System.Runtime.Serialization.EnumMember] PanelAccountNumberMismatch,
+        LEVEL2_ACCESS_REQUIRED = 6,
+        NOT_AVAILABLE = 7,
+        NO_USERACCESS_RIGHTS = 8,
+        PanelAccountNumberMalformed = 9,
+        SYNTAX_ERROR = 10,
     }
 
     /// <summary>
@@ -126,7 +145,12 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
         [System.Runtime.Serialization.EnumMember] FunctionIsUnavailable,
         [System.Runtime.Serialization.EnumMember] MemeoryAccessFailed,
         [System.Runtime.Serialization.EnumMember] CommandTimedOut,        
-        [System.Runtime.Serialization.EnumMember] ZoneCannotBypassed
+        [System.Runtime.Serialization.EnumMember] ZoneCannotBypassed,
+        FUNCTION_NOT_AVAILABLE = 11,
+        MAINTAINANCE = 12,
+        NO_EVENTLOG = 13,
+        NO_SYNC_REQUIRED = 14,
+        USER_LIFE_ACTIVE = 15,
     }
 
     /// <summary>
@@ -178,7 +202,37 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
         [System.Runtime.Serialization.EnumMember] PanicAlarmByInteractive ,
         [System.Runtime.Serialization.EnumMember] FireAlarmByWirelessKey ,
         [System.Runtime.Serialization.EnumMember] MedicalAlarmByWirelessKey ,
-        [System.Runtime.Serialization.EnumMember] PanicAlarmByWirelessKey 
+        [System.Runtime.Serialization.EnumMember] PanicAlarmByWirelessKey,
+        AlarmRecalled = 31,
+        AuxillaryAppliance = 32,
+        BellCut = 33,
+        BellSirenFault = 34,
+        CancelATFail = 35,
+        CancelAlarmDisabled = 36,
+        CancelClosedAlarmRecalled = 37,
+        CancelClosingDelayTimer = 38,
+        CancelClosingDelayTimerFailed = 39,
+        CancelDelayedFireClosedAlarmVerificationTimerExpired = 40,
+        CancelDuress = 41,
+        CancelFailed = 42,
+        CancelFailedClosingDelayTimer = 43,
+        CancelInvalidKeypadPin = 44,
+        CancelInvalidPin = 45,
+        CancelKeyPadNotAuthorizedInTheArea = 46,
+        CancelKeypadRequest = 47,
+        CancelLinkageAlarmDisabled = 48,
+        CancelUnAuthorizedAccess = 49,
+        CancelUnknownArea = 50,
+        DelayedFireClosedAlarmVerificationTimer = 51,
+        FlashCut = 52,
+        GsuFault = 53,
+        LocalTroubleBellOff = 54,
+        MessageDisplayCut = 55,
+        PaAppliance = 56,
+        RequestResetSystemPanelMasterKeypad = 57,
+        SirenCut = 58,
+        Supervisory = 59,
+        TroubleBellWarningTone = 60, 
     }
 
     /// <summary>
@@ -206,7 +260,22 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
         [System.Runtime.Serialization.EnumMember] Panic_Restore_By_Interactive ,
         [System.Runtime.Serialization.EnumMember] Fire_Alarm_Restoral_By_Wireless_Key ,
         [System.Runtime.Serialization.EnumMember] Medical_Alarm_Restoral_By_Wireless_Key ,
-        [System.Runtime.Serialization.EnumMember] Panic_Restore_By_Wireless_Key 
+        [System.Runtime.Serialization.EnumMember] Panic_Restore_By_Wireless_Key,
+        AlternateCommunicationPathRestoredOK = 16,
+        AlternateCommunicationResotredOK = 17,
+        AuxillaryPowerRestoredOK = 18,
+        AuxillaryPowerSupplyRestored = 19,
+        AuxillaryVoltageInRangeRestored = 20,
+        BatteryNotLowRestored = 21,
+        Duress = 22,
+        FireAlarmSilenced = 23,
+        FirstPasscodeReset = 24,
+        InstallersMenuCode = 25,
+        LowBaudRateConnectionReset = 26,
+        MasterCode = 27,
+        PasscodeAccepted = 28,
+        PasscodePasswordReset = 29,
+        PowerUpDay = 30, 
     }
 
     /// <summary>
@@ -224,7 +293,11 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
         [System.Runtime.Serialization.EnumMember] Wireless_Keypad_1_32_Fault_Restored ,
         [System.Runtime.Serialization.EnumMember] Wireless_Key_Fault_User_0001_3000_Restored ,
         [System.Runtime.Serialization.EnumMember] Wireless_Repeater_1_8_Fault_Restored ,
-        [System.Runtime.Serialization.EnumMember] Siren_1_32_Fault_Restored 
+        [System.Runtime.Serialization.EnumMember] Siren_1_32_Fault_Restored,
+        Bell = 5,
+        ExpansionRotaryModule = 6,
+        NoAlarmLocation = 7,
+        RENBELIXPanel = 8, 
     }
     
     /// <summary>
@@ -241,7 +314,12 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
         [System.Runtime.Serialization.EnumMember] Wireless_Keypad_1_32_Low_Battery ,
         [System.Runtime.Serialization.EnumMember] Wireless_Key_Low_Battery_User_0001_3000 ,
         [System.Runtime.Serialization.EnumMember] Wireless_Repeater_1_8_Low_Battery ,
-        [System.Runtime.Serialization.EnumMember] Siren_1_32_Low_Battery 
+        [System.Runtime.Serialization.EnumMember] Siren_1_32_Low_Battery,
+        KeypadTamper = 5,
+        LicenceNumber = 6,
+        WirelessKeyfob = 7,
+        WirelessKeypad = 8,
+        ZoneExpander = 9, 
     }
 
     /// <summary>
@@ -257,7 +335,11 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
         [System.Runtime.Serialization.EnumMember] Wireless_Keypad_1_32_Fault ,
         [System.Runtime.Serialization.EnumMember] Wireless_Key_Fault_User_0001_3000 ,
         [System.Runtime.Serialization.EnumMember] Wireless_Repeater_1_8_Fault ,
-        [System.Runtime.Serialization.EnumMember] Siren_1_32_Fault 
+        [System.Runtime.Serialization.EnumMember] Siren_1_32_Fault,
+        AcFail = 5,
+        BatteryFail = 6,
+        BellTrouble = 7,
+        WireFault = 8, 
     }
 
     /// <summary>
@@ -273,7 +355,12 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
         [System.Runtime.Serialization.EnumMember] Wireless_Keypad_1_32_Low_Battery_Restore ,
         [System.Runtime.Serialization.EnumMember] Wireless_Key_Low_Battery_User_0001_3000_Restore ,
         [System.Runtime.Serialization.EnumMember] Wireless_Repeater_1_8_Low_Battery_Restore ,
-        [System.Runtime.Serialization.EnumMember] Siren_1_32_Low_Battery_Restore 
+        [System.Runtime.Serialization.EnumMember] Siren_1_32_Low_Battery_Restore,
+        KeypadTamper = 5,
+        LicenceNumber = 6,
+        WirelessKeyfob = 7,
+        WirelessKeypad = 8,
+        ZoneExpander = 9, 
     }
 
     /// <summary>
@@ -340,7 +427,57 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
         [System.Runtime.Serialization.EnumMember] Command_Output_1_Activated ,
         [System.Runtime.Serialization.EnumMember] Command_Output_2_Activated ,
         [System.Runtime.Serialization.EnumMember] Command_Output_3_Activated ,
-        [System.Runtime.Serialization.EnumMember] Command_Output_4_Activated 
+        [System.Runtime.Serialization.EnumMember] Command_Output_4_Activated,
+        Arm = 50,
+        ArmFail = 51,
+        Arming = 52,
+        AutoArm = 53,
+        AutoDisrrm = 54,
+        BellEvent = 55,
+        BellEventAbortFail = 56,
+        BellFaultRestore = 57,
+        BroadcastCompletedSuccessfully = 58,
+        BypassingInput = 59,
+        ClosedBy = 60,
+        ClosedIncomplete = 61,
+        Closing = 62,
+        ClosingExtensionNotification = 63,
+        ClosingReport = 64,
+        ConfidenceShutDownAbort = 65,
+        DetectingInput = 66,
+        Disarm = 67,
+        Disarming = 68,
+        DoorEvent = 69,
+        ExitClockStarted = 70,
+        ExpModFaultRestore = 71,
+        ExpansionModuleDelinquency = 72,
+        ForceArm = 73,
+        ForceArming = 74,
+        KeypadSequence = 75,
+        ManualOperationInProgress = 76,
+        NoAlarmLocationEvent = 77,
+        NoAlarmLocationInhibit = 78,
+        NoAlarmLocationOrRestoreEvents = 79,
+        OutputEvents = 80,
+        PartialArming = 81,
+        PartialClosing = 82,
+        PartitionArmingFailedToStart = 83,
+        PartitionStatus = 84,
+        ProgrammableOutputAction = 85,
+        ProgrammableOutputEnded = 86,
+        ProgrammableOutputStarted = 87,
+        ProgrammableOutputTimeout = 88,
+        SectorHold = 89,
+        SilentArm = 90,
+        SilentArmingCompleted = 91,
+        SilentArmingIncomplete = 92,
+        SilentDisarm = 93,
+        SupervisionReportFailure = 94,
+        SupervisionReported = 95,
+        Timeout = 96,
+        UserError = 97,
+        ZoneEvents = 98,
+        ZoneFaultRestore = 99, 
     }
 
     /// <summary>
@@ -403,7 +540,54 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
         [System.Runtime.Serialization.EnumMember] Not_Networked_Restore_Keypad_01_32 ,
         [System.Runtime.Serialization.EnumMember] Not_Networked_Restore_Siren_01_32 ,
         [System.Runtime.Serialization.EnumMember] Not_Networked_Restore_Repeater_01_08 ,
-        [System.Runtime.Serialization.EnumMember] Not_Networked_Restore_User_0001_3000 
+        [System.Runtime.Serialization.EnumMember] Not_Networked_Restore_User_0001_3000,
+        Arming_Task_Condition_Mismatch = 47,
+        Core_ICC_Devolve_Timeout = 48,
+        Delay_Arming_Force_Arm_Time = 49,
+        Delay_in_Arming_Cancel_Time = 50,
+        Devolve_Arm_At_Task = 51,
+        Devolve_Arming_At_Task_Fail = 52,
+        Devolve_Disarm_at_on_schedule = 53,
+        Digital_Test_Failed = 54,
+        Feature_Event_Task_Failure_Disarming_Partition = 55,
+        Feature_Event_Task_Failure_Disarming_Station = 56,
+        Feature_Event_Task_Failure_Output_Off = 57,
+        Feature_Event_Task_Failure_Output_On = 58,
+        Feature_Event_Task_Failure_Protected_Output_Mode_OFF_at_Start_Time = 59,
+        Feature_Event_Task_Failure_Protected_Output_Mode_OFF_when_panel_is_Arming_on_Program_No_Time = 60,
+        Feature_Event_Task_Failure_Protected_Output_Mode_ON_at_Start_Time = 61,
+        Feature_Event_Task_Failure_Protected_Output_Mode_ON_when_panel_is_Arming_on_Program_No_Time = 62,
+        GSM_Low_field_strength = 63,
+        PSTN_Line_Polarity = 64,
+        PSTN_Link_Down = 65,
+        PSTN_Ringing_Detection_Failed = 66,
+        PSTN_Test_Failed = 67,
+        System_Auto_Test_Initiated_Acknowledgment = 68,
+        System_No_Communication = 69,
+        System_Powered_Up_From_Battery = 70,
+        System_Test_Acknowledged = 71,
+        System_Test_Automatic_Request_for_Test = 72,
+        System_Test_Automatic_Test = 73,
+        System_Test_Complete = 74,
+        System_Test_Fault = 75,
+        System_Test_Remote_Test = 76,
+        System_Test_System_Not_Tested = 77,
+        System_Test_Test_in_Progress = 78,
+        Task_Execution_Complete = 79,
+        Task_Execution_Failure = 80,
+        Transient_Duress_Alert = 81,
+        Unvoted_Fire = 82,
+        Unvoted_Fire_Panel_2 = 83,
+        Unvoted_Fire_other_1 = 84,
+        Unvoted_Other_Status_Information = 85,
+        Unvoted_Panel_1_Zone = 86,
+        Unvoted_Panel_2_Zone = 87,
+        User_Auto_Test_Initiated_Acknowledgment = 88,
+        User_Partial_Test_Initiated_Acknowledgment = 89,
+        User_Remote_Test_Requested = 90,
+        User_Test_Initiated_Acknowledgment = 91,
+        Voted_Fire = 92,
+        Voted_Panel_1_Zone = 93, 
     }
 
     /// <summary>
@@ -473,7 +657,18 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
         [System.Runtime.Serialization.EnumMember] FollowerZones97to104 = 213,
         [System.Runtime.Serialization.EnumMember] FollowerZones105to112 = 214,
         [System.Runtime.Serialization.EnumMember] FollowerZones113to120 = 215,
-        [System.Runtime.Serialization.EnumMember] FollowerZones121to128 = 216,        
+        [System.Runtime.Serialization.EnumMember] FollowerZones121to128 = 216,
+        Access = 217,
+        Ancillary = 218,
+        Cycled = 219,
+        DataBus = 220,
+        Event = 221,
+        Normal = 222,
+        Open = 223,
+        Pulsed = 224,
+        Smoke = 225,
+        Toggled = 226,
+        Unused = 227,        
     }
 
     /// <summary>
@@ -488,6 +683,8 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
         /// </summary>
         [System.Runtime.Serialization.EnumMember] TCP,
         [System.Runtime.Serialization.EnumMember] None,
-        [System.Runtime.Serialization.EnumMember] Serial
+        [System.Runtime.Serialization.EnumMember] Serial,
+        Ethernet = TCP,
+        SerialPort = Serial,
     }
 }

@@ -37,7 +37,7 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
         {
             get
             {
-                return ActiveStatus == OutputActiveStatusEnum.Deactive ? ActivateDeactivate.Deactivate.ToString() : ActivateDeactivate.Activate.ToString();
+                return ActiveStatus == OutputActiveStatusEnum.Inactive ? ActivateDeactivate.Deactivate.ToString() : ActivateDeactivate.Activate.ToString();
             }
         }
 
@@ -48,7 +48,7 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
 
         public SolidColorBrush OutputStatusColor
         {
-            get { return ActiveStatus == OutputActiveStatusEnum.Deactive ? new SolidColorBrush(Colors.ForestGreen) : new SolidColorBrush(Colors.Red); }
+            get { return ActiveStatus == OutputActiveStatusEnum.Inactive ? new SolidColorBrush(Colors.ForestGreen) : new SolidColorBrush(Colors.Red); }
         }
 
         #endregion

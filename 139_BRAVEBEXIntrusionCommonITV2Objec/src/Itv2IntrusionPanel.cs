@@ -11,7 +11,6 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
     using System.Reflection;
     using System.Runtime.Serialization;
 
-    using LanneDex.CrossFire.Common.BaseObject;
     using LanneDex.CrossFire.Common.Core;
     using LanneDex.CrossFire.Common.DataServiceLayer;
     using LanneDex.CrossFire.Common.LogMessageFormats;

@@ -8,7 +8,6 @@ using BRAVEBEX.Enterprise.Common.IntrusionObjects;
 using LanneDex.CrossFire.Common.Core;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using BRAVEBEX.Intrusion.Common.ITV2Objects.Events;
 
 namespace BRAVEBEX.Intrusion.Common.ITV2Objects
 {

@@ -35,7 +35,7 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
             {
                 // Any state other than Closed, including unknown or future enum values, gets
                 // open.png. Only an exact Closed match falls through to opendoor.PNG.
-                if (OpenCloseStatus != ZoneOpenCloseStatus.Closed)
+                if (OpenCloseStatus != ZoneOpenCloseStatus.Close)
                 {
                     // A new BitmapImage is built on every read, so bindings that poll this
                     // property get a fresh object each time. The pack URI resolves only if the
@@ -248,7 +248,7 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
                 {
                     source = new BitmapImage(new Uri("pack://application:,,,/BRAVEBEX.Intrusion.Common.ITV2VirtualKeyPad;component/Images/Fault.PNG", UriKind.Absolute));
                 }
-                else if (TamperStatus == ZoneTamperStatusEnum.Tampered)
+                else if (TamperStatus == ZoneTamperStatusEnum.Tamper)
                 {
                     source = new BitmapImage(new Uri("pack://application:,,,/BRAVEBEX.Intrusion.Common.ITV2VirtualKeyPad;component/Images/Tamper.PNG", UriKind.Absolute));
                 }
@@ -276,10 +276,10 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
                 }
                 else
                 {
-                    // The returned text is the enum member name, "ToBypass" or "ToReset". Renaming
+                    // The returned text is the enum member name, "Bypass" or "Reset". Renaming
                     // those members changes what callers and the keypad receive. Any bypass status
-                    // other than NotBypassed maps to ToReset.
-                    action = BypassStatus == ZoneBypassStatusEnum.NotBypassed ? Interfaces.BypassReset.ToBypass.ToString() : Interfaces.BypassReset.ToReset.ToString();
+                    // other than NotBypassed maps to Reset.
+                    action = BypassStatus == ZoneBypassStatusEnum.NotBypassed ? Interfaces.BypassReset.Bypass.ToString() : Interfaces.BypassReset.Reset.ToString();
                 }
 
                 return action;

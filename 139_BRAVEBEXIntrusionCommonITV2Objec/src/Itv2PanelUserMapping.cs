@@ -23,7 +23,6 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects {
 	// Auditing support introduced for ALU-C data driver
 	using LanneDex.CrossFire.Common.LogMessageFormats;
 
-	using LanneDex.CrossFire.Common.Grammar;	
 	
 	using LanneDex.NextGen.Common.SecurityObjects;
 

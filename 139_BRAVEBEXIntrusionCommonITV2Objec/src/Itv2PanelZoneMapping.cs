@@ -16,7 +16,6 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects {
 	using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 	using LanneDex.CrossFire.Common.LogMessageFormats;
 
-	using LanneDex.CrossFire.Common.Grammar;
 
   	/// <summary>
   	/// Persistent mapping row that links a physical zone number on a panel to a virtual zone slot.

@@ -90,7 +90,40 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
         /// Partition arm status is unknown.
         /// </summary>
         [EnumMember]
-        Unknown = 15
+        Unknown = 15,
+        AllInstantArm = 16,
+        AnyArmed = 17,
+        Armed = 18,
+        ArmedPlusSpecialStatus1 = 19,
+        ArmedPlusSpecialStatus2 = 20,
+        ArmedStay = StayArm,
+        Away = AwayArm,
+        DISARMED = Disarm,
+        Disarmed = Disarm,
+        ExitDelay = 25,
+        ExitDelayPlusStay = 26,
+        ForceArmedAway = 27,
+        ForceArmedStay = 28,
+        FullyArmed = 29,
+        NotArmed = 30,
+        Off = 31,
+        PA_DISARMED = 32,
+        Set = 33,
+        Stay = StayArm,
+        StayArmed = StayArm,
+        UnknownArmMode1 = 36,
+        UnknownArmMode2 = 37,
+        Unset = 38,
+        UserClosing = 39,
+        ArmedAway = 40,
+        ArmedFull = 41,
+        ArmedNight = 42,
+        Debounce = 43,
+        Entrydelay1 = 44,
+        Entrydelay2 = 45,
+        Exitdelay = 46,
+        Inhibit = 47,
+        Instant = 48,
     }
 
     /// <summary>
@@ -146,7 +179,11 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
         /// Neo
         /// </summary>
         [EnumMember]
-        Neo
+        Neo,
+        ITV2 = 2,
+        ITV2SIM = 3,
+        SEC99 = 4,
+        legacy = 5,
     }
 
     /// <summary>
@@ -200,7 +237,11 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
         /// on this position.
         /// </summary>
         [EnumMember]
-        Online
+        Online,
+        IsPartiallyOnline = 4,
+        OFFLINE = 5,
+        PanelReceivingMessages = 6,
+        NotOnline = 7,
     }
 
     /// <summary>
@@ -267,7 +308,35 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
         /// keep their meaning.
         /// </summary>
         [EnumMember]
-        FireAlarm
+        FireAlarm,
+        AlarmInMemory = 14,
+        BypassStatusEventNotifications = 15,
+        Communication = 16,
+        EntryDelay = 17,
+        GeneralFaults = 18,
+        LogOnlyEventRestore = 19,
+        LogOnlyEvents = 20,
+        MainPowerAlarms = 21,
+        MenuAccessed = 22,
+        Outputs = 23,
+        PanelFaultAndDisconnection = 24,
+        PanelTrouble = 25,
+        Panel_OutputLines_44 = 26,
+        PartitionArmDisarm = 27,
+        PerimeterAlarm = 28,
+        Readystate = 29,
+        SiaProtocol = 30,
+        SystemAlert = 31,
+        SystemFaults = 32,
+        SystemPeripheralTrouble = 33,
+        SystemTrouble = 34,
+        Tamper = 35,
+        Trouble = 36,
+        ZoneAlarm = 37,
+        ZoneAlarms = 38,
+        ZoneBypass = 39,
+        ZoneOpenClose = 40,
+        ZoneStatusChanged = 41,
     }
 
 }

@@ -115,7 +115,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
                 if (panel != null)
                 {
                     // should not execute when the panel is disabled or not online, or when synchronization or import is queued.
-                    if (panel.Enabled == false || panel.OnlineStatus != OnlineStatusEnum.Online || panel.SynchronizationStatus == PanelSynchronizeStatus.Queued || panel.ImportStatus == ImportStatusEnum.Queued)
+                    if (panel.Enabled == false || panel.OnlineStatus != OnlineStatusEnum.Online || panel.SynchronizationStatus == PanelSynchronizeStatus.StartSynchronization || panel.ImportStatus == ImportStatusEnum.Queued)
                     {
                         return;
                     }
@@ -125,7 +125,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
                         var additionalParam = new Dictionary<string, object>();
                         // "SynchronizationType" is read by the processor. Full is always requested
                         // for this action.
-                        additionalParam.Add("SynchronizationType", (int)SyncType.Full);
+                        additionalParam.Add("SynchronizationType", (int)SynchronizationTypeEnum.All);
                         ServerComponentKnownObjects.Instance.Processor.EnqueueOperation(new List<int> { panel.ObjectID, }, OperationEnums.Synchronization, additionalParam);
                     }
 

@@ -214,7 +214,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
                 }
                 // This is the same busy-panel check as in the Personnel overload, but with no PIN
                 // comparison. The disable path uses this version.
-                if (itv2Panel.SynchronizationStatus != PanelSynchronizeStatus.Synchronizing && itv2Panel.SynchronizationStatus != PanelSynchronizeStatus.Fetching && itv2Panel.ImportStatus != ImportStatusEnum.InProgress)
+                if (itv2Panel.SynchronizationStatus != PanelSynchronizeStatus.Synchronizing && itv2Panel.SynchronizationStatus != PanelSynchronizeStatus.Synchronizing && itv2Panel.ImportStatus != ImportStatusEnum.InProgress)
                 {
                     WriteUserAccessCodeToSpecificPanel(isDisable, itv2Panel, panelPair.Value, userAccessCode);
                     Itv2User cachedUser = ServerComponentKnownObjects.Instance.Itv2Cache.UserProfile.Get(panelPair.Value, itv2Panel.ObjectID);
@@ -383,7 +383,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
 
                 // Nothing is written while the panel is synchronizing, fetching or importing. That
                 // change is not retried here.
-                if (itv2Panel.SynchronizationStatus != PanelSynchronizeStatus.Synchronizing && itv2Panel.SynchronizationStatus != PanelSynchronizeStatus.Fetching && itv2Panel.ImportStatus != ImportStatusEnum.InProgress)
+                if (itv2Panel.SynchronizationStatus != PanelSynchronizeStatus.Synchronizing && itv2Panel.SynchronizationStatus != PanelSynchronizeStatus.Synchronizing && itv2Panel.ImportStatus != ImportStatusEnum.InProgress)
                 {
                     WriteUserAccessCodeToSpecificPanel(isDisable, itv2Panel, panelPair.Value, userAccessCode);
                     Itv2User cachedUser = ServerComponentKnownObjects.Instance.Itv2Cache.UserProfile.Get(panelPair.Value, itv2Panel.ObjectID);

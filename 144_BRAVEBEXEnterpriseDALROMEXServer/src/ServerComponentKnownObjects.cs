@@ -1,12 +1,11 @@
 using System;
-using BRAVEBEX.Enterprise.DALROMEX.ProtocolLibrary.ProtocolImplementation;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2PersistenceLayer;
 using BRAVEBEX.Intrusion.Common.ITV2Objects;
 using BRAVEBEX.Enterprise.Server.ConcurrentQueueProcessor;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.BulkOperations;
-using BRAVEBEX.Enterprise.DALROMEX.ProtocolLibrary;
+using BRAVEBEX.Enterprise.Server.ConcurrentTaskLibrary;
 
 namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
 {

@@ -294,6 +294,47 @@ namespace LanneDex.CrossFire.Common.Core
         IgnoreCreate = 1073741828,
         Remove = 1073741829,
         Copy = 1073741830,
+        // members the Veldadex objects (006, 083) name
+        ForChanges = 1073741831,
+        ForDetail = 1073741832,
+        // members the OTIS data-service objects (115) name
+        Required = 1073741831,
+        UpdateableField = 1073741832,
+        NoReferencialIntegrity = 1073741833,
+        NoViewability = 1073741834,
+        // members the BelreRen objects (085) name
+        OnCreate = 1073741835,
+        OnUpdate = 1073741836,
+        NoDetail = 1073741837,
+        // members the BelreRen objects (114) name (NoAuditDetailAttributeOptions)
+        AlwaysProhibited = 1073741838,
+        AuditInsert = 1073741839,
+        AuditUpdate = 1073741840,
+        CacheData = 1073741841,
+        DoNotAudit = 1073741842,
+        NoDelete = 1073741843,
+        NoInsert = 1073741844,
+        NoRead = 1073741845,
+        NoReadOrWrite = 1073741846,
+        NoUpdate = 1073741847,
+        ShowInAuditDetailCollection = 1073741848,
+        UseGenericForCSV = 1073741849,
+        // members the OTIS parts (113, 072, 117) name
+        DoNotFormatAuditTrail = 1073741838,
+        General = 1073741839,
+        NoAudit = 1073741840,
+        NoJournal = 1073741841,
+        // members the Veldadex parts (112) name
+        AuditDisable = 1073741850,
+        AuditNoDetailsOnNonNameProperty = 1073741851,
+        Creation = 1073741852,
+        Deletion = 1073741853,
+        DoNotCreateMemberEntries = 1073741854,
+        ExcludeFromGeneralChangeTracking = 1073741855,
+        HasCustomProperty = 1073741856,
+        IEClientProperty = 1073741857,
+        ObjectCreated = 1073741858,
+        WebProperty = 1073741859,
     }
 
     /// <summary>Marks how a property is audited.</summary>

@@ -30,6 +30,8 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
         Changed = 8,
         // members the ITV2 CCURE objects (137) name
         Unchanged = 60,
+        // member the OTIS objects (113) name
+        Update = 61,
     }
 
     /// <summary>Communication state of a device.</summary>
@@ -46,8 +48,6 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
         Uninitialized = 9,
         OfflineByGroup = 10,
         OfflineByPollConfiguration = 11,
-        // members the Galaxy objects (038) name
-        Connected = 12,
     }
 
     /// <summary>A persistent object as the data service hands it around.</summary>
@@ -543,6 +543,7 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
     public class PropertyCacheEnabledAttribute : Attribute
     {
         public PropertyCacheEnabledAttribute(string propertyName) { PropertyName = propertyName; }
-        public string PropertyName { get; private set; }
+        public PropertyCacheEnabledAttribute() { }
+        public string PropertyName { get; set; }
     }
 }

@@ -110,6 +110,24 @@ namespace LanneDex.CrossFire.Common.Shared
         UpdateOnly = 64,
         UserDefined = 128,
         Insert = 256,
+        // members the BelreRen objects (114) name (ConfigurableParams)
+        ConfigurableAndBrowsable = 512,
+        Copy = 1024,
+        DefaultValueScope = 2048,
+        ShowEmptyFolders = 4096,
+        VisibleOnLocal = 8192,
+        WhenMonitoring = 16384,
+        // members the OTIS parts (113, 072, 117) name
+        NotConfigurable = 257,
+        System = 258,
+        Writeable = 259,
+        // members the Veldadex parts (112) name
+        EditOnInsert = 16385,
+        Hide = 16386,
+        RegisteredClientValueRequired = 16387,
+        Result = 16388,
+        SiteSpecific = 16389,
+        Supported = 16390,
     }
 
     [AttributeUsage(AttributeTargets.Property | AttributeTargets.Class, AllowMultiple = true)]
@@ -118,6 +136,8 @@ namespace LanneDex.CrossFire.Common.Shared
         public ConfigurableAttribute(ConfigurableParams options) { Options = options; }
         public ConfigurableAttribute(params ConfigurableParams[] options) { foreach (var o in options) Options |= o; }
         public ConfigurableParams Options { get; private set; }
+        // named form the BelreRen objects (114) use
+        public ConfigurableParams Scope { get { return Options; } set { Options = value; } }
     }
 
     /// <summary>The range a client control accepts for an integer property.</summary>
@@ -152,7 +172,7 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
     [AttributeUsage(AttributeTargets.Class)]
     public class ObjectKeyTagPropertiesAttribute : Attribute
     {
-        public ObjectKeyTagPropertiesAttribute(string[] properties) { Properties = properties; }
+        public ObjectKeyTagPropertiesAttribute(params string[] properties) { Properties = properties; }
         public string[] Properties { get; private set; }
     }
 

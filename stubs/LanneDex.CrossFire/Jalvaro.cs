@@ -121,6 +121,10 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
         NonExistentParent = 7,
         // members the Galaxy objects (038) name
         ForeignKeyException = 8,
+        // member the Veldadex objects (006) name
+        Unspecified = 70,
+        PropertyValueInvalid = 71,
+        ExternalValidationException = 72,
         OperationFailed = 9,
         DuplicateRecord = 10,
         NameMustBeUnique = 11,
@@ -131,6 +135,20 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
         DataObjectValidationFailed = 63,
         ParentObjectDoesNotExist = 64,
         NoPrivilege = 65,
+        // member the OTIS data-service objects (115) name
+        ValidationFailure = 66,
+        CannotSave = 67,
+        RequiredParameterMissing = 68,
+        AggregateParentObjectNotSet = 69,
+        NotUnique = 70,
+        ObjectExists = 71,
+        UnspecifiedError = 72,
+        ReferentialIntegrityViolation = 73,
+        NameExists = 74,
+        // members the BelreRen objects (085) name
+        IncompleteObject = 67,
+        ContainmentHierarchyViolation = 68,
+        ClientValidationFailed = 69,
     }
 
     /// <summary>Thrown by an object's Validate/Delete to refuse the operation; the message is a resource key.</summary>
@@ -139,7 +157,7 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
     {
         public DataServiceException(string messageKey, Type resourceType) : base(messageKey) { ResourceType = resourceType; }
         public DataServiceException(string messageKey) : base(messageKey) { }
-        public DataServiceException(string messageKey, Type resourceType, object[] arguments) : base(messageKey) { ResourceType = resourceType; Arguments = arguments; }
+        public DataServiceException(string messageKey, Type resourceType, params object[] arguments) : base(messageKey) { ResourceType = resourceType; Arguments = arguments; }
         public object[] Arguments { get; private set; }
         public Type ResourceType { get; private set; }
         public DataServiceLayerExceptionCode ReasonCode { get; set; }

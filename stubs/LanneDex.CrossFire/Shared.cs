@@ -41,6 +41,58 @@ namespace LanneDex.CrossFire.Common.Shared
         UiRetrievableReadOnly = 1048584,
         Required = 1048585,
         ClientOnly = 1048586,
+        // members the BelreRen objects (114) name (UserSelectableParams)
+        AddModify = 1048600,
+        All = 1048601,
+        AllowRead = 1048602,
+        AllowWrite = 1048603,
+        Always = 1048604,
+        Copy = 1048605,
+        Create = 1048606,
+        Dependents = 1048607,
+        Display = 1048608,
+        Duplicate = 1048609,
+        Hidden = 1048610,
+        NewAndEdit = 1048611,
+        NewOrDuplicate = 1048612,
+        NonEditableInUpdateMode = 1048613,
+        Query = 1048614,
+        QuickSearch = 1048615,
+        Unique = 1048616,
+        UserSelectChecked = 1048617,
+        UserSelectDefaultChecked = 1048618,
+        WhenBrowsing = 1048619,
+        WhenDesigning = 1048620,
+        // members the OTIS parts (113, 072, 117) name
+        IsSelectable = 1048587,
+        New = 1048588,
+        Optional = 1048589,
+        Readable = 1048590,
+        ShowInAddPanel = 1048591,
+        ShowInEditPanel = 1048592,
+        SystemEditable = 1048593,
+        UserSelectable = 1048594,
+        // members the Veldadex parts (112) name
+        AllowInsert = 1048621,
+        AllowUpdate = 1048622,
+        AlwaysSelectable = 1048623,
+        CreateAndClone = 1048624,
+        CreateOnly = 1048625,
+        Editable = 1048626,
+        IgnoredInEditable = 1048627,
+        IgnoredInNewObjectMode = 1048628,
+        Indexed = 1048629,
+        KeepAlive = 1048630,
+        NeverUserSelectable = 1048631,
+        NotRequired = 1048632,
+        Partition = 1048633,
+        Primary = 1048634,
+        QuickSearchAndResult = 1048635,
+        ResultOnly = 1048636,
+        Secondary = 1048637,
+        SessionVariable = 1048638,
+        Unselectable = 1048639,
+        Viewable = 1048640,
     }
 
     [AttributeUsage(AttributeTargets.Class | AttributeTargets.Property, AllowMultiple = true)]
@@ -51,6 +103,8 @@ namespace LanneDex.CrossFire.Common.Shared
         public UserSelectableParams UserSelectableParam { get { return Options; } }
         public UserSelectableAttribute(UserSelectableParams[] options) { foreach (var o in options) Options |= o; }
         public UserSelectableParams Options { get; private set; }
+        // named form the BelreRen objects (114) use
+        public UserSelectableParams SelectableBy { get { return Options; } set { Options = value; } }
     }
 
     /// <summary>The resource name of a class's description.</summary>

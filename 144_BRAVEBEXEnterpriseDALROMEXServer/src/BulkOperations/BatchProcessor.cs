@@ -101,8 +101,8 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.BulkOperations
 						// entry waits for a free slot.
 						if (operation == OperationEnums.Synchronization)
 						{
-							ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Panel.SetSynchronizationStatus(panel.ObjectKey, PanelSynchronizeStatus.SynchronizePending);
-                            _journalHelper.JournalPanelSynchronizationStatusActivity(panel, PanelSynchronizeStatus.SynchronizePending);
+							ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Panel.SetSynchronizationStatus(panel.ObjectKey, PanelSynchronizeStatus.StartSynchronization);
+                            _journalHelper.JournalPanelSynchronizationStatusActivity(panel, PanelSynchronizeStatus.StartSynchronization);
 						}
 						else if (operation == OperationEnums.ImportConfiguration)
 						{

@@ -5,7 +5,6 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.BulkOperations
     using System.Collections.Generic;
     using System.Threading;
     using System.Threading.Tasks;
-    using LanneDex.CrossFire.Common.Shared.Protocol;
 
     /// <summary>
     /// Abstract class used for implementing a queue consumer pattern.

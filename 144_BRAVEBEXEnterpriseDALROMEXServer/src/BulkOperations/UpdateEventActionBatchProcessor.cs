@@ -10,7 +10,6 @@ using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers;
 using BRAVEBEX.Intrusion.Common.ITV2Objects;
 using LanneDex.NextGen.Common.SecurityObjects;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
-using ACVS_Translation;
 using BRAVEBEX.Enterprise.Common.IntrusionObjects;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 

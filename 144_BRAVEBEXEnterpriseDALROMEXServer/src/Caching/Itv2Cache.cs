@@ -5,7 +5,6 @@ using System.Linq;
 using BRAVEBEX.Enterprise.Common.IntrusionObjects;
 using BRAVEBEX.Intrusion.Common.ITV2Objects;
 using LanneDex.CrossFire.Common.ObjectDefinitions;
-using LanneDex.NextGen.Common.BaseServerComponent;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.IO;
 
@@ -13,14 +12,11 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Caching
 {
     using LanneDex.CrossFire.Common.ClientInterfaceLayer;
     using LanneDex.CrossFire.Common.Core;
-    using LanneDex.CrossFire.Common.Misc;
     using LanneDex.CrossFire.Common.Objects;
-    using LanneDex.CrossFire.Common.ObjectOperationContracts;
 
     using LanneDex.NextGen.Common.SecurityObjects;
     using LanneDex.NextGen.Common.SecurityObjectDefinitions;
     using BRAVEBEX.Enterprise.Common.AlarmFWObjects;
-    using BRAVEBEX.Enterprise.ServerComponent.ITV2ImportExport.DataOperationContracts;
 
     /// <summary>
     /// Holds the sub-caches for personnel, user profiles, partitions, zones and outputs; the
@@ -64,6 +60,8 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Caching
         /// Returns the serialized byte count of the object. Every object in the graph must be
         /// [Serializable], or BinaryFormatter throws.
         /// </summary>
+        public static int GetObjectSize<T>(object obj) { return GetObjectSize(obj); }
+
         public static int GetObjectSize(object obj)
         {
 
@@ -657,9 +655,9 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Caching
                         Name = dataPartition["Name"].ToString(),
                         DeviceID = Convert.ToInt32(dataPartition["DeviceID"]),
                         GroupNumber = Convert.ToInt32(dataPartition["GroupNumber"]),
-                        ReadyState = dataPartition["ReadyState"] != null ? (PartitionReadyStateEnum)dataPartition["ReadyState"] : PartitionReadyStateEnum.PARTITIONUNKNOWN,
-                        AlarmInMemoryStatus = dataPartition["AlarmInMemoryStatus"] != null ? (PartitionAlarmInMemoryStatusEnum)dataPartition["AlarmInMemoryStatus"] : PartitionAlarmInMemoryStatusEnum.PARTITIONALARMUNKNOWN,
-                        AlarmState = dataPartition["AlarmState"] != null ? (PartitionAlarmStateEnum)dataPartition["AlarmState"] : PartitionAlarmStateEnum.PARTITIONALARMSTATUSUNKNOWN,
+                        ReadyState = dataPartition["ReadyState"] != null ? (PartitionReadyStateEnum)dataPartition["ReadyState"] : PartitionReadyStateEnum.Unknown,
+                        AlarmInMemoryStatus = dataPartition["AlarmInMemoryStatus"] != null ? (PartitionAlarmInMemoryStatusEnum)dataPartition["AlarmInMemoryStatus"] : PartitionAlarmInMemoryStatusEnum.Unknown,
+                        AlarmState = dataPartition["AlarmState"] != null ? (PartitionAlarmStateEnum)dataPartition["AlarmState"] : PartitionAlarmStateEnum.Unknown,
                         PartitionArmedState = dataPartition["ArmStatus"] != null ? (PartitionArmedStateEnum)dataPartition["ArmStatus"] : PartitionArmedStateEnum.PA_DISARMED,
 
                     };

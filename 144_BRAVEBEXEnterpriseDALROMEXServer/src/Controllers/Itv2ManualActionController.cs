@@ -70,7 +70,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
             // synchronization.
             Dictionary<string, object> parameters = new Dictionary<string, object>
                       {
-                          {"SynchronizationType", SynchronizationTypeEnum.Full}
+                          {"SynchronizationType", SynchronizationTypeEnum.All}
                       };
             ServerComponentKnownObjects.Instance.Processor.EnqueueOperation(objectIds, OperationEnums.Synchronization, parameters);
         }

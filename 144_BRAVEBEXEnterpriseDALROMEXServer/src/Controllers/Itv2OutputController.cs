@@ -11,7 +11,7 @@ using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.PanelOperat
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2EventArguments;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.ServerComponentHelpers;
 using BRAVEBEX.Intrusion.Common.ITV2Objects;
-using ITV2ServerHelper = BRAVEBEX.Enterprise.DALROMEX.ServerComponent.ServerComponentHelpers.ITV2ServerHelper;
+using ITV2ServerHelper = BRAVEBEX.Enterprise.DALROMEX.ServerComponent.ITV2ServerHelper;
 
 namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
 {

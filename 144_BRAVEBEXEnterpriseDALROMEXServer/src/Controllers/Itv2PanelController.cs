@@ -10,7 +10,6 @@ using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.NextGen.Common.SecurityObjectDefinitions;
-using LanneDex.CrossFire.Common.Misc;
 
 using BRAVEBEX.Enterprise.Common.IntrusionObjects;
 using ProtocolInterface;
@@ -34,9 +33,9 @@ using TransportLibrary.v2;
 using MonotonicClockLibrary;
 using BRAVEBEX.Enterprise.ServerCompoenent.ITV2ImportExport;
 using BRAVEBEX.Enterprise.ServerCompoenent.ITV2ImportExport.Objects;
-using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.ServerComponentHelpers.ServerComponentContexts;
 using ProtoType = BRAVEBEX.Enterprise.DALROMEX.ServerComponent.ServerComponentHelpers.ProgrammingTypeEnum;
 using Access = BRAVEBEX.Enterprise.DALROMEX.ServerComponent.ServerComponentHelpers.ReadWriteAccessEnum;
+using System.IO.Ports;
 
 namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
 {
@@ -77,7 +76,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
 
                 this.tcpServer = TransportLibrary.v2.Server.GetServer(new Dictionary<string, object>
                     {
-                        {TransportLibrary.v2.ConnectionParamsNames.CONNECTION_TYPE, ConnectionType.TCPCONNECTION},
+                        {TransportLibrary.v2.ConnectionParamsNames.CONNECTION_TYPE, ConnectionType.TcpServer},
                         {TransportLibrary.v2.ConnectionParamsNames.IP_ADDRESS, hostIpParam},
                         {TransportLibrary.v2.ConnectionParamsNames.PORT, hostPortParam}
                     });
@@ -331,7 +330,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
 
         private void SerialPortConnectionStatusChanged(TransportLibrary.v2.Communication communication, TransportLibrary.v2.ConnectionState connectionState)
         {
-            if (connectionState == TransportLibrary.v2.ConnectionState.ConnectionSuccess)
+            if (connectionState == TransportLibrary.v2.ConnectionState.Connected)
             {
                 if (this.queueProcessor == null)
                 {
@@ -355,9 +354,9 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
                 this.TransportLayer = TransportLibrary.v2.ClientConnection.GetClientConnection(
                          new Dictionary<string, object>
                             {
-                                {ConnectionParamsNames.CONNECTION_TYPE, ConnectionType.SERIALCONNECTION},
+                                {ConnectionParamsNames.CONNECTION_TYPE, ConnectionType.SerialPort},
                                 {ConnectionParamsNames.COM_PORT_NAME, "COM" + panel.SerialPort},
-                                {ConnectionParamsNames.BAUD_RATE, SerialCommParams.BaudRateEnum.BAUD_RATE_115K},
+                                {ConnectionParamsNames.BAUD_RATE, SerialCommParams.BaudRateEnum.BAUD_RATE_115200},
                                 {ConnectionParamsNames.DATA_BIT, SerialCommParams.DataBitsEnum.DATA_BITS_8},
                                 {ConnectionParamsNames.PARITY_BIT, Parity.None},
                                 {ConnectionParamsNames.STOP_BIT, System.IO.Ports.StopBits.One},
@@ -710,12 +709,12 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
                 var intrusionPanel = ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Panel.FindPanelByObjectId(this.itv2Panel.ObjectId);
                 if (intrusionPanel == null)
                     return;
-                if (connectionState == ConnectionState.ConnectionSuccess)
+                if (connectionState == ConnectionState.Connected)
                 {
                     ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Panel.SetOnlineStatus(intrusionPanel, OnlineStatusEnum.Online);
                     ITV2ServerHelper.WriteTraceLog(String.Format("Itv2PanelController: ConnectionState. state=Connected updated for '{0}' panel", this.itv2Panel.Name));
                 }
-                if (connectionState == ConnectionState.ConnectionLost)
+                if (connectionState == ConnectionState.Disconnected)
                 {
                     ITV2ServerHelper.WriteTraceLog(String.Format("Itv2PanelController: ConnectionState. state=Disconnected recieved for '{0}' panel", this.itv2Panel.Name));
                     if (CurrentOperation == OperationEnums.FirmwareDownload)
@@ -1044,10 +1043,11 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
         /// </summary>
         /// <param name="commandName"></param>
         ///  <param name="parameters"></param>
-        ///  <param name="isResponseNeeded"></param>
+        ///  <param name="isWaitForResponse"></param>
         ///  <param name="timeout"></param>
-        public void SendItv2Command(string commandName, Dictionary<string, object> parameters, bool isResponseNeeded, int timeout = 10000)
+        public void SendItv2Command(string commandName, Dictionary<string, object> parameters, bool isWaitForResponse = true, int timeout = 10000)
         {
+            bool isResponseNeeded = isWaitForResponse;
             try
             {
                 if (Itv2ServerComponent.commandTimeout > 0)
@@ -1348,7 +1348,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
 
                             case "LateToOpenControl":
                                 if (panel.SynchronizationStatus == PanelSynchronizeStatus.Synchronizing
-                                     || panel.SynchronizationStatus == PanelSynchronizeStatus.ReadyToSynchronize
+                                     || panel.SynchronizationStatus == PanelSynchronizeStatus.StartSynchronization
                                      || panel.ImportStatus == ImportStatusEnum.ImportInProgress)
                                 {
                                     break;
@@ -1373,7 +1373,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
                             case "LateToOpenSaturdayHour":
                             case "LateToOpenSaturdayMinute":
                                 if (panel.SynchronizationStatus == PanelSynchronizeStatus.Synchronizing
-                                     || panel.SynchronizationStatus == PanelSynchronizeStatus.ReadyToSynchronize
+                                     || panel.SynchronizationStatus == PanelSynchronizeStatus.StartSynchronization
                                      || panel.ImportStatus == ImportStatusEnum.ImportInProgress)
                                 {
                                     break;
@@ -1441,7 +1441,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
                                 break;
                             case "TimeZone":
                                 if (panel.SynchronizationStatus != PanelSynchronizeStatus.Synchronizing
-                                     && panel.SynchronizationStatus != PanelSynchronizeStatus.ReadyToSynchronize
+                                     && panel.SynchronizationStatus != PanelSynchronizeStatus.StartSynchronization
                                      && panel.ImportStatus != ImportStatusEnum.ImportInProgress && controller != null)
                                 {
                                     UpdatePanelTime(panel, controller);
@@ -1449,7 +1449,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
                                 break;
                             case "EnablePanelEventBuffer":
                                 if (panel.SynchronizationStatus != PanelSynchronizeStatus.Synchronizing
-                                    && panel.SynchronizationStatus != PanelSynchronizeStatus.ReadyToSynchronize
+                                    && panel.SynchronizationStatus != PanelSynchronizeStatus.StartSynchronization
                                     && panel.ImportStatus != ImportStatusEnum.ImportInProgress && controller != null)
                                 {
                                     var configurationWriteObj = new ConfigurationWrite(controller);
@@ -1462,7 +1462,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
 
                     }
                     if (parameter.Count > 0 && panel.SynchronizationStatus != PanelSynchronizeStatus.Synchronizing
-                        && panel.SynchronizationStatus != PanelSynchronizeStatus.ReadyToSynchronize
+                        && panel.SynchronizationStatus != PanelSynchronizeStatus.StartSynchronization
                         && panel.ImportStatus != ImportStatusEnum.ImportInProgress)
                     {
                         parameter.Add("Partition", 1);
@@ -1700,7 +1700,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
                     OnlineStatusEnum onlineStatus = intrusionPanel.Enabled ? OnlineStatusEnum.Offline : OnlineStatusEnum.Disabled;
                     ITV2ServerHelper.WriteTraceLog(string.Format("Itv2PanelController TerminateConnection [TERMINATECONNECTION] onlineStatus for panel '{0}' | ONLINESTATUS = {1}", intrusionPanel.Name, onlineStatus));
                     if (intrusionPanel.SynchronizationStatus == PanelSynchronizeStatus.Synchronizing
-                        || intrusionPanel.SynchronizationStatus == PanelSynchronizeStatus.ReadyToSynchronize)
+                        || intrusionPanel.SynchronizationStatus == PanelSynchronizeStatus.StartSynchronization)
                     {
                         string message = string.Format(CultureInfo.InvariantCulture, "Panel '{0}' synchronization was in progress, hence failing it.", intrusionPanel.Name);
                         ITV2ServerHelper.WriteTraceLog(message);
@@ -1957,7 +1957,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
                     break;
                 case OperationEnums.FirmwareDownload:
                     string[] parameter = { "FirmwareDownloadStatus", "OnlineStatus" };
-                    object[] value = { PanelFirmwareDownloadStatus.FirmwareDownloadFailed, OnlineStatusEnum.Offline };
+                    object[] value = { PanelFirmwareDownloadStatus.Failure, OnlineStatusEnum.Offline };
                     ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Panel.UpdatePanel(panel,parameter,value);
                     break;
 
@@ -2035,14 +2035,14 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
                 {
                     CurrentOperation = OperationEnums.Synchronization;
                     this.ResetSendTrack();
-                    if (type == SynchronizationTypeEnum.SynchronizeToHardware)
+                    if (type == SynchronizationTypeEnum.SynchronizeToPanel)
                     {
                         var syncController = new Synchronization(this, false);
                         syncController.Send();
                         ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Panel.SetSynchronizationStatus(panelObj.ObjectKey, PanelSynchronizeStatus.Synchronizing);
                         Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalPanelSynchronizationStatusActivity(panelObj, PanelSynchronizeStatus.Synchronizing);
                     }
-                    if (type == SynchronizationTypeEnum.SynchronizeFromHardware)
+                    if (type == SynchronizationTypeEnum.SynchronizeFromPanel)
                     {
                         this.WasConfigurationWriteDone = true;
                         var panel = new ImportExportController().GetSerializedObject(panelObj.ObjectID,GetLateToOpenControl(panelObj));

@@ -8,9 +8,7 @@ using Quartz;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.DataServiceLayer;
-using LanneDex.CrossFire.Common.LoggingLibrary;
 using LanneDex.CrossFire.Common.Objects;
-using LanneDex.CrossFire.Common.SecurityObjectDefinition;
 using LanneDex.NextGen.Common.SecurityObjectDefinitions;
 using BRAVEBEX.Enterprise.Common.IntrusionObjects;
 using BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs;
@@ -22,10 +20,10 @@ using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2Commands.OperationCommand
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2EventArguments;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.ServerComponentHelpers;
 using BRAVEBEX.Enterprise.Common.IntrusionEventArgs;
-using BRAVEBEX.Enterprise.Common.IntrusionMessage;
 using BRAVEBEX.Enterprise.Server.ConcurrentQueueProcessor;
 using BRAVEBEX.Intrusion.Common.ITV2Objects;
-using BRAVEBEX.Intrusion.Common.JournalMessageContract.Event;
+using PartitionArmEventArgs = BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs.PartitionArmEventArgs;
+using PartitionDisarmEventArgs = BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs.PartitionDisarmEventArgs;
 
 
 /// <summary>
@@ -608,8 +606,8 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
                     new Dictionary<string, object>()
                     {
                         {"Partition", systemTest.PartitionNumber.ToString(CultureInfo.InvariantCulture)},
-                        {"TypeOfMode", ITV2ProtocolLibrary.TypeOfMode.ModesManagement},
-                        {"ModeControl", ITV2ProtocolLibrary.ModeControl.Start},
+                        {"TypeOfMode", ITV2ProtocolLibrary.TypeOfMode.SystemTest},
+                        {"ModeControl", (ITV2ProtocolLibrary.ModeControl)0x01},
                         {"AccessCode", systemTest.AccessCode.Trim()}
                     };
                 itv2PanelController.EnqueueReceiveResponse(StatusResponse.ENTERCONFIGRESPONSE);

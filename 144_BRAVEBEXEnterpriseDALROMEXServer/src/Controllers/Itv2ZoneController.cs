@@ -12,8 +12,8 @@ using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.PanelOperat
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2EventArguments;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.ServerComponentHelpers;
 using BRAVEBEX.Intrusion.Common.ITV2Objects;
-using BRAVEBEX.Intrusion.Server.ITV2ProtocolLibrary;
 using ImportStatusEnum = BRAVEBEX.Intrusion.Common.ITV2Objects.ImportStatusEnum;
+using ITV2ProtocolLibrary;
 
 namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
 {
@@ -172,7 +172,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
                             // While configuration is being fetched from the panel or a template is
                             // imported, the changes come from the panel itself, so writing them
                             // back is skipped to avoid an echo loop.
-                            if (panel.SynchronizationStatus == PanelSynchronizeStatus.FetchConfigurationInProgress || panel.ImportStatus == ImportStatusEnum.ImportTemplateInprogress)
+                            if (panel.SynchronizationStatus == PanelSynchronizeStatus.Synchronizing || panel.ImportStatus == ImportStatusEnum.ImportTemplateInprogress)
                             {
                                 continue;
                             }
@@ -183,7 +183,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
                             break;
 
                         case "ZoneDefinition":
-                            if (panel.SynchronizationStatus == PanelSynchronizeStatus.FetchConfigurationInProgress || panel.ImportStatus == ImportStatusEnum.ImportTemplateInprogress)
+                            if (panel.SynchronizationStatus == PanelSynchronizeStatus.Synchronizing || panel.ImportStatus == ImportStatusEnum.ImportTemplateInprogress)
                             {
                                 continue;
                             }
@@ -206,7 +206,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
                         case "IsFastLoopResponse":
                         case "IsTwoWayAudio":
                         case "IsHoldupVerified":
-                            if (panel.SynchronizationStatus == PanelSynchronizeStatus.FetchConfigurationInProgress || panel.ImportStatus == ImportStatusEnum.ImportTemplateInprogress)
+                            if (panel.SynchronizationStatus == PanelSynchronizeStatus.Synchronizing || panel.ImportStatus == ImportStatusEnum.ImportTemplateInprogress)
                             {
                                 continue;
                             }
@@ -533,8 +533,8 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
                     // fetch-in-progress makes the zone change handler skip write-back while the
                     // panel reports the new slot.
                     controller.WasConfigurationWriteDone = true;
-                    ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Panel.SetSynchronizationStatus(panel.ObjectKey, PanelSynchronizeStatus.FetchConfigurationInProgress);
-                    Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalPanelSynchronizationStatusActivity(panel, PanelSynchronizeStatus.FetchConfigurationInProgress);
+                    ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Panel.SetSynchronizationStatus(panel.ObjectKey, PanelSynchronizeStatus.Synchronizing);
+                    Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalPanelSynchronizationStatusActivity(panel, PanelSynchronizeStatus.Synchronizing);
                     ConfigurationWrite itv2Configuration = new ConfigurationWrite(controller);
                     itv2Configuration.PrepareAndSendEnterConfig(panel.InstallerCode);
                     itv2Configuration.WriteVirtualZoneConfiguration(createVirtualZoneEventArgs.ZoneInfo, panel.ProtocolType.ToString());
@@ -545,7 +545,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
                     string[] properties = { "SynchronizationStatus" };
                     // Once the slot is written, status is reported as synchronized and a journal
                     // entry is sent for the panel.
-                    object[] values = { PanelSynchronizeStatus.ConfigurationSynchronized };
+                    object[] values = { PanelSynchronizeStatus.Synchronized };
                     controller.SendStatusCommand(panel, properties, values);
                     controller.SendJournalCommand(panel);
                 }

@@ -1,7 +1,6 @@
 using ITV2ProtocolLibrary;
 using System;
 using System.Collections.Generic;
-using LanneDex.CrossFire.Common.Logging.Logger;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handlers;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Models;

@@ -1,6 +1,5 @@
 using ITV2ProtocolLibrary;
 using ITV2ProtocolLibrary.Helper;
-using NetNetworkTransportLibrary;
 using ProtocolInterface;
 using System;
 using System.Collections.Generic;

@@ -20,7 +20,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2Commands
         {
             // Journal the sync actvity as the last thing that happens from a panel's perspective
             Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalPanelSynchronizationStatusActivity(_panel,
-                PanelSynchronizeStatus.Idle); //synchronizationStatusSet = Idle so pass it as Idle even though it's really complete
+                PanelSynchronizeStatus.Unknown); //synchronizationStatusSet = Idle so pass it as Idle even though it's really complete
 
             // The null check stops a command with no subscriber from throwing; if the journal call
             // throws, no completion is raised.

@@ -2,16 +2,12 @@ using ITV2ProtocolLibrary;
 using System;
 using System.Collections.Generic;
 using System.Threading;
-using LanneDex.CrossFire.Common.Logging.Logger;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using BRAVEBEX.Enterprise.Common.IntrusionObjects;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers;
-using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.DialerProxyForImport;
-using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.PersistenceLayer;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.ServerComponentHelpers;
 using BRAVEBEX.Enterprise.Server.ConcurrentQueueProcessor;
 using BRAVEBEX.Intrusion.Common.ITV2Objects;
-using MessageHandler = BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handlers.MessageHandler;
 
 namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2Commands
 {
@@ -407,7 +403,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2Commands
         private void End(Itv2IntrusionPanel panel)
         {
             string[] properties = new string[] { "SynchronizationStatus", "LastSynchronizeTime" };
-            object[] values = new object[] { PanelSynchronizeStatus.Succeeded, DateTime.Now };
+            object[] values = new object[] { PanelSynchronizeStatus.Synchronized, DateTime.Now };
             _controller.SendStatusCommand(panel, properties, values);
             _controller.SendJournalCommand(panel);
         }

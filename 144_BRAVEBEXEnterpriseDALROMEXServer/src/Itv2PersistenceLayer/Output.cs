@@ -9,7 +9,6 @@ using LanneDex.CrossFire.Common.DataServiceLayer;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Caching;
 using BRAVEBEX.Enterprise.Common.IntrusionObjects;
 using BRAVEBEX.Intrusion.Common.ITV2Objects;
-using BRAVEBEX.Intrusion.Common.ITV2EventArgs;
 using Common = LanneDex.NextGen.Common;
 using BRAVEBEX.Enterprise.Common.IntrusionEventArgs;
 

@@ -8,7 +8,6 @@ using BRAVEBEX.Enterprise.Common.BaseServerComponent;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using System.Globalization;
 using BRAVEBEX.Enterprise.Common.IntrusionEventArgs;
-using LanneDex.CrossFire.Common.Core.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.Core;
 
 namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2PersistenceLayer

@@ -135,11 +135,11 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2PersistenceLayer
                     // A new partition starts disarmed, not ready and in normal alarm and trouble
                     // state, with nothing bypassed and no alarm in memory.
                     itv2IntrusionPartition.PartitionArmedState = PartitionArmedStateEnum.DISARMED;
-                    itv2IntrusionPartition.ReadyState = PartitionReadyStateEnum.NOT_READY;
-                    itv2IntrusionPartition.AlarmState = PartitionAlarmStateEnum.NORMAL;
-                    itv2IntrusionPartition.TroubleStatus = PartitionTroubleStatusEnum.NORMAL;
-                    itv2IntrusionPartition.ZoneBypassStatus = PartitionZoneBypassStatusEnum.NONE;
-                    itv2IntrusionPartition.AlarmInMemoryStatus = PartitionAlarmInMemoryStatusEnum.NONE;
+                    itv2IntrusionPartition.ReadyState = PartitionReadyStateEnum.NotReady;
+                    itv2IntrusionPartition.AlarmState = PartitionAlarmStateEnum.Normal;
+                    itv2IntrusionPartition.TroubleStatus = PartitionTroubleStatusEnum.NoTroublesPresent;
+                    itv2IntrusionPartition.ZoneBypassStatus = PartitionZoneBypassStatusEnum.NoZonesBypassed;
+                    itv2IntrusionPartition.AlarmInMemoryStatus = PartitionAlarmInMemoryStatusEnum.NoAlarmsInMemory;
                     // The account code comes from the panel's access code converted to an integer.
                     // A non-numeric value throws here.
                     itv2IntrusionPartition.AccountCode = Convert.ToInt32(panelObject.AccessCode);
@@ -222,6 +222,14 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2PersistenceLayer
         /// re-read from the cache, so callers always get the cached model. Errors are logged and
         /// give null.
         /// </summary>
+        /// <summary>
+        /// The stored partition with the number on the panel with the GUID, or null.
+        /// </summary>
+        internal Itv2IntrusionPartition FindPartitionByPartitionNumberAndPanelGuid(int partitionNumber, Guid panelGuid)
+        {
+            return PersistenceUtility.GetObjectFromDb(typeof(Itv2IntrusionPartition), "GroupNumber = ? and DeviceGUID = ?", partitionNumber, panelGuid) as Itv2IntrusionPartition;
+        }
+
         internal Itv2Partition FindPartitionByPartitionNumberAndPanelId(int areaNumber, int panelId)
         {
             try

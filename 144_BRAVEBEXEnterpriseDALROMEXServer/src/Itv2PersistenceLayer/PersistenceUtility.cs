@@ -14,7 +14,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2PersistenceLayer
         /// Returns null both on failure and when no rows match, so callers never receive an empty
         /// collection.
         /// </summary>
-        internal static DataServiceCollection GetObjectsFromDb(Type type, string where, object[] arguments)
+        internal static DataServiceCollection GetObjectsFromDb(Type type, string where, params object[] arguments)
         {
             try
             {
@@ -38,7 +38,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2PersistenceLayer
         /// <summary>
         /// Returns null when the result is not a DataServiceObject or when the query throws.
         /// </summary>
-        internal static DataServiceObject GetObjectFromDb(Type type, string where, object[] arguments)
+        internal static DataServiceObject GetObjectFromDb(Type type, string where, params object[] arguments)
         {
             try
             {

@@ -9,7 +9,6 @@ using System.Globalization;
 using System.Linq;
 using BRAVEBEX.Enterprise.Common.IntrusionObjects;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Caching;
-using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.ServerComponentCoreInterface.ITV2ServerProvider;
 using BRAVEBEX.Intrusion.Common.ITV2Objects;
 
 namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2PersistenceLayer
@@ -333,11 +332,11 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2PersistenceLayer
                     zone.DeviceGUID = panel.GUID;
                     // A new zone starts in the idle state: unbypassed, secure, no fault, no
                     // tamper. Its definition is Unknown until the panel reports the real one.
-                    zone.BypassStatus = ZoneBypassStatusEnum.Unbypassed;
-                    zone.AlarmStatus = ZoneAlarmStatus.SecureNoAlarmsMemory;
-                    zone.FaultStatus = ZoneFaultStatusEnum.Normal;
-                    zone.OpenCloseStatus = ZoneOpenCloseStatus.Secure;
-                    zone.TamperStatus = ZoneTamperStatusEnum.NoTamper;
+                    zone.BypassStatus = ZoneBypassStatusEnum.NotBypassed;
+                    zone.AlarmStatus = ZoneAlarmStatus.Normal;
+                    zone.FaultStatus = ZoneFaultStatusEnum.NoFault;
+                    zone.OpenCloseStatus = ZoneOpenCloseStatus.Close;
+                    zone.TamperStatus = ZoneTamperStatusEnum.NotInTamper;
                     zone.Itv2ZoneDefinition = ZoneDefinitionEnum.Unknown;
                     // DeviceID and DeviceGUID both identify the panel, and lookups in this class
                     // use each of them. Both must be set or some finders will miss the zone.
@@ -373,11 +372,11 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2PersistenceLayer
                     zone.Enabled = true;
                     zone.Description = "Zone Description_" + panel.Name + "_" + zoneNumber.ToString();
                     zone.DeviceGUID = panel.GUID;
-                    zone.AlarmStatus = ZoneAlarmStatus.SecureNoAlarmsMemory;
-                    zone.FaultStatus = ZoneFaultStatusEnum.Normal;
-                    zone.OpenCloseStatus = ZoneOpenCloseStatus.Secure;
-                    zone.TamperStatus = ZoneTamperStatusEnum.NoTamper;
-                    zone.BypassStatus = ZoneBypassStatusEnum.Unbypassed;
+                    zone.AlarmStatus = ZoneAlarmStatus.Normal;
+                    zone.FaultStatus = ZoneFaultStatusEnum.NoFault;
+                    zone.OpenCloseStatus = ZoneOpenCloseStatus.Close;
+                    zone.TamperStatus = ZoneTamperStatusEnum.NotInTamper;
+                    zone.BypassStatus = ZoneBypassStatusEnum.NotBypassed;
                     zone.Itv2ZoneDefinition = definition;
                     zone.DeviceID = panel.ObjectID;
                     zone.PartitionID = panel.PartitionID;
@@ -408,11 +407,11 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2PersistenceLayer
                 zone.Enabled = true;
                 zone.Description = "Virtual Zone Description_" + panel.Name + "_" + zoneNumber.ToString();
                 zone.DeviceGUID = panel.GUID;
-                zone.BypassStatus = ZoneBypassStatusEnum.Unbypassed;
-                zone.AlarmStatus = ZoneAlarmStatus.SecureNoAlarmsMemory;
-                zone.FaultStatus = ZoneFaultStatusEnum.Normal;
-                zone.OpenCloseStatus = ZoneOpenCloseStatus.Secure;
-                zone.TamperStatus = ZoneTamperStatusEnum.NoTamper;
+                zone.BypassStatus = ZoneBypassStatusEnum.NotBypassed;
+                zone.AlarmStatus = ZoneAlarmStatus.Normal;
+                zone.FaultStatus = ZoneFaultStatusEnum.NoFault;
+                zone.OpenCloseStatus = ZoneOpenCloseStatus.Close;
+                zone.TamperStatus = ZoneTamperStatusEnum.NotInTamper;
                 zone.Itv2ZoneDefinition = ZoneDefinitionEnum.Unknown;
                 zone.DeviceID = panel.ObjectID;
                 zone.PartitionID = panel.PartitionID;

@@ -9,7 +9,6 @@ using System.Security;
 using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.Shared;
 using LanneDex.CrossFire.Common.Objects;
-using LanneDex.CrossFire.Common.Misc;
 
 using CrossFireUtility = LanneDex.CrossFire.Common.Misc.Utility;
 namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Personnel_Module

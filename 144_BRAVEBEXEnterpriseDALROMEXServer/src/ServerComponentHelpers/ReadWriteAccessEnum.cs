@@ -6,6 +6,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.ServerComponentHelpers
     public enum ReadWriteAccessEnum
     {
         ReadOnlyMode,
-        ReadWriteModeOnly
+        ReadWriteModeOnly,
+        FullConfigurationMode = 2,
     }
 }

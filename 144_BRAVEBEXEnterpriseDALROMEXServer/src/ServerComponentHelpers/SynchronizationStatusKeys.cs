@@ -46,6 +46,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.ServerComponentHelpers
         InstallersProgramming, 
         AccessCodeProgramming, 
         UserFunctionProgramming,
-        UserBypassProgramming
+        UserBypassProgramming,
+        FirmwareUpdate = 4,
     }
 }

@@ -46,22 +46,22 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                     {
                         switch (item)
                         {
-                            case ITV2ProtocolLibrary.Itv2UserAttributesEnum.Supervisor:
+                            case ITV2ProtocolLibrary.Itv2UserAttributesEnum.Supervisor_:
                                 fieldNames["IsSupervisor"] = true;
                                 break;
-                            case ITV2ProtocolLibrary.Itv2UserAttributesEnum.Duress:
+                            case ITV2ProtocolLibrary.Itv2UserAttributesEnum.Duress_Code_:
                                 fieldNames["IsDuressCode"] = true;
                                 break;
-                            case ITV2ProtocolLibrary.Itv2UserAttributesEnum.ZoneBypass:
+                            case ITV2ProtocolLibrary.Itv2UserAttributesEnum.Zone_Bypass_:
                                 fieldNames["IsZoneBypass"] = true;
                                 break;
-                            case ITV2ProtocolLibrary.Itv2UserAttributesEnum.RemoteAccess:
+                            case ITV2ProtocolLibrary.Itv2UserAttributesEnum.Remote_Access_:
                                 fieldNames["IsRemoteAccess"] = true;
                                 break;
-                            case ITV2ProtocolLibrary.Itv2UserAttributesEnum.OneTime:
+                            case ITV2ProtocolLibrary.Itv2UserAttributesEnum.One_Time_Use_:
                                 fieldNames["IsOneTimeUse"] = true;
                                 break;
-                            case ITV2ProtocolLibrary.Itv2UserAttributesEnum.BellSquack:
+                            case ITV2ProtocolLibrary.Itv2UserAttributesEnum.Bell_Squawk_:
                                 fieldNames["IsBellSquack"] = true;
                                 break;
                         }

@@ -11,6 +11,7 @@ using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.CrossFire.Common.Core;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2Commands;
 using BRAVEBEX.Intrusion.Common.JournalMessageContract;
+using ObjectIdentifier = LanneDex.CrossFire.Common.DataServiceLayer.ObjectIdentifier;
 
 namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handlers
 {

@@ -47,7 +47,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                         // Any value other than Bypassed or Unbypassed is stored as UNKNOWN and is
                         // not journaled.
                         Itv2ZoneBypassUnbypassedEnum stateValue = dicZonesBypass[zoneNumber];
-                        ZoneBypassStatusEnum bypassStatus = ZoneBypassStatusEnum.UNKNOWN;
+                        ZoneBypassStatusEnum bypassStatus = ZoneBypassStatusEnum.Unknown;
 
                         var utility = new NotificationUtility();
                         utility.CheckAlarmFilter(panel.ObjectId, SupportedAlarms.ZoneBypass, out var journalType);
@@ -56,25 +56,25 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                         var itv2PanelDSO = new CoreDSO(panel.ObjectKey) { ["Name"] = panel.Name };
                         DataServiceObject zoneObject = zoneDSO.ToDataServiceObject();
                         DataServiceObject itv2PanelObject = itv2PanelDSO.ToDataServiceObject();
-                        if (stateValue == Itv2ZoneBypassUnbypassedEnum.Enum_Bypassed)
+                        if (stateValue == Itv2ZoneBypassUnbypassedEnum.Bypassed)
                         {
-                            bypassStatus = ZoneBypassStatusEnum.BYPASS;
+                            bypassStatus = ZoneBypassStatusEnum.Bypassed;
 
                             // Bypass
-                            if (itv2Zone.BypassStatus != ZoneBypassStatusEnum.BYPASS)
+                            if (itv2Zone.BypassStatus != ZoneBypassStatusEnum.Bypassed)
                             {
-                                Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalZoneBypassStatusActivity(zoneObject, itv2PanelObject, ZoneBypassStatusEnum.BYPASS, journalType);
+                                Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalZoneBypassStatusActivity(zoneObject, itv2PanelObject, ZoneBypassStatusEnum.Bypassed, journalType);
                             }
                         }
 
-                        if (stateValue == Itv2ZoneBypassUnbypassedEnum.Enum_Unbypassed)
+                        if (stateValue == Itv2ZoneBypassUnbypassedEnum.Unbypassed)
                         {
-                            bypassStatus = ZoneBypassStatusEnum.UNBYPASS;
+                            bypassStatus = ZoneBypassStatusEnum.NotBypassed;
 
                             // Unbypass
-                            if (itv2Zone.BypassStatus != ZoneBypassStatusEnum.UNBYPASS)
+                            if (itv2Zone.BypassStatus != ZoneBypassStatusEnum.NotBypassed)
                             {
-                                Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalZoneBypassStatusActivity(zoneObject, itv2PanelObject, ZoneBypassStatusEnum.UNBYPASS, journalType);
+                                Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalZoneBypassStatusActivity(zoneObject, itv2PanelObject, ZoneBypassStatusEnum.NotBypassed, journalType);
                             }
                         }
 

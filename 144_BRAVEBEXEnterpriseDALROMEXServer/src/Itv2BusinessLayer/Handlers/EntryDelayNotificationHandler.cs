@@ -8,6 +8,7 @@ using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.ServerComponentHelpers;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handlers.EventNotificationHandlers;
 using BRAVEBEX.Intrusion.Common.ITV2Objects;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Models;
+using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Caching;
 
 namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handlers
 {

@@ -30,7 +30,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
           switch (eventType)
           {
             //Zone enable/disable notifications
-            case ITV2ProtocolLibrary.EventType.Zone:
+            case ITV2ProtocolLibrary.EventType.ZoneOpenClose:
               // Every zone stored for the panel is rewritten, so a zone missing from the list gets
               // its flag turned off, not left unchanged.
               if (values.ContainsKey("Zones"))
@@ -58,7 +58,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
               }
               break;
             //Panel event reporting
-            case ITV2ProtocolLibrary.EventType.PanelEvent:
+            case ITV2ProtocolLibrary.EventType.LifeStyleEvents:
               if(values.ContainsKey("PanelEventBufferByte"))
               {
                 var panelEvents = values["PanelEventBufferByte"];

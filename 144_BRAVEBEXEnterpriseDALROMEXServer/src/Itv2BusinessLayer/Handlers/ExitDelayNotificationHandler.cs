@@ -29,10 +29,10 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
           ////Journal message
 
           var notificationUtility = new NotificationUtility();
-          var start = ITV2ProtocolLibrary.Itv2ProtocolExitDelay.Start.ToString();
-          var stop = ITV2ProtocolLibrary.Itv2ProtocolExitDelay.Stop.ToString();
-          var reset = ITV2ProtocolLibrary.Itv2ProtocolExitDelay.Reset.ToString();
-          var endEntryDelay = ITV2ProtocolLibrary.Itv2ProtocolExitDelay.EndWithEntryDelay.ToString();
+          var start = ITV2ProtocolLibrary.Itv2ProtocolExitDelay.ExitDelayHasStarted.ToString();
+          var stop = ITV2ProtocolLibrary.Itv2ProtocolExitDelay.ExitDelayHasStopped.ToString();
+          var reset = ITV2ProtocolLibrary.Itv2ProtocolExitDelay.ExitDelayHasRestarted.ToString();
+          var endEntryDelay = ITV2ProtocolLibrary.Itv2ProtocolExitDelay.ExitDelayUrgency.ToString();
           
           // The alarm filter for SystemTrouble decides the message contract used by both journal
           // calls below.
@@ -59,7 +59,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
           }
 
           // None is journaled as a stop without duration; any other status writes nothing.
-          if (status == ITV2ProtocolLibrary.Itv2ProtocolExitDelay.None.ToString())
+          if (status == ITV2ProtocolLibrary.Itv2ProtocolExitDelay.SilentExitDelay.ToString())
           {
             Itv2ServerComponent.Itv2JournalHelperObject.ExitDelayStopped(dsoPartitionObject, dsoPanelObject, messageContract);
           }

@@ -43,18 +43,18 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
         if (status.ToString() == ITV2ProtocolLibrary.Itv2LifeStyleZoneStatusEnum.ZoneOpen.ToString())
         {
           // Only a real change is stored and journaled, so repeated open reports write nothing.
-          if (zone.OpenCloseStatus != BRAVEBEX.Enterprise.Common.IntrusionObjects.ZoneOpenCloseStatus.ZoneOpen)
+          if (zone.OpenCloseStatus != BRAVEBEX.Enterprise.Common.IntrusionObjects.ZoneOpenCloseStatus.Open)
           {
-            ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Zone.UpdateZone(zone.ObjectKey, new[] { nameof(zone.OpenCloseStatus) }, new object[] { BRAVEBEX.Enterprise.Common.IntrusionObjects.ZoneOpenCloseStatus.ZoneOpen });
-            Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalZoneOpenCloseStatusActivity(dsoZoneObject, dsoPanelObject, BRAVEBEX.Enterprise.Common.IntrusionObjects.ZoneOpenCloseStatus.ZoneOpen, messageContract);
+            ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Zone.UpdateZone(zone.ObjectKey, new[] { nameof(zone.OpenCloseStatus) }, new object[] { BRAVEBEX.Enterprise.Common.IntrusionObjects.ZoneOpenCloseStatus.Open });
+            Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalZoneOpenCloseStatusActivity(dsoZoneObject, dsoPanelObject, BRAVEBEX.Enterprise.Common.IntrusionObjects.ZoneOpenCloseStatus.Open, messageContract);
           }
         }
-        else if (status.ToString() == ITV2ProtocolLibrary.Itv2LifeStyleZoneStatusEnum.ZoneClosed.ToString() && zone.OpenCloseStatus != BRAVEBEX.Enterprise.Common.IntrusionObjects.ZoneOpenCloseStatus.ZoneClosed)
+        else if (status.ToString() == ITV2ProtocolLibrary.Itv2LifeStyleZoneStatusEnum.ZoneClosed.ToString() && zone.OpenCloseStatus != BRAVEBEX.Enterprise.Common.IntrusionObjects.ZoneOpenCloseStatus.Close)
         {
           // The closed branch keeps the same rule: nothing is written if the zone is already
           // closed. Other statuses are ignored.
-          ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Zone.UpdateZone(zone.ObjectKey, new[] { nameof(zone.OpenCloseStatus) }, new object[] { BRAVEBEX.Enterprise.Common.IntrusionObjects.ZoneOpenCloseStatus.ZoneClosed });
-          Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalZoneOpenCloseStatusActivity(dsoZoneObject, dsoPanelObject, BRAVEBEX.Enterprise.Common.IntrusionObjects.ZoneOpenCloseStatus.ZoneClosed, messageContract);
+          ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Zone.UpdateZone(zone.ObjectKey, new[] { nameof(zone.OpenCloseStatus) }, new object[] { BRAVEBEX.Enterprise.Common.IntrusionObjects.ZoneOpenCloseStatus.Close });
+          Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalZoneOpenCloseStatusActivity(dsoZoneObject, dsoPanelObject, BRAVEBEX.Enterprise.Common.IntrusionObjects.ZoneOpenCloseStatus.Close, messageContract);
         }
       }
       catch (Exception e)

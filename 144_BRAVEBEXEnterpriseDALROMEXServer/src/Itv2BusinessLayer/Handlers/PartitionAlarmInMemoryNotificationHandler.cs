@@ -7,9 +7,7 @@ using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.ServerComponentHelpers;
 using BRAVEBEX.Intrusion.Common.ITV2Objects;
 using BRAVEBEX.Enterprise.Common.IntrusionObjects;
 using JournalMessageContract = BRAVEBEX.Intrusion.Common.JournalMessageContract;
-using ObjectDefinitionHelpers = BRAVEBEX.Enterprise.DALROMEX.ServerComponent.ServerComponentHelpers.ObjectDefinitionHelpers;
-using Itv2ProtocolLibrary = BRAVEBEX.Enterprise.DALROMEX.ServerComponent.ITV2ProtocolLibrary;
-using CrossFireHelper = LanneDex.CrossFire.Common.DataServiceLayer.DataServiceHelper;
+using Itv2ProtocolLibrary = ITV2ProtocolLibrary;
 using CrossFireCore = LanneDex.CrossFire.Common.DataServiceLayer.CoreDSO;
 using ObjectDefinitionColumns = LanneDex.CrossFire.Common.ObjectDefinitions.ObjectDefinitionColumns;
 
@@ -62,36 +60,36 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                 // partition unchanged.
                 switch (status)
                 {
-                    case Itv2ProtocolLibrary.PartitionAlarmInMemoryStatusEnum.Alarm:
+                    case Itv2ProtocolLibrary.PartitionAlarmInMemoryStatusEnum.AlarmInMemory:
                         // Writes and journals only when the stored state differs, so a repeated
                         // notification yields no duplicate journal entry.
                         if (itv2Partition.AlarmInMemoryStatus !=
-                            PartitionAlarmInMemoryStatusEnum.AlarmInMemory)
+                            PartitionAlarmInMemoryStatusEnum.AlarmsInMemory)
                         {
                             ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Partition
                                 .UpdatePartition(itv2Partition.ObjectKey,
                                     new[] { ObjectDefinitionColumns.AlarmInMemoryStatus.ToString() },
-                                    new object[] { PartitionAlarmInMemoryStatusEnum.AlarmInMemory });
+                                    new object[] { PartitionAlarmInMemoryStatusEnum.AlarmsInMemory });
                             //GE-3453 use persistMessage
                             Itv2ServerComponent.IntrusionFrameworkJournalHelper
                                 .JournalPartitionAlarmInMemoryStatusActivity(partitionObject, panelDataObj,
-                                                                          PartitionAlarmInMemoryStatusEnum.AlarmInMemory, persistMessage);
+                                                                          PartitionAlarmInMemoryStatusEnum.AlarmsInMemory, persistMessage);
                         }
 
                         break;
                     // A protocol Offline status is stored as Online, the non-alarm-in-memory
                     // state. Renaming either side breaks this mapping.
-                    case Itv2ProtocolLibrary.PartitionAlarmInMemoryStatusEnum.Offline:
+                    case Itv2ProtocolLibrary.PartitionAlarmInMemoryStatusEnum.NoAlarmInMemory:
 
-                        if (itv2Partition.AlarmInMemoryStatus != PartitionAlarmInMemoryStatusEnum.Online)
+                        if (itv2Partition.AlarmInMemoryStatus != PartitionAlarmInMemoryStatusEnum.NoAlarmsInMemory)
                         {
                             ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Partition
                                 .UpdatePartition(itv2Partition.ObjectKey,
                                     new[] { ObjectDefinitionColumns.AlarmInMemoryStatus.ToString() },
-                                    new object[] { PartitionAlarmInMemoryStatusEnum.Online });
+                                    new object[] { PartitionAlarmInMemoryStatusEnum.NoAlarmsInMemory });
                             Itv2ServerComponent.IntrusionFrameworkJournalHelper
                                 .JournalPartitionAlarmInMemoryStatusActivity(partitionObject, panelDataObj,
-                                                                          PartitionAlarmInMemoryStatusEnum.Online, persistMessage);
+                                                                          PartitionAlarmInMemoryStatusEnum.NoAlarmsInMemory, persistMessage);
                         }
 
                         break;

@@ -7,8 +7,7 @@ using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.ServerComponentHelpers;
 using BRAVEBEX.Intrusion.Common.ITV2Objects;
 using BRAVEBEX.Enterprise.Common.IntrusionObjects;
 using JournalMessageContract = BRAVEBEX.Intrusion.Common.JournalMessageContract;
-using Itv2ProtocolLibrary = BRAVEBEX.Enterprise.DALROMEX.ServerComponent.ITV2ProtocolLibrary;
-using CrossFireHelper = LanneDex.CrossFire.Common.DataServiceLayer.DataServiceHelper;
+using Itv2ProtocolLibrary = ITV2ProtocolLibrary;
 using CrossFireCore = LanneDex.CrossFire.Common.DataServiceLayer.CoreDSO;
 using ObjectDefinitionColumns = LanneDex.CrossFire.Common.ObjectDefinitions.ObjectDefinitionColumns;
 

@@ -7,9 +7,7 @@ using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.ServerComponentHelpers;
 using BRAVEBEX.Intrusion.Common.ITV2Objects;
 using BRAVEBEX.Enterprise.Common.IntrusionObjects;
 using JournalMessageContract = BRAVEBEX.Intrusion.Common.JournalMessageContract;
-using ObjectDefinitionHelpers = BRAVEBEX.Enterprise.DALROMEX.ServerComponent.ServerComponentHelpers.ObjectDefinitionHelpers;
-using Itv2ProtocolLibrary = BRAVEBEX.Enterprise.DALROMEX.ServerComponent.ITV2ProtocolLibrary;
-using CrossFireHelper = LanneDex.CrossFire.Common.DataServiceLayer.DataServiceHelper;
+using Itv2ProtocolLibrary = ITV2ProtocolLibrary;
 using CrossFireCore = LanneDex.CrossFire.Common.DataServiceLayer.CoreDSO;
 using ObjectDefinitionColumns = LanneDex.CrossFire.Common.ObjectDefinitions.ObjectDefinitionColumns;
 
@@ -63,7 +61,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                 {
                     // Persists and journals only when the new state differs from the stored one,
                     // so redundant notifications are silent.
-                    case Itv2ProtocolLibrary.PartitionReadyStatusEnum.NotReady:
+                    case Itv2ProtocolLibrary.PartitionReadyStatusEnum.NotReadyToArm:
                         if (itv2Partition.ReadyState != PartitionReadyStateEnum.NotReady)
                         {
                             ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Partition
@@ -77,7 +75,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                         }
 
                         break;
-                    case Itv2ProtocolLibrary.PartitionReadyStatusEnum.Ready:
+                    case Itv2ProtocolLibrary.PartitionReadyStatusEnum.ReadyToArm:
                         if (itv2Partition.ReadyState != PartitionReadyStateEnum.Ready)
                         {
                             ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Partition

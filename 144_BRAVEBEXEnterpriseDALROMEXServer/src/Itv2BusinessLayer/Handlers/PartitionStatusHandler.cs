@@ -5,7 +5,7 @@ using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Models;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.ServerComponentHelpers;
 using BRAVEBEX.Intrusion.Common.ITV2Objects;
 using BRAVEBEX.Enterprise.Common.IntrusionObjects;
-using lib = BRAVEBEX.Enterprise.DALROMEX.ServerComponent.ITV2ProtocolLibrary;
+using lib = ITV2ProtocolLibrary;
 using ObjectsCF = LanneDex.CrossFire.Common.Objects;
 using DataServiceLayer = LanneDex.CrossFire.Common.DataServiceLayer;
 using ObjectDefinitionColumns = LanneDex.CrossFire.Common.ObjectDefinitions.ObjectDefinitionColumns;
@@ -136,55 +136,55 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                                 }
 
                                 break;
-                            case lib.Itv2ProtocolPartitionStatus.AlarmInMemory:
-                                if (itv2Partition.AlarmInMemoryStatus != PartitionAlarmInMemoryStatusEnum.AlarmInMemory)
+                            case lib.Itv2ProtocolPartitionStatus.AlarmsInMemory:
+                                if (itv2Partition.AlarmInMemoryStatus != PartitionAlarmInMemoryStatusEnum.AlarmsInMemory)
                                 {
                                     ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Partition
                                         .UpdatePartition(itv2Partition.ObjectKey,
                                             new[] {ObjectDefinitionColumns.AlarmInMemoryStatus.ToString()},
-                                            new object[] { (int)PartitionAlarmInMemoryStatusEnum.AlarmInMemory });
+                                            new object[] { (int)PartitionAlarmInMemoryStatusEnum.AlarmsInMemory });
                                     Itv2ServerComponent.IntrusionFrameworkJournalHelper
                                         .JournalPartitionAlarmInMemoryStatusActivity(partitionObject, panelDataObj,
-                                            PartitionAlarmInMemoryStatusEnum.AlarmInMemory);
+                                            PartitionAlarmInMemoryStatusEnum.AlarmsInMemory);
                                 }
 
                                 break;
                             case lib.Itv2ProtocolPartitionStatus.NonAlarmInMemory:
-                                if (itv2Partition.AlarmInMemoryStatus != PartitionAlarmInMemoryStatusEnum.Online)
+                                if (itv2Partition.AlarmInMemoryStatus != PartitionAlarmInMemoryStatusEnum.NoAlarmsInMemory)
                                 {
                                     ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Partition
                                         .UpdatePartition(itv2Partition.ObjectKey,
                                             new[] {ObjectDefinitionColumns.AlarmInMemoryStatus.ToString()},
-                                            new object[] { (int)PartitionAlarmInMemoryStatusEnum.Online });
+                                            new object[] { (int)PartitionAlarmInMemoryStatusEnum.NoAlarmsInMemory });
                                     Itv2ServerComponent.IntrusionFrameworkJournalHelper
                                         .JournalPartitionAlarmInMemoryStatusActivity(partitionObject, panelDataObj,
-                                            PartitionAlarmInMemoryStatusEnum.Online);
+                                            PartitionAlarmInMemoryStatusEnum.NoAlarmsInMemory);
                                 }
 
                                 break;
                             case lib.Itv2ProtocolPartitionStatus.PartitionInAlarm:
-                                if (itv2Partition.AlarmState != PartitionAlarmStateEnum.AlarmPresent)
+                                if (itv2Partition.AlarmState != PartitionAlarmStateEnum.Alarm)
                                 {
                                     ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Partition
                                         .UpdatePartition(itv2Partition.ObjectKey,
                                             new[] {ObjectDefinitionColumns.AlarmState.ToString()},
-                                            new object[] {(int)PartitionAlarmStateEnum.AlarmPresent});
+                                            new object[] {(int)PartitionAlarmStateEnum.Alarm});
                                     Itv2ServerComponent.IntrusionFrameworkJournalHelper
                                         .JournalPartitionAlarmStateActivity(partitionObject, panelDataObj,
-                                                                   PartitionAlarmStateEnum.AlarmPresent);
+                                                                   PartitionAlarmStateEnum.Alarm);
                                 }
 
                                 break;
                             case lib.Itv2ProtocolPartitionStatus.PartitionNotInAlarm:
-                                if (itv2Partition.AlarmState != PartitionAlarmStateEnum.AlarmAbsent)
+                                if (itv2Partition.AlarmState != PartitionAlarmStateEnum.Normal)
                                 {
                                     ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Partition
                                         .UpdatePartition(itv2Partition.ObjectKey,
                                             new[] {ObjectDefinitionColumns.AlarmState.ToString()},
-                                            new object[] {(int)PartitionAlarmStateEnum.AlarmAbsent});
+                                            new object[] {(int)PartitionAlarmStateEnum.Normal});
                                     Itv2ServerComponent.IntrusionFrameworkJournalHelper
                                         .JournalPartitionAlarmStateActivity(partitionObject, panelDataObj,
-                                                                  PartitionAlarmStateEnum.AlarmAbsent);
+                                                                  PartitionAlarmStateEnum.Normal);
                                 }
 
                                 break;

@@ -2,7 +2,6 @@ using BRAVEBEX.Enterprise.Common.IntrusionObjects;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handlers.EventNotificationHandlers;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Models;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2PersistenceLayer;
-using BRAVEBEX.Enterprise.Server.ProtocolInterface;
 using BRAVEBEX.Intrusion.Common.ITV2Objects;
 using BRAVEBEX.Intrusion.Common.JournalMessageContract;
 using ITV2ProtocolLibrary;
@@ -66,22 +65,22 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                 {
                     // Saving and journaling happen only on a change, so repeated "Yes" reports
                     // produce one journal entry, not one per message.
-                    if (partitionObject.TroubleStatus != PartitionTroubleStatusEnum.Yes)
+                    if (partitionObject.TroubleStatus != PartitionTroubleStatusEnum.TroublesPresent)
                     {
                         // The stored value is written before the journal entry, so if the update
                         // throws, no entry is written for a status that was never saved.
-                        ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Partition.UpdatePartition(partitionObject, new[] { "TroubleStatus" }, new object[] { PartitionTroubleStatusEnum.Yes });
-                        Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalPartitionTroubleStatusActivity(partitionObject, panelObject, PartitionTroubleStatusEnum.Yes, pmMessage);
+                        ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Partition.UpdatePartition(partitionObject.ObjectKey, new[] { "TroubleStatus" }, new object[] { PartitionTroubleStatusEnum.TroublesPresent });
+                        Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalPartitionTroubleStatusActivity(partitionObject, panelObject, PartitionTroubleStatusEnum.TroublesPresent, pmMessage);
                     }
                 }
                 else if (partitionTroubleStatus == PartitionTroubleStatusProtocolEnum.No)
                 {
                     // Any protocol value other than Yes or No matches neither branch and leaves
                     // the stored status unchanged.
-                    if (partitionObject.TroubleStatus != PartitionTroubleStatusEnum.No)
+                    if (partitionObject.TroubleStatus != PartitionTroubleStatusEnum.NoTroublesPresent)
                     {
-                        ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Partition.UpdatePartition(partitionObject, new[] { "TroubleStatus" }, new object[] { PartitionTroubleStatusEnum.No });
-                        Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalPartitionTroubleStatusActivity(partitionObject, panelObject, PartitionTroubleStatusEnum.No, pmMessage);
+                        ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Partition.UpdatePartition(partitionObject.ObjectKey, new[] { "TroubleStatus" }, new object[] { PartitionTroubleStatusEnum.NoTroublesPresent });
+                        Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalPartitionTroubleStatusActivity(partitionObject, panelObject, PartitionTroubleStatusEnum.NoTroublesPresent, pmMessage);
                     }
                 }
             }

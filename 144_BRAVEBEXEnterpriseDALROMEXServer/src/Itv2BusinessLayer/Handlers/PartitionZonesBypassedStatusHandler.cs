@@ -2,7 +2,6 @@ using BRAVEBEX.Enterprise.Common.IntrusionObjects;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handlers.EventNotificationHandlers;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Models;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2PersistenceLayer;
-using BRAVEBEX.Enterprise.Server.ProtocolInterface;
 using BRAVEBEX.Intrusion.Common.ITV2Objects;
 using BRAVEBEX.Intrusion.Common.JournalMessageContract;
 using ITV2ProtocolLibrary;
@@ -66,22 +65,22 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                 {
                     // Saving and journaling happen only on a change, so repeated "Yes" reports
                     // produce one journal entry, not one per message.
-                    if (partitionObject.ZoneBypassStatus != PartitionZoneBypassStatusEnum.Yes)
+                    if (partitionObject.ZoneBypassStatus != PartitionZoneBypassStatusEnum.ZonesBypassed)
                     {
                         // The stored value is written before the journal entry, so if the update
                         // throws, no entry is written for a status that was never saved.
-                        ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Partition.UpdatePartition(partitionObject, new[] { "ZoneBypassStatus" }, new object[] { PartitionZoneBypassStatusEnum.Yes });
-                        Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalPartitionZonesBypassedStatusActivity(partitionObject, panelObject, PartitionZoneBypassStatusEnum.Yes, pmMessage);
+                        ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Partition.UpdatePartition(partitionObject.ObjectKey, new[] { "ZoneBypassStatus" }, new object[] { PartitionZoneBypassStatusEnum.ZonesBypassed });
+                        Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalPartitionZonesBypassedStatusActivity(partitionObject, panelObject, PartitionZoneBypassStatusEnum.ZonesBypassed, pmMessage);
                     }
                 }
                 else if (partitionZoneBypassStatus == PartitionZoneBypassStatusProtocolEnum.No)
                 {
                     // Any protocol value other than Yes or No matches neither branch and leaves
                     // the stored bypass status unchanged.
-                    if (partitionObject.ZoneBypassStatus != PartitionZoneBypassStatusEnum.No)
+                    if (partitionObject.ZoneBypassStatus != PartitionZoneBypassStatusEnum.NoZonesBypassed)
                     {
-                        ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Partition.UpdatePartition(partitionObject, new[] { "ZoneBypassStatus" }, new object[] { PartitionZoneBypassStatusEnum.No });
-                        Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalPartitionZonesBypassedStatusActivity(partitionObject, panelObject, PartitionZoneBypassStatusEnum.No, pmMessage);
+                        ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Partition.UpdatePartition(partitionObject.ObjectKey, new[] { "ZoneBypassStatus" }, new object[] { PartitionZoneBypassStatusEnum.NoZonesBypassed });
+                        Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalPartitionZonesBypassedStatusActivity(partitionObject, panelObject, PartitionZoneBypassStatusEnum.NoZonesBypassed, pmMessage);
                     }
                 }
             }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using BRAVEBEX.Enterprise.Common.EventArguments.Intrusion.EventArguments;
 using BRAVEBEX.Enterprise.Common.IntrusionObjects;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Caching;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Models;

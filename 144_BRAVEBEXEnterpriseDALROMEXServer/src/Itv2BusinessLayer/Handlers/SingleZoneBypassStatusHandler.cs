@@ -48,7 +48,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
 
                         // The bypass state is persisted before journaling, and it is journaled on
                         // every message even when the stored state is already the same.
-                        ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Zone.UpdateZone(zone.ObjectKey, propertyNames, isBypassed ? new object[] { ZoneBypassStatusEnum.ZoneBypassed } : new object[] { ZoneBypassStatusEnum.ZoneUnBypassed });
+                        ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Zone.UpdateZone(zone.ObjectKey, propertyNames, isBypassed ? new object[] { ZoneBypassStatusEnum.Bypassed } : new object[] { ZoneBypassStatusEnum.NotBypassed });
 
                         //Generate Journal Events
                         EventNotificationHandlers.NotificationUtility notificationUtility = new EventNotificationHandlers.NotificationUtility();
@@ -58,9 +58,9 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                         // consumes it.
                         notificationUtility.CheckAlarmFilter(panel.ObjectId, SupportedAlarms.BypassStatusEventNotifications, out persistMessage);
                         if (isBypassed)
-                            Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalZoneBypassStatusActivity(dsoZoneObject, dsoPanelObject, ZoneBypassStatusEnum.ZoneBypassed, persistMessage);
+                            Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalZoneBypassStatusActivity(dsoZoneObject, dsoPanelObject, ZoneBypassStatusEnum.Bypassed, persistMessage);
                         else
-                            Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalZoneBypassStatusActivity(dsoZoneObject, dsoPanelObject, ZoneBypassStatusEnum.ZoneUnBypassed, persistMessage);
+                            Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalZoneBypassStatusActivity(dsoZoneObject, dsoPanelObject, ZoneBypassStatusEnum.NotBypassed, persistMessage);
                     }
                 }
             }

@@ -1,17 +1,10 @@
 using LanneDex.CrossFire.Common.Shared;
-using LanneDex.CrossFire.Common.Shared.Utilities;
 using System;
 using System.Collections.Generic;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.ServerComponentHelpers;
-using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.SDKMessageContracts;
 using BRAVEBEX.Enterprise.Server;
-using BRAVEBEX.Enterprise.Server.ITV2ConvertersLibrary;
 
-using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Translators;
-using BRAVEBEX.Enterprise.DALROMEX.ProtocolLibrary.BusinessEntities;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Models;
-using BRAVEBEX.Enterprise.DALROMEX.ProtocolLibrary;
-using Itv2PersistenceLayer.Models;
 using BRAVEBEX.Intrusion.Common.ITV2Objects;
 using BRAVEBEX.Enterprise.Common.IntrusionObjects;
 

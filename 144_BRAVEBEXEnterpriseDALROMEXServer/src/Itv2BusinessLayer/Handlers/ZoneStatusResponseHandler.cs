@@ -2,18 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BRAVEBEX.Enterprise.Common.IntrusionObjects;
-using BRAVEBEX.Enterprise.DALROMEX.ProtocolLibrary.BusinessEntities;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Caching;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.ServerComponentHelpers;
-using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.SDKMessageContracts;
 using BRAVEBEX.Enterprise.Server;
-using BRAVEBEX.Enterprise.Server.ITV2ConvertersLibrary;
 using BRAVEBEX.Intrusion.Common.ITV2Objects;
 
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.CrossFire.Common.Core;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Models;
-using BRAVEBEX.Enterprise.DALROMEX.ProtocolLibrary;
 
 namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handlers
 {
@@ -84,20 +80,20 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                                 {
                                     case "AlarmStatus":
                                         notificationUtility.CheckAlarmFilter(panel.ObjectId, SupportedAlarms.ZoneAlarms, out persistMessage);
-                                        object[] propertyValuesAlarm = new object[] { isStatus ? ZoneAlarmStatus.ZoneInAlarm : ZoneAlarmStatus.ZoneAlarmRestored };
+                                        object[] propertyValuesAlarm = new object[] { isStatus ? ZoneAlarmStatus.Alarm : ZoneAlarmStatus.AlarmRestore };
                                         //Journal the Alarm
                                         if (isStatus)
                                         {
 
                                             // Journaling happens only on a change from the cached
                                             // state, while the store is updated every time.
-                                            if ((zone).AlarmStatus != ZoneAlarmStatus.ZoneInAlarm)
-                                                Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalZoneAlarmStatusActivity(dsoZoneObject, dsoPanelObject, ZoneAlarmStatus.ZoneInAlarm, persistMessage);
+                                            if ((zone).AlarmStatus != ZoneAlarmStatus.Alarm)
+                                                Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalZoneAlarmStatusActivity(dsoZoneObject, dsoPanelObject, ZoneAlarmStatus.Alarm, persistMessage);
                                         }
                                         else
                                         {
-                                            if ((zone).AlarmStatus != ZoneAlarmStatus.ZoneAlarmRestored)
-                                                Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalZoneAlarmStatusActivity(dsoZoneObject, dsoPanelObject, ZoneAlarmStatus.ZoneAlarmRestored, persistMessage);
+                                            if ((zone).AlarmStatus != ZoneAlarmStatus.AlarmRestore)
+                                                Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalZoneAlarmStatusActivity(dsoZoneObject, dsoPanelObject, ZoneAlarmStatus.AlarmRestore, persistMessage);
                                         }
                                         ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Zone.UpdateZone(zone.ObjectKey, propertyNames, propertyValuesAlarm);
                                         break;
@@ -105,15 +101,15 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                                         notificationUtility.CheckAlarmFilter(panel.ObjectId, SupportedAlarms.ZoneOpenClose, out persistMessage);
                                         if (isStatus)
                                         {
-                                            propertyValues = new object[] { ZoneOpenCloseStatus.ZoneOpen };
-                                            if ((zone).OpenCloseStatus != ZoneOpenCloseStatus.ZoneOpen)
-                                                Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalZoneOpenCloseStatusActivity(dsoZoneObject, dsoPanelObject, ZoneOpenCloseStatus.ZoneOpen, persistMessage);
+                                            propertyValues = new object[] { ZoneOpenCloseStatus.Open };
+                                            if ((zone).OpenCloseStatus != ZoneOpenCloseStatus.Open)
+                                                Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalZoneOpenCloseStatusActivity(dsoZoneObject, dsoPanelObject, ZoneOpenCloseStatus.Open, persistMessage);
                                         }
                                         else
                                         {
-                                            propertyValues = new object[] { ZoneOpenCloseStatus.ZoneClosed };
-                                            if ((zone).OpenCloseStatus != ZoneOpenCloseStatus.ZoneClosed)
-                                                Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalZoneOpenCloseStatusActivity(dsoZoneObject, dsoPanelObject, ZoneOpenCloseStatus.ZoneClosed, persistMessage);
+                                            propertyValues = new object[] { ZoneOpenCloseStatus.Close };
+                                            if ((zone).OpenCloseStatus != ZoneOpenCloseStatus.Close)
+                                                Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalZoneOpenCloseStatusActivity(dsoZoneObject, dsoPanelObject, ZoneOpenCloseStatus.Close, persistMessage);
                                         }
                                         ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Zone.UpdateZone(zone.ObjectKey, propertyNames, propertyValues);
                                         break;
@@ -123,16 +119,16 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                                         notificationUtility.CheckAlarmFilter(panel.ObjectId, SupportedAlarms.ZoneAlarms, out persistMessage);
                                         if (isStatus)
                                         {
-                                            propertyValues = new object[] { ZoneFaultStatusEnum.ZoneFaultFound };
+                                            propertyValues = new object[] { ZoneFaultStatusEnum.Fault };
 
-                                            if ((zone).FaultStatus != ZoneFaultStatusEnum.ZoneFaultFound)
-                                                Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalZoneFaultStatusActivity(dsoZoneObject, dsoPanelObject, ZoneFaultStatusEnum.ZoneFaultFound, persistMessage);
+                                            if ((zone).FaultStatus != ZoneFaultStatusEnum.Fault)
+                                                Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalZoneFaultStatusActivity(dsoZoneObject, dsoPanelObject, ZoneFaultStatusEnum.Fault, persistMessage);
                                         }
                                         else
                                         {
-                                            propertyValues = new object[] { ZoneFaultStatusEnum.ZoneNoFaultFound };
-                                            if ((zone).FaultStatus != ZoneFaultStatusEnum.ZoneNoFaultFound)
-                                                Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalZoneFaultStatusActivity(dsoZoneObject, dsoPanelObject, ZoneFaultStatusEnum.ZoneNoFaultFound, persistMessage);
+                                            propertyValues = new object[] { ZoneFaultStatusEnum.NoFault };
+                                            if ((zone).FaultStatus != ZoneFaultStatusEnum.NoFault)
+                                                Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalZoneFaultStatusActivity(dsoZoneObject, dsoPanelObject, ZoneFaultStatusEnum.NoFault, persistMessage);
                                         }
                                         ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Zone.UpdateZone(zone.ObjectKey, propertyNames, propertyValues);
                                         break;
@@ -140,16 +136,16 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                                         notificationUtility.CheckAlarmFilter(panel.ObjectId, SupportedAlarms.Tamper, out persistMessage);
                                         if (isStatus)
                                         {
-                                            propertyValues = new object[] { ZoneTamperStatusEnum.ZoneTampered };
+                                            propertyValues = new object[] { ZoneTamperStatusEnum.Tamper };
 
-                                            if ((zone).TamperStatus != ZoneTamperStatusEnum.ZoneTampered)
-                                                Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalZoneTamperStatusActivity(dsoZoneObject, dsoPanelObject, ZoneTamperStatusEnum.ZoneTampered, persistMessage);
+                                            if ((zone).TamperStatus != ZoneTamperStatusEnum.Tamper)
+                                                Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalZoneTamperStatusActivity(dsoZoneObject, dsoPanelObject, ZoneTamperStatusEnum.Tamper, persistMessage);
                                         }
                                         else
                                         {
-                                            propertyValues = new object[] { ZoneTamperStatusEnum.ZoneNoTamper };
-                                            if ((zone).TamperStatus != ZoneTamperStatusEnum.ZoneNoTamper)
-                                                Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalZoneTamperStatusActivity(dsoZoneObject, dsoPanelObject, ZoneTamperStatusEnum.ZoneNoTamper, persistMessage);
+                                            propertyValues = new object[] { ZoneTamperStatusEnum.NotInTamper };
+                                            if ((zone).TamperStatus != ZoneTamperStatusEnum.NotInTamper)
+                                                Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalZoneTamperStatusActivity(dsoZoneObject, dsoPanelObject, ZoneTamperStatusEnum.NotInTamper, persistMessage);
                                         }
 
                                         ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Zone.UpdateZone(zone.ObjectKey, propertyNames, propertyValues);

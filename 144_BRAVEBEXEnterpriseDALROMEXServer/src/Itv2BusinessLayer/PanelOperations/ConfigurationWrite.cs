@@ -8,17 +8,13 @@ using System.Timers;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.CrossFire.Common.Objects;
-using LanneDex.CrossFire.Server.EventManagement;
 using LanneDex.NextGen.Common.SecurityObjects;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers;
-using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Processors;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.ServerComponentHelpers;
 using BRAVEBEX.Enterprise.Server.IntrusionServerComponent;
 using BRAVEBEX.Intrusion.Common.ITV2Objects;
-using BRAVEBEX.Intrusion.Common.ITV2EventArgs;
-using BRAVEBEX.Intrusion.Server.ITV2ProtocolLibrary;
-using BRAVEBEX.Intrusion.Server.ITV2ProtocolLibrary.Itv2ProtocolReceiveEvent;
 using Utility = BRAVEBEX.Enterprise.DALROMEX.ServerComponent.ServerComponentHelpers.Utility;
+using ITV2ProtocolLibrary;
 
 namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.PanelOperations
 {
@@ -845,16 +841,16 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.PanelOp
                     // spaces because of Trim. A single field name could satisfy more than one
                     // marker.
                     if (clientObject.DatabaseFieldName.Trim().ToUpper().Contains("SUPERVISOR_") &&
-                        !attributeUdfMapping.ContainsKey(Itv2UserAttributesEnum.Supervisor))
-                        attributeUdfMapping.Add(Itv2UserAttributesEnum.Supervisor, clientObject.DatabaseFieldName);
+                        !attributeUdfMapping.ContainsKey(Itv2UserAttributesEnum.Supervisor_))
+                        attributeUdfMapping.Add(Itv2UserAttributesEnum.Supervisor_, clientObject.DatabaseFieldName);
 
                     if (clientObject.DatabaseFieldName.Trim().ToUpper().Contains("ZONE_BYPASS_") &&
-                        !attributeUdfMapping.ContainsKey(Itv2UserAttributesEnum.ZoneBypass))
-                        attributeUdfMapping.Add(Itv2UserAttributesEnum.ZoneBypass, clientObject.DatabaseFieldName);
+                        !attributeUdfMapping.ContainsKey(Itv2UserAttributesEnum.Zone_Bypass_))
+                        attributeUdfMapping.Add(Itv2UserAttributesEnum.Zone_Bypass_, clientObject.DatabaseFieldName);
 
                     if (clientObject.DatabaseFieldName.Trim().ToUpper().Contains("REMOTE_ACCESS_") &&
-                        !attributeUdfMapping.ContainsKey(Itv2UserAttributesEnum.RemoteAccess))
-                        attributeUdfMapping.Add(Itv2UserAttributesEnum.RemoteAccess,clientObject.DatabaseFieldName);
+                        !attributeUdfMapping.ContainsKey(Itv2UserAttributesEnum.Remote_Access_))
+                        attributeUdfMapping.Add(Itv2UserAttributesEnum.Remote_Access_,clientObject.DatabaseFieldName);
                 }
             }
 

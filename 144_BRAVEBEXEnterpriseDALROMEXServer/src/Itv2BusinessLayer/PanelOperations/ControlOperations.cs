@@ -65,9 +65,9 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.PanelOp
                     var parameters = new Dictionary<string, object>
                     {
                         { "Partition", partitionNumberAssignedToZone },
-                        { "ProgrammingType", (int)Itv2ProgrammingTypeEnum.Zone },
+                        { "ProgrammingType", (int)ProgrammingTypeEnum.UserBypassProgramming },
                         { "ProgrammingAccessCode", accessCode },
-                        { "ReadWriteAccess", (int)Itv2ProgrammingReadWriteAccessEnum.Write },
+                        { "ReadWriteAccess", (int)ReadWriteAccessEnum.ReadWriteModeOnly },
                         { "Zone", intrusionZone.ZoneNumber },
                         { "BypassState", bypassStatus }
                     };

@@ -390,7 +390,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.PanelOp
                 checkStatusTimer.Start();
 
                 ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Panel.SetFirmwareDownloadStatus(panel,
-                    PanelFirmwareDownloadStatus.Started);
+                    PanelFirmwareDownloadStatus.Initiate);
 
                 Itv2ServerComponent.Itv2JournalHelperObject.JournalRemoteFirmwareDownloadStatus(panel, "FirmwareDownloadStarted");
             }
@@ -497,13 +497,13 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.PanelOp
                 // active ones.
                 var activecount =
                     DeviceStatus.Values.Where(
-                            s => s == PanelFirmwareDownloadStatus.DownloadFailed
-                                || s == PanelFirmwareDownloadStatus.ApplyFailed
-                                || s == PanelFirmwareDownloadStatus.CompletedPass
-                                || s == PanelFirmwareDownloadStatus.CompletedFail
-                                || s == PanelFirmwareDownloadStatus.AuthorizationFailed
-                                || s == PanelFirmwareDownloadStatus.Cancelled
-                                || s == PanelFirmwareDownloadStatus.Expired
+                            s => s == PanelFirmwareDownloadStatus.Failure
+                                || s == PanelFirmwareDownloadStatus.Failure
+                                || s == PanelFirmwareDownloadStatus.Success
+                                || s == PanelFirmwareDownloadStatus.Failure
+                                || s == PanelFirmwareDownloadStatus.Failure
+                                || s == PanelFirmwareDownloadStatus.Aborted
+                                || s == PanelFirmwareDownloadStatus.Timeout
                                 || s == PanelFirmwareDownloadStatus.Aborted)
                         .ToList();
                 if (activecount.Count == DeviceStatus.Count)
@@ -511,13 +511,13 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.PanelOp
                     ITV2ServerHelper.WriteTraceLog("Firmware Download Completed Count:" + activecount.Count);
                     var panel = ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Panel.FindPanelByMacId(macAddress);
 
-                    PanelFirmwareDownloadStatus panelStatus = PanelFirmwareDownloadStatus.CompletedFail;
+                    PanelFirmwareDownloadStatus panelStatus = PanelFirmwareDownloadStatus.Failure;
                     // The panel passes only if every device ended CompletedPass. Any other final
                     // status marks the whole job CompletedFail.
-                    var anyList = DeviceStatus.Values.ToList().TrueForAll(d => d == PanelFirmwareDownloadStatus.CompletedPass);
+                    var anyList = DeviceStatus.Values.ToList().TrueForAll(d => d == PanelFirmwareDownloadStatus.Success);
                     if (anyList)
                     {
-                        panelStatus = PanelFirmwareDownloadStatus.CompletedPass;
+                        panelStatus = PanelFirmwareDownloadStatus.Success;
                     }
 
                     ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Panel.SetFirmwareDownloadStatus(
@@ -576,7 +576,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.PanelOp
                 else
                 {
                     var panel = ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Panel.FindPanelByObjectId(_controller.PanelObjectId);
-                    ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Panel.SetFirmwareDownloadStatus(panel, PanelFirmwareDownloadStatus.AuthorizationFailed);
+                    ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Panel.SetFirmwareDownloadStatus(panel, PanelFirmwareDownloadStatus.Failure);
                     Itv2ServerComponent.Itv2JournalHelperObject.JournalRemoteFirmwareDownloadStatus(panel, "FirmwareDownloadAuthorizationFailed");
                 }
             }
@@ -667,7 +667,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.PanelOp
 
                 // On this path, accepting records CompletedPass and rejecting records
                 // AuthorizationFailed.
-                PanelFirmwareDownloadStatus status = isAccept ? PanelFirmwareDownloadStatus.CompletedPass : PanelFirmwareDownloadStatus.AuthorizationFailed;
+                PanelFirmwareDownloadStatus status = isAccept ? PanelFirmwareDownloadStatus.Success : PanelFirmwareDownloadStatus.Failure;
                 ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Panel.SetFirmwareDownloadStatus(panel, status);
                 Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalPanelFirmwareDownloadStatusActivity(panel, status);
             }

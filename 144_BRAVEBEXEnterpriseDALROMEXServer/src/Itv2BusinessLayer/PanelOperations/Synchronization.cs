@@ -10,7 +10,6 @@ using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2Commands;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.ServerComponentHelpers;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers;
 using BRAVEBEX.Enterprise.Server.ConcurrentQueueProcessor;
-using BRAVEBEX.Enterprise.Server.TransportLibrary.v2;
 namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.PanelOperations
 {
     /// <summary>

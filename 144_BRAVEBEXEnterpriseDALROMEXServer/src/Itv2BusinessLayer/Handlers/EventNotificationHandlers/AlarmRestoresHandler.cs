@@ -58,10 +58,10 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                         DataServiceObject dsoZoneObject = dsoZone.ToDataServiceObject();
 
                         //Update Zone Alarm Status to ZoneAlarmRestored
-                        ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Zone.UpdateZone(itv2Zone.ObjectKey, new string[] { "AlarmStatus" }, new object[] { ZoneAlarmStatus.ZoneAlarmRestored });
+                        ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Zone.UpdateZone(itv2Zone.ObjectKey, new string[] { "AlarmStatus" }, new object[] { ZoneAlarmStatus.AlarmRestore });
 
                         //Journal the event
-                        Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalZoneAlarmStatusActivity(dsoZoneObject, itv2Panel, ZoneAlarmStatus.ZoneAlarmRestored, persistMessage);
+                        Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalZoneAlarmStatusActivity(dsoZoneObject, itv2Panel, ZoneAlarmStatus.AlarmRestore, persistMessage);
                     }
                 }
                 else if (eventCode == int.Parse("025179", NumberStyles.HexNumber))

@@ -10,7 +10,7 @@ using BRAVEBEX.Intrusion.Common.JournalMessageContract;
 
 using CoreDSO = LanneDex.CrossFire.Common.DataServiceLayer.CoreDSO;
 using DataServiceObject = LanneDex.CrossFire.Common.DataServiceLayer.DataServiceObject;
-using ObjectIdentifier = LanneDex.CrossFire.Common.Core.ObjectIdentifier;
+using ObjectIdentifier = LanneDex.CrossFire.Common.DataServiceLayer.ObjectIdentifier;
 
 namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handlers.EventNotificationHandlers
 {

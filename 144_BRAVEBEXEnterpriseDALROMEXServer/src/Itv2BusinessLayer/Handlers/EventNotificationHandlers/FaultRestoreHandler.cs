@@ -6,19 +6,13 @@ using TORLEVO.Enterprise.Common.EventManagement;
 using BRAVEBEX.Enterprise.Common.IntrusionObjects;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Caching;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Models;
-using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.ServerComponentEventHandlers;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.ServerComponentHelpers;
-using BRAVEBEX.Intrusion.Common.ITV2EventArgs;
-using BRAVEBEX.Intrusion.Common.ITV2ImportExport;
 using BRAVEBEX.Intrusion.Common.ITV2Objects;
-using BRAVEBEX.Enterprise.Server.ComponentHost;
 using BRAVEBEX.Enterprise.Server.IntrusionServerComponent;
-using BRAVEBEX.Enterprise.ServerCompoenent.ITV2ImportExport.ExportComponent;
 using BRAVEBEX.Intrusion.Common.JournalMessageContract;
-using BRAVEBEX.Intrusion.Server.JournalProxy;
-using BRAVEBEX.Intrusion.Server.ITV2ProtocolLibrary;
 using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.DataServiceLayer;
+using ITV2ProtocolLibrary;
 
 namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handlers.EventNotificationHandlers
 {
@@ -87,11 +81,11 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                     {
                         // The stored status is reset before the journal entry, so the entry
                         // records the state the zone now has.
-                        ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Zone.UpdateZone(zoneInfo.ObjectKey, new string[] { "FaultStatus" }, new object[] { ZoneFaultStatusEnum.None });
+                        ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Zone.UpdateZone(zoneInfo.ObjectKey, new string[] { "FaultStatus" }, new object[] { ZoneFaultStatusEnum.NoFault });
                         // Only the key and the name are copied into the object handed to the
                         // journal helper.
                         DataServiceObject dso = new CoreDSO(zoneInfo.ObjectKey) { ["Name"] = zoneInfo.Name }.ToDataServiceObject();
-                        Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalZoneFaultStatusActivity(dso, panelInfo, ZoneFaultStatusEnum.None, journalMsgObj);
+                        Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalZoneFaultStatusActivity(dso, panelInfo, ZoneFaultStatusEnum.NoFault, journalMsgObj);
                     }
                 }
                 else if ((eventCode >= bellFaultRestoreOffset) && (eventCode <= bellFaultRestoreEndOffset))

@@ -7,17 +7,11 @@ using TORLEVO.Enterprise.Common.EventManagement;
 using BRAVEBEX.Enterprise.Common.IntrusionObjects;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Caching;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Models;
-using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.ServerComponentEventHandlers;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.ServerComponentHelpers;
-using BRAVEBEX.Intrusion.Common.ITV2EventArgs;
-using BRAVEBEX.Intrusion.Common.ITV2ImportExport;
 using BRAVEBEX.Intrusion.Common.ITV2Objects;
-using BRAVEBEX.Enterprise.Server.ComponentHost;
 using BRAVEBEX.Enterprise.Server.IntrusionServerComponent;
-using BRAVEBEX.Enterprise.ServerCompoenent.ITV2ImportExport.ExportComponent;
 using BRAVEBEX.Intrusion.Common.JournalMessageContract;
-using BRAVEBEX.Intrusion.Server.JournalProxy;
-using BRAVEBEX.Intrusion.Server.ITV2ProtocolLibrary;
+using ITV2ProtocolLibrary;
 
 namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handlers.EventNotificationHandlers
 {

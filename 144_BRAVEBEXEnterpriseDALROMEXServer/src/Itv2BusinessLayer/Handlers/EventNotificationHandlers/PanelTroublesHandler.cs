@@ -1,11 +1,8 @@
-using TORLEVO.Enterprise.Common.EventManagement.v0901;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.MessageProviders;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.ServerComponentHelpers;
 using BRAVEBEX.Enterprise.Server.ConcurrentQueueProcessor;
-using BRAVEBEX.Enterprise.Common.IntrusionObjects.PersistenceLayer.v0901;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Models;
 using BRAVEBEX.Intrusion.Common.ITV2Objects;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;

@@ -8,9 +8,7 @@ using System.Globalization;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Caching;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Models;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.ServerComponentHelpers;
-using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.ServerComponentJournalHelpers;
 using BRAVEBEX.Enterprise.Common.IntrusionObjects;
-using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.DataManagementLayer;
 using BRAVEBEX.Intrusion.Common.ITV2Objects;
 using BRAVEBEX.Intrusion.Common.JournalMessageContract;
 
@@ -61,7 +59,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                     {
                         // The stored tamper status is changed before the journal entry is written.
                         ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Zone.UpdateZone(zoneObject.ObjectKey, new string[] { "TamperStatus" },
-                        new object[] { ZoneTamperStatusEnum.TamperEngaged });
+                        new object[] { ZoneTamperStatusEnum.Tamper });
                         //JournalZoneTamperStatusActivity
                         DataServiceObject dbo = new CoreDSO(zoneObject.ObjectKey)
                         {
@@ -69,7 +67,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                         }.ToDataServiceObject();
                         // The journal helper takes a DataServiceObject that carries only the zone
                         // key and name, built just above.
-                        Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalZoneTamperStatusActivity(dbo, ncpPanel, ZoneTamperStatusEnum.TamperEngaged, intruMessageObject);
+                        Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalZoneTamperStatusActivity(dbo, ncpPanel, ZoneTamperStatusEnum.Tamper, intruMessageObject);
                     }
                 }
                 else if (eventCode >= int.Parse("050301", NumberStyles.HexNumber) && eventCode <= int.Parse("050320", NumberStyles.HexNumber))

@@ -8,9 +8,7 @@ using System.Globalization;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Caching;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Models;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.ServerComponentHelpers;
-using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.ServerComponentJournalHelpers;
 using BRAVEBEX.Enterprise.Common.IntrusionObjects;
-using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.DataManagementLayer;
 using BRAVEBEX.Intrusion.Common.ITV2Objects;
 using BRAVEBEX.Intrusion.Common.JournalMessageContract;
 
@@ -49,13 +47,13 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                         // The stored status is set to TamperRestored before the restore is
                         // journalled.
                         ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Zone.UpdateZone(zoneObject.ObjectKey, new string[] { "TamperStatus" },
-                        new object[] { ZoneTamperStatusEnum.TamperRestored });
+                        new object[] { ZoneTamperStatusEnum.NotInTamper });
                         //JournalZoneTamperStatusActivity
                         DataServiceObject dbo = new CoreDSO(zoneObject.ObjectKey)
                         {
                             ["Name"] = zoneObject.Name
                         }.ToDataServiceObject();
-                        Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalZoneTamperStatusActivity(dbo, ncpPanel, ZoneTamperStatusEnum.TamperRestored, intruMessageObject);
+                        Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalZoneTamperStatusActivity(dbo, ncpPanel, ZoneTamperStatusEnum.NotInTamper, intruMessageObject);
                     }
                 }
 

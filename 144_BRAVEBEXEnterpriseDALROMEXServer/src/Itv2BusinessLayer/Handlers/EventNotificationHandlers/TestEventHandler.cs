@@ -4,7 +4,6 @@ using System.Globalization;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Caching;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Models;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.ServerComponentHelpers;
-using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.ServerComponentJournalHelpers;
 using BRAVEBEX.Intrusion.Common.ITV2Objects;
 using BRAVEBEX.Intrusion.Common.JournalMessageContract;
 

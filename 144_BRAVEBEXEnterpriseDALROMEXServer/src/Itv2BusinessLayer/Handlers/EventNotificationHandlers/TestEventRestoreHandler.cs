@@ -1,12 +1,10 @@
 using Quartz;
 using LanneDex.CrossFire.Common.Core;
-using LanneDex.CrossFire.Common.Misc;
 using LanneDex.NextGen.Common.SecurityObjects;
 using System.Collections.Generic;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Caching;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Models;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.ServerComponentHelpers;
-using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.ServerComponentJournalHelpers;
 using BRAVEBEX.Intrusion.Common.ITV2Objects;
 using BRAVEBEX.Intrusion.Common.JournalMessageContract;
 namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handlers.EventNotificationHandlers

@@ -1,0 +1,42 @@
+namespace ITV2ProtocolLibrary
+{
+    /// <summary>
+    /// Types of the devices an ITV2 panel reports troubles for (the keys of a system trouble status
+    /// response are these names). Declared nowhere in the tree; written here with the members the
+    /// driver names (it belongs with 143's protocol definitions).
+    /// </summary>
+    public enum DeviceTypes
+    {
+        Panel,
+        MotionDetector,
+        PoweredCamera,
+        GDAC,
+        InteractiveControl,
+        LongRangeRadio,
+        VDMWireless,
+        LRRWRelayExpansion,
+        WiFi,
+        ISDN2E,
+        ISDN30E,
+        ISDN30I,
+        CSD,
+        ALARMINTERCOM2,
+        GPRS,
+        GSM,
+        IP,
+        IPGEN2,
+        PSTN,
+        DialerCaptureExpansion,
+        DoorControllerExpansion,
+        Dry4_Bat2Expansion,
+        KeypadSounderAndZoneExpansion,
+        OutputExpansion,
+        PowerSupplyExpansion,
+        RelayExpansion,
+        Siren3ACExpansion,
+        SirenAndZoneExpansion,
+        SirenExpansion,
+        SmartPSUSantanaExpansion,
+        ZoneExpansion,
+    }
+}

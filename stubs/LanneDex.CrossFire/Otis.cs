@@ -1,0 +1,27 @@
+// Stand-in for LanneDex CrossFire host types first needed by the OTIS elevator parts (113, 117, 072):
+// the system-variables object (LanneDex.CrossFire.Common.Objects).
+using System;
+using System.Runtime.Serialization;
+using LanneDex.CrossFire.Common.DataServiceLayer;
+
+namespace LanneDex.CrossFire.Common.Objects
+{
+    /// <summary>Stored system variables (a property bag of the in-memory data service).</summary>
+    [DataContract]
+    [Serializable]
+    public class SystemVariables : DataServiceObject { }
+}
+
+namespace LanneDex.CrossFire.Common.Core
+{
+    /// <summary>The host's trace helpers (first named by the OTIS objects 113).</summary>
+    public static class Utilities
+    {
+        /// <summary>Writes a formatted trace line when the switch lets the level through.</summary>
+        public static void XFFormattedTrace(System.Diagnostics.TraceSwitch traceSwitch, System.Diagnostics.TraceLevel level, string format, params object[] args)
+        {
+            if (traceSwitch == null || traceSwitch.Level >= level)
+                System.Diagnostics.Trace.WriteLine(args == null || args.Length == 0 ? format : string.Format(System.Globalization.CultureInfo.InvariantCulture, format, args));
+        }
+    }
+}

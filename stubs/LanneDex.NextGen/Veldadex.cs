@@ -1,0 +1,8 @@
+// Stands in for LanneDex.NextGen security-object types that the Veldadex parts (083, 112, 071) name.
+namespace LanneDex.NextGen.Common.SecurityObjects
+{
+    /// <summary>Stands in for the access-control door object (looked up by COPs and direct-door maps).</summary>
+    public class Door : LanneDex.CrossFire.Common.DataServiceLayer.DataServiceObject
+    {
+    }
+}
