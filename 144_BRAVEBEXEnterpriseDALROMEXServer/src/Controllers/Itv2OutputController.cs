@@ -190,22 +190,22 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
                     // value 1 to see whether any option is enabled.
                     var intuitMask = new Dictionary<OutputAttributesIndex, object>
                     {
-                        {OutputAttributesIndex.OutputSeeOutput, Convert.ToInt32(output.IsOption1)},
-                        {OutputAttributesIndex.OutputTimer, Convert.ToInt32(output.IsOption2)},
-                        {OutputAttributesIndex.OutputNormallyOn, Convert.ToInt32(output.IsOption3)},
-                        {OutputAttributesIndex.OutputDoorDependent, Convert.ToInt32(output.IsOption4)},
-                        {OutputAttributesIndex.OutputPullOpenPush, Convert.ToInt32(output.IsOption5)},
-                        {OutputAttributesIndex.OutputPassthrough, Convert.ToInt32(output.IsOption6)},
-                        {OutputAttributesIndex.OutputPendsUntilRead, Convert.ToInt32(output.IsOption7)},
-                        {OutputAttributesIndex.OutputCancelledByQuit, Convert.ToInt32(output.IsOption8)},
-                        {OutputAttributesIndex.OutputDisableAfterCountdown, Convert.ToInt32(output.IsOption9)},
-                        {OutputAttributesIndex.OutputLatching, Convert.ToInt32(output.IsOption10)},
-                        {OutputAttributesIndex.OutputDisengage, Convert.ToInt32(output.IsOption11)},
-                        {OutputAttributesIndex.OutputEntryTimerFollower, Convert.ToInt32(output.IsOption12)},
-                        {OutputAttributesIndex.OutputAccessTimerFollower, Convert.ToInt32(output.IsOption13)},
-                        {OutputAttributesIndex.OutputAbortTimerFollower, Convert.ToInt32(output.IsOption14)},
-                        {OutputAttributesIndex.OutputArmedTimerFollower, Convert.ToInt32(output.IsOption15)},
-                        {OutputAttributesIndex.OutputAlarmTimerFollower, Convert.ToInt32(output.IsOption16)},
+                        {OutputAttributesIndex.IsOption1, Convert.ToInt32(output.IsOption1)},
+                        {OutputAttributesIndex.IsOption2, Convert.ToInt32(output.IsOption2)},
+                        {OutputAttributesIndex.IsOption3, Convert.ToInt32(output.IsOption3)},
+                        {OutputAttributesIndex.IsOption4, Convert.ToInt32(output.IsOption4)},
+                        {OutputAttributesIndex.IsOption5, Convert.ToInt32(output.IsOption5)},
+                        {OutputAttributesIndex.IsOption6, Convert.ToInt32(output.IsOption6)},
+                        {OutputAttributesIndex.IsOption7, Convert.ToInt32(output.IsOption7)},
+                        {OutputAttributesIndex.IsOption8, Convert.ToInt32(output.IsOption8)},
+                        {OutputAttributesIndex.IsOption9, Convert.ToInt32(output.IsOption9)},
+                        {OutputAttributesIndex.IsOption10, Convert.ToInt32(output.IsOption10)},
+                        {OutputAttributesIndex.IsOption11, Convert.ToInt32(output.IsOption11)},
+                        {OutputAttributesIndex.IsOption12, Convert.ToInt32(output.IsOption12)},
+                        {OutputAttributesIndex.IsOption13, Convert.ToInt32(output.IsOption13)},
+                        {OutputAttributesIndex.IsOption14, Convert.ToInt32(output.IsOption14)},
+                        {OutputAttributesIndex.IsOption15, Convert.ToInt32(output.IsOption15)},
+                        {OutputAttributesIndex.IsOption16, Convert.ToInt32(output.IsOption16)},
                     };
 
                     outputAttributes.Add("OutputNumber", output.OutputNumber);

@@ -217,7 +217,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
                             Dictionary<ZoneAttributesIndex, object> sectionWriteData = new Dictionary<ZoneAttributesIndex, object>()
                                 {
                                     { ZoneAttributesIndex.IsAudible, Convert.ToInt32(itv2Zone.IsAudible) },
-                                    { ZoneAttributesIndex.PulsedOrSteady, Convert.ToInt32(itv2Zone.PulsedOrSteady) },
+                                    { ZoneAttributesIndex.IsPulsedOrSteady, Convert.ToInt32(itv2Zone.PulsedOrSteady) },
                                     { ZoneAttributesIndex.IsDoorChime, Convert.ToInt32(itv2Zone.IsDoorChime) },
                                     { ZoneAttributesIndex.IsBypassable, Convert.ToInt32(itv2Zone.IsBypassable) },
                                     { ZoneAttributesIndex.IsForceArmable, Convert.ToInt32(itv2Zone.IsForceArmable) },

@@ -626,16 +626,16 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                     {
                         if (zoneAttr != null)
                         {
-                            if (zoneAttr.ContainsKey(ITV2ProtocolLibrary.ZoneAttributesIndex.PulsedOrSteady.ToString()))
+                            if (zoneAttr.ContainsKey(ITV2ProtocolLibrary.ZoneAttributesIndex.IsPulsedOrSteady.ToString()))
                             {
                                 // The converted value is added under "PulsedOrSteady" before the
                                 // raw index entry is removed, so the update receives the enum
                                 // instead of the raw flag.
                                 zoneAttr.Add("PulsedOrSteady",
-                                    Convert.ToBoolean(zoneAttr[ITV2ProtocolLibrary.ZoneAttributesIndex.PulsedOrSteady.ToString()])
+                                    Convert.ToBoolean(zoneAttr[ITV2ProtocolLibrary.ZoneAttributesIndex.IsPulsedOrSteady.ToString()])
                                         ? PulsedOrSteady.Pulsed
                                         : PulsedOrSteady.Steady);
-                                zoneAttr.Remove(ITV2ProtocolLibrary.ZoneAttributesIndex.PulsedOrSteady.ToString());
+                                zoneAttr.Remove(ITV2ProtocolLibrary.ZoneAttributesIndex.IsPulsedOrSteady.ToString());
                             }
                         }
 
