@@ -13,7 +13,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.DataServiceObjects
     /// multi-function then one instance of this class would exist for each function of that port.
     /// </summary>
     [PersistentClass("JalvaroCallType"), GuidAttribute("22E003CB-D0B9-44FC-B7E7-A50955AE9276"),DataContract(Namespace = "BRAVEBEX.Enterprise.Common.JalvaroObjects")]
-    public class JalvaroCallType : CoreFolder
+    public partial class JalvaroCallType : CoreFolder
     {
         /// <summary>
         /// Instances start empty, so every getter below returns its fallback value until the

@@ -12,7 +12,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.DataServiceObjects
     /// Holds the Personal Group to Call Type association
     /// </summary>
     [PersistentClass("JalvaroCallTypeMap"), GuidAttribute("1C622F18-48C3-4EB4-AD14-1FA3329BC16D"),DataContract(Namespace = "BRAVEBEX.Enterprise.Common.JalvaroObjects")]
-    public class JalvaroCallTypeMap : DataServiceObject
+    public partial class JalvaroCallTypeMap : DataServiceObject
     {
 
         /// <summary>

@@ -12,7 +12,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.DataServiceObjects
     /// Holds the status of a call type port of an elevator
     /// </summary>
     [PersistentClass("JalvaroCallTypePortMap"), GuidAttribute("B319DDBA-5F0E-4DFD-879A-6FABE8F7120B"), DataContract(Namespace = "BRAVEBEX.Enterprise.Common.JalvaroObjects")]
-    public class JalvaroCallTypePortMap : DataServiceObject
+    public partial class JalvaroCallTypePortMap : DataServiceObject
     {
         /// <summary>
         /// Gets or sets the ElevatorObjectID

@@ -12,7 +12,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.DataServiceObjects
     /// Holds the Clearance association of an elevator
     /// </summary>
     [PersistentClass("JalvaroClearance"), GuidAttribute("2A9EE5B2-7A93-4BD2-B675-840E01ADD03E"), DataContract(Namespace = "BRAVEBEX.Enterprise.Common.JalvaroObjects")]
-    public class JalvaroClearance : DataServiceObject
+    public partial class JalvaroClearance : DataServiceObject
     {
         /// <summary>
         ///  Gets or sets the HomeFloor

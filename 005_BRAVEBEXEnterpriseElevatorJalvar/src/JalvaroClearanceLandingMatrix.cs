@@ -13,7 +13,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.DataServiceObjects
     /// Holds the Clearance Landing Matrix of an elevator
     /// </summary>
     [PersistentClass("JalvaroClearanceLandingMatrix"), GuidAttribute("0F660D7E-EE3B-48DF-ACC7-EDBB16F24EBB"), DataContract(Namespace = "BRAVEBEX.Enterprise.Common.JalvaroObjects")]
-    public class JalvaroClearanceLandingMatrix : CoreDevice
+    public partial class JalvaroClearanceLandingMatrix : CoreDevice
     {
         /// <summary>
         /// The matrix is keyed by ClearanceIndex and ScheduleIndex within one elevator, identified

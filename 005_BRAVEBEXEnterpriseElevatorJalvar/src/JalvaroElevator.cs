@@ -13,7 +13,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.DataServiceObjects
     /// Represents a basic equipment item that can exist on the network.
     /// </summary>
     [PersistentClass("JalvaroElevator"), GuidAttribute("4CF903FA-0606-4FE7-818E-8B7AEFF9FB2E"),DataContract(Namespace = "BRAVEBEX.Enterprise.Common.JalvaroObjects")]
-    public class JalvaroElevator : CoreDevice
+    public partial class JalvaroElevator : CoreDevice
     {
 
         #region Instance - Properties

@@ -21,6 +21,17 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.DataServiceObjects
         /// Decimal Card
         /// </summary>
         [EnumMember]Decimal = 3,
+        // Members named by 048, 100, 102 and 073 (one enum with every member its callers name).
+        [EnumMember]Bit26 = 4,
+        [EnumMember]Bit26VHID = 5,
+        [EnumMember]BitCustom = 6,
+        [EnumMember]FixedWieg56 = 7,
+        [EnumMember]FixedWieg64 = 8,
+        [EnumMember]FormatA = 9,
+        [EnumMember]FormatB = 10,
+        [EnumMember]Proprietary = 11,
+        [EnumMember]Standard = 12,
+        [EnumMember]Wiegand40Bit = 13,
     }
     #endregion
 
@@ -70,7 +81,14 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.DataServiceObjects
         /// <summary>
         /// New System.
         /// </summary>
-        [EnumMember]New = 2 
+        [EnumMember]New = 2,
+        // Versions named by 101, 102 and 073.
+        [EnumMember]v10 = 3,
+        [EnumMember]SAE = 4,
+        [EnumMember]XML = 5,
+        [EnumMember]OneHundredTwenty = 6,
+        [EnumMember]TwoHundredTwenty = 7,
+        [EnumMember]Version_2 = 8
     }
     #endregion
 
@@ -93,7 +111,9 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.DataServiceObjects
         /// <summary>
         /// Live Reporting status is Online
         /// </summary>
-        [EnumMember]Online = 2 
+        [EnumMember]Online = 2,
+        // Members named by 048, 100, 102 and 073 (one enum with every member its callers name).
+        [EnumMember]Registered = 3,
     }
 
     #endregion
@@ -117,7 +137,12 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.DataServiceObjects
         /// <summary>
         /// UnRestricted Call type Port is Online
         /// </summary>
-        [EnumMember]Online = 2 
+        [EnumMember]Online = 2,
+        // Members named by 048, 100, 102 and 073 (one enum with every member its callers name).
+        [EnumMember]OFFLINE = Offline,
+        [EnumMember]ONLINE = Online,
+        [EnumMember]Default = 3,
+        [EnumMember]NotRegistered = 4,
     }
 
     #endregion
@@ -153,6 +178,8 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.DataServiceObjects
         /// UnrestrictedZone_Matrix Message
         /// </summary>
         [EnumMember]UnrestrictedZoneMatrix = 4,
+        // Members named by 048, 100, 102 and 073 (one enum with every member its callers name).
+        [EnumMember]CallbyID = CallByID,
     }
 
     #endregion
@@ -186,7 +213,24 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.DataServiceObjects
         /// <summary>
         /// Synchronization fault.
         /// </summary>
-        [EnumMember]SynchronizationFault = 4 
+        [EnumMember]SynchronizationFault = 4,
+        // Members named by 048, 100, 102 and 073 (one enum with every member its callers name).
+        [EnumMember]InProgress = Synchronizing,
+        [EnumMember]Completed = FinishedSynchronization,
+        [EnumMember]SyncCompleted = FinishedSynchronization,
+        [EnumMember]SyncDone = FinishedSynchronization,
+        [EnumMember]Successful = FinishedSynchronization,
+        [EnumMember]Failed = SynchronizationFault,
+        [EnumMember]SyncFailed = SynchronizationFault,
+        [EnumMember]None = 5,
+        [EnumMember]NotAvailable = 6,
+        [EnumMember]NotSynced = 7,
+        [EnumMember]NoEvent = 8,
+        [EnumMember]SynchronizingFull = 9,
+        [EnumMember]SynchronizingDelta = 10,
+        [EnumMember]GetSchedule = 11,
+        [EnumMember]SendSchedule = 12,
+        [EnumMember]AbortSchedule = 13,
     }
     #endregion
 
@@ -215,6 +259,8 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.DataServiceObjects
         /// DoubleSwip
         /// </summary>
         [EnumMember]DoubleSwipe = 3,
+        // Named by 102 (the event server's card-swipe validation message).
+        [EnumMember]CardSwipeValidationResult = 4,
     }
     #endregion
 
@@ -237,7 +283,13 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.DataServiceObjects
         /// <summary>
         /// Emergency Recall State is Unknown.
         /// </summary>
-        [EnumMember]Unknown = 2 
+        [EnumMember]Unknown = 2,
+        // Members named by 048, 100, 102 and 073 (one enum with every member its callers name).
+        [EnumMember]Activated = On,
+        [EnumMember]EmergencyRecallIsON = On,
+        [EnumMember]DeActivated = Off,
+        [EnumMember]Failed = 3,
+        [EnumMember]Failure = Failed,
     }
     #endregion
 

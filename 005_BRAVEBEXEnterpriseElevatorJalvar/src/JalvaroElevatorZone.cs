@@ -13,7 +13,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.DataServiceObjects
 	[LanneDex.CrossFire.Common.DataServiceLayer.PersistentClass("JalvaroElevatorZone", false)]
 	[DataContract(Namespace = "BRAVEBEX.Enterprise.Common.JalvaroObjects")]
 	[Guid("4787365A-910C-4095-9498-25B6400A832A")]
-	public class JalvaroElevatorZone : LanneDex.CrossFire.Common.DataServiceLayer.DataServiceObject
+	public partial class JalvaroElevatorZone : LanneDex.CrossFire.Common.DataServiceLayer.DataServiceObject
 	{
 		/// <summary>
 		/// Gets the Object ID of the <see cref="JalvaroElevatorZone"/> table containing the information of Jalvaro Elevator Zone.

@@ -13,7 +13,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.DataServiceObjects
 	[LanneDex.CrossFire.Common.DataServiceLayer.PersistentClass("JalvaroLiveReportingMap", false)]
 	[DataContract(Namespace = "BRAVEBEX.Enterprise.Common.JalvaroObjects")]
 	[Guid("403467E9-B82E-4E70-8CAD-B1F36E97FA87")]
-	public class JalvaroLiveReportingMap : LanneDex.CrossFire.Common.DataServiceLayer.DataServiceObject
+	public partial class JalvaroLiveReportingMap : LanneDex.CrossFire.Common.DataServiceLayer.DataServiceObject
 	{
 		/// <summary>
 		/// Gets or sets the Elevator ObjectID

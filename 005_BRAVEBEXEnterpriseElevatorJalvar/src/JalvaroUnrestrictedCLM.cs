@@ -32,6 +32,17 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.DataServiceObjects
 		/// DirectCall
 		/// </summary>
 		[EnumMember]DirectCall = 3,
+		// Members named by 048, 102 and 073 (one enum with every member its callers name).
+		[EnumMember]CallbyID = CallByID,
+		[EnumMember]Id = CallByID,
+		[EnumMember]CallbyProfile = CallByProfile,
+		[EnumMember]Profile = CallByProfile,
+		[EnumMember]Direct = DirectCall,
+		[EnumMember]NotSpecified = Unknown,
+		[EnumMember]Front = 4,
+		[EnumMember]Car = 5,
+		[EnumMember]Landing = 6,
+		[EnumMember]Lobby = 7,
 	}
 
 	#endregion
@@ -44,7 +55,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.DataServiceObjects
 	[LanneDex.CrossFire.Common.DataServiceLayer.PersistentClass("JalvaroUnrestrictedCLM", false)]
 	[DataContract(Namespace = "BRAVEBEX.Enterprise.Common.JalvaroObjects")]
 	[Guid("571002F7-0447-4ED7-BAC1-7262F282CE1C")]
-	public class JalvaroUnrestrictedCLM : LanneDex.CrossFire.Common.DataServiceLayer.CoreDevice
+	public partial class JalvaroUnrestrictedCLM : LanneDex.CrossFire.Common.DataServiceLayer.CoreDevice
 	{
 		/// <summary>
 		/// Initializes a new instance of the <see cref="JalvaroUnrestrictedCLM"/> class.

@@ -13,7 +13,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.DataServiceObjects
 	[LanneDex.CrossFire.Common.DataServiceLayer.PersistentClass("JalvaroZoneFloorMap", false)]
 	[DataContract(Namespace = "BRAVEBEX.Enterprise.Common.JalvaroObjects")]
 	[Guid("FE6C36A3-FA5F-4A5D-9A6D-669F32E50B25")]
-	public class JalvaroZoneFloorMap : LanneDex.CrossFire.Common.DataServiceLayer.DataServiceObject
+	public partial class JalvaroZoneFloorMap : LanneDex.CrossFire.Common.DataServiceLayer.DataServiceObject
 	{
 		/// <summary>
 		/// Gets or sets the Globally Unique ID of the <see cref="JalvaroZoneFloorMap"/>.

@@ -1,4 +1,3 @@
-using LanneDex.CrossFire.Common.Core.Interfaces;
 using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.DataServiceLayer;

@@ -1,5 +1,4 @@
 using LanneDex.CrossFire.Common.Core;
-using LanneDex.CrossFire.Common.Core.Interfaces;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.CrossFire.Common.Objects;
 using BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.DataServiceObjects;

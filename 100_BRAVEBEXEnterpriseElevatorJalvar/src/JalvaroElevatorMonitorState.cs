@@ -1,5 +1,4 @@
 using LanneDex.CrossFire.Common;
-using LanneDex.CrossFire.Common.ObjectDefinition;
 using BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.Objects;
 using BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.DataServiceObjects;
 

@@ -59,5 +59,11 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ProtocolMessages
         /// The negative reply for the direct call
         /// </summary>
         DirectCallNack = 17,
+        // Codes 102 names (from the message classes beside them: echoes are the acks, the record requests the messages sent).
+        HeartBeat = IamAlive,
+        CallbyIDAck = 6,
+        DirectCallAck = 8,
+        ZONEALLOCATIONMATRIXWRITE = 18,
+        ZONEALLOCATIONMATRIXWRITELT = 19,
     }
 }

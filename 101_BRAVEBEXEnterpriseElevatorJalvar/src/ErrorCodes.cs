@@ -69,5 +69,11 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ProtocolMessages
         /// No rights found for the floor requested.
         /// </summary>
         InvalidAccessSpecified = 15,
+        // Codes 102 names (from the message classes beside them: echoes are the acks, the record requests the messages sent).
+        InvalidRow1 = 16,
+        InvalidRow2 = 17,
+        ParseError = 20,
+        SyncError = 21,
+        UnknownError = 99,
     }
 }

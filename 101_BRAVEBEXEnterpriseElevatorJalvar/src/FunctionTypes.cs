@@ -58,6 +58,19 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ProtocolMessages
         /// <summary>
         /// The Response function type to the above Request
         /// </summary>
-        SetZoneAccessNack = 0x0C
+        SetZoneAccessNack = 0x0C,
+        // Codes 102 names (from the message classes beside them: echoes are the acks, the record requests the messages sent).
+        HeartBeat = IamAlive,
+        InsertChangePerson = 0x02,
+        InsertChangePersonEcho = ChangeInsertAck,
+        DeletePersonnel = 0x04,
+        DeletePersonnelEcho = DeletePersonAck,
+        FunctionAddPersonnelOrPropertyRecordRequest = InsertChangePersonNack,
+        FunctionDeleteSpecificPersonnelOrPropertyRecordRequest = DeletePersonWithNack,
+        DeleteCardholderRecord = DeletePersonWithNack,
+        RestrictedLandingMatrix = SetZoneAccess,
+        RestrictedLandingMatrixEcho = SetZoneAccessAck,
+        PcpInsertion = FunctionAddPersonnelOrPropertyRecordRequest,
+        PcpDeletion = FunctionDeleteSpecificPersonnelOrPropertyRecordRequest
     }
 }

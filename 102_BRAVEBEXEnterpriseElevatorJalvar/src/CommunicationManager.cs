@@ -167,7 +167,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
 
                 var jalvaroDeviceIpEndPoint = new Dictionary<string, object>
                 {
-                    { TransportLibrary.v2.ConnectionParamsNames.CONNECTION_TYPE, ConnectionType.TCP},
+                    { TransportLibrary.v2.ConnectionParamsNames.CONNECTION_TYPE, ConnectionType.TcpClient},
                     { TransportLibrary.v2.ConnectionParamsNames.IP_ADDRESS, esObject.ServerIpAddress },
                     { TransportLibrary.v2.ConnectionParamsNames.PORT, esObject.DatabaseInterfacePort },
                     { TransportLibrary.v2.ConnectionParamsNames.CONNECTION_TIMEOUT, Helper.ConnectionTimeOut }
@@ -260,7 +260,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
 
             // On Closed the offline journal entry is written only if the cached system is not
             // already offline, so repeated Closed events do not log twice.
-            if (connectionState == ConnectionState.Closed)
+            if (connectionState == ConnectionState.Disconnected)
             {
                 this.ConnectionStatus = false;
 

@@ -12,7 +12,7 @@ using NGCSO = LanneDex.NextGen.Common.SecurityObjects;
 using BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.DataServiceObjects;
 using BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ProtocolMessages;
 using BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ProtocolMessages.Messages;
-using BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.Interfaces;
+using Messages = BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ProtocolMessages.Messages;
 using BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.Objects;
 using System.Diagnostics;
 using Quartz;
@@ -119,7 +119,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
 
                 // The library reads the connection settings from this dictionary by key name.
                 var callTypeClientParameters = new Dictionary<string, object>();
-                callTypeClientParameters.Add(ConnectionParamsNames.CONNECTION_TYPE, ConnectionType.CLIENT);
+                callTypeClientParameters.Add(ConnectionParamsNames.CONNECTION_TYPE, ConnectionType.TcpClient);
                 callTypeClientParameters.Add(ConnectionParamsNames.IP_ADDRESS, esObject.ServerIpAddress);
                 callTypeClientParameters.Add(ConnectionParamsNames.PORT, ports); 
                 callTypeClientParameters.Add(ConnectionParamsNames.CONNECTION_TIMEOUT, Helper.ConnectionTimeOut);
@@ -768,7 +768,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
         private void ResumeUnresrtictedZoneQueue()
         {
             _currentMsgDispatch = DateTime.Now;
-            var elapsedMSg = EsObject.PacketDelay;
+            var elapsedMSg = (double)EsObject.PacketDelay;
 
             if (_lastMsgDispatch != null)
             {
@@ -792,7 +792,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
             Helper.WriteTraceLog(string.Format(CultureInfo.InvariantCulture, "CallTypeConnectionStatusChanged Status: Port > {1} : {0}", connectionState.ToString(), PortNumber));
             // On connect the port is journalled online and a heartbeat is sent at once, without
             // waiting for the first timer tick.
-            if (connectionState == ConnectionState.CONNECTED)
+            if (connectionState == ConnectionState.Connected)
             {
                 ConnectionStatus = true;
                 if (EsObject != null)
@@ -818,7 +818,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
 
             // The timer keeps running after a disconnect. Beats sent while down go to SendData and
             // are subject to its exception handling.
-            if (connectionState == ConnectionState.DISCONNECTED)
+            if (connectionState == ConnectionState.Disconnected)
             {
                 ConnectionStatus = false;
                 if (EsObject != null)

@@ -1,5 +1,5 @@
-using ElevatorDriver;
 using System;
+using static BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ElevatorDriver;
 using System.Diagnostics.CodeAnalysis;
 using System.Globalization;
 using System.Text;
@@ -48,7 +48,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
                 PortNumber = ports;
                 liveClient = ClientConnection.GetClientConnection(new System.Collections.Generic.Dictionary<string, object>()
                     {
-                        { ConnectionParamsNames.CONNECTION_TYPE, ConnectionType.TCPClient },
+                        { ConnectionParamsNames.CONNECTION_TYPE, ConnectionType.TcpClient },
                         { ConnectionParamsNames.IP_ADDRESS, esObject.ServerIpAddress },
                         { ConnectionParamsNames.PORT, ports },
                         { ConnectionParamsNames.CONNECTION_TIMEOUT, Helper.ConnectionTimeOut}
@@ -188,7 +188,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
                 // buffer are valid.
                 var msg = Encoding.ASCII.GetString(bytes, 0, byteToRead);
                 Helper.WriteTraceLog("LiveReport DataReceived : Port > " + PortNumber.ToString() + " : " + msg);
-                ElevatorInterface.DispatchLiveReportData(msg, EsObject);
+                ElevatorDriver.ElevatorInterface.DispatchLiveReportData(msg, EsObject);
             }
             catch (ArgumentException ex)
             {

@@ -6,7 +6,6 @@ using System.Xml;
 using BRAVEBEX.Enterprise.Server.ConcurrentQueueProcessor;
 using BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ProtocolMessages;
 using LanneDex.NextGen.Common.SecurityObjects;
-using TORLEVO.Enterprise.Common.Services;
 using System.Collections;
 using BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.DataServiceObjects;
 using BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.Objects;

@@ -1,7 +1,6 @@
 using LanneDex.CrossFire.Common.Core;
 using BRAVEBEX.Enterprise.Common.BaseServerComponent;
 using System.Threading;
-using LanneDex.CrossFire.Common.ObjectDefinition;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using System;
 using BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.DataServiceObjects;
@@ -127,7 +126,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
                 // objects below.
                 ElevatorInterface.Initialize();
 
-                JalvaroCallTypeMap.Initialize();
+                ServerObejcts.JalvaroCallTypeMap.Initialize();
                 JalvaroCallTypeServerObject.Initialize();
                 ServerObejcts.CallType.Initialize();
                 JalvaroClearanceMap.Initialize();
@@ -260,7 +259,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
             // The teardown does not mirror the start order. For example, JalvaroElevatorSystem
             // is initialized before the interface but is uninitialized after the call-type and
             // clearance maps.
-            JalvaroCallTypeMap.UnInitialize();
+            ServerObejcts.JalvaroCallTypeMap.UnInitialize();
             JalvaroCallTypeServerObject.UnInitialize();
             JalvaroClearanceMap.UnInitialize();
             JalvaroElevatorSystem.UnInitialize();
@@ -292,7 +291,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
         /// <summary>
         /// Getter Setter for Driver server class name.
         /// </summary>
-        public override string ClassName => base.ClassName;
+        public override string ClassName => GetType().FullName;
 
         /// <summary>
         /// Creates the server component.

@@ -982,7 +982,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
         /// <param name="callType">The call type</param>
         /// <param name="zoneNumber">The zone number</param>
         /// <param name="zoneStatus">The zone status</param>
-        public void DispatchUnrestrictedZoneAccessData(bool activeFlag, int ElevatorID, int TerminalID, string Template, int callTypePort, int redundantCallTypePort, CallType callType, int zoneNumber, string zoneStatus)
+        public void DispatchUnrestrictedZoneAccessData(bool activeFlag, int ElevatorID, int TerminalID, string Template, int callTypePort, int redundantCallTypePort, BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.DataServiceObjects.CallType callType, int zoneNumber, string zoneStatus)
         {
             ElevatorSystem esObject = ElevatorSystem.GetEsbyObjectId(ElevatorID);
             var unrestrictedZoneAccessDTO = new DispatchUnRestrictedZoneAccessData

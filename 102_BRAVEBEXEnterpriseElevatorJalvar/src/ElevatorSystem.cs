@@ -1,4 +1,5 @@
 using System;
+using static BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ElevatorDriver;
 using System.Collections.Generic;
 using System.Collections.Concurrent;
 using System.Linq;
@@ -11,8 +12,6 @@ using BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObejcts;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.NextGen.Common.SecurityObjects;
 using BRAVEBEX.Enterprise.Server.ConcurrentQueueProcessor;
-using BRAVEBEX.Enterprise.Elevator.Jalvaro.ProtocolHandler;
-using ElevatorDriver;
 using BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.DataServiceObjects;
 
 namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
@@ -136,7 +135,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
                     if (esObject != null)
                     {
                         JalvaroElevatorSystem.UpdateSyncStatus(esObject, PersonnelSyncState.SyncFailed);
-                        ElevatorInterface.Processor.PersonnelSyncOperationCompleted(esObject);
+                        ElevatorDriver.ElevatorInterface.Processor.PersonnelSyncOperationCompleted(esObject);
                     }
                 }
             }
@@ -172,7 +171,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
 
        /// <summary>
        /// The heartbeat time is refreshed on every call. Connection setup runs only on the move
-       /// from AppStart or Offline to StartingUp, so further heartbeats while starting up or online
+       /// from AppStart or Offline to Online, so further heartbeats while online
        /// do nothing more.
        /// </summary>
        public void HeartbeatReceivedForDataExchangePort()
@@ -181,7 +180,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
             if (CommunicationStatus == CommunicationStateEnum.AppStart ||
                 CommunicationStatus == CommunicationStateEnum.Offline)
             {
-                CommunicationStatus = CommunicationStateEnum.StartingUp;
+                CommunicationStatus = CommunicationStateEnum.Online;
                 // Both flags are re-armed here so that ProcessOfflineSynchronizationOnConnected
                 // runs once again after each reconnect.
                 InitialOfflinePersonnelSyncOnStart = true; 
@@ -191,7 +190,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
                 }
 
                 //To change the online status show it on UI
-                JalvaroElevatorSystem.SetOnlineStatus(this, CommunicationStateEnum.StartingUp);
+                JalvaroElevatorSystem.SetOnlineStatus(this, CommunicationStateEnum.Online);
                 QueueProcessor.DiscardQueue(2);
                 ComManager.UpdateElevatorSystemOnSuccessfulConnection();
             }

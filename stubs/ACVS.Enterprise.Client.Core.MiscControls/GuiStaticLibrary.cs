@@ -122,6 +122,23 @@ namespace TORLEVO.Enterprise.Client.Core.Misc
             return dso == null ? string.Empty : dso.Name;
         }
 
+        // forms the TK lite objects (107) call: the object found by type and GUID
+        /// <summary>The name of the stored object of the type with this GUID.</summary>
+        public static string GetNameOfObject(string dsoTypeFullName, Guid guid)
+        {
+            var found = ClientServerConnection.Instance.FindCollection(new LanneDex.CrossFire.Common.Core.CollectionCriteria(dsoTypeFullName, "GUID = ?", guid)) as DataServiceCollection;
+            DataServiceObject dso = found == null ? null : found.FirstOrDefault();
+            return dso == null ? string.Empty : dso.Name;
+        }
+
+        /// <summary>The lite record of the stored object of the type with this GUID (null when none).</summary>
+        public static DsoLiteBase GetCoreDSO(string dsoTypeFullName, Guid guid)
+        {
+            var found = ClientServerConnection.Instance.FindCollection(new LanneDex.CrossFire.Common.Core.CollectionCriteria(dsoTypeFullName, "GUID = ?", guid)) as DataServiceCollection;
+            DataServiceObject dso = found == null ? null : found.FirstOrDefault();
+            return dso == null ? null : (DsoLiteBase)GetLiteDsoFromCoreDso(new CoreDSO(dso));
+        }
+
         /// <summary>The host shows a message box; the stand-in traces the message and answers OK.</summary>
         public static MessageBoxResult DisplayMessageBox(string message, string caption, MessageBoxButton button)
         {

@@ -10,7 +10,10 @@ namespace TORLEVO.Enterprise.Client.Framework.Utilities
     {
         None,
         SortedAscending,
-        SortedDescending
+        SortedDescending,
+        // the name the TK lite objects (107) use
+        Ascending = SortedAscending,
+        ASC = SortedAscending
     }
 
     /// <summary>How a lite class or property is shown in dynamic views and maps.</summary>
@@ -25,6 +28,16 @@ namespace TORLEVO.Enterprise.Client.Framework.Utilities
         public int DefaultDynamicViewDisplayIndex { get; set; }
         public ColumnSortOrder ColumnSortOrder { get; set; }
         public int ColumnSortOrderIndex { get; set; }
+        // named by the TK lite objects (107)
+        public bool SupportClassFoldersInDeviceList { get; set; }
+        public bool DisplayAsFilterInHealthDashboard { get; set; }
+        public bool EnableHealthMonitoring { get; set; }
+        public bool EnableAlertConfiguration { get; set; }
+        public bool ExcludeFromDeviceList { get; set; }
+        public bool AllowAssociations { get; set; }
+        public bool GroupObjectsforAssociationView { get; set; }
+        public bool ExcludeFromObjectSelector { get; set; }
+        public bool DisplayAsFilterInDeviceList { get; set; }
     }
 
     public static class FrameworkExtensions

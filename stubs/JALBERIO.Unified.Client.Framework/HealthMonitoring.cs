@@ -88,6 +88,9 @@ namespace JALBERIO.Unified.Client.Core.Misc
         public bool SupportClassFoldersInDeviceList { get; set; }
         public bool DisplayAsFilterInHealthDashboard { get; set; }
         public bool EnableHealthMonitoring { get; set; }
+        // named by the Veldadex lite objects (056)
+        public bool GroupObjectsforAssociationView { get; set; }
+        public bool DisplayAsFilterInDeviceList { get; set; }
         public bool EnableAlertConfiguration { get; set; }
         public bool Validate { get; set; }
         public bool ExcludeFromDeviceList { get; set; }

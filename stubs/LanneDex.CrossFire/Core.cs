@@ -109,6 +109,8 @@ namespace LanneDex.CrossFire.Common.Core
         NotifyServerna = 19,
         OnlyForLocalEvent = 20,
         WaitForExecution = 21,
+        // member the OTIS card-swipe handler (116) names
+        CallbackImmediatelyOnSeparateThread = 22,
     }
 
     /// <summary>Where a data-service request is answered from.</summary>
@@ -131,6 +133,8 @@ namespace LanneDex.CrossFire.Common.Core
         // members the ITV2 driver (144) names
         LocalOnly = 40,
         NoProxy = 41,
+        // member the TK lite objects (107) name
+        PersonalScope = 42,
     }
 
     /// <summary>One changed property in an ObjectChangedEventArgs.</summary>

@@ -32,6 +32,11 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
         Unchanged = 60,
         // member the OTIS objects (113) name
         Update = 61,
+        // members the BelreRen objects (114) name (ObjectState)
+        Insert = Added,
+        Transient = 81,
+        // members the Veldadex parts (112) name
+        CreatingNew = 82,
     }
 
     /// <summary>Communication state of a device.</summary>
@@ -48,6 +53,16 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
         Uninitialized = 9,
         OfflineByGroup = 10,
         OfflineByPollConfiguration = 11,
+        // members the BelreRen objects (114) name (CommunicationStateEnum)
+        CommunicatingOk = 40,
+        NotCommunicatingOk = 41,
+        SetOffline = 42,
+        SetOnline = 43,
+        CompletelyOperational = 44,
+        ONLINE = 45,
+        PartiallyOperational = 46,
+        // members the Veldadex parts (112) name
+        Connected = 44,
     }
 
     /// <summary>A persistent object as the data service hands it around.</summary>

@@ -149,6 +149,23 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
         IncompleteObject = 67,
         ContainmentHierarchyViolation = 68,
         ClientValidationFailed = 69,
+        // members the BelreRen objects (114) name (DataServiceLayerExceptionCode)
+        AssociatedObjectExists = 80,
+        Denied = 81,
+        ObjectBusinessRuleViolationException = 82,
+        ObjectIdentifierInUse = 83,
+        ParameterNullOrEmptyString = 84,
+        UniquePropertyViolation = 85,
+        // members the Veldadex parts (112) name
+        DependencyError = 86,
+        DuplicatedObject = 87,
+        FailedBusinessRule = 88,
+        NameNotUnique = 89,
+        ObjectAlreadyExists = 90,
+        ObjectAssignedToOtherObjects = 91,
+        ObjectDataInvalid = 92,
+        ObjectValidationFailed = 93,
+        ValidationFailed = 94,
     }
 
     /// <summary>Thrown by an object's Validate/Delete to refuse the operation; the message is a resource key.</summary>

@@ -17,6 +17,10 @@ namespace LanneDex.CrossFire.Common.Shared
         CardValid = 1,
         LPRFacility = 2,
         CardSwipe = 3,
+        // members the OTIS card-swipe handler (116) names
+        DoorAccessGranted = 4,
+        LegacyDoorAccessGranted = 5,
+        DoorAccessCancelExit = 6,
     }
 
     /// <summary>Which object's partition a journal entry belongs to.</summary>

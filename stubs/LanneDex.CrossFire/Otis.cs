@@ -25,3 +25,21 @@ namespace LanneDex.CrossFire.Common.Core
         }
     }
 }
+
+namespace LanneDex.CrossFire.Server.EventServer
+{
+    /// <summary>Names the object type an event-server strategy handles (first named by 013).</summary>
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public class ObjectStrategyAttribute : Attribute
+    {
+        public ObjectStrategyAttribute(Type objectType) { ObjectType = objectType; }
+        public Type ObjectType { get; private set; }
+    }
+
+    /// <summary>How the event server treats an object type as an action target (first named by 013).</summary>
+    public interface IActionTargetStrategyHandler
+    {
+        bool CanDirectExecute(LanneDex.CrossFire.Common.Core.ObjectKey objKey);
+        bool ManageCauseList(LanneDex.CrossFire.Common.Core.ObjectKey objKey);
+    }
+}

@@ -14,7 +14,7 @@ namespace LanneDex.NextGen.AccessMisc
 {
     public static class AccessMisc
     {
-        public static void UpdateLiteContainer(object lite, Dictionary<Type, string> typesAndSelectClauses, Guid guid)
+        public static void UpdateLiteContainer(this object lite, Dictionary<Type, string> typesAndSelectClauses, Guid guid)
         {
             UpdateLiteContainer(lite, typesAndSelectClauses, new object[] { guid });
         }

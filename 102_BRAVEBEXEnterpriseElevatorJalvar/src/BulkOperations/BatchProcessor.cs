@@ -1,9 +1,9 @@
 using System;
+using static BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ElevatorDriver;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Configuration;
 
-using ElevatorDriver;
 
 namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.BulkOperations
 {
@@ -75,7 +75,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.BulkOperat
 
 		private void StartProcess(int identifier)
 		{
-			ElevatorInterface.StartSynchronization(identifier);
+			ElevatorDriver.ElevatorInterface.StartSynchronization(identifier);
 		}
 
 		/// <summary>

@@ -9,7 +9,6 @@ using LanneDex.CrossFire.Common.ObjectDefinitions;
 using BRAVEBEX.Enterprise.Common.BaseServerComponent;
 using BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.DataServiceObjects;
 using BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.Objects;
-using BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.DAO;
 using BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObejcts;
 
 namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.Jobs

@@ -1,5 +1,4 @@
 using System;
-using Elevator.Jalvaro.Server.ServerComponent;
 using LanneDex.CrossFire.Common;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.Core;

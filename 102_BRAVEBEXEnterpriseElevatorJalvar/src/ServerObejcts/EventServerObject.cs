@@ -4,7 +4,6 @@ using LanneDex.CrossFire.Common.Objects;
 using BRAVEBEX.Enterprise.Common.BaseServerComponent;
 using BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.Objects;
 using LanneDex.CrossFire.Common;
-using Elevator.Jalvaro.Server.ServerComponent;
 
 #pragma warning disable 1591
 

@@ -4,7 +4,6 @@ using LanneDex.CrossFire.Common.Core;
 using BRAVEBEX.Enterprise.Common.BaseServerComponent;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.Objects;
-using Elevator.Jalvaro.Server.ServerComponent;
 
 #pragma warning disable 1591
 

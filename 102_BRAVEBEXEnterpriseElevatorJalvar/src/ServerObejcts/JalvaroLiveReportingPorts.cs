@@ -4,7 +4,6 @@ using System.Globalization;
 using BRAVEBEX.Enterprise.Common.BaseServerComponent;
 using BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.DataServiceObjects;
 using BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.Objects;
-using BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.DAO;
 using BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.Properties;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.DataServiceLayer;

@@ -3,7 +3,6 @@ using System.Globalization;
 using BRAVEBEX.Enterprise.Common.BaseServerComponent;
 using BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.DataServiceObjects;
 using BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.Objects;
-using BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.DAO;
 using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.CrossFire.Common.Objects;

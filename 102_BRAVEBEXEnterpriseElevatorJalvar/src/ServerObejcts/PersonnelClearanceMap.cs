@@ -1108,7 +1108,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObej
                     {
                         // One aggregated landing matrix is built per elevator from all of the
                         // person's clearance indices on it.
-                        SchedulesObject.AggregateLandingMatricesForSchedules(Elevator.Key, Elevator.Value, null, PersonnelObjectID);
+                        SchedulesObject.AggregateLandingMatricesForSchedules(Elevator.Key, Elevator.Value, null, PersonnelObjectID, true);
                     }
                 }
 

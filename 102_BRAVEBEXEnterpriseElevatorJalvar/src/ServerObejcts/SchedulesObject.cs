@@ -2,9 +2,9 @@ using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.CrossFire.Common.Objects;
-using LanneDex.NextGen.Common.Diagnostics;
 using LanneDex.NextGen.Common.SecurityObjects;
 using System;
+using static BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ElevatorDriver;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
@@ -12,7 +12,6 @@ using System.Linq;
 using BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.DataServiceObjects;
 using BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.Objects;
 using BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.Objects.StoredProcedures;
-using ElevatorDriver;
 using Objects =LanneDex.CrossFire.Common.Objects;
 
 namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObejcts
@@ -410,7 +409,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObej
                                 }
                                 // The trailing comma that every append leaves behind is trimmed
                                 // before dispatch. An empty list goes out as an empty string.
-                                ElevatorInterface.DispatchZoneAccessData(((JalvaroElevator)elevatorObject).ObjectID,
+                                ElevatorDriver.ElevatorInterface.DispatchZoneAccessData(((JalvaroElevator)elevatorObject).ObjectID,
                                     commaSeparatedPersonnelID, authorizedZoneNumbers =
                                     authorizedZoneNumbers.TrimEnd(','),
                                     unAuthorizedZoneNumbers = unAuthorizedZoneNumbers.TrimEnd(
@@ -812,7 +811,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObej
             unrestrictedZoneNumbers += "," + unrestrictedCLNumbers.TrimStart(',');
 
             //check the CallTypeID == ?, because one call type should not impact another
-            if (((JalvaroUnrestrictedCLM)unrestrictedCLM).CallTypeID == CallType.Car)
+            if (((JalvaroUnrestrictedCLM)unrestrictedCLM).CallTypeID == BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.DataServiceObjects.CallType.Car)
             {
                 if (!string.IsNullOrWhiteSpace(unrestrictedZoneNumbers))
                 {
@@ -838,7 +837,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObej
                         }
                         if (!string.IsNullOrEmpty(commands))
                         {
-                            ElevatorInterface.DispatchUnrestrictedZoneAccessData(activeFlag,
+                            ElevatorDriver.ElevatorInterface.DispatchUnrestrictedZoneAccessData(activeFlag,
                                 ((JalvaroUnrestrictedCLM)unrestrictedCLM).ElevatorObjectID,
                                 0, commands, ((JalvaroUnrestrictedCLM)unrestrictedCLM).
                                 CallTypePort, ((JalvaroUnrestrictedCLM)unrestrictedCLM).
@@ -847,7 +846,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObej
                     }
                 }
             }
-            else if (((JalvaroUnrestrictedCLM)unrestrictedCLM).CallTypeID == CallType.Landing)
+            else if (((JalvaroUnrestrictedCLM)unrestrictedCLM).CallTypeID == BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.DataServiceObjects.CallType.Landing)
             {
                 var dsZoneMapCollection = ClientServerConnection.Instance.FindCollection(typeof(JalvaroZoneFloorMapObject), "ElevatorObjectID = ?", new object[] { ((JalvaroUnrestrictedCLM)unrestrictedCLM).ElevatorObjectID }) as DataServiceCollection;
                 if (dsZoneMapCollection != null)
@@ -891,7 +890,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObej
 
                                         if (!string.IsNullOrEmpty(commands))
                                         {
-                                            ElevatorInterface.DispatchUnrestrictedZoneAccessData(
+                                            ElevatorDriver.ElevatorInterface.DispatchUnrestrictedZoneAccessData(
                                                 activeFlag, ((JalvaroUnrestrictedCLM)unrestrictedCLM).ElevatorObjectID, 0, commands,
                                                 ((JalvaroUnrestrictedCLM)unrestrictedCLM).CallTypePort, ((JalvaroUnrestrictedCLM)unrestrictedCLM).RedundantCallTypePort, ((JalvaroUnrestrictedCLM)unrestrictedCLM).CallTypeID, cl, zonelist);
                                         }
@@ -1195,7 +1194,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObej
                     }
                     // The trailing commas are trimmed before dispatch, so a list with no zones is
                     // sent as an empty string.
-                    ElevatorInterface.DispatchZoneAccessData(((JalvaroElevator)elevatorObject).ObjectID,
+                    ElevatorDriver.ElevatorInterface.DispatchZoneAccessData(((JalvaroElevator)elevatorObject).ObjectID,
                                     commaSeparatedPersonnelID.ToString(), authorizedZoneNumbers = authorizedZoneNumbers.TrimEnd(','), unauthorizedZoneNumbers = unauthorizedZoneNumbers.TrimEnd(','), allZoneNumbers.TrimEnd(','));
                 }
             }
