@@ -17,7 +17,9 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Common.Objects
     }
     public enum GalaxyPanelActions
     {
-        Synchronize
+        Synchronize,
+        // members the Galaxy server component (109) names
+        ForceSynchronizeAction = 1,
     }
     #endregion
 

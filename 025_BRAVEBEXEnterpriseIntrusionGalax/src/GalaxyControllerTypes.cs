@@ -11,6 +11,11 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Common.Objects
         GD96,
         GD264,
         GD520,
+        // members the Galaxy server component (109) names
+        Integriti = 5,
+        Integriti_29v2 = 6,
+        Premis_747_rev4 = 7,
+        Standard = 8,
     };
     #endregion
 
@@ -77,7 +82,9 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Common.Objects
         ATM3,
         ATM4,
         AlarmExtend,
-        Unknown
+        Unknown,
+        // members the Galaxy objects (038) name
+        INPUTRANGE2 = 53,
     }
     /// <summary>
     /// Numbers follow declaration order with Unknown at 0; inserting or removing a member shifts
@@ -178,6 +185,13 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Common.Objects
         Unknown,
         Active,
         Inactive,
-        Disabled
+        Disabled,
+        // members the Galaxy server component (109) names
+        OK = 4,
+        ALARM = 5,
+        NormalInactive = 6,
+        NormalActive = 7,
+        Closed = 8,
+        Open = 9,
     }
 }

@@ -36,9 +36,9 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureObjects
 			// not cause a compile error.
 			Property = "ActiveStatus";
             // Parsing the enum's own name gives back the same member, so Value ends up as the
-            // integer behind OutputActiveStatusEnum.On. Value holds that integer rather than the
+            // integer behind OutputActiveStatusEnum.Active. Value holds that integer rather than the
             // enum member.
-            Value = Convert.ToInt32(Enum.Parse(typeof(OutputActiveStatusEnum), OutputActiveStatusEnum.On.ToString()), CultureInfo.InvariantCulture);
+            Value = Convert.ToInt32(Enum.Parse(typeof(OutputActiveStatusEnum), OutputActiveStatusEnum.Active.ToString()), CultureInfo.InvariantCulture);
             ConfigurationType = configurationtype;
 		}
     }
@@ -59,8 +59,8 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureObjects
 		{
 			Property = "ActiveStatus";
             // This is the same property as the activate action, set to the integer of
-            // OutputActiveStatusEnum.Off.
-            Value = Convert.ToInt32(Enum.Parse(typeof(OutputActiveStatusEnum), OutputActiveStatusEnum.Off.ToString()), CultureInfo.InvariantCulture);
+            // OutputActiveStatusEnum.Inactive.
+            Value = Convert.ToInt32(Enum.Parse(typeof(OutputActiveStatusEnum), OutputActiveStatusEnum.Inactive.ToString()), CultureInfo.InvariantCulture);
             ConfigurationType = configurationtype;
 		}
     }

@@ -15,6 +15,7 @@ using LanneDex.CrossFire.Common.Shared;
 using LanneDex.NextGen.Common.SecurityObjects;
 using BRAVEBEX.Enterprise.Common.IntrusionObjects;
 using BRAVEBEX.Enterprise.Intrusion.Galaxy.Common.Objects;
+using Partition = LanneDex.CrossFire.Common.Objects.Partition;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.Actions;
 
@@ -520,9 +521,9 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureObjects
 				OutputActiveStatusEnum activeStatus = base.ActiveStatus;
 				switch (activeStatus)
 				{
-				case OutputActiveStatusEnum.OutputOpen:
+				case OutputActiveStatusEnum.Active:
 					return GalaxyOutputMonitorState.Active;
-				case OutputActiveStatusEnum.OutputClosed:
+				case OutputActiveStatusEnum.Inactive:
 					return GalaxyOutputMonitorState.Inactive;
 				// Any status other than OutputOpen, including an unknown or unset one, is shown as
 				// Inactive.

@@ -13,6 +13,10 @@ using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.Shared;
 using BRAVEBEX.Enterprise.Common.IntrusionObjects;
 using BRAVEBEX.Enterprise.Intrusion.Galaxy.Common.Objects;
+using PropertyChangedEventArgs = LanneDex.CrossFire.Common.Core.PropertyChangedEventArgs;
+using Partition = LanneDex.CrossFire.Common.Objects.Partition;
+using IImportableEntity = LanneDex.CrossFire.Common.DataServiceLayer.Import.IImportableEntity;
+using IImportable = LanneDex.CrossFire.Common.DataServiceLayer.Import.IImportable;
 using LanneDex.CrossFire.Common.LogMessageFormats;
 using LanneDex.NextGen.Common.SecurityObjects;
 using System.Runtime.CompilerServices;
@@ -250,7 +254,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureObjects
             get
             {
                 object value = this["SynchronizationStatus"];
-                return value == null ? PanelSynchronizeStatus.None : (PanelSynchronizeStatus)value;
+                return value == null ? PanelSynchronizeStatus.Unknown : (PanelSynchronizeStatus)value;
             }
             set
             {
@@ -420,7 +424,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureObjects
                     // Offline
                     return GalaxyPanelMonitorState.Offline;
                 }
-                else if (SynchronizationStatus == PanelSynchronizeStatus.Busy)
+                else if (SynchronizationStatus == PanelSynchronizeStatus.Synchronizing)
                 {
                     // Synchronizing
                     return GalaxyPanelMonitorState.Synchronizing;
@@ -731,7 +735,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureObjects
                 // method returns.
                 if (State == ObjectState.New)
                 {
-                    CommunicationStatus = CommunicationStateEnum.Connected;
+                    CommunicationStatus = CommunicationStateEnum.Online;
                     // new object - do nothing
                     return;
                 }

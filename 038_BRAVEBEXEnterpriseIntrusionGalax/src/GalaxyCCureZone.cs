@@ -4,17 +4,15 @@ using System.Runtime.Serialization;
 using System.Security.Principal;
 using LanneDex.NextGen.Common.SecurityObjects;
 using LanneDex.CrossFire.Common.Core;
-using LanneDex.CrossFire.Common.Core.Diagnostics;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.CrossFire.Common.DataServiceLayer.Import;
 using LanneDex.CrossFire.Common.Objects;
-using LanneDex.CrossFire.Common.ActionManager;
-using LanneDex.CrossFire.Common.ActionManager.SupportingClasses;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.LogMessageFormats;
 using LanneDex.CrossFire.Common.Shared;
 using BRAVEBEX.Enterprise.Common.IntrusionObjects;
 using BRAVEBEX.Enterprise.Intrusion.Galaxy.Common.Objects;
+using Partition = LanneDex.CrossFire.Common.Objects.Partition;
 
 namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureObjects
 {
@@ -217,7 +215,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureObjects
                 // An unset supervision status reads as NotSet, which matches no case in the
                 // monitor state switch.
                 if (supervisionStatus == null)
-                    return (GalaxyInputSupervisionStatusEnum.NotSet);
+                    return (GalaxyInputSupervisionStatusEnum.Unknown);
                 return ((GalaxyInputSupervisionStatusEnum)supervisionStatus);
             }
             set { base["GalaxyInputSupervisionStatus"] = value; }
@@ -247,7 +245,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureObjects
                 // An unset input state reads as unknown, so the monitor state falls through to the
                 // alarm and hardware checks.
                 if (inputStateStatus == null)
-                    return (InputStateStatusEnum.unknown);
+                    return (InputStateStatusEnum.Unknown);
                 return ((InputStateStatusEnum)inputStateStatus);
             }
             set { base["InputStateStatus"] = value; }
@@ -299,10 +297,10 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureObjects
                 // below.
                 switch (this.InputStateStatus)
                 {
-                    case InputStateStatusEnum.InputActive:
+                    case InputStateStatusEnum.Active:
                         return GalaxyZoneMonitorState.Active;
 
-                    case InputStateStatusEnum.InputInActive:
+                    case InputStateStatusEnum.Inactive:
                         return GalaxyZoneMonitorState.Inactive;
 
                 }
@@ -310,7 +308,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureObjects
                 // A secure zone with no definite input state shows as inactive, before hardware
                 // status is looked at. For example, a Secure zone with hardware status Alarm
                 // reports Inactive, not Open.
-                if (AlarmStatus == ZoneAlarmStatus.Secure)
+                if (AlarmStatus == ZoneAlarmStatus.AlarmRestore)
                     return (GalaxyZoneMonitorState.Inactive);
 
 

@@ -18,7 +18,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureObjects
             this.Property = "SynchonizationStatus";
             // Parses the enum name back to its value and converts it to an integer, so the
             // property always receives the numeric value of Synchronize.
-            base.Value = Convert.ToInt32(System.Enum.Parse(typeof(PanelSynchronizeStatus), PanelSynchronizeStatus.Synchronize.ToString()),CultureInfo.InvariantCulture); ;
+            base.Value = Convert.ToInt32(System.Enum.Parse(typeof(PanelSynchronizeStatus), PanelSynchronizeStatus.StartSynchronization.ToString()),CultureInfo.InvariantCulture); ;
             this.ConfigurationType = configurationtype;
         }
     }

@@ -17,7 +17,6 @@ using BRAVEBEX.Enterprise.Intrusion.Galaxy.Common.Objects;
 using BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ProtocolLibrary;
 using BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent;
 using BRAVEBEX.Enterprise.Server.ConcurrentTaskLibrary;
-using BRAVEBEX.Enterprise.Server.ProtocolInterface;
 
 namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
 {

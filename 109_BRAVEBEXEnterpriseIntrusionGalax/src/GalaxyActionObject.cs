@@ -10,6 +10,7 @@ using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.CrossFire.Common.Objects;
 using LanneDex.CrossFire.Common.ObjectDefinitions;
 using BRAVEBEX.Enterprise.Intrusion.Galaxy.Common.Objects;
+using Partition = BRAVEBEX.Enterprise.Intrusion.Galaxy.Common.Objects.Partition;
 using BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent.BusinessLayer.PanelOperations;
 using BRAVEBEX.Enterprise.Common.IntrusionObjects;
 
@@ -112,7 +113,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                 // Panel actions are dropped while the panel is disabled, its command channel is
                 // not Connected, or it is synchronising. This avoids queuing a synchronisation on
                 // top of one already running.
-                if (!panel.Enabled || panel.CommandChannelStatus != ChannelStatusEnum.Connected
+                if (!panel.Enabled || panel.CommandChannelStatus != ChannelStatusEnum.Online
                     || panel.SynchronizationStatus ==
                     PanelSynchronizeStatus.Synchronizing)
                 {
@@ -127,7 +128,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                 {
                     var paramCollection = new Dictionary<string, object>
                     {
-                        {"SynchronizationType", SynchronizationType.FullSynchronization}
+                        {"SynchronizationType", SynchronizationTypeEnum.All}
                     };
                     ServerComponentKnownObjects.Instance.Processor.EnqueueOperation(new List<int> {panel.ObjectID},
                         OperationEnums.Synchronization, paramCollection);
@@ -171,11 +172,11 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                 // Action IDs outside Arm and Disarm fall through with no effect.
                 switch (action)
                 {
-                    case GalaxyPartitionActions.ArmAction:
+                    case GalaxyPartitionActions.Set:
                         var controlOperations = new ControlOperations();
                         controlOperations.PartitionArmDisarmAction(panelController, partition.GroupNumber, ArmMode.Arm);
                         break;
-                    case GalaxyPartitionActions.DisarmAction:
+                    case GalaxyPartitionActions.Unset:
                         var controlOperations1 = new ControlOperations();
                         controlOperations1.PartitionArmDisarmAction(panelController, partition.GroupNumber,
                             ArmMode.DisArm);
@@ -215,11 +216,11 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
 
                 switch (action)
                 {
-                    case GalaxyZoneActions.BypassAction:
+                    case GalaxyZoneActions.Bypass:
                         var controlOperations = new ControlOperations();
                         controlOperations.BypassZone(panelController, zone.ZoneIndex);
                         break;
-                    case GalaxyZoneActions.ResetAction:
+                    case GalaxyZoneActions.Reset:
                         var controlOperations1 = new ControlOperations();
                         controlOperations1.ResetZone(panelController, zone.ZoneIndex);
                         break;
@@ -258,11 +259,11 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
 
                 switch (action)
                 {
-                    case GalaxyOutputActions.ActivateAction:
+                    case GalaxyOutputActions.Activate:
                         var controlOperations = new ControlOperations();
                         controlOperations.OutputActiveInactiveAction(panelController, output.OutputIndex, true);
                         break;
-                    case GalaxyOutputActions.DeActivateAction:
+                    case GalaxyOutputActions.Deactivate:
                         var controlOperations1 = new ControlOperations();
                         controlOperations1.OutputActiveInactiveAction(panelController, output.OutputIndex, false);
                         break;
@@ -1133,22 +1134,22 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
             if (collection.Select(i=> new
             {
                 timeSpec = i,
-                result = i.Value.Where(e => e.ActionID == (int)GalaxyPartitionActions.ArmAction)
+                result = i.Value.Where(e => e.ActionID == (int)GalaxyPartitionActions.Set)
             })
             .Where(e => e.result.Any()).Select(e => TimeSpecObject.FindScheduleObject(e.timeSpec.Key)).ToList().Any())
             {
-                return (int) GalaxyPartitionActions.ArmAction;
+                return (int) GalaxyPartitionActions.Set;
             }
 
 
             if (collection.Select(i=> new
             {
                 timeSpec = i,
-                result = i.Value.Where(e => e.ActionID == (int) GalaxyPartitionActions.DisarmAction)
+                result = i.Value.Where(e => e.ActionID == (int) GalaxyPartitionActions.Unset)
             })
             .Where(e => e.result.Any()).Select(e => TimeSpecObject.FindScheduleObject(e.timeSpec.Key)).ToList().Any())
             {
-                return (int) GalaxyPartitionActions.DisarmAction;
+                return (int) GalaxyPartitionActions.Unset;
             }
 
 
@@ -1165,22 +1166,22 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
             if (collection.Select(i=> new
             {
                 timeSpec = i,
-                result = i.Value.Where(e => e.ActionID == (int)GalaxyZoneActions.BypassAction)
+                result = i.Value.Where(e => e.ActionID == (int)GalaxyZoneActions.Bypass)
             })
             .Where(e => e.result.Any()).Select(e => TimeSpecObject.FindScheduleObject(e.timeSpec.Key)).ToList().Any())
             {
-                return (int)GalaxyZoneActions.BypassAction;
+                return (int)GalaxyZoneActions.Bypass;
             }
 
 
             if (collection.Select(i=> new
             {
                 timeSpec = i,
-                result = i.Value.Where(e => e.ActionID == (int)GalaxyZoneActions.ResetAction)
+                result = i.Value.Where(e => e.ActionID == (int)GalaxyZoneActions.Reset)
             })
             .Where(e => e.result.Any()).Select(e => TimeSpecObject.FindScheduleObject(e.timeSpec.Key)).ToList().Any())
             {
-                return (int)GalaxyZoneActions.ResetAction;
+                return (int)GalaxyZoneActions.Reset;
             }
 
 
@@ -1198,22 +1199,22 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
             if (collection.Select(i=> new
             {
                 timeSpec = i,
-                result = i.Value.Where(e => e.ActionID == (int)GalaxyOutputActions.DeActivateAction)
+                result = i.Value.Where(e => e.ActionID == (int)GalaxyOutputActions.Deactivate)
             })
             .Where(e => e.result.Any()).Select(e => TimeSpecObject.FindScheduleObject(e.timeSpec.Key)).ToList().Any())
             {
-                return (int)GalaxyOutputActions.DeActivateAction;
+                return (int)GalaxyOutputActions.Deactivate;
             }
 
 
             if (collection.Select(i=> new
             {
                 timeSpec = i,
-                result = i.Value.Where(e => e.ActionID == (int)GalaxyOutputActions.ActivateAction)
+                result = i.Value.Where(e => e.ActionID == (int)GalaxyOutputActions.Activate)
             })
             .Where(e => e.result.Any()).Select(e => TimeSpecObject.FindScheduleObject(e.timeSpec.Key)).ToList().Any())
             {
-                return (int)GalaxyOutputActions.ActivateAction;
+                return (int)GalaxyOutputActions.Activate;
             }
 
 

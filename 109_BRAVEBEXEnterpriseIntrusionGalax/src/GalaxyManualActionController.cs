@@ -4,6 +4,7 @@ using System.Linq;
 using LanneDex.CrossFire.Common.Objects;
 using LanneDex.CrossFire.Common.ObjectDefinitions;
 using BRAVEBEX.Enterprise.Intrusion.Galaxy.Common.Objects;
+using Partition = BRAVEBEX.Enterprise.Intrusion.Galaxy.Common.Objects.Partition;
 using BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent.BusinessLayer.PanelOperations;
 using BRAVEBEX.Enterprise.Common.IntrusionObjects;
 using System.Globalization;
@@ -13,11 +14,9 @@ using GalaxyProtocolLibrary.Common;
 using System.Collections.Concurrent;
 using System.Data.Common;
 using LanneDex.CrossFire.Common.Core;
-using LanneDex.CrossFire.Common.Persistence;
 using BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent;
 using BRAVEBEX.Enterprise.Common.IntrusionEventArgs;
 using BRAVEBEX.Intrusion.Common.JournalMessageContract;
-using BRAVEBEX.Intrusion.Common.IJournalProxy;
 namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
 {
 

@@ -176,13 +176,13 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                     // falls through the switch, and no entry is written.
                     switch (intrusionOutput.ActiveStatus)
                     {
-                        case OutputActiveStatusEnum.NotActive:
+                        case OutputActiveStatusEnum.Inactive:
                             GalaxyServerComponent.GalaxyJournalHelperObject.JournalOutputStatusActivity(intrusionOutput, intrusionOutput.ActiveStatus, JournalType.Output);
                             break;
                         case OutputActiveStatusEnum.Pulsed:
                             GalaxyServerComponent.GalaxyJournalHelperObject.JournalOutputStatusActivity(intrusionOutput, intrusionOutput.ActiveStatus, JournalType.Output);
                             break;
-                        case OutputActiveStatusEnum.Set:
+                        case OutputActiveStatusEnum.Active:
                             GalaxyServerComponent.GalaxyJournalHelperObject.JournalOutputStatusActivity(intrusionOutput, intrusionOutput.ActiveStatus, JournalType.Output);
                             break;
 

@@ -6,7 +6,6 @@ using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.CrossFire.Common.ObjectDefinitions;
 using BRAVEBEX.Enterprise.Common.BaseServerComponent;
 using BRAVEBEX.Enterprise.Common.IntrusionObjects;
-using BRAVEBEX.Enterprise.Intrusion.Galaxy.Common;
 using BRAVEBEX.Enterprise.Intrusion.Galaxy.Common.Objects;
 using Panel = BRAVEBEX.Enterprise.Intrusion.Galaxy.Common.Objects.Panel;
 

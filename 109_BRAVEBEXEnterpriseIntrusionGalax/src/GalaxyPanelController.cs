@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using Queue = System.Collections.Queue;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
@@ -303,7 +304,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
             {
                 _alarmTransportLayer = TransportLibrary.v2.Server.GetServer(new Dictionary<string, object>()
                 {
-                    {ConnectionParamsNames.CONNECTION_TYPE, ConnectionType.TCP_SERVER},
+                    {ConnectionParamsNames.CONNECTION_TYPE, ConnectionType.TcpServer},
                     {ConnectionParamsNames.IP_ADDRESS, panel.HostIPAddress},
                     {ConnectionParamsNames.PORT, panel.AlarmPort}
                 });
@@ -416,7 +417,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
             {
                 _transportLayer = ClientConnection.GetClientConnection(new Dictionary<string, object>()
                 {
-                    {ConnectionParamsNames.CONNECTION_TYPE, ConnectionType.TCP_Client},
+                    {ConnectionParamsNames.CONNECTION_TYPE, ConnectionType.TcpClient},
                     {ConnectionParamsNames.IP_ADDRESS, panel.IPAddress},
                     {ConnectionParamsNames.PORT, panel.CommandPort},
                     {ConnectionParamsNames.CONNECTION_TIMEOUT, 60 * 1000 * AppConfigReader.ConnectionTimeOut}
@@ -501,11 +502,11 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                         {
                             SetCommandPortlOnlineStatus(ChannelStatusEnum.Offline);
                             ClientServerConnection.Instance.UpdateObject(galaxyPanel.ObjectKey, new string[] { "SynchronizationStatus" },
-                                    new object[] { PanelSynchronizeStatus.Failed });
+                                    new object[] { PanelSynchronizeStatus.SynchronizationFailed });
                             var panel = ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Panel.FindPanelByObjectId(galaxyPanel.ObjectId);
                             if (panel != null)
                             {
-                                GalaxyServerComponent.IntrusionFrameworkJournalHelper.JournalPanelSynchronizationStatusActivity(panel, PanelSynchronizeStatus.Failed);
+                                GalaxyServerComponent.IntrusionFrameworkJournalHelper.JournalPanelSynchronizationStatusActivity(panel, PanelSynchronizeStatus.SynchronizationFailed);
                             }
                             GalaxyPanelController controller;
                             GalaxyServerComponent.PanelControllersCollection.TryGetValue(galaxyPanel.ObjectKey, out controller);
@@ -1328,9 +1329,9 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                                     // Zone-to-area links are written before the panel is marked
                                     // Completed, using the pairs gathered during synchronization.
                                     CreateZoneAreaPair(eventArgs.controller);
-                                    ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Panel.SetSynchronizationStatus(eventArgs.panel.ObjectKey, PanelSynchronizeStatus.Completed);
+                                    ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Panel.SetSynchronizationStatus(eventArgs.panel.ObjectKey, PanelSynchronizeStatus.Synchronized);
                                     ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Panel.SetLastSynchronizeTime(eventArgs.panel.ObjectKey);
-                                    GalaxyServerComponent.IntrusionFrameworkJournalHelper.JournalPanelSynchronizationStatusActivity(eventArgs.panel, PanelSynchronizeStatus.Completed);
+                                    GalaxyServerComponent.IntrusionFrameworkJournalHelper.JournalPanelSynchronizationStatusActivity(eventArgs.panel, PanelSynchronizeStatus.Synchronized);
                                     eventArgs.controller.OperationComplete = true;
                                     eventArgs.controller.CurrentOperation = OperationEnums.Unknown;
                                 }
@@ -2499,8 +2500,8 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                     {
                         SetCommandPortlOnlineStatus(ChannelStatusEnum.Offline);
                         ClientServerConnection.Instance.UpdateObject(galaxyPanel.ObjectKey, new string[] { "SynchronizationStatus" },
-                                new object[] { PanelSynchronizeStatus.Failed });
-                        GalaxyServerComponent.IntrusionFrameworkJournalHelper.JournalPanelSynchronizationStatusActivity(panel, PanelSynchronizeStatus.Failed);
+                                new object[] { PanelSynchronizeStatus.SynchronizationFailed });
+                        GalaxyServerComponent.IntrusionFrameworkJournalHelper.JournalPanelSynchronizationStatusActivity(panel, PanelSynchronizeStatus.SynchronizationFailed);
                         GalaxyPanelController controller;
                         GalaxyServerComponent.PanelControllersCollection.TryGetValue(galaxyPanel.ObjectKey, out controller);
                         if (controller != null)

@@ -1,4 +1,3 @@
-using TORLEVO.Enterprise.Common.EventManagement.NetFramework;
 using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using System;
@@ -7,7 +6,6 @@ using BRAVEBEX.Enterprise.Common.BaseServerComponent;
 using BRAVEBEX.Enterprise.Intrusion.Galaxy.Common.EventArgs;
 using BRAVEBEX.Enterprise.Intrusion.Galaxy.Common.Objects;
 using BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent.BusinessLayer.PanelOperations;
-using BRAVEBEX.Enterprise.Server.ServerComponent.Objects.Helpers;
 using BRAVEBEX.Intrusion.Common.JournalMessageContract;
 
 namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent

@@ -7,7 +7,6 @@ using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.CrossFire.Common.ObjectDefinitions;
 using BRAVEBEX.Enterprise.Common.IntrusionObjects;
-using BRAVEBEX.Enterprise.Intrusion.Galaxy.Common;
 using BRAVEBEX.Enterprise.Intrusion.Galaxy.Common.Objects;
 
 namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent

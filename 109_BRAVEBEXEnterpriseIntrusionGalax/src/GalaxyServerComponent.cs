@@ -1,7 +1,4 @@
-using GalaxyExceptions;
-using GalaxyJournalCode;
 using GalaxyProtocolLibrary.Common;
-using Intrusion.Common.JournalProxy;
 using Quartz;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.Core;
@@ -19,7 +16,6 @@ using BRAVEBEX.Enterprise.Common.BaseServerComponent;
 using BRAVEBEX.Enterprise.Common.IntrusionEventArgs;
 using BRAVEBEX.Enterprise.Common.IntrusionObjects;
 using BRAVEBEX.Enterprise.Intrusion.Galaxy.Common.Objects;
-using BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent.CustomExceptions;
 using BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent.ThreadPool;
 using BRAVEBEX.Enterprise.Server.ConcurrentQueueProcessor;
 using BRAVEBEX.Enterprise.Server.IntrusionServerComponent;
@@ -238,7 +234,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                     list.Add(new object[]
                             {
                                 panelController.Key, new[] {"CommandChannelStatus", "AlarmChannelStatus"},
-                                new object[] {ChannelStatusEnum.Disconnected, ChannelStatusEnum.Disconnected}
+                                new object[] {ChannelStatusEnum.Offline, ChannelStatusEnum.Offline}
                             });
 
                     // A panel still synchronizing at shutdown is recorded as failed, so it does
@@ -248,7 +244,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                         syncList.Add(new object[]
                             {
                                 panelController.Key, new[] {"SynchronizationStatus"},
-                                new object[]{PanelSynchronizeStatus.Failed}
+                                new object[]{PanelSynchronizeStatus.SynchronizationFailed}
                             });
 
                         Panel panelInfo = ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Panel.FindPanelByObjectId(panelController.Value.PanelObjectId);
@@ -256,7 +252,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                         {
                             IntrusionFrameworkJournalHelper.JournalPanelSynchronizationStatusActivity(       
                                                                                     panelInfo,
-                                                                                    PanelSynchronizeStatus.Failed);
+                                                                                    PanelSynchronizeStatus.SynchronizationFailed);
                         }
                     }
 
@@ -272,7 +268,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                     if (galaxyPanel != null)
                     {
                         IntrusionFrameworkJournalHelper.JournalPanelCommunicationStatusActivity(galaxyPanel,
-                                                                    ChannelStatusEnum.Disconnected);
+                                                                    ChannelStatusEnum.Offline);
 
                     }
                 }
@@ -333,7 +329,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
         {
             get
             {
-                return base.ClassName;
+                return GetType().Name;
             }           
         }
         #endregion

@@ -490,9 +490,9 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
             galaxyZone.Enabled = true;
             galaxyZone.Description = "Zone Description_" + panel.Name + "_" + zoneNumber;
             galaxyZone.DeviceGUID = panel.GUID;
-            galaxyZone.BypassStatus = ZoneBypassStatusEnum.None;
-            galaxyZone.FaultStatus = ZoneFaultStatusEnum.OK;
-            galaxyZone.TamperStatus = ZoneTamperStatusEnum.OK;
+            galaxyZone.BypassStatus = ZoneBypassStatusEnum.NotBypassed;
+            galaxyZone.FaultStatus = ZoneFaultStatusEnum.NoFault;
+            galaxyZone.TamperStatus = ZoneTamperStatusEnum.NotInTamper;
 
 
             // The new zone is seeded from the last status parsed for this zone number, so a status
@@ -510,7 +510,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                 }
                 else
                 {
-                    galaxyZone.AlarmStatus = ZoneAlarmStatus.Clear;
+                    galaxyZone.AlarmStatus = ZoneAlarmStatus.AlarmRestore;
                     galaxyZone.InputStateStatus = InputStateStatusEnum.NormalInactive;
                     galaxyZone.GalaxyInputHardwareStatus = GalaxyInputHardwareStatusEnum.SwitchClosed;
                     galaxyZone.GalaxyInputSupervisionStatus = GalaxyInputSupervisionStatusEnum.NotSupervised;
@@ -531,7 +531,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                 }
                 else
                 {
-                    galaxyZone.AlarmStatus = ZoneAlarmStatus.Clear;
+                    galaxyZone.AlarmStatus = ZoneAlarmStatus.AlarmRestore;
                     galaxyZone.InputStateStatus = InputStateStatusEnum.NormalInactive;
                     galaxyZone.GalaxyInputHardwareStatus = GalaxyInputHardwareStatusEnum.SwitchClosed;
                     galaxyZone.GalaxyInputSupervisionStatus = GalaxyInputSupervisionStatusEnum.NotSupervised;
@@ -588,8 +588,8 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
             galaxyZone.Enabled = true;
             galaxyZone.Description = "Zone Description_" + device.Name + "_" + zoneNumber;
             galaxyZone.DeviceGUID = panel.GUID;
-            galaxyZone.BypassStatus = ZoneBypassStatusEnum.None;
-            galaxyZone.FaultStatus = ZoneFaultStatusEnum.OK;
+            galaxyZone.BypassStatus = ZoneBypassStatusEnum.NotBypassed;
+            galaxyZone.FaultStatus = ZoneFaultStatusEnum.NoFault;
             if (galaxyPanelController != null)
             {
                 if (galaxyPanelController.zoneStatus.ZoneStatusCache.ContainsKey(zoneNumber))
@@ -602,7 +602,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                 }
                 else
                 {
-                    galaxyZone.AlarmStatus = ZoneAlarmStatus.Clear;
+                    galaxyZone.AlarmStatus = ZoneAlarmStatus.AlarmRestore;
                     galaxyZone.InputStateStatus = InputStateStatusEnum.NormalInactive;
                     galaxyZone.GalaxyInputHardwareStatus = GalaxyInputHardwareStatusEnum.SwitchClosed;
                     galaxyZone.GalaxyInputSupervisionStatus = GalaxyInputSupervisionStatusEnum.NotSupervised;
@@ -610,7 +610,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
             }
 
             galaxyZone.GalaxyZoneType = (BRAVEBEX.Enterprise.Intrusion.Galaxy.Common.Objects.GalaxyZoneTypes)zoneType;
-            galaxyZone.TamperStatus = ZoneTamperStatusEnum.OK;
+            galaxyZone.TamperStatus = ZoneTamperStatusEnum.NotInTamper;
 
 
 
@@ -652,7 +652,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                         {
                             GalaxyInputHardwareStatusEnum galaxyInputHardwareStatus = 0;
                             GalaxyInputSupervisionStatusEnum galaxyInputSupervisionStatus = 0;
-                            ZoneAlarmStatus galaxyInputAlarmStatus = ZoneAlarmStatus.Undefined;
+                            ZoneAlarmStatus galaxyInputAlarmStatus = ZoneAlarmStatus.Unknown;
                             InputStateStatusEnum galaxyInputActiveStatus = 0;
 
                             // The first null entry ends the list, unlike the skip used during
@@ -689,7 +689,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                                 // configuration and the change is one of the tamper or alarm
                                 // kinds.
                                 if ((galaxyInputHardwareStatus != 0) || (galaxyInputSupervisionStatus != 0) ||
-                                    (galaxyInputAlarmStatus != ZoneAlarmStatus.Undefined) || (galaxyInputActiveStatus != 0))
+                                    (galaxyInputAlarmStatus != ZoneAlarmStatus.Unknown) || (galaxyInputActiveStatus != 0))
                                 {
                                     var prop = new[] { "AlarmStatus", "GalaxyInputHardwareStatus", "GalaxyInputSupervisionStatus", "InputStateStatus" };
                                     var arg = new object[] { galaxyInputAlarmStatus, galaxyInputHardwareStatus, galaxyInputSupervisionStatus, galaxyInputActiveStatus };
@@ -717,7 +717,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                         {
                             GalaxyInputHardwareStatusEnum galaxyInputHardwareStatus = 0;
                             GalaxyInputSupervisionStatusEnum galaxyInputSupervisionStatus = 0;
-                            ZoneAlarmStatus galaxyInputAlarmStatus = ZoneAlarmStatus.Undefined;
+                            ZoneAlarmStatus galaxyInputAlarmStatus = ZoneAlarmStatus.Unknown;
                             InputStateStatusEnum galaxyInputActiveStatus = 0;
 
                             if (null == zoneList[i])
@@ -742,7 +742,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                                                       galaxyInputSupervisionStatus, galaxyInputAlarmStatus, galaxyInputActiveStatus);
 
                                 if ((galaxyInputHardwareStatus != 0) || (galaxyInputSupervisionStatus != 0) ||
-                                    (galaxyInputAlarmStatus != ZoneAlarmStatus.Undefined) || (galaxyInputActiveStatus != 0))
+                                    (galaxyInputAlarmStatus != ZoneAlarmStatus.Unknown) || (galaxyInputActiveStatus != 0))
                                 {
                                     var prop = new[] { "AlarmStatus", "GalaxyInputHardwareStatus", "GalaxyInputSupervisionStatus", "InputStateStatus" };
                                     var arg = new object[] { galaxyInputAlarmStatus, galaxyInputHardwareStatus, galaxyInputSupervisionStatus, galaxyInputActiveStatus };
@@ -823,7 +823,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
             }
             // Lets the Alarm-to-Clear change through so a cleared alarm reaches the database.
             if (prvZoneStatus != null && prvZoneStatus.zoneAlarmStatus == ZoneAlarmStatus.Alarm &&
-                galaxyInputAlarmStatus == ZoneAlarmStatus.Clear)
+                galaxyInputAlarmStatus == ZoneAlarmStatus.AlarmRestore)
             {
                 alarmActivity = true;
             }
@@ -949,19 +949,19 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                     // inactive, overriding the active state set from bits 0-2.
                     if ((statusValue & 0x10) > 0) //bit 4 is set - Trigger input alarm
                     {
-                        galaxyInputAlarmStatus = ZoneAlarmStatus.Clear;
+                        galaxyInputAlarmStatus = ZoneAlarmStatus.AlarmRestore;
                         galaxyInputActiveStatus = InputStateStatusEnum.NormalInactive;
                         galaxyInputSupervisionStatus = GalaxyInputSupervisionStatusEnum.SupervisionAlarmRq;
                     }
                     else if ((statusValue & 0x20) > 0)//bit 5 is set - Post input alarm
                     {
-                        galaxyInputAlarmStatus = ZoneAlarmStatus.Clear;
+                        galaxyInputAlarmStatus = ZoneAlarmStatus.AlarmRestore;
                         galaxyInputActiveStatus = InputStateStatusEnum.NormalInactive;
                         galaxyInputSupervisionStatus = GalaxyInputSupervisionStatusEnum.TimedEgressDoor;
                     }
                     else if ((statusValue & 0x40) > 0)//bit 6 is set -  DISK CHANGE
                     {
-                        galaxyInputAlarmStatus = ZoneAlarmStatus.Clear;
+                        galaxyInputAlarmStatus = ZoneAlarmStatus.AlarmRestore;
                         galaxyInputActiveStatus = InputStateStatusEnum.NormalInactive;
                         galaxyInputSupervisionStatus = GalaxyInputSupervisionStatusEnum.WaterFlow;
                     }
@@ -969,7 +969,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                     {
                         // With no reason bits set, only the alarm is cleared. The active state and
                         // supervision from bits 0-2 stay.
-                        galaxyInputAlarmStatus = ZoneAlarmStatus.Clear;
+                        galaxyInputAlarmStatus = ZoneAlarmStatus.AlarmRestore;
                     }
                 }
             }
@@ -1005,7 +1005,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                     galaxyZone.ZoneType = 52;
 
                     galaxyZone.GalaxyInputHardwareStatus = GalaxyInputHardwareStatusEnum.SwitchClosed;
-                    galaxyZone.AlarmStatus = ZoneAlarmStatus.Clear;
+                    galaxyZone.AlarmStatus = ZoneAlarmStatus.AlarmRestore;
                     galaxyZone.GalaxyInputSupervisionStatus = GalaxyInputSupervisionStatusEnum.NotSupervised;
                     galaxyZone.InputStateStatus = InputStateStatusEnum.NormalInactive;
                     galaxyZone.DeviceID = panel.ObjectID;
@@ -1042,7 +1042,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                     updateObjArray[i] = new object[] {
                         new ObjectKey(typeof(Zone), zone.ObjectID),
                         new[] { "AlarmStatus", "GalaxyInputHardwareStatus", "GalaxyInputSupervisionStatus", "InputStateStatus", "GalaxyZoneType" },
-                        new object[] { ZoneAlarmStatus.Clear, GalaxyInputHardwareStatusEnum.SwitchClosed, GalaxyInputSupervisionStatusEnum.NotSupervised, InputStateStatusEnum.NormalInactive, zone.ZoneType}
+                        new object[] { ZoneAlarmStatus.AlarmRestore, GalaxyInputHardwareStatusEnum.SwitchClosed, GalaxyInputSupervisionStatusEnum.NotSupervised, InputStateStatusEnum.NormalInactive, zone.ZoneType}
                     };
                 }
             }

@@ -6,7 +6,6 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
     using System.Globalization;
     using System.Threading.Tasks;
     using BRAVEBEX.Enterprise.Intrusion.Galaxy.Common.Objects;
-    using BRAVEBEX.Enterprise.Intrusion.Galaxy.Common.Objects.ComponentObjects;
 
     /// <summary>
     /// Quartz job that asks every controller in the shared collection to check its heartbeat.

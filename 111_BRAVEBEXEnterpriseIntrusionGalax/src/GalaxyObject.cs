@@ -1,6 +1,5 @@
 using JALBERIO.Unified.Client.Core.Misc;
 using LanneDex.CrossFire.Common.DataServiceLayer;
-using LanneDex.CrossFire.Common.DataServiceLayer.Constants;
 using System.Runtime.Serialization;
 using BRAVEBEX.Enterprise.Intrusion.Galaxy.Common.Objects;
 

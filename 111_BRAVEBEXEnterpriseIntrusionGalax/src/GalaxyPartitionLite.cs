@@ -1,6 +1,5 @@
 using TORLEVO.Enterprise.Client.Core.Objects;
 using JALBERIO.Unified.Client.Core.Misc;
-using JALBERIO.Unified.Client.Framework.Utilities;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using System;
 using System.Collections.Generic;

@@ -6,3 +6,11 @@ namespace LanneDex.NextGen.Common.SecurityObjects
     {
     }
 }
+
+namespace LanneDex.NextGen.Common.SecurityObjects
+{
+    /// <summary>Stands in for the personnel-clearance pair (which person holds which clearance), read by 063.</summary>
+    public class PersonnelClearancePairBase : LanneDex.CrossFire.Common.DataServiceLayer.DataServiceObject
+    {
+    }
+}

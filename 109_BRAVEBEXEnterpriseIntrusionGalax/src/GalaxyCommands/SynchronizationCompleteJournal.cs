@@ -45,14 +45,14 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent.GalaxyComm
             {
                 //Set synchronization status to complete in panel
                 ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Panel.SetSynchronizationStatus(
-                    _panel.ObjectKey, PanelSynchronizeStatus.Completed);
+                    _panel.ObjectKey, PanelSynchronizeStatus.Synchronized);
 
                 // Only ArgumentException is caught here; any other exception escapes after the
                 // finally block has run.
                 ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Panel.SetLastSynchronizeTime(
                     _panel.ObjectKey);
 
-                GalaxyServerComponent.IntrusionFrameworkJournalHelper.JournalPanelSynchronizationStatusActivity(_panel, PanelSynchronizeStatus.Completed);
+                GalaxyServerComponent.IntrusionFrameworkJournalHelper.JournalPanelSynchronizationStatusActivity(_panel, PanelSynchronizeStatus.Synchronized);
             }
             catch (ArgumentException exception)
             {

@@ -1,15 +1,12 @@
 namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent.BusinessLayer.Handlers
 {
-    using Common.Events;
     using Common.Objects;
     using GalaxyProtocolLibrary;
     using GalaxyProtocolLibrary.Common;
-    using IntrusionServerComponent;
     using System;
     using System.Collections.Generic;
     using System.Linq;
     using BRAVEBEX.Enterprise.Common.IntrusionObjects;
-    using BRAVEBEX.Enterprise.Intrusion.Common.JournalMessageContract;
     using BRAVEBEX.Enterprise.Intrusion.Galaxy.Common.EventArgs;
     using BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent.Properties;
 
@@ -134,7 +131,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent.BusinessLa
                             this.ProcessZoneSupervisionStatusEvent(galaxyEventInfo, panel, GalaxyInputSupervisionStatusEnum.Bypassed, Resources.JournalLogStateSubCode_Bypass);
                             break;
                         case "HA": // Held up Alarm
-                            this.ProcessZoneAlarmStatusEvent(galaxyEventInfo, panel, ZoneAlarmStatus.Alarmed, Resources.JournalLogStateSubCode_Alarmed);
+                            this.ProcessZoneAlarmStatusEvent(galaxyEventInfo, panel, ZoneAlarmStatus.Alarm, Resources.JournalLogStateSubCode_Alarmed);
                             break;
                         case "HR": // Held up Restoral
                             this.ProcessZoneInputStateStatusEvent(galaxyEventInfo, panel, InputStateStatusEnum.OK, Resources.JournalLogStateSubCode_Restored);
@@ -200,7 +197,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent.BusinessLa
                             this.ProcessZoneSupervisionStatusEvent(galaxyEventInfo, panel, GalaxyInputSupervisionStatusEnum.Bypassed, Resources.JournalLogStateSubCode_ZoneBypass);
                             break;
                         case "PA": // Panic Alarm
-                            this.ProcessZoneAlarmStatusEvent(galaxyEventInfo, panel, ZoneAlarmStatus.Alarmed, Resources.JournalLogStateSubCode_Alarmed);
+                            this.ProcessZoneAlarmStatusEvent(galaxyEventInfo, panel, ZoneAlarmStatus.Alarm, Resources.JournalLogStateSubCode_Alarmed);
                             break;
                         case "PR": // Panic Alarm Restoral
                         case "PT": // Panic Alarm Help Trouble
@@ -358,13 +355,13 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent.BusinessLa
                 {
                     // Four fields are checked together. The update and journal happen only if at
                     // least one of them is not yet at the tamper-alarm value.
-                    if (zone.InputStateStatus != InputStateStatusEnum.ALARM || zone.AlarmStatus != ZoneAlarmStatus.Alarmed ||
+                    if (zone.InputStateStatus != InputStateStatusEnum.ALARM || zone.AlarmStatus != ZoneAlarmStatus.Alarm ||
                          zone.GalaxyInputSupervisionStatus != GalaxyInputSupervisionStatusEnum.Tamper || zone.GalaxyInputHardwareStatus != GalaxyInputHardwareStatusEnum.OpenCircuit)
                     {
                         // This update writes AlarmStatus as well as the input fields, unlike the
                         // circuit-specific passes above, which leave AlarmStatus alone.
                         ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Zone.UpdateObject(zone.ObjectKey, new string[] { "InputStateStatus", "AlarmStatus", "GalaxyInputSupervisionStatus",
-                                                "GalaxyInputHardwareStatus"}, new object[] { InputStateStatusEnum.ALARM, ZoneAlarmStatus.Alarmed,
+                                                "GalaxyInputHardwareStatus"}, new object[] { InputStateStatusEnum.ALARM, ZoneAlarmStatus.Alarm,
                                                     GalaxyInputSupervisionStatusEnum.Tamper, GalaxyInputHardwareStatusEnum.OpenCircuit});
 
                         GalaxyServerComponent.GalaxyJournalHelperObject.JournalStatusActivity(zone, Resources.JournalLogStateSubCode_TamperAlarm, JournalType.Zone);
@@ -477,12 +474,12 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent.BusinessLa
                     // Restoring means all four fields must reach OK, Normal, BalancedResistor and
                     // Closed. One mismatch rewrites all four and writes a single tamper-restored
                     // entry.
-                    if (zone.InputStateStatus != InputStateStatusEnum.OK || zone.AlarmStatus != ZoneAlarmStatus.Normal ||
+                    if (zone.InputStateStatus != InputStateStatusEnum.OK || zone.AlarmStatus != ZoneAlarmStatus.AlarmRestore ||
                         zone.GalaxyInputSupervisionStatus != GalaxyInputSupervisionStatusEnum.BalancedResistor
                         || zone.GalaxyInputHardwareStatus != GalaxyInputHardwareStatusEnum.Closed)
                     {
                         ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Zone.UpdateObject(zone.ObjectKey, new string[] { "InputStateStatus", "AlarmStatus",
-                                                "GalaxyInputSupervisionStatus", "GalaxyInputHardwareStatus" }, new object[] { InputStateStatusEnum.OK, ZoneAlarmStatus.Normal,
+                                                "GalaxyInputSupervisionStatus", "GalaxyInputHardwareStatus" }, new object[] { InputStateStatusEnum.OK, ZoneAlarmStatus.AlarmRestore,
                                                     GalaxyInputSupervisionStatusEnum.BalancedResistor, GalaxyInputHardwareStatusEnum.Closed });
 
                         GalaxyServerComponent.GalaxyJournalHelperObject.JournalStatusActivity(zone, Resources.JournalLogStateSubCode_TamperRestored, JournalType.Zone);
@@ -1118,10 +1115,10 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent.BusinessLa
 
                 Zone zone = ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Zone.FindZoneByZoneNumberAndPanelGuid(_zoneNumber, panel.GUID);
 
-                if (zone != null && zone.Enabled == true && zone.AlarmStatus != ZoneAlarmStatus.Alarmed)
+                if (zone != null && zone.Enabled == true && zone.AlarmStatus != ZoneAlarmStatus.Alarm)
                 {
                     ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Zone.UpdateObject(zone.ObjectKey, new string[] { "AlarmStatus" },
-                                                                    new object[] { ZoneAlarmStatus.Alarmed });
+                                                                    new object[] { ZoneAlarmStatus.Alarm });
                     GalaxyServerComponent.GalaxyJournalHelperObject.JournalStatusActivity(zone, Resources.JournalLogStateSubCode_Alarmed, JournalType.Zone);
                 }
             }
@@ -1443,10 +1440,10 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent.BusinessLa
 
                 Zone zone = ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Zone.FindZoneByZoneNumberAndPanelGuid(_zoneNumber, panel.GUID);
 
-                if (zone != null && zone.Enabled == true && zone.AlarmStatus != ZoneAlarmStatus.Alarmed)
+                if (zone != null && zone.Enabled == true && zone.AlarmStatus != ZoneAlarmStatus.Alarm)
                 {
                     ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Zone.UpdateObject(zone.ObjectKey, new string[] { "AlarmStatus" },
-                                                                    new object[] { ZoneAlarmStatus.Alarmed });
+                                                                    new object[] { ZoneAlarmStatus.Alarm });
                     GalaxyServerComponent.GalaxyJournalHelperObject.JournalStatusActivity(zone, Resources.JournalLogStateSubCode_Active, JournalType.Zone);
                 }
             }
@@ -1516,22 +1513,22 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent.BusinessLa
                     {
                         // Stored and journalled only when the panel is not already Normal. The
                         // check uses the panel object loaded at the start of Handle.
-                        if (panel.TroubleStatus != PanelTroubleStatusEnum.Normal)
+                        if (panel.TroubleStatus != PanelTroubleStatusEnum.NoTroublesPresent)
                         {
                             string[] _fields2Update = new string[] { "TroubleStatus" };
-                            object[] _values2Update = new object[] { PanelTroubleStatusEnum.Normal };
+                            object[] _values2Update = new object[] { PanelTroubleStatusEnum.NoTroublesPresent };
                             ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Panel.UpdateObject(panel.ObjectKey, _fields2Update, _values2Update);
-                            GalaxyServerComponent.IntrusionFrameworkJournalHelper.JournalPanelTroubleStatuActivity(panel, PanelTroubleStatusEnum.Normal);
+                            GalaxyServerComponent.IntrusionFrameworkJournalHelper.JournalPanelTroubleStatuActivity(panel, PanelTroubleStatusEnum.NoTroublesPresent);
                         }
                     }
                     else if (galaxyEventInfo.Type.ToLower() == "event")
                     {
-                        if (panel.TroubleStatus != PanelTroubleStatusEnum.Normal)
+                        if (panel.TroubleStatus != PanelTroubleStatusEnum.NoTroublesPresent)
                         {
                             string[] _fields2Update = new string[] { "TroubleStatus" };
-                            object[] _values2Update = new object[] { PanelTroubleStatusEnum.Normal };
+                            object[] _values2Update = new object[] { PanelTroubleStatusEnum.NoTroublesPresent };
                             ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Panel.UpdateObject(panel.ObjectKey, _fields2Update, _values2Update);
-                            GalaxyServerComponent.IntrusionFrameworkJournalHelper.JournalPanelTroubleStatuActivity(panel, PanelTroubleStatusEnum.Normal);
+                            GalaxyServerComponent.IntrusionFrameworkJournalHelper.JournalPanelTroubleStatuActivity(panel, PanelTroubleStatusEnum.NoTroublesPresent);
                         }
                     }
                     break;
@@ -1573,12 +1570,12 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent.BusinessLa
                         }
                         else
                         {
-                            if (panel.TamperStatus != PanelTamperStatusEnum.Normal)
+                            if (panel.TamperStatus != PanelTamperStatusEnum.TamperRestored)
                             {
                                 string[] _fields2Update = new string[] { "TamperStatus" };
-                                object[] _values2Update = new object[] { PanelTamperStatusEnum.Normal };
+                                object[] _values2Update = new object[] { PanelTamperStatusEnum.TamperRestored };
                                 ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Panel.UpdateObject(panel.ObjectKey, _fields2Update, _values2Update);
-                                GalaxyServerComponent.IntrusionFrameworkJournalHelper.JournalPanelTamperStatuActivity(panel, PanelTamperStatusEnum.Normal);
+                                GalaxyServerComponent.IntrusionFrameworkJournalHelper.JournalPanelTamperStatuActivity(panel, PanelTamperStatusEnum.TamperRestored);
                             }
                         }
                     }
@@ -1618,10 +1615,10 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent.BusinessLa
                         }
                         else
                         {
-                            if (panel.TamperStatus == PanelTamperStatusEnum.Normal)
+                            if (panel.TamperStatus == PanelTamperStatusEnum.TamperRestored)
                             {
                                 string[] _fields2Update = new string[] { "TamperStatus" };
-                                object[] _values2Update = new object[] { PanelTamperStatusEnum.Normal };
+                                object[] _values2Update = new object[] { PanelTamperStatusEnum.TamperRestored };
                                 ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Panel.UpdateObject(panel.ObjectKey, _fields2Update, _values2Update);
                                 GalaxyServerComponent.IntrusionFrameworkJournalHelper.JournalPanelTamperStatuActivity(panel, PanelTamperStatusEnum.Tamper);
                             }
@@ -1634,7 +1631,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent.BusinessLa
                         if (panel.TroubleStatus != PanelTroubleStatusEnum.ACFailure)
                         {
                             string[] _fields2Update = new string[] { "TroubleStatus" };
-                            object[] _values2Update = new object[] { PanelTroubleStatusEnum.Normal };
+                            object[] _values2Update = new object[] { PanelTroubleStatusEnum.NoTroublesPresent };
                             ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Panel.UpdateObject(panel.ObjectKey, _fields2Update, _values2Update);
                             GalaxyServerComponent.IntrusionFrameworkJournalHelper.JournalPanelTroubleStatuActivity(panel, PanelTroubleStatusEnum.ACFailure);
                         }
@@ -1644,7 +1641,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent.BusinessLa
                         if (panel.TroubleStatus != PanelTroubleStatusEnum.ACFailure)
                         {
                             string[] _fields2Update = new string[] { "TroubleStatus" };
-                            object[] _values2Update = new object[] { PanelTroubleStatusEnum.Normal };
+                            object[] _values2Update = new object[] { PanelTroubleStatusEnum.NoTroublesPresent };
                             ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Panel.UpdateObject(panel.ObjectKey, _fields2Update, _values2Update);
                             GalaxyServerComponent.IntrusionFrameworkJournalHelper.JournalPanelTroubleStatuActivity(panel, PanelTroubleStatusEnum.ACFailure);
                         }
@@ -1657,7 +1654,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent.BusinessLa
                         if (panel.TroubleStatus != PanelTroubleStatusEnum.ACFailure)
                         {
                             string[] _fields2Update = new string[] { "TroubleStatus" };
-                            object[] _values2Update = new object[] { PanelTroubleStatusEnum.Normal };
+                            object[] _values2Update = new object[] { PanelTroubleStatusEnum.NoTroublesPresent };
                             ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Panel.UpdateObject(panel.ObjectKey, _fields2Update, _values2Update);
                             GalaxyServerComponent.IntrusionFrameworkJournalHelper.JournalPanelTroubleStatuActivity(panel, PanelTroubleStatusEnum.ACFailure);
                         }
@@ -1666,12 +1663,12 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent.BusinessLa
                 case "JA": // Line Trouble Alarm
                     if (galaxyEventInfo.Type.ToLower() == "module")
                     {
-                        if (panel.TamperStatus != PanelTamperStatusEnum.Normal)
+                        if (panel.TamperStatus != PanelTamperStatusEnum.TamperRestored)
                         {
                             string[] _fields2Update = new string[] { "TamperStatus" };
-                            object[] _values2Update = new object[] { PanelTamperStatusEnum.Normal };
+                            object[] _values2Update = new object[] { PanelTamperStatusEnum.TamperRestored };
                             ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Panel.UpdateObject(panel.ObjectKey, _fields2Update, _values2Update);
-                            GalaxyServerComponent.IntrusionFrameworkJournalHelper.JournalPanelTamperStatuActivity(panel, PanelTamperStatusEnum.Normal);
+                            GalaxyServerComponent.IntrusionFrameworkJournalHelper.JournalPanelTamperStatuActivity(panel, PanelTamperStatusEnum.TamperRestored);
                         }
                     }
                     break;
@@ -1697,21 +1694,21 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent.BusinessLa
                 // LB and LX only touch the stored tamper status, and only when it is not already
                 // Normal.
                 case "LB": // Lead Engineer Mode
-                    if (panel.TamperStatus != PanelTamperStatusEnum.Normal)
+                    if (panel.TamperStatus != PanelTamperStatusEnum.TamperRestored)
                     {
                         string[] _fields2Update = new string[] { "TamperStatus" };
-                        object[] _values2Update = new object[] { PanelTamperStatusEnum.Normal };
+                        object[] _values2Update = new object[] { PanelTamperStatusEnum.TamperRestored };
                         ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Panel.UpdateObject(panel.ObjectKey, _fields2Update, _values2Update);
-                        GalaxyServerComponent.IntrusionFrameworkJournalHelper.JournalPanelTamperStatuActivity(panel, PanelTamperStatusEnum.Normal);
+                        GalaxyServerComponent.IntrusionFrameworkJournalHelper.JournalPanelTamperStatuActivity(panel, PanelTamperStatusEnum.TamperRestored);
                     }
                     break;
                 case "LX": // Engineer Mode Exit
-                    if (panel.TamperStatus != PanelTamperStatusEnum.Normal)
+                    if (panel.TamperStatus != PanelTamperStatusEnum.TamperRestored)
                     {
                         string[] _fields2Update = new string[] { "TamperStatus" };
-                        object[] _values2Update = new object[] { PanelTamperStatusEnum.Normal };
+                        object[] _values2Update = new object[] { PanelTamperStatusEnum.TamperRestored };
                         ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Panel.UpdateObject(panel.ObjectKey, _fields2Update, _values2Update);
-                        GalaxyServerComponent.IntrusionFrameworkJournalHelper.JournalPanelTamperStatuActivity(panel, PanelTamperStatusEnum.Normal);
+                        GalaxyServerComponent.IntrusionFrameworkJournalHelper.JournalPanelTamperStatuActivity(panel, PanelTamperStatusEnum.TamperRestored);
                     }
                     break;
                 case "YR": // System Battery Restoral

@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using GalaxyProtocolLibrary.Common;
-using BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent.Business_Layer;
-using LanneDex.CrossFire.Common.Contract.DataModel;
 using System;
 
 namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent.BusinessLayer.PanelOperations
@@ -34,7 +32,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent.BusinessLa
             controller.InitiatePanelComm();
             if (controller.isOnline)
             {
-                FunctionInfo funcInfo = controller.FormGalaxyCommand(CommandType.ByPassZone, parameters);
+                FunctionInfo funcInfo = controller.FormGalaxyCommand(CommandType.BypassZoneCommand, parameters);
                 controller.InsertIntoTransactionQueue(funcInfo, 0);
             }
             else
@@ -101,7 +99,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent.BusinessLa
                         };
                         if (controller.isOnline)
                         {
-                            FunctionInfo funcInfo = controller.FormGalaxyCommand(CommandType.GroupBypass, parameters);
+                            FunctionInfo funcInfo = controller.FormGalaxyCommand(CommandType.GroupBypassZoneCommand, parameters);
                             controller.InsertIntoTransactionQueue(funcInfo, 0);
                         }
                         else
@@ -130,7 +128,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent.BusinessLa
             controller.InitiatePanelComm();
             if (controller.isOnline)
             {
-                FunctionInfo funcInfo = controller.FormGalaxyCommand(CommandType.ResetZoneBypass, parameters);
+                FunctionInfo funcInfo = controller.FormGalaxyCommand(CommandType.ResetBypassedZoneCommand, parameters);
                 controller.InsertIntoTransactionQueue(funcInfo, 0);
             }
             else
@@ -186,7 +184,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent.BusinessLa
                         };
                         if (controller.isOnline)
                         {
-                            FunctionInfo funcInfo = controller.FormGalaxyCommand(CommandType.GroupResetBypass, parameters);
+                            FunctionInfo funcInfo = controller.FormGalaxyCommand(CommandType.GroupResetBypassedZoneCommand, parameters);
                             controller.InsertIntoTransactionQueue(funcInfo, 0);
                         }
                         else
@@ -221,12 +219,12 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent.BusinessLa
                 FunctionInfo funcInfo;
                 if (armMode == ArmMode.DisArm)
                 {
-                    funcInfo = controller.FormGalaxyCommand(CommandType.DisarmPartition, parameters);
+                    funcInfo = controller.FormGalaxyCommand(CommandType.DisarmSystemCommand, parameters);
 
                 }
                 else
                 {
-                    funcInfo = controller.FormGalaxyCommand(CommandType.FullArmPartition, parameters);
+                    funcInfo = controller.FormGalaxyCommand(CommandType.ArmSystemCommand, parameters);
                 }
                 controller.InsertIntoTransactionQueue(funcInfo, 0);
             }
@@ -289,9 +287,9 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent.BusinessLa
                             FunctionInfo funcInfo;
                             // Only DisArm disarms; every other arm mode sends a full arm.
                             if (armMode == ArmMode.DisArm)
-                                funcInfo = controller.FormGalaxyCommand(CommandType.GroupDisarm, parameters);
+                                funcInfo = controller.FormGalaxyCommand(CommandType.GroupDisarmSystemCommand, parameters);
                             else
-                                funcInfo = controller.FormGalaxyCommand(CommandType.GroupFullArm, parameters);
+                                funcInfo = controller.FormGalaxyCommand(CommandType.GroupArmSystemCommand, parameters);
                             controller.InsertIntoTransactionQueue(funcInfo, 0);
                         }
                         else
@@ -324,7 +322,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent.BusinessLa
                 controller.InitiatePanelComm();
                 if (controller.isOnline)
                 {
-                    FunctionInfo funcInfo = active ? controller.FormGalaxyCommand(CommandType.SetOutput, parameters) : controller.FormGalaxyCommand(CommandType.ResetOutput, parameters);
+                    FunctionInfo funcInfo = active ? controller.FormGalaxyCommand(CommandType.OutputActiveCommand, parameters) : controller.FormGalaxyCommand(CommandType.OutputInActiveCommand, parameters);
                     controller.InsertIntoTransactionQueue(funcInfo, 0);
                 }
                 else
@@ -387,7 +385,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent.BusinessLa
                         };
                         if (controller.isOnline)
                         {
-                            FunctionInfo funcInfo = active ? controller.FormGalaxyCommand(CommandType.GroupSetOutput, parameters) : controller.FormGalaxyCommand(CommandType.GroupResetOutput, parameters);
+                            FunctionInfo funcInfo = active ? controller.FormGalaxyCommand(CommandType.GroupOutputActiveCommand, parameters) : controller.FormGalaxyCommand(CommandType.GroupOutputInActiveCommand, parameters);
                             controller.InsertIntoTransactionQueue(funcInfo, 0);
                         }
                         else
@@ -411,7 +409,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent.BusinessLa
                 };
             // Keypad commands do not go through InitiatePanelComm or the online check here, and
             // they have no offline journal entry.
-            controller.SendKeyPadCommand(CommandType.SendKeyPadCommand, parameters);
+            controller.SendKeyPadCommand(CommandType.KeypadCommand, parameters);
         }
     }
 }
