@@ -15,7 +15,8 @@ namespace BRAVEBEX.Enterprise.Elevator.Common
             CardAdmitted = 0x00,
             CardRejected = 0x01,
             InvalidCard = 0x02,
-            DoubleSwipe = 0x03
+            DoubleSwipe = 0x03,
+            CardSwipedLocal = 0x04
         }
 
         /// <summary>

@@ -1,5 +1,4 @@
 using System.Security.Cryptography;
-using LanneDex.Personalities.ExtensionMethods;
 using LanneDex.NextGen.Common.SecurityObjects;
 using LanneDex.CrossFire.Common.Objects;
 using BRAVEBEX.Enterprise.Common.OTISObjects;

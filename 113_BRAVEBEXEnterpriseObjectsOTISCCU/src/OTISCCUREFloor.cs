@@ -78,7 +78,7 @@ namespace BRAVEBEX.Enterprise.Objects.OTISCCUREESObjects
         [UserInterfaceProperty(ControlType = "LanneDex.CrossFire.Client.ClientComponentsFramework.ControlLibrary.TextBox", QuickSearch = false)]
         [ToolTipText(typeof(OTISCCUREFloor), "OverrideStatusToolTipText")]
         [NoAuditDetail(NoAuditDetailAttributeOptions.NoAudit | NoAuditDetailAttributeOptions.NoJournal)]
-        public override BRAVEBEX.Enterprise.Elevator.Helper.FloorStatus FloorStatus
+        public override BRAVEBEX.Enterprise.Common.ElevatorObjects.FloorStatus FloorStatus
         {
             get
             {
@@ -120,9 +120,9 @@ namespace BRAVEBEX.Enterprise.Objects.OTISCCUREESObjects
                 // status, including values added later, shows as Normal.
                 switch(FloorStatus)
                 {
-                    case BRAVEBEX.Enterprise.Elevator.Helper.FloorStatus.Secure:
+                    case BRAVEBEX.Enterprise.Common.ElevatorObjects.FloorStatus.Secure:
                         return BRAVEBEX.Enterprise.Objects.OTISCCUREESObjects.FloorStatus.Secure;
-                    case BRAVEBEX.Enterprise.Elevator.Helper.FloorStatus.Unsecure:
+                    case BRAVEBEX.Enterprise.Common.ElevatorObjects.FloorStatus.Unsecure:
                         return BRAVEBEX.Enterprise.Objects.OTISCCUREESObjects.FloorStatus.Unsecure;
                     default:
                         return BRAVEBEX.Enterprise.Objects.OTISCCUREESObjects.FloorStatus.Normal;

@@ -8,7 +8,7 @@ using LanneDex.CrossFire.Common.EventServer;
 using LanneDex.CrossFire.Common.Shared;
 
 using BRAVEBEX.Enterprise.Elevator.Common;
-using BRAVEBEX.Enterprise.Elevator.Common.Enums;
+using static BRAVEBEX.Enterprise.Elevator.Common.Enums;
 
 namespace BRAVEBEX.Enterprise.Server.CardSwipeActivity
 {

@@ -800,7 +800,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver
 
             var connectionParams = new Dictionary<string, object>
             {
-                {ConnectionParamsNames.CONNECTION_TYPE, ConnectionType.UDP},
+                {ConnectionParamsNames.CONNECTION_TYPE, ConnectionType.UdpClient},
                 {ConnectionParamsNames.IP_ADDRESS, ipaddress},
                 {ConnectionParamsNames.PORT, portnumber}
             };

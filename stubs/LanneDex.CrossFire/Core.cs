@@ -111,6 +111,13 @@ namespace LanneDex.CrossFire.Common.Core
         WaitForExecution = 21,
         // member the OTIS card-swipe handler (116) names
         CallbackImmediatelyOnSeparateThread = 22,
+        // members the Veldadex parts (063) name
+        Asynchronous = 23,
+        DataservicePropertyEventArgs = 24,
+        DeferredWithLocking = 25,
+        DeferredWithQueuing = 26,
+        Object = 27,
+        RaiseAfterNotification = 28,
     }
 
     /// <summary>Where a data-service request is answered from.</summary>

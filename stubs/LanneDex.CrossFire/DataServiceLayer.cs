@@ -63,6 +63,14 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
         PartiallyOperational = 46,
         // members the Veldadex parts (112) name
         Connected = 44,
+        // members the Veldadex parts (063) name
+        Active = 47,
+        CommunicationFailed = 48,
+        CommunicationGood = 49,
+        CommunicationNotSet = 50,
+        CommunicationStateAvailable = 51,
+        CommunicationStateUnAvailable = 52,
+        Inactive = 53,
     }
 
     /// <summary>A persistent object as the data service hands it around.</summary>

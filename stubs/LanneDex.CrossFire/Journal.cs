@@ -21,6 +21,12 @@ namespace LanneDex.CrossFire.Common.Shared
         DoorAccessGranted = 4,
         LegacyDoorAccessGranted = 5,
         DoorAccessCancelExit = 6,
+        // members the Veldadex parts (063) name
+        CardSwipeAdmit = 7,
+        CardSwipeAdmitOverride = 8,
+        CardSwipeGranted = 9,
+        CardSwipeReject = 10,
+        CardSwiped = 11,
     }
 
     /// <summary>Which object's partition a journal entry belongs to.</summary>
@@ -53,6 +59,9 @@ namespace LanneDex.CrossFire.Common.Shared
         InfoManualActionRun = 65537,
         InfoManualActionDba = 1179649,
         InfoManualActionDbaItemChg = 1179650,
+        // members the Veldadex parts (063) name
+        ManualActionSecuredLocked = 1179651,
+        ManualActionUnsecuredUnlocked = 1179652,
     }
 }
 
@@ -70,6 +79,11 @@ namespace LanneDex.CrossFire.Common.ObjectDefinitions
         Triggered = 5,
         // members the ITV2 driver (144) names
         Enable = 40,
+        // members the Veldadex parts (063) name
+        Cancelled = 41,
+        DoingNow = 42,
+        DoneOK = 43,
+        DonePartiallyNotOK = 44,
     }
 
     /// <summary>How the journal processes (stores, queues, forwards) an entry sent to it. The journal

@@ -5,6 +5,7 @@ using LanneDex.CrossFire.Common.Objects;
 using System;
 using System.Collections;
 using BRAVEBEX.Enterprise.OTISDataServiceObjects;
+using ObjectIdentifier = LanneDex.CrossFire.Common.Core.ObjectIdentifier;
 
 namespace BRAVEBEX.Enterprise.Common.OTISObjects.Objects
 {

@@ -5,6 +5,7 @@ using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.CrossFire.Common.LogMessageFormats;
 using LanneDex.CrossFire.Common.Objects;
 using BRAVEBEX.Enterprise.Common.ElevatorObjects;
+using ObjectIdentifier = LanneDex.CrossFire.Common.Core.ObjectIdentifier;
 
 namespace BRAVEBEX.Enterprise.Common.OTISObjects.Objects
 {

@@ -658,9 +658,9 @@ namespace BRAVEBEX.Enterprise.Common.OTISObjects.Objects
 			set{this["ElevatorObjectID"] = value;}
 		}
 		
-		public override BRAVEBEX.Enterprise.Elevator.Helper.FloorStatus FloorStatus
+		public override BRAVEBEX.Enterprise.Common.ElevatorObjects.FloorStatus FloorStatus
 		{
-			get{return ((BRAVEBEX.Enterprise.Elevator.Helper.FloorStatus)(base.FloorStatus));}
+			get{return ((BRAVEBEX.Enterprise.Common.ElevatorObjects.FloorStatus)(base.FloorStatus));}
 			set{base.FloorStatus = value;}
 		}
 		

@@ -4,6 +4,7 @@ using LanneDex.CrossFire.Common.LogMessageFormats;
 using LanneDex.NextGen.Common.SecurityObjects;
 using System.Collections;
 using BRAVEBEX.Enterprise.OTISDataServiceObjects;
+using ObjectIdentifier = LanneDex.CrossFire.Common.Core.ObjectIdentifier;
 
 namespace BRAVEBEX.Enterprise.Common.OTISObjects.Objects
 {

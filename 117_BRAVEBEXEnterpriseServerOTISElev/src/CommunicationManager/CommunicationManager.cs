@@ -159,7 +159,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.CommunicationMan
             {
                 var param = new Dictionary<string, object>()
                 {
-                {TransportLibrary.v2.ConnectionParamsNames.CONNECTION_TYPE,ConnectionType.CLIENT_UDP},
+                {TransportLibrary.v2.ConnectionParamsNames.CONNECTION_TYPE,ConnectionType.UdpClient},
                 {TransportLibrary.v2.ConnectionParamsNames.MULTICAST_IP_ADDRESS,_mcGroupAddress},
                 {TransportLibrary.v2.ConnectionParamsNames.MULTICAST_PORT,_mcGroupPortV1},
                 {TransportLibrary.v2.ConnectionParamsNames.LOCALUDP_IPAddress,_ssIpAddress},
@@ -192,7 +192,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.CommunicationMan
                 {
                     var param = new Dictionary<string, object>()
                     {
-                       {TransportLibrary.v2.ConnectionParamsNames.CONNECTION_TYPE,ConnectionType.CLIENT_UDP},
+                       {TransportLibrary.v2.ConnectionParamsNames.CONNECTION_TYPE,ConnectionType.UdpClient},
                        {TransportLibrary.v2.ConnectionParamsNames.MULTICAST_IP_ADDRESS,_mcGroupAddress},
                        {TransportLibrary.v2.ConnectionParamsNames.MULTICAST_PORT,_mcGroupPortV2},
                        {TransportLibrary.v2.ConnectionParamsNames.LOCALUDP_IPAddress,_ssIpAddress},
@@ -214,7 +214,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.CommunicationMan
                     {
                         var paramPrimary = new Dictionary<string, object>()
                         {
-                           {TransportLibrary.v2.ConnectionParamsNames.CONNECTION_TYPE,ConnectionType.CLIENT_UDP},
+                           {TransportLibrary.v2.ConnectionParamsNames.CONNECTION_TYPE,ConnectionType.UdpClient},
                            {TransportLibrary.v2.ConnectionParamsNames.IP_ADDRESS,kv.Value.PrimaryServer},
                            {TransportLibrary.v2.ConnectionParamsNames.PORT,_ssSendsDESUnicastHeartbeatPortNumber},
                         };
@@ -229,7 +229,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.CommunicationMan
                         {
                             var paramSecondary = new Dictionary<string, object>()
                             {
-                                {TransportLibrary.v2.ConnectionParamsNames.CONNECTION_TYPE,ConnectionType.CLIENT_UDP},
+                                {TransportLibrary.v2.ConnectionParamsNames.CONNECTION_TYPE,ConnectionType.UdpClient},
                                 {TransportLibrary.v2.ConnectionParamsNames.IP_ADDRESS,kv.Value.SecondaryServer},
                                 {TransportLibrary.v2.ConnectionParamsNames.PORT,_ssSendsDESUnicastHeartbeatPortNumber},
                             };
@@ -261,7 +261,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.CommunicationMan
             {
                 //To receive DEC unicast message
                 var serverParam = new Dictionary<string, object>(){
-                                                                   {TransportLibrary.v2.ConnectionParamsNames.CONNECTION_TYPE,ConnectionType.SERVER_UDP_UNICAST},
+                                                                   {TransportLibrary.v2.ConnectionParamsNames.CONNECTION_TYPE,ConnectionType.UdpServer},
                                                                    {TransportLibrary.v2.ConnectionParamsNames.IP_ADDRESS,_ssIpAddress },
                                                                    {TransportLibrary.v2.ConnectionParamsNames.PORT,_ssReceiveUnicastPortNumber4mDEC}
                 };
@@ -283,7 +283,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.CommunicationMan
 
                 //To send DEC unicast message using the same connection with which server is waiting
                 var clientParam = new Dictionary<string, object>(){
-                                                                      {TransportLibrary.v2.ConnectionParamsNames.CONNECTION_TYPE,ConnectionType.CLIENT_UDP},
+                                                                      {TransportLibrary.v2.ConnectionParamsNames.CONNECTION_TYPE,ConnectionType.UdpClient},
                                                                       {TransportLibrary.v2.ConnectionParamsNames.LOCALUDP_IPAddress,_ssIpAddress },
                                                                       {TransportLibrary.v2.ConnectionParamsNames.LOCALUDP_PORT_SEND_LISTEN,_ssReceiveUnicastPortNumber4mDEC}
                 };
@@ -336,7 +336,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.CommunicationMan
                 ConnectionType mdecommtype;
                 if (IcdVersion == 1)
                 {
-                    mdecommtype = ConnectionType.SERVER_UDP_MULTICAST;
+                    mdecommtype = ConnectionType.UdpMulticast;
                     var param = new Dictionary<string, object>(){
                                                                   {TransportLibrary.v2.ConnectionParamsNames.CONNECTION_TYPE,mdecommtype},
                                                                   {TransportLibrary.v2.ConnectionParamsNames.IP_ADDRESS,_ssIpAddress },
@@ -347,7 +347,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.CommunicationMan
                 }
                 else if (HeartbeatType == 1)
                 {
-                    mdecommtype = ConnectionType.SERVER_UDP_MULTICAST;
+                    mdecommtype = ConnectionType.UdpMulticast;
                     var param = new Dictionary<string, object>(){
                                                                   {TransportLibrary.v2.ConnectionParamsNames.CONNECTION_TYPE,mdecommtype},
                                                                   {TransportLibrary.v2.ConnectionParamsNames.IP_ADDRESS,_ssIpAddress },
@@ -358,7 +358,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.CommunicationMan
                 }
                 else if (HeartbeatType == 2)//hb unicast
                 {
-                    mdecommtype = ConnectionType.SERVER_UDP_UNICAST;
+                    mdecommtype = ConnectionType.UdpServer;
                     var param = new Dictionary<string, object>(){
                         {TransportLibrary.v2.ConnectionParamsNames.CONNECTION_TYPE,mdecommtype},
                         {TransportLibrary.v2.ConnectionParamsNames.IP_ADDRESS,_ssIpAddress },
@@ -517,7 +517,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.CommunicationMan
             try
             {
                 var serverParam = new Dictionary<string, object>(){
-                                                                   {TransportLibrary.v2.ConnectionParamsNames.CONNECTION_TYPE,ConnectionType.SERVER_UDP_UNICAST },
+                                                                   {TransportLibrary.v2.ConnectionParamsNames.CONNECTION_TYPE,ConnectionType.UdpServer },
                                                                    {TransportLibrary.v2.ConnectionParamsNames.IP_ADDRESS, _ssIpAddress},
                                                                    {TransportLibrary.v2.ConnectionParamsNames.PORT,_ssReceiveUnicastPortNumber4MDes}
                 };
@@ -888,7 +888,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.CommunicationMan
 
                 var paramPrimary = new Dictionary<string, object>()
                     {
-                       {TransportLibrary.v2.ConnectionParamsNames.CONNECTION_TYPE,ConnectionType.CLIENT_UDP},
+                       {TransportLibrary.v2.ConnectionParamsNames.CONNECTION_TYPE,ConnectionType.UdpClient},
                        {TransportLibrary.v2.ConnectionParamsNames.IP_ADDRESS,obj.PrimaryServer},
                        {TransportLibrary.v2.ConnectionParamsNames.PORT,_ssSendsDESUnicastHeartbeatPortNumber},
                     };
@@ -905,7 +905,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.CommunicationMan
                 {
                     var paramSecondary = new Dictionary<string, object>()
                         {
-                            {TransportLibrary.v2.ConnectionParamsNames.CONNECTION_TYPE,ConnectionType.CLIENT_UDP},
+                            {TransportLibrary.v2.ConnectionParamsNames.CONNECTION_TYPE,ConnectionType.UdpClient},
                             {TransportLibrary.v2.ConnectionParamsNames.IP_ADDRESS,obj.SecondaryServer},
                             {TransportLibrary.v2.ConnectionParamsNames.PORT,_ssSendsDESUnicastHeartbeatPortNumber},
                         };

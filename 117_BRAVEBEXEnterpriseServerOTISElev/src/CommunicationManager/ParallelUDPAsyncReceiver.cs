@@ -13,7 +13,7 @@ using ElevatorDriver;
 
 using OTISElevatorDriver.ElevatorCommunicationManager;
 
-using BRAVEBEX.Enterprise.Elevator.Common.Enums;
+using static BRAVEBEX.Enterprise.Elevator.Common.Enums;
 
 using BRAVEBEX.Enterprise.Server.ConcurrentTaskLibrary;
 using BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Utilities;

@@ -1,0 +1,121 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using BRAVEBEX.Enterprise.Common.OTISObjects.Objects;
+using BRAVEBEX.Enterprise.Elevator.Common;
+using BRAVEBEX.Enterprise.Objects.OTISCCUREESObjects;
+using BRAVEBEX.Enterprise.OTISDataServiceObjects;
+using BRAVEBEX.Enterprise.Server.ProcessClearanceLandingMatrix;
+using LanneDex.CrossFire.Common.ClientInterfaceLayer;
+using LanneDex.CrossFire.Common.Core;
+using LanneDex.CrossFire.Common.DataServiceLayer;
+using LanneDex.CrossFire.Common.EventServer;
+using LanneDex.CrossFire.Common.Shared;
+using LanneDex.NextGen.Common.SecurityObjects;
+using Xunit;
+using CardSwipeActivityHandler = BRAVEBEX.Enterprise.Server.CardSwipeActivity.CardSwipeActivity;
+using BaseServerComponent = BRAVEBEX.Enterprise.Common.BaseServerComponent.BaseServerComponent;
+using CacheFilter = BRAVEBEX.Enterprise.Common.BaseServerComponent.CacheFilter;
+
+namespace Integrations.Tests
+{
+    public class OtisTests
+    {
+        private static ClientServerConnection Data { get { return ClientServerConnection.Instance; } }
+
+        private static T Save<T>(T dso) where T : DataServiceObject
+        {
+            Data.PersistObject(dso);
+            return dso;
+        }
+
+        // Job: a card's clearances select the OTIS clearance landing matrices (the floors) of the
+        // elevator system the card is used on (118, as 117 calls it on a swipe).
+        [Fact]
+        public void Card_clearances_select_the_landing_matrices_of_that_elevator_system()
+        {
+            const int person = 90417, allowed = 90418, other = 90419, es = 90420;
+            Save(new PersonnelClearancePair { PersonnelID = person, ClearanceID = allowed });
+            Save(new OTISCCUREDOPClearanceLandingMatrix { Name = "otis-lobby-only", ElevatorObjectID = es, ClearanceIndex = allowed });
+            Save(new OTISCCUREDOPClearanceLandingMatrix { Name = "otis-penthouse", ElevatorObjectID = es, ClearanceIndex = other });
+            Save(new OTISCCUREDOPClearanceLandingMatrix { Name = "otis-other-system", ElevatorObjectID = es + 1, ClearanceIndex = allowed });
+            BaseServerComponent.LoadCache(new CacheFilter { TypeFullName = typeof(OTISCCUREDOPClearanceLandingMatrix).FullName, KeepLive = true });
+
+            var process = new ProcessClearenceLandingMatrix(null);
+            var rows = process.ProcessClearanceLandingMatrix(person, es, typeof(OTISCCUREDOPClearanceLandingMatrix));
+
+            Assert.Equal(new[] { "otis-lobby-only" }, rows.Select(r => (string)r["Name"]).ToArray());
+            // A card without clearances, or no matrix type, gets null (no floors), not an empty set.
+            Assert.Null(process.ProcessClearanceLandingMatrix(person + 100, es, typeof(OTISCCUREDOPClearanceLandingMatrix)));
+            Assert.Null(process.ProcessClearanceLandingMatrix(person, es, null));
+        }
+
+        // Job: a door-access-granted journal message becomes a card swipe (personnel, door) for the
+        // driver; a stale message is dropped (116).
+        [Fact]
+        public void Granted_access_is_raised_as_a_card_swipe_and_stale_messages_are_dropped()
+        {
+            var personnel = Save(new Personnel { FirstName = "Otis", LastName = "Rider" });
+            var reader = Save(new Door { Name = "otis-reader" });
+            var config = new AppConfigReader { IgnoreTransactionsInterval = TimeSpan.FromSeconds(30) };
+            var swipes = new List<Tuple<uint, int, JournalLogMessageTypes>>();
+            var activity = new CardSwipeActivityHandler(config, null);
+            activity.CardSwipeReceived += (p, d, t, time) => swipes.Add(Tuple.Create(p, d, t));
+            activity.LoadCache();
+            try
+            {
+                Data.Engine.Notify(new CoreDSO(personnel), new MessageProxyEventArgs
+                {
+                    MessageType = JournalLogMessageTypes.LegacyDoorAccessGranted.ToString(),
+                    MessageTime = DateTime.UtcNow,
+                    SecondaryObject = new CoreDSO(reader),
+                }, true);
+                Data.Engine.Notify(new CoreDSO(personnel), new MessageProxyEventArgs
+                {
+                    MessageType = JournalLogMessageTypes.DoorAccessGranted.ToString(),
+                    MessageTime = DateTime.UtcNow.AddMinutes(-5),
+                    SecondaryObject = new CoreDSO(reader),
+                }, true);
+            }
+            finally
+            {
+                activity.UnLoadCache();
+            }
+
+            var swipe = Assert.Single(swipes);
+            Assert.Equal((uint)personnel.ObjectID, swipe.Item1);
+            Assert.Equal(reader.ObjectID, swipe.Item2);
+            Assert.Equal(JournalLogMessageTypes.DoorAccessGranted, swipe.Item3);
+            Assert.True(activity.PersonnelDsoMapdictionary.ContainsKey((uint)personnel.ObjectID));
+        }
+
+        [Fact]
+        public void A_second_clearance_landing_matrix_of_the_same_name_on_one_system_is_refused()
+        {
+            Save(new OTISCCUREDOPClearanceLandingMatrix { Name = "otis-unique-clm", ElevatorObjectID = 90430, ClearanceIndex = 1 });
+            // The same name on another elevator system is fine.
+            Save(new OTISCCUREDOPClearanceLandingMatrix { Name = "otis-unique-clm", ElevatorObjectID = 90431, ClearanceIndex = 1 });
+
+            var ex = Assert.Throws<DataServiceException>(() => Save(new OTISCCUREDOPClearanceLandingMatrix { Name = "otis-unique-clm", ElevatorObjectID = 90430, ClearanceIndex = 2 }));
+            Assert.Equal("ClearanceNotUnique", ex.Message);
+            Assert.Equal(DataServiceLayerExceptionCode.ObjectExists, ex.ReasonCode);
+        }
+
+        [Fact]
+        public void An_OTIS_action_with_a_blank_name_is_refused_as_a_validation_failure()
+        {
+            var ex = Assert.Throws<DataServiceException>(() => Save(new OtisAction { Name = "   " }));
+            Assert.Equal("ErrorNameEmpty", ex.Message);
+            Assert.Equal(DataServiceLayerExceptionCode.ValidationFailure, ex.ReasonCode);
+        }
+
+        [Fact]
+        public void The_elevator_system_is_online_while_either_dispatcher_link_is_up()
+        {
+            var es = new OTISCCUREES { CommunicationStatus = CommunicationStateEnum.Offline, BackupCommunicationStatus = CommunicationStateEnum.Online };
+            Assert.Equal(OTISESMonitorState.Online, es.MonitorState);
+            es.BackupCommunicationStatus = CommunicationStateEnum.Disconnected;
+            Assert.Equal(OTISESMonitorState.Offline, es.MonitorState);
+        }
+    }
+}
