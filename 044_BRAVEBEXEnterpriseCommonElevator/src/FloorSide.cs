@@ -10,6 +10,9 @@ namespace BRAVEBEX.Enterprise.Common.ElevatorObjects
 	{
 		FRONT	= 0,
 		REAR	= 1,
-		SIDE_NONE	= 2
+		SIDE_NONE	= 2,
+		// the names the BelreRen objects (085) use: NoSide is SIDE_NONE; Both = front and rear
+		NoSide	= SIDE_NONE,
+		Both	= 3
 	}
 }
