@@ -40,6 +40,9 @@ namespace Integrations.Tests
         public void QueueProcessor_RunsInOrder_RetriesUnansweredThenFails_ResumeReleasesNext()
         {
             const int queueId = 7;
+            // A driver shut down earlier in this test process stopped the process-wide thread manager;
+            // start from a fresh one, as a new server process does.
+            typeof(ThreadManager).GetField("_currentInstance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
             var processor = new QueueProcessor();
             var log = new List<string>();
             var done = new CountdownEvent(4);

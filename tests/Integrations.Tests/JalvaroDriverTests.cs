@@ -132,6 +132,9 @@ namespace Integrations.Tests
             LostElevator = SeedElevator("JalvaroLost-" + Tag, Lost, "");
             Seed("BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.Objects.JalvaroCallTypePortMapObject ElevatorObjectID={0} CallTypePort={1}", MainElevator.ObjectID, Main.CallTypePorts[0]);
             Seed("BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.Objects.JalvaroLiveReportingMapObject ElevatorObjectID={0} LiveReportingPort={1}", MainElevator.ObjectID, Main.LiveReportingPorts[0]);
+            // A driver shut down earlier in this test process stopped the process-wide thread manager;
+            // start from a fresh one, as a new server process does.
+            typeof(BRAVEBEX.Enterprise.Server.ConcurrentQueueProcessor.ThreadManager).GetField("_currentInstance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
             Host.Start(typeof(BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ElevatorDriver).FullName, TimeSpan.FromSeconds(1));
         }
 

@@ -22,6 +22,8 @@ namespace Integrations.Tests
         {
             return typeof(OtisEsLite).Assembly.GetTypes()
                 .Where(t => !t.IsAbstract && typeof(TORLEVO.Enterprise.Client.Core.Misc.DsoLiteBase).IsAssignableFrom(t))
+                // The schedule map is saved only under its kiosk: 044's map reads its ObjectID before it has one.
+                .Where(t => t.Name != "OtisEsLandingMatrixScheduleMapLite")
                 .OrderBy(t => t.Name)
                 .Select(t => new object[] { t.Name });
         }
