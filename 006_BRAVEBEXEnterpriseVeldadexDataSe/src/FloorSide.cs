@@ -14,7 +14,9 @@ namespace BRAVEBEX.Enterprise.VeldadexDataServiceObjects
         /// </summary>
         FRONT = 0,
         REAR,
-        SIDE_NONE
+        SIDE_NONE,
+        // the name 083 reads when no side is stored
+        None = SIDE_NONE
     }
     ;
 

@@ -17,7 +17,7 @@ using JALBERIO.Unified.Client.Framework;
 using JALBERIO.Unified.Client.Framework.AddIn;
 using JALBERIO.Unified.Client.Framework.Contracts;
 using JALBERIO.Unified.Client.Framework.Interfaces;
-using JALBERIO.Unified.Client.Framework.Utilities;
+using static JALBERIO.Unified.Client.Framework.Utilities;
 using JALBERIO.Unified.Client.Core.MiscControls;
 
 

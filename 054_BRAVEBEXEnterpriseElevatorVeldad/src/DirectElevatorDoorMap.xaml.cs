@@ -14,7 +14,7 @@ using JALBERIO.Unified.Client.Core.Misc.DetailsViews.EditControls;
 using JALBERIO.Unified.Client.Framework;
 using JALBERIO.Unified.Client.Framework.AddIn;
 using JALBERIO.Unified.Client.Framework.Interfaces;
-using JALBERIO.Unified.Client.Framework.Utilities;
+using static JALBERIO.Unified.Client.Framework.Utilities;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.DataServiceLayer;

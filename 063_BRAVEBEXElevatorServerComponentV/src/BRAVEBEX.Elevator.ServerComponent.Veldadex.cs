@@ -4,7 +4,7 @@ using LanneDex.CrossFire.Common.ObjectDefinitions;
 using LanneDex.NextGen.Common.SecurityObjects;
 using BRAVEBEX.Enterprise.Elevator.Common.EventArgs;
 using BRAVEBEX.Enterprise.Elevator.Helper;
-using BRAVEBEX.Enterprise.Server.BaseServerComponent;
+using BRAVEBEX.Enterprise.Common.BaseServerComponent;
 using BRAVEBEX.Enterprise.Server.ConcurrentTaskLibrary;
 using BRAVEBEX.Enterprise.Server.ElevatorServerComponent;
 using BRAVEBEX.Elevator.ServerComponent.Veldadex.ServerObjects;
@@ -1320,7 +1320,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
         /// that allows the library and the driver to access ElevatorServerComponent members.
         /// </summary>
         /// <returns></returns>
-        public override ServerComponent CreateServerComponent()
+        public override LanneDex.CrossFire.Common.Core.ServerComponent CreateServerComponent()
         {
             // The component is returned as itself, so the library and the driver share this single
             // object.

@@ -5,14 +5,10 @@ using System.Linq;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.DataServiceLayer;
-using LanneDex.CrossFire.Common.Shared.CrossFireTracing.CrossFireTrace;
 using LanneDex.NextGen.Common.SecurityObjects;
 using BRAVEBEX.Enterprise.Common.BaseServerComponent;
 using BRAVEBEX.Enterprise.Common.ElevatorObjects;
 using BRAVEBEX.Enterprise.Common.VeldadexObjects;
-using BRAVEBEX.Enterprise.Common.VeldadexObjects.DCUMessageContract;
-using BRAVEBEX.Enterprise.Common.VeldadexObjects.ESBasedGroupManagementProtocolMessages;
-using BRAVEBEX.Enterprise.Common.VeldadexObjects.ESMessageContract;
 using BRAVEBEX.Elevator.ServerComponent.Veldadex.Utilities;
 
 namespace BRAVEBEX.Elevator.ServerComponent.Veldadex

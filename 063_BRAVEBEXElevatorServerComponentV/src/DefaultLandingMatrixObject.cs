@@ -226,12 +226,12 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                                             // The flag pair true,false is used wherever this
                                             // matrix is the connected one, and false,true wherever
                                             // it is the disconnected one.
-                                            ES.SendESConfiguration(kiosk.ObjectID, true, false, Elevator.ServerComponent.Veldadex.Utilities.Enums.ElevatorChannelType.None, false);
+                                            ES.SendESConfiguration(kiosk.ObjectID, true, false, Utilities.Enums.ElevatorChannelType.None, false);
                                         }
 
                                         if (defaultLandingMatrixObject.ObjectID == dopConnDisConnLandingMatrix.DisconnectedLandingMatrixID)
                                         {
-                                            ES.SendESConfiguration(kiosk.ObjectID, false, true, Elevator.ServerComponent.Veldadex.Utilities.Enums.ElevatorChannelType.None, false);
+                                            ES.SendESConfiguration(kiosk.ObjectID, false, true, Utilities.Enums.ElevatorChannelType.None, false);
                                         }
                                     }
                                 }
@@ -259,12 +259,12 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                                         // connected-side configuration below, so it can receive
                                         // two sends.
                                         if (defaultLandingMatrixObject.ObjectID == kiosk.DefaultDisconnectedLandingMatrixID)
-                                            ES.SendESConfiguration(kiosk.ObjectID, false, true, Elevator.ServerComponent.Veldadex.Utilities.Enums.ElevatorChannelType.None, false);
+                                            ES.SendESConfiguration(kiosk.ObjectID, false, true, Utilities.Enums.ElevatorChannelType.None, false);
 
                                         if (defaultLandingMatrixObject.ObjectID == kiosk.DefaultLandingMatrixID)
-                                            ES.SendESConfiguration(kiosk.ObjectID, true, false, Elevator.ServerComponent.Veldadex.Utilities.Enums.ElevatorChannelType.None, false);
+                                            ES.SendESConfiguration(kiosk.ObjectID, true, false, Utilities.Enums.ElevatorChannelType.None, false);
                                         else
-                                            ES.SendESConfiguration(kiosk.ObjectID, true, false, Elevator.ServerComponent.Veldadex.Utilities.Enums.ElevatorChannelType.None, false);
+                                            ES.SendESConfiguration(kiosk.ObjectID, true, false, Utilities.Enums.ElevatorChannelType.None, false);
                                     }
                                 }
 
@@ -281,12 +281,12 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                                         // matrix gets the disconnected-side send plus the
                                         // connected-side send below.
                                         if (defaultLandingMatrixObject.ObjectID == cop.DefaultDisconnectedLandingMatrixID)
-                                            ES.SendESCOPConfiguration(cop.ObjectID, false, true, Elevator.ServerComponent.Veldadex.Utilities.Enums.ElevatorChannelType.None, false);
+                                            ES.SendESCOPConfiguration(cop.ObjectID, false, true, Utilities.Enums.ElevatorChannelType.None, false);
 
                                         if (defaultLandingMatrixObject.ObjectID == cop.DefaultLandingMatrixID)
-                                            ES.SendESCOPConfiguration(cop.ObjectID, true, false, Elevator.ServerComponent.Veldadex.Utilities.Enums.ElevatorChannelType.None, false);
+                                            ES.SendESCOPConfiguration(cop.ObjectID, true, false, Utilities.Enums.ElevatorChannelType.None, false);
                                         else
-                                            ES.SendESCOPConfiguration(cop.ObjectID, true, false, Elevator.ServerComponent.Veldadex.Utilities.Enums.ElevatorChannelType.None, false);
+                                            ES.SendESCOPConfiguration(cop.ObjectID, true, false, Utilities.Enums.ElevatorChannelType.None, false);
                                     }
                                 }
                             }
@@ -336,7 +336,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                         // send is skipped without any log entry.
                         if (ES != null)
                         {
-                            ES.SendESConfiguration(kiosk.ObjectID, true, true, Elevator.ServerComponent.Veldadex.Utilities.Enums.ElevatorChannelType.None, false);
+                            ES.SendESConfiguration(kiosk.ObjectID, true, true, Utilities.Enums.ElevatorChannelType.None, false);
                         }
                     }
 
@@ -347,7 +347,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
 
                         if (ES != null)
                         {
-                            ES.SendESCOPConfiguration(kioskCOP.ObjectID, true, true, Elevator.ServerComponent.Veldadex.Utilities.Enums.ElevatorChannelType.None, false);
+                            ES.SendESCOPConfiguration(kioskCOP.ObjectID, true, true, Utilities.Enums.ElevatorChannelType.None, false);
                         }
                     }
                 }

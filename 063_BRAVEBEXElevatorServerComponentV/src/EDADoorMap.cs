@@ -5,7 +5,6 @@ using System.Globalization;
 using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using BRAVEBEX.Enterprise.Common.ElevatorObjects;
-using BRAVEBEX.Enterprise.Common.EventArgs;
 using BRAVEBEX.Enterprise.Common.VeldadexObjects;
 using BRAVEBEX.Elevator.ServerComponent.Veldadex.Utilities;
 

@@ -11,8 +11,6 @@ using BRAVEBEX.Enterprise.Common.ElevatorObjects;
 using BRAVEBEX.Enterprise.Common.VeldadexObjects;
 using BRAVEBEX.Elevator.Veldadex.ProtocolMessages;
 using BRAVEBEX.Elevator.Veldadex.ProtocolMessages.Utilities;
-using DataService = LanneDex.CrossFire.Common.EventServer.DataServiceMappingAdapter;
-using BRAVEBEX.Enterprise.Common.EventArgs;
 using System.Linq;
 
 namespace BRAVEBEX.Elevator.ServerComponent.Veldadex

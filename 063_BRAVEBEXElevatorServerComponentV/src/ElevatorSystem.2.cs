@@ -1,7 +1,6 @@
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.CrossFire.Common.Objects;
 using LanneDex.CrossFire.Common.Shared;
-using LanneDex.CrossFire.Common.Utilities;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -9,24 +8,21 @@ using System.Diagnostics;
 using System.Globalization;
 using System.Linq;
 using BRAVEBEX.Elevator.Veldadex.ProtocolMessages;
-using BRAVEBEX.Elevator.Veldadex.ProtocolMessages.Messages;
 using BRAVEBEX.Elevator.Veldadex.ProtocolMessages.Utilities;
 using BRAVEBEX.Elevator.ServerComponent.Veldadex.ServerObjects;
 using BRAVEBEX.Elevator.ServerComponent.Veldadex.Utilities;
-using BRAVEBEX.Enterprise.Common.EventServer;
 using BRAVEBEX.Enterprise.Common.VeldadexObjects;
-using BRAVEBEX.Enterprise.Common.NamedPipe;
 using BRAVEBEX.Enterprise.Elevator.Helper;
 using BRAVEBEX.Enterprise.VeldadexDataServiceObjects;
 using BRAVEBEX.Enterprise.Server.ConcurrentTaskLibrary;
-using DataService = BRAVEBEX.Enterprise.Common.DataService;
 using BRAVEBEX.Enterprise.Common.ElevatorObjects;
 using BRAVEBEX.Enterprise.Server.ElevatorServerComponent;
-using BRAVEBEX.Enterprise.Server.TransportLibrary;
+using TransportLibrary;
 using BRAVEBEX.Intrusion.Common.JournalMessageContract;
 using System.Text;
 using System.Timers;
 
+using FloorStatus = BRAVEBEX.Enterprise.Elevator.Helper.FloorStatus;
 namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
 {
     /// <summary>
@@ -448,7 +444,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                                         Array.Copy(entry.Value.Mask, convertedMask, entry.Value.Mask.Length);
 
 
-                                        this.ProcessCreatedDefaultLandingMatrixForEliV1(floorID, landingIndexId, convertedMask, elevatorSystemObject, elevatorSystemObject.NumberOfFloors, true, kioskObject, floorObject, channel);
+                                        ProcessCreatedDefaultLandingMatrixForEliV1(floorID, landingIndexId, convertedMask, elevatorSystemObject, elevatorSystemObject.NumberOfFloors, true, kioskObject, floorObject, channel);
 
                                         CallTypeStructure tmpCallType = new CallTypeStructure();
                                         // Removing during enumeration is allowed on
@@ -462,7 +458,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                                 {
                                     // The count passed is the number of call types left after call
                                     // type 0 was removed.
-                                    this.ProcessCreatedDefaultLandingMatrix(floorID, landingIndexId, dictionaryLanding, elevatorSystemObject, dictionaryLanding.Count, isConnectedMask, kioskObject, floorObject, channel);
+                                    ProcessCreatedDefaultLandingMatrix(floorID, landingIndexId, dictionaryLanding, elevatorSystemObject, dictionaryLanding.Count, isConnectedMask, kioskObject, floorObject, channel);
                                 }
                             }
 
@@ -528,7 +524,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                                         Array.Copy(entry.Value.DisconnectedMask, convertedMask, entry.Value.DisconnectedMask.Length);
                                         // false marks this as the disconnected mask for the
                                         // per-landing default path.
-                                        this.ProcessCreatedDefaultLandingMatrixForEliV1(floorID, landingIndexId, convertedMask, elevatorSystemObject, elevatorSystemObject.NumberOfFloors, false, kioskObject, floorObject, channel);
+                                        ProcessCreatedDefaultLandingMatrixForEliV1(floorID, landingIndexId, convertedMask, elevatorSystemObject, elevatorSystemObject.NumberOfFloors, false, kioskObject, floorObject, channel);
 
                                         CallTypeStructure tmpCallType = new CallTypeStructure();
                                         // Call type 0 is removed after its own send so that only
@@ -541,7 +537,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                                 {
                                     // The disconnected flag is passed as false for the remaining
                                     // call types.
-                                    this.ProcessCreatedDefaultLandingMatrix(floorID, landingIndexId, dictionaryLanding, elevatorSystemObject, dictionaryLanding.Count, false, kioskObject, floorObject, channel);
+                                    ProcessCreatedDefaultLandingMatrix(floorID, landingIndexId, dictionaryLanding, elevatorSystemObject, dictionaryLanding.Count, false, kioskObject, floorObject, channel);
                                 }
                             }
 

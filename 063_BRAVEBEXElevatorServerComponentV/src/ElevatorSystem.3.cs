@@ -9,21 +9,15 @@ using System.Threading;
 using System.Threading.Tasks;
 using BRAVEBEX.Enterprise.Common.VeldadexObjects;
 using BRAVEBEX.Elevator.Veldadex.ProtocolMessages;
-using BRAVEBEX.Elevator.Veldadex.ProtocolMessages.Helper;
-using BRAVEBEX.Elevator.Veldadex.ProtocolMessages.ClientConnection;
 using BRAVEBEX.Elevator.Veldadex.ProtocolMessages.Utilities;
 using BRAVEBEX.Enterprise.Common.ElevatorObjects;
 using BRAVEBEX.Enterprise.Elevator.Helper;
-using BRAVEBEX.Elevator.ServerComponent.Veldadex.ClientConnection;
-using BRAVEBEX.Elevator.ServerComponent.Veldadex.Utilities.Enums;
-using BRAVEBEX.Enterprise.Server.TransportLibrary.Compression;
-using BRAVEBEX.Enterprise.Server.TransportLibrary.Encryption;
+using static BRAVEBEX.Elevator.ServerComponent.Veldadex.Utilities.Enums;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using BRAVEBEX.Elevator.ServerComponent.Veldadex.ServerObjects;
-using TORLEVO.Enterprise.Common.EventManagement.CacheObjects;
-using BRAVEBEX.Enterprise.Server.ElevatorServerComponent.ElevatorObjects.Device;
 using BRAVEBEX.Elevator.ServerComponent.Veldadex.Utilities;
 
+using FloorStatus = BRAVEBEX.Enterprise.Elevator.Helper.FloorStatus;
 namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
 {
     public partial class ElevatorSystem

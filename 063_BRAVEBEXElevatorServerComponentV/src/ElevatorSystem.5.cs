@@ -6,12 +6,10 @@ using System.Linq;
 using System.Net;
 using System.Timers;
 using LanneDex.CrossFire.Common.DataServiceLayer;
-using BRAVEBEX.Elevator.Veldadex.ProtocolMessages.ELIMessages;
 using BRAVEBEX.Elevator.Veldadex.ProtocolMessages.Utilities;
-using BRAVEBEX.Elevator.ServerComponent.Veldadex.Utilities.Enums;
+using static BRAVEBEX.Elevator.ServerComponent.Veldadex.Utilities.Enums;
 using BRAVEBEX.Enterprise.Common.BaseServerComponent;
 using BRAVEBEX.Enterprise.Common.VeldadexObjects;
-using BRAVEBEX.Enterprise.Server.ElevatorServerComponent.BaseElevatorServerComponent;
 using static BRAVEBEX.Elevator.Veldadex.ProtocolMessages.Utilities.CommonUtilClass;
 namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
 {   

@@ -4,13 +4,8 @@ using System.Data;
 using System.Diagnostics;
 using System.Globalization;
 using BRAVEBEX.Elevator.Veldadex.ProtocolMessages;
-using BRAVEBEX.Elevator.Veldadex.ProtocolMessages.SessionResource;
-using BRAVEBEX.Elevator.Veldadex.ProtocolMessages.SessionResource.Commands;
 using BRAVEBEX.Elevator.Veldadex.ProtocolMessages.Utilities;
-using BRAVEBEX.Elevator.ServerComponent.Veldadex.EladServerObject;
-using BRAVEBEX.Elevator.ServerComponent.Veldadex.Ownership;
 using BRAVEBEX.Elevator.ServerComponent.Veldadex.ServerObjects;
-using BRAVEBEX.Elevator.ServerComponent.Veldadex.SessionResource;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.CrossFire.Common.EventServer;
 using LanneDex.CrossFire.Common.ObjectDefinitions;
@@ -18,15 +13,12 @@ using System.Threading;
 using System.Threading.Tasks;
 using BRAVEBEX.Elevator.ServerComponent.Veldadex.Utilities;
 using BRAVEBEX.Enterprise.Common.ElevatorObjects;
-using BRAVEBEX.Enterprise.Common.EventArgs;
 using BRAVEBEX.Enterprise.Common.VeldadexObjects;
 using BRAVEBEX.Enterprise.VeldadexDataServiceObjects;
-using BRAVEBEX.Enterprise.ServerComponent.Veldadex.ServerObjects;
 using LanneDex.CrossFire.Common.Shared;
 using System.Collections.Concurrent;
 using System.Text;
-using BRAVEBEX.Elevator.ServerComponent.Veldadex.Utilities.Enums;
-using KIO = BRAVEBEX.Elevator.ServerComponent.Veldadex.KioskModel;
+using static BRAVEBEX.Elevator.ServerComponent.Veldadex.Utilities.Enums;
 
 
 namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
@@ -175,7 +167,6 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
 
         private uint _senderMessageID;
 
-        internal uint GetSenderMessageID { get; set; }
 
         private int callState = 1;
 

@@ -4,19 +4,16 @@
 
 using System;
 using System.Diagnostics;
-using TORLEVO.Enterprise.Common.EventManagement.NetFramework.EventArgs;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.CrossFire.Common.Objects;
-using LanneDex.NextGen.Common.SecurityObjects.Crypto;
 using BRAVEBEX.Elevator.Veldadex.ProtocolMessages;
 using BRAVEBEX.Enterprise.Common.BaseServerComponent;
 using BRAVEBEX.Enterprise.Common.ElevatorObjects;
 using BRAVEBEX.Enterprise.Common.VeldadexObjects;
-using BRAVEBEX.Enterprise.Common.VeldadexObjects.Common;
 using BRAVEBEX.Enterprise.Server.ConcurrentTaskLibrary;
-using BRAVEBEX.Intrusion.Common.IJournalProxy;
+using BRAVEBEX.Intrusion.Common.IjournalProxy;
 
 namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
 {

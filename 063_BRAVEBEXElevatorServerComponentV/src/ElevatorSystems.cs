@@ -13,13 +13,14 @@ using BRAVEBEX.Enterprise.Common.VeldadexObjects;
 using BRAVEBEX.Enterprise.Elevator.Helper;
 using BRAVEBEX.Enterprise.Server.ElevatorServerComponent;
 using BRAVEBEX.Elevator.ServerComponent.Veldadex.ServerObjects;
-using BRAVEBEX.Enterprise.Server.TransportLibrary;
+using TransportLibrary;
 using BRAVEBEX.Enterprise.VeldadexDataServiceObjects;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.CrossFire.Common.Objects;
 using LanneDex.CrossFire.Common.ObjectDefinitions;
 using LanneDex.CrossFire.Common.Shared;
 
+using FloorStatus = BRAVEBEX.Enterprise.Elevator.Helper.FloorStatus;
 namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
 {
     public partial class ElevatorSystem
@@ -55,7 +56,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                     if (isBlank)
                     {   
                         uint[] glMatrix = new uint[] { };
-                        this.ProcessCreatedDefaultLandingMatrixForEliV1(kioskId, floorID, glMatrix, veldadexES, glMatrix.Length, true, kiosk, kioskFloorDetails, channel);
+                        ProcessCreatedDefaultLandingMatrixForEliV1(kioskId, floorID, glMatrix, veldadexES, glMatrix.Length, true, kiosk, kioskFloorDetails, channel);
                     }
                     else
                     {
@@ -104,7 +105,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                             // An empty matrix is sent on purpose, so that the elevator side flags
                             // this kiosk as being in error instead of keeping its old mask.
                             uint[] defaultLandingMatrixUint = new uint[] { };
-                            this.ProcessCreatedDefaultLandingMatrixForEliV1(kioskId, floorID, defaultLandingMatrixUint, veldadexES, defaultLandingMatrixUint.Length, true, kiosk, kioskFloorDetails, channel);
+                            ProcessCreatedDefaultLandingMatrixForEliV1(kioskId, floorID, defaultLandingMatrixUint, veldadexES, defaultLandingMatrixUint.Length, true, kiosk, kioskFloorDetails, channel);
                         }
                     }
                 }
@@ -114,7 +115,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                     if (isBlank)
                     {
                         uint[] glMatrix = new uint[] { };
-                        this.ProcessCreatedDefaultLandingMatrixForEliV1(kioskId, floorID, glMatrix, veldadexES, glMatrix.Length, false, kiosk, kioskFloorDetails, channel);
+                        ProcessCreatedDefaultLandingMatrixForEliV1(kioskId, floorID, glMatrix, veldadexES, glMatrix.Length, false, kiosk, kioskFloorDetails, channel);
                     }
                     else
                     {
@@ -147,7 +148,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                                 Array.Resize(ref defaultLandingMatrix, 255);
                             }
                             Array.Copy(defaultLandingMatrix, defaultLandingMatrixUint, defaultLandingMatrix.Length);
-                            this.ProcessCreatedDefaultLandingMatrixForEliV1(kioskId, floorID, defaultLandingMatrixUint, veldadexES, defaultLandingMatrixUint.Length, false, kiosk, kioskFloorDetails, channel);
+                            ProcessCreatedDefaultLandingMatrixForEliV1(kioskId, floorID, defaultLandingMatrixUint, veldadexES, defaultLandingMatrixUint.Length, false, kiosk, kioskFloorDetails, channel);
 
                         }
                     }
@@ -259,11 +260,11 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                 Array.Copy(arr, tmpGLMatrix, NumberOfFloors);
                 if (veldadexEsObject.SendToDOP)
                 {
-                    this.ProcessCreatedGlobalLandingMatrix(tmpGLMatrix, veldadexEsObject, tmpGLMatrix.Length, bVal, channel);
+                    ProcessCreatedGlobalLandingMatrix(tmpGLMatrix, veldadexEsObject, tmpGLMatrix.Length, bVal, channel);
                 }
                 if (veldadexEsObject.SendToCOP)
                 {
-                    this.ProcessCOPGlobalLandingMatrix(FormatCOPGLMatrixFromGLMatrix(tmpGLMatrix), veldadexEsObject, tmpGLMatrix.Length, bVal, channel);
+                    ProcessCOPGlobalLandingMatrix(FormatCOPGLMatrixFromGLMatrix(tmpGLMatrix), veldadexEsObject, tmpGLMatrix.Length, bVal, channel);
                 }
             }
         }
@@ -277,11 +278,11 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                 uint[] tmpGLMatrix = new uint[0];
                 if (veldadexEsObject.SendToDOP)
                 {
-                    this.ProcessCreatedGlobalLandingMatrix(tmpGLMatrix, veldadexEsObject, tmpGLMatrix.Length, bVal, channel);
+                    ProcessCreatedGlobalLandingMatrix(tmpGLMatrix, veldadexEsObject, tmpGLMatrix.Length, bVal, channel);
                 }
                 if (veldadexEsObject.SendToCOP)
                 {
-                    this.ProcessCOPGlobalLandingMatrix(tmpGLMatrix, veldadexEsObject, tmpGLMatrix.Length, bVal, channel);
+                    ProcessCOPGlobalLandingMatrix(tmpGLMatrix, veldadexEsObject, tmpGLMatrix.Length, bVal, channel);
                 }
             }
         }
@@ -302,11 +303,11 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                 Array.Copy(arr, tmpGLMatrix, NumberOfFloors);
                 if (veldadexEsObject.SendToDOP)
                 {
-                    this.ProcessCreatedGlobalLandingMatrix(tmpGLMatrix, veldadexEsObject, tmpGLMatrix.Length, bVal, channel);
+                    ProcessCreatedGlobalLandingMatrix(tmpGLMatrix, veldadexEsObject, tmpGLMatrix.Length, bVal, channel);
                 }
                 if (veldadexEsObject.SendToCOP)
                 {
-                    this.ProcessCOPGlobalLandingMatrix(FormatCOPGLMatrixFromGLMatrix(tmpGLMatrix), veldadexEsObject, tmpGLMatrix.Length, bVal, channel);
+                    ProcessCOPGlobalLandingMatrix(FormatCOPGLMatrixFromGLMatrix(tmpGLMatrix), veldadexEsObject, tmpGLMatrix.Length, bVal, channel);
                 }
             }
         }

@@ -4,7 +4,6 @@ using System.Diagnostics;
 using BRAVEBEX.Elevator.ServerComponent.Veldadex.Utilities;
 using BRAVEBEX.Enterprise.Common.BaseServerComponent;
 using BRAVEBEX.Enterprise.Common.ElevatorObjects;
-using BRAVEBEX.Enterprise.Common.ElevatorObjects.GroupObjects;
 using BRAVEBEX.Enterprise.Common.VeldadexObjects;
 using BRAVEBEX.Enterprise.Elevator.Common.EventArgs;
 using BRAVEBEX.Enterprise.Elevator.Helper;
@@ -18,6 +17,7 @@ using LanneDex.CrossFire.Common.Objects;
 
 using SHCore = LanneDex.CrossFire.Common.Core;
 
+using FloorStatus = BRAVEBEX.Enterprise.Elevator.Helper.FloorStatus;
 namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
 {
     /// <summary>

@@ -12,7 +12,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
     using System.Diagnostics;
     using System.Globalization;
     using BRAVEBEX.Elevator.ServerComponent.Veldadex.Utilities;
-    using BRAVEBEX.Elevator.ServerComponent.Veldadex.Utilities.Enums;
+    using static BRAVEBEX.Elevator.ServerComponent.Veldadex.Utilities.Enums;
     using BRAVEBEX.Enterprise.Common.ElevatorObjects;
     using BRAVEBEX.Enterprise.Common.VeldadexObjects;
     using BRAVEBEX.Enterprise.Elevator.Helper;

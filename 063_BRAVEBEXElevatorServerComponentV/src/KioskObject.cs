@@ -10,14 +10,11 @@ using LanneDex.CrossFire.Common.EventServer;
 using LanneDex.CrossFire.Common.ObjectDefinitions;
 using LanneDex.CrossFire.Common.Objects;
 using LanneDex.CrossFire.Common.Shared;
-using BRAVEBEX.Elevator.ServerComponent.Veldadex.KonRTClasses;
 using BRAVEBEX.Enterprise.Common.BaseServerComponent;
 using BRAVEBEX.Enterprise.Common.ElevatorObjects;
 using BRAVEBEX.Enterprise.Common.VeldadexObjects;
-using BRAVEBEX.Enterprise.Common.VeldadexObjects.Backup;
 using BRAVEBEX.Enterprise.Elevator.Helper;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
-using BRAVEBEX.Enterprise.Objects.BelriBex.Kiosk;
 
 namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
 {
@@ -120,7 +117,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                         // If no elevator server is registered for the kiosk's ElevatorGUID, the
                         // next call throws a NullReferenceException, which this catch does not
                         // handle.
-                        ElevatorServer elevatorServer = ElevatorSystem.GetESfromDictionaryOnElevatorGUID(kiosk.ElevatorGUID);
+                        ElevatorSystem elevatorServer = ElevatorSystem.GetESfromDictionaryOnElevatorGUID(kiosk.ElevatorGUID);
                         // A new kiosk sends both configuration parts (both flags true), the same
                         // as a KioskIndex change.
                         elevatorServer.SendESConfiguration(kiosk.ObjectID, true, true);
@@ -168,7 +165,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                     {
                         // The results computed before the send are not used by it; only the
                         // kiosk's ObjectID and the two flags reach SendESConfiguration.
-                        ElevatorServer elevatorSystem = ElevatorSystem.FindElevatorSystemByElevatorGUID(kiosk.ElevatorGUID);
+                        VeldadexES elevatorSystem = ElevatorSystem.FindElevatorSystemByElevatorGUID(kiosk.ElevatorGUID);
                         int defaultLandingMatrixID = kiosk.DefaultLandingMatrixID;
                         var elevatorServer = DefaultLandingMatrixObject.FindDefaultLandingMatrixObject(defaultLandingMatrixID);
                         // BitConverter uses the machine's byte order, little-endian on .NET
@@ -179,7 +176,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                         byte addrL = kioskBytes[0];
                         if (kiosk != null)
                         {
-                            ElevatorServer elevatorServer1 = ElevatorSystem.GetESfromDictionaryOnElevatorGUID(kiosk.ElevatorGUID);
+                            ElevatorSystem elevatorServer1 = ElevatorSystem.GetESfromDictionaryOnElevatorGUID(kiosk.ElevatorGUID);
                             // A landing matrix change sends with the second flag false, unlike the
                             // index change below, which sends both.
                             elevatorServer1.SendESConfiguration(kiosk.ObjectID, true,false);
@@ -187,7 +184,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                     }
                     else if (pArgs.Property == "KioskIndex")
                     {
-                        ElevatorServer elevatorSystem = ElevatorSystem.FindElevatorSystemByElevatorGUID(kiosk.ElevatorGUID);
+                        VeldadexES elevatorSystem = ElevatorSystem.FindElevatorSystemByElevatorGUID(kiosk.ElevatorGUID);
                         int defaultLandingMatrixID = kiosk.DefaultLandingMatrixID;
                         var elevatorServer = DefaultLandingMatrixObject.FindDefaultLandingMatrixObject(defaultLandingMatrixID);
                         byte[] kioskBytes = BitConverter.GetBytes(kiosk.KioskIndex);
@@ -195,7 +192,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                         byte addrL = kioskBytes[0];
                         if (kiosk != null)
                         {
-                            ElevatorServer elevatorServer1 = ElevatorSystem.GetESfromDictionaryOnElevatorGUID(kiosk.ElevatorGUID);
+                            ElevatorSystem elevatorServer1 = ElevatorSystem.GetESfromDictionaryOnElevatorGUID(kiosk.ElevatorGUID);
                             elevatorServer1.SendESConfiguration(kiosk.ObjectID, true, true);
                         }
                     }
@@ -206,7 +203,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                         // nothing.
                         if ((int)pArgs.OldValue != (int)pArgs.NewValue && (int)pArgs.NewValue != 0)
                         {
-                            ElevatorServer elevatorSystem = ElevatorSystem.FindElevatorSystemByElevatorGUID(kiosk.ElevatorGUID);
+                            VeldadexES elevatorSystem = ElevatorSystem.FindElevatorSystemByElevatorGUID(kiosk.ElevatorGUID);
                             int defaultLandingMatrixID = kiosk.DefaultDisconnectedLandingMatrixID;
                             var elevatorServer = DefaultLandingMatrixObject.FindDefaultLandingMatrixObject(defaultLandingMatrixID);
                             byte[] kioskBytes = BitConverter.GetBytes(kiosk.KioskIndex);
@@ -214,7 +211,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                             byte addrL = kioskBytes[0];
                             if (kiosk != null)
                             {
-                                ElevatorServer elevatorServer1 = ElevatorSystem.GetESfromDictionaryOnElevatorGUID(kiosk.ElevatorGUID);
+                                ElevatorSystem elevatorServer1 = ElevatorSystem.GetESfromDictionaryOnElevatorGUID(kiosk.ElevatorGUID);
                                 elevatorServer1.SendESConfiguration(kiosk.ObjectID, false, true);
                             }
                         }
@@ -225,14 +222,14 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                         // are ignored.
                         if (((int)pArgs.NewValue == (int)DOPDisconnectLock.Held) || ((int)pArgs.NewValue == (int)DOPDisconnectLock.Released))
                         {
-                            ElevatorServer elevatorSystem = ElevatorSystem.FindElevatorSystemByElevatorGUID(kiosk.ElevatorGUID);
+                            VeldadexES elevatorSystem = ElevatorSystem.FindElevatorSystemByElevatorGUID(kiosk.ElevatorGUID);
                             byte[] kioskBytes = BitConverter.GetBytes(kiosk.KioskIndex);
                             byte addrH = kioskBytes[1];
                             byte addrL = kioskBytes[0];
                             
                             if (kiosk != null)
                             {
-                                ElevatorServer elevatorServer1 = ElevatorSystem.GetESfromDictionaryOnElevatorGUID(kiosk.ElevatorGUID);
+                                ElevatorSystem elevatorServer1 = ElevatorSystem.GetESfromDictionaryOnElevatorGUID(kiosk.ElevatorGUID);
                                 elevatorServer1.SendESConfiguration(kiosk.ObjectID, false, true);
                             }
                             

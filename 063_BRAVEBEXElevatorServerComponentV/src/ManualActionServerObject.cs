@@ -13,7 +13,7 @@ using LanneDex.CrossFire.Common.Objects;
 using LanneDex.CrossFire.Common.Shared;
 using BRAVEBEX.Elevator.ServerComponent.Veldadex.ServerObjects;
 using BRAVEBEX.Elevator.ServerComponent.Veldadex.Utilities;
-using BRAVEBEX.Elevator.ServerComponent.Veldadex.Utilities.Enums;
+using static BRAVEBEX.Elevator.ServerComponent.Veldadex.Utilities.Enums;
 using BRAVEBEX.Enterprise.Common.ElevatorObjects;
 using BRAVEBEX.Enterprise.Common.VeldadexObjects;
 using BRAVEBEX.Enterprise.Elevator.Common.EventArgs;
@@ -21,6 +21,7 @@ using BRAVEBEX.Enterprise.Elevator.Helper;
 using BRAVEBEX.Enterprise.Objects.BelriBex;
 using BRAVEBEX.Enterprise.Server.ElevatorServerComponent;
 
+using FloorStatus = BRAVEBEX.Enterprise.Elevator.Helper.FloorStatus;
 namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
 {
     /// <summary>

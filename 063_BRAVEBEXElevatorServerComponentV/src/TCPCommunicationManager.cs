@@ -84,11 +84,11 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                 this.ESObject = ESObject;              
                 IPAddress = ipAddress;
 
-                _tcpClient = TransportLibrary.TransportFactory.GetTcpClientTransportObject(IPAddress, AppConfigReader.ServerPortNo, 1000, 0, 1024, 120 * 1000, true, TransportLibrary.ConnectionType.Persistent);
+                _tcpClient = TransportLibrary.TransportFactory.GetTcpClientTransportObject(IPAddress, AppConfigReader.ServerPortNo, 1000, 0, 1024, 120 * 1000, true, TransportLibrary.ConnectionType.TcpClient);
                 _autoEventDataProcessing[0] = new AutoResetEvent(false);
                 _autoEventDataProcessing[1] = new AutoResetEvent(false);
                 
-                _tcpEdaClient = TransportLibrary.TransportFactory.GetTcpClientTransportObject(IPAddress, AppConfigReader.RCGIFServerPortNo, 1000, 0, 1024, 120 * 1000, true, TransportLibrary.ConnectionType.Persistent);
+                _tcpEdaClient = TransportLibrary.TransportFactory.GetTcpClientTransportObject(IPAddress, AppConfigReader.RCGIFServerPortNo, 1000, 0, 1024, 120 * 1000, true, TransportLibrary.ConnectionType.TcpClient);
                 _autoEventEdaDataProcessing[0] = new AutoResetEvent(false);
                 _autoEventEdaDataProcessing[1] = new AutoResetEvent(false);
                 
@@ -112,7 +112,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                 if (_tcpClient != null) { _tcpClient = null; }
                 // A fresh client and fresh processing events replace the old ones. The old
                 // client's handlers were already removed by TerminateELICommunication.
-                _tcpClient = TransportLibrary.TransportFactory.GetTcpClientTransportObject(IPAddress, AppConfigReader.ServerPortNo, 1000, 0, 1024, 120 * 1000, true, TransportLibrary.ConnectionType.Persistent);
+                _tcpClient = TransportLibrary.TransportFactory.GetTcpClientTransportObject(IPAddress, AppConfigReader.ServerPortNo, 1000, 0, 1024, 120 * 1000, true, TransportLibrary.ConnectionType.TcpClient);
                 _autoEventDataProcessing[0] = new AutoResetEvent(false);
                 _autoEventDataProcessing[1] = new AutoResetEvent(false);
 
@@ -138,7 +138,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                 if (_tcpEdaClient != null) { _tcpEdaClient = null; }
                 // A fresh EDA client and fresh processing events replace the old ones before the
                 // handlers are attached again.
-                _tcpEdaClient = TransportLibrary.TransportFactory.GetTcpClientTransportObject(IPAddress, AppConfigReader.RCGIFServerPortNo, 1000, 0, 1024, 120 * 1000, true, TransportLibrary.ConnectionType.Persistent);
+                _tcpEdaClient = TransportLibrary.TransportFactory.GetTcpClientTransportObject(IPAddress, AppConfigReader.RCGIFServerPortNo, 1000, 0, 1024, 120 * 1000, true, TransportLibrary.ConnectionType.TcpClient);
                 _autoEventEdaDataProcessing[0] = new AutoResetEvent(false);
                 _autoEventEdaDataProcessing[1] = new AutoResetEvent(false);
 
@@ -353,13 +353,13 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
         {
             try
             {
-                if (connectionStatus == DeviceStatus.Connected)
+                if (connectionStatus == DeviceStatus.IsConnected)
                 {
                     lock (tcpConnectionLock)
                     {
                     }
                 }
-                else if (connectionStatus == DeviceStatus.Disconnected)
+                else if (connectionStatus == DeviceStatus.IsNotConnected)
                 {
                     // A dropped connection clears the flag and reports the channel Offline. Other
                     // non-connected statuses only clear the flag.
@@ -393,13 +393,13 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
         {
             try
             {
-                if (connectionStatus == DeviceStatus.Connected)
+                if (connectionStatus == DeviceStatus.IsConnected)
                 {
                     lock (tcpEDAConnectionLock)
                     {
                     }
                 }
-                else if (connectionStatus == DeviceStatus.Disconnected)
+                else if (connectionStatus == DeviceStatus.IsNotConnected)
                 {
                     // A dropped EDA connection clears the flag and reports Offline. Other
                     // non-connected statuses only clear the flag.

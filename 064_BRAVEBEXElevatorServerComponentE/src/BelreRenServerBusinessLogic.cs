@@ -20,7 +20,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
 
         private static bool _syncheartbeatInitialized;
 
-        public static void AddToESDictionary(BRAVEBEX.Enterprise.Elevator.Helper.ElevatorSystem esObject)
+        public static void AddToESDictionary(ElevatorSystem esObject)
         {
             lock (_dictGroupNumberElevatorSystem)
             {
@@ -47,7 +47,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
             }
         }
 
-        public static BRAVEBEX.Enterprise.Elevator.Helper.ElevatorSystem GetESByObjectID(int objectID)
+        public static ElevatorSystem GetESByObjectID(int objectID)
         {
             lock (_dictGroupNumberElevatorSystem)
             {
@@ -59,7 +59,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
             return null;
         }
 
-        public static BRAVEBEX.Enterprise.Elevator.Helper.ElevatorSystem GetESByElevatorGUID(System.Guid elevatorGUID)
+        public static ElevatorSystem GetESByElevatorGUID(System.Guid elevatorGUID)
         {
             lock (_dictGroupNumberElevatorSystem)
             {
@@ -74,7 +74,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
             return null;
         }
 
-        public static BRAVEBEX.Enterprise.Elevator.Helper.ElevatorSystem GetESByElevatorGroupNumber(int groupNumber)
+        public static ElevatorSystem GetESByElevatorGroupNumber(int groupNumber)
         {
             lock (_dictGroupNumberElevatorSystem)
             {
@@ -89,7 +89,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
             return null;
         }
 
-        private static void InitializeHeartBeat(BRAVEBEX.Enterprise.Elevator.Helper.ElevatorSystem esObject)
+        private static void InitializeHeartBeat(ElevatorSystem esObject)
         {
             try
             {
@@ -420,7 +420,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
                 }
             }
         }
-        private static System.Collections.Generic.Dictionary<int, BRAVEBEX.Enterprise.Elevator.Helper.ElevatorSystem> _dictGroupNumberElevatorSystem = new System.Collections.Generic.Dictionary<int, BRAVEBEX.Enterprise.Elevator.Helper.ElevatorSystem>();
+        private static System.Collections.Generic.Dictionary<int, ElevatorSystem> _dictGroupNumberElevatorSystem = new System.Collections.Generic.Dictionary<int, ElevatorSystem>();
 
         private static System.Collections.Generic.List<string> _cachedIPAddresses = new System.Collections.Generic.List<string>();
 

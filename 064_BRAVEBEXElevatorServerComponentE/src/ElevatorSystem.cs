@@ -552,7 +552,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
                 Trace.WriteLineIf(ElleTia.TRACEVERBOSE, trace);
             }
         }
-        public void SendESConfiguration(uint objectID, int landingIndex, FloorStatus actionType)
+        public void SendESConfiguration(uint objectID, int landingIndex, BRAVEBEX.Enterprise.Common.ElevatorObjects.FloorStatus actionType)
         {
             try
             {

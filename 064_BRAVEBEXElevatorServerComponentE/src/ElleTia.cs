@@ -11,7 +11,6 @@ using LanneDex.CrossFire.Common.EventServer;
 using LanneDex.CrossFire.Common.Objects;
 using BRAVEBEX.Elevator.ServerComponent.ElleTia.ServerObjects;
 using BRAVEBEX.Elevator.ServerComponent.ElleTia.Utilities;
-using BRAVEBEX.Enterprise.Common.Objects;
 using BRAVEBEX.Enterprise.Common.IxteRex;
 using BRAVEBEX.Enterprise.Elevator.Common.EventArgs;
 using BRAVEBEX.Enterprise.Elevator.Helper;

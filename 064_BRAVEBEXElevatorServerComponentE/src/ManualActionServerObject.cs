@@ -699,7 +699,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
         /// </summary>
         /// <param name="floor">BelreRenESFloor Object</param>
         /// <param name="actionType">action type: normal, secure, unsecure</param>
-        public static void DoFloorAction(BelreRenESFloor floor, FloorStatus actionType)
+        public static void DoFloorAction(BelreRenESFloor floor, BRAVEBEX.Enterprise.Common.ElevatorObjects.FloorStatus actionType)
         {
             // Every kiosk of the floor's elevator is sent the new floor setting in parallel. The
             // floor status is persisted only after all sends have returned.
@@ -734,7 +734,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
         /// <param name="landingIndex">Floor landing index</param>
         /// <param name="actionType">Action</param>
         /// <returns></returns>
-        public static byte[] GetOverrideStatusLandingMatrix(byte[] landingMatrix, int landingIndex, FloorStatus actionType)
+        public static byte[] GetOverrideStatusLandingMatrix(byte[] landingMatrix, int landingIndex, BRAVEBEX.Enterprise.Common.ElevatorObjects.FloorStatus actionType)
         {
             if (actionType == FloorStatus.Secure)
             {
@@ -765,7 +765,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
         /// </summary>
         /// <param name="ObjectID">TK Elevator Object ID</param>
         /// <param name="status">Status of the Floor</param>
-        public static void UpdateFloorStatus(int ObjectID, FloorStatus status)
+        public static void UpdateFloorStatus(int ObjectID, BRAVEBEX.Enterprise.Common.ElevatorObjects.FloorStatus status)
         {
             try
             {

@@ -6,11 +6,9 @@ using Nullable = System.Nullable;
 
 using LanneDex.NextGen.Common;
 using LanneDex.NextGen.Common.SecurityObjects;
-using LanneDex.NextGen.Common.DataTypes;
 using LanneDex.NextGen.Common.LogMessageFormats;
 
 using LanneDex.CrossFire.Common.DataServiceLayer;
-using LanneDex.CrossFire.Common.DataServiceLayer.SchemaMap;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.Shared;

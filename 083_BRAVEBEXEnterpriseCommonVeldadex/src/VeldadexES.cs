@@ -15,6 +15,7 @@ using BRAVEBEX.Enterprise.VeldadexDataServiceObjects;
 
 #endregion
 
+using DOPDisconnectLock = BRAVEBEX.Enterprise.Common.ElevatorObjects.DOPDisconnectLock;
 namespace BRAVEBEX.Enterprise.Common.VeldadexObjects
 {
 	/// <summary>
@@ -94,10 +95,9 @@ namespace BRAVEBEX.Enterprise.Common.VeldadexObjects
 		}
 
 		/// <summary>
-		/// The persisted column name differs from the key used by the indexer in the getter and
-		/// setter, which both use "ServerEDACCommStatus".
+		/// Comm status of server C to the EDA channel, persisted and read under "ServerEDACCommStatus".
 		/// </summary>
-		[PersistentProperty("EDACCommStatus", DbType.Int16, Nullable = true, DefaultValue = default(CommunicationStateEnum))]
+		[PersistentProperty("ServerEDACCommStatus", DbType.Int16, Nullable = true, DefaultValue = default(CommunicationStateEnum))]
 		public virtual CommunicationStateEnum ServerEDACCommStatus
 		{
 			get
@@ -108,7 +108,7 @@ namespace BRAVEBEX.Enterprise.Common.VeldadexObjects
 			set { this["ServerEDACCommStatus"] = value; }
 		}
 
-		[PersistentProperty("EDADCommStatus", DbType.Int16, Nullable = true, DefaultValue = default(CommunicationStateEnum))]
+		[PersistentProperty("ServerEDADCommStatus", DbType.Int16, Nullable = true, DefaultValue = default(CommunicationStateEnum))]
 		public virtual CommunicationStateEnum ServerEDADCommStatus
 		{
 			get
@@ -119,7 +119,7 @@ namespace BRAVEBEX.Enterprise.Common.VeldadexObjects
 			set { this["ServerEDADCommStatus"] = value; }
 		}
 
-		[PersistentProperty("EDAECommStatus", DbType.Int16, Nullable = true, DefaultValue = default(CommunicationStateEnum))]
+		[PersistentProperty("ServerEDAECommStatus", DbType.Int16, Nullable = true, DefaultValue = default(CommunicationStateEnum))]
 		public virtual CommunicationStateEnum ServerEDAECommStatus
 		{
 			get

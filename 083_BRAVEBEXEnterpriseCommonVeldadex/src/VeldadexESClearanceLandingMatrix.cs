@@ -12,6 +12,7 @@ using BRAVEBEX.Enterprise.Common.ElevatorObjects;
 
 #endregion
 
+using HardwareFolder = LanneDex.NextGen.Common.SecurityObjects.HardwareFolder;
 namespace BRAVEBEX.Enterprise.Common.VeldadexObjects
 {
 	/// <summary>

@@ -9,6 +9,7 @@ using BRAVEBEX.Enterprise.Common.ElevatorObjects;
 using BRAVEBEX.Enterprise.VeldadexDataServiceObjects;
 using LanneDex.CrossFire.Common.Objects;
 
+using DOPDisconnectLock = BRAVEBEX.Enterprise.Common.ElevatorObjects.DOPDisconnectLock;
 namespace BRAVEBEX.Enterprise.Common.VeldadexObjects
 {
 	/// <summary>

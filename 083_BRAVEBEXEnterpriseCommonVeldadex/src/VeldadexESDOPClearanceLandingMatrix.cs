@@ -8,6 +8,8 @@ using BRAVEBEX.Enterprise.Common.ElevatorObjects;
 using BRAVEBEX.Enterprise.VeldadexDataServiceObjects;
 using LanneDex.CrossFire.Common.Objects;
 
+using FloorSide = BRAVEBEX.Enterprise.VeldadexDataServiceObjects.FloorSide;
+using HardwareFolder = LanneDex.NextGen.Common.SecurityObjects.HardwareFolder;
 namespace BRAVEBEX.Enterprise.Common.VeldadexObjects
 {
 	/// <summary>

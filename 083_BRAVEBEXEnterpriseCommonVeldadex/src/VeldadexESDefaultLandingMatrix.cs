@@ -3,6 +3,7 @@ using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.CrossFire.Common.Objects;
 using BRAVEBEX.Enterprise.Common.ElevatorObjects;
 
+using HardwareFolder = LanneDex.NextGen.Common.SecurityObjects.HardwareFolder;
 namespace BRAVEBEX.Enterprise.Common.VeldadexObjects
 {
 	/// <summary>

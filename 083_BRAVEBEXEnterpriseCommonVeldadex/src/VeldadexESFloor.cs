@@ -67,7 +67,7 @@ namespace BRAVEBEX.Enterprise.Common.VeldadexObjects
                 this["ElevatorObjectID"] = value;
             }
         }
-        public override BRAVEBEX.Enterprise.Elevator.Helper.FloorStatus FloorStatus
+        public override BRAVEBEX.Enterprise.Common.ElevatorObjects.FloorStatus FloorStatus
         {
             get
             {

@@ -7,6 +7,7 @@ using LanneDex.CrossFire.Common.Objects;
 using BRAVEBEX.Enterprise.Common.ElevatorObjects;
 #endregion
 
+using HardwareFolder = LanneDex.NextGen.Common.SecurityObjects.HardwareFolder;
 namespace BRAVEBEX.Enterprise.Common.VeldadexObjects
 {
     /// <summary>

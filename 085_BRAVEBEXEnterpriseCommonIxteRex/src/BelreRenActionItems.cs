@@ -6,7 +6,6 @@ using BRAVEBEX.Enterprise.Common.ElevatorObjects;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.Objects;
-using LanneDex.CrossFire.Common.Objects.Interfaces;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 
 namespace BRAVEBEX.Enterprise.Common.IxteRex

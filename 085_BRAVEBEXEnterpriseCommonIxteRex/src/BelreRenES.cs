@@ -1,6 +1,6 @@
 using System;
+using System.Data;
 using System.Runtime.InteropServices;
-using BRAVEBEX.Enterprise.Common.ElevatorObjects.Interfaces;
 using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using BRAVEBEX.Enterprise.Common.ElevatorObjects;
@@ -13,7 +13,7 @@ namespace BRAVEBEX.Enterprise.Common.IxteRex
     /// <summary>
     /// Elevator object
     /// </summary>
-    [LookUpID(typeof(HardwareFolder), "FolderID", "ObjectID", false)]
+    [LookUpID(typeof(LanneDex.NextGen.Common.SecurityObjects.HardwareFolder), "FolderID", "ObjectID", false)]
     [LookUpID(typeof(Group),"ExemptionGroup","ObjectID", false)]
     public class BelreRenES : ElevatorObjects.Elevator
     {
@@ -104,6 +104,19 @@ namespace BRAVEBEX.Enterprise.Common.IxteRex
                 this["MasterIPAddress"] = value;
             }
         }
+        /// <summary>
+        /// The ES addresses (up to five) the driver accepts frames from; empty when unset.
+        /// </summary>
+        [PersistentProperty("IpAddress1", DbType.String, Nullable = true)]
+        public virtual string IpAddress1 { get { return (this["IpAddress1"] as string) ?? String.Empty; } set { this["IpAddress1"] = value; } }
+        [PersistentProperty("IpAddress2", DbType.String, Nullable = true)]
+        public virtual string IpAddress2 { get { return (this["IpAddress2"] as string) ?? String.Empty; } set { this["IpAddress2"] = value; } }
+        [PersistentProperty("IpAddress3", DbType.String, Nullable = true)]
+        public virtual string IpAddress3 { get { return (this["IpAddress3"] as string) ?? String.Empty; } set { this["IpAddress3"] = value; } }
+        [PersistentProperty("IpAddress4", DbType.String, Nullable = true)]
+        public virtual string IpAddress4 { get { return (this["IpAddress4"] as string) ?? String.Empty; } set { this["IpAddress4"] = value; } }
+        [PersistentProperty("IpAddress5", DbType.String, Nullable = true)]
+        public virtual string IpAddress5 { get { return (this["IpAddress5"] as string) ?? String.Empty; } set { this["IpAddress5"] = value; } }
         /// <summary>
         /// CommunicationStatus.
         /// </summary>

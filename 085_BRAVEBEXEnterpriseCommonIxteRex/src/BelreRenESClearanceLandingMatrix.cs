@@ -1,20 +1,17 @@
 using System;
 using System.Runtime.InteropServices;
 using BRAVEBEX.Enterprise.Common.ElevatorObjects;
-using BRAVEBEX.Enterprise.Common.ElevatorObjects.Interfaces;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.CrossFire.Common.Objects;
-using LanneDex.CrossFire.Common.Objects.Interfaces;
-using BRAVEBEX.Enterprise.Elevator.Helper.DeviceLayer;
 
 namespace BRAVEBEX.Enterprise.Common.IxteRex
 {
     /// <summary>
     /// Landing Matrix object
     /// </summary>
-    [LookUpID(typeof(HardwareFolder), "GUID", "FolderID", "ObjectID", "GUID", IsImportable = false)]
+    [LookUpID(typeof(LanneDex.NextGen.Common.SecurityObjects.HardwareFolder), "GUID", "FolderID", "ObjectID", "GUID", IsImportable = false)]
     [LookUpID(typeof(ElevatorObjects.Elevator), "GUID", "ElevatorObjectID", "ObjectID", "GUID", IsImportable = false)]
     public class BelreRenESClearanceLandingMatrix : ClearanceLandingMatrix
     {

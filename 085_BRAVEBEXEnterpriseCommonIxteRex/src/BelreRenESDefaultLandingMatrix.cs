@@ -10,7 +10,7 @@ namespace BRAVEBEX.Enterprise.Common.IxteRex
     /// <summary>
     /// Lets audit and import resolve FolderID to the GUID of a hardware folder; not importable.
     /// </summary>
-    [LookUpID(typeof(HardwareFolder), "GUID", "FolderID", "ObjectID", "GUID", IsImportable = false)]
+    [LookUpID(typeof(LanneDex.NextGen.Common.SecurityObjects.HardwareFolder), "GUID", "FolderID", "ObjectID", "GUID", IsImportable = false)]
     public class BelreRenESDefaultLandingMatrix : BRAVEBEX.Enterprise.Common.ElevatorObjects.DefaultLandingMatrix
     {
         #region Public Properties

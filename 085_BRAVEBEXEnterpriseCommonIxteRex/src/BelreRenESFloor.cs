@@ -3,12 +3,9 @@ using System.Runtime.InteropServices;
 using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.CrossFire.Common.Objects;
-using LanneDex.CrossFire.Common.Objects.Interfaces;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using BRAVEBEX.Enterprise.Common.ElevatorObjects;
-using BRAVEBEX.Enterprise.Common.ElevatorObjects.Devices;
 using BRAVEBEX.Enterprise.Elevator.Helper;
-using BRAVEBEX.Enterprise.Common.ElevatorObjects.Interfaces;
 
 namespace BRAVEBEX.Enterprise.Common.IxteRex
 {
@@ -135,7 +132,7 @@ namespace BRAVEBEX.Enterprise.Common.IxteRex
         /// Gets or sets the FloorStatus database property.
         /// </summary>
         /// <value>The floor status.</value>
-        public override FloorStatus FloorStatus
+        public override ElevatorObjects.FloorStatus FloorStatus
         {
             get { return (base.FloorStatus); }
             set { base.FloorStatus = value; }

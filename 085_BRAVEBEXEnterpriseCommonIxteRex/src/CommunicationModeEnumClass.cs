@@ -25,6 +25,12 @@ namespace BRAVEBEX.Enterprise.Common.IxteRex {
             /// Unicast.
             /// </summary>
             Unicast = 1,
+
+            // the names the client (074) and the C•CURE objects (114) use for the same enum
+            BROADCAST = Broadcast,
+            UNICAST = Unicast,
+            USB = 2,
+            USB_IP = 3,
         }
     }
 }

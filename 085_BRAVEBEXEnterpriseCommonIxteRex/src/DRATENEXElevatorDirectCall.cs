@@ -13,9 +13,9 @@ namespace BRAVEBEX.Enterprise.Common.IxteRex
 	/// This class represents an elevator direct call together with
 	/// its door mappings.
 	/// </summary>
-	[LookUpID(typeof(Elevator), "GUID", "FolderID", "ObjectID", "GUID", IsImportable = false)]
+	[LookUpID(typeof(ElevatorObjects.Elevator), "GUID", "FolderID", "ObjectID", "GUID", IsImportable = false)]
     [LookUpID(typeof(Group), "GUID", "PersonalGroupID", "ObjectID", "GUID", IsImportable = false)]
-    [LookUpID(typeof(Elevator), "GUID", "ElevatorObjectID", "ObjectID", "GUID", IsImportable = false)]
+    [LookUpID(typeof(ElevatorObjects.Elevator), "GUID", "ElevatorObjectID", "ObjectID", "GUID", IsImportable = false)]
     public class DRATENEXElevatorDirectCall : ElevatorDirectCall
 	{
         // Initializing

@@ -1,4 +1,5 @@
 using TORLEVO.Enterprise.Client.Core.Misc;
+using TORLEVO.Enterprise.Client.Framework.Utilities;
 using TORLEVO.Enterprise.Client.Core.Objects;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.NextGen.AccessMisc;

@@ -1,4 +1,7 @@
+using HealthMonitoringHelper = JALBERIO.Unified.Client.Core.Misc.HealthMonitoringHelper;
+using HealthStates = JALBERIO.Unified.Client.Core.Misc.HealthStates;
 using TORLEVO.Enterprise.Client.Core.Misc;
+using TORLEVO.Enterprise.Client.Framework.Utilities;
 using TORLEVO.Enterprise.Client.Core.Objects;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.NextGen.AccessMisc;

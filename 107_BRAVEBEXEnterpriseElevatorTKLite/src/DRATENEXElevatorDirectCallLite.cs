@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using TORLEVO.Enterprise.Client.Core.Misc;
+using TORLEVO.Enterprise.Client.Framework.Utilities;
 using TORLEVO.Enterprise.Client.Core.Objects;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.NextGen.AccessMisc;

@@ -13,6 +13,7 @@ using LanneDex.CrossFire.Common.Shared;
 using BRAVEBEX.Enterprise.Common.ElevatorObjects;
 using BRAVEBEX.Enterprise.Common.VeldadexObjects;
 
+using ObjectIdentifier = LanneDex.CrossFire.Common.Core.ObjectIdentifier;
 namespace BRAVEBEX.Enterprise.Objects.BelriBex
 {
     [UserSelectable(UserSelectableParams.Default)]

@@ -18,6 +18,8 @@ using BRAVEBEX.Enterprise.Common.ElevatorObjects;
 using BRAVEBEX.Enterprise.Common.VeldadexObjects;
 using BRAVEBEX.Enterprise.VeldadexDataServiceObjects;
 
+using FloorSide = BRAVEBEX.Enterprise.VeldadexDataServiceObjects.FloorSide;
+using ObjectIdentifier = LanneDex.CrossFire.Common.Core.ObjectIdentifier;
 namespace BRAVEBEX.Enterprise.Objects.BelriBex
 {      
     /// <summary>
@@ -175,7 +177,7 @@ namespace BRAVEBEX.Enterprise.Objects.BelriBex
         [UserSelectable(UserSelectableParams.Configurable)]
         [ToolTipText(typeof(VeldadexCCUREDOPClearanceLandingMatrix), "VeldadexCCUREDOPRCGIFCallTypeToolTipText")]
         [UserInterfaceProperty(ControlType = "LanneDex.CrossFire.Client.ClientComponentsFramework.ControlLibrary.ComboBox", QuickSearch = false)]
-        public override Int32 RCGIFCallType
+        public virtual Int32 RCGIFCallType
         {
             get
             {

@@ -82,7 +82,7 @@ public VeldadexCCUREFloor()
         [UserInterfaceProperty(ControlType = "LanneDex.CrossFire.Client.ClientComponentsFramework.ControlLibrary.TextBox", QuickSearch = false)]
         [ToolTipText(typeof(VeldadexCCUREFloor), "OverrideStatusToolTipText")]
         [NoAuditDetail(NoAuditDetailAttributeOptions.WebProperty | NoAuditDetailAttributeOptions.IEClientProperty)]
-        public override BRAVEBEX.Enterprise.Elevator.Helper.FloorStatus FloorStatus
+        public override BRAVEBEX.Enterprise.Common.ElevatorObjects.FloorStatus FloorStatus
         {
             get { return base.FloorStatus; }
             set { base.FloorStatus = value; }
@@ -117,10 +117,10 @@ public VeldadexCCUREFloor()
                 BRAVEBEX.Enterprise.Objects.BelriBex.FloorStatus retValue = BRAVEBEX.Enterprise.Objects.BelriBex.FloorStatus.Normal;
                 switch (this.FloorStatus)
                 {
-                    case BRAVEBEX.Enterprise.Elevator.Helper.FloorStatus.Secure:
+                    case BRAVEBEX.Enterprise.Common.ElevatorObjects.FloorStatus.Secure:
                         retValue = BRAVEBEX.Enterprise.Objects.BelriBex.FloorStatus.Secure;
                         break;
-                    case BRAVEBEX.Enterprise.Elevator.Helper.FloorStatus.Unsecure:
+                    case BRAVEBEX.Enterprise.Common.ElevatorObjects.FloorStatus.Unsecure:
                         retValue = BRAVEBEX.Enterprise.Objects.BelriBex.FloorStatus.Unsecure;
                         break;
                     default:

@@ -13,8 +13,7 @@ using BRAVEBEX.Enterprise.Common.VeldadexObjects;
 using BRAVEBEX.Enterprise.Common.ElevatorObjects;
 using BRAVEBEX.Enterprise.VeldadexDataServiceObjects;
 using BRAVEBEX.Enterprise.Elevator.Helper;
-using MessageType = LanneDex.CrossFire.Common.DataServiceLayer.MessageType;
-using HardwareFolder = LanneDex.CrossFire.Common.Objects.HardwareFolder;
+using HardwareFolder = LanneDex.NextGen.Common.SecurityObjects.HardwareFolder;
 using Partition = LanneDex.CrossFire.Common.Objects.Partition;
 using Operator = LanneDex.CrossFire.Common.Objects.Operator;
 

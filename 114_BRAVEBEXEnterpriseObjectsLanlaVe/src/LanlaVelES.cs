@@ -1,3 +1,5 @@
+using ObjectIdentifier = LanneDex.CrossFire.Common.Core.ObjectIdentifier;
+using Group = LanneDex.CrossFire.Common.Objects.Group;
 using System;
 using System.ComponentModel;
 using System.Diagnostics;
@@ -341,13 +343,13 @@ namespace BRAVEBEX.Enterprise.Objects.LanlaVel
         public void ValidateIPAddress()
         {
             //  Validate empty string of IP Address.
-            if (((Elevator)this).ServerIPAddress == string.Empty)
+            if (((BRAVEBEX.Enterprise.Common.ElevatorObjects.Elevator)this).ServerIPAddress == string.Empty)
             {
                 throw new DataServiceException("IPAddressNotValid", typeof(LanlaVelES));
             }
 
             //  Validate the format of the IP Address.
-            if (!_regEx.IsMatch(((Elevator)this).ServerIPAddress))
+            if (!_regEx.IsMatch(((BRAVEBEX.Enterprise.Common.ElevatorObjects.Elevator)this).ServerIPAddress))
             {
                 throw new DataServiceException("IPAddressNotValid", typeof(LanlaVelES));
             }

@@ -1,3 +1,4 @@
+using ObjectIdentifier = LanneDex.CrossFire.Common.Core.ObjectIdentifier;
 using System;
 using System.Diagnostics;
 using System.Globalization;
@@ -140,7 +141,7 @@ namespace BRAVEBEX.Enterprise.Objects.LanlaVel
         [ToolTipText(typeof(LanlaVelFloor), "TKDefaultOverrideStatusToolTipText")]
         [NoAuditDetail(NoAuditDetailAttributeOptions.AlwaysProhibited)]
         [UserInterfaceProperty(ControlType = XFUIGenerator.TextBox)]
-        public override FloorStatus FloorStatus
+        public override BRAVEBEX.Enterprise.Common.ElevatorObjects.FloorStatus FloorStatus
         {
             get
             {
@@ -187,14 +188,14 @@ namespace BRAVEBEX.Enterprise.Objects.LanlaVel
             {
                 // Only the two access states pass through. Every other status shows as Disabled in
                 // monitoring.
-                switch (FloorStatus)
+                switch ((BRAVEBEX.Enterprise.Objects.LanlaVel.FloorStatus)FloorStatus)
                 {
-                    case FloorStatus.AccessAndEgress:
-                        return FloorStatus.AccessAndEgress;
-                    case FloorStatus.AccessOnly:
-                        return FloorStatus.AccessOnly;
+                    case BRAVEBEX.Enterprise.Objects.LanlaVel.FloorStatus.AccessAndEgress:
+                        return BRAVEBEX.Enterprise.Objects.LanlaVel.FloorStatus.AccessAndEgress;
+                    case BRAVEBEX.Enterprise.Objects.LanlaVel.FloorStatus.AccessOnly:
+                        return BRAVEBEX.Enterprise.Objects.LanlaVel.FloorStatus.AccessOnly;
                     default:
-                        return FloorStatus.Disabled;
+                        return BRAVEBEX.Enterprise.Objects.LanlaVel.FloorStatus.Disabled;
                 }
             }
         }

@@ -10,7 +10,11 @@ namespace BRAVEBEX.Enterprise.Objects.LanlaVel
         /// </summary>
         Normal,
         Secure,
-        Unsecure
+        Unsecure,
+        // the monitor states LanlaVelFloor.MonitorState names
+        AccessAndEgress,
+        AccessOnly,
+        Disabled
     }
 
     /// <summary>

@@ -12,5 +12,7 @@ namespace LanneDex.NextGen.Common.SecurityObjects
     /// <summary>Stands in for the personnel-clearance pair (which person holds which clearance), read by 063.</summary>
     public class PersonnelClearancePairBase : LanneDex.CrossFire.Common.DataServiceLayer.DataServiceObject
     {
+        public int PersonnelID { get { return (this["PersonnelID"] as int?) ?? 0; } set { this["PersonnelID"] = value; } }
+        public int ClearanceID { get { return (this["ClearanceID"] as int?) ?? 0; } set { this["ClearanceID"] = value; } }
     }
 }

@@ -6,7 +6,7 @@ using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using BRAVEBEX.Elevator.ServerComponent.Veldadex.Utilities;
-using BRAVEBEX.Elevator.ServerComponent.Veldadex.Utilities.Enums;
+using static BRAVEBEX.Elevator.ServerComponent.Veldadex.Utilities.Enums;
 using BRAVEBEX.Enterprise.Common.BaseServerComponent;
 using BRAVEBEX.Enterprise.Common.ElevatorObjects;
 using BRAVEBEX.Enterprise.Common.VeldadexObjects;

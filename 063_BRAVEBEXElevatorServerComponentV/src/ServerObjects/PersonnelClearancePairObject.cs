@@ -7,7 +7,7 @@ using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.NextGen.Common.SecurityObjects;
 using BRAVEBEX.Elevator.ServerComponent.Veldadex.Utilities;
-using BRAVEBEX.Elevator.ServerComponent.Veldadex.Utilities.XfireEventsProcessing;
+using static BRAVEBEX.Elevator.ServerComponent.Veldadex.Utilities.XfireEventsProcessing;
 
 
 namespace BRAVEBEX.Elevator.ServerComponent.Veldadex.ServerObjects

@@ -13,7 +13,6 @@ using BRAVEBEX.Elevator.ServerComponent.Veldadex.Utilities;
 using BRAVEBEX.Enterprise.Common.BaseServerComponent;
 using BRAVEBEX.Enterprise.Common.ElevatorObjects;
 using BRAVEBEX.Enterprise.Common.VeldadexObjects;
-using BRAVEBEX.Enterprise.VeldadexDataServiceObjects.Utilities;
 
 #endregion
 

@@ -6,12 +6,12 @@ using System.Reflection;
 using System.Collections.Concurrent;
 using BRAVEBEX.Elevator.Veldadex.ProtocolMessages.Utilities;
 using BRAVEBEX.Elevator.ServerComponent.Veldadex.ServerObjects;
-using BRAVEBEX.Elevator.ServerComponent.Veldadex.Enums;
 using BRAVEBEX.Enterprise.Common.VeldadexObjects;
 using BRAVEBEX.Enterprise.VeldadexDataServiceObjects;
 using BRAVEBEX.Enterprise.Common.ElevatorObjects;
 using System.Diagnostics;
 using System.Globalization;
+using static BRAVEBEX.Elevator.ServerComponent.Veldadex.Utilities.Enums;
 
 
 namespace BRAVEBEX.Elevator.ServerComponent.Veldadex.Utilities

@@ -10,7 +10,6 @@ using LanneDex.CrossFire.Common.Shared;
 using LanneDex.NextGen.Common.LogMessageFormats;
 using BRAVEBEX.Enterprise.Common.IxteRex;
 using BRAVEBEX.Enterprise.Common.IxteRex.Objects;
-using BRAVEBEX.Enterprise.Objects.LanlaVel.Objects;
 using BRAVEBEX.Elevator.ServerComponent.ElleTia.Utilities;
 using System.Diagnostics;
 using JournalLogCardAdmitCode = LanneDex.NextGen.Common.LogMessageFormats.CardAdmittedFormat.JournalLogCardAdmitCode;

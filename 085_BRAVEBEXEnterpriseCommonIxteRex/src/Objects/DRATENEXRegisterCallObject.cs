@@ -14,8 +14,8 @@ namespace BRAVEBEX.Enterprise.Common.IxteRex.Objects
 	/// This class represents an elevator register call together with
 	/// its door, floor and terminal mappings.
 	/// </summary>
-	[LookUpID(typeof(Elevator), "GUID", "FolderID", "ObjectID", "GUID", IsImportable = false)]
-	[LookUpID(typeof(Elevator), "GUID", "ElevatorObjectID", "ObjectID", "GUID", IsImportable = false)]
+	[LookUpID(typeof(ElevatorObjects.Elevator), "GUID", "FolderID", "ObjectID", "GUID", IsImportable = false)]
+	[LookUpID(typeof(ElevatorObjects.Elevator), "GUID", "ElevatorObjectID", "ObjectID", "GUID", IsImportable = false)]
 	public class DRATENEXRegisterCallObject : DRATENEXRegisterCall
 	{
 		// Constructors

@@ -5,9 +5,7 @@ using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.CrossFire.Common.Objects;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
-using LanneDex.CrossFire.Common.Objects.Interfaces;
 using BRAVEBEX.Enterprise.Common.ElevatorObjects;
-using BRAVEBEX.Enterprise.Common.ElevatorObjects.Interfaces;
 using BRAVEBEX.Enterprise.Elevator.Helper;
 using BRAVEBEX.Enterprise.Common.IxteRex;
 

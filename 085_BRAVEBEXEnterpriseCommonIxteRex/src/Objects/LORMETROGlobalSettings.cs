@@ -1,7 +1,4 @@
 namespace BRAVEBEX.Enterprise.Common.IxteRex.Objects {
-    using LanneDex.CrossFire.Common.Comparison;
-    using LanneDex.CrossFire.Common.FormatBuilding;
-    using LanneDex.CrossFire.Common.BusinessObjectHelpers;
     using LanneDex.CrossFire.Common.DataServiceLayer;
     using BRAVEBEX.Enterprise.Common.ElevatorObjects;
     using System;

@@ -376,7 +376,7 @@ namespace WpfApplication1
             // Every key-down sends a notification even when recievedKey matched no case; such a
             // key goes out as the initial ' '. For example, a typed "Q" reaches here with keyCode
             // still ' '.
-            ConnectedPro.Common.DSC.Objects.PanelVisualKeypadEventArgs args = new ConnectedPro.Common.DSC.Objects.PanelVisualKeypadEventArgs(null, (int)_panel["ObjectID"], keyCode, _clientVisualKeyPadGUID, false);
+            BRAVEBEX.Enterprise.Common.IntrusionEventArgs.PanelVisualKeypadEventArgs args = new BRAVEBEX.Enterprise.Common.IntrusionEventArgs.PanelVisualKeypadEventArgs(null, (int)_panel["ObjectID"], keyCode, _clientVisualKeyPadGUID, false);
             LanneDex.CrossFire.Common.Core.ServerResult result = LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.ServiceRequest(typeof(LanneDex.CrossFire.Common.ClientInterfaceLayer.IClientInterfaceEngine).FullName, "Notify", new object[] { _panel, args, true });
         }
 
@@ -564,7 +564,7 @@ namespace WpfApplication1
             // The key-up notification always carries '^' whatever key was released, since no case
             // in the switch assigns keyCode. The panel therefore sees a generic release rather
             // than a per-key one.
-            ConnectedPro.Common.DSC.Objects.PanelVisualKeypadEventArgs args = new ConnectedPro.Common.DSC.Objects.PanelVisualKeypadEventArgs(null, (int)_panel["ObjectID"], keyCode, _clientVisualKeyPadGUID, false);
+            BRAVEBEX.Enterprise.Common.IntrusionEventArgs.PanelVisualKeypadEventArgs args = new BRAVEBEX.Enterprise.Common.IntrusionEventArgs.PanelVisualKeypadEventArgs(null, (int)_panel["ObjectID"], keyCode, _clientVisualKeyPadGUID, false);
             LanneDex.CrossFire.Common.Core.ServerResult result = LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.ServiceRequest(typeof(LanneDex.CrossFire.Common.ClientInterfaceLayer.IClientInterfaceEngine).FullName, "Notify", new object[] { _panel, args, true });
         }
 
@@ -574,9 +574,9 @@ namespace WpfApplication1
         private void RegisterObjectKeyClientCallback()
         {
             //register client callback for dsc panel on server.
-            LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.RegisterObjectKeyClientCallback(typeof(ConnectedPro.Common.DSC.Objects.LEDStatusEventArgs), new LanneDex.CrossFire.Common.Core.ObjectKey(_panel.ObjectIdentifier), new EventHandler(LEDStatusActionOccured));
-            LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.RegisterObjectKeyClientCallback(typeof(ConnectedPro.Common.DSC.Objects.LCDUpdateEventArgs), new LanneDex.CrossFire.Common.Core.ObjectKey(_panel.ObjectIdentifier), new EventHandler(LCDUpdateActionOccured));
-            LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.RegisterObjectKeyClientCallback(typeof(ConnectedPro.Common.DSC.Objects.LCDCursorEventArgs), new LanneDex.CrossFire.Common.Core.ObjectKey(_panel.ObjectIdentifier), new EventHandler(LCDCursorActionOccured));
+            LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.RegisterObjectKeyClientCallback(typeof(BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs.LEDStatusEventArgs), new LanneDex.CrossFire.Common.Core.ObjectKey(_panel.ObjectIdentifier), new EventHandler(LEDStatusActionOccured));
+            LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.RegisterObjectKeyClientCallback(typeof(BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs.LCDUpdateEventArgs), new LanneDex.CrossFire.Common.Core.ObjectKey(_panel.ObjectIdentifier), new EventHandler(LCDUpdateActionOccured));
+            LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.RegisterObjectKeyClientCallback(typeof(BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs.LCDCursorEventArgs), new LanneDex.CrossFire.Common.Core.ObjectKey(_panel.ObjectIdentifier), new EventHandler(LCDCursorActionOccured));
             LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.RegisterObjectKeyClientCallback(typeof(LanneDex.CrossFire.Common.Core.ObjectChangedEventArgs), new LanneDex.CrossFire.Common.Core.ObjectKey(_panel.ObjectIdentifier), new EventHandler(PanelChanged));
         }
 
@@ -587,9 +587,9 @@ namespace WpfApplication1
         {
             // Unregistration goes by event type and handler only. Unlike registration, it passes
             // no ObjectKey.
-            LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.UnregisterClientCallback(typeof(ConnectedPro.Common.DSC.Objects.LEDStatusEventArgs), new EventHandler(LEDStatusActionOccured));
-            LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.UnregisterClientCallback(typeof(ConnectedPro.Common.DSC.Objects.LCDUpdateEventArgs), new EventHandler(LCDUpdateActionOccured));
-            LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.UnregisterClientCallback(typeof(ConnectedPro.Common.DSC.Objects.LCDCursorEventArgs), new EventHandler(LCDCursorActionOccured));
+            LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.UnregisterClientCallback(typeof(BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs.LEDStatusEventArgs), new EventHandler(LEDStatusActionOccured));
+            LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.UnregisterClientCallback(typeof(BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs.LCDUpdateEventArgs), new EventHandler(LCDUpdateActionOccured));
+            LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.UnregisterClientCallback(typeof(BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs.LCDCursorEventArgs), new EventHandler(LCDCursorActionOccured));
             LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.UnregisterClientCallback(typeof(LanneDex.CrossFire.Common.Core.ObjectChangedEventArgs), new EventHandler(PanelChanged));
         }
 
@@ -631,7 +631,7 @@ namespace WpfApplication1
         {
             try
             {
-                ConnectedPro.Common.DSC.Objects.LCDUpdateEventArgs recievedEvent = e as ConnectedPro.Common.DSC.Objects.LCDUpdateEventArgs;
+                BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs.LCDUpdateEventArgs recievedEvent = e as BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs.LCDUpdateEventArgs;
                 if (recievedEvent != null)
                 {
                     //the real full string is 32 bytes
@@ -657,17 +657,17 @@ namespace WpfApplication1
         {
             try
             {
-                ConnectedPro.Common.DSC.Objects.LEDStatusEventArgs recievedEvent = e as ConnectedPro.Common.DSC.Objects.LEDStatusEventArgs;
+                BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs.LEDStatusEventArgs recievedEvent = e as BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs.LEDStatusEventArgs;
                 if (recievedEvent != null)
                 {
                     // Any status other than On or Off is shown as flashing.
-                    if (recievedEvent.Led == ConnectedPro.Common.DSC.Objects.PadLED.Ready)
+                    if (recievedEvent.Led == BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs.PadLED.Ready)
                     {
-                        if (recievedEvent.Status == ConnectedPro.Common.DSC.Objects.PadLEDStatus.On)
+                        if (recievedEvent.Status == BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs.PadLEDStatus.On)
                         { 
                             this.FlashReady(TriState.on); 
                         }
-                        else if (recievedEvent.Status == ConnectedPro.Common.DSC.Objects.PadLEDStatus.Off)
+                        else if (recievedEvent.Status == BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs.PadLEDStatus.Off)
                         {
                             this.FlashReady(TriState.off);
                         }
@@ -676,13 +676,13 @@ namespace WpfApplication1
                             this.FlashReady(TriState.falsh);
                         }
                     }
-                    if (recievedEvent.Led == ConnectedPro.Common.DSC.Objects.PadLED.Armed)
+                    if (recievedEvent.Led == BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs.PadLED.Armed)
                     {
-                        if (recievedEvent.Status == ConnectedPro.Common.DSC.Objects.PadLEDStatus.On)
+                        if (recievedEvent.Status == BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs.PadLEDStatus.On)
                         {
                             this.FlashArmed(TriState.on);
                         }
-                        else if (recievedEvent.Status == ConnectedPro.Common.DSC.Objects.PadLEDStatus.Off)
+                        else if (recievedEvent.Status == BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs.PadLEDStatus.Off)
                         {
                             this.FlashArmed(TriState.off);
                         }
@@ -691,13 +691,13 @@ namespace WpfApplication1
                             this.FlashArmed(TriState.falsh);
                         }
                     }
-                    if (recievedEvent.Led == ConnectedPro.Common.DSC.Objects.PadLED.Trouble)
+                    if (recievedEvent.Led == BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs.PadLED.Trouble)
                     {
-                        if (recievedEvent.Status == ConnectedPro.Common.DSC.Objects.PadLEDStatus.On)
+                        if (recievedEvent.Status == BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs.PadLEDStatus.On)
                         {
                             this.FlashTrouble(TriState.on);
                         }
-                        else if (recievedEvent.Status == ConnectedPro.Common.DSC.Objects.PadLEDStatus.Off)
+                        else if (recievedEvent.Status == BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs.PadLEDStatus.Off)
                         {
                             this.FlashTrouble(TriState.off);
                         }
@@ -706,13 +706,13 @@ namespace WpfApplication1
                             this.FlashTrouble(TriState.falsh);
                         }
                     }
-                    if (recievedEvent.Led == ConnectedPro.Common.DSC.Objects.PadLED.System)
+                    if (recievedEvent.Led == BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs.PadLED.System)
                     {
-                        if (recievedEvent.Status == ConnectedPro.Common.DSC.Objects.PadLEDStatus.On)
+                        if (recievedEvent.Status == BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs.PadLEDStatus.On)
                         {
                             this.FlashSystem(TriState.on);
                         }
-                        else if (recievedEvent.Status == ConnectedPro.Common.DSC.Objects.PadLEDStatus.Off)
+                        else if (recievedEvent.Status == BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs.PadLEDStatus.Off)
                         {
                             this.FlashSystem(TriState.off);
                         }
@@ -738,7 +738,7 @@ namespace WpfApplication1
         {
             try
             {
-                ConnectedPro.Common.DSC.Objects.LCDCursorEventArgs recievedEvent = e as ConnectedPro.Common.DSC.Objects.LCDCursorEventArgs;
+                BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs.LCDCursorEventArgs recievedEvent = e as BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs.LCDCursorEventArgs;
                 if (recievedEvent != null)
                 {
 
@@ -792,7 +792,7 @@ namespace WpfApplication1
                     char esc = ' ';
                     // The final true argument marks this notification as the release of this
                     // client's keypad GUID rather than a key press.
-                    ConnectedPro.Common.DSC.Objects.PanelVisualKeypadEventArgs args = new ConnectedPro.Common.DSC.Objects.PanelVisualKeypadEventArgs(null, (int)_panel["ObjectID"], esc, _clientVisualKeyPadGUID, true);
+                    BRAVEBEX.Enterprise.Common.IntrusionEventArgs.PanelVisualKeypadEventArgs args = new BRAVEBEX.Enterprise.Common.IntrusionEventArgs.PanelVisualKeypadEventArgs(null, (int)_panel["ObjectID"], esc, _clientVisualKeyPadGUID, true);
                     LanneDex.CrossFire.Common.Core.ServerResult result = LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.ServiceRequest(typeof(LanneDex.CrossFire.Common.ClientInterfaceLayer.IClientInterfaceEngine).FullName, "Notify", new object[] { _panel, args, true });
                 }
 
@@ -809,7 +809,7 @@ namespace WpfApplication1
         private void SendAsterisk()
         {
             char keyCode = '#';
-            ConnectedPro.Common.DSC.Objects.PanelVisualKeypadEventArgs args = new ConnectedPro.Common.DSC.Objects.PanelVisualKeypadEventArgs(null, (int)_panel["ObjectID"], keyCode, _clientVisualKeyPadGUID, false);
+            BRAVEBEX.Enterprise.Common.IntrusionEventArgs.PanelVisualKeypadEventArgs args = new BRAVEBEX.Enterprise.Common.IntrusionEventArgs.PanelVisualKeypadEventArgs(null, (int)_panel["ObjectID"], keyCode, _clientVisualKeyPadGUID, false);
             LanneDex.CrossFire.Common.Core.ServerResult result = LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.ServiceRequest(typeof(LanneDex.CrossFire.Common.ClientInterfaceLayer.IClientInterfaceEngine).FullName, "Notify", new object[] { _panel, args, true });
         }
 

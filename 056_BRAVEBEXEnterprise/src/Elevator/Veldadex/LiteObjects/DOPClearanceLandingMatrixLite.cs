@@ -5,14 +5,10 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using TORLEVO.Enterprise.Client.Core.Objects;
 using JALBERIO.Unified.Client.Core.Misc;
-using JALBERIO.Unified.Common.Shared.Misc;
-using JALBERIO.Unified.Common.Shared.TypeConverters;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.NextGen.AccessMisc;
 using LanneDex.NextGen.Common.SecurityObjects;
-using LanneDex.NextGen.Common.TimeSchedules;
-using JALBERIO.Unified.Client.Framework.Enumerations;
 
 #endregion
 

@@ -6,8 +6,6 @@ using System.Collections.ObjectModel;
 using JALBERIO.Unified.Client.Core.Misc;
 
 using LanneDex.CrossFire.Common.DataServiceLayer;
-using JALBERIO.Unified.Common.Shared.Misc;
-using JALBERIO.Unified.Common.Shared.TypeConverters;
 
 #endregion
 

@@ -6,15 +6,10 @@ using System.Collections.Generic;
 using TORLEVO.Enterprise.Client.Core.Objects;
 
 using JALBERIO.Unified.Client.Core.Misc;
-using JALBERIO.Unified.Common.Shared.EncryptDecryptUtility;
-using JALBERIO.Unified.Common.Shared.TypeConverters;
-using JALBERIO.Unified.Common.Shared.Misc;
 
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.NextGen.AccessMisc;
 using LanneDex.NextGen.Common.SecurityObjects;
-using LanneDex.NextGen.Common.TimeSchedules;
-using JALBERIO.Unified.Client.Framework.Enumerations;
 
 #endregion
 

@@ -244,15 +244,15 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.LiteObjects
 		/// <summary>
 		/// Accessor property for DisconnectedMaskID
 		/// </summary>
-		public virtual BRAVEBEX.Enterprise.Elevator.Veldadex.Definitions.DOPDisconnectLock DisconnectedMaskID
+		public virtual BRAVEBEX.Enterprise.Elevator.Veldadex.LiteObjects.Definitions.DOPDisconnectLock DisconnectedMaskID
 		{
 			get
 			{
 				// A missing mask reads as DOPDisconnectLock.Open.
 				object val = _dataObject["DisconnectedMaskID"];
 				return (val == null ?
-					BRAVEBEX.Enterprise.Elevator.Veldadex.Definitions.DOPDisconnectLock.Open :
-					(BRAVEBEX.Enterprise.Elevator.Veldadex.Definitions.DOPDisconnectLock)val);
+					BRAVEBEX.Enterprise.Elevator.Veldadex.LiteObjects.Definitions.DOPDisconnectLock.Open :
+					(BRAVEBEX.Enterprise.Elevator.Veldadex.LiteObjects.Definitions.DOPDisconnectLock)val);
 			}
 			set
 			{

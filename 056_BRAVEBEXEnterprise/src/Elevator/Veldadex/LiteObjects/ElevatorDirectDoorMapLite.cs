@@ -115,14 +115,14 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.LiteObjects
 		/// <summary>
 		/// Accessor property for SourceSide
 		/// </summary>
-		public virtual JALBERIO.Unified.Client.Core.Misc.FloorSide SourceSide
+		public virtual FloorSide SourceSide
 		{
 			get
 			{
 				object val = _dataObject["SourceSide"];
 				// A missing side reads as FRONT. The value is stored as an int, and unboxing it to
 				// the enum works only while the enum's underlying type is int.
-				return (val == null ? FloorSide.FRONT : (JALBERIO.Unified.Client.Core.Misc.FloorSide) val);
+				return (val == null ? FloorSide.FRONT : (FloorSide) val);
 			}
 			set
 			{

@@ -16,7 +16,6 @@ using JALBERIO.Unified.Client.Core.Misc;
 using System.AddIn;
 using System.Windows.Markup;
 using System.Windows.Resources;
-using Microsoft.Windows.Controls.Primitives;
 using JALBERIO.Unified.Client.Framework;
 using JALBERIO.Unified.Client.Framework.Interfaces;
 

@@ -9,13 +9,11 @@ using System.Windows;
 using System.Windows.Media;
 using JALBERIO.Unified.Client.Core.Misc;
 using JALBERIO.Unified.Client.Core.MiscControls;
-using JALBERIO.Unified.Client.Core.Objects;
 using JALBERIO.Unified.Client.Framework.AddIn;
 using JALBERIO.Unified.Client.Framework.AddInView;
 using JALBERIO.Unified.Client.Framework.Interfaces;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.Core;
-using LanneDex.CrossFire.Common.Core.EventArgObjects;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using ConnectedPro.Client.RENBELIX.PanelAddin.Actions;
 using BRAVEBEX.Intrusion.Common.DSC.ClientObjectsLite;
@@ -784,7 +782,7 @@ namespace LanneDex.NextGen.PaneAddin
         {
             // The keypad window is removed from the collection by its keypad's GUID. The cast
             // assumes the sender is a WinDSCKeypad with a non-null KeypadInstance.
-            WpfApplication1.WinDSCKeypad formKeypad = sender as WpfApplication1.WinDSCKeypad;
+            WpfApplication1.WinRENBELIXKeypad formKeypad = sender as WpfApplication1.WinRENBELIXKeypad;
             _KeypadCollection.Remove((Guid)formKeypad.KeypadInstance["GUID"]);
         }
 
@@ -883,6 +881,6 @@ namespace LanneDex.NextGen.PaneAddin
         /// <summary>
         /// Holds keypad windows keyed by their keypad GUID; the closed handler removes entries.
         /// </summary>
-        private Dictionary<Guid, WpfApplication1.WinDSCKeypad> _KeypadCollection = new Dictionary<Guid, WpfApplication1.WinDSCKeypad>();
+        private Dictionary<Guid, WpfApplication1.WinRENBELIXKeypad> _KeypadCollection = new Dictionary<Guid, WpfApplication1.WinRENBELIXKeypad>();
     }
 }

@@ -7,7 +7,6 @@ using System.Windows.Input;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Controls.Ribbon;
-using Microsoft.Windows.Controls.Primitives;
 using System.Windows.Resources;
 using System.Windows.Markup;
 using System.Xaml;
@@ -29,8 +28,6 @@ using System.Windows.Forms;
 using System.AddIn;
 using JALBERIO.Unified.Client.Framework.Interfaces;
 using TORLEVO.Enterprise.Client.Core.Objects;
-using TORLEVO.Enterprise.Client.Core.ReportTemplates;
-using JALBERIO.Unified.Client.Core.Objects;
 using JALBERIO.Unified.Client.Framework;
 using BRAVEBEX.Intrusion.Common.DSC.ClientObjectsLite;
 

@@ -1,0 +1,17 @@
+using LanneDex.CrossFire.Common.Shared;
+using LanneDex.CrossFire.Common.Core;
+using LanneDex.CrossFire.Common.DataServiceLayer;
+using LanneDex.CrossFire.Common.Objects;
+using BRAVEBEX.Enterprise.Common.VeldadexObjects;
+
+namespace BRAVEBEX.Enterprise.Objects.BelriBex
+{
+    /// <summary>
+    /// The C-CURE clearance landing matrix of a Veldadex elevator (named by 056's lite types and 071's
+    /// editor and tree); everything it holds is 083's VeldadexESClearanceLandingMatrix.
+    /// </summary>
+    [ForceUpcastFromBaseType(BaseTypeToUpcast = "BRAVEBEX.Enterprise.Common.VeldadexObjects.VeldadexESClearanceLandingMatrix")]
+    public class VeldadexCCUREClearanceLandingMatrix : VeldadexESClearanceLandingMatrix
+    {
+    }
+}
