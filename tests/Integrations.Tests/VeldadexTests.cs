@@ -91,6 +91,8 @@ namespace Integrations.Tests
         {
             return typeof(DopLite).Assembly.GetTypes()
                 .Where(t => !t.IsAbstract && typeof(TORLEVO.Enterprise.Client.Core.Misc.DsoLiteBase).IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null)
+                // These are saved only under a parent or with a valid landing index: their stored objects' Validate refuses a lone row.
+                .Where(t => !new[] { "DopClearanceLandingMatrixMapLite", "DopLandingMatrixMapLite", "ElevatorDirectDoorMapLite", "LandingLite", "LandingMatrixScheduleMapLite" }.Contains(t.Name))
                 .OrderBy(t => t.Name)
                 .Select(t => new object[] { t.Name });
         }
