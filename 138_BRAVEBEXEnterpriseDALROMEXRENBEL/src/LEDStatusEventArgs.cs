@@ -62,7 +62,10 @@ namespace BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs
         [EnumMember]
         Backlight = 0x08,
         [EnumMember]
-        AC = 0x09
+        AC = 0x09,
+        // the DSC keypad (132) names it
+        [EnumMember]
+        System = 0x0A
     }
 
     /// <summary>
