@@ -11,7 +11,6 @@ using TORLEVO.Enterprise.Client.Core.Misc;
 using TORLEVO.Enterprise.Client.Framework;
 using TORLEVO.Enterprise.Client.Framework.Interfaces;
 using BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.GalaxyLiteObjects;
-using MessageBox = TORLEVO.Enterprise.Client.Core.Misc.MessageBox;
 
 namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyZoneAddin
 {

@@ -7,18 +7,15 @@ using System.Xml.XPath;
 
 using JALBERIO.Unified.Client.Core.Misc;
 using JALBERIO.Unified.Client.Framework;
-using JALBERIO.Unified.Client.Framework.Enum;
 using JALBERIO.Unified.Client.Framework.AddIn;
 using JALBERIO.Unified.Client.Framework.Interfaces;
+using Utilities = JALBERIO.Unified.Client.Framework.Utilities;
 
 using System.Data;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
-using LanneDex.CrossFire.Common.FrameworkAddIn;
-using LanneDex.CrossFire.Common.FrameworkUtils;
 using LanneDex.CrossFire.Common.Core;
 
-using LanneDex.AddInView;
 using IntrusionLiteObjects;
 using JALBERIO.Unified.Client.Core.MiscControls;
 
@@ -214,7 +211,7 @@ namespace IntrusionOutputAddin
 			}
 			else if (Utilities.GetArgValue(optionalArgs, "DataObject", "0").Contains(","))
 			{
-				ObjectIdentifier Oid = GuiStaticLibrary.XmlDeserializeObjectIdentifier(Utilities.GetArgValue(optionalArgs, "DataObject", "0"));
+				var Oid = GuiStaticLibrary.XmlDeserializeObjectIdentifier(Utilities.GetArgValue(optionalArgs, "DataObject", "0"));
 				_worksingcoredso = ClientServerConnection.Instance.FindCoreDSO(Oid, false) as CoreDSO;
 			}
 

@@ -561,7 +561,7 @@ namespace IntrusionOutputAddin
         {
             if (PropertyChanged != null)
             {
-                PropertyChanged(this, new PropertyChangedEventArgs(property));
+                PropertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(property));
             }
         }
 

@@ -10,7 +10,7 @@ using JALBERIO.Unified.Client.Framework;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.DataServiceLayer;
-using BRAVEBEX.Enterprise.DALROMEX.DSCEventArgs;
+using BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs;
 
 namespace IntrusionOutputAddin
 {

@@ -14,7 +14,6 @@ using TORLEVO.Enterprise.Client.Core.Objects;
 
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 
-using WCFProxy = LanneDex.CrossFire.Common.DataServiceLayer.WCFProxy;
 
 namespace IntrusionOutputAddin
 {

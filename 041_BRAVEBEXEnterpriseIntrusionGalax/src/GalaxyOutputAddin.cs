@@ -13,6 +13,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyOutputAddin
     using JALBERIO.Unified.Client.Core.Misc.HealthMonitoring;
     using JALBERIO.Unified.Client.Core.MiscControls;
     using JALBERIO.Unified.Client.Framework;
+using Utilities = JALBERIO.Unified.Client.Framework.Utilities;
     using JALBERIO.Unified.Client.Framework.AddIn;
     using LanneDex.CrossFire.Common.ClientInterfaceLayer;
     using LanneDex.CrossFire.Common.Core;
@@ -404,10 +405,10 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyOutputAddin
                 DataServiceObject panelDso = panel.ToDataServiceObject();
                 ChannelStatusEnum status = (ChannelStatusEnum)panelDso["CommandChannelStatus"];
                 PanelSynchronizeStatus synchronizeStatus = (PanelSynchronizeStatus)panelDso["SynchronizationStatus"];
-                // The panel must be Connected, and its synchronisation state must be neither
+                // The panel must be Online, and its synchronisation state must be neither
                 // NotSynchronized nor Modified; any other synchronisation value passes. A missing
                 // panel yields false.
-                if (status == ChannelStatusEnum.Connected && synchronizeStatus != PanelSynchronizeStatus.NotSynchronized && synchronizeStatus != PanelSynchronizeStatus.Modified)
+                if (status == ChannelStatusEnum.Online && synchronizeStatus != PanelSynchronizeStatus.NotSynchronized && synchronizeStatus != PanelSynchronizeStatus.Modified)
                 {
                     return true;
                 }

@@ -48,10 +48,10 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyOutputAddin
                     // value.
                     switch (galaxyOutputLite.ActiveStatus)
                     {
-                        case OutputActiveStatusLiteEnum.ActiveActive:
+                        case OutputActiveStatusLiteEnum.Active:
                             _currentKey = (int)key.ACTIVE_STATE_ACTIVE;
                             break;
-                        case OutputActiveStatusLiteEnum.ActiveDeactive:
+                        case OutputActiveStatusLiteEnum.Inactive:
                             _currentKey = (int)key.ACTIVE_STATE_INACTIVE;
                             break;
                     }

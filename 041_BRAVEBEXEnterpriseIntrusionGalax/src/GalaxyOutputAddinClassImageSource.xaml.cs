@@ -70,10 +70,10 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyOutputAddin
                         }
                         switch (galaxyOutputLite.ActiveStatus)
                         {
-                            case OutputActiveStatusLiteEnum.ActiveActive:
+                            case OutputActiveStatusLiteEnum.Active:
                                 CurrentKey = (int)key.ACTIVE_STATE_ACTIVE;
                                 break;
-                            case OutputActiveStatusLiteEnum.ActiveDeactive:
+                            case OutputActiveStatusLiteEnum.Inactive:
                                 CurrentKey = (int)key.ACTIVE_STATE_INACTIVE;
                                 break;
                         }

@@ -7,6 +7,7 @@ using System.Windows.Media;
 using System.Xml.XPath;
 using JALBERIO.Unified.Client.Core.MiscControls;
 using JALBERIO.Unified.Client.Framework;
+using Utilities = JALBERIO.Unified.Client.Framework.Utilities;
 using JALBERIO.Unified.Client.Framework.AddIn;
 using JALBERIO.Unified.Client.Framework.Interfaces;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
@@ -207,7 +208,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyOutputAddin
 
                 var wins = new UserControl[] { _nameDescriptionControl, _galaxyOutputInformation, _galaxyOutputStatus, _objectGroupControl };
                 _editorContainer = EditorContainer.CreateGui(wins, DataObject);
-                (_editorContainer as UserControlBase).Initialize(_appServices, _uniqueInstance, _optionalArgs);
+                ((object)_editorContainer as UserControlBase)?.Initialize(_appServices, _uniqueInstance, _optionalArgs);
                 // Container validation accepts any CoreDSO, see ValidateCoreDso.
                 _editorContainer.ValidateCoreDSO += ValidateCoreDso;
                 this.GalaxyOutputAddinGrid.Children.Add(this._editorContainer);

@@ -1,7 +1,6 @@
 using JALBERIO.Unified.Client.Framework;
 using JALBERIO.Unified.Client.Framework.AddIn;
 using JALBERIO.Unified.Client.Framework.AddInView;
-using JALBERIO.Unified.Client.Framework.Constant;
 using JALBERIO.Unified.Client.Framework.Interfaces;
 using System.ComponentModel;
 using System.Data;

@@ -8,7 +8,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 
 using BRAVEBEX.Intrusion.Common.Interfaces;
-using BRAVEBEX.Intrusion.Common.ITV2VirtualKeyPad.Annotations;
+using BRAVEBEX.Intrusion.Common.ITV2VirtualKeyPadImp.Annotations;
 
 namespace BRAVEBEX.Intrusion.Common.ITV2VirtualKeyPad
 {

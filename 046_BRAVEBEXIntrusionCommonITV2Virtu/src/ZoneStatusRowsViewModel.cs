@@ -5,7 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using BRAVEBEX.Intrusion.Common.Interfaces;
-using BRAVEBEX.Intrusion.Common.ITV2VirtualKeyPad.Annotations;
+using BRAVEBEX.Intrusion.Common.ITV2VirtualKeyPadImp.Annotations;
 using Binding = System.Windows.Data.Binding;
 using CommandManager = System.Windows.Input.CommandManager;
 using ICommand = System.Windows.Input.ICommand;

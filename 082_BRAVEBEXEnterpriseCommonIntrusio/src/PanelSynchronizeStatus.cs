@@ -48,5 +48,7 @@ namespace BRAVEBEX.Enterprise.Common.IntrusionObjects
         PartitialSynchronized = 7,
         // members the ITV2 server component (144) names
         Failed = 8,
+        // member the Galaxy output add-in (041) names
+        Modified = 9,
     }
 }

@@ -1,11 +1,13 @@
 using JALBERIO.Unified.Client.Core.Misc;
 using JALBERIO.Unified.Client.Core.MiscControls;
 using JALBERIO.Unified.Client.Framework;
+using Utilities = JALBERIO.Unified.Client.Framework.Utilities;
 using JALBERIO.Unified.Client.Framework.AddIn;
 using JALBERIO.Unified.Client.Framework.Interfaces;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.DataServiceLayer;
+using ObjectIdentifier = LanneDex.CrossFire.Common.DataServiceLayer.ObjectIdentifier;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

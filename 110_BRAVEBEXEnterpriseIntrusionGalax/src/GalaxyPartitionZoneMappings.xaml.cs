@@ -12,6 +12,7 @@ using JALBERIO.Unified.Client.Framework.Interfaces;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.DataServiceLayer;
+using ObjectIdentifier = LanneDex.CrossFire.Common.DataServiceLayer.ObjectIdentifier;
 using BRAVEBEX.Enterprise.Common.IntrusionObjects;
 using BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.GalaxyLiteObjects;
 

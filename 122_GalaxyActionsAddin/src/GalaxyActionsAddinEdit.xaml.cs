@@ -1,5 +1,6 @@
 using JALBERIO.Unified.Client.Core.Misc;
 using JALBERIO.Unified.Client.Framework;
+using Utilities = JALBERIO.Unified.Client.Framework.Utilities;
 using JALBERIO.Unified.Client.Framework.AddIn;
 using JALBERIO.Unified.Client.Framework.Interfaces;
 using System;
@@ -12,6 +13,7 @@ using System.Xml.XPath;
 using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.DataServiceLayer;
+using ObjectIdentifier = LanneDex.CrossFire.Common.DataServiceLayer.ObjectIdentifier;
 using System.Linq;
 using System.ComponentModel;
 

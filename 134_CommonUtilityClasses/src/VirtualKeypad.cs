@@ -13,9 +13,10 @@ using BRAVEBEX.Enterprise.Common.IntrusionObjects;
 using BRAVEBEX.Intrusion.Common.ITV2Objects;
 using BRAVEBEX.Intrusion.Common.ITV2VirtualKeyPadImp;
 using JALBERIO.Unified.Client.Core.Misc;
+using Interfaces = BRAVEBEX.Intrusion.Common.Interfaces;
 
 
-namespace CommonUtilityClasses
+namespace Integrations.Helpers.VirtualKeypads
 {
     class VirtualKeypad: Interfaces.IVirtualKeypad
     {      
@@ -135,11 +136,11 @@ namespace CommonUtilityClasses
             var outputcorelst = ClientServerConnection.Instance.FindCollection(criteria) as DataServiceCollection;
             // The order of this list fixes the order of the outputs returned. Only the first
             // output of each type is kept, and other output types are dropped. For example, two
-            // ALARM outputs yield one entry.
+            // CommandOutput1 outputs yield one entry.
             var supportedtypelst = new List<ITV2OutputTypeEnum>()
                 {
-                    ITV2OutputTypeEnum.ALARM, ITV2OutputTypeEnum.OUTPUT_A,
-                    ITV2OutputTypeEnum.OUTPUT_B ,ITV2OutputTypeEnum.OUTPUT_C
+                    ITV2OutputTypeEnum.CommandOutput1, ITV2OutputTypeEnum.CommandOutput2,
+                    ITV2OutputTypeEnum.CommandOutput3 ,ITV2OutputTypeEnum.CommandOutput4
                 };
             var Itv2lst = outputcorelst.Select(item => item as Itv2IntrusionOutput).ToList();
 
@@ -219,7 +220,7 @@ namespace CommonUtilityClasses
                 var currentOperator = 
                     ClientServerConnection.Instance.FindCoreDSO("TORLEVO.Enterprise.Common.Services.CoreOperator", "WindowsPrincipal = ?", new object[] { Authorization.TheCurrentWindowsPrincipal}, true) as CoreDSO;
 
-                JALBERIO.Unified.Client.Core.Misc.DsoLiteBase dso = JALBERIO.Unified.Client.Core.Misc.GuiStaticLibrary.GetLiteDsoFromCoreDso(currentOperator);
+                JALBERIO.Unified.Client.Core.Misc.DsoLiteBase dso = (JALBERIO.Unified.Client.Core.Misc.DsoLiteBase)JALBERIO.Unified.Client.Core.Misc.GuiStaticLibrary.GetLiteDsoFromCoreDso(currentOperator);
 
                 string whereClause = "OperatorID = ?";
                 var arguments = new object[] { dso.GetDso()["ObjectID"] };

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-using Access_Integrations.Interfaces;
 
-using TORLEVO.Enterprise.Common.Services.SecurityObjects;
 
 using BRAVEBEX.Intrusion.Common.Interfaces;
 using BRAVEBEX.Intrusion.Common.ITV2VirtualKeyPad;

@@ -27,14 +27,7 @@ namespace TORLEVO.Enterprise.Client.Core.Misc
         public string GroupType { get { return _dataObject["GroupType"] as string; } set { _dataObject["GroupType"] = value; } }
     }
 
-    /// <summary>A person (personnel record).</summary>
-    public class PersonnelLite : DsoLiteBase
-    {
-        public const string PersonnelDsoType = "LanneDex.NextGen.Common.SecurityObjects.Personnel";
-
-        public PersonnelLite() : base(PersonnelDsoType) { }
-        public PersonnelLite(CoreDSO dataObject) : base(dataObject, PersonnelDsoType) { }
-    }
+    // PersonnelLite: in SecurityLites.cs (namespace LanneDex.NextGen.Common.SecurityObjects, where 017, 126 and 129 import it).
 }
 
 namespace TORLEVO.Enterprise.Client.Core.Objects

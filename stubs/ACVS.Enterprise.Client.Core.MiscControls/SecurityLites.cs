@@ -5,6 +5,15 @@ using LanneDex.CrossFire.Common.DataServiceLayer;
 
 namespace LanneDex.NextGen.Common.SecurityObjects
 {
+    /// <summary>A person (personnel record).</summary>
+    public class PersonnelLite : JALBERIO.Unified.Client.Core.Misc.DsoLiteBase
+    {
+        public const string PersonnelDsoType = "LanneDex.NextGen.Common.SecurityObjects.Personnel";
+
+        public PersonnelLite() : base(PersonnelDsoType) { }
+        public PersonnelLite(CoreDSO dataObject) : base(dataObject, PersonnelDsoType) { }
+    }
+
     /// <summary>A door.</summary>
     public class DoorLite : JALBERIO.Unified.Client.Core.Misc.DsoLiteBase
     {

@@ -22,6 +22,7 @@ namespace JALBERIO.Unified.Client.Core.Misc
         /// <summary>The container's save buttons (an editor may hide them).</summary>
         public Button SaveButton { get; } = new Button();
         public Button SaveNewButton { get; } = new Button();
+        public Button CloseButton { get; } = new Button();
 
         public IList<UserControl> Panels { get; private set; } = new List<UserControl>();
 

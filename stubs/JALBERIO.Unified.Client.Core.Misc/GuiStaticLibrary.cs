@@ -49,12 +49,27 @@ namespace JALBERIO.Unified.Client.Core.Misc
         List,
         Map,
         caRibbon,
-        caContextMenu
+        caContextMenu,
+        // members the ITV2 actions (123) and output (040) add-ins name
+        LocalMenu,
+        ModifierMenu,
+        GridHeader,
+        GridItem,
+        GridSummary,
+        LocalTaskBar,
+        SelectedObject,
+        AllInstances,
+        ResultContextMenu,
+        // members the Galaxy add-ins (030 039 041 050 110) name
+        AllChanges, Context, Detail, Display, Dso, Edit, Grid, Home, Module, NonSpecific, Pane, Pivot, RightClick, TopToolbar, VisualizeRegion
     }
 
     /// <summary>One action an add-in offers for a lite type (menus, ribbons, toolbars).</summary>
     public class AddInVerb
     {
+        /// <summary>Where a verb ranks in a menu (the Galaxy add-ins pass it as an int).</summary>
+        public enum PriorityEnum { Low, Medium, High, VeryHigh }
+
         public AddInVerb(string addInName, string dataType, CoreDSO[] dsos, string coreVerbFullName, string displayName, ImageSource icon, int groupNumber)
         {
             AddInName = addInName;
@@ -150,19 +165,19 @@ namespace JALBERIO.Unified.Client.Core.Misc
         }
 
         /// <summary>The lite record (of the lite class for the object's type) wrapping the object.</summary>
-        public static object GetLiteDsoFromCoreDso(CoreDSO coreDso)
+        public static object GetLiteDsoFromCoreDso(this CoreDSO coreDso)
         {
             return TORLEVO.Enterprise.Client.Core.Misc.GuiStaticLibrary.GetLiteDsoFromCoreDso(coreDso);
         }
 
         /// <summary>The full name of the lite class standing for the data-service type.</summary>
-        public static string GetClientTypeFromDsoType(string dsoTypeFullName)
+        public static string GetClientTypeFromDsoType(this string dsoTypeFullName)
         {
             return TORLEVO.Enterprise.Client.Core.Misc.GuiStaticLibrary.GetClientTypeFromDsoType(dsoTypeFullName);
         }
 
         /// <summary>The host writes the editor's arguments into the layout document; the stand-in leaves it as it is.</summary>
-        public static IXPathNavigable SerializeOptionalArgs(IXPathNavigable doc, object dataObject)
+        public static IXPathNavigable SerializeOptionalArgs(this IXPathNavigable doc, object dataObject)
         {
             return doc;
         }

@@ -38,6 +38,7 @@ namespace JALBERIO.Unified.Client.Core.Misc.HealthMonitoring
         public Type EnumType { get; set; }
         public string[] EnumValueNames { get; set; }
         public string[] TranslatedEnumValueNames { get; set; }
+        public string TranslatedEnumTypeName { get; set; }
         public string[] DenyScheduleEnumValueNames { get; set; }
         public bool InheritTimeZoneFromParent { get; set; }
     }

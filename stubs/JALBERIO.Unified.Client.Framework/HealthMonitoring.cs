@@ -24,6 +24,12 @@ namespace JALBERIO.Unified.Client.Core.Misc
         AtRisk = Warning,
         deviceAlert = Error,
         NotApplicable = NotMonitored,
+        // named by the ITV2 lite objects (126)
+        OK = Normal,
+        Offline = Error,
+        Undetermined = Unknown,
+        Disabled = 32,
+        ExcludeChildren = 64,
     }
 
     public static class HealthMonitoringHelper
@@ -63,6 +69,8 @@ namespace JALBERIO.Unified.Client.Core.Misc
         Ascending,
         Descending,
         ASC = Ascending,
+        // named by the ITV2 lite objects (126)
+        ActiveAsc_BitmaskTitle,
     }
 
     /// <summary>How a lite class or property is shown in dynamic views, maps and the health dashboard.</summary>
@@ -95,6 +103,9 @@ namespace JALBERIO.Unified.Client.Core.Misc
         public bool Validate { get; set; }
         public bool ExcludeFromDeviceList { get; set; }
         public bool ExcludeFromObjectSelector { get; set; }
+        // named by the ITV2 lite objects (126)
+        public string DescriptionId { get; set; }
+        public bool NotLoadOnDemand { get; set; }
     }
 }
 

@@ -62,7 +62,7 @@ namespace JALBERIO.Unified.Client.Framework
             return table != null && table.Columns.Contains(name);
         }
 
-        public static T GetArgValue<T>(DataSet args, string name, T defaultValue)
+        public static T GetArgValue<T>(this DataSet args, string name, T defaultValue)
         {
             return GetArgValue(ArgsTable(args), 0, name, defaultValue);
         }

@@ -239,9 +239,9 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
         }
 
         /// <summary>Light copy of the first object of the type matching the where-clause, or null.</summary>
-        public object FindCoreDSO(string typeFullName, string whereClause, object[] arguments, bool flag)
+        public object FindCoreDSO(string ObjectType, string whereClause, object[] arguments, bool partialLoading)
         {
-            return Select(new CollectionCriteria(typeFullName, whereClause, arguments)).Select(r => new CoreDSO(Materialize(r.Key, r.Value, false))).FirstOrDefault();
+            return Select(new CollectionCriteria(ObjectType, whereClause, arguments)).Select(r => new CoreDSO(Materialize(r.Key, r.Value, false))).FirstOrDefault();
         }
 
         /// <summary>As FindCollection, sorted by the named properties (the in-memory store keeps id order).</summary>
@@ -325,6 +325,23 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
         public void RegisterTypeClientCallback(Type eventArgsType, string[] typeFullNames, EventHandler callback, NotificationReturn notificationReturn = NotificationReturn.None, List<string[]> clientNotificationProperties = null)
         {
             lock (sync) callbacks.Add(new Callback { ArgsType = eventArgsType, TypeNames = typeFullNames, Handler = callback, Return = notificationReturn, Properties = clientNotificationProperties });
+        }
+
+        // overloads by type name the ITV2 virtual keypad (141, 134) uses
+        public void RegisterTypeClientCallback(string eventArgsTypeFullName, string[] typeFullNames, EventHandler callback)
+        {
+            RegisterTypeClientCallback(ResolveArgsType(eventArgsTypeFullName), typeFullNames, callback);
+        }
+
+        public void UnRegisterServerDirectClientCallback(string eventArgsTypeFullName, string[] typeFullNames)
+        {
+            var argsType = ResolveArgsType(eventArgsTypeFullName);
+            lock (sync) callbacks.RemoveAll(c => c.ArgsType == argsType && c.TypeNames != null && c.TypeNames.Any(typeFullNames.Contains));
+        }
+
+        private static Type ResolveArgsType(string fullName)
+        {
+            return AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(fullName, false)).FirstOrDefault(t => t != null) ?? typeof(EventArgs);
         }
 
         /// <summary>Calls the handler when args of that type are sent for the object with that key.</summary>

@@ -118,6 +118,11 @@ namespace LanneDex.CrossFire.Common.Core
         DeferredWithQueuing = 26,
         Object = 27,
         RaiseAfterNotification = 28,
+        // member the Galaxy virtual keypad (033) names
+        ReturnOnChange = 29,
+        // members the Galaxy add-ins (041 110) name
+        AssociatedDataSetOnly = 30,
+        AllResults = 31,
     }
 
     /// <summary>Where a data-service request is answered from.</summary>
@@ -142,6 +147,13 @@ namespace LanneDex.CrossFire.Common.Core
         NoProxy = 41,
         // member the TK lite objects (107) name
         PersonalScope = 42,
+        // member the ITV2 virtual keypad (141) names
+        CacheOnly = 43,
+        // members the ITV2 actions (123) and output (040) add-ins name
+        ActiveDirectOff = 44,
+        Browse = 45,
+        // member the ITV2 lite objects (126) name
+        CacheAndRetrieveFromCollectionStore = 44,
     }
 
     /// <summary>One changed property in an ObjectChangedEventArgs.</summary>
@@ -364,6 +376,7 @@ namespace LanneDex.CrossFire.Common.Core
     public class CollectionCriteria
     {
         public CollectionCriteria() { }
+        public CollectionCriteria(string typeFullName) : this(typeFullName, null) { }
         public CollectionCriteria(Type type, string whereClause = null, params object[] arguments) : this(type.FullName, whereClause, arguments) { }
         public CollectionCriteria(string typeFullName, string whereClause, params object[] arguments)
         {

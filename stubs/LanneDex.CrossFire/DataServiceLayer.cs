@@ -162,6 +162,8 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
             set { this["PartitionID"] = value; }
         }
         public virtual Type ClassType { get { return GetType(); } }
+        /// <summary>The object's type full name (the Galaxy add-ins register callbacks by it).</summary>
+        public string TypeFullName { get { return GetType().FullName; } }
         public virtual string ApplicationServer { get { return this["ApplicationServer"] as string; } set { this["ApplicationServer"] = value; } }
         public virtual string ContextId { get { return this["ContextId"] as string; } set { this["ContextId"] = value; } }
         public virtual string ExtendedType { get { return this["ExtendedType"] as string; } set { this["ExtendedType"] = value; } }
@@ -396,6 +398,9 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
         }
 
         public int Count { get { lock (items) return items.Count; } }
+
+        // indexer the ITV2 virtual keypad (141) uses
+        public CoreDSO this[int index] { get { lock (items) return items[index]; } }
 
         /// <summary>Follows creations, changes and deletions of matching objects, calling the handlers
         /// with the light copy as sender.</summary>

@@ -11,7 +11,6 @@ using System.Windows.Media;
 using GalaxyVirtualKeyPad;
 using JALBERIO.Unified.Client.Core.Misc;
 using JALBERIO.Unified.Client.Core.Misc.HealthMonitoring;
-using JALBERIO.Unified.Client.Core.Objects;
 using JALBERIO.Unified.Client.Framework;
 using JALBERIO.Unified.Client.Framework.AddIn;
 using JALBERIO.Unified.Client.Framework.Interfaces;

@@ -12,6 +12,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.Panel
     using JALBERIO.Unified.Client.Core.Misc;
     using JALBERIO.Unified.Client.Core.MiscControls;
     using JALBERIO.Unified.Client.Framework;
+using Utilities = JALBERIO.Unified.Client.Framework.Utilities;
     using JALBERIO.Unified.Client.Framework.AddIn;
     using JALBERIO.Unified.Client.Framework.Interfaces;
     using LanneDex.CrossFire.Common.ClientInterfaceLayer;

@@ -1,4 +1,5 @@
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
+using Interfaces = BRAVEBEX.Intrusion.Common.Interfaces;
 
 namespace ITV2VirtualKeyPadImp
 {
@@ -27,9 +28,9 @@ namespace ITV2VirtualKeyPadImp
             // The TryParse result is ignored, so a mode whose name is not a
             // PartitionArmedStateEnum member leaves armmode at its default value.
             Enum.TryParse(mode.ToString(), out PartitionArmedStateEnum armmode);
-            // Arming with Off is sent as a disarm request rather than an arm request with an Off
+            // Arming with Disarm is sent as a disarm request rather than an arm request with a Disarm
             // state.
-            if (armmode == PartitionArmedStateEnum.Off)
+            if (armmode == PartitionArmedStateEnum.Disarm)
             {
                 DisarmPartition(partitionNumber);
                 return;

@@ -1,4 +1,4 @@
-using LanneDex.CrossFire.Common.ServiceLayer;
+using Interfaces = BRAVEBEX.Intrusion.Common.Interfaces;
 
 namespace ITV2VirtualKeyPadImp
 {
@@ -88,9 +88,9 @@ namespace ITV2VirtualKeyPadImp
         {
             return new OrderedDictionary(3)
             {
-                { PartitionArmedStateEnum.ArmedInStayMode2, PartitionArmedStateEnum.ArmedInStayMode2.ToString() },
-                { PartitionArmedStateEnum.ArmedInStayMode1, PartitionArmedStateEnum.ArmedInStayMode1.ToString() },
-                { PartitionArmedStateEnum.Off, PartitionArmedStateEnum.Off.ToString() },
+                { PartitionArmedStateEnum.AwayArm, PartitionArmedStateEnum.AwayArm.ToString() },
+                { PartitionArmedStateEnum.StayArm, PartitionArmedStateEnum.StayArm.ToString() },
+                { PartitionArmedStateEnum.Disarm, PartitionArmedStateEnum.Disarm.ToString() },
             };
         }
 

@@ -44,9 +44,9 @@ namespace BRAVEBEX.Intrusion.Common.ITV2VirtualKeyPadImp
             {
                 foreach (var item in partitions)
                 {
-                    // Only the InAlarmAndDisArmed status is reported. Other alarm-in-memory states
+                    // Only the AlarmsInMemory status is reported. Other alarm-in-memory states
                     // are left out.
-                    if (item is Itv2IntrusionPartition partition && partition.AlarmInMemoryStatus == PartitionAlarmInMemoryStatusEnum.InAlarmAndDisArmed)
+                    if (item is Itv2IntrusionPartition partition && partition.AlarmInMemoryStatus == PartitionAlarmInMemoryStatusEnum.AlarmsInMemory)
                     {
                         string id = partition.Name;
                         string val = partition.AlarmInMemoryStatus.ToString();
@@ -76,7 +76,7 @@ namespace BRAVEBEX.Intrusion.Common.ITV2VirtualKeyPadImp
                 {
                     foreach (var item in partitions)
                     {
-                        if (item is Itv2IntrusionPartition partition && partition.AlarmInMemoryStatus == PartitionAlarmInMemoryStatusEnum.InAlarmAndDisArmed)
+                        if (item is Itv2IntrusionPartition partition && partition.AlarmInMemoryStatus == PartitionAlarmInMemoryStatusEnum.AlarmsInMemory)
                         {
                             var source = new BitmapImage(new Uri("pack://application:,,,/BRAVEBEX.Intrusion.Common.ITV2VirtualKeyPad;component/Images/Itv2PartitionAlarm.png", UriKind.Absolute));
                             alarms.Add(source, "Partition " + partition.Name + " has " + partition.AlarmInMemoryStatus.ToString());

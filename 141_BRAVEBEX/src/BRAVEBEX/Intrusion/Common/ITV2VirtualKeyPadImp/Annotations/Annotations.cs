@@ -195,6 +195,38 @@ namespace BRAVEBEX.Intrusion.Common.ITV2VirtualKeyPadImp.Annotations
 	}
 	
 	/// <summary>
+	/// Marks an entity as used without any direct reference to it in code.
+	/// </summary>
+	[AttributeUsage(AttributeTargets.All, AllowMultiple = false, Inherited = true)]
+	public sealed class UsedImplicitlyAttribute : Attribute
+	{
+	}
+
+	/// <summary>
+	/// Applied to an attribute: whatever carries that attribute counts as used implicitly.
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Class, AllowMultiple = false, Inherited = true)]
+	public sealed class MeansImplicitUseAttribute : Attribute
+	{
+	}
+
+	/// <summary>
+	/// Marks a parameter or method as taking a path to a file or folder; base of the AspMvc view attributes.
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Parameter | AttributeTargets.Method)]
+	public class PathReferenceAttribute : Attribute
+	{
+	}
+
+	/// <summary>
+	/// Marks the method that raises PropertyChanged for the property named by its argument.
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Method)]
+	public sealed class NotifyPropertyChangedInvocatorAttribute : Attribute
+	{
+	}
+
+	/// <summary>
 	/// Values are powers of two so they can be combined.
 	/// </summary>
 	[Flags]
