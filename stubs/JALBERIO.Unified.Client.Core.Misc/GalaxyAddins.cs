@@ -32,11 +32,12 @@ namespace JALBERIO.Unified.Client.Core.Misc
         }
     }
 
-    /// <summary>Resource keys of the client's shared styles the Galaxy panels name in XAML.</summary>
+    /// <summary>Resource keys of the client's shared styles the Galaxy panels name in XAML (properties, so the
+    /// class still loads where WPF is missing).</summary>
     public static partial class GuiStaticLibrary
     {
-        public static readonly ComponentResourceKey NormalLabelContentBrush = new ComponentResourceKey(typeof(GuiStaticLibrary), "NormalLabelContentBrush");
-        public static readonly ComponentResourceKey NormalValueContentTextBlock = new ComponentResourceKey(typeof(GuiStaticLibrary), "NormalValueContentTextBlock");
-        public static readonly ComponentResourceKey ReadOnlyCheckBoxStyle = new ComponentResourceKey(typeof(GuiStaticLibrary), "ReadOnlyCheckBoxStyle");
+        public static ComponentResourceKey NormalLabelContentBrush { get { return new ComponentResourceKey(typeof(GuiStaticLibrary), "NormalLabelContentBrush"); } }
+        public static ComponentResourceKey NormalValueContentTextBlock { get { return new ComponentResourceKey(typeof(GuiStaticLibrary), "NormalValueContentTextBlock"); } }
+        public static ComponentResourceKey ReadOnlyCheckBoxStyle { get { return new ComponentResourceKey(typeof(GuiStaticLibrary), "ReadOnlyCheckBoxStyle"); } }
     }
 }
