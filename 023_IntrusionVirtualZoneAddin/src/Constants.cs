@@ -8,6 +8,6 @@ namespace IntrusionVirtualZoneAddin
         /// Addin name used as the owner key when publishing and registering handlers for this
         /// add-in's own methods.
         /// </summary>
-        public const String Addin = "IntrusionVirtualZoneAddin";
+        public const String Addin = "ITV2VirtualZoneAddin";
     }
 }

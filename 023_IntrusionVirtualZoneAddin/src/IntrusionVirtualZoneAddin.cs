@@ -10,7 +10,6 @@ using JALBERIO.Unified.Client.Framework.AddIn;
 using JALBERIO.Unified.Client.Framework.Interfaces;
 using JALBERIO.Unified.Client.Framework.ACVSEvents;
 using System.Diagnostics;
-using JALBERIO.Unified.Client.Core.Objects;
 using System.Windows.Media;
 using JALBERIO.Unified.Client.Framework;
 using System.Reflection;
@@ -294,7 +293,7 @@ namespace IntrusionVirtualZoneAddin
                 // The table name has InstanceId appended, so each loaded instance gets its own
                 // table because MultiInstance is true.
                 DataTable info = Utilities.GenerateTable(String.Concat("Object", InstanceId),
-                            "AddInName", "IntrusionVirtualZoneAddin",
+                            "AddInName", "ITV2VirtualZoneAddin",
                             "AddInInstance", InstanceId,
                             "DisplayName", "Object",
                             "TypeList", new[] { typeof(IntrusionLiteObjects.Itv2VirtualZoneLite) },

@@ -11,7 +11,6 @@ using System.Windows.Input;
 using Microsoft.Windows.Controls.Ribbon;
 using System.Collections.Generic;
 using System.Diagnostics;
-using TORLEVO.Enterprise.Client.Framework.ACVSMessageBoxControl;
 
 namespace IntrusionVirtualZoneAddin
 {
@@ -137,7 +136,7 @@ namespace IntrusionVirtualZoneAddin
                     {
                         //Build the DropDown items by an existing utility function.'IntrusionVirtualZoneAddin' is the 'DeclaringType' 
                         //which ties the MenuButton to the perform command service. To complete the menu, 'Items' and 'ItemsControl' are passed.
-                        GuiStaticLibrary.BuildRibbonDropDown(appServices2, "IntrusionVirtualZoneAddin", typeof(Itv2VirtualZoneLite).FullName, rmb);
+                        GuiStaticLibrary.BuildRibbonDropDown(appServices2, "ITV2VirtualZoneAddin", typeof(Itv2VirtualZoneLite).FullName, rmb);
                     }
                     else
                     {

@@ -1,10 +1,6 @@
 using TORLEVO.Enterprise.Client.Core.Objects;
-using TORLEVO.Enterprise.Common.Core.Objects;
-using TORLEVO.Enterprise.Common.Misc;
-using TORLEVO.Enterprise.Common.StateAbstractions;
 using IntrusionLiteObjects;
 using JALBERIO.Unified.Client.Core.MiscControls;
-using JALBERIO.Unified.Client.Framework.Objects;
 
 namespace IntrusionVirtualZoneAddin
 {

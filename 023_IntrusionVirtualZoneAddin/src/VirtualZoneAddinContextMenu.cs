@@ -1,12 +1,11 @@
 using System;
-using System.Windows.RightsManagement;
 using JALBERIO.Unified.Client.Framework.Interfaces;
+using JALBERIO.Unified.Client.Framework.ACVSEvents;
 using JALBERIO.Unified.Client.Core.Misc;
 using System.Collections.Generic;
 using System.Windows.Controls;
 using TORLEVO.Enterprise.Client.Core.Objects;
 using JALBERIO.Unified.Client.Framework;
-using JALBERIO.Unified.Client.Framework.ACVSEvents;
 
 
 namespace IntrusionVirtualZoneAddin

@@ -8,16 +8,12 @@ using System.Globalization;
 using System.Windows.Controls;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.Core;
-using LanneDex.CrossFire.Common.Core.ObjectModel.Collections;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using JALBERIO.Unified.Client.Core.Misc;
-using TORLEVO.Enterprise.Client.Core.Enums;
-using JALBERIO.Unified.Client.Core.General;
 using JALBERIO.Unified.Client.Core.Objects;
 using JALBERIO.Unified.Client.Framework;
 using JALBERIO.Unified.Client.Framework.AddIn;
 using JALBERIO.Unified.Client.Framework.Interfaces;
-using JALBERIO.Unified.Client.Core.Foundation;
 using ITV2Lite = IntrusionLiteObjects;
 
 namespace ITV2ActionsAddin

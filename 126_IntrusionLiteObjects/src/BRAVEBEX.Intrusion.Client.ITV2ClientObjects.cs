@@ -2,8 +2,6 @@ namespace IntrusionLiteObjects
 {
     using System.Runtime.Serialization;
     using JALBERIO.Unified.Client.Core.Misc;
-    using JALBERIO.Unified.Client.Core.Objects;
-    using JALBERIO.Unified.Client.Framework.Utilities;
     using LanneDex.CrossFire.Common.Core;
     using LanneDex.CrossFire.Common.DataServiceLayer;
 

@@ -11,9 +11,7 @@ using LanneDex.CrossFire.Common.DataServiceLayer;
 
 
 using JALBERIO.Unified.Client.Core.Misc;
-using JALBERIO.Unified.Client.Core.Objects;
 using JALBERIO.Unified.Client.Framework;
-using JALBERIO.Unified.Client.Framework.Utilities;
 using BRAVEBEX.Enterprise.Common.AlarmFWInterface;
 using TORLEVO.Enterprise.Client.Core.Objects;
 

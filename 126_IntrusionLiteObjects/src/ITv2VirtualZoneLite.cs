@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using TORLEVO.Enterprise.Client.Core.Objects;
-using JALBERIO.Unified.Client.Core.Objects;
 using JALBERIO.Unified.Client.Core.Misc;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 

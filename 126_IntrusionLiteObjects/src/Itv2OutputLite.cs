@@ -222,9 +222,8 @@ namespace IntrusionLiteObjects
 			get
 			{
 				object oResult = _dataObject["ITV2OutputType"];
-				// A missing type reads as OutputCommand, so an unset record and a real
-				// OutputCommand output look the same to callers.
-				return oResult == null ? Itv2OutputTypeLiteEnum.OutputCommand : (Itv2OutputTypeLiteEnum)oResult;
+				// A missing type reads as NullPGM, as on the server's output object (139).
+				return oResult == null ? Itv2OutputTypeLiteEnum.NullPGM : (Itv2OutputTypeLiteEnum)oResult;
 			}
 			set
 			{

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.CrossFire.Common.Core;
 using JALBERIO.Unified.Client.Framework;
-using JALBERIO.Unified.Client.Framework.Utilities;
 using JALBERIO.Unified.Client.Core.Misc;
 using TORLEVO.Enterprise.Client.Core.Objects;
 using BRAVEBEX.Enterprise.Common.AlarmFWInterface;

@@ -1,7 +1,6 @@
 using TORLEVO.Enterprise.Client.Core.Objects;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using System;
-using JALBERIO.Unified.Client.Core.Objects;
 using JALBERIO.Unified.Client.Core.Misc;
 
 namespace IntrusionLiteObjects

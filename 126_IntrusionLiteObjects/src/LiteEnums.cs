@@ -1,7 +1,5 @@
 using System.Runtime.Serialization;
 using JALBERIO.Unified.Client.Core.Misc;
-using JALBERIO.Unified.Client.Core.Objects;
-using JALBERIO.Unified.Client.Core.AbstractFactory;
 
 namespace IntrusionLiteObjects
 {

@@ -1,4 +1,3 @@
-using JALBERIO.Unified.Client.Core.Objects;
 
 namespace IntrusionLiteObjects
 {

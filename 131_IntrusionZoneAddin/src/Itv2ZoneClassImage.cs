@@ -4,7 +4,6 @@ using LanneDex.CrossFire.Common.DataServiceLayer;
 using JALBERIO.Unified.Client.Core;
 using JALBERIO.Unified.Client.Core.Objects;
 using JALBERIO.Unified.Client.Core.Misc;
-using JALBERIO.Unified.Client.Framework.Utilities;
 
 namespace IntrusionZoneAddin
 {

@@ -1,7 +1,6 @@
 using JALBERIO.Unified.Client.Framework;
 using JALBERIO.Unified.Client.Framework.AddIn;
 using JALBERIO.Unified.Client.Framework.Interfaces;
-using JALBERIO.Unified.Client.Framework.Utilities;
 using JALBERIO.Unified.Client.Core.Misc;
 using System;
 using System.Collections.Generic;

@@ -17,7 +17,7 @@ using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using System.Diagnostics;
 using BRAVEBEX.Enterprise.Common.IntrusionEventArgs;
-using BRAVEBEX.Enterprise.DALROMEX.DSCEventArgs;
+using BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs;
 using System.Globalization;
 using System.Reflection;
 using IntrusionLiteObjects;

@@ -1,0 +1,69 @@
+using System;
+using System.Linq;
+using BRAVEBEX.Intrusion.Common.ITV2CCureObjects;
+using BRAVEBEX.Intrusion.Common.ITV2Objects;
+using IntrusionLiteObjects;
+using LanneDex.CrossFire.Common.ClientInterfaceLayer;
+using LanneDex.CrossFire.Common.DataServiceLayer;
+using Xunit;
+
+namespace Integrations.Tests
+{
+    /// <summary>
+    /// 126's ITV2 lite objects over the ITV2 data-service objects (137/139), as the ITV2 add-ins use them:
+    /// a stored output read into its lite, edited through the lite and written back.
+    /// </summary>
+    public class IntrusionLiteTests
+    {
+        private static ClientServerConnection Data => ClientServerConnection.Instance;
+
+        private static Itv2CCureOutput Reload(int objectId)
+        {
+            return ((DataServiceCollection)Data.FindCollection(typeof(Itv2CCureOutput), "ObjectID = ?", new object[] { objectId }))
+                .Cast<Itv2CCureOutput>().Single();
+        }
+
+        [Fact]
+        public void StoredOutputIsReadAndEditedThroughItsLiteAndWrittenBack()
+        {
+            string name = "ITV2 output " + Guid.NewGuid();
+            var panel = (Itv2CCurePanel)Data.CreateObject(typeof(Itv2CCurePanel));
+            panel.Name = "ITV2 panel " + Guid.NewGuid();
+            panel.HostIPAddress = "127.0.0.1";
+            Data.PersistObject(panel);
+
+            var stored = (Itv2CCureOutput)Data.CreateObject(typeof(Itv2CCureOutput));
+            stored.Name = name;
+            stored.DeviceID = panel.ObjectID;
+            stored.OutputNumber = 1;    // not the main bell (0), whose type is fixed
+            stored.ITV2OutputType = ITV2OutputTypeEnum.ArmedStatus;
+            stored.IsOption1 = true;
+            Data.PersistObject(stored);
+
+            var lite = new Itv2OutputLite(new CoreDSO(Reload(stored.ObjectID)));
+            Assert.Equal(name, lite.Name);
+            Assert.Equal(Itv2OutputTypeLiteEnum.ArmedStatus, lite.ITV2OutputType);
+            Assert.True(lite.IsOption1);
+            Assert.False(lite.IsOption2);
+
+            lite.Name = name + " edited";
+            lite.ITV2OutputType = Itv2OutputTypeLiteEnum.CommandOutput2;
+            lite.IsOption1 = false;
+            lite.IsOption2 = true;
+            Data.PersistObject(lite.GetCoreDso().ToDataServiceObject());
+
+            var reloaded = Reload(stored.ObjectID);
+            Assert.Equal(name + " edited", reloaded.Name);
+            Assert.Equal(ITV2OutputTypeEnum.CommandOutput2, reloaded.ITV2OutputType);
+            Assert.False(reloaded.IsOption1);
+            Assert.True(reloaded.IsOption2);
+        }
+
+        [Fact]
+        public void OutputWithoutStoredTypeReadsAsNullPgmLikeTheServerObject()
+        {
+            var lite = new Itv2OutputLite(new CoreDSO(new Itv2CCureOutput()));
+            Assert.Equal(Itv2OutputTypeLiteEnum.NullPGM, lite.ITV2OutputType);
+        }
+    }
+}
