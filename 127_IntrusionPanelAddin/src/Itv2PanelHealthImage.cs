@@ -1,13 +1,10 @@
 using IntrusionLiteObjects;
-using IntrusionObjects;
 using JALBERIO.Unified.Client.Core.Misc;
 using JALBERIO.Unified.Client.Core.MiscControls;
 using JALBERIO.Unified.Client.Framework;
-using LanneDex.NextGen.Client.Controls;
 using JALBERIO.Unified.Client.Framework.Interfaces;
 using System.Windows.Controls;
 using System.Windows;
-using LanneDex.CrossFire.Common.ServiceObjects;
 
 namespace IntrusionPanelAddin
 {

@@ -5,13 +5,10 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using IntrusionLiteObjects;
-using IntrusionLiteCommon;
 using JALBERIO.Unified.Client.Core.Misc;
 using JALBERIO.Unified.Client.Framework;
 using JALBERIO.Unified.Client.Framework.AddIn;
-using JALBERIO.Unified.Client.Framework.Utilities;
 using LanneDex.CrossFire.Common.DataServiceLayer;
-using LanneDex.NextGen.ClientDSOs;
 using BRAVEBEX.Enterprise.Common.IntrusionEventArgs;
 
 namespace IntrusionPanelAddin

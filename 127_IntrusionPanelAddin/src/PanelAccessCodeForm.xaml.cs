@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
-using BRAVEBEX.Enterprise.DALROMEX.DSCEventArgs;
 using BRAVEBEX.Intrusion.Common.ITV2Objects;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using IntrusionLiteObjects;

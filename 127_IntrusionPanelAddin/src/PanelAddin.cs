@@ -13,16 +13,12 @@ using JALBERIO.Unified.Client.Framework;
 using JALBERIO.Unified.Client.Core.Misc.HealthMonitoring;
 using JALBERIO.Unified.Client.Core.Misc;
 using LanneDex.CrossFire.Common.DataServiceLayer;
-using BRAVEBEX.Intrusion.Common.ITV2EventArgs;
 using BRAVEBEX.Intrusion.Common.ITV2Objects;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.Core;
 using BRAVEBEX.Enterprise.Common.IntrusionObjects;
 using BRAVEBEX.Enterprise.Common.IntrusionEventArgs;
 using JALBERIO.Unified.Client.Core.MiscControls;
-using LanneDex.CrossFire.Client.Core.DataObjects;
-using BRAVEBEX.Enterprise.DALROMEX.DSCEventArgs;
-using BRAVEBEX.Enterprise.Client.ITV2ImportExport;
 
 
 namespace IntrusionPanelAddin

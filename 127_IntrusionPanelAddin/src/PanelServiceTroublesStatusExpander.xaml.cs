@@ -4,10 +4,8 @@ using System.Windows;
 using System.Windows.Controls;
 using JALBERIO.Unified.Client.Framework.AddIn;
 using IntrusionLiteObjects;
-using JALBERIO.Unified.Client.Framework.ViewObjects.Mosaic;
 using System.AddIn;
 using JALBERIO.Unified.Client.Framework;
-using JALBERIO.Unified.Client.Framework.Utilities;
 
 namespace IntrusionPanelAddin
 {

@@ -3,11 +3,9 @@ using System.Windows.Controls;
 using JALBERIO.Unified.Client.Framework.AddIn;
 using IntrusionLiteObjects;
 using System.Data;
-using JALBERIO.Unified.Client.Framework.ViewObjects.Mosaic;
 using System.AddIn;
 using System.ComponentModel;
 using JALBERIO.Unified.Client.Framework;
-using JALBERIO.Unified.Client.Framework.Utilities;
 using System.Windows.Controls.Primitives;
 
 namespace IntrusionPanelAddin

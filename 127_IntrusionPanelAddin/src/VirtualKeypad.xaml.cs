@@ -7,7 +7,6 @@ using System.Windows.Input;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.DataServiceLayer;
-using LanneDex.DSOSupport.ClientDSODefinition;
 using BRAVEBEX.Enterprise.Common.IntrusionEventArgs;
 using BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs;
 namespace IntrusionPanelAddin

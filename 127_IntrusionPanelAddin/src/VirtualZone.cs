@@ -1,4 +1,3 @@
-using JALBERIO.Unified.Client.Framework.Dispatcher;
 
 namespace IntrusionPanelAddin
 {

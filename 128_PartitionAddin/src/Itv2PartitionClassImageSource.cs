@@ -1,6 +1,5 @@
 using JALBERIO.Unified.Client.Core.MiscControls;
 using LanneDex.CrossFire.Common.DataServiceLayer;
-using TORLEVO.Enterprise.Common.Objects;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using JALBERIO.Unified.Client.Core.Misc;
 using IntrusionLiteObjects;

@@ -8,7 +8,6 @@ namespace PartitionAddin
     using JALBERIO.Unified.Client.Framework;
     using JALBERIO.Unified.Client.Framework.AddIn;
     using JALBERIO.Unified.Client.Framework.Interfaces;
-    using JALBERIO.Unified.Client.Framework.Utilities;
     using LanneDex.CrossFire.Common.ClientInterfaceLayer;
     using LanneDex.CrossFire.Common.Core;
     using LanneDex.CrossFire.Common.DataServiceLayer;

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using BRAVEBEX.Intrusion.Client.ITV2ClientObjects;
 using BRAVEBEX.Intrusion.Common.ITV2Objects;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.DataServiceLayer;

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Windows;
 
 using BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs;
-using BRAVEBEX.Intrusion.Client.ITV2ClientObjects;
-using BRAVEBEX.Intrusion.Common.ITV2EventArgs;
 using BRAVEBEX.Intrusion.Common.ITV2Objects;
 
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;

@@ -9,7 +9,6 @@ namespace PartitionAddin
     using LanneDex.CrossFire.Common.ClientInterfaceLayer;
     using LanneDex.CrossFire.Common.Core;
     using BRAVEBEX.Enterprise.Common.IntrusionObjects;
-    using BRAVEBEX.Enterprise.DALROMEX.DSCEventArgs;
     using BRAVEBEX.Intrusion.Common.ITV2Objects;
     using LanneDex.CrossFire.Common.DataServiceLayer;
     using System.Collections.Generic;

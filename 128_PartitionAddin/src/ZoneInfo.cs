@@ -1,5 +1,4 @@
 using System;
-using BRAVEBEX.Intrusion.Client.ITV2ClientObjects;
 
 namespace PartitionAddin
 {

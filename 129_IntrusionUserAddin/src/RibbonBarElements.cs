@@ -3,7 +3,6 @@ using TORLEVO.Enterprise.Client.Core.MiscControls;
 using TORLEVO.Enterprise.Client.Framework;
 using TORLEVO.Enterprise.Client.Framework.Interfaces;
 using IntrusionLiteObjects;
-using LanneDex.CrossFire.Common.ComWrappers;
 using System;
 using System.Collections.Generic;
 using System.Data;

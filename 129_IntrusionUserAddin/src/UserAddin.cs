@@ -19,8 +19,6 @@ using JALBERIO.Unified.Client.Framework.Interfaces;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.DataServiceLayer;
-using LanneDex.NextGen.ClientDSOs;
-using BRAVEBEX.Intrusion.Client.ITV2ClientObjects;
 
 namespace IntrusionUserAddin
 {

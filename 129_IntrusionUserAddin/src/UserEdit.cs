@@ -18,7 +18,6 @@ using Microsoft.Win32;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.DataServiceLayer;
-using LanneDex.NextGen.ClientDSOs;
 using LanneDex.NextGen.Common.SecurityObjects;
 
 using static JALBERIO.Unified.Client.Core.Misc.GuiStaticLibrary;
