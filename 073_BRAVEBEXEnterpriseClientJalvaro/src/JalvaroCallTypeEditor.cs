@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Globalization;
 using System.Windows.Forms;
+using DataGridViewComboBoxCell = System.Windows.Forms.DataGridViewComboBoxCell;
 using BRAVEBEX.Enterprise.Client.Jalvaro.Properties;
 using BRAVEBEX.Enterprise.Elevator.Jalvaro.CCURE.Objects;
 using BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.DataServiceObjects;

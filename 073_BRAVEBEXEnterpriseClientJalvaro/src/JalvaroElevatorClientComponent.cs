@@ -80,15 +80,15 @@ namespace BRAVEBEX.Enterprise.Client.Jalvaro
 
             switch ((JalvaroElevatorMonitorState)stateEnumValue)
             {
-                case JalvaroElevatorMonitorState.Connected:
+                case JalvaroElevatorMonitorState.Online:
                     return Resources.ElevatorOnline;
-                case JalvaroElevatorMonitorState.Disconnected:
+                case JalvaroElevatorMonitorState.Offline:
                     return Resources.ElevatorOffline;
                 case JalvaroElevatorMonitorState.Unknown:
                     return Resources.ElevatorUnknown;
                 case JalvaroElevatorMonitorState.Synchronizing:
                     return Resources.PersonnelSync;
-                case JalvaroElevatorMonitorState.Emergency:
+                case JalvaroElevatorMonitorState.EmergencyRecallON:
                     return Resources.ElevatorEmergency;
             }
             // Values not matched as elevator states are read as common states, where error and

@@ -768,7 +768,7 @@ namespace BRAVEBEX.Enterprise.Client.Jalvaro
                     if (element != null)
                     {
                         this.txtElevatorSystemID.Text = element.Name;
-                        Int64 alphaKey = element.GUID;
+                        Guid alphaKey = element.GUID;
                         Int32 elementID = element.ObjectID;
                         JalvaroCUREUnrestrictedLM.ElevatorGUID = alphaKey;
                         JalvaroCUREUnrestrictedLM.ElevatorObjectID = elementID;

@@ -1,8 +1,6 @@
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.CrossFire.Common.Objects;
-using LanneDex.NextGen.Common.ClientComponents;
-using LanneDex.NextGen.Common.NavigationModel;
 using LanneDex.NextGen.Common.SecurityObjects;
 using System;
 using System.Collections.Generic;
@@ -15,9 +13,7 @@ using BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.EventArgs;
 using BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.Objects;
 using LanneDex.CrossFire.Common.Shared;
 using LanneDex.CrossFire.Common.Core;
-using LanneDex.CrossFire.Common.Shared.InterfaceConstants;
 using System.Linq.Expressions;
-using LanneDex.CrossFire.Common.ClientInterfaceLayer.IconCache;
 using LanneDex.CrossFire.Client.ClientComponentsFramework;
 using LanneDex.CrossFire.Client.Core;
 

@@ -33,7 +33,7 @@ namespace BRAVEBEX.Enterprise.Client.Jalvaro
     public class SecureZoneInput : ManualActionExecutor
     {
         public SecureZoneInput()
-            : base(Properties.Resources.EmergencyReCallOn, null, new SecureZoneCommand(), true)
+            : base(Properties.Resources.EmergecyRecallOn, null, new SecureZoneCommand(), true)
         {
         }
 

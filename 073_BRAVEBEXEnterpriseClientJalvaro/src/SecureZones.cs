@@ -34,7 +34,7 @@ namespace BRAVEBEX.Enterprise.Client.Jalvaro
     public class SecureZonesInput : ManualActionExecutor
     {
         public SecureZonesInput()
-            : base(Properties.Resources.EmergencyReCallOn, null, new SecureZonesCommand(), true)
+            : base(Properties.Resources.EmergecyRecallOn, null, new SecureZonesCommand(), true)
         {
         }
 

@@ -10,12 +10,23 @@ using System.Reflection;
 using System.Windows.Forms;
 using LanneDex.CrossFire.Client.Core;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
+using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 
 namespace LanneDex.CrossFire.Client.ClientComponentsFramework
 {
     /// <summary>A client component's executors by key (the executor's full type name).</summary>
-    public class ExecutorCollection : Dictionary<string, IExecutor> { }
+    public class ExecutorCollection : Dictionary<string, IExecutor>
+    {
+        public bool Contains(string key) { return ContainsKey(key); }
+    }
+
+    /// <summary>The framework's state images for the common states of a device.</summary>
+    public enum CommonImageState
+    {
+        NoState = 1000, Unknown, Online, Offline, Disabled, Error, Timeout, Disconnected, Indeterminate, Local,
+        NotAvaliable, NotUsed, OfflineRequested, SystemOffline, SystemOnline, Untriggered, ChannelWarning
+    }
 
     /// <summary>Base of every client component: its [ClientComponent] attribute names the object type,
     /// its [ClientComponentEditUI] property builds the edit control; the client calls RegisterExecutors
@@ -29,6 +40,15 @@ namespace LanneDex.CrossFire.Client.ClientComponentsFramework
 
         /// <summary>The selected objects.</summary>
         public List<IDataServiceObject> DataObjects { get { return dataObjects; } }
+
+        /// <summary>The keys of the selected objects.</summary>
+        public List<ObjectKey> DataObjectKeys { get { return dataObjects.Select(o => o.ObjectKey).ToList(); } }
+
+        /// <summary>The data-service type the component handles (as ObjectType).</summary>
+        public Type ObjectClass { get { return ObjectType; } }
+
+        /// <summary>Releases the component (nothing is held here).</summary>
+        public virtual void Dispose() { }
 
         /// <summary>Registers the framework's default executors.</summary>
         public virtual void RegisterExecutors()
@@ -81,7 +101,9 @@ namespace LanneDex.CrossFire.Client.ClientComponentsFramework
     /// service); Save writes it back. Returns the shown window.</summary>
     public class EditExecutor : DefaultExecutorBase
     {
-        public static readonly string MenuID = typeof(EditExecutor).FullName;
+        public const string MenuID = "LanneDex.CrossFire.Client.ClientComponentsFramework.EditExecutor";
+        /// <summary>The executor key, as a constant (attribute DefaultVerb values name it).</summary>
+        public const string VerbName = "LanneDex.CrossFire.Client.ClientComponentsFramework.EditExecutor";
         public override string DisplayName { get { return "Edit"; } }
         protected virtual bool ReadOnly { get { return false; } }
 

@@ -28,6 +28,11 @@ namespace LanneDex.CrossFire.Client.Core
     public interface IClientComponent
     {
         List<IDataServiceObject> DataObjects { get; }
+        /// <summary>The keys of the selected objects.</summary>
+        List<LanneDex.CrossFire.Common.Core.ObjectKey> DataObjectKeys { get; }
+        /// <summary>The data-service type the component handles (ITV2 client 124).</summary>
+        Type ObjectClass { get; }
+        void Dispose();
     }
 
     /// <summary>A menu action of a client component.</summary>
@@ -44,8 +49,18 @@ namespace LanneDex.CrossFire.Client.Core
         /// <summary>The window's own name/description/enabled fields (not drawn by this stand-in:
         /// editors that set this show those fields themselves).</summary>
         public bool ShowDefaultControls { get; set; }
+        /// <summary>The window's maintenance-mode check box and description field (BelreRen client 074; not drawn).</summary>
+        public bool ShowMaintenanceMode { get; set; }
+        public bool ShowDescription { get; set; }
         /// <summary>Whether the window can be resized.</summary>
         public bool Sizable { get; set; }
+        /// <summary>The window's toolbar, Save-and-New and Create-Copy buttons, partition field and
+        /// Enabled check box (not drawn by this stand-in).</summary>
+        public bool ShowToolBar { get; set; }
+        public bool ShowSaveAndNew { get; set; }
+        public bool ShowCreateCopy { get; set; }
+        public bool PartitionEnabled { get; set; }
+        public bool EnabledCheckBoxEnabled { get; set; }
     }
 
     /// <summary>An edit control as the editor window sees it: the object it edits and the

@@ -6,13 +6,13 @@ using LanneDex.CrossFire.Common.DataServiceLayer;
 namespace LanneDex.CrossFire.Client.Core
 {
     /// <summary>The client's session: the operator logged in to this client.</summary>
-    public static class ClientComponentsManager
+    public static partial class ClientComponentsManager
     {
         public static CurrentOperator TheCurrentOperator { get; set; } = new CurrentOperator();
     }
 
     /// <summary>The logged-in operator, held as its data-service object.</summary>
-    public class CurrentOperator
+    public partial class CurrentOperator
     {
         public DataServiceObject DataServiceObject { get; set; } = new DataServiceObject();
     }

@@ -11,6 +11,8 @@ namespace LanneDex.CrossFire.Common.Actions
         public string Property { get; set; }
         public object Value { get; set; }
         public string ConfigurationType { get; set; }
+        /// <summary>Full name of the object type the action targets.</summary>
+        public string TargetType { get; set; }
     }
 }
 
@@ -18,4 +20,11 @@ namespace LanneDex.CrossFire.Common.Interfaces
 {
     /// <summary>An action that can appear in a cause list (event actions).</summary>
     public interface ICauseListAction { }
+}
+
+namespace LanneDex.CrossFire.Common.Actions
+{
+    /// <summary>Which actions a triggers control offers.</summary>
+    [Flags]
+    public enum ActionFilterTypes { AllActions = 1, AllTypes = 2, All = 3 }
 }

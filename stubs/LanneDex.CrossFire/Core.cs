@@ -120,6 +120,8 @@ namespace LanneDex.CrossFire.Common.Core
         RaiseAfterNotification = 28,
         // member the Galaxy virtual keypad (033) names
         ReturnOnChange = 29,
+        // member the Jalvaro client (073) names
+        Specific = 100,
         // members the Galaxy add-ins (041 110) name
         AssociatedDataSetOnly = 30,
         AllResults = 31,

@@ -82,6 +82,8 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
         string Name { get; set; }
         /// <summary>Set on a Container child to delete it when its aggregate is saved or deleted.</summary>
         bool MarkForDeletion { get; set; }
+        /// <summary>Child objects saved and loaded with this one.</summary>
+        DataServiceCollection Container { get; }
     }
 
     /// <summary>Base of every persistent object: values live in a property bag keyed by column name.</summary>
@@ -294,6 +296,8 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
 
         /// <summary>Light copies of the object's aggregates (loaded as the data service loads them), each
         /// carrying its type's full name under "ClassType".</summary>
+        DataServiceCollection IDataServiceObject.Container { get { return ClientServerConnection.Materialize(type, values, true).Container; } }
+
         public IEnumerable<CoreDSO> Container
         {
             get

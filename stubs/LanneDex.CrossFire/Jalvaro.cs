@@ -261,6 +261,17 @@ namespace LanneDex.CrossFire.Common.Objects
     {
         public bool Active { get { object v = this["Active"]; return v != null && (bool)v; } set { this["Active"] = value; } }
     }
+
+    /// <summary>An operator-defined label for a field (Name) of a class (OwnerClassType).</summary>
+    [DataContract]
+    [Serializable]
+    public class CustomerLabels : DataServiceObject
+    {
+        public string OwnerClassType { get { return this["OwnerClassType"] as string; } set { this["OwnerClassType"] = value; } }
+        public string Label { get { return this["Label"] as string; } set { this["Label"] = value; } }
+        /// <summary>The label in the client's language (the stand-in has one language).</summary>
+        public string GetTranslatedLabel() { return Label; }
+    }
 }
 
 namespace LanneDex.CrossFire.Common.DataServiceLayer
@@ -279,6 +290,7 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
     {
         public string Name { get; set; }
         public string FieldName { get; set; }
+        public string FieldCaption { get; set; }
         public bool IsUdf { get; set; }
         public PersistentPropertyAttribute PersistentProperty { get; set; }
         public Attribute[] Attributes { get; set; }

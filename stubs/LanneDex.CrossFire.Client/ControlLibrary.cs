@@ -1,0 +1,243 @@
+// Stand-in for the LanneDex CrossFire client's control library
+// (LanneDex.CrossFire.Client.ClientComponentsFramework.ControlLibrary): the WinForms controls the client's
+// editors are built from (plain WinForms controls with the few extra properties our editors set), the
+// object-selection control, the selection and checkbox-with-text grid cells, and the triggers control.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using LanneDex.CrossFire.Client.Core;
+using LanneDex.CrossFire.Common.Actions;
+using LanneDex.CrossFire.Common.ClientInterfaceLayer;
+using LanneDex.CrossFire.Common.Core;
+using LanneDex.CrossFire.Common.DataServiceLayer;
+
+namespace LanneDex.CrossFire.Client.ClientComponentsFramework.ControlLibrary
+{
+    public class TextBox : System.Windows.Forms.TextBox
+    {
+        /// <summary>Whether the box follows the bound object's live value (BelreRen client 074).</summary>
+        public bool LiveData { get; set; }
+    }
+    public class CheckBox : System.Windows.Forms.CheckBox
+    {
+        /// <summary>Whether the box is read-only (Veldadex client 071; kept as set).</summary>
+        public bool ReadOnlyProperty { get; set; }
+    }
+    public class RadioButton : System.Windows.Forms.RadioButton { }
+
+    /// <summary>A group box; ExtValue is a value the editor keeps with it.</summary>
+    public class GroupBox : System.Windows.Forms.GroupBox
+    {
+        public long ExtValue { get; set; }
+    }
+
+    /// <summary>A grid; ControlChanged tells whether the user changed it.</summary>
+    public class DataGridView : System.Windows.Forms.DataGridView
+    {
+        public bool ControlChanged { get; set; }
+        /// <summary>Messages the grid shows for a value it can't take or one out of range.</summary>
+        public string InvalidValueText { get; set; }
+        public string OutOfRangeErrorText { get; set; }
+        /// <summary>Whether the user may clear a cell (BelreRen client 074).</summary>
+        public bool AllowUserToCleanCell { get; set; }
+        protected override void OnCellValueChanged(DataGridViewCellEventArgs e) { ControlChanged = true; base.OnCellValueChanged(e); }
+    }
+
+    public class NumericUpDown : System.Windows.Forms.NumericUpDown
+    {
+        public bool ControlChanged { get; set; }
+        protected override void OnValueChanged(EventArgs e) { ControlChanged = true; base.OnValueChanged(e); }
+    }
+
+    public class DataGridViewCell : DataGridViewTextBoxCell { }
+    public class DataGridViewComboBoxCell : System.Windows.Forms.DataGridViewComboBoxCell { }
+
+    /// <summary>A checkbox cell whose value is a bool (null when unset).</summary>
+    public class DataGridViewCheckBoxTextCell : DataGridViewCheckBoxCell { }
+
+    public class DataGridViewCheckBoxTextColumn : DataGridViewCheckBoxColumn
+    {
+        public DataGridViewCheckBoxTextColumn() { CellTemplate = new DataGridViewCheckBoxTextCell(); }
+    }
+
+    /// <summary>How a selection control picks: objects, groups, lists, single or multiple.</summary>
+    public enum SelectionControlType { Default, Select, SingleSelect, List, ExecutorList, GroupOnly, GroupSingleSelect, ObjectGroup }
+
+    /// <summary>Picks one data-service object of ObjectType (matching WhereClause/WhereArgs); Value is
+    /// its key and Text its name.</summary>
+    public class SelectionControl : UserControl
+    {
+        private readonly ComboBox list = new ComboBox { Dock = DockStyle.Fill, DropDownStyle = ComboBoxStyle.DropDownList };
+        private ObjectKey value;
+
+        public SelectionControl()
+        {
+            Height = list.Height;
+            Controls.Add(list);
+            list.DropDown += (s, e) => Fill();
+            list.SelectionChangeCommitted += (s, e) =>
+            {
+                var o = list.SelectedItem as DataServiceObject;
+                Value = o == null ? null : o.ObjectKey;
+                base.Text = o == null ? string.Empty : o.Name;
+                var h = ValueChanged;
+                if (h != null) h(this, EventArgs.Empty);
+            };
+        }
+
+        public event EventHandler ValueChanged;
+
+        public Type ObjectType { get; set; }
+        public string WhereClause { get; set; }
+        public object[] WhereArgs { get; set; }
+        public string GroupWhereClause { get; set; }
+        public SelectionControlType DialogType { get; set; }
+        public ObjectKey Value
+        {
+            get { return value; }
+            set
+            {
+                this.value = value;
+                // The picked object's name shows in SelectedText (ITV2 client 124 reads it).
+                var picked = value == null ? null : ClientServerConnection.Instance.FindObject(value) as DataServiceObject;
+                SelectedText.Text = picked == null ? string.Empty : picked.Name ?? string.Empty;
+            }
+        }
+        public override string Text { get { return base.Text; } set { base.Text = value; list.Text = value; } }
+        public bool ReadOnly { get { return !list.Enabled; } set { list.Enabled = !value; } }
+        public IClientComponent ClientComp { get; set; }
+        public string[] ValidPropertyList { get; set; }
+        public object ValidProperties { get; set; }
+        public object SelectionColumns { get; set; }
+        public object StaticDisplayList { get; set; }
+        public object Info { get; set; }
+        public int ObjectCountThreshold { get; set; }
+        public bool GroupsEnabled { get; set; }
+        public bool ObjectsEnabled { get; set; }
+        public bool GlobalOnlyOverride { get; set; }
+        public bool ShowHelp { get; set; }
+        public bool EnableGroupToolbar { get; set; }
+        public bool EnableGroupButton { get; set; }
+        public bool EnableObjectsButton { get; set; }
+        public bool EnableNewButton { get; set; }
+        public bool DisableNewOption { get; set; }
+        public bool NoFilter { get; set; }
+        public bool LocalOnly { get; set; }
+        public bool IsTemplate { get; set; }
+        /// <summary>Raised when a pick is accepted; the grid hosting the control as a cell editor (BelreRen client 074).</summary>
+        public event EventHandler AcceptHandler;
+        public System.Windows.Forms.DataGridView EditingControlDataGridView { get; set; }
+        /// <summary>The picked objects' text box and keys, which an editor may clear (Veldadex client 071).</summary>
+        public System.Windows.Forms.TextBox SelectedText { get; } = new System.Windows.Forms.TextBox();
+        public List<ObjectKey> SelectedList { get; } = new List<ObjectKey>();
+        // Members the ITV2 client's personnel association (124) uses: the picker dialog. This stand-in
+        // shows no dialog: DoSelectionControl answers Cancel with nothing picked.
+        public bool ObjectsShown { get; set; }
+        public bool MultiSelect { get; set; }
+        public bool EnableToolbar { get; set; }
+        public HelpProvider FormHelpProvider { get; set; }
+        public ErrorProvider FormErrorProvider { get; set; }
+        public void SetCollectionArgs(object args) { }
+        public DialogResult DoSelectionControl(Type objectType) { return DialogResult.Cancel; }
+        public int SelectedCount { get { return SelectedList.Count; } }
+        public ListViewItem this[int index]
+        {
+            get
+            {
+                var o = ClientServerConnection.Instance.FindObject(SelectedList[index]) as DataServiceObject;
+                return new ListViewItem(o == null ? string.Empty : o.Name) { Tag = SelectedList[index] };
+            }
+        }
+
+        private void Fill()
+        {
+            list.Items.Clear();
+            if (ObjectType == null) return;
+            var found = ClientServerConnection.Instance.FindCollection(ObjectType, WhereClause ?? string.Empty, WhereArgs ?? new object[0]) as System.Collections.IEnumerable;
+            if (found != null) foreach (var o in found.OfType<DataServiceObject>()) list.Items.Add(o);
+            list.DisplayMember = "Name";
+        }
+    }
+
+    /// <summary>A grid column of selection cells: each cell holds the key of an object of ObjectType.</summary>
+    public class DataGridViewSelectionColumn : DataGridViewColumn
+    {
+        public DataGridViewSelectionColumn() : base(new DataGridViewSelectionCell()) { }
+        public Type ObjectType { get; set; }
+        public string WhereClause { get; set; }
+        public object[] WhereArgs { get; set; }
+        public SelectionControlType DialogType { get; set; }
+        public object SelectionColumns { get; set; }
+        public string GroupWhereClause { get; set; }
+        public object ValidProperties { get; set; }
+        public bool EnableGroupButton { get; set; }
+        public bool EnableNewButton { get; set; }
+        public bool GlobalOnlyOverride { get; set; }
+        public bool IsTemplate { get; set; }
+        public bool LocalOnly { get; set; }
+        public bool NoFilter { get; set; }
+    }
+
+    /// <summary>A grid cell holding the key of the selected object (Value) and showing its name.</summary>
+    public class DataGridViewSelectionCell : DataGridViewTextBoxCell
+    {
+        public ObjectKey ObjectKey { get { return Value as ObjectKey; } }
+    }
+
+    /// <summary>Args of the triggers control's SelectedPropertyValueChanging.</summary>
+    public class ActionControlEventArgs : EventArgs
+    {
+        public string Property { get; set; }
+        public object Value { get; set; }
+        public bool Cancel { get; set; }
+    }
+
+    /// <summary>The triggers control: rows of (property, value, action) for the object being edited, the
+    /// actions allowed being those added by AddActionConstraint.</summary>
+    public class ActionControl : UserControl
+    {
+        public delegate void SelectedPropertyValueChangingHandler(object sender, ActionControlEventArgs e);
+        public event SelectedPropertyValueChangingHandler SelectedPropertyValueChanging;
+
+        private readonly System.Windows.Forms.DataGridView grid = new System.Windows.Forms.DataGridView { Dock = DockStyle.Fill, AllowUserToAddRows = false };
+        private readonly List<Tuple<Type, bool, string, object[], bool>> constraints = new List<Tuple<Type, bool, string, object[], bool>>();
+
+        public ActionControl()
+        {
+            grid.Columns.Add("Property", "Property");
+            grid.Columns.Add("Value", "Value");
+            grid.Columns.Add("Action", "Action");
+            Controls.Add(grid);
+            grid.CellValueChanged += (s, e) =>
+            {
+                var h = SelectedPropertyValueChanging;
+                if (h != null && e.RowIndex >= 0 && e.ColumnIndex == 1)
+                    h(this, new ActionControlEventArgs { Property = Convert.ToString(grid.Rows[e.RowIndex].Cells[0].Value), Value = grid.Rows[e.RowIndex].Cells[1].Value });
+            };
+        }
+
+        public List<string> ValidProperties { get; set; }
+        public ActionFilterTypes ActionFilterType { get; set; }
+        public bool EnablePropertyValueColumns { get; set; }
+        public bool EnableScheduleColumn { get; set; }
+        public bool Resettable { get; set; }
+
+        /// <summary>The action types that can be picked, with their where-clauses.</summary>
+        public IList<Tuple<Type, bool, string, object[], bool>> ActionConstraints { get { return constraints; } }
+
+        public void AddActionConstraint(Type actionType, bool allowed, string whereClause, object[] whereArgs, bool outsideTimeSpec)
+        {
+            constraints.Add(Tuple.Create(actionType, allowed, whereClause, whereArgs, outsideTimeSpec));
+        }
+    }
+}
+
+namespace LanneDex.CrossFire.Client.Actions
+{
+    /// <summary>The action "activate an event" a trigger row can run.</summary>
+    public class ActivateEvent { }
+
+    /// <summary>The action "activate an event outside a time specification".</summary>
+    public class ActivateEventOutsideTimeSpec { }
+}
