@@ -43,6 +43,15 @@ namespace BRAVEBEX.Enterprise.Server.ElevatorServerComponent
         /// <summary>
         /// Arm
         /// </summary>
-        Arm = 7
+        Arm = 7,
+
+        // members the Veldadex (063) and BelreRen (064) drivers name
+        Manual = 8,
+        Automatic = 9,
+        // members the OTIS driver (117) names
+        ManualActionGainControlNone = 10,
+        ManualActionGainControlSecure = 11,
+        ManualActionGainControlUnsecureNone = 12,
+        ManualActionGainControlUnsecureNoAccess = 13
     }
 }

@@ -18,6 +18,7 @@ using JALBERIO.Unified.Client.Framework.AddIn;
 using JALBERIO.Unified.Client.Framework.Contracts;
 using JALBERIO.Unified.Client.Framework.Interfaces;
 using static JALBERIO.Unified.Client.Framework.Utilities;
+using Utilities = JALBERIO.Unified.Client.Framework.Utilities;
 using JALBERIO.Unified.Client.Core.MiscControls;
 
 

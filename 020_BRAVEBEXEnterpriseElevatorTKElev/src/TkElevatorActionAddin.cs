@@ -15,6 +15,7 @@ using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using BRAVEBEX.Enterprise.Elevator.TK.LiteObjects;
+using Utilities = JALBERIO.Unified.Client.Framework.Utilities;
 
 namespace BRAVEBEX.Enterprise.Elevator.TK.ElevatorActionAddin
 {

@@ -221,15 +221,15 @@ namespace IntrusionVirtualZoneAddin
                 Type = typeof(IntrusionLiteObjects.ZoneOpenCloseStatusLiteEnum)
             };
 
-            // Only Inactive, Open and Disconnected get a state entry; any other status value
+            // Only Close, Open and Unknown get a state entry; any other status value
             // leaves CurrentState unset.
             if (_zonesOpenCloseStateDictionary == null)
             {
                 _zonesOpenCloseStateDictionary = new Dictionary<int, JALBERIO.Unified.Client.Core.Misc.HealthMonitoring.StateInfo>
                                                      {
-                                                         {(int)IntrusionLiteObjects.ZoneOpenCloseStatusLiteEnum.Inactive, IntrusionLiteObjects.ExtensionMethods.GetHealthStateInfo(IntrusionLiteObjects.ZoneOpenCloseStatusLiteEnum.Inactive)},
+                                                         {(int)IntrusionLiteObjects.ZoneOpenCloseStatusLiteEnum.Close, IntrusionLiteObjects.ExtensionMethods.GetHealthStateInfo(IntrusionLiteObjects.ZoneOpenCloseStatusLiteEnum.Close)},
                                                          {(int)IntrusionLiteObjects.ZoneOpenCloseStatusLiteEnum.Open, IntrusionLiteObjects.ExtensionMethods.GetHealthStateInfo(IntrusionLiteObjects.ZoneOpenCloseStatusLiteEnum.Open)},
-                                                         {(int)IntrusionLiteObjects.ZoneOpenCloseStatusLiteEnum.Disconnected, IntrusionLiteObjects.ExtensionMethods.GetHealthStateInfo(IntrusionLiteObjects.ZoneOpenCloseStatusLiteEnum.Disconnected)}
+                                                         {(int)IntrusionLiteObjects.ZoneOpenCloseStatusLiteEnum.Unknown, IntrusionLiteObjects.ExtensionMethods.GetHealthStateInfo(IntrusionLiteObjects.ZoneOpenCloseStatusLiteEnum.Unknown)}
                                                      };
             }
 

@@ -37,7 +37,7 @@ namespace IntrusionVirtualZoneAddin
                     }
                     else
                     {
-                        if (virtualZoneLite.OpenCloseStatus == ZoneOpenCloseStatusLiteEnum.OPEN)
+                        if (virtualZoneLite.OpenCloseStatus == ZoneOpenCloseStatusLiteEnum.Open)
                         {
                             _currentKey = (int)key.ZONE_OPEN_CLOSE_STATUS_OPEN;
                         }

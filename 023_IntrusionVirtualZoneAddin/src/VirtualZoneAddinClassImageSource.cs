@@ -75,7 +75,7 @@ namespace IntrusionVirtualZoneAddin
             // set the default
             if (DataObject != null)
             {
-                BRAVEBEX.Enterprise.Client.VictorIntrusionResourceObjects.IntrusionLiteObjects.Itv2VirtualZoneLite zoneLite = GuiStaticLibrary.GetLiteDsoFromCoreDso(DataObject) as BRAVEBEX.Enterprise.Client.VictorIntrusionResourceObjects.IntrusionLiteObjects.Itv2VirtualZoneLite;
+                IntrusionLiteObjects.Itv2VirtualZoneLite zoneLite = GuiStaticLibrary.GetLiteDsoFromCoreDso(DataObject) as IntrusionLiteObjects.Itv2VirtualZoneLite;
                 if (zoneLite != null)
                 {
                     // Disabled takes precedence over the open/close status.
@@ -83,7 +83,7 @@ namespace IntrusionVirtualZoneAddin
                     {
                         CurrentKey = (int)key.ZONE_DISABLED;
                     }
-                    else if (zoneLite.OpenCloseStatus == BRAVEBEX.Enterprise.Client.VictorIntrusionResourceObjects.IntrusionLiteObjects.ZoneOpenCloseStatusLiteEnum.OpenLite)
+                    else if (zoneLite.OpenCloseStatus == IntrusionLiteObjects.ZoneOpenCloseStatusLiteEnum.Open)
                     {
                         CurrentKey = (int)key.ZONE_OPEN_CLOSE_STATUS_OPEN;
                     }

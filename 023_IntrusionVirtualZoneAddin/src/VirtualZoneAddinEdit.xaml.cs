@@ -13,6 +13,8 @@ using JALBERIO.Unified.Client.Framework;
 using IntrusionLiteObjects;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.Core;
+using Utilities = JALBERIO.Unified.Client.Framework.Utilities;
+using ObjectIdentifier = LanneDex.CrossFire.Common.DataServiceLayer.ObjectIdentifier;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using System.Xml.XPath;
 using System.Linq;
@@ -182,7 +184,7 @@ namespace IntrusionVirtualZoneAddin
 			CoreDSO panelCoreDSO = obj as CoreDSO;
 			
 			if (panelCoreDSO != null && ((SynchronizationStatusLiteEnum)panelCoreDSO["SynchronizationStatus"] ==
-				SynchronizationStatusLiteEnum.InProgress || (SynchronizationStatusLiteEnum) panelCoreDSO["SynchronizationStatus"] == SynchronizationStatusLiteEnum.Pending))
+				SynchronizationStatusLiteEnum.Synchronizing || (SynchronizationStatusLiteEnum) panelCoreDSO["SynchronizationStatus"] == SynchronizationStatusLiteEnum.StartSynchronization))
 			{
 				GuiStaticLibrary.DisplayMessageBox(ManagedResources.FindResourceString("Itv2PanelSynchronizationInProgressError"),
 					ManagedResources.FindResourceString("DalroMexPanelMessageBoxCaption"), MessageBoxButton.OK, MessageBoxImage.Hand);

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Data;
 using System.ComponentModel;
+using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
 using System.Windows;
 using System.Windows.Controls;
 using TORLEVO.Enterprise.Client.Core.MiscControls;

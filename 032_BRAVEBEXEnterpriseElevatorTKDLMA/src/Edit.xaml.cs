@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
 using System.Data;
 using System.Windows;
 using System.Windows.Controls;
@@ -11,6 +12,8 @@ using TORLEVO.Enterprise.Client.Core.Objects;
 using TORLEVO.Enterprise.Client.Framework;
 using TORLEVO.Enterprise.Client.Framework.AddIn;
 using TORLEVO.Enterprise.Client.Framework.Interfaces;
+using Utilities = TORLEVO.Enterprise.Client.Framework.Interfaces.Utilities;
+using ObjectIdentifier = LanneDex.CrossFire.Common.DataServiceLayer.ObjectIdentifier;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.DataServiceLayer;

@@ -25,6 +25,8 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureObjects
         Disabled,
         [EnumMember]
         Bypass,
+        // members the Galaxy client (047) names
+        Bypassed = 10,
     }
     [DataContract(Namespace = "BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureObjects")]
     public enum GalaxyPartitionMonitorState
@@ -41,7 +43,12 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureObjects
         [EnumMember]
         Alarm,
         [EnumMember]
-        Tamper
+        Tamper,
+        // members the Galaxy client (047) names
+        AlarmAndArmed = 7,
+        Arm = 8,
+        Disarm = 9,
+        TamperInstruction = 10,
     }
 
     [DataContract(Namespace = "BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureObjects")]
@@ -65,7 +72,12 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureObjects
         [EnumMember]
         PanelTamper,
         [EnumMember]
-        Synchronizing
+        Synchronizing,
+        // members the Galaxy client (047) names
+        BatteryFail = 10,
+        Powerfail = 11,
+        Tamper = 12,
+        UnknownPanelState = 13,
     }
 
     [DataContract(Namespace = "BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureObjects")]
@@ -102,6 +114,8 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureObjects
         [EnumMember]
         ModuleMissing = 4,
         [EnumMember]
-        ModuleRestored = 5
+        ModuleRestored = 5,
+        // members the Galaxy client (047) names
+        Tampered = 8,
     }
 }

@@ -191,8 +191,8 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyZoneAddin
                     { Convert.ToInt32(GalaxyInputSupervisionStatus.Tamper), GalaxyInputSupervisionStatus.Tamper.GetHealthStateInfo() },
                     { Convert.ToInt32( GalaxyInputSupervisionStatus.SoakTest), GalaxyInputSupervisionStatus.SoakTest.GetHealthStateInfo() },
                     { Convert.ToInt32( GalaxyInputSupervisionStatus.ClosedLoop), GalaxyInputSupervisionStatus.ClosedLoop.GetHealthStateInfo() },
-                    { Convert.ToInt32( GalaxyInputSupervisionStatus.Masked), GalaxyInputSupervisionStatus.Masked.GetHealthStateInfo() },
-                    { Convert.ToInt32( GalaxyInputSupervisionStatus.Faulted), GalaxyInputSupervisionStatus.Faulted.GetHealthStateInfo() },
+                    { Convert.ToInt32( GalaxyInputSupervisionStatus.ZoneMasked), GalaxyInputSupervisionStatus.ZoneMasked.GetHealthStateInfo() },
+                    { Convert.ToInt32( GalaxyInputSupervisionStatus.ZoneFaulted), GalaxyInputSupervisionStatus.ZoneFaulted.GetHealthStateInfo() },
                 };
             }
             // States points at the shared static dictionary, not a copy. Any change made through
@@ -601,12 +601,12 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyZoneAddin
             {
                 var panelDso = panelCoreDso.ToDataServiceObject();
 
-                // Bypass and Reset are offered only when the panel's command channel is ONLINE and
-                // the panel is neither mid-configuration nor in the SYNCHRONIZED_STREAMING state.
+                // Bypass and Reset are offered only when the panel's command channel is Online and
+                // the panel is neither Synchronizing nor in the StartSynchronization state.
                 // A missing panel counts as not ready.
-                if ((ChannelStatusEnum)panelDso["CommandChannelStatus"] == ChannelStatusEnum.ONLINE
-                    && (PanelSynchronizeStatus)panelDso["SynchronizationStatus"] != PanelSynchronizeStatus.CONFIGURATION_IN_PROGRESS
-                    && (PanelSynchronizeStatus)panelDso["SynchronizationStatus"] != PanelSynchronizeStatus.SYNCHRONIZED_STREAMING)
+                if ((ChannelStatusEnum)panelDso["CommandChannelStatus"] == ChannelStatusEnum.Online
+                    && (PanelSynchronizeStatus)panelDso["SynchronizationStatus"] != PanelSynchronizeStatus.Synchronizing
+                    && (PanelSynchronizeStatus)panelDso["SynchronizationStatus"] != PanelSynchronizeStatus.StartSynchronization)
                     return true;
             }
             return false;
@@ -685,9 +685,9 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyZoneAddin
         private void RegisterObjectKeyClientCallback()
         {
             ClientServerConnection.Instance.RegisterTypeClientCallback(typeof(ZoneBypassEventArgs),
-                    new string[] { _dsoPoint.TypeFullName }, ZoneBypassActionOccured, LanneDex.CrossFire.Common.Core.NotificationReturn.Processed);
+                    new string[] { _dsoPoint.TypeFullName }, ZoneBypassActionOccured, LanneDex.CrossFire.Common.Core.NotificationReturn.None);
             ClientServerConnection.Instance.RegisterTypeClientCallback(typeof(ZoneResetEventArgs),
-                    new string[] { _dsoPoint.TypeFullName }, ZoneResetActionOccured, LanneDex.CrossFire.Common.Core.NotificationReturn.Processed);
+                    new string[] { _dsoPoint.TypeFullName }, ZoneResetActionOccured, LanneDex.CrossFire.Common.Core.NotificationReturn.None);
         }
 
         private void UnRegisterObjectKeyClientCallback()

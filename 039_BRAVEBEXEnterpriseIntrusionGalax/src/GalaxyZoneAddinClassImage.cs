@@ -73,11 +73,11 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyZoneAddin
                 {
                     // Only the first matching supervision status applies. Statuses not listed here
                     // leave _currentKey at its previous value.
-                    if (areaLite.GalaxyInputSupervisionStatus == GalaxyInputSupervisionStatus.Bypassed)
+                    if (areaLite.GalaxyInputSupervisionStatus == GalaxyInputSupervisionStatus.Bypass)
                     {
                         _currentKey = (int)key.ZONE_BYPASS_STATUS_BYPASS;
                     }
-                    else if (areaLite.GalaxyInputSupervisionStatus == GalaxyInputSupervisionStatus.Open)
+                    else if (areaLite.GalaxyInputSupervisionStatus == GalaxyInputSupervisionStatus.OpenLoop)
                     {
                         _currentKey = (int)key.ZONE_OPEN_CLOSE_STATUS_OPEN;
                     }
@@ -85,13 +85,13 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyZoneAddin
                     {
                         _currentKey = (int)key.ZONE_TAMPER_STATUS_TAMPER;
                     }
-                    else if (areaLite.GalaxyInputSupervisionStatus == GalaxyInputSupervisionStatus.FaultShort ||
-                                areaLite.GalaxyInputSupervisionStatus == GalaxyInputSupervisionStatus.Fault ||
-                                areaLite.GalaxyInputSupervisionStatus == GalaxyInputSupervisionStatus.FaultOpen)
+                    else if (areaLite.GalaxyInputSupervisionStatus == GalaxyInputSupervisionStatus.ZoneSupervisionFail ||
+                                areaLite.GalaxyInputSupervisionStatus == GalaxyInputSupervisionStatus.ZoneFaulted ||
+                                areaLite.GalaxyInputSupervisionStatus == GalaxyInputSupervisionStatus.ZoneFaulted)
                     {
                         _currentKey = (int)key.ZONE_FAULT_STATUS_FAULT;
                     }
-                    else if (areaLite.GalaxyInputSupervisionStatus == GalaxyInputSupervisionStatus.NotInstalled)
+                    else if (areaLite.GalaxyInputSupervisionStatus == GalaxyInputSupervisionStatus.Suspended)
                     {
                         _currentKey = (int)key.ZONE_STATUS_INACTIVE;
                     }

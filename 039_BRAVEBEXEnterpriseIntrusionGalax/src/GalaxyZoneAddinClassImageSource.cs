@@ -100,11 +100,11 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyZoneAddin
                     {
                         // The supervision checks are exclusive. Statuses not listed leave
                         // CurrentKey as it was.
-                        if (areaLite.GalaxyInputSupervisionStatus == GalaxyInputSupervisionStatus.Bypassed)
+                        if (areaLite.GalaxyInputSupervisionStatus == GalaxyInputSupervisionStatus.Bypass)
                         {
                             CurrentKey = (int)key.ZONE_BYPASS_STATUS_BYPASS;
                         }
-                        else if (areaLite.GalaxyInputSupervisionStatus == GalaxyInputSupervisionStatus.Open)
+                        else if (areaLite.GalaxyInputSupervisionStatus == GalaxyInputSupervisionStatus.OpenLoop)
                         {
                             CurrentKey = (int)key.ZONE_OPEN_CLOSE_STATUS_OPEN;
                         }
@@ -112,13 +112,13 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyZoneAddin
                         {
                             CurrentKey = (int)key.ZONE_TAMPER_STATUS_TAMPER;
                         }
-                        else if (areaLite.GalaxyInputSupervisionStatus == GalaxyInputSupervisionStatus.FaultShort ||
-                                    areaLite.GalaxyInputSupervisionStatus == GalaxyInputSupervisionStatus.Fault ||
-                                    areaLite.GalaxyInputSupervisionStatus == GalaxyInputSupervisionStatus.FaultOpen)
+                        else if (areaLite.GalaxyInputSupervisionStatus == GalaxyInputSupervisionStatus.ZoneSupervisionFail ||
+                                    areaLite.GalaxyInputSupervisionStatus == GalaxyInputSupervisionStatus.ZoneFaulted ||
+                                    areaLite.GalaxyInputSupervisionStatus == GalaxyInputSupervisionStatus.ZoneFaulted)
                         {
                             CurrentKey = (int)key.ZONE_FAULT_STATUS_FAULT;
                         }
-                        else if (areaLite.GalaxyInputSupervisionStatus == GalaxyInputSupervisionStatus.NotInstalled)
+                        else if (areaLite.GalaxyInputSupervisionStatus == GalaxyInputSupervisionStatus.Suspended)
                         {
                             CurrentKey = (int)key.ZONE_STATUS_INACTIVE;
                         }

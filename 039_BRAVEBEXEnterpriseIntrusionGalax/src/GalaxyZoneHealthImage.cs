@@ -58,15 +58,15 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyZoneAddin
             // Unknown, and a communication failure shows AtRisk.
             switch (areaLite.HealthStatus)
             {
-                case HealthStates.DeviceInactive:
+                case HealthStates.Unknown:
                     _currentKey = (int)key.ZoneHealthUnknown;
                     break;
 
-                case HealthStates.DeviceOk:
+                case HealthStates.Normal:
                     _currentKey = (int)key.ZoneHealthNormal;
                     break;
 
-                case HealthStates.CommunicationFailure:
+                case HealthStates.Warning:
                     _currentKey = (int)key.ZoneHealthAtRisk;
                     break;
 

@@ -56,7 +56,7 @@ namespace IntrusionOutputAddin
                         {
                             _currentKey = (int)key.ACTIVE_STATE_ACTIVE;
                         }
-                        else if (outputLite.ActiveStatus == IntrusionLiteObjects.OutputActiveStatusLiteEnum.NotActive)
+                        else if (outputLite.ActiveStatus == IntrusionLiteObjects.OutputActiveStatusLiteEnum.Inactive)
                         {
                             _currentKey = (int)key.ACTIVE_STATE_INACTIVE;
                         }

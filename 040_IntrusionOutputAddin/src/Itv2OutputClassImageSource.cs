@@ -89,7 +89,7 @@ namespace IntrusionOutputAddin
                         {
                             CurrentKey = (int)key.ACTIVE_STATE_ACTIVE;
                         }
-                        else if (outputLite.ActiveStatus == IntrusionLiteObjects.OutputActiveStatusLiteEnum.NotActive)
+                        else if (outputLite.ActiveStatus == IntrusionLiteObjects.OutputActiveStatusLiteEnum.Inactive)
                         {
                             CurrentKey = (int)key.ACTIVE_STATE_INACTIVE;
                         }

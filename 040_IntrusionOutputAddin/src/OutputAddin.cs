@@ -11,6 +11,7 @@ using System.Diagnostics;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
+using IntrusionLiteObjects;
 namespace IntrusionOutputAddin
 {
     /// <summary>
@@ -244,9 +245,9 @@ namespace IntrusionOutputAddin
             {
                 _activeStateDictionary = new System.Collections.Generic.Dictionary<int, JALBERIO.Unified.Client.Core.Misc.HealthMonitoring.StateInfo>()
                 {
-                    { (int)IntrusionLiteObjects.OutputActiveStatusLiteEnum.Disabled, IntrusionLiteObjects.OutputActiveStatusLiteEnum.Disabled.GetHealthStateInfo() },
+                    { (int)IntrusionLiteObjects.OutputActiveStatusLiteEnum.Unknown, IntrusionLiteObjects.OutputActiveStatusLiteEnum.Unknown.GetHealthStateInfo() },
                     { (int)IntrusionLiteObjects.OutputActiveStatusLiteEnum.Active, IntrusionLiteObjects.OutputActiveStatusLiteEnum.Active.GetHealthStateInfo() },
-                    { (int)IntrusionLiteObjects.OutputActiveStatusLiteEnum.NotActive, IntrusionLiteObjects.OutputActiveStatusLiteEnum.NotActive.GetHealthStateInfo() }
+                    { (int)IntrusionLiteObjects.OutputActiveStatusLiteEnum.Inactive, IntrusionLiteObjects.OutputActiveStatusLiteEnum.Inactive.GetHealthStateInfo() }
                 };
             }
 
@@ -446,12 +447,12 @@ namespace IntrusionOutputAddin
         /// <returns>return true if is one of the types need to display the output operation verb</returns>
         private bool CheckOutputType(DataServiceObject dataServiceObject)
         {
-            // The switch verbs are offered only for door-lock and ATO-controller output types. The
+            // The switch verbs are offered only for the four command outputs (the output types the ITV2 panel lets an operator switch). The
             // cast assumes the stored "ITV2OutputType" value can be converted to this enum.
-            return (IntrusionLiteObjects.Itv2OutputTypeLiteEnum)(dataServiceObject["ITV2OutputType"]) == IntrusionLiteObjects.Itv2OutputTypeLiteEnum.GenaralRelayWithDoorLock ||
-                   (IntrusionLiteObjects.Itv2OutputTypeLiteEnum)(dataServiceObject["ITV2OutputType"]) == IntrusionLiteObjects.Itv2OutputTypeLiteEnum.GenaralSwitchWithDoorLock ||
-                   (IntrusionLiteObjects.Itv2OutputTypeLiteEnum)(dataServiceObject["ITV2OutputType"]) == IntrusionLiteObjects.Itv2OutputTypeLiteEnum.PulsedRelayWithATOController ||
-                   (IntrusionLiteObjects.Itv2OutputTypeLiteEnum)(dataServiceObject["ITV2OutputType"]) == IntrusionLiteObjects.Itv2OutputTypeLiteEnum.PulsedSwitchWithATOController;
+            return (IntrusionLiteObjects.Itv2OutputTypeLiteEnum)(dataServiceObject["ITV2OutputType"]) == IntrusionLiteObjects.Itv2OutputTypeLiteEnum.CommandOutput1 ||
+                   (IntrusionLiteObjects.Itv2OutputTypeLiteEnum)(dataServiceObject["ITV2OutputType"]) == IntrusionLiteObjects.Itv2OutputTypeLiteEnum.CommandOutput2 ||
+                   (IntrusionLiteObjects.Itv2OutputTypeLiteEnum)(dataServiceObject["ITV2OutputType"]) == IntrusionLiteObjects.Itv2OutputTypeLiteEnum.CommandOutput3 ||
+                   (IntrusionLiteObjects.Itv2OutputTypeLiteEnum)(dataServiceObject["ITV2OutputType"]) == IntrusionLiteObjects.Itv2OutputTypeLiteEnum.CommandOutput4;
         }
 
         /// <summary>
@@ -469,9 +470,9 @@ namespace IntrusionOutputAddin
                 DataServiceObject panel = coreDSO.ToDataServiceObject();
                 // Switching is allowed only while the panel is online and is neither marked
                 // Modified nor in the middle of a panel synchronization.
-                if ((BRAVEBEX.Intrusion.Common.ITV2Objects.OnlineStatusEnum)(panel["OnlineStatus"]) == BRAVEBEX.Intrusion.Common.ITV2Objects.OnlineStatusEnum.online
-                    && (IntrusionLiteObjects.SynchronizationStatusLiteEnum)(panel["SynchronizationStatus"]) != IntrusionLiteObjects.SynchronizationStatusLiteEnum.Modified
-                    && (IntrusionLiteObjects.SynchronizationStatusLiteEnum)(panel["SynchronizationStatus"]) != IntrusionLiteObjects.SynchronizationStatusLiteEnum.SynchronizingPanel)
+                if ((BRAVEBEX.Intrusion.Common.ITV2Objects.OnlineStatusEnum)(panel["OnlineStatus"]) == BRAVEBEX.Intrusion.Common.ITV2Objects.OnlineStatusEnum.Online
+                    && (IntrusionLiteObjects.SynchronizationStatusLiteEnum)(panel["SynchronizationStatus"]) != IntrusionLiteObjects.SynchronizationStatusLiteEnum.Synchronizing
+                    && (IntrusionLiteObjects.SynchronizationStatusLiteEnum)(panel["SynchronizationStatus"]) != IntrusionLiteObjects.SynchronizationStatusLiteEnum.StartSynchronization)
                 {
                     return true;
                 }

@@ -309,8 +309,8 @@ namespace IntrusionOutputAddin
 			LanneDex.CrossFire.Common.DataServiceLayer.CoreDSO panelDso = ClientServerConnection.Instance.FindCoreDSO(LiteObjectTypes.Itv2PanelTypeFullName, "GUID = ?", new object[] { dataObject.DeviceGUID }, false) as CoreDSO;
 			if (panelDso != null)
 			{
-				if ((SynchronizationStatusLiteEnum)panelDso["SynchronizationStatus"] == SynchronizationStatusLiteEnum.InProgress ||
-					(SynchronizationStatusLiteEnum)panelDso["SynchronizationStatus"] == SynchronizationStatusLiteEnum.Pending)
+				if ((SynchronizationStatusLiteEnum)panelDso["SynchronizationStatus"] == SynchronizationStatusLiteEnum.Synchronizing ||
+					(SynchronizationStatusLiteEnum)panelDso["SynchronizationStatus"] == SynchronizationStatusLiteEnum.StartSynchronization)
 				{
 					nameDescriptionControl.IsEnabled = false;
 					outputGeneralExpander.IsEnabled = false;
@@ -339,8 +339,8 @@ namespace IntrusionOutputAddin
 			LanneDex.CrossFire.Common.DataServiceLayer.CoreDSO panelDso2 = ClientServerConnection.Instance.FindCoreDSO(LiteObjectTypes.Itv2PanelTypeFullName, "GUID = ?", new object[] {dataObject.DeviceGUID}, false) as CoreDSO;
 			if (panelDso2 != null)
 			{
-				if ((SynchronizationStatusLiteEnum)panelDso2["SynchronizationStatus"] == SynchronizationStatusLiteEnum.InProgress ||
-					(SynchronizationStatusLiteEnum)panelDso2["SynchronizationStatus"] == SynchronizationStatusLiteEnum.Pending)
+				if ((SynchronizationStatusLiteEnum)panelDso2["SynchronizationStatus"] == SynchronizationStatusLiteEnum.Synchronizing ||
+					(SynchronizationStatusLiteEnum)panelDso2["SynchronizationStatus"] == SynchronizationStatusLiteEnum.StartSynchronization)
 				{
                     GuiStaticLibrary.DisplayMessageBox(ManagedResources.FindResourceString("Itv2PanelSynchronizationInProgressError"), ManagedResources.FindResourceString("DalroMexPanelMessageBoxCaption"), MessageBoxButton.OK, MessageBoxImage.Error);
 					return false;

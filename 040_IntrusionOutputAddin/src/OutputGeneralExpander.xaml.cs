@@ -242,8 +242,8 @@ namespace IntrusionOutputAddin
             {
                 ResetAttributeValues();
             }
-            // Only AuxOut outputs follow a zone.
-            if (cmbOutputType.SelectedItem != null && (Itv2OutputTypeLiteEnum)cmbOutputType.SelectedItem == Itv2OutputTypeLiteEnum.AuxOut)
+            // Only ZoneFollower outputs follow a zone.
+            if (cmbOutputType.SelectedItem != null && (Itv2OutputTypeLiteEnum)cmbOutputType.SelectedItem == Itv2OutputTypeLiteEnum.ZoneFollower)
             {
                 cmbZoneFollower.IsEnabled = true;
                 labelZoneFollower.IsEnabled = true;

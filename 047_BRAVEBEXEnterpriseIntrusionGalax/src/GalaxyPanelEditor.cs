@@ -19,7 +19,7 @@ using BRAVEBEX.Enterprise.Common.IntrusionEventArgs;
 using BRAVEBEX.Enterprise.Common.IntrusionObjects;
 using BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureObjects;
 using BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient.Properties;
-using BRAVEBEX.Enterprise.Intrusion.Galaxy.CommonUtilityClasses;
+using CommonUtilityClasses;
 using LanneDex.CrossFire.Client.NavigationFramework;
 using GalaxyObjects = BRAVEBEX.Enterprise.Intrusion.Galaxy.Common.Objects;
 using BRAVEBEX.Enterprise.Intrusion.Galaxy.Common.EventArgs;

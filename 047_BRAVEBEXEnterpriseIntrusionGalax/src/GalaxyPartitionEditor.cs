@@ -14,10 +14,11 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Globalization;
 using System.Windows.Forms;
+using CheckBox = System.Windows.Forms.CheckBox;
 using BRAVEBEX.Enterprise.Common.IntrusionObjects;
 using BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient.Properties;
 using BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureObjects;
-using BRAVEBEX.Enterprise.Intrusion.Galaxy.Common.CommonUtilityClasses;
+using CommonUtilityClasses;
 using BRAVEBEX.Enterprise.Intrusion.Galaxy.Common.Objects;
 
 namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient

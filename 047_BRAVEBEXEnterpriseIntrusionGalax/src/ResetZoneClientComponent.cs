@@ -1,9 +1,7 @@
 using LanneDex.CrossFire.Client.ClientComponentsFramework;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.Core;
-using LanneDex.CrossFire.Common.CrossFireException;
 using LanneDex.CrossFire.Common.DataServiceLayer;
-using LanneDex.CrossFire.Common.DBActions;
 using LanneDex.CrossFire.Common.Interfaces;
 using LanneDex.CrossFire.Common.Objects;
 using System;

@@ -6,7 +6,7 @@ using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureObjects;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
-using BRAVEBEX.Enterprise.Intrusion.Galaxy.Common.CommonUtilityClasses;
+using CommonUtilityClasses;
 using BRAVEBEX.Enterprise.Common.IntrusionObjects;
 
 namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient

@@ -127,6 +127,74 @@ namespace GalaxyProtocolLibrary
                 {
                     return new Keypadcmd();
                 }
+                // The Galaxy server component's own names (109): its handshake, status polls and
+                // alarm channel exchange, and its synchronization downloads, which are this
+                // library's information programming requests.
+                else if (commandName.ToUpperInvariant() == "SystemInfoCommand".ToUpperInvariant())
+                {
+                    return new SystemInfocmd();
+                }
+                else if (commandName.ToUpperInvariant() == "SystemControlCommand".ToUpperInvariant())
+                {
+                    return new SystemControlcmd();
+                }
+                else if (commandName.ToUpperInvariant() == "SystemStatusCommand".ToUpperInvariant())
+                {
+                    return new SystemStatuscmd();
+                }
+                else if (commandName.ToUpperInvariant() == "DummyCommand".ToUpperInvariant())
+                {
+                    return new Dummycmd();
+                }
+                else if (commandName.ToUpperInvariant() == "OEMIdentifierCommand".ToUpperInvariant())
+                {
+                    return new OEMIdentifiercmd();
+                }
+                else if (commandName.ToUpperInvariant() == "NewEventsCommand".ToUpperInvariant())
+                {
+                    return new NewEventscmd();
+                }
+                // Its manual-action group commands (zone, area and output numbers as int[]).
+                else if (commandName.ToUpperInvariant() == "SetAreas".ToUpperInvariant())
+                {
+                    return new GroupArmSystemCmd();
+                }
+                else if (commandName.ToUpperInvariant() == "UnsetAreas".ToUpperInvariant())
+                {
+                    return new GroupDisarmSystemCmd();
+                }
+                else if (commandName.ToUpperInvariant() == "DeactivateInputs".ToUpperInvariant())
+                {
+                    return new GroupBypassZonecmd();
+                }
+                else if (commandName.ToUpperInvariant() == "ClearinputMemory_SetInput".ToUpperInvariant())
+                {
+                    return new GroupResetBypassedZoneCmd();
+                }
+                else if (commandName.ToUpperInvariant() == "ActivateOutputs".ToUpperInvariant())
+                {
+                    return new GroupOutputActivecmd();
+                }
+                else if (commandName.ToUpperInvariant() == "DeactivateOutputs".ToUpperInvariant())
+                {
+                    return new GroupOutputInActivecmd();
+                }
+                else if (commandName.ToUpperInvariant() == "Command_Download_FirmwareInfo".ToUpperInvariant())
+                {
+                    return new RioSwitchInformationProgrammingCommand();
+                }
+                else if (commandName.ToUpperInvariant() == "Command_Download_Area_Config".ToUpperInvariant())
+                {
+                    return new AreaInformationProgrammingCommand();
+                }
+                else if (commandName.ToUpperInvariant() == "Command_Download_Zone_Config".ToUpperInvariant())
+                {
+                    return new ZoneInformationProgrammingRequestCommand();
+                }
+                else if (commandName.ToUpperInvariant() == "Command_Download_Output_Config".ToUpperInvariant())
+                {
+                    return new OutputInformationProgrammingRequestCommand();
+                }
             }
             catch (Exception)
             {

@@ -67,7 +67,39 @@ namespace GalaxyProtocolLibrary
                         case CommandType.PollDataCommand:
                         case CommandType.PollCommand:
                         case CommandType.DataAck:
+                        // Event lines on the alarm channel come as replies to these.
+                        case CommandType.NewEventsCommand:
+                        case CommandType.OEMIdentifierCommand:
                             messages.Add(new DataAckResponse());
+                            break;
+                        // The server component's status polls (ServerComponentCommands.cs).
+                        case CommandType.SystemControlCommand:
+                            messages.Add(new StatusRequestResponse());
+                            break;
+                        case CommandType.SystemStatusCommand:
+                            messages.Add(new RequestForPanelIdResponse());
+                            break;
+                        // The information programming requests are sent as synchronization
+                        // commands; the request's message type tells which reply it is.
+                        case CommandType.SynchronizationCommand:
+                            switch (lastSend.CommonMessages != null ? lastSend.CommonMessages.MessageType : MessageType.None)
+                            {
+                                case MessageType.RioSwitchInformationProgramming:
+                                    messages.Add(new RioSwitchInformationProgrammingResponse());
+                                    break;
+                                case MessageType.AreaInformationProgramming:
+                                    messages.Add(new AreaInformationProgrammingResponse());
+                                    break;
+                                case MessageType.ZoneInformationProgramming:
+                                    messages.Add(new ZoneInformationProgrammingResponse());
+                                    break;
+                                case MessageType.OutputInformationProgramming:
+                                    messages.Add(new OutputInformationProgrammingResponse());
+                                    break;
+                                case MessageType.UserInformationProgramming:
+                                    messages.Add(new UserInformationProgrammingResponse());
+                                    break;
+                            }
                             break;
                         // All arm, bypass and output commands are answered by a status reply, so
                         // they share the status response parser.

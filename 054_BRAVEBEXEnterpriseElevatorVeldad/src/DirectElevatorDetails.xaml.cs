@@ -6,7 +6,6 @@ using System.Windows.Input;
 using System.ComponentModel;
 using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.Objects;
-using LanneDex.CrossFire.Common.Instructions;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using JALBERIO.Unified.Client.Framework.Interfaces;
 using JALBERIO.Unified.Client.Framework.AddIn;
@@ -14,6 +13,7 @@ using JALBERIO.Unified.Client.Core.Misc;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using JALBERIO.Unified.Client.Framework;
 using System.Globalization;
+using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
 
 namespace BRAVEBEX.Enterprise.Elevator.Veldadex.DirectElevatorAddin
 {

@@ -9,8 +9,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Threading;
 using JALBERIO.Unified.Client.Core.Misc;
-using JALBERIO.Unified.Client.Core.Misc.ComboViews;
-using JALBERIO.Unified.Client.Core.Misc.DetailsViews.EditControls;
 using JALBERIO.Unified.Client.Framework;
 using JALBERIO.Unified.Client.Framework.AddIn;
 using JALBERIO.Unified.Client.Framework.Interfaces;
@@ -18,8 +16,6 @@ using static JALBERIO.Unified.Client.Framework.Utilities;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.DataServiceLayer;
-using LanneDex.NextGen.AccessMisc.TransactionUtilities;
-using LanneDex.NextGen.ClientDSOs;
 using LanneDex.NextGen.Common.SecurityObjects;
 using BRAVEBEX.Enterprise.Elevator.Veldadex.LiteObjects;
 

@@ -15,6 +15,7 @@ using JALBERIO.Unified.Client.Framework;
 using JALBERIO.Unified.Client.Framework.AddIn;
 using JALBERIO.Unified.Client.Framework.Interfaces;
 using static JALBERIO.Unified.Client.Framework.Utilities;
+using Utilities = JALBERIO.Unified.Client.Framework.Utilities;
 
 using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.DataServiceLayer;
@@ -172,8 +173,8 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.FloorAddin
                 _onlineStateDictionary = new Dictionary<int, JALBERIO.Unified.Client.Core.Misc.HealthMonitoring.StateInfo>
 				{
 					{(int)CommunicationStateEnum.Unknown, HealthMonitoringHelper.GetHealthStateInfo(CommunicationStateEnum.Unknown)},
-					{(int)CommunicationStateEnum.OnLine, HealthMonitoringHelper.GetHealthStateInfo(CommunicationStateEnum.OnLine)},
-					{(int)CommunicationStateEnum.OffLine, HealthMonitoringHelper.GetHealthStateInfo(CommunicationStateEnum.OffLine)},
+					{(int)CommunicationStateEnum.Online, HealthMonitoringHelper.GetHealthStateInfo(CommunicationStateEnum.Online)},
+					{(int)CommunicationStateEnum.Offline, HealthMonitoringHelper.GetHealthStateInfo(CommunicationStateEnum.Offline)},
 				};
             }
             onlineStatus.States = _onlineStateDictionary;
@@ -515,7 +516,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.FloorAddin
                 {
                     // Blocked only when the primary and the backup link are both not OnLine;
                     // either link being OnLine is enough.
-                    if (elev.CommunicationStatus != CommunicationStateEnum.OnLine && elev.BackupCommunicationStatus != CommunicationStateEnum.OnLine)
+                    if (elev.CommunicationStatus != CommunicationStateEnum.Online && elev.BackupCommunicationStatus != CommunicationStateEnum.Online)
                     {
                         GuiStaticLibrary.DisplayMessageBox(ManagedResources.FindResourceString("EFloorAddin_Offline"),
                         ManagedResources.FindResourceString("VeldadexMessageBoxCaption"),

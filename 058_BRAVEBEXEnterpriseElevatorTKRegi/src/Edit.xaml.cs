@@ -8,8 +8,8 @@ using JALBERIO.Unified.Client.Framework.AddIn;
 using JALBERIO.Unified.Client.Core.Misc;
 using System.Data;
 using JALBERIO.Unified.Client.Framework.Interfaces;
+using Utilities = JALBERIO.Unified.Client.Framework.Utilities;
 using System.ComponentModel;
-using JALBERIO.Unified.Client.Framework.Utilities;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.DataServiceLayer;
@@ -18,6 +18,8 @@ using TORLEVO.Enterprise.Client.Core.Objects;
 using System.Windows.Input;
 using System.ComponentModel.Design;
 using JALBERIO.Unified.Client.Core.MiscControls;
+using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
+using ObjectIdentifier = LanneDex.CrossFire.Common.DataServiceLayer.ObjectIdentifier;
 
 namespace BRAVEBEX.Enterprise.Elevator.TK.RegisterCallAddin
 {

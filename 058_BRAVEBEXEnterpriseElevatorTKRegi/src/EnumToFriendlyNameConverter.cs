@@ -6,7 +6,6 @@ using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using JALBERIO.Unified.Client.Core.Misc;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using JALBERIO.Unified.Client.Framework.Interfaces;
-using JALBERIO.Unified.Client.Framework.Utilities;
 using System.Windows.Controls;
 using LanneDex.CrossFire.Common.Core;
 using JALBERIO.Unified.Client.Framework;

@@ -17,6 +17,7 @@ using System.Windows;
 using System.Windows.Controls;
 using TORLEVO.Enterprise.Client.Core.Objects;
 using System.Windows.Input;
+using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
 
 namespace BRAVEBEX.Enterprise.Elevator.TK.RegisterCallAddin
 {

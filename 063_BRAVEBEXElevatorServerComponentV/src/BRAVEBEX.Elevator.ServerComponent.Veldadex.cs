@@ -816,12 +816,12 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                         {
                             switch(commStatus)
                             {
-                                case CommunicationStateEnum.CommunicationStateAvailable:
+                                case CommunicationStateEnum.Online:
                                     {
                                         formatstring = "JournalVeldadexElevatorMessageFormatString_2";
                                         break;
                                     }
-                                case CommunicationStateEnum.CommunicationStateUnAvailable:
+                                case CommunicationStateEnum.Offline:
                                     {
                                         formatstring = "JournalVeldadexElevatorMessageFormatString_1";
                                         break;
@@ -833,12 +833,12 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                         {
                             switch (commStatus)
                             {
-                                case CommunicationStateEnum.CommunicationStateAvailable:
+                                case CommunicationStateEnum.Online:
                                     {
                                         formatstring = "JournalVeldadexElevatorMessageFormatString_4";
                                         break;
                                     }
-                                case CommunicationStateEnum.CommunicationStateUnAvailable:
+                                case CommunicationStateEnum.Offline:
                                     {
                                         formatstring = "JournalVeldadexElevatorMessageFormatString_3";
                                         break;
@@ -850,12 +850,12 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                         {
                             switch (commStatus)
                             {
-                                case CommunicationStateEnum.CommunicationStateAvailable:
+                                case CommunicationStateEnum.Online:
                                     {
                                         formatstring = "JournalVeldadexElevatorMessageFormatString_22";
                                         break;
                                     }
-                                case CommunicationStateEnum.CommunicationStateUnAvailable:
+                                case CommunicationStateEnum.Offline:
                                     {
                                         formatstring = "JournalVeldadexElevatorMessageFormatString_21";
                                         break;
@@ -867,12 +867,12 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                         {
                             switch (commStatus)
                             {
-                                case CommunicationStateEnum.CommunicationStateAvailable:
+                                case CommunicationStateEnum.Online:
                                     {
                                         formatstring = "JournalVeldadexElevatorMessageFormatString_24";
                                         break;
                                     }
-                                case CommunicationStateEnum.CommunicationStateUnAvailable:
+                                case CommunicationStateEnum.Offline:
                                     {
                                         formatstring = "JournalVeldadexElevatorMessageFormatString_23";
                                         break;
@@ -884,12 +884,12 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                         {
                             switch (commStatus)
                             {
-                                case CommunicationStateEnum.CommunicationStateAvailable:
+                                case CommunicationStateEnum.Online:
                                     {
                                         formatstring = "JournalVeldadexElevatorMessageFormatString_26";
                                         break;
                                     }
-                                case CommunicationStateEnum.CommunicationStateUnAvailable:
+                                case CommunicationStateEnum.Offline:
                                     {
                                         formatstring = "JournalVeldadexElevatorMessageFormatString_25";
                                         break;
@@ -901,12 +901,12 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                         {
                             switch (commStatus)
                             {
-                                case CommunicationStateEnum.CommunicationStateAvailable:
+                                case CommunicationStateEnum.Online:
                                     {
                                         formatstring = "JournalVeldadexElevatorMessageFormatString_13";
                                         break;
                                     }
-                                case CommunicationStateEnum.CommunicationStateUnAvailable:
+                                case CommunicationStateEnum.Offline:
                                     {
                                         formatstring = "JournalVeldadexElevatorMessageFormatString_11";
                                         break;
@@ -918,12 +918,12 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                         {
                             switch (commStatus)
                             {
-                                case CommunicationStateEnum.CommunicationStateAvailable:
+                                case CommunicationStateEnum.Online:
                                     {
                                         formatstring = "JournalVeldadexElevatorMessageFormatString_14";
                                         break;
                                     }
-                                case CommunicationStateEnum.CommunicationStateUnAvailable:
+                                case CommunicationStateEnum.Offline:
                                     {
                                         formatstring = "JournalVeldadexElevatorMessageFormatString_12";
                                         break;
@@ -935,12 +935,12 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                         {
                             switch (commStatus)
                             {
-                                case CommunicationStateEnum.CommunicationStateAvailable:
+                                case CommunicationStateEnum.Online:
                                     {
                                         formatstring = "JournalVeldadexElevatorMessageFormatString_28";
                                         break;
                                     }
-                                case CommunicationStateEnum.CommunicationStateUnAvailable:
+                                case CommunicationStateEnum.Offline:
                                     {
                                         formatstring = "JournalVeldadexElevatorMessageFormatString_27";
                                         break;
@@ -952,12 +952,12 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                         {
                             switch (commStatus)
                             {
-                                case CommunicationStateEnum.CommunicationStateAvailable:
+                                case CommunicationStateEnum.Online:
                                     {
                                         formatstring = "JournalVeldadexElevatorMessageFormatString_30";
                                         break;
                                     }
-                                case CommunicationStateEnum.CommunicationStateUnAvailable:
+                                case CommunicationStateEnum.Offline:
                                     {
                                         formatstring = "JournalVeldadexElevatorMessageFormatString_29";
                                         break;
@@ -969,12 +969,12 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                         {
                             switch (commStatus)
                             {
-                                case CommunicationStateEnum.CommunicationStateAvailable:
+                                case CommunicationStateEnum.Online:
                                     {
                                         formatstring = "JournalVeldadexElevatorMessageFormatString_32";
                                         break;
                                     }
-                                case CommunicationStateEnum.CommunicationStateUnAvailable:
+                                case CommunicationStateEnum.Offline:
                                     {
                                         formatstring = "JournalVeldadexElevatorMessageFormatString_31";
                                         break;

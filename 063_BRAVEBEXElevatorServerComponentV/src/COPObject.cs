@@ -219,8 +219,8 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                     {
                         // Only the two ES-set lock states cause a send; any other value of the
                         // enum is ignored.
-                        if (((DOPDisconnectLock)pea.NewValue == DOPDisconnectLock.LockedByES)
-                            || (DOPDisconnectLock)pea.NewValue == DOPDisconnectLock.UnLockedByES)
+                        if (((DOPDisconnectLock)pea.NewValue == DOPDisconnectLock.Lock)
+                            || (DOPDisconnectLock)pea.NewValue == DOPDisconnectLock.Open)
                         {
                             if (cmo != null)
                             {

@@ -70,7 +70,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                             // The person counts as exempt if any member of the exemption group has
                             // a TargetObjectID equal to the personnel ID. More than one match
                             // gives the same result.
-                            foreach (var mem in member.Where(groupSel => (ulong)personalID == groupSel.TargetObjectID))
+                            foreach (var mem in member.Where(groupSel => (long)personalID == groupSel.TargetObjectID))
                             {
                                 isExempted = true;
                             }
@@ -215,7 +215,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                         {
                             floorId = (highestCGIFRecord.ToDataServiceObject() as VeldadexESDOPClearanceLandingMatrix).HomeFloor;
                             floorSide = (int)(highestCGIFRecord.ToDataServiceObject() as VeldadexESDOPClearanceLandingMatrix).HomeFloorSide;
-                            callType = (highestCGIFRecord.ToDataServiceObject() as VeldadexESDOPClearanceLandingMatrix).RCGIFCallType;
+                            callType = (highestCGIFRecord.ToDataServiceObject() as BRAVEBEX.Enterprise.Objects.BelriBex.VeldadexCCUREDOPClearanceLandingMatrix).RCGIFCallType;
                         }
                     }
 
@@ -227,7 +227,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                         {
                             // The person is exempt if any member of the exemption group has a
                             // TargetObjectID equal to the personnel ID.
-                            foreach (var mem in member.Where(groupSel => (ulong)personalID == groupSel.TargetObjectID))
+                            foreach (var mem in member.Where(groupSel => (long)personalID == groupSel.TargetObjectID))
                             {
                                 isExempted = true;
                             }
@@ -245,12 +245,12 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                     // DW-16753 - Option group is checked here to set the call type as empty car
                     if (eda.PersonalGroupID > 0)
                     {
-                        var personal = ServerObjects.GroupObject.FindGroupMembers(eda.PersonalGroupID);
+                        var personal = GroupObject.FindGroupMembers(eda.PersonalGroupID);
                         if (personal != null && personal.Count() >= 1)
                         {
                             // VIP status is set when the person's ID appears as a member of the
                             // panel's personal option group.
-                            foreach (var per in personal.Where(groupSel => (ulong)personalID == (groupSel.ToDataServiceObject() as GroupMember).TargetObjectID))
+                            foreach (var per in personal.Where(groupSel => (long)personalID == (groupSel.ToDataServiceObject() as GroupMember).TargetObjectID))
                             {
                                 isVIP = true;
                             }

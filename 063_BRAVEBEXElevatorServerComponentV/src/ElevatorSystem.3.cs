@@ -109,7 +109,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                     DefaultLandingMatrix defaultDCMObject = DefaultLandingMatrixObject.FindDefaultLandingMatrixObject(copObject.DefaultDisconnectedLandingMatrixID);
                     if (defaultDCMObject != null)
                     {
-                        byte[] landingMatrix = ManualActionServerObject.GetOverrideStatusLandingMatrix(ManualActionServerObject.GetActiveManualActionLandingMatrix(defaultDCMObject.LandingMatrixValues, elevatorSystemObject), landingIndex, actionType);
+                        byte[] landingMatrix = ManualActionServerObject.GetOverrideStatusLandingMatrix(ManualActionServerObject.GetActiveManualActionLandingMatrix((byte[])defaultDCMObject.LandingMatrixValues, elevatorSystemObject), landingIndex, actionType);
                         // Resize the landing matrix based on floor count
                         uint[] flooresArray = new uint[copObject.NumberOfFloors];
                         Array.Copy(landingMatrix, flooresArray, copObject.NumberOfFloors);
@@ -220,7 +220,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                         // defaultLMObject stays null if no entry casts to the expected type or the
                         // lookup finds nothing. In that case this line throws
                         // NullReferenceException.
-                        landingMatrix = defaultLMObject.LandingMatrixValues;
+                        landingMatrix = (byte[])defaultLMObject.LandingMatrixValues;
                         landingMatrix = ManualActionServerObject.GetActiveManualActionLandingMatrix(landingMatrix, elevatorSystemObject);
                         landingMatrix = ManualActionServerObject.GetOverrideStatusLandingMatrix(landingMatrix, landingIndex, actionType);
                         // Unlike the connected branch, this table always holds 255 entries

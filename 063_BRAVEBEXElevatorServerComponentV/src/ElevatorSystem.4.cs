@@ -43,7 +43,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                         if (globalLandingMatrixConnectedObject != null)
                         {
                             // True marks this as the connected-state configuration.
-                            lESServerObject.GlobalSendESConfiguration(veldadexEsObject, globalLandingMatrixConnectedObject.LandingMatrixValues, true, channel);
+                            lESServerObject.GlobalSendESConfiguration(veldadexEsObject, (byte[])globalLandingMatrixConnectedObject.LandingMatrixValues, true, channel);
                         }
                         else if (isBlank)
                         {
@@ -52,22 +52,22 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                     }
                     if (isDisconnectedMask)
                     {
-                        // Only the Blank setting uses the stored disconnected matrix. Enabled and
-                        // Disabled ignore it and send a fixed 255-entry matrix.
-                        if (veldadexEsObject.GlobalDisconnectedMaskID == DOPDisconnectLock.Blank)
+                        // Only the Specific setting uses the stored disconnected matrix. Open and
+                        // Lock ignore it and send a fixed 255-entry matrix.
+                        if (veldadexEsObject.GlobalDisconnectedMaskID == DOPDisconnectLock.Specific)
                         {
                             var globalLandingMatrixDisconnectedObject =
                                 ServerObjects.GlobalLandingMatrixObject.FindGlobalLandingMatrixObject(veldadexEsObject.GlobalDisconnectedLandingMatrixID);
                             if (globalLandingMatrixDisconnectedObject != null)
                             {
-                                lESServerObject.GlobalSendESConfiguration(veldadexEsObject, globalLandingMatrixDisconnectedObject.LandingMatrixValues, false, channel);
+                                lESServerObject.GlobalSendESConfiguration(veldadexEsObject, (byte[])globalLandingMatrixDisconnectedObject.LandingMatrixValues, false, channel);
                             }
                             else if (isBlank)
                             {
                                 lESServerObject.SendESClearGLM(veldadexEsObject, false, channel);
                             }
                         }
-                        else if (veldadexEsObject.GlobalDisconnectedMaskID == DOPDisconnectLock.Enabled)
+                        else if (veldadexEsObject.GlobalDisconnectedMaskID == DOPDisconnectLock.Open)
                         {
                             // Every one of the 255 entries takes the same value, so all floors are
                             // treated alike while disconnected.
@@ -78,9 +78,9 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                             }
                             lESServerObject.GlobalSendESConfiguration(veldadexEsObject, defLm, false, channel);
                         }
-                        else if (veldadexEsObject.GlobalDisconnectedMaskID == DOPDisconnectLock.Disabled)
+                        else if (veldadexEsObject.GlobalDisconnectedMaskID == DOPDisconnectLock.Lock)
                         {
-                            // With Disabled, all 255 entries are zero for the disconnected state.
+                            // With Lock, all 255 entries are zero for the disconnected state.
                             var defLm = new byte[255];
                             for (int idx = 0; idx < 255; idx++)
                             {

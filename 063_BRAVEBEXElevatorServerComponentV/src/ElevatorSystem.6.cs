@@ -201,12 +201,12 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                         }
 
                         // A change to the disconnected matrix or mask only leads to a push when a
-                        // disconnected setting is actually in use: the mask is Right or Left, or
+                        // disconnected setting is actually in use: the mask is Open or Lock, or
                         // the matrix ID is above zero. Clearing both therefore sends nothing.
                         if (updateBothDict)
                         {
-                            if (keES.GlobalDisconnectedMaskID == DOPDisconnectLock.Right
-                                    || keES.GlobalDisconnectedMaskID == DOPDisconnectLock.Left
+                            if (keES.GlobalDisconnectedMaskID == DOPDisconnectLock.Open
+                                    || keES.GlobalDisconnectedMaskID == DOPDisconnectLock.Lock
                                         || keES.GlobalDisconnectedLandingMatrixID > 0)
                                 updateOldGlobalLandingMatrixDict = true;
                         }
@@ -284,13 +284,13 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
         }
 
         /// <summary>
-        /// Acts only on real transitions: Inactive or Unknown to Active, or Active or Unknown to
-        /// Inactive. Any other pair, including Active to Unknown, does nothing.
+        /// Acts only on real transitions: Offline or Unknown to Online, or Online or Unknown to
+        /// Offline. Any other pair, including Online to Unknown, does nothing.
         /// </summary>
         static private void ProcessPropertyChangeCommunicationStatus(CommunicationStateEnum oldValue, CommunicationStateEnum newValue, VeldadexES elevatorSystem, string strCommunicationStatusName)
         {
-            if ((oldValue == CommunicationStateEnum.Inactive || oldValue == CommunicationStateEnum.Unknown)
-                && newValue == CommunicationStateEnum.Active)
+            if ((oldValue == CommunicationStateEnum.Offline || oldValue == CommunicationStateEnum.Unknown)
+                && newValue == CommunicationStateEnum.Online)
             {
                 // Maps the status property to the channel that came up. An unmapped name stays
                 // None, which skips the global matrix push below but still sends the DL matrix.
@@ -339,8 +339,8 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                 #endregion
             }
 
-            else if ((oldValue == CommunicationStateEnum.Active || oldValue == CommunicationStateEnum.Unknown)
-                && newValue == CommunicationStateEnum.Inactive)
+            else if ((oldValue == CommunicationStateEnum.Online || oldValue == CommunicationStateEnum.Unknown)
+                && newValue == CommunicationStateEnum.Offline)
             {
 
                 JournalEvents.JornalElevatorSystemStatus(elevatorSystem, strCommunicationStatusName, newValue);
@@ -357,8 +357,8 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
         /// </summary>
         static private void ProcessPropertyChangeEDACommunicationStatus(CommunicationStateEnum oldValue, CommunicationStateEnum newValue, VeldadexES elevatorSystem, string strCommunicationStatusName)
         {
-            if ((oldValue == CommunicationStateEnum.Inactive || oldValue == CommunicationStateEnum.Unknown)
-                && newValue == CommunicationStateEnum.Active)
+            if ((oldValue == CommunicationStateEnum.Offline || oldValue == CommunicationStateEnum.Unknown)
+                && newValue == CommunicationStateEnum.Online)
             {
                 JournalEvents.JornalElevatorSystemStatus(elevatorSystem, strCommunicationStatusName, newValue);
 
@@ -367,8 +367,8 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                 #endregion
             }
 
-            else if ((oldValue == CommunicationStateEnum.Active || oldValue == CommunicationStateEnum.Unknown)
-                && newValue == CommunicationStateEnum.Inactive)
+            else if ((oldValue == CommunicationStateEnum.Online || oldValue == CommunicationStateEnum.Unknown)
+                && newValue == CommunicationStateEnum.Offline)
             {
 
                 JournalEvents.JornalElevatorSystemStatus(elevatorSystem, strCommunicationStatusName, newValue);

@@ -335,7 +335,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                 if (ESPerformanceCounters._CPUDatabasePerformanceAggregate != null) ESPerformanceCounters._CPUDatabasePerformanceAggregate.NextValue();
                 // Only card swipes look up clearances. Any other message type falls through to the
                 // "not mapped" branch below.
-                if (cardSwipeMessageType == JournalLogMessageTypes.CardSwiped)
+                if (cardSwipeMessageType == JournalLogMessageTypes.CardSwipeAdmit)
                 {
                     //query DB using personalId
                     csDSOLandingMatrix = DopClearanceLandingMatrix.FindAllClearanceLandingMatrixForPersonnel(personalID, ObjectID);
@@ -472,7 +472,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
 
                 // Track the time stamp at which the CPU processing process began
                 if (ESPerformanceCounters._CPUDatabasePerformanceAggregate != null) ESPerformanceCounters._CPUDatabasePerformanceAggregate.NextValue();
-                if (cardSwipeMessageType == JournalLogMessageTypes.CardSwiped)
+                if (cardSwipeMessageType == JournalLogMessageTypes.CardSwipeAdmit)
                 {
                     //query DB using personalId
                     csDSOLandingMatrix = DopClearanceLandingMatrix.FindAllClearanceLandingMatrixForPersonnel(personalID, ObjectID);

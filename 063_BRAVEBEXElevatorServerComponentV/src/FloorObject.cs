@@ -377,7 +377,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                         var landing = currentLandingObject.ToDataServiceObject() as VeldadexESFloor;
                         if (landing != null)
                         {
-                            if (landing.FloorStatus != FloorStatus.Normal)
+                            if ((FloorStatus)landing.FloorStatus != FloorStatus.Normal)
                             {
                                 // Floors are updated one at a time, and a failure is logged inside
                                 // UpdateFloorStatus, so the remaining floors are still processed.

@@ -17,6 +17,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
     using BRAVEBEX.Enterprise.Common.VeldadexObjects;
     using BRAVEBEX.Enterprise.Elevator.Helper;
     using BRAVEBEX.Enterprise.Server.ElevatorServerComponent;
+    using FloorStatus = BRAVEBEX.Enterprise.Elevator.Helper.FloorStatus;
 
     /// <summary>
     /// Journal Events
@@ -1085,7 +1086,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
 
                 if (floor != null)
                 {
-                    switch (floor.FloorStatus)
+                    switch ((FloorStatus)floor.FloorStatus)
                     {
                         case FloorStatus.Lock:
                             VeldadexServerComponent.Instance.VeldadexLandingJournal(primaryDsoObject, 

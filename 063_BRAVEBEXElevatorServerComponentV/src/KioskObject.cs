@@ -120,7 +120,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                         ElevatorSystem elevatorServer = ElevatorSystem.GetESfromDictionaryOnElevatorGUID(kiosk.ElevatorGUID);
                         // A new kiosk sends both configuration parts (both flags true), the same
                         // as a KioskIndex change.
-                        elevatorServer.SendESConfiguration(kiosk.ObjectID, true, true);
+                        elevatorServer.SendESConfiguration(kiosk.ObjectID, true, true, Utilities.Enums.ElevatorChannelType.None);
                     }
                 }
             }
@@ -179,7 +179,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                             ElevatorSystem elevatorServer1 = ElevatorSystem.GetESfromDictionaryOnElevatorGUID(kiosk.ElevatorGUID);
                             // A landing matrix change sends with the second flag false, unlike the
                             // index change below, which sends both.
-                            elevatorServer1.SendESConfiguration(kiosk.ObjectID, true,false);
+                            elevatorServer1.SendESConfiguration(kiosk.ObjectID, true,false, Utilities.Enums.ElevatorChannelType.None);
                         }
                     }
                     else if (pArgs.Property == "KioskIndex")
@@ -193,7 +193,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                         if (kiosk != null)
                         {
                             ElevatorSystem elevatorServer1 = ElevatorSystem.GetESfromDictionaryOnElevatorGUID(kiosk.ElevatorGUID);
-                            elevatorServer1.SendESConfiguration(kiosk.ObjectID, true, true);
+                            elevatorServer1.SendESConfiguration(kiosk.ObjectID, true, true, Utilities.Enums.ElevatorChannelType.None);
                         }
                     }
                     else if (pArgs.Property == "DefaultDisconnectedLandingMatrixID")
@@ -212,15 +212,15 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                             if (kiosk != null)
                             {
                                 ElevatorSystem elevatorServer1 = ElevatorSystem.GetESfromDictionaryOnElevatorGUID(kiosk.ElevatorGUID);
-                                elevatorServer1.SendESConfiguration(kiosk.ObjectID, false, true);
+                                elevatorServer1.SendESConfiguration(kiosk.ObjectID, false, true, Utilities.Enums.ElevatorChannelType.None);
                             }
                         }
                     }
                     else if (pArgs.Property == "DisconnectedMaskID")
                     {
-                        // Only the Held and Released lock states trigger a resend; other values
+                        // Only the Open and Lock states trigger a resend; other values
                         // are ignored.
-                        if (((int)pArgs.NewValue == (int)DOPDisconnectLock.Held) || ((int)pArgs.NewValue == (int)DOPDisconnectLock.Released))
+                        if (((int)pArgs.NewValue == (int)DOPDisconnectLock.Open) || ((int)pArgs.NewValue == (int)DOPDisconnectLock.Lock))
                         {
                             VeldadexES elevatorSystem = ElevatorSystem.FindElevatorSystemByElevatorGUID(kiosk.ElevatorGUID);
                             byte[] kioskBytes = BitConverter.GetBytes(kiosk.KioskIndex);
@@ -230,7 +230,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                             if (kiosk != null)
                             {
                                 ElevatorSystem elevatorServer1 = ElevatorSystem.GetESfromDictionaryOnElevatorGUID(kiosk.ElevatorGUID);
-                                elevatorServer1.SendESConfiguration(kiosk.ObjectID, false, true);
+                                elevatorServer1.SendESConfiguration(kiosk.ObjectID, false, true, Utilities.Enums.ElevatorChannelType.None);
                             }
                             
                         }

@@ -68,7 +68,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
         {
             try
             {
-                ClientServerConnection.Instance.UnregisterClientCallback(typeof(StatusChangedEventArgs), StatusChangedHandler);
+                ClientServerConnection.Instance.UnregisterClientCallback(typeof(ObjectChangedEventArgs), StatusChangedHandler);
             }
             catch (Exception e)
             {
@@ -738,7 +738,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                     byte[] landingMatrix = new byte[255];
                     // GetActiveManualActionGLM writes into the array it is given, so the overrides
                     // land on whatever LandingMatrixValues returns.
-                    landingMatrix = GetActiveManualActionGLM(connectedVeldadexEsGlobalLandingMatrixObject.LandingMatrixValues, veldadexESObject);
+                    landingMatrix = GetActiveManualActionGLM((byte[])connectedVeldadexEsGlobalLandingMatrixObject.LandingMatrixValues, veldadexESObject);
                     // The final GetOverrideStatusforGLM applies this floor's new status on top of
                     // every stored override. For Disabled it changes nothing, so a released floor,
                     // whose entry has already been removed, goes out with the value the base GLM
@@ -747,7 +747,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                 }
                 //DisConnected GLM
                 //check whether elevator is configured to accept the disconnected GLM
-                if (veldadexESObject.GlobalDisconnectedMaskID == DOPDisconnectLock.Null)
+                if (veldadexESObject.GlobalDisconnectedMaskID == DOPDisconnectLock.Specific)
                 {
                     //Do the action by updating the disconnected GLM
                     VeldadexEsGlobalLandingMatrix disconnectedVeldadexEsGlobalLandingMatrixObject = ServerObjects.GlobalLandingMatrixObject.FindGLMObjectByObjectId(veldadexESObject.GlobalDisconnectedLandingMatrixID);
@@ -755,7 +755,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                     {
                         byte[] landingMatrix = new byte[255];
 
-                        landingMatrix = GetActiveManualActionGLM(disconnectedVeldadexEsGlobalLandingMatrixObject.LandingMatrixValues, veldadexESObject);
+                        landingMatrix = GetActiveManualActionGLM((byte[])disconnectedVeldadexEsGlobalLandingMatrixObject.LandingMatrixValues, veldadexESObject);
                         elevatorSystem.GlobalSendESConfiguration(veldadexESObject, actionType, GetOverrideStatusforGLM(landingMatrix, floor.LandingIndex, actionType), false, ElevatorChannelType.None);
                     }
                 }
@@ -772,7 +772,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                     landingMatrix = GetActiveManualActionGLM(landingMatrix, veldadexESObject);
                     elevatorSystem.GlobalSendESConfiguration(veldadexESObject, actionType, GetOverrideStatusforGLM(landingMatrix, floor.LandingIndex, actionType), false, ElevatorChannelType.None);
                 }
-                else if (veldadexESObject.GlobalDisconnectedMaskID == DOPDisconnectLock.Unlock)
+                else if (veldadexESObject.GlobalDisconnectedMaskID == DOPDisconnectLock.Lock)
                 {
                     byte[] landingMatrix = new byte[255];
                     for (int i = 0; i < 255; i++)

@@ -757,19 +757,19 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
 
                     switch (apptype)
                     {
-                        case (int)AppType.DispatcherOpenResponse://DOP Closed response
+                        case (int)ApplicationMsgType.DOP_CLOSED://DOP Closed response
                         {
                             ReceiveDOPClosedMessageFromKGC(binReader);
                             _lastKgcResponseRecievedReceviedTime = MonotonicClockTimeSpan.Now();
                             break;
                         }
-                        case (int)AppType.OpenCOP://COP Closed response
+                        case (int)ApplicationMsgType.COP_CLOSED://COP Closed response
                         {
                             ReceiveCOPClosedMessageFromKGC(binReader);
                             _lastKgcResponseRecievedReceviedTime = MonotonicClockTimeSpan.Now();
                             break;
                         }
-                        case (int)AppType.Disconnect:/// Process the Disconnect Response from KGC
+                        case (int)ApplicationMsgType.DISCONNECT:/// Process the Disconnect Response from KGC
                         {
                             // Only a disconnect whose reason is CommunicationFailure tears the
                             // channel down and reconnects. Any other reason is read and then
@@ -781,7 +781,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                             }
                             break;
                         }
-                        case (int)AppType.ACK: /// Process the Acknowldment Response from KGC
+                        case (int)ApplicationMsgType.STATUS_RESPONSE: /// Process the Acknowldment Response from KGC
                         {
                             /// Get the packet id and check that with retry watcher and 
                             /// remove the entry if found in collection
@@ -806,13 +806,13 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                                 // Configuration errors are journaled under the DOP or floor name
                                 // stored when the command was sent. Commands built without names
                                 // skip the journal entry.
-                                if (responseCode.Equals(ResponseCodeExplanation.KGCDOPHasConfigurationError))
+                                if (responseCode.Equals(ResponseCodeExplanation.Illegal_DOP_ID))
                                 {
                                     if (commandStuct.DopName != null)
                                         JournalEvents.JornalElevatorIllegalDOP(ElevatorSystem.FindElevatorSystemByPrimaryIP(IPAddress.ToString()), commandStuct.DopName);
                                 }
 
-                                if (responseCode.Equals(ResponseCodeExplanation.KGCDOPFloorHasConfigurationError))
+                                if (responseCode.Equals(ResponseCodeExplanation.Illegal_DOP_Floor))
                                 {
                                     if (commandStuct.DopFloorName != null)
                                         JournalEvents.JornalElevatorIllegalFloor(ElevatorSystem.FindElevatorSystemByPrimaryIP(IPAddress.ToString()), commandStuct.DopFloorName);
@@ -899,7 +899,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
 
                     // Only Response frames are handled on the EDA channel. Every other application
                     // type is dropped without refreshing the last-response time.
-                    if (apptype == (int)AppType.Response)
+                    if (apptype == (int)RCGIFApplicationMsgType.STATUS_RESPONSE)
                     {
                         /// Process the Acknowldment Response from KGC
                         //Request Id
@@ -1146,7 +1146,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                 // ignored.
                 switch (transportationMessage.ResponseCode)
                 {
-                    case (int)ElevatorDirectAccessResponseId.MessageReceived:
+                    case (int)ElevatorDirectAccessResponseId.Noerror:
                         ElevatorSystem.ProcessTransportationDispatchEvent(transportationMessage,this.ESObject.PrimaryIPAddress, strPersonType);
                         break;
 
@@ -1887,7 +1887,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
         {
             try
             {
-                var commandData = _protocolLibrary.CreateDestinationCallCommand((ushort)AppConfigReader.RCGIFHeaderMajorVersion, senderMsgId, ESObject.SenderResponseID,
+                var commandData = _protocolLibrary.CreateDestinationCallCommand((byte)AppConfigReader.RCGIFHeaderMajorVersion, senderMsgId, ESObject.SenderResponseID,
                 terminalid, destinationCallType, callState, userId, sourceFloor, sourceSide, destinationFloor, destinationSide, numberOfPassengers, lifts);
 
                 // Destination calls always go through the EDA send path, whichever channel type

@@ -536,6 +536,16 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex.Utilities
             None = 6
         }
 
+        /// <summary>
+        /// System-state byte of the default-mask frames: whether the access-control system is
+        /// connected. The tree gives no numbers for it; 0 and 1 are this build's choice.
+        /// </summary>
+        public enum CareSystemState : byte
+        {
+            Connected = 0,
+            Disconnected = 1
+        }
+
         public enum TCPCommunicationManagerType
         {
             None,
@@ -614,7 +624,12 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex.Utilities
             [StringValue("No elevators available")]
             Noelevatorsavailable = 55,
             [StringValue("Access denied")]
-            Accessdenied=56
+            Accessdenied=56,
+            /// <summary>
+            /// Named by the transportation-response handler; the tree gives no code for it, 57 is
+            /// this build's choice (next after the known codes).
+            /// </summary>
+            CallAlreadyGenerated = 57
 
            
         }

@@ -279,7 +279,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
                     BelreRenES esDevice = ElevatorSystem.FindElevatorSystemObject(entry.Key);
                     // Only systems currently online are checked, so a system already offline is
                     // not marked or traced again.
-                    if (esDevice != null && esDevice.CommunicationStatus == CommunicationStateEnum.Online)
+                    if (esDevice != null && esDevice.CommunicationStatus == CommunicationStateEnum.On)
                     {
                         // Elapsed time comes from a monotonic clock, so changes to the wall clock
                         // cannot trigger or hide a timeout. For example, with a 10000 ms timeout,
@@ -287,7 +287,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
                         // ago stays online.
                         if ((MonotonicClockLibrary.MonotonicClockTimeSpan.Now() - entry.Value.LastHBRxedTime).TotalMilliseconds >= AppConfigReader.ESHeartbeatTimeoutinMiliseconds)
                         {
-                            entry.Value.CommunicationStatus = CommunicationStateEnum.Offline;
+                            entry.Value.CommunicationStatus = CommunicationStateEnum.Off;
                             Trace.WriteLineIf(ElleTia.TraceHeartBeat, string.Format(CultureInfo.InvariantCulture, "{0}:HeartBeatTimeOutTimer Elapsed from Server:{1} and GroupNumber:{2}", DateTime.Now.ToString(), entry.Value.ServerIPAddress, entry.Value.GroupNumber.ToString()));
                         }
                     }
@@ -594,7 +594,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
                 // reported online after shutdown.
                 foreach (ElevatorSystem elevatorSystem in _dictGroupNumberElevatorSystem.Values)
                 {
-                    ElevatorSystem.SetOnlineStatus(elevatorSystem.GroupNumber, CommunicationStateEnum.Offline);
+                    ElevatorSystem.SetOnlineStatus(elevatorSystem.GroupNumber, CommunicationStateEnum.Off);
                 }
                 TerminateHeartBeatTimer();
                 TerminateHbTimeOutTimer();

@@ -5,6 +5,7 @@ using BRAVEBEX.Enterprise.Common.ElevatorObjects;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using BRAVEBEX.Enterprise.Elevator.Helper;
+using FloorStatus = BRAVEBEX.Enterprise.Elevator.Helper.FloorStatus;
 using LanneDex.CrossFire.Common.Objects;
 using System.Collections;
 using BRAVEBEX.Enterprise.Common.IxteRex;

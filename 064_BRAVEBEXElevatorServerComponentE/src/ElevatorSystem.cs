@@ -19,6 +19,7 @@ using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.Shared;
 using System.Threading.Tasks;
 using BRAVEBEX.Enterprise.Elevator.Helper;
+using FloorStatus = BRAVEBEX.Enterprise.Elevator.Helper.FloorStatus;
 
 namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
 {
@@ -482,7 +483,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
                 BelreRenESKiosk kioskObject = KioskObject.FindKioskObjectByKioskID(Convert.ToInt32(objectID));
                 // Only kiosks currently marked On receive the configuration. The overload that
                 // takes a landing index skips this check, so it also sends to offline kiosks.
-                if (kioskObject != null && kioskObject.CommunicationStatus == CommunicationStateEnum.On)
+                if (kioskObject != null && kioskObject.CommunicationStatus == CommunicationStateEnum.Connected)
                 {
                     BelreRenESDefaultLandingMatrix defaultLandingMatrix = DefaultLandingMatrixObject.FindDefaultLandingMatrixObject(kioskObject.DefaultLandingMatrixID);
                     var sch = SchedulesLandingMatrix.FindLandingMatrixScheduleObject(kioskObject.ObjectID);
@@ -525,7 +526,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
                     LandingMatrix[i] = ELEVATOR_LANDING_NUM;
                 }
                 BelreRenESKiosk kioskObject = KioskObject.FindKioskObjectByKioskID(Convert.ToInt32(objectID));
-                if (kioskObject != null && kioskObject.CommunicationStatus == CommunicationStateEnum.On)
+                if (kioskObject != null && kioskObject.CommunicationStatus == CommunicationStateEnum.Connected)
                 {
                     BelreRenESDefaultLandingMatrix defaultLandingMatrix = DefaultLandingMatrixObject.FindDefaultLandingMatrixObject(kioskObject.DefaultLandingMatrixID);
                     var sch = SchedulesLandingMatrix.FindLandingMatrixScheduleObject(kioskObject.ObjectID);
@@ -552,7 +553,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
                 Trace.WriteLineIf(ElleTia.TRACEVERBOSE, trace);
             }
         }
-        public void SendESConfiguration(uint objectID, int landingIndex, BRAVEBEX.Enterprise.Common.ElevatorObjects.FloorStatus actionType)
+        public void SendESConfiguration(uint objectID, int landingIndex, BRAVEBEX.Enterprise.Elevator.Helper.FloorStatus actionType)
         {
             try
             {

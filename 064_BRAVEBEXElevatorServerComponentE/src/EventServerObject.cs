@@ -17,6 +17,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
     using BRAVEBEX.Enterprise.Common.IxteRex;
     using BRAVEBEX.Enterprise.Elevator.Common.EventArgs;
     using BRAVEBEX.Enterprise.Elevator.Helper;
+    using FloorStatus = BRAVEBEX.Enterprise.Elevator.Helper.FloorStatus;
     using BRAVEBEX.Enterprise.Objects.LanlaVel;
 
     /// <summary>

@@ -397,7 +397,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
                     {
                         BelreRenESFloor es = coreDSO.ToDataServiceObject() as BelreRenESFloor;
                         // Cache entries that do not convert to BelreRenESFloor are skipped.
-                        if (es != null && es.FloorStatus != BRAVEBEX.Enterprise.Elevator.Helper.FloorStatus.Normal)
+                        if (es != null && (BRAVEBEX.Enterprise.Elevator.Helper.FloorStatus)es.FloorStatus != BRAVEBEX.Enterprise.Elevator.Helper.FloorStatus.Normal)
                             UpdateFloorStatus(es.ObjectID, BRAVEBEX.Enterprise.Elevator.Helper.FloorStatus.Normal);
                     }
                 }
@@ -435,7 +435,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
         {
             try
             {
-                ClientServerConnection.Instance.UpdateObject(new ObjectKey(typeof(LanlaVelFloor), ObjectID), new string[] { "FloorStatus" }, new object[] { status });
+                ClientServerConnection.Instance.UpdateObject(new ObjectKey(typeof(LanlaVelFloor), ObjectID), new string[] { "FloorStatus" }, new object[] { (BRAVEBEX.Enterprise.Common.ElevatorObjects.FloorStatus)status });
 
             }
             catch (Exception ex)

@@ -104,7 +104,8 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
                 {
                     // Messages whose secondary object is an Elevator are skipped. Only door swipes
                     // are routed here.
-                    if (args.SecondaryObject != null && typeof(LanneDex.NextGen.Common.SecurityObjects.Elevator) != null && ((CoreDSO)args.SecondaryObject).TypeFullName == typeof(LanneDex.NextGen.Common.SecurityObjects.Elevator).FullName)
+                    // (the host's elevator type is named by its full name: the stand-in host has no such type)
+                    if (args.SecondaryObject != null && ((CoreDSO)args.SecondaryObject).TypeFullName == "LanneDex.NextGen.Common.SecurityObjects.Elevator")
                     {
                         return;
                     }
@@ -382,7 +383,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
                             {
                                 // Kiosk calls are only sent while the kiosk reports OnLine.
                                 // Register calls have no such check.
-                                if (kiosk.CommunicationStatus == CommunicationStateEnum.OnLine)
+                                if (kiosk.CommunicationStatus == CommunicationStateEnum.Connected)
                                 {
                                     elevator.ProcessLandingMatrix(personnelId, kiosk.KioskIndex, kiosk.ObjectID, kiosk.DefaultLandingMatrixID, cardSwipeMessageType, accessSelection, initCallTime);
                                 }

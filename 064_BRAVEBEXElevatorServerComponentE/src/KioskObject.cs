@@ -153,7 +153,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
 										// terminal that reconnects gets the current configuration.
 										// Going offline sends nothing.
 										CommunicationStateEnum status = (CommunicationStateEnum)(arg.NewValue);
-										if (status == CommunicationStateEnum.Online)
+										if (status == CommunicationStateEnum.Connected)
 										{
 											BelreRenServerBusinessLogic.GetESByElevatorGroupNumber(BitConverter.GetBytes(changedKiosk.KioskIndex)[3]).SendESConfiguration((uint)(changedKiosk.KioskIndex));
 										}
@@ -517,11 +517,11 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
 				ClientServerConnection.Instance.UpdateObject(new ObjectKey(typeof(BRAVEBEX.Enterprise.Common.IxteRex.BelreRenESKiosk),
 											 kiosk.ObjectID), new string[1] { "CommunicationStatus" }, new object[1] { status });
 
-				if (status == CommunicationStateEnum.Online)
+				if (status == CommunicationStateEnum.Connected)
 				{
 					JournalEvents.JornalKioskOnline(kiosk,elevator);
 				}
-				else if (status == CommunicationStateEnum.Offline)
+				else if (status == CommunicationStateEnum.NotConnected)
 				{
 					JournalEvents.JornalKioskOffline(kiosk,elevator);
 				}

@@ -14,6 +14,7 @@ using BRAVEBEX.Elevator.ServerComponent.ElleTia.Utilities;
 using BRAVEBEX.Enterprise.Common.ElevatorObjects;
 using BRAVEBEX.Enterprise.Common.IxteRex;
 using BRAVEBEX.Enterprise.Elevator.Helper;
+using FloorStatus = BRAVEBEX.Enterprise.Elevator.Helper.FloorStatus;
 using BRAVEBEX.Enterprise.Objects.LanlaVel;
 using BRAVEBEX.Enterprise.Server.ElevatorServerComponent;
 using Kiosk = BRAVEBEX.Enterprise.Common.IxteRex.BelreRenESKiosk;
@@ -58,7 +59,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
         {
             try
             {
-                ClientServerConnection.Instance.UnregisterClientCallback(typeof(StatusChangedEventArgs),
+                ClientServerConnection.Instance.UnregisterClientCallback(typeof(ObjectChangedEventArgs),
                     StatusChangedHandler);
             }
             catch (Exception exception)
@@ -699,7 +700,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
         /// </summary>
         /// <param name="floor">BelreRenESFloor Object</param>
         /// <param name="actionType">action type: normal, secure, unsecure</param>
-        public static void DoFloorAction(BelreRenESFloor floor, BRAVEBEX.Enterprise.Common.ElevatorObjects.FloorStatus actionType)
+        public static void DoFloorAction(BelreRenESFloor floor, BRAVEBEX.Enterprise.Elevator.Helper.FloorStatus actionType)
         {
             // Every kiosk of the floor's elevator is sent the new floor setting in parallel. The
             // floor status is persisted only after all sends have returned.
@@ -734,7 +735,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
         /// <param name="landingIndex">Floor landing index</param>
         /// <param name="actionType">Action</param>
         /// <returns></returns>
-        public static byte[] GetOverrideStatusLandingMatrix(byte[] landingMatrix, int landingIndex, BRAVEBEX.Enterprise.Common.ElevatorObjects.FloorStatus actionType)
+        public static byte[] GetOverrideStatusLandingMatrix(byte[] landingMatrix, int landingIndex, BRAVEBEX.Enterprise.Elevator.Helper.FloorStatus actionType)
         {
             if (actionType == FloorStatus.Secure)
             {
@@ -765,13 +766,13 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
         /// </summary>
         /// <param name="ObjectID">TK Elevator Object ID</param>
         /// <param name="status">Status of the Floor</param>
-        public static void UpdateFloorStatus(int ObjectID, BRAVEBEX.Enterprise.Common.ElevatorObjects.FloorStatus status)
+        public static void UpdateFloorStatus(int ObjectID, BRAVEBEX.Enterprise.Elevator.Helper.FloorStatus status)
         {
             try
             {
                 ClientServerConnection.Instance.UpdateObject(
                     new ObjectKey(typeof(LanlaVelFloor), ObjectID),
-                    new[] { "FloorStatus" }, new object[] { status });// Report status
+                    new[] { "FloorStatus" }, new object[] { (BRAVEBEX.Enterprise.Common.ElevatorObjects.FloorStatus)status });// Report status
             }
             catch (Exception exception)
             {

@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using LanneDex.CrossFire.Common.Actions;
 using LanneDex.CrossFire.Client.ClientComponentsFramework;
-using LanneDex.CrossFire.Client.Core.Expressions;
 using LanneDex.CrossFire.Common.Interfaces;
 using LanneDex.CrossFire.Common.Objects;
 using LanneDex.CrossFire.Common.Shared;

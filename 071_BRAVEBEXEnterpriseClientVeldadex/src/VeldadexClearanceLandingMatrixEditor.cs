@@ -13,6 +13,7 @@ using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.Shared;
 using LanneDex.CrossFire.Client.Core;
 using LanneDex.CrossFire.Client.ClientComponentsFramework.ControlLibrary;
+using DataGridView = LanneDex.CrossFire.Client.ClientComponentsFramework.ControlLibrary.DataGridView;
 using BRAVEBEX.Enterprise.Objects.BelriBex;
 using BRAVEBEX.Enterprise.Common.ElevatorObjects;
 

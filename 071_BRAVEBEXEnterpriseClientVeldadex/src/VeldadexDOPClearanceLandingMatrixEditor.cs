@@ -17,6 +17,7 @@ using DataGridView = LanneDex.CrossFire.Client.ClientComponentsFramework.Control
 using ListViewItem = System.Windows.Forms.ListViewItem;
 using RadioButton = LanneDex.CrossFire.Client.ClientComponentsFramework.ControlLibrary.RadioButton;
 using TextBox = System.Windows.Forms.TextBox;
+using DataGridViewCell = System.Windows.Forms.DataGridViewCell;
 
 namespace BRAVEBEX.Enterprise.Client.Veldadex
 {
@@ -352,12 +353,12 @@ namespace BRAVEBEX.Enterprise.Client.Veldadex
 
             // Any other side, such as FloorSide.None, leaves the designer default, Front, checked,
             // and Saving then writes Front.
-            if (homeFloorSide == FloorSide.Front)
+            if (homeFloorSide == FloorSide.FRONT)
             {
                 rdBoxFront.Checked = true;
             }
 
-            else if (homeFloorSide == FloorSide.Rear)
+            else if (homeFloorSide == FloorSide.REAR)
             {
                 rdBoxRear.Checked = true;
             }
@@ -660,12 +661,12 @@ namespace BRAVEBEX.Enterprise.Client.Veldadex
                 var floorSide = FloorSide.None;
                 if (rdBoxFront.Checked)
                 {
-                    floorSide = FloorSide.Front;
+                    floorSide = FloorSide.FRONT;
                 }
 
                 else if (rdBoxRear.Checked)
                 {
-                    floorSide = FloorSide.Rear;
+                    floorSide = FloorSide.REAR;
                 }
 
                 VeldadexCcuredopClearanceLandingMatrix.HomeFloorSide = floorSide;

@@ -23,6 +23,8 @@ using BRAVEBEX.Enterprise.VeldadexDataServiceObjects;
 using BRAVEBEX.Enterprise.Objects.BelriBex;
 using System.Linq;
 using Globalization = System.Globalization;
+using DataGridViewCell = System.Windows.Forms.DataGridViewCell;
+using DOPDisconnectLock = BRAVEBEX.Enterprise.Common.ElevatorObjects.DOPDisconnectLock;
 
 namespace BRAVEBEX.Enterprise.Client.Veldadex
 {

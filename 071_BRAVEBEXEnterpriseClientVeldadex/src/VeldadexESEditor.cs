@@ -654,7 +654,7 @@ namespace BRAVEBEX.Enterprise.Client.Veldadex
         {
             if (checkFloorOpen.Checked)
             {
-                disconnectGlobalID = DOPDisconnectLock.OPEN;
+                disconnectGlobalID = DOPDisconnectLock.Open;
                 checkFloorLock.Checked = false;
                 selectionControlDisconnectGLM.SelectedText.Text ="";
                 selectionControlDisconnectGLM.SelectedList.Clear();
@@ -663,7 +663,7 @@ namespace BRAVEBEX.Enterprise.Client.Veldadex
             
             if (false == checkFloorLock.Checked && false == checkFloorOpen.Checked)
             {
-                disconnectGlobalID = DOPDisconnectLock.NONE;
+                disconnectGlobalID = DOPDisconnectLock.Specific;
             }
         }
 
@@ -675,7 +675,7 @@ namespace BRAVEBEX.Enterprise.Client.Veldadex
 
             if (checkFloorLock.Checked)
             {
-                disconnectGlobalID = DOPDisconnectLock.LOCK;
+                disconnectGlobalID = DOPDisconnectLock.Lock;
                 checkFloorOpen.Checked = false;
                 selectionControlDisconnectGLM.SelectedText.Text = "";
                 selectionControlDisconnectGLM.SelectedList.Clear();
@@ -684,7 +684,7 @@ namespace BRAVEBEX.Enterprise.Client.Veldadex
 
             if (false == checkFloorLock.Checked && false == checkFloorOpen.Checked)
             {
-                disconnectGlobalID = DOPDisconnectLock.NONE;
+                disconnectGlobalID = DOPDisconnectLock.Specific;
             }
         }
         private void SetGlobalDisconnectMaskID()
@@ -692,11 +692,11 @@ namespace BRAVEBEX.Enterprise.Client.Veldadex
             try
             {
 
-                if (DOPDisconnectLock.OPEN == _VeldadexCCUREES.GlobalDisconnectedMaskID)
+                if (DOPDisconnectLock.Open == _VeldadexCCUREES.GlobalDisconnectedMaskID)
                 {
                     checkFloorOpen.Checked = true;
                 }
-                else if (DOPDisconnectLock.LOCK == _VeldadexCCUREES.GlobalDisconnectedMaskID)
+                else if (DOPDisconnectLock.Lock == _VeldadexCCUREES.GlobalDisconnectedMaskID)
                 {
                     checkFloorLock.Checked = true;
                 }
@@ -725,7 +725,7 @@ namespace BRAVEBEX.Enterprise.Client.Veldadex
         {
             if (selectionControlDisconnectGLM.SelectedList.Count > 0)
             {
-                disconnectGlobalID = DOPDisconnectLock.NONE;
+                disconnectGlobalID = DOPDisconnectLock.Specific;
                 checkFloorOpen.Checked = false;
                 checkFloorLock.Checked = false;
             }

@@ -21,6 +21,8 @@ using LanneDex.NextGen.Common.SecurityObjects;
 
 using ClientComponentsFramework = LanneDex.CrossFire.Client.ClientComponentsFramework;
 using ControlLibrary = LanneDex.CrossFire.Client.ClientComponentsFramework.ControlLibrary;
+using LanneDex.CrossFire.Client.ClientComponentsFramework;
+using FloorStatus = BRAVEBEX.Enterprise.Common.ElevatorObjects.FloorStatus;
 
 
 namespace BRAVEBEX.Enterprise.Client.Veldadex
@@ -271,8 +273,8 @@ namespace BRAVEBEX.Enterprise.Client.Veldadex
 
                     string DisconnectedState = "";
 
-                    // A DOP is shown as Lock unless its mask is Matrix or Open.
-                    if (tkDop.DisconnectedMaskID == DOPDisconnectLock.Matrix)
+                    // A DOP is shown as Lock unless its mask is Specific or Open.
+                    if (tkDop.DisconnectedMaskID == DOPDisconnectLock.Specific)
                     {
                         string filterDiMatrix = "ObjectID = ?";
                         object[] parametersDiMatrix = { tkDop.DefaultDisconnectedLandingMatrixID };
@@ -518,7 +520,7 @@ namespace BRAVEBEX.Enterprise.Client.Veldadex
         {
             get
             {
-                return new ICommonTab[] { new ClientComponentsFramework.StateImagesPage() };
+                return new ICommonTab[] { new StateImagesPage() };
             }
         }
 

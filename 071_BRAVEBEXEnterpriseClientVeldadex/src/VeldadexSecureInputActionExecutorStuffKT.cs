@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using LanneDex.CrossFire.Client.ClientComponentsFramework;
 using LanneDex.CrossFire.Client.Core;
-using LanneDex.CrossFire.Client.Core.Expressions;
 using LanneDex.CrossFire.Common.Interfaces;
 using LanneDex.CrossFire.Common.Shared;
 using LanneDex.CrossFire.Common.Actions;

@@ -5,7 +5,6 @@ using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.CrossFire.Common.Interfaces;
-using LanneDex.CrossFire.Common.ObjectGroup;
 using LanneDex.CrossFire.Common.Objects;
 using BRAVEBEX.Enterprise.Common.OTISObjects.Objects;
 using BRAVEBEX.Enterprise.Elevator.Helper;
@@ -142,11 +141,11 @@ namespace BRAVEBEX.Enterprise.Client.OTIS
 			 	numForFloors.Minimum = -127;
 				numForFloors.Maximum = 127;
 				// For any other side value, the designer default leaves Front checked.
-				if (floorSide == FloorSide.FloorSideFront)
+				if (floorSide == FloorSide.FRONT)
 				{
 					this.rdBoxFront.Checked = true;
 				}
-				else if (floorSide == FloorSide.FloorSideRear)
+				else if (floorSide == FloorSide.REAR)
 				{
 					this.rdBoxRear.Checked = true;
 				}
@@ -403,14 +402,14 @@ namespace BRAVEBEX.Enterprise.Client.OTIS
 
             // With neither button checked, the side is saved as FloorSideInvalid. A hidden group
             // still keeps its checked state, so Front is saved by default.
-            FloorSide homeFloorSide = FloorSide.FloorSideInvalid;
+            FloorSide homeFloorSide = FloorSide.SIDE_NONE;
 				if (this.rdBoxFront.Checked)
 				{
-					homeFloorSide = FloorSide.FloorSideFront;
+					homeFloorSide = FloorSide.FRONT;
 				}
 				else if (this.rdBoxRear.Checked)
 				{
-					homeFloorSide = FloorSide.FloorSideRear;
+					homeFloorSide = FloorSide.REAR;
 				}
 				 OTISCcuredopClearanceLandingMatrix.HomeFloorSide = homeFloorSide;
 

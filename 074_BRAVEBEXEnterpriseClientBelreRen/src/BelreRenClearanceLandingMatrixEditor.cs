@@ -190,14 +190,14 @@ namespace BRAVEBEX.Enterprise.Client.BelreRen
                     }
                 }
                 // FloorSide.Count marks that neither radio button is checked.
-                FloorSide floorside = FloorSide.Count;
+                FloorSide floorside = FloorSide.SIDE_NONE;
                 if (rdBoxFront.Checked)
                 {
-                    floorside = FloorSide.Front;
+                    floorside = FloorSide.FRONT;
                 }
                 else if (rdBoxRear.Checked)
                 {
-                    floorside = FloorSide.Rear;
+                    floorside = FloorSide.REAR;
                 }
                 // Any exception above is only logged, and the save is not cancelled.
                 _lanlaVelClearanceLandingMatrix.HomeFloorSide = floorside;
@@ -278,11 +278,11 @@ namespace BRAVEBEX.Enterprise.Client.BelreRen
 
                 // The designer checks Front by default, so any side other than Rear leaves Front
                 // checked, and Front is then written on save.
-                if (HomeFloorSide == FloorSide.Front)
+                if (HomeFloorSide == FloorSide.FRONT)
                 {
                     this.rdBoxFront.Checked = true;
                 }
-                else if (HomeFloorSide == FloorSide.Rear)
+                else if (HomeFloorSide == FloorSide.REAR)
                 {
                     this.rdBoxRear.Checked = true;
                 }

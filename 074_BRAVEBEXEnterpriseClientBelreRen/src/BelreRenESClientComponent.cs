@@ -77,15 +77,15 @@ namespace BRAVEBEX.Enterprise.Client.BelreRen
         {
           // Elevator Monitor.
           DRATENEXMonitorState co_state = (DRATENEXMonitorState)stateEnumValue;
-          if (co_state == DRATENEXMonitorState.eOnline)
+          if (co_state == DRATENEXMonitorState.Online)
           {
             return Resources.ElevatorOnline;
           }
-          else if (co_state == DRATENEXMonitorState.eOffline)
+          else if (co_state == DRATENEXMonitorState.Offline)
           {
             return Resources.ElevatorOffline;
           }
-          else if (co_state == DRATENEXMonitorState.eUnknown)
+          else if (co_state == DRATENEXMonitorState.Unknown)
           {
             return Resources.ElevatorUnknown;
           }

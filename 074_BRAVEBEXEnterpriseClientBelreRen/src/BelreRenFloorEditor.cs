@@ -18,6 +18,7 @@ using BRAVEBEX.Enterprise.Objects.LanlaVel;
 using Console = System.Console;
 using Control = System.Windows.Forms.Control;
 using TextBox = LanneDex.CrossFire.Client.ClientComponentsFramework.ControlLibrary.TextBox;
+using FloorStatus = BRAVEBEX.Enterprise.Common.ElevatorObjects.FloorStatus;
 
 
 namespace BRAVEBEX.Enterprise.Client.BelreRen
@@ -317,9 +318,9 @@ namespace BRAVEBEX.Enterprise.Client.BelreRen
         private string GetKioskSide(KIOSK_SIDE KioskSide)
         {
             // Any side value other than front or rear is shown as "None".
-            if (KIOSK_SIDE.KIOSK_SIDE_FRONT == KioskSide)
+            if (KIOSK_SIDE.FRONT == KioskSide)
                 return "Front";
-            else if (KIOSK_SIDE.KIOSK_SIDE_REAR == KioskSide)
+            else if (KIOSK_SIDE.REAR == KioskSide)
                 return "Rear";
             else
                 return "None";

@@ -4,7 +4,6 @@ using LanneDex.CrossFire.Client.Core;
 using System.Drawing;
 using BRAVEBEX.Enterprise.Objects.LanlaVel;
 using BRAVEBEX.Enterprise.Client.BelreRen.Properties;
-using LanneDex.CrossFire.Common.Context;
 using LanneDex.CrossFire.Common.Objects;
 
 namespace BRAVEBEX.Enterprise.Client.BelreRen
@@ -104,13 +103,13 @@ namespace BRAVEBEX.Enterprise.Client.BelreRen
                 try
                 {
                     // common states
-                    LanneDex.CrossFire.Client.Core.CommonImageState op = (LanneDex.CrossFire.Client.Core.CommonImageState)stateEnumValue;
+                    LanneDex.CrossFire.Client.ClientComponentsFramework.CommonImageState op = (LanneDex.CrossFire.Client.ClientComponentsFramework.CommonImageState)stateEnumValue;
                     switch (op)
                     {
                         // Both offline variants share the kiosk offline icon.
-                        case LanneDex.CrossFire.Client.Core.CommonImageState.Offline:
+                        case LanneDex.CrossFire.Client.ClientComponentsFramework.CommonImageState.Offline:
                             return Resources.KioskOffline;
-                        case LanneDex.CrossFire.Client.Core.CommonImageState.OfflineRequested:
+                        case LanneDex.CrossFire.Client.ClientComponentsFramework.CommonImageState.OfflineRequested:
                             return Resources.KioskOffline;
                     }
                 }

@@ -20,6 +20,9 @@ using LanneDex.NextGen.Common.SecurityObjects;
 using BRAVEBEX.Enterprise.Common.IxteRex.Objects;
 using LanneDex.CrossFire.Client;
 using System.Text.RegularExpressions;
+using DataGridViewCell = System.Windows.Forms.DataGridViewCell;
+using DataGridViewComboBoxCell = System.Windows.Forms.DataGridViewComboBoxCell;
+using OperationModes = BRAVEBEX.Enterprise.Elevator.TK.LiteObjects.OperationMode;
 
 namespace BRAVEBEX.Enterprise.Client.BelreRen
 {
@@ -1522,7 +1525,7 @@ namespace BRAVEBEX.Enterprise.Client.BelreRen
             else if (strSide.Contains("Rear"))
                 return Convert.ToInt16(KIOSK_SIDE.REAR);
             else
-                return Convert.ToInt16(KIOSK_SIDE.NONE);
+                return Convert.ToInt16(KIOSK_SIDE.SIDE_NONE);
 
         }        
 

@@ -10,7 +10,6 @@ namespace BRAVEBEX.Enterprise.Client.BelreRen
     using LanneDex.CrossFire.Client.ClientComponentsFramework;
     using LanneDex.CrossFire.Client.NavigationFramework;
     using System;
-    using LanneDex.CrossFire.Common.Core.NetFramework.Client;
 
     #region Server Action Part
 

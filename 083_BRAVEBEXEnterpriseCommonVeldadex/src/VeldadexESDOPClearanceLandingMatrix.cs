@@ -5,6 +5,7 @@ using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.CrossFire.Common.LogMessageFormats;
 using LanneDex.NextGen.Common.SecurityObjects;
 using BRAVEBEX.Enterprise.Common.ElevatorObjects;
+using Elevator = BRAVEBEX.Enterprise.Common.ElevatorObjects.Elevator;
 using BRAVEBEX.Enterprise.VeldadexDataServiceObjects;
 using LanneDex.CrossFire.Common.Objects;
 

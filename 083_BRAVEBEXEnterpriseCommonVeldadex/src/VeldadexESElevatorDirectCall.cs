@@ -8,6 +8,7 @@ using LanneDex.CrossFire.Common.LogMessageFormats;
 using LanneDex.CrossFire.Common.Objects;
 using LanneDex.NextGen.Common.SecurityObjects;
 using BRAVEBEX.Enterprise.Common.ElevatorObjects;
+using Elevator = BRAVEBEX.Enterprise.Common.ElevatorObjects.Elevator;
 #endregion
 
 namespace BRAVEBEX.Enterprise.Common.VeldadexObjects

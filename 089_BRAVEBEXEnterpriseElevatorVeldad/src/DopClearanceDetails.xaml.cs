@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Data;
 using System.Globalization;
+using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -295,13 +296,13 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.DopClearanceAddin
             // visual tree, and that would rebind and reset the radios.
             Loaded -= ReceiverGeneralEditor_Loaded;
 
-            if (_dopClearanceLandingMatrixLite != null && _dopClearanceLandingMatrixLite.HomeFloorSide == FloorSide.Front)
+            if (_dopClearanceLandingMatrixLite != null && _dopClearanceLandingMatrixLite.HomeFloorSide == FloorSide.FRONT)
             {
                 // Setting IsChecked raises the Checked handler, which copies the stored side into
                 // tempSide. An untouched save therefore keeps the loaded value.
                 rdFront.IsChecked = true;
             }
-            else if (_dopClearanceLandingMatrixLite != null && _dopClearanceLandingMatrixLite.HomeFloorSide == FloorSide.Rear)
+            else if (_dopClearanceLandingMatrixLite != null && _dopClearanceLandingMatrixLite.HomeFloorSide == FloorSide.REAR)
             {
                 rdRear.IsChecked = true;
             }
@@ -398,7 +399,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.DopClearanceAddin
         {
             if (rdFront.IsChecked == true)
             {
-                tempSide = FloorSide.Front;
+                tempSide = FloorSide.FRONT;
                 // Explicitly unchecks the other button so exactly one side is shown and tempSide
                 // matches it.
                 rdRear.IsChecked = false;
@@ -409,7 +410,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.DopClearanceAddin
         {
             if (rdRear.IsChecked == true)
             {
-                tempSide = FloorSide.Rear;
+                tempSide = FloorSide.REAR;
                 // Mirrors RdFront_OnChecked: records Rear and clears Front.
                 rdFront.IsChecked = false;
             }

@@ -10,13 +10,14 @@ using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.NextGen.AccessMisc;
-using LanneDex.NextGen.ClientDSOs;
 using BRAVEBEX.Enterprise.Elevator.Veldadex.LiteObjects;
 using JALBERIO.Unified.Client.Core.Misc;
 using JALBERIO.Unified.Client.Core.MiscControls;
 using JALBERIO.Unified.Client.Framework;
 using JALBERIO.Unified.Client.Framework.AddIn;
 using JALBERIO.Unified.Client.Framework.Interfaces;
+using Utilities = JALBERIO.Unified.Client.Framework.Utilities;
+using ObjectIdentifier = LanneDex.CrossFire.Common.DataServiceLayer.ObjectIdentifier;
 using System.Collections.Generic;
 
 namespace BRAVEBEX.Enterprise.Elevator.Veldadex.DopClearanceAddin

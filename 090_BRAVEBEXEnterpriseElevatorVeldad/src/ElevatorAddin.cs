@@ -17,6 +17,7 @@ using JALBERIO.Unified.Client.Framework;
 using JALBERIO.Unified.Client.Framework.AddIn;
 using JALBERIO.Unified.Client.Framework.Contracts;
 using JALBERIO.Unified.Client.Framework.Interfaces;
+using Utilities = JALBERIO.Unified.Client.Framework.Utilities;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.DataServiceLayer;

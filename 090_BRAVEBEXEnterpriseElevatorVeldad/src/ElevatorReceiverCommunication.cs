@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Data;
 using System.Globalization;
+using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
 using System.Linq;
 using System.Net.Sockets;
 using System.Windows;
@@ -16,7 +17,7 @@ using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.CrossFire.Common.Objects;
 using BRAVEBEX.Enterprise.Elevator.Veldadex.LiteObjects;
-using BRAVEBEX.Enterprise.Elevator.Veldadex.LiteObjects.Definitions;
+using static BRAVEBEX.Enterprise.Elevator.Veldadex.LiteObjects.Definitions;
 using System.Text.RegularExpressions;
 
 

@@ -15,6 +15,7 @@ using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.NextGen.AccessMisc;
 using BRAVEBEX.Enterprise.Elevator.TK.LiteObjects;
+using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
 
 namespace BRAVEBEX.Enterprise.Elevator.TK.CLMAddin
 {

@@ -16,6 +16,8 @@ using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.NextGen.AccessMisc;
 using BRAVEBEX.Enterprise.Elevator.TK.LiteObjects;
+using Utilities = TORLEVO.Enterprise.Client.Framework.Interfaces.Utilities;
+using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
 
 namespace BRAVEBEX.Enterprise.Elevator.TK.CLMAddin
 {
@@ -77,7 +79,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.CLMAddin
         private bool _isLoaded;
         private LoadingControl _loadingControl;
         private string _header;
-        private TORLEVO.Enterprise.Client.Core.MiscControls.ObjectGroupControl _objectGroupControl;
+        private ObjectGroupControl _objectGroupControl;
         private ClearanceLandingMatrix landingMatrix;
         #endregion
 

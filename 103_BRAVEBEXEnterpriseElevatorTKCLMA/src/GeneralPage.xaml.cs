@@ -15,6 +15,7 @@ using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.NextGen.Common.SecurityObjects;
 using BRAVEBEX.Enterprise.Elevator.TK.LiteObjects;
+using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
 
 namespace BRAVEBEX.Enterprise.Elevator.TK.CLMAddin
 {
@@ -54,14 +55,14 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.CLMAddin
             ClearanceName.Content = ManagedResources.FindResourceString("TKCLMAddin_ClearanceName");
             HomeFloor.Content = ManagedResources.FindResourceString("TKCLMAddin_HomeFloor");
 
-            if (_belreRenClearanceLandingMatrix != null &&  _belreRenClearanceLandingMatrix.HomeFloorSide == RegisterCallFloorSide.Front)
+            if (_belreRenClearanceLandingMatrix != null &&  _belreRenClearanceLandingMatrix.HomeFloorSide == RegisterCallFloorSide.FRONT)
             {
                 // Setting IsChecked raises RdFront_OnChecked, which copies the stored side into
                 // _tempSide. A save without touching the buttons therefore writes back the stored
                 // side.
                 rdFront.IsChecked = true;
             }
-            if (_belreRenClearanceLandingMatrix != null && _belreRenClearanceLandingMatrix.HomeFloorSide == RegisterCallFloorSide.Rear)
+            if (_belreRenClearanceLandingMatrix != null && _belreRenClearanceLandingMatrix.HomeFloorSide == RegisterCallFloorSide.REAR)
             {
                 rdRear.IsChecked = true;
             }
@@ -253,7 +254,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.CLMAddin
         {
             if (rdFront.IsChecked.GetValueOrDefault() && rdFront.IsChecked != null)
             {
-                _tempSide = RegisterCallFloorSide.Front;
+                _tempSide = RegisterCallFloorSide.FRONT;
                 // Unchecking raises Unchecked, not Checked, so RdRear_OnChecked does not run and
                 // _tempSide stays Front.
                 rdRear.IsChecked = false;
@@ -263,7 +264,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.CLMAddin
         {
             if (rdRear.IsChecked.GetValueOrDefault() && rdRear.IsChecked != null)
             {
-                _tempSide = RegisterCallFloorSide.Rear;
+                _tempSide = RegisterCallFloorSide.REAR;
                 // Same as the front handler: clearing rdFront does not raise its Checked handler,
                 // so _tempSide stays Rear.
                 rdFront.IsChecked = false;

@@ -14,8 +14,7 @@ using TORLEVO.Enterprise.Client.Framework.Utilities;
 
 using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.DataServiceLayer;
-using LanneDex.NextGen.AccessMisc.AccessServices;
-using LanneDex.NextGen.ClientDSOs;
+using Utilities = TORLEVO.Enterprise.Client.Framework.Interfaces.Utilities;
 
 namespace BRAVEBEX.Enterprise.Elevator.TK.CLMAddin
 {

@@ -27,9 +27,9 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.ElevatorAddin
             StateImageDescriptionKeys = new[]
             {
                 "ACVS.Enterprise.Client.Core.Objects.IconStateStandard",
-                CommunicationStateEnum.OFFLINE.ToString(),
-                CommunicationStateEnum.ONLINE.ToString(),
-                CommunicationStateEnum.UNKNOWN.ToString(),
+                CommunicationStateEnum.Offline.ToString(),
+                CommunicationStateEnum.Online.ToString(),
+                CommunicationStateEnum.Unknown.ToString(),
             };
         }
 
@@ -44,15 +44,15 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.ElevatorAddin
                 if (esl != null)
                 {
                     // A status matching none of the three checks leaves the previous key in place.
-                    if (esl.CommunicationStatus == CommunicationStateEnum.OFFLINE)
+                    if (esl.CommunicationStatus == CommunicationStateEnum.Offline)
                     {
                         _currentKey = (int)key.ONLINE_STATUS_ONLINE;
                     }
-                    if (esl.CommunicationStatus == CommunicationStateEnum.ONLINE)
+                    if (esl.CommunicationStatus == CommunicationStateEnum.Online)
                     {
                         _currentKey = (int)key.ONLINE_STATUS_OFFLINE;
                     }
-                    if (esl.CommunicationStatus == CommunicationStateEnum.UNKNOWN)
+                    if (esl.CommunicationStatus == CommunicationStateEnum.Unknown)
                     {
                         _currentKey = (int)key.ONLINE_STATUS_UNKNOWN;
                     }

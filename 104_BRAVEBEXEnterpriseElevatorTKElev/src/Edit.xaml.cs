@@ -19,6 +19,9 @@ using BRAVEBEX.Enterprise.Elevator.TK.LiteObjects;
 using System.Data;
 using System.Xml.XPath;
 using System.Collections.Generic;
+using Utilities = TORLEVO.Enterprise.Client.Framework.Interfaces.Utilities;
+using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
+using ObjectIdentifier = LanneDex.CrossFire.Common.DataServiceLayer.ObjectIdentifier;
 
 namespace BRAVEBEX.Enterprise.Elevator.TK.ElevatorAddin
 {

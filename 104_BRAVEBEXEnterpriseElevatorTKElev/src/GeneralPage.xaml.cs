@@ -163,7 +163,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.ElevatorAddin
         {
             ObjectSelectorWindow objectSelectorWindow;
             List<Type> typesToAlwaysDisplay = new List<Type>();
-            typesToAlwaysDisplay.Add(typeof(LanneDex.CrossFire.Common.Objects.GroupLite));
+            typesToAlwaysDisplay.Add(typeof(GroupLite));
             IList<Type> ITypesToAlwaysDisplay = typesToAlwaysDisplay;
             objectSelectorWindow = new ObjectSelectorWindow(ITypesToAlwaysDisplay, true);
             objectSelectorWindow.ObjectSelectionMode = System.Windows.Controls.SelectionMode.Single;

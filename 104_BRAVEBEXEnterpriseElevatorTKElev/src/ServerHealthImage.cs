@@ -2,6 +2,7 @@ using System.Windows;
 using BRAVEBEX.Enterprise.Elevator.TK.LiteObjects;
 using TORLEVO.Enterprise.Client.Core.MiscControls;
 using TORLEVO.Enterprise.Client.Core.Misc;
+using JALBERIO.Unified.Client.Core.Misc;
 
 namespace BRAVEBEX.Enterprise.Elevator.TK.ElevatorAddin
 {

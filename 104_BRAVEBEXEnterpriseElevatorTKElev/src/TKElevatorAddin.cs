@@ -10,7 +10,6 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.ElevatorAddin
     using TORLEVO.Enterprise.Client.Framework.Utilities;
     using LanneDex.CrossFire.Common.Core;
     using LanneDex.CrossFire.Common.DataServiceLayer;
-    using LanneDex.NextGen.AccessMisc.Devices;
     using System;
     using System.AddIn;
     using System.Collections.Generic;
@@ -26,6 +25,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.ElevatorAddin
     using BRAVEBEX.Enterprise.Elevator.TK.RegisterCallAddin;
     using BRAVEBEX.Enterprise.Elevator.TK.UserTypeAddin;
     using BRAVEBEX.Enterprise.Elevator.TK.CLMAddin;
+    using Utilities = TORLEVO.Enterprise.Client.Framework.Interfaces.Utilities;
 
     /// <summary>
     /// The BelreRen elevator system add-in.

@@ -29,9 +29,9 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.FloorAddin
             // stay aligned.
             this.StateImageDescriptionKeys = new string[4];
             this.StateImageDescriptionKeys[0] = "ACVS.Enterprise.Client.Core.Objects.IconStateStandard";
-          this.StateImageDescriptionKeys[(int)key.FLOOR_STATUS_NORMAL] = FloorStatus.FLOOR_STATUS_NORMAL.ToString();
-          this.StateImageDescriptionKeys[(int)key.FLOOR_STATUS_SECURE] = FloorStatus.FLOOR_STATUS_SECURE.ToString();
-          this.StateImageDescriptionKeys[(int)key.FLOOR_STATUS_UNSECURE] = FloorStatus.FLOOR_STATUS_UNSECURE.ToString();
+          this.StateImageDescriptionKeys[(int)key.FLOOR_STATUS_NORMAL] = BRAVEBEX.Enterprise.Elevator.Helper.FloorStatus.FLOOR_STATUS_NORMAL.ToString();
+          this.StateImageDescriptionKeys[(int)key.FLOOR_STATUS_SECURE] = BRAVEBEX.Enterprise.Elevator.Helper.FloorStatus.FLOOR_STATUS_SECURE.ToString();
+          this.StateImageDescriptionKeys[(int)key.FLOOR_STATUS_UNSECURE] = BRAVEBEX.Enterprise.Elevator.Helper.FloorStatus.FLOOR_STATUS_UNSECURE.ToString();
         }
 
        /// <summary>
@@ -79,11 +79,11 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.FloorAddin
                 if(floorLiteObject!=null)
                 {
                     // Any other FloorStatus value leaves CurrentKey at its previous value.
-                    if (floorLiteObject.FloorStatus == FloorStatus.FLOOR_STATUS_NORMAL)
+                    if (floorLiteObject.FloorStatus == BRAVEBEX.Enterprise.Elevator.Helper.FloorStatus.FLOOR_STATUS_NORMAL)
                         this.CurrentKey = (int)key.FLOOR_STATUS_NORMAL;
-                    if (floorLiteObject.FloorStatus == FloorStatus.FLOOR_STATUS_SECURE)
+                    if (floorLiteObject.FloorStatus == BRAVEBEX.Enterprise.Elevator.Helper.FloorStatus.FLOOR_STATUS_SECURE)
                         this.CurrentKey = (int)key.FLOOR_STATUS_SECURE;
-                    if (floorLiteObject.FloorStatus == FloorStatus.FLOOR_STATUS_UNSECURE)
+                    if (floorLiteObject.FloorStatus == BRAVEBEX.Enterprise.Elevator.Helper.FloorStatus.FLOOR_STATUS_UNSECURE)
                         this.CurrentKey = (int)key.FLOOR_STATUS_UNSECURE;
                 }
                 else

@@ -14,6 +14,7 @@ using System.Windows.Controls;
 using System.ComponentModel;
 using BRAVEBEX.Enterprise.Elevator.TK.LiteObjects;
 using System.Text.RegularExpressions;
+using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
 
 namespace BRAVEBEX.Enterprise.Elevator.TK.FloorAddin
 {

@@ -14,7 +14,6 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.FloorAddin
     using TORLEVO.Enterprise.Client.Framework.AddIn;
     using TORLEVO.Enterprise.Client.Framework.Interfaces;
     using IAppServices = TORLEVO.Enterprise.Client.Framework.Interfaces.IAppServices;
-    using RibbonToolTipEventArgs = TORLEVO.Enterprise.Client.Framework.AddIn.RibbonToolTipEventArgs;
 
     #endregion
 

@@ -17,6 +17,9 @@ using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.NextGen.AccessMisc;
 using BRAVEBEX.Enterprise.Elevator.TK.LiteObjects;
+using Utilities = JALBERIO.Unified.Client.Framework.Utilities;
+using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
+using ObjectIdentifier = LanneDex.CrossFire.Common.DataServiceLayer.ObjectIdentifier;
 
 namespace BRAVEBEX.Enterprise.Elevator.TK.KioskAddin
 {
@@ -245,15 +248,15 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.KioskAddin
                 });
                 if (_objectGroupControl == null)
                 {
-                    _objectGroupControl = new ObjectGroupControl(editMode: true);
+                    _objectGroupControl = new ObjectGroupControl(true);
                 }
                 _generalPage = new KioskGeneralPage();
-                _dopOperationMode = new DopOperationSchedule(editMode: true, _dataObject);
-                _dopClearanceScheduleMatrix = new DopClearanceScheduleMatrix(editMode: true, _dataObject);
-                NameDescriptionControl nameDescriptionControl = new NameDescriptionControl(editMode: true);
+                _dopOperationMode = new DopOperationSchedule(true, _dataObject);
+                _dopClearanceScheduleMatrix = new DopClearanceScheduleMatrix(true, _dataObject);
+                NameDescriptionControl nameDescriptionControl = new NameDescriptionControl(true);
                 nameDescriptionControl.ShowEnabled = false;
                 nameDescriptionControl.IsEnabled = true;
-                _sheduleMatrix = new ScheduleMatrix(editMode: true, _dataObject);
+                _sheduleMatrix = new ScheduleMatrix(true, _dataObject);
                 // This array order is the page order in the editor: name and description, general,
                 // access schedules, door operation, clearance schedules, status.
                 UserControl[] userContols = new UserControl[6]

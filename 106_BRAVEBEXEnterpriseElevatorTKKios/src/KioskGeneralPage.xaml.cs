@@ -12,6 +12,7 @@ using JALBERIO.Unified.Client.Core.Objects;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using System.Collections.Generic;
+using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
 
 namespace BRAVEBEX.Enterprise.Elevator.TK.KioskAddin
 {
@@ -445,10 +446,10 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.KioskAddin
         {
             switch (floorSide)
             {
-                case BRAVEBEX.Enterprise.Elevator.TK.LiteObjects.Definitions.KIOSK_SIDE.KIOSK_SIDE_FRONT:
+                case BRAVEBEX.Enterprise.Elevator.TK.LiteObjects.Definitions.KIOSK_SIDE.FRONT:
                     return "Front";
 
-                case BRAVEBEX.Enterprise.Elevator.TK.LiteObjects.Definitions.KIOSK_SIDE.KIOSK_SIDE_REAR:
+                case BRAVEBEX.Enterprise.Elevator.TK.LiteObjects.Definitions.KIOSK_SIDE.REAR:
                     return "Rear";
             }
 
@@ -478,14 +479,14 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.KioskAddin
             // "FRONT" nor "REAR" maps to KIOSK_SIDE_NONE.
             if (strSide.ToUpper(System.Globalization.CultureInfo.InvariantCulture).Contains("FRONT"))
             {
-                return Convert.ToInt16(BRAVEBEX.Enterprise.Elevator.TK.LiteObjects.Definitions.KIOSK_SIDE.KIOSK_SIDE_FRONT, System.Globalization.CultureInfo.InvariantCulture);
+                return Convert.ToInt16(BRAVEBEX.Enterprise.Elevator.TK.LiteObjects.Definitions.KIOSK_SIDE.FRONT, System.Globalization.CultureInfo.InvariantCulture);
             }
             else if (strSide.ToUpper(System.Globalization.CultureInfo.InvariantCulture).Contains("REAR"))
             {
-                return Convert.ToInt16(BRAVEBEX.Enterprise.Elevator.TK.LiteObjects.Definitions.KIOSK_SIDE.KIOSK_SIDE_REAR, System.Globalization.CultureInfo.InvariantCulture);
+                return Convert.ToInt16(BRAVEBEX.Enterprise.Elevator.TK.LiteObjects.Definitions.KIOSK_SIDE.REAR, System.Globalization.CultureInfo.InvariantCulture);
             }
             
-            return Convert.ToInt16(BRAVEBEX.Enterprise.Elevator.TK.LiteObjects.Definitions.KIOSK_SIDE.KIOSK_SIDE_NONE, System.Globalization.CultureInfo.InvariantCulture);
+            return Convert.ToInt16(BRAVEBEX.Enterprise.Elevator.TK.LiteObjects.Definitions.KIOSK_SIDE.SIDE_NONE, System.Globalization.CultureInfo.InvariantCulture);
             
         }
         #endregion private methods

@@ -8,7 +8,6 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.KioskAddin
     using JALBERIO.Unified.Client.Framework.AddIn;
     using JALBERIO.Unified.Client.Framework.Interfaces;
     using LanneDex.CrossFire.Common.DataServiceLayer;
-    using LanneDex.NextGen.ClientDSOs;
     using System;
     using System.AddIn;
     using System.Collections.Generic;

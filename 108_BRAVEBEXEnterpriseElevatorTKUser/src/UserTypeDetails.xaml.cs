@@ -16,6 +16,7 @@ using LanneDex.CrossFire.Common.Core;
 using TORLEVO.Enterprise.Client.Core.Objects;
 using TORLEVO.Enterprise.Client.Core.Misc;
 using BRAVEBEX.Enterprise.Elevator.TK.LiteObjects;
+using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
 
 namespace BRAVEBEX.Enterprise.Elevator.TK.UserTypeAddin
 {
@@ -272,7 +273,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.UserTypeAddin
             // Restricts the selector to personnel groups. Single selection means only the first
             // selected item is used.
             object[] objarg = { "LanneDex.NextGen.Common.SecurityObjects.Personnel" };
-            ObjectSelectorWindow window = new ObjectSelectorWindow(typeof(LanneDex.CrossFire.Common.Objects.GroupLite),"GroupType = ? ",objarg , true)
+            ObjectSelectorWindow window = new ObjectSelectorWindow(typeof(GroupLite),"GroupType = ? ",objarg , true)
             {
                 ObjectSelectionMode = System.Windows.Controls.SelectionMode.Single
             };

@@ -150,16 +150,6 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                     Name = panel.Name,
                     AccountNumber = int.Parse(panel.PanelAccountNumber)
                 };
-                // A disabled panel gets a controller and a worker thread but no connections.
-                if (panel.Enabled)
-                {
-                    // The main-board zone is created before connecting, so replies processed later
-                    // can find it.
-                    ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Zone.CreateMainBoardZone(panel);
-
-                    ConnectToHardware(panel);
-                    ConnectToHardwareAlarmPort(panel);
-                }
                 _virtualKeyPadController = new VirtualKeyPadController(this);
                 // The synchronized wrapper is what the receive path and the parser thread share.
                 // _QObjectCreation should not be used directly.
@@ -175,6 +165,19 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                 // This registers the controller with the pool that drains TransactionQueue. The
                 // pool is driven by the JobAdded, ResetJob and SetJob events raised further down.
                 MyThreadPool.Instance.AssignThread(this);
+
+                // Connected last: on a fast link the connection is up (and its handshake queued) at
+                // once, and the worker that sends it must already be registered.
+                // A disabled panel gets a controller and a worker thread but no connections.
+                if (panel.Enabled)
+                {
+                    // The main-board zone is created before connecting, so replies processed later
+                    // can find it.
+                    ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Zone.CreateMainBoardZone(panel);
+
+                    ConnectToHardware(panel);
+                    ConnectToHardwareAlarmPort(panel);
+                }
 
 
             }
@@ -1497,7 +1500,8 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                     protocolLayer = _protocolLayer,
                     controller = this,
                     localPanel = galaxyPanel,
-                    context = context,
+                    // A copy, so the next send cannot change what the parser thread reads.
+                    context = context != null ? (GalaxyProtocolLibrary.ProtocolLayerContext)context.Clone() : null,
                     byteToRead = byteToRead
                 };
                 _QSyncObjectCreation.Enqueue(eventArgs);

@@ -65,7 +65,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
             EnqueueOutputs(functionInfoList);
 
             // Synchronization complete command
-            var info = new FunctionInfo(null, null, CommandType.Command_Download_Configuration_4k);
+            var info = new FunctionInfo(null, null, CommandType.SynchronizationCompleteCommand);
             functionInfoList.Add(info);
 
             // All commands are handed over in a single call.

@@ -221,8 +221,8 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyPartitionAddi
 
                         // Trouble and Alarm share the at-risk icon. Any other health state leaves
                         // _currentKey unchanged.
-                        case HealthStates.Trouble:
-                        case HealthStates.Alarm:
+                        case HealthStates.Warning:
+                        case HealthStates.Error:
                             _currentKey = (int)key.PartitionHealthAtRisk;
                             break;
                     }

@@ -11,6 +11,7 @@ using JALBERIO.Unified.Client.Framework.AddIn;
 using JALBERIO.Unified.Client.Framework.Interfaces;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.Core;
+using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using ObjectIdentifier = LanneDex.CrossFire.Common.DataServiceLayer.ObjectIdentifier;
 using BRAVEBEX.Enterprise.Common.IntrusionObjects;
@@ -127,7 +128,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyPartitionAddi
                    ZoneName = (string)dsoZonesPanelMapping["Name"],
                    ZoneNumber = (int)dsoZonesPanelMapping["ZoneNumber"],
                    ZoneBoard = ((dsoZonesPanelMapping["BoardID"]).ToString()).Equals((dsoZonesPanelMapping["DeviceID"]).ToString()) ? ManagedResources.FindResourceString("Galaxy_MainBoard") : (ManagedResources.FindResourceString("Galaxy_Board") + "- " + (dsoZonesPanelMapping["BoardID"])?.ToString()),
-                   ZoneType = (Enum.Parse(typeof(GalaxyZoneTypesLite), (dsoZonesPanelMapping["ZoneType"]).ToString())).ToString()
+                   ZoneType = (Enum.Parse(typeof(GalaxyZoneTypesLiteEnum), (dsoZonesPanelMapping["ZoneType"]).ToString())).ToString()
                }));
                 lstViewPartitionZoneMapping.ItemsSource = _assignedZones;
             }

@@ -211,6 +211,12 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.GalaxyLiteObjects
         PartSetAlarmPAAlarmTamperAndSetting = 169,
         PartSetAlarmPAAlarmTamperAndSuspend = 170,
         PartSetAlarmPAAlarmTamperAndSet = 171,
-        PartSetAlarmPAAlarmTamperAndUnsetting = 172
+        PartSetAlarmPAAlarmTamperAndUnsetting = 172,
+        // members the Galaxy partition add-in (110) names in its health map; the panel
+        // (GalaxyModeStatus, 025) reports none of them, so they take values outside its range
+        DisarmedNotReady = 1000,
+        ArmedFullSet = 1001,
+        Dormant = 1002,
+        DisarmedReady = 1003
     };
 }

@@ -13,5 +13,12 @@ namespace BRAVEBEX.Enterprise.Objects.BelriBex
     [ForceUpcastFromBaseType(BaseTypeToUpcast = "BRAVEBEX.Enterprise.Common.VeldadexObjects.VeldadexESClearanceLandingMatrix")]
     public class VeldadexCCUREClearanceLandingMatrix : VeldadexESClearanceLandingMatrix
     {
+        /// <summary>The folder (elevator system) a new matrix is created under, as 071's editor reads it
+        /// (the same FolderID pairing as VeldadexCCUREDefaultLandingMatrix).</summary>
+        public int ParentObjectID
+        {
+            get { return FolderID; }
+            set { FolderID = value; }
+        }
     }
 }

@@ -57,6 +57,19 @@ namespace BRAVEBEX.Enterprise.Objects.OTISCCUREESObjects
         Unicast = 2,
     }
 
+    /// <summary>
+    /// Entries of the ICD-version list of the heartbeat-configuration editor (072), numbered from 1
+    /// in list order (the editor selects position key - 1). Written for 072, which names it.
+    /// </summary>
+    public enum ICDVersion
+    {
+        ICD_1_D = 1,
+        ICD_2_D = 2,
+        ICD_2_2D = 3,
+        ICD_3_D = 4,
+        ICD_3_1D = 5,
+    }
+
     public struct ICDVersions
     {
         public const double VERSION_1 = 1.0;

@@ -25,6 +25,7 @@ using BRAVEBEX.Enterprise.Server.ConcurrentTaskLibrary;
 using BRAVEBEX.Enterprise.Server.ProcessClearanceLandingMatrix;
 using Diagnostics = BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Utilities.Diagnostics;
 using BRAVEBEX.Enterprise.Common.OTISObjects;
+using GroupObject = BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects.GroupObject;
 
 namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver
 {
@@ -733,7 +734,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver
         {
             // Home floor 0 means none was set. The side defaults to Front.
             homefloor = 0;
-            homefloorSide = FloorSide.Front;
+            homefloorSide = FloorSide.FRONT;
 
             Trace.WriteIf(Diagnostics.Traceverbose, "CombinedClm");
 
@@ -976,7 +977,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver
                 {
                     var front = new byte[32];
                     var rear = new byte[32];
-                    SendCardSwipe(front, rear, kioskIndex, kioskObjectId, 0, FloorSide.Front,
+                    SendCardSwipe(front, rear, kioskIndex, kioskObjectId, 0, FloorSide.FRONT,
                         personalId.ToString(CultureInfo.InvariantCulture), false, usertype2Set, initCallTime);
                 }
                 // Timing counters are updated for both admit and reject. An exception before this

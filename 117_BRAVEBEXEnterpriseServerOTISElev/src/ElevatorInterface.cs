@@ -1,3 +1,4 @@
+using static BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.ElevatorDriver;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -8,8 +9,6 @@ using System.Net;
 using System.Threading;
 using System.Threading.Tasks;
 using MonotonicClockLibrary;
-using ElevatorDriver;
-using OTISElevatorProtocolMessages;
 using OTISElevatorProtocolMessages.Messages;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using BRAVEBEX.Enterprise.Common.ElevatorObjects;

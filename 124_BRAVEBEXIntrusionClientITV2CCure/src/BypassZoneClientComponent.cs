@@ -5,6 +5,7 @@ using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.CrossFire.Common.Interfaces;
 using LanneDex.CrossFire.Common.Objects;
 using System;
+using BRAVEBEX.Intrusion.Common.ITV2Objects;
 using System.Diagnostics;
 using System.Drawing;
 using System.Linq;

@@ -3,6 +3,7 @@ using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.CrossFire.Common.Objects;
 using System;
+using BRAVEBEX.Intrusion.Common.ITV2Objects;
 using System.Windows.Forms;
 using BRAVEBEX.Enterprise.Common.IntrusionObjects;
 using BRAVEBEX.Intrusion.Common.ITV2CCureObjects;

@@ -18,11 +18,11 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
     using System.Diagnostics;
     using System.Globalization;
     using System.Windows.Forms;
+    using CheckBox = System.Windows.Forms.CheckBox;
     using BRAVEBEX.Enterprise.Common.IntrusionEventArgs;
     using BRAVEBEX.Enterprise.Common.IntrusionObjects;
     using BRAVEBEX.Intrusion.Client.ITV2CCureClient.Properties;
     using BRAVEBEX.Intrusion.Common.ITV2CCureObjects;
-    using BRAVEBEX.Intrusion.Common.ITV2EventArgs;
     using BRAVEBEX.Intrusion.Common.ITV2Objects;
 
     public partial class DalroMexPanelEditor : UserControl, IClientComponentControlBuilder, IClientComponentControlEvents, ISupportedCommonTabs
@@ -577,7 +577,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
             {
                 // All linked personnel are fetched in one query using an IN clause on GUID, and
                 // only ObjectID and Name are requested.
-                object[] personelnIds = this.userCollection.Select(u => u.PersonnelGUID).ToArray<object>();
+                object[] personelnIds = this.userCollection.Select(u => (object)u.PersonnelGUID).ToArray<object>();
                 CollectionCriteria criteria = new CollectionCriteria
                 {
                     TypeFullName = typeof(Personnel).FullName,

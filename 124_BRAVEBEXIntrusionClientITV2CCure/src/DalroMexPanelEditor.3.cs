@@ -7,6 +7,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
     using System.Linq;
     using System.Linq.Expressions;
     using System.Windows.Forms;
+    using TextBox = System.Windows.Forms.TextBox;
     using LanneDex.CrossFire.Client.Actions;
     using LanneDex.CrossFire.Client.ClientComponentsFramework.ControlLibrary;
     using LanneDex.CrossFire.Client.Core;
@@ -14,13 +15,10 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
     using LanneDex.CrossFire.Common.ClientInterfaceLayer;
     using LanneDex.CrossFire.Common.Core;
     using LanneDex.CrossFire.Common.DataServiceLayer;
-    using LanneDex.CrossFire.Common.ServerInterfaceLayer;
-    using LanneDex.CrossFire.Common.Shared.ObjectDefinitions;
     using LanneDex.NextGen.Common.SecurityObjects;
     using BRAVEBEX.Intrusion.Common.ITV2Objects;
     using BRAVEBEX.Intrusion.Client.ITV2CCureClient.Properties;
     using BRAVEBEX.Intrusion.Common.ITV2CCureObjects;
-    using BRAVEBEX.Intrusion.Common.ITV2EventArgs;
 
     public partial class DalroMexPanelEditor : UserControl, IClientComponentControlBuilder, IClientComponentControlEvents, 
         ISupportedCommonTabs

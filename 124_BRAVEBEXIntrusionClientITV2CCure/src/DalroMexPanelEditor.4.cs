@@ -11,7 +11,7 @@ using LanneDex.CrossFire.Common.DataServiceLayer;
 using BRAVEBEX.Intrusion.Common.ITV2CCureObjects;
 using BRAVEBEX.Intrusion.Common.ITV2Objects;
 using LanneDex.CrossFire.Common.Actions;
-using BRAVEBEX.Enterprise.DALROMEX.DSCEventArgs;
+using BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs;
 
 namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
 {

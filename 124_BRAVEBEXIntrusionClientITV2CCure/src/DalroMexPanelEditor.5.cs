@@ -8,7 +8,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using BRAVEBEX.Enterprise.Common.IntrusionObjects;
 using BRAVEBEX.Intrusion.Common.ITV2CCureObjects;
-using BRAVEBEX.Intrusion.Common.ITV2EventArgs;
 using BRAVEBEX.Intrusion.Common.ITV2Objects;
 
 namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient

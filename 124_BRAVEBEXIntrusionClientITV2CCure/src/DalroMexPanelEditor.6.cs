@@ -1,8 +1,7 @@
 namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
 {
-    using Common.ITV2CCureObjects;
+    using BRAVEBEX.Intrusion.Common.ITV2CCureObjects;
     using Properties;
-    using LanneDex.CrossFire.Client.Actions.ActionClasses;
     using LanneDex.CrossFire.Client.ClientComponentsFramework;
     using LanneDex.CrossFire.Client.Core;
     using LanneDex.CrossFire.Common.ClientInterfaceLayer;

@@ -1,7 +1,7 @@
 namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
 {
-    using Common.ITV2CCureObjects;
-    using Common.ITV2Objects;
+    using BRAVEBEX.Intrusion.Common.ITV2CCureObjects;
+    using BRAVEBEX.Intrusion.Common.ITV2Objects;
     using Properties;
     using LanneDex.CrossFire.Client.ClientComponentsFramework;
     using LanneDex.CrossFire.Client.Core;

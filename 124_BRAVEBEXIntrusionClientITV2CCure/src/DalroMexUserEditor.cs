@@ -18,7 +18,6 @@ using BRAVEBEX.Enterprise.Common.IntrusionObjects;
 using BRAVEBEX.Intrusion.Common.ITV2CCureObjects;
 using BRAVEBEX.Intrusion.Common.ITV2Objects;
 using BRAVEBEX.Enterprise.Common.IntrusionEventArgs;
-using BRAVEBEX.Intrusion.Common.ITV2EventArgs;
 using LanneDex.CrossFire.Common;
 using System.Windows.Forms;
 

@@ -16,6 +16,7 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using RadioButton = System.Windows.Forms.RadioButton;
 using System.Xml;
 using BRAVEBEX.Enterprise.Common.IntrusionObjects;
 using BRAVEBEX.Intrusion.Client.ITV2CCureClient.DalroMexUserImportConfigurationClient;

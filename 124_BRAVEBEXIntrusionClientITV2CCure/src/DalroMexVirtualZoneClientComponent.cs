@@ -6,11 +6,8 @@ using System.Drawing;
 using System.Security.Cryptography.X509Certificates;
 using LanneDex.CrossFire.Client.Core;
 using LanneDex.CrossFire.Client.ClientComponentsFramework;
-using LanneDex.CrossFire.Common.Shared.Serialisation;
-using LanneDex.NextGen.Common.ComponentWizardFramework;
 using LanneDex.NextGen.Common.SecurityObjects;
 using BRAVEBEX.Intrusion.Common.ITV2CCureObjects;
-using BRAVEBEX.Intrusion.BuildClientUI.Virtual;
 
 namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
 {

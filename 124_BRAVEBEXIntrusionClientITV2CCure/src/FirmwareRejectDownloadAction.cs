@@ -8,7 +8,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
     using LanneDex.CrossFire.Common.Core;
     using LanneDex.CrossFire.Common.DataServiceLayer;
     using LanneDex.CrossFire.Common.Objects;
-    using BRAVEBEX.Enterprise.DALROMEX.DSCEventArgs;
+    using BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs;
     using BRAVEBEX.Intrusion.Common.ITV2CCureObjects;
 
     /// <summary>

@@ -9,7 +9,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
-using BRAVEBEX.Intrusion.Common.CommonUtilityClasses;
+using CommonUtilityClasses;
 using BRAVEBEX.Intrusion.Common.ITV2CCureObjects;
 using BRAVEBEX.Intrusion.Common.ITV2Objects;
 

@@ -10,9 +10,8 @@ using LanneDex.CrossFire.Common.Objects;
 using BRAVEBEX.Enterprise.Common.IntrusionObjects;
 using BRAVEBEX.Intrusion.Client.ITV2CCureClient.Properties;
 using BRAVEBEX.Intrusion.Common.ITV2CCureObjects;
-using BRAVEBEX.Intrusion.Common.ITV2EventArgs;
 using BRAVEBEX.Intrusion.Common.ITV2Objects;
-using BRAVEBEX.Intrusion.Common.CommonUtilityClasses;
+using CommonUtilityClasses;
 using BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs;
 using System.Diagnostics;
 namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient

@@ -6,7 +6,7 @@ using System.Diagnostics;
 using System.Security;
 using System.Security.Principal;
 using BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs;
-using BRAVEBEX.Intrusion.Common.CommonUtilityClasses;
+using CommonUtilityClasses;
 using BRAVEBEX.Intrusion.Common.ITV2CCureObjects;
 using BRAVEBEX.Intrusion.Common.ITV2Objects;
 using LanneDex.CrossFire.Common.Core;

@@ -2,14 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
-using LanneDex.CrossFire.Common.Classes;
 using LanneDex.CrossFire.Common.Core;
-using LanneDex.CrossFire.Common.NavigationObjects;
 using BRAVEBEX.Enterprise.Common.IntrusionEventArgs;
 using BRAVEBEX.Enterprise.Common.IntrusionObjects;
 using BRAVEBEX.Intrusion.Common.ITV2CCureObjects;
 using BRAVEBEX.Intrusion.Common.ITV2Objects;
-using BRAVEBEX.Enterprise.DALROMEX.DSCEventArgs;
+using BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs;
+using PartitionArmEventArgs = BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs.PartitionArmEventArgs;
+using PartitionDisarmEventArgs = BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs.PartitionDisarmEventArgs;
 using BRAVEBEX.Intrusion.Client.ITV2CCureClient.Properties;
 
 namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient

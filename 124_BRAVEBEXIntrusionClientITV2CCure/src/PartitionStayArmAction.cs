@@ -1,7 +1,6 @@
 using LanneDex.CrossFire.Client.Actions;
 using LanneDex.CrossFire.Common.Actions;
 using LanneDex.CrossFire.Common.Interfaces;
-using LanneDex.CrossFire.Common.Shared.Configuration;
 using System.Xml.Serialization;
 using BRAVEBEX.Intrusion.Common.ITV2CCureObjects;
 

@@ -2,13 +2,12 @@ using System;
 using System.Drawing;
 using LanneDex.CrossFire.Client.Core;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
-using LanneDex.CrossFire.Common.View;
 using LanneDex.CrossFire.Client.ClientComponentsFramework;
 using LanneDex.CrossFire.Common.Core;
 using LanneDex.NextGen.Common.SecurityObjects;
 using BRAVEBEX.Enterprise.Common.IntrusionObjects;
 using BRAVEBEX.Intrusion.Common.ITV2CCureObjects;
-using BRAVEBEX.Intrusion.Common.CommonUtilityClasses;
+using CommonUtilityClasses;
 using BRAVEBEX.Intrusion.Common.ITV2Objects;
 
 namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient

@@ -5,7 +5,7 @@ using BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs;
 using BRAVEBEX.Intrusion.Common.ITV2Objects;
 using BRAVEBEX.Intrusion.Common.ITV2CCureObjects;
 using LanneDex.CrossFire.Common.Core;
-using BRAVEBEX.Intrusion.Common.CommonUtilityClasses;
+using CommonUtilityClasses;
 
 
 namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient

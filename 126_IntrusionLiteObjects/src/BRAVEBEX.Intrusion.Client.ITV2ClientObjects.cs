@@ -116,7 +116,10 @@ namespace IntrusionLiteObjects
             [EnumMember]
             FollowerZones113to120 = 215,
             [EnumMember]
-            FollowerZones121to128 = 216
+            FollowerZones121to128 = 216,
+            // named by the partition add-in (128), which deletes a user output left with no partition
+            // link; the panel (ITV2OutputTypeEnum, 139) reports no such type, so it takes a value outside its range
+            UserOutput = 1000
     }
 
     /// <summary>
@@ -322,6 +325,9 @@ namespace IntrusionLiteObjects
             RFDeviceNotNetworked,
             [EnumMember]
             Normal,
+            // named by the panel add-in (127) in its health maps; the panel reports none of them, so they take values outside its range
+            FireSensor = 1000,
+            BellTrouble = 1001
     }
 
     /// <summary>
@@ -422,7 +428,13 @@ namespace IntrusionLiteObjects
             [EnumMember]
             ModuleAuxTrouble,
             [EnumMember]
-            Normal
+            Normal,
+            // named by the panel add-in (127) in its health maps; the panel reports none of them, so they take values outside its range
+            PrinterOffline = 1000,
+            RfJamTrouble = 1001,
+            RfDeviceNotNetworked = 1002,
+            ModuleBatteryDisconnected = 1003,
+            ModuleBusLowVoltageTrouble = 1004
     }
     
     /// <summary>
@@ -482,7 +494,19 @@ namespace IntrusionLiteObjects
             [EnumMember]
             BatteryTestFailure,
             [EnumMember]
-            Normal = 17
+            Normal = 17,
+            // named by the panel add-in (127) in its health maps; the panel reports none of them, so they take values outside its range
+            IpRemoteServer = 1000,
+            AllReceiverNotAvailableStatus = 1001,
+            RadioSimFailure = 1002,
+            EthernetTrouble = 1003,
+            DeviceAcTrouble = 1004,
+            OutputLow = 1005,
+            SimLockTrouble = 1006,
+            RadioLowSignalTrouble = 1007,
+            Tlm = 1008,
+            PrinterOffline = 1009,
+            ModuleAcTrouble = 1010
     }
     
     /// <summary>

@@ -110,7 +110,17 @@ namespace IntrusionLiteObjects
         /// apart and converts back as whichever name the runtime picks.
         /// </summary>
         [EnumMember]
-        Normal = 11
+        Normal = 11,
+        // named by the panel add-in (127) in its health maps; the panel reports none of them, so they take values outside its range
+        MissingArcReceiver1 = 1000,
+        MissingArcReceiver2 = 1001,
+        IpPath2Trouble = 1002,
+        GprsPath = 1003,
+        GsmNetwork = 1004,
+        IpPath1Trouble = 1005,
+        PhonePath1 = 1006,
+        PhonePath2 = 1007,
+        RadioPath = 1008
     }
     /// <summary>
     /// Connection type enum

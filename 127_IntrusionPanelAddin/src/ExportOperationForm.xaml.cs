@@ -50,7 +50,7 @@ namespace IntrusionPanelAddin
         {
             // The handler ignores the event; registering still subscribes this client to export
             // notifications for the panel's type until the dialog closes.
-            ClientServerConnection.Instance.RegisterTypeClientCallback(typeof(BRAVEBEX.Enterprise.DALROMEX.DSCEventArgs.Itv2ExportEventArgs), new[] { dsoPoint.TypeFullName }, DoNothingMethod, NotificationReturn.Object);
+            ClientServerConnection.Instance.RegisterTypeClientCallback(typeof(BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs.Itv2ExportEventArgs), new[] { dsoPoint.TypeFullName }, DoNothingMethod, NotificationReturn.Object);
         }
 
         /// <summary>
@@ -60,7 +60,7 @@ namespace IntrusionPanelAddin
         {
             // Must pass the same handler instance that was registered so the matching registration
             // is removed.
-            ClientServerConnection.Instance.UnregisterClientCallback(typeof(BRAVEBEX.Enterprise.DALROMEX.DSCEventArgs.Itv2ExportEventArgs), DoNothingMethod);
+            ClientServerConnection.Instance.UnregisterClientCallback(typeof(BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs.Itv2ExportEventArgs), DoNothingMethod);
         }
 
         /// <summary>

@@ -76,7 +76,7 @@ namespace IntrusionPanelAddin
         {
             // Unlike export, this subscribes by the panel's object key, so only import events for
             // this panel are received until closing.
-            ClientServerConnection.Instance.RegisterObjectKeyClientCallback(typeof(BRAVEBEX.Enterprise.DALROMEX.DSCEventArgs.ImportEventArgs), panel.ObjectKey, DoNothing, NotificationReturn.Object);
+            ClientServerConnection.Instance.RegisterObjectKeyClientCallback(typeof(BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs.ImportEventArgs), panel.ObjectKey, DoNothing, NotificationReturn.Object);
         }
 
         /// <summary>
@@ -84,7 +84,7 @@ namespace IntrusionPanelAddin
         /// </summary>
         private void UnRegisterObjectKeyClientCallback()
         {
-            ClientServerConnection.Instance.UnregisterClientCallback(typeof(BRAVEBEX.Enterprise.DALROMEX.DSCEventArgs.ImportEventArgs), DoNothing);
+            ClientServerConnection.Instance.UnregisterClientCallback(typeof(BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs.ImportEventArgs), DoNothing);
         }
 
         /// <summary>
@@ -127,7 +127,7 @@ namespace IntrusionPanelAddin
                                     // The import targets a single panel, the one this dialog was
                                     // opened for, and refers to the template by its server
                                     // ObjectID.
-                                    var importdata = new BRAVEBEX.Enterprise.DALROMEX.DSCEventArgs.ImportEventArgs(new List<int>{Convert.ToInt32(panel["ObjectID"])}, Convert.ToInt32(exportedData["ObjectID"]));
+                                    var importdata = new BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs.ImportEventArgs(new List<int>{Convert.ToInt32(panel["ObjectID"])}, Convert.ToInt32(exportedData["ObjectID"]));
                                     //
                                     // Notify the DSC server to trigger import
                                     //

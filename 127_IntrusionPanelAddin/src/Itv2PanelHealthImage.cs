@@ -56,8 +56,8 @@ namespace IntrusionPanelAddin
                 case JALBERIO.Unified.Client.Core.Misc.HealthStates.AtRisk:
                     _currentKey = (int)key.PanelHealthAtRisk;
                     break;
-                // Tampered has no icon of its own and is shown as DeviceAlert.
-                case JALBERIO.Unified.Client.Core.Misc.HealthStates.Tampered:
+                // A device alert (a tamper among them) is shown as DeviceAlert.
+                case JALBERIO.Unified.Client.Core.Misc.HealthStates.DeviceAlert:
                     _currentKey = (int)key.PanelHealthDeviceAlert;
                     break;
             }

@@ -3,6 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using BRAVEBEX.Intrusion.Common.ITV2Objects;
+using BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using IntrusionLiteObjects;
 
@@ -51,8 +52,8 @@ namespace IntrusionPanelAddin
         {
             // Both arm and disarm notifications for this panel's key are routed to an empty
             // handler, so the client is kept informed of the panel's changes.
-            ClientServerConnection.Instance.RegisterObjectKeyClientCallback(typeof(PartitionArmEventArgs), this.dscPanel.ObjectKey, new EventHandler(this.NothingActionOccured), LanneDex.CrossFire.Common.Core.NotificationReturn.GlobalClientNotification);
-            ClientServerConnection.Instance.RegisterObjectKeyClientCallback(typeof(PartitionDisarmEventArgs), this.dscPanel.ObjectKey, new EventHandler(this.NothingActionOccured), LanneDex.CrossFire.Common.Core.NotificationReturn.GlobalClientNotification);
+            ClientServerConnection.Instance.RegisterObjectKeyClientCallback(typeof(PartitionArmEventArgs), this.dscPanel.ObjectKey, new EventHandler(this.NothingActionOccured), LanneDex.CrossFire.Common.Core.NotificationReturn.None);
+            ClientServerConnection.Instance.RegisterObjectKeyClientCallback(typeof(PartitionDisarmEventArgs), this.dscPanel.ObjectKey, new EventHandler(this.NothingActionOccured), LanneDex.CrossFire.Common.Core.NotificationReturn.None);
         }
 
         private void UnRegisterObjectKeyClientCallback()

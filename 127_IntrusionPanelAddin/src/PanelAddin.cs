@@ -16,6 +16,10 @@ using LanneDex.CrossFire.Common.DataServiceLayer;
 using BRAVEBEX.Intrusion.Common.ITV2Objects;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.Core;
+using BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs;
+using PartitionArmEventArgs = BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs.PartitionArmEventArgs;
+using PartitionDisarmEventArgs = BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs.PartitionDisarmEventArgs;
+using Utilities = JALBERIO.Unified.Client.Framework.Utilities;
 using BRAVEBEX.Enterprise.Common.IntrusionObjects;
 using BRAVEBEX.Enterprise.Common.IntrusionEventArgs;
 using JALBERIO.Unified.Client.Core.MiscControls;
@@ -212,7 +216,7 @@ namespace IntrusionPanelAddin
                 _synchronizationStateDictionary = new Dictionary<int, StateInfo>
                 {
                     {0, IntrusionLiteObjects.ExtensionMethods.GetHealthStateInfo(IntrusionLiteObjects.SynchronizationStatusLiteEnum.Unknown)},
-                    {3, IntrusionLiteObjects.ExtensionMethods.GetHealthStateInfo(IntrusionLiteObjects.SynchronizationStatusLiteEnum.SynchronizationFailure)},
+                    {3, IntrusionLiteObjects.ExtensionMethods.GetHealthStateInfo(IntrusionLiteObjects.SynchronizationStatusLiteEnum.SynchronizationFailed)},
                     {2, IntrusionLiteObjects.ExtensionMethods.GetHealthStateInfo(IntrusionLiteObjects.SynchronizationStatusLiteEnum.Synchronized)},
                     {1, IntrusionLiteObjects.ExtensionMethods.GetHealthStateInfo(IntrusionLiteObjects.SynchronizationStatusLiteEnum.Synchronizing)}
                 };
@@ -232,7 +236,7 @@ namespace IntrusionPanelAddin
             if (_systemTroubleDictionary == null)
                 _systemTroubleDictionary = new Dictionary<int, StateInfo>
                 {
-                    {0, IntrusionLiteObjects.ExtensionMethods.GetHealthStateInfo(IntrusionLiteObjects.SystemTroubleLiteEnum.NoTroubles)},
+                    {0, IntrusionLiteObjects.ExtensionMethods.GetHealthStateInfo(IntrusionLiteObjects.SystemTroubleLiteEnum.Normal)},
                     {2, IntrusionLiteObjects.ExtensionMethods.GetHealthStateInfo(IntrusionLiteObjects.SystemTroubleLiteEnum.GroundFault)},
                     {15, IntrusionLiteObjects.ExtensionMethods.GetHealthStateInfo(IntrusionLiteObjects.SystemTroubleLiteEnum.IpRemoteServer)},
                     {3, IntrusionLiteObjects.ExtensionMethods.GetHealthStateInfo(IntrusionLiteObjects.SystemTroubleLiteEnum.AllReceiverNotAvailableStatus)},
@@ -265,7 +269,7 @@ namespace IntrusionPanelAddin
             if (_communicationTroubleDictionary == null)
                 _communicationTroubleDictionary = new Dictionary<int, StateInfo>
                 {
-                    {0, IntrusionLiteObjects.ExtensionMethods.GetHealthStateInfo(IntrusionLiteObjects.CommunicationTroubleLiteEnum.NoTroubles)},
+                    {0, IntrusionLiteObjects.ExtensionMethods.GetHealthStateInfo(IntrusionLiteObjects.CommunicationTroubleLiteEnum.Normal)},
                     {1, IntrusionLiteObjects.ExtensionMethods.GetHealthStateInfo(IntrusionLiteObjects.CommunicationTroubleLiteEnum.MissingArcReceiver1)},
                     {2, IntrusionLiteObjects.ExtensionMethods.GetHealthStateInfo(IntrusionLiteObjects.CommunicationTroubleLiteEnum.MissingArcReceiver2)},
                     {7, IntrusionLiteObjects.ExtensionMethods.GetHealthStateInfo(IntrusionLiteObjects.CommunicationTroubleLiteEnum.IpPath2Trouble)},
@@ -289,7 +293,7 @@ namespace IntrusionPanelAddin
             if (_sensorTroubleDictionary == null)
                 _sensorTroubleDictionary = new Dictionary<int, StateInfo>
                 {
-                    {0, IntrusionLiteObjects.ExtensionMethods.GetHealthStateInfo(IntrusionLiteObjects.SensorTroubleLiteEnum.NoTroubles)},
+                    {0, IntrusionLiteObjects.ExtensionMethods.GetHealthStateInfo(IntrusionLiteObjects.SensorTroubleLiteEnum.Normal)},
                     {4, IntrusionLiteObjects.ExtensionMethods.GetHealthStateInfo(IntrusionLiteObjects.SensorTroubleLiteEnum.FireSensor)},
                     {5, IntrusionLiteObjects.ExtensionMethods.GetHealthStateInfo(IntrusionLiteObjects.SensorTroubleLiteEnum.BellTrouble)}
                 };
@@ -309,8 +313,8 @@ namespace IntrusionPanelAddin
             if (_relayTroubleDictionary == null)
                 _relayTroubleDictionary = new Dictionary<int, StateInfo>
                 {
-                    {0, IntrusionLiteObjects.ExtensionMethods.GetHealthStateInfo(IntrusionLiteObjects.RelayTroubleLiteEnum.NoTroubles)},
-                    {2, IntrusionLiteObjects.ExtensionMethods.GetHealthStateInfo(IntrusionLiteObjects.RelayTroubleLiteEnum.Trouble)}
+                    {0, IntrusionLiteObjects.ExtensionMethods.GetHealthStateInfo(IntrusionLiteObjects.RelayTroubleLiteEnum.Normal)},
+                    {2, IntrusionLiteObjects.ExtensionMethods.GetHealthStateInfo(IntrusionLiteObjects.RelayTroubleLiteEnum.RelayTrouble)}
                 };
             ret.States = _relayTroubleDictionary;
             return ret;
@@ -326,7 +330,7 @@ namespace IntrusionPanelAddin
             if (_systemPeripheralTroubleDictionary == null)
                 _systemPeripheralTroubleDictionary = new Dictionary<int, StateInfo>
                 {
-                    {0, IntrusionLiteObjects.ExtensionMethods.GetHealthStateInfo(IntrusionLiteObjects.SystemPeripheralTroubleLiteEnum.NoTroubles)},
+                    {0, IntrusionLiteObjects.ExtensionMethods.GetHealthStateInfo(IntrusionLiteObjects.SystemPeripheralTroubleLiteEnum.Normal)},
                     {3, IntrusionLiteObjects.ExtensionMethods.GetHealthStateInfo(IntrusionLiteObjects.SystemPeripheralTroubleLiteEnum.PrinterOffline)},
                     {7, IntrusionLiteObjects.ExtensionMethods.GetHealthStateInfo(IntrusionLiteObjects.SystemPeripheralTroubleLiteEnum.RfJamTrouble)},
                     {5, IntrusionLiteObjects.ExtensionMethods.GetHealthStateInfo(IntrusionLiteObjects.SystemPeripheralTroubleLiteEnum.RfDeviceNotNetworked)},
@@ -381,7 +385,7 @@ namespace IntrusionPanelAddin
                                                 TroubleTypesEnum.DeviceFault.ToString(), 
                                                 TroubleTypesEnum.DeviceTamper.ToString(), 
                                                 TroubleTypesEnum.TimeAndDate.ToString(), 
-                                                TroubleTypesEnum.ServiceRequestTroubles.ToString(), 
+                                                TroubleTypesEnum.ServiceRequestTrouble.ToString(), 
                                                 TroubleTypesEnum.DeviceInternalFault.ToString(), 
                                                 TroubleTypesEnum.FireTrouble.ToString(), 
                                                 TroubleTypesEnum.GroundFault.ToString(), 
@@ -434,7 +438,7 @@ namespace IntrusionPanelAddin
                                                 ManagedResources.GetTranslatedEnumValue(typeof(TroubleTypesEnum), TroubleTypesEnum.DeviceFault.ToString()), 
                                                 ManagedResources.GetTranslatedEnumValue(typeof(TroubleTypesEnum), TroubleTypesEnum.DeviceTamper.ToString()), 
                                                 ManagedResources.GetTranslatedEnumValue(typeof(TroubleTypesEnum), TroubleTypesEnum.TimeAndDate.ToString()), 
-                                                ManagedResources.GetTranslatedEnumValue(typeof(TroubleTypesEnum), TroubleTypesEnum.ServiceRequestTroubles.ToString()), 
+                                                ManagedResources.GetTranslatedEnumValue(typeof(TroubleTypesEnum), TroubleTypesEnum.ServiceRequestTrouble.ToString()), 
                                                 ManagedResources.GetTranslatedEnumValue(typeof(TroubleTypesEnum), TroubleTypesEnum.DeviceInternalFault.ToString()), 
                                                 ManagedResources.GetTranslatedEnumValue(typeof(TroubleTypesEnum), TroubleTypesEnum.FireTrouble.ToString()), 
                                                 ManagedResources.GetTranslatedEnumValue(typeof(TroubleTypesEnum), TroubleTypesEnum.GroundFault.ToString()), 
@@ -678,9 +682,9 @@ namespace IntrusionPanelAddin
                                 // of these verbs.
                                 if ((IntrusionLiteObjects.OnlineStatusLiteEnum)point["OnlineStatus"] == IntrusionLiteObjects.OnlineStatusLiteEnum.Online
                                     && (IntrusionLiteObjects.SynchronizationStatusLiteEnum)point["SynchronizationStatus"] != IntrusionLiteObjects.SynchronizationStatusLiteEnum.Synchronizing
-                                    && (IntrusionLiteObjects.SynchronizationStatusLiteEnum)point["SynchronizationStatus"] != IntrusionLiteObjects.SynchronizationStatusLiteEnum.SentToECP
-                                    && (IntrusionLiteObjects.ImportStatusLiteEnum)point["ImportStatus"] != IntrusionLiteObjects.ImportStatusLiteEnum.InProgressNow
-                                    && (IntrusionLiteObjects.ImportStatusLiteEnum)point["ImportStatus"] != IntrusionLiteObjects.ImportStatusLiteEnum.InPreparation)
+                                    && (IntrusionLiteObjects.SynchronizationStatusLiteEnum)point["SynchronizationStatus"] != IntrusionLiteObjects.SynchronizationStatusLiteEnum.StartSynchronization
+                                    && (IntrusionLiteObjects.ImportStatusLiteEnum)point["ImportStatus"] != IntrusionLiteObjects.ImportStatusLiteEnum.ImportInProgress
+                                    && (IntrusionLiteObjects.ImportStatusLiteEnum)point["ImportStatus"] != IntrusionLiteObjects.ImportStatusLiteEnum.ImportStarted)
                                 {
                                     verbs.Add(new AddInVerb("ITV2PanelAddin", datatype, instances, DenySynchronizeFrom,
                                                             ManagedResources.FindResourceString("ITV2Synchronize"), null, 0, true,
@@ -727,9 +731,9 @@ namespace IntrusionPanelAddin
                             // and idle can still be imported into.
                             if ((IntrusionLiteObjects.OnlineStatusLiteEnum) point["OnlineStatus"] == IntrusionLiteObjects.OnlineStatusLiteEnum.Online
                                                                 && (IntrusionLiteObjects.SynchronizationStatusLiteEnum)point["SynchronizationStatus"] != IntrusionLiteObjects.SynchronizationStatusLiteEnum.Synchronizing
-                                                                && (IntrusionLiteObjects.SynchronizationStatusLiteEnum)point["SynchronizationStatus"] != IntrusionLiteObjects.SynchronizationStatusLiteEnum.SentToECP
-                                                                && (IntrusionLiteObjects.ImportStatusLiteEnum)point["ImportStatus"] != IntrusionLiteObjects.ImportStatusLiteEnum.InProgressNow
-                                                                && (IntrusionLiteObjects.ImportStatusLiteEnum)point["ImportStatus"] != IntrusionLiteObjects.ImportStatusLiteEnum.InPreparation)
+                                                                && (IntrusionLiteObjects.SynchronizationStatusLiteEnum)point["SynchronizationStatus"] != IntrusionLiteObjects.SynchronizationStatusLiteEnum.StartSynchronization
+                                                                && (IntrusionLiteObjects.ImportStatusLiteEnum)point["ImportStatus"] != IntrusionLiteObjects.ImportStatusLiteEnum.ImportInProgress
+                                                                && (IntrusionLiteObjects.ImportStatusLiteEnum)point["ImportStatus"] != IntrusionLiteObjects.ImportStatusLiteEnum.ImportStarted)
                             {
                                 verbs.Add(new AddInVerb("ITV2PanelAddin", datatype, instances, DenyImportConfig,
                                                         ManagedResources.FindResourceString("ITV2ImportConfig"), null, 0, true, ExecuteVerbImport));
@@ -1135,7 +1139,7 @@ namespace IntrusionPanelAddin
             // All matches come back as a single page.
             criteria.PageSize = int.MaxValue;
             criteria.PageNumber = 1;
-            criteria.RemoteProxyOption = RemoteProxyOption.Immediately;
+            criteria.RemoteProxyOption = RemoteProxyOption.Default;
             return criteria;
         }
 

@@ -14,6 +14,8 @@ using JALBERIO.Unified.Client.Framework.AddIn;
 using JALBERIO.Unified.Client.Framework.Interfaces;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.Core;
+using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
+using JALBERIO.Unified.Client.Core.Objects;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.CrossFire.Common.Objects;
 
@@ -275,15 +277,15 @@ namespace IntrusionPanelAddin
                 }
             }
 
-            // After a successful pass, an enabled panel that is not Off gets its OnlineStatus
-            // reset to NotSet on the server. This requires an ObjectKey, which a panel that was
+            // After a successful pass, an enabled panel that is not Disabled gets its OnlineStatus
+            // reset to Unknown on the server. This requires an ObjectKey, which a panel that was
             // never saved does not have.
             if (panelLite != null)
             {
-                if (panelLite.Enabled && panelLite.Enabled && panelLite.OnlineStatus != OnlineStatusLiteEnum.Off)
+                if (panelLite.Enabled && panelLite.Enabled && panelLite.OnlineStatus != OnlineStatusLiteEnum.Disabled)
                 {
                     if (dso.ToDataServiceObject().ObjectKey != null)
-                        ClientServerConnection.Instance.UpdateObject(dso.ToDataServiceObject().ObjectKey, new[] { "OnlineStatus" }, new object[] { (int)OnlineStatusLiteEnum.NotSet });
+                        ClientServerConnection.Instance.UpdateObject(dso.ToDataServiceObject().ObjectKey, new[] { "OnlineStatus" }, new object[] { (int)OnlineStatusLiteEnum.Unknown });
                 }
 
             }
@@ -323,11 +325,11 @@ namespace IntrusionPanelAddin
                 // the constructor.
                 if (Convert.ToInt32(panelDso["ConnectionType"]) >= 0)
                 {//CON_NETWORK_TCP_ON_PREMISE=0
-                    if (Convert.ToInt32(panelDso["ConnectionType"]) == Convert.ToInt32(ConnectionTypeLiteEnum.Network_TCP_On_Premise))
+                    if (Convert.ToInt32(panelDso["ConnectionType"]) == Convert.ToInt32(ConnectionTypeLiteEnum.TCP))
                     {
                         LoadIpControls();
                     }//CON_SERIAL_ON_PREMISE =2
-                    if (Convert.ToInt32(panelDso["ConnectionType"]) == Convert.ToInt32(ConnectionTypeLiteEnum.Serial_On_Premise))
+                    if (Convert.ToInt32(panelDso["ConnectionType"]) == Convert.ToInt32(ConnectionTypeLiteEnum.Serial))
                     {
                         LoadSerialControls();
                     }
@@ -530,7 +532,7 @@ namespace IntrusionPanelAddin
             criteria.Arguments = itv2PanelLite.GetDso().State != ObjectState.New ? new[] { value, itv2PanelLite.ObjectID } : new[] { value };
             criteria.PageSize = int.MaxValue;
             criteria.PageNumber = 1;
-            criteria.RemoteProxyOption = RemoteProxyOption.LocalPreferred;
+            criteria.RemoteProxyOption = RemoteProxyOption.Default;
             return criteria;
         }
 
@@ -543,10 +545,10 @@ namespace IntrusionPanelAddin
             var criteria = new CollectionCriteria();
             criteria.TypeFullName = GuiStaticLibrary.GetDsoTypeFromClientType(typeof(Itv2PanelLite));
             criteria.WhereClause = itv2PanelLite.GetDso().State != ObjectState.New ? (string.Format("{0}{1}", column, " = ? and ObjectID != ?  and ConnectionType != ?")) : (string.Format("{0}{1}", column, " = ?  and ConnectionType != ?"));
-            criteria.Arguments = itv2PanelLite.GetDso().State != ObjectState.New ? new[] { value, itv2PanelLite.ObjectID, (int)ConnectionTypeLiteEnum.Serial_On_Premise } : new[] { value, (int)ConnectionTypeLiteEnum.Serial_On_Premise };
+            criteria.Arguments = itv2PanelLite.GetDso().State != ObjectState.New ? new[] { value, itv2PanelLite.ObjectID, (int)ConnectionTypeLiteEnum.Serial } : new[] { value, (int)ConnectionTypeLiteEnum.Serial };
             criteria.PageSize = int.MaxValue;
             criteria.PageNumber = 1;
-            criteria.RemoteProxyOption = RemoteProxyOption.LocalPreferred;
+            criteria.RemoteProxyOption = RemoteProxyOption.Default;
             return criteria;
         }
 

@@ -320,8 +320,8 @@ namespace IntrusionPanelAddin
             if (coreDSO != null)
             {
                 SynchronizationStatusLiteEnum syncStatus = (SynchronizationStatusLiteEnum)coreDSO["SynchronizationStatus"];
-                if ( syncStatus == SynchronizationStatusLiteEnum.Pending ||
-                     syncStatus == SynchronizationStatusLiteEnum.InProgress)
+                if ( syncStatus == SynchronizationStatusLiteEnum.StartSynchronization ||
+                     syncStatus == SynchronizationStatusLiteEnum.Synchronizing)
                 {
                     GuiStaticLibrary.DisplayMessageBox(ManagedResources.FindResourceString("Itv2PanelSynchronizationInProgressError"),
                                                    ManagedResources.FindResourceString("DalroMexPanelMessageBoxCaption"),

@@ -59,17 +59,17 @@ namespace PartitionAddin
                         this._currentKey = (int)key.PARTITION_DISABLED;
                         return;
                     }
-                    else if (partitionLite.AlarmInMemoryStatus == IntrusionLiteObjects.PartitionAlarmInMemoryStatusLiteEnum.Status_InAlarm)
+                    else if (partitionLite.AlarmInMemoryStatus == IntrusionLiteObjects.PartitionAlarmInMemoryStatusLiteEnum.AlarmsInMemory)
                     {
                         this._currentKey = (int)key.PARTITION_ALARM;
                         return;
                     }
-                    else if (partitionLite.ArmStatus != IntrusionLiteObjects.PartitionArmedStateLiteEnum.Disarmed && partitionLite.ArmStatus != IntrusionLiteObjects.PartitionArmedStateLiteEnum.ArmedReady)
+                    else if (partitionLite.ArmStatus != IntrusionLiteObjects.PartitionArmedStateLiteEnum.Disarm && partitionLite.ArmStatus != IntrusionLiteObjects.PartitionArmedStateLiteEnum.Unknown)
                     {
                         this._currentKey = (int)key.ARMED_STATE_ARMED;
                         return;
                     }
-                    else if (partitionLite.ArmStatus == IntrusionLiteObjects.PartitionArmedStateLiteEnum.Disarmed)
+                    else if (partitionLite.ArmStatus == IntrusionLiteObjects.PartitionArmedStateLiteEnum.Disarm)
                     {
                         this._currentKey = (int)key.ARMED_STATE_DISARM;
                         return;

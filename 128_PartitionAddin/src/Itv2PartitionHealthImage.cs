@@ -44,15 +44,15 @@ namespace PartitionAddin
                 // _currentKey at its previous value.
                 switch (partitionLite.HealthStatus)
                 {
-                    case HealthStates.Status_Unknown:
+                    case HealthStates.Unknown:
                         this._currentKey = (int)key.PartitionHealthUnknown;
                         break;
 
-                    case HealthStates.Status_Normal:
+                    case HealthStates.Normal:
                         this._currentKey = (int)key.PartitionHealthNormal;
                         break;
 
-                    case HealthStates.Status_AtRisk:
+                    case HealthStates.Warning:
                         this._currentKey = (int)key.PartitionHealthAtRisk;
                         break;
                 }

@@ -77,7 +77,7 @@ namespace PartitionAddin
                 Arguments = arguments,
                 PageSize = Int32.MaxValue,
                 PageNumber = 1,
-                RemoteProxyOption = RemoteProxyOption.BoxedCopy
+                RemoteProxyOption = RemoteProxyOption.Default
             };
             // If the result is not an ObservableDSOCollection, the cast gives null and the list
             // box keeps no items.
@@ -105,11 +105,11 @@ namespace PartitionAddin
         {
             ClientServerConnection.Instance.RegisterObjectKeyClientCallback(typeof(OutputActivateEventArgs),
                 this.dscPartition.ObjectKey,
-                OutputActionOccured, NotificationReturn.TrackObjectState);
+                OutputActionOccured, NotificationReturn.None);
 
             ClientServerConnection.Instance.RegisterObjectKeyClientCallback(typeof(OutputDeactivateEventArgs),
                 this.dscPartition.ObjectKey,
-                OutputActionOccured, NotificationReturn.TrackObjectState);
+                OutputActionOccured, NotificationReturn.None);
         }
 
         /// <summary>

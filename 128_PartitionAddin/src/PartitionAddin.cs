@@ -10,6 +10,7 @@ namespace PartitionAddin
     using JALBERIO.Unified.Client.Framework.Interfaces;
     using LanneDex.CrossFire.Common.ClientInterfaceLayer;
     using LanneDex.CrossFire.Common.Core;
+    using Utilities = JALBERIO.Unified.Client.Framework.Utilities;
     using LanneDex.CrossFire.Common.DataServiceLayer;
     using System;
     using System.AddIn;
@@ -442,9 +443,9 @@ namespace PartitionAddin
                     { (int)PartitionArmedStateLiteEnum.StayArm, PartitionArmedStateLiteEnum.StayArm.GetHealthStateInfo() },
                     { (int)PartitionArmedStateLiteEnum.StayArmWithNoEntryDelay, PartitionArmedStateLiteEnum.StayArmWithNoEntryDelay.GetHealthStateInfo() },
                     { (int)PartitionArmedStateLiteEnum.UserArm, PartitionArmedStateLiteEnum.UserArm.GetHealthStateInfo() },
-                    { (int)PartitionArmedStateLiteEnum.InteriorArm, PartitionArmedStateLiteEnum.InteriorArm.GetHealthStateInfo() },
-                    { (int)PartitionArmedStateLiteEnum.MaxArm, PartitionArmedStateLiteEnum.MaxArm.GetHealthStateInfo() },
-                    { (int)PartitionArmedStateLiteEnum.SpecialArm, PartitionArmedStateLiteEnum.SpecialArm.GetHealthStateInfo() }
+                    { (int)PartitionArmedStateLiteEnum.InstantStayArm, PartitionArmedStateLiteEnum.InstantStayArm.GetHealthStateInfo() },
+                    { (int)PartitionArmedStateLiteEnum.GlobalAwayArm, PartitionArmedStateLiteEnum.GlobalAwayArm.GetHealthStateInfo() },
+                    { (int)PartitionArmedStateLiteEnum.GlobalStayArm, PartitionArmedStateLiteEnum.GlobalStayArm.GetHealthStateInfo() }
                 };
             }
 
@@ -664,8 +665,8 @@ namespace PartitionAddin
                 // or pending. The casts assume these fields hold boxed values of the matching enum
                 // types.
                 if (((OnlineStatusEnum)dsoPaneldataServiceObject["OnlineStatus"] == OnlineStatusEnum.Online) &&
-                    ((SynchronizationStatusLiteEnum)dsoPaneldataServiceObject["SynchronizationStatus"] != SynchronizationStatusLiteEnum.InProgress) && 
-                    ((SynchronizationStatusLiteEnum)dsoPaneldataServiceObject["SynchronizationStatus"] != SynchronizationStatusLiteEnum.ToBeSynchronized))
+                    ((SynchronizationStatusLiteEnum)dsoPaneldataServiceObject["SynchronizationStatus"] != SynchronizationStatusLiteEnum.Synchronizing) && 
+                    ((SynchronizationStatusLiteEnum)dsoPaneldataServiceObject["SynchronizationStatus"] != SynchronizationStatusLiteEnum.StartSynchronization))
                 {
                     return true;
                 }

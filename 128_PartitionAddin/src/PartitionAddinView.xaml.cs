@@ -16,6 +16,7 @@ using TORLEVO.Enterprise.Client.Core.Objects;
 using IntrusionLiteObjects;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.Core;
+using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using BRAVEBEX.Enterprise.Common.IntrusionObjects;
 using BRAVEBEX.Intrusion.Common.ITV2Objects;
@@ -83,7 +84,7 @@ namespace PartitionAddin
                     typeof(OutputAssignmentSetEventArgs),
                     _partitionLite.GetDso().ToDataServiceObject().ObjectKey,
                     OutputAssignmentOccured,
-                    NotificationReturn.Payload
+                    NotificationReturn.None
                 );
             }
             catch (Exception ex)

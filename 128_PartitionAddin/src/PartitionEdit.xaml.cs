@@ -8,6 +8,7 @@ using JALBERIO.Unified.Client.Framework;
 using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.DataServiceLayer;
+using ObjectIdentifier = LanneDex.CrossFire.Common.DataServiceLayer.ObjectIdentifier;
 using System.Windows.Media;
 using System.Data;
 using System.ComponentModel;
@@ -265,8 +266,8 @@ namespace PartitionAddin
 
                 // Both DeviceRequested and Syncing lock every section. The check happens only at
                 // load, so a sync that starts later is caught when saving.
-                if (((SynchronizationStatusLiteEnum)panelCoreDSO["SynchronizationStatus"] == SynchronizationStatusLiteEnum.DeviceRequested) ||
-                    ((SynchronizationStatusLiteEnum)panelCoreDSO["SynchronizationStatus"] == SynchronizationStatusLiteEnum.Syncing))
+                if (((SynchronizationStatusLiteEnum)panelCoreDSO["SynchronizationStatus"] == SynchronizationStatusLiteEnum.StartSynchronization) ||
+                    ((SynchronizationStatusLiteEnum)panelCoreDSO["SynchronizationStatus"] == SynchronizationStatusLiteEnum.Synchronizing))
                 {
                     this.nameDescriptionControl.IsEnabled = false;
                     this.partitionExpander.IsEnabled = false;
@@ -313,8 +314,8 @@ namespace PartitionAddin
             CoreDSO panelCoreDSO = ClientServerConnection.Instance.FindCoreDSO(LiteObjectTypes.Itv2PanelTypeFullName, "GUID = ?", new object[] { dataObject.DeviceGUID }, false) as CoreDSO;
             if (panelCoreDSO != null)
             {
-                if (((SynchronizationStatusLiteEnum)panelCoreDSO["SynchronizationStatus"] == SynchronizationStatusLiteEnum.DeviceRequested) ||
-                    ((SynchronizationStatusLiteEnum)panelCoreDSO["SynchronizationStatus"] == SynchronizationStatusLiteEnum.Syncing))
+                if (((SynchronizationStatusLiteEnum)panelCoreDSO["SynchronizationStatus"] == SynchronizationStatusLiteEnum.StartSynchronization) ||
+                    ((SynchronizationStatusLiteEnum)panelCoreDSO["SynchronizationStatus"] == SynchronizationStatusLiteEnum.Synchronizing))
                 {
                     string itv2PanelSynchronizationInProgressMessage = ManagedResources.FindResourceString("Itv2PanelSynchronizationInProgressError");
                     string messgeBoxCaption = ManagedResources.FindResourceString("DalroMexPanelMessageBoxCaption");
@@ -388,7 +389,7 @@ namespace PartitionAddin
             //check if the panel is online, or not
             if (panelCoreDSO != null)
             {
-                if ((BRAVEBEX.Intrusion.Common.ITV2Objects.OnlineStatusEnum)panelCoreDSO["OnlineStatus"] != BRAVEBEX.Intrusion.Common.ITV2Objects.OnlineStatusEnum.Status_Online)
+                if ((BRAVEBEX.Intrusion.Common.ITV2Objects.OnlineStatusEnum)panelCoreDSO["OnlineStatus"] != BRAVEBEX.Intrusion.Common.ITV2Objects.OnlineStatusEnum.Online)
                 {
                     string dalroMexPanelMessageAlert = panelCoreDSO["Name"]?.ToString() + " " + ManagedResources.FindResourceString("DalroMexPartitionMessagePanelNotOnline");
                     // This caption uses a different resource key from the other messages and is

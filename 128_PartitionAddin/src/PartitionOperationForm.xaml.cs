@@ -124,7 +124,7 @@ namespace PartitionAddin
                     if (radioButtonArmWithNoEntryDelay.IsChecked.Value == true &&
                               !PartitionArmStatusCheck(dsoPoint) && dsoPoint != null)
                     {
-                        RaiseArmCommand(dsoPoint, PartitionArmedStateEnum.ArmWithoutEntryDelay);
+                        RaiseArmCommand(dsoPoint, PartitionArmedStateEnum.ArmWithNoEntryDelay);
                     }
                 }
                 //Night
@@ -133,7 +133,7 @@ namespace PartitionAddin
                     if (radioButtonNightArm.IsChecked.Value == true &&
                               !PartitionArmStatusCheck(dsoPoint) && dsoPoint != null)
                     {
-                        RaiseArmCommand(dsoPoint, PartitionArmedStateEnum.Night);
+                        RaiseArmCommand(dsoPoint, PartitionArmedStateEnum.NightArm);
                     }
                 }
 
@@ -162,7 +162,7 @@ namespace PartitionAddin
                     if (radioButtonStayArmWithNoEntryDelay.IsChecked.Value == true &&
                         !PartitionArmStatusCheck(dsoPoint) && dsoPoint != null)
                     {
-                        RaiseArmCommand(dsoPoint, PartitionArmedStateEnum.StayArmWithoutEntryDelay);
+                        RaiseArmCommand(dsoPoint, PartitionArmedStateEnum.StayArmWithNoEntryDelay);
                     }
                 }
 
@@ -172,7 +172,7 @@ namespace PartitionAddin
                     if (radioButtonInstantStayArm.IsChecked.Value == true &&
                          !PartitionArmStatusCheck(dsoPoint) && dsoPoint != null)
                     {
-                        RaiseArmCommand(dsoPoint, PartitionArmedStateEnum.InstantStay);
+                        RaiseArmCommand(dsoPoint, PartitionArmedStateEnum.InstantStayArm);
                     }
                 }
 

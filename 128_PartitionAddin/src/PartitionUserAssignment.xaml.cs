@@ -13,11 +13,11 @@ using JALBERIO.Unified.Client.Framework;
 using JALBERIO.Unified.Client.Framework.AddIn;
 using JALBERIO.Unified.Client.Framework.Interfaces;
 using IntrusionEventArgs = BRAVEBEX.Enterprise.Common.IntrusionEventArgs;
-using IntrusionLiteObjects = BRAVEBEX.Intrusion.Client.ITV2ClientObjects;
 using IntrusionObjects = BRAVEBEX.Enterprise.Common.IntrusionObjects;
 using IntrusionObjects2 = BRAVEBEX.Intrusion.Common.ITV2Objects;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.Core;
+using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 
 namespace PartitionAddin
@@ -59,7 +59,7 @@ namespace PartitionAddin
                 // Registers for partition/user mapping notifications on this partition's object
                 // key with a handler that does nothing. Any failure is swallowed so loading
                 // continues.
-                ClientServerConnection.Instance.RegisterObjectKeyClientCallback(typeof(IntrusionEventArgs.PartitionUserMappingEventArgs), _partitionLite.GetDso().ToDataServiceObject().ObjectKey, CommomMethodForNothing, NotificationReturn.WithObject);
+                ClientServerConnection.Instance.RegisterObjectKeyClientCallback(typeof(IntrusionEventArgs.PartitionUserMappingEventArgs), _partitionLite.GetDso().ToDataServiceObject().ObjectKey, CommomMethodForNothing, NotificationReturn.None);
             }
             catch (System.Exception ex)
             {
@@ -114,7 +114,7 @@ namespace PartitionAddin
                 // Page 1 with Int32.MaxValue as the page size returns every user of the device in
                 // one page.
                 criteria.PageSize = Int32.MaxValue;
-                criteria.RemoteProxyOption = RemoteProxyOption.ValidateCache;
+                criteria.RemoteProxyOption = RemoteProxyOption.Default;
                 criteria.WhereClause = "DeviceID = ?";
                 criteria.Arguments = new object[] { _partitionLite.DeviceID };
                 
@@ -163,7 +163,7 @@ namespace PartitionAddin
                 assignedUsers.Arguments = new object[] { _partitionLite.DeviceID, _partitionLite.GUID };
                 assignedUsers.PageNumber = 1;
                 assignedUsers.PageSize = Int32.MaxValue;
-                assignedUsers.RemoteProxyOption = RemoteProxyOption.ValidateCache;
+                assignedUsers.RemoteProxyOption = RemoteProxyOption.Default;
                 var partitionUsesrMappingCol = ClientServerConnection.Instance.FindObservableCollection(assignedUsers, false, CultureInfo.CurrentCulture) as ObservableDSOCollection;
                 var userList = new List<int>();
                 
@@ -264,7 +264,7 @@ namespace PartitionAddin
             if (deviceLite != null)
             {
                 var status = (IntrusionLiteObjects.SynchronizationStatusLiteEnum)deviceLite["SynchronizationStatus"];
-                if (status == IntrusionLiteObjects.SynchronizationStatusLiteEnum.Delayed || status == IntrusionLiteObjects.SynchronizationStatusLiteEnum.Active)
+                if (status == IntrusionLiteObjects.SynchronizationStatusLiteEnum.StartSynchronization || status == IntrusionLiteObjects.SynchronizationStatusLiteEnum.Synchronizing)
                 {
                     GuiStaticLibrary.DisplayMessageBox(ManagedResources.FindResourceString("Itv2PanelSynchronizationInProgressError"),
                         ManagedResources.FindResourceString("DalroMexPanelMessageBoxCaption"), MessageBoxButton.OK, MessageBoxImage.Error);

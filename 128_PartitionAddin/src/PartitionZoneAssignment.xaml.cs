@@ -8,7 +8,9 @@ namespace PartitionAddin
     using JALBERIO.Unified.Client.Framework.AddIn;
     using LanneDex.CrossFire.Common.ClientInterfaceLayer;
     using LanneDex.CrossFire.Common.Core;
+    using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
     using BRAVEBEX.Enterprise.Common.IntrusionObjects;
+    using BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs;
     using BRAVEBEX.Intrusion.Common.ITV2Objects;
     using LanneDex.CrossFire.Common.DataServiceLayer;
     using System.Collections.Generic;
@@ -84,7 +86,7 @@ namespace PartitionAddin
             {
                 // The callback is keyed on the partition's object key, so only assignment events
                 // for this partition reach ZoneAssignmentOccured.
-                ClientServerConnection.Instance.RegisterObjectKeyClientCallback(typeof(ZoneAssignmentSetEventArgs), _partitionLite.GetDso().ToDataServiceObject().ObjectKey, ZoneAssignmentOccured, NotificationReturn.SingleResultList);
+                ClientServerConnection.Instance.RegisterObjectKeyClientCallback(typeof(ZoneAssignmentSetEventArgs), _partitionLite.GetDso().ToDataServiceObject().ObjectKey, ZoneAssignmentOccured, NotificationReturn.None);
             }
             catch (Exception exception)
             {
@@ -388,11 +390,11 @@ namespace PartitionAddin
                             // Description_P1_7" and "Zone_P1_7".
                             objInput.Description = "Zone Description_" + dso["Name"] + "_" + oZoneInfo.ZoneNumber;
                             objInput.DeviceGUID = Guid.Parse(dso["GUID"].ToString());
-                            objInput.BypassStatus = ZoneBypassStatusEnum.None;
-                            objInput.AlarmStatus = ZoneAlarmStatus.Inactive;
-                            objInput.FaultStatus = ZoneFaultStatusEnum.Normal;
-                            objInput.OpenCloseStatus = ZoneOpenCloseStatus.Normal;
-                            objInput.TamperStatus = ZoneTamperStatusEnum.Normal;
+                            objInput.BypassStatus = ZoneBypassStatusEnum.NotBypassed;
+                            objInput.AlarmStatus = ZoneAlarmStatus.Normal;
+                            objInput.FaultStatus = ZoneFaultStatusEnum.NoFault;
+                            objInput.OpenCloseStatus = ZoneOpenCloseStatus.Close;
+                            objInput.TamperStatus = ZoneTamperStatusEnum.NotInTamper;
                             objInput.Itv2ZoneDefinition = ZoneDefinitionEnum.Standard;
                             // DeviceID and PartitionID are read from the panel record, not from
                             // the partition.

@@ -18,6 +18,7 @@ using JALBERIO.Unified.Client.Framework.AddInView;
 using JALBERIO.Unified.Client.Framework.Interfaces;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.Core;
+using Utilities = JALBERIO.Unified.Client.Framework.Utilities;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 
 namespace IntrusionUserAddin

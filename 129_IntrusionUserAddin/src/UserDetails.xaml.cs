@@ -20,6 +20,7 @@ using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.NextGen.Common.SecurityObjects;
 using BRAVEBEX.Intrusion.Common.ITV2Objects;
+using EncryptDecryptEngine = IntrusionLiteObjects.EncryptDecryptEngine;
 
 #endregion using
 

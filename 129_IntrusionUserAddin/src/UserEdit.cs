@@ -18,6 +18,7 @@ using Microsoft.Win32;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.DataServiceLayer;
+using ObjectIdentifier = LanneDex.CrossFire.Common.DataServiceLayer.ObjectIdentifier;
 using LanneDex.NextGen.Common.SecurityObjects;
 
 using static JALBERIO.Unified.Client.Core.Misc.GuiStaticLibrary;
@@ -130,24 +131,24 @@ namespace IntrusionUserAddin
             // The argument may be a CoreDSO or a string. Only a string containing a comma is
             // treated as a serialized ObjectIdentifier. The default "0" has none, so no lookup
             // happens and dataObjectLoaded stays false.
-            if (GetArgValue<Object>(optionalArgs, "DataObject", null) is CoreDSO)
+            if (optionalArgs.GetArgValue<Object>("DataObject", null) is CoreDSO)
             {
-                dataObject = GetArgValue<Object>(optionalArgs, "DataObject", null) as CoreDSO;
+                dataObject = optionalArgs.GetArgValue<Object>("DataObject", null) as CoreDSO;
             }
             else
             {
-                if (GetArgValue<string>(optionalArgs, "DataObject", "0").Contains(","))
+                if (optionalArgs.GetArgValue<string>("DataObject", "0").Contains(","))
                 {
-                    ObjectIdentifier ObjectID = XmlDeserializeObjectIdentifier(GetArgValue<string>(optionalArgs, "DataObject", "0"));
+                    ObjectIdentifier ObjectID = XmlDeserializeObjectIdentifier(optionalArgs.GetArgValue<string>("DataObject", "0"));
                     dataObject = ClientServerConnection.Instance.FindCoreDSO(ObjectID, false) as CoreDSO;
                 }
             }
 
             if (dataObject != null)
             {
-                this.dataObject = GetLiteDsoFromCoreDso(dataObject) as IntrusionLiteObjects.Itv2UserLite;
+                this.dataObject = dataObject.GetLiteDsoFromCoreDso() as IntrusionLiteObjects.Itv2UserLite;
 
-                UIElement element = appServices.CreateUIElement(GetClientTypeFromDsoType(dataObject.TypeFullName), "ClassImage", null);
+                UIElement element = appServices.CreateUIElement(dataObject.TypeFullName.GetClientTypeFromDsoType(), "ClassImage", null) as UIElement;
 
                 Image icon = element as Image;
 
@@ -171,7 +172,7 @@ namespace IntrusionUserAddin
             }
 
             // Used as the loading overlay text while the data object is missing.
-            this.header = GetArgValue(optionalArgs, "Header", string.Empty);
+            this.header = optionalArgs.GetArgValue("Header", string.Empty);
             //To check that licensed client is C•CURE Master.
 
             if (isCCureMasterAndPINFeatureEnabled())
@@ -259,7 +260,7 @@ namespace IntrusionUserAddin
             {
                 // Editing is locked while the panel is Online or in a sync down/up. Any other
                 // status leaves it editable.
-                if ((IntrusionLiteObjects.SynchronizationStatusLiteEnum)p2000DSO["SynchronizationStatus"] == IntrusionLiteObjects.SynchronizationStatusLiteEnum.Online || (IntrusionLiteObjects.SynchronizationStatusLiteEnum)p2000DSO["SynchronizationStatus"] == IntrusionLiteObjects.SynchronizationStatusLiteEnum.SynchDownSynchUpInProgress)
+                if ((IntrusionLiteObjects.SynchronizationStatusLiteEnum)p2000DSO["SynchronizationStatus"] == IntrusionLiteObjects.SynchronizationStatusLiteEnum.Synchronizing || (IntrusionLiteObjects.SynchronizationStatusLiteEnum)p2000DSO["SynchronizationStatus"] == IntrusionLiteObjects.SynchronizationStatusLiteEnum.StartSynchronization)
                 {
                     nameDescriptionControl.ReadOnlyName = true;
                     userDetails.IsEnabled = false;
@@ -361,7 +362,7 @@ namespace IntrusionUserAddin
             {
                 //  DSC-8763  User Pin Is Creatable While Panel Sync Is Happening - Start
 
-                if ((IntrusionLiteObjects.SynchronizationStatusLiteEnum)p2000DSO["SynchronizationStatus"] == IntrusionLiteObjects.SynchronizationStatusLiteEnum.Online || (IntrusionLiteObjects.SynchronizationStatusLiteEnum)p2000DSO["SynchronizationStatus"] == IntrusionLiteObjects.SynchronizationStatusLiteEnum.SynchDownSynchUpInProgress)
+                if ((IntrusionLiteObjects.SynchronizationStatusLiteEnum)p2000DSO["SynchronizationStatus"] == IntrusionLiteObjects.SynchronizationStatusLiteEnum.Synchronizing || (IntrusionLiteObjects.SynchronizationStatusLiteEnum)p2000DSO["SynchronizationStatus"] == IntrusionLiteObjects.SynchronizationStatusLiteEnum.StartSynchronization)
                 {
                     GuiStaticLibrary.DisplayMessageBox(ManagedResources.FindResourceString("Itv2PanelSynchronizationInProgressError"), ManagedResources.FindResourceString("DalroMexPanelMessageBoxCaption"), MessageBoxButton.OK, MessageBoxImage.Error);
                     return false;

@@ -51,15 +51,15 @@ namespace IntrusionZoneAddin
                     // order differs from the enum order.
                     if (!itv2ZoneLite.Enabled)
                         CurrentKey = (int)key.ZONE_DISABLED;
-                    else if (itv2ZoneLite.BypassStatus == ZoneBypassStatusLiteEnum.bypass)
+                    else if (itv2ZoneLite.BypassStatus == ZoneBypassStatusLiteEnum.Bypassed)
                         CurrentKey = (int)key.ZONE_BYPASS_STATUS_BYPASS;
-                    else if (itv2ZoneLite.AlarmStatus == ZoneAlarmStatusLiteEnum.inAlarm)
+                    else if (itv2ZoneLite.AlarmStatus == ZoneAlarmStatusLiteEnum.Alarm)
                         CurrentKey = (int)key.ZONE_IN_ALARM_STATUS_ZONE_IN_ALARM;
-                    else if (itv2ZoneLite.OpenCloseStatus == ZoneOpenCloseStatusLiteEnum.open)
+                    else if (itv2ZoneLite.OpenCloseStatus == ZoneOpenCloseStatusLiteEnum.Open)
                         CurrentKey = (int)key.ZONE_OPEN_CLOSE_STATUS_OPEN;
-                    else if (itv2ZoneLite.TamperStatus == ZoneTamperStatusLiteEnum.tamper)
+                    else if (itv2ZoneLite.TamperStatus == ZoneTamperStatusLiteEnum.Tamper)
                         CurrentKey = (int)key.ZONE_TAMPER_STATUS_TAMPER;
-                    else if (itv2ZoneLite.FaultStatus == ZoneFaultStatusLiteEnum.fault)
+                    else if (itv2ZoneLite.FaultStatus == ZoneFaultStatusLiteEnum.Fault)
                         CurrentKey = (int)key.ZONE_FAULT_STATUS_FAULT;
                     else
                         CurrentKey = (int)key.ZONE_STATUS_INACTIVE;
@@ -107,15 +107,15 @@ namespace IntrusionZoneAddin
                 {
                     if (!itv2ZoneLite.Enabled)
                         _currentKey = (int)key.ZONE_DISABLED;
-                    else if (itv2ZoneLite.BypassStatus == ZoneBypassStatusLiteEnum.bypass)
+                    else if (itv2ZoneLite.BypassStatus == ZoneBypassStatusLiteEnum.Bypassed)
                         _currentKey = (int)key.ZONE_BYPASS_STATUS_BYPASS;
-                    else if (itv2ZoneLite.AlarmStatus == ZoneAlarmStatusLiteEnum.inAlarm)
+                    else if (itv2ZoneLite.AlarmStatus == ZoneAlarmStatusLiteEnum.Alarm)
                         _currentKey = (int)key.ZONE_IN_ALARM_STATUS_ZONE_IN_ALARM;
-                    else if (itv2ZoneLite.OpenCloseStatus == ZoneOpenCloseStatusLiteEnum.open)
+                    else if (itv2ZoneLite.OpenCloseStatus == ZoneOpenCloseStatusLiteEnum.Open)
                         _currentKey = (int)key.ZONE_OPEN_CLOSE_STATUS_OPEN;
-                    else if (itv2ZoneLite.TamperStatus == ZoneTamperStatusLiteEnum.tamper)
+                    else if (itv2ZoneLite.TamperStatus == ZoneTamperStatusLiteEnum.Tamper)
                         _currentKey = (int)key.ZONE_TAMPER_STATUS_TAMPER;
-                    else if (itv2ZoneLite.FaultStatus == ZoneFaultStatusLiteEnum.fault)
+                    else if (itv2ZoneLite.FaultStatus == ZoneFaultStatusLiteEnum.Fault)
                         _currentKey = (int)key.ZONE_FAULT_STATUS_FAULT;
                     else
                         _currentKey = (int)key.ZONE_STATUS_INACTIVE;

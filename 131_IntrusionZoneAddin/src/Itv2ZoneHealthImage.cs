@@ -43,7 +43,7 @@ namespace IntrusionZoneAddin
                         case HealthStates.Warning:
                             _currentKey = (int)key.ZoneHealthAtRisk;
                             break;
-                        case HealthStates.Alert:
+                        case HealthStates.DeviceAlert:
                             _currentKey = (int)key.ZoneHealthDeviceAlert;
                             break;
                         case HealthStates.Critical:

@@ -13,6 +13,7 @@ using JALBERIO.Unified.Client.Core.MiscControls;
 using System.Windows.Media;
 using System.Windows.Controls;
 using LanneDex.CrossFire.Common.Core;
+using Utilities = JALBERIO.Unified.Client.Framework.Utilities;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using System.Diagnostics;
@@ -659,8 +660,8 @@ namespace IntrusionZoneAddin
 				// The panel must satisfy all three conditions. A missing panel also counts as not
 				// ready.
 				if ((OnlineStatusLiteEnum)panelDso["OnlineStatus"] == OnlineStatusLiteEnum.Online &&
-						(SynchronizationStatusLiteEnum)panelDso["SynchronizationStatus"] != SynchronizationStatusLiteEnum.Disabled &&
-						(SynchronizationStatusLiteEnum)panelDso["SynchronizationStatus"] != SynchronizationStatusLiteEnum.Enabling) //Only give bypass option if panel and its sync state is not disabled or enabling.
+						(SynchronizationStatusLiteEnum)panelDso["SynchronizationStatus"] != SynchronizationStatusLiteEnum.Synchronizing &&
+						(SynchronizationStatusLiteEnum)panelDso["SynchronizationStatus"] != SynchronizationStatusLiteEnum.StartSynchronization) //Only give bypass option if panel and its sync state is not disabled or enabling.
 				{
 					return true;
 				}
@@ -671,8 +672,8 @@ namespace IntrusionZoneAddin
 		#region RegisterObjectKeyCallback
 		private void RegisterObjectKeyClientCallback()
 		{
-			ClientServerConnection.Instance.RegisterTypeClientCallback(typeof(ZoneBypassEventArgs), new string[] { dsoPoint.TypeFullName }, ZoneBypassActionOccured, NotificationReturn.Consume);
-			ClientServerConnection.Instance.RegisterTypeClientCallback(typeof(ZoneResetEventArgs), new string[] { dsoPoint.TypeFullName }, ZoneResetActionOccured, NotificationReturn.Consume);
+			ClientServerConnection.Instance.RegisterTypeClientCallback(typeof(ZoneBypassEventArgs), new string[] { dsoPoint.TypeFullName }, ZoneBypassActionOccured, NotificationReturn.None);
+			ClientServerConnection.Instance.RegisterTypeClientCallback(typeof(ZoneResetEventArgs), new string[] { dsoPoint.TypeFullName }, ZoneResetActionOccured, NotificationReturn.None);
 		}
 		private void UnRegisterObjectKeyClientCallback()
 		{
@@ -770,7 +771,7 @@ namespace IntrusionZoneAddin
 						};
 
 						ZoneEnableOpenCloseEventArgs deviceevent =
-							new BRAVEBEX.Enterprise.DALROMEX.DSCEventArgs.ZoneEnableOpenCloseEventArgs(null, objDictionary, true);
+							new BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs.ZoneEnableOpenCloseEventArgs(null, objDictionary, true);
 						ClientServerConnection.Instance.ServiceRequest(typeof(IClientInterfaceEngine).FullName, "Notify", zonesDso, deviceevent, true);
 					}
 				}
@@ -803,7 +804,7 @@ namespace IntrusionZoneAddin
 						};
 
 						ZoneEnableOpenCloseEventArgs deviceevent =
-							new BRAVEBEX.Enterprise.DALROMEX.DSCEventArgs.ZoneEnableOpenCloseEventArgs(null, objDictionary, false);
+							new BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs.ZoneEnableOpenCloseEventArgs(null, objDictionary, false);
 						ClientServerConnection.Instance.ServiceRequest(typeof(IClientInterfaceEngine).FullName, "Notify", zonesDso, deviceevent, true);
 					}
 				}

@@ -208,8 +208,8 @@ namespace IntrusionZoneAddin
             {
                 // While the panel is Pending or Synchronising, every editor is read-only. Any
                 // other status re-enables them.
-                if ((SynchronizationStatusLiteEnum)panel["SynchronizationStatus"] == SynchronizationStatusLiteEnum.Pending ||
-                    (SynchronizationStatusLiteEnum)panel["SynchronizationStatus"] == SynchronizationStatusLiteEnum.Synchronising)
+                if ((SynchronizationStatusLiteEnum)panel["SynchronizationStatus"] == SynchronizationStatusLiteEnum.StartSynchronization ||
+                    (SynchronizationStatusLiteEnum)panel["SynchronizationStatus"] == SynchronizationStatusLiteEnum.Synchronizing)
                 {
                     nameDescriptionControl.IsEnabled = false;
                     zoneExpander.IsEnabled = false;
@@ -246,8 +246,8 @@ namespace IntrusionZoneAddin
 
             if (itv2Panel != null)
             {
-                if ((SynchronizationStatusLiteEnum)itv2Panel["SynchronizationStatus"] == SynchronizationStatusLiteEnum.Pending ||
-                    (SynchronizationStatusLiteEnum)itv2Panel["SynchronizationStatus"] == SynchronizationStatusLiteEnum.Synchronising)
+                if ((SynchronizationStatusLiteEnum)itv2Panel["SynchronizationStatus"] == SynchronizationStatusLiteEnum.StartSynchronization ||
+                    (SynchronizationStatusLiteEnum)itv2Panel["SynchronizationStatus"] == SynchronizationStatusLiteEnum.Synchronizing)
                 {
                     GuiStaticLibrary.DisplayMessageBox(ManagedResources.FindResourceString("Itv2PanelSynchronizationInProgressError"),
                         ManagedResources.FindResourceString("DalroMexPanelMessageBoxCaption"), MessageBoxButton.OK, MessageBoxImage.Error);

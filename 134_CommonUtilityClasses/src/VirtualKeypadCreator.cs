@@ -50,6 +50,15 @@ namespace CommonUtilityClasses
             }
         }
 
+        /// <summary>
+        /// The form the Galaxy CrossFire client (047) calls: the panel as a light copy, named by its
+        /// type; opens the keypad for the panel object. The close callback is not called.
+        /// </summary>
+        public static void ShowKeyPad(string panelTypeName, CoreDSO panel, Action<int> closed)
+        {
+            ShowKeyPad(panel.ToDataServiceObject() as IntrusionPanel);
+        }
+
         private static void CtrlOnKeypadClosed(object sender, EventArgs eventArgs)
         {
             VirtualKeypad window = sender as VirtualKeypad;

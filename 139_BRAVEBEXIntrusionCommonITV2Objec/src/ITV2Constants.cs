@@ -77,7 +77,16 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
         Pending = 10,
         Queued = 11,
         Running = 12,
-
+        // members the ITV2 client (124) names
+        ActiveDirectoryImportInprogress = 15,
+        Exporting = 16,
+        Importing = 17,
+        NotImported = 18,
+        PersonnelUserImportInprogress = 19,
+        ReImport = 20,
+        ScheduledForImport = 21,
+        Synchronizing = 22,
+        WaitingForData = 23,
     }
 
     /// <summary>
@@ -668,7 +677,13 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
         Pulsed = 224,
         Smoke = 225,
         Toggled = 226,
-        Unused = 227,        
+        Unused = 227,
+        // members the ITV2 client (124) names
+        None = 228,
+        PGM1 = 229,
+        PGM2 = 230,
+        PGM3 = 231,
+        TP7_PGM = 232,
     }
 
     /// <summary>

@@ -124,6 +124,12 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
         Exitdelay = 46,
         Inhibit = 47,
         Instant = 48,
+        // members the ITV2 client (124) names
+        ArmedWithNoEntryDelay = 49,
+        AwayArmed = 50,
+        NightArmed = 51,
+        StayAlarmIsSilenced = 52,
+        UserArmed = 53,
     }
 
     /// <summary>
@@ -242,6 +248,9 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
         OFFLINE = 5,
         PanelReceivingMessages = 6,
         NotOnline = 7,
+        // members the ITV2 client (124) names
+        Connected = 10,
+        DISABLED = 11,
     }
 
     /// <summary>

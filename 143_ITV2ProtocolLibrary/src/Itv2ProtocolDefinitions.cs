@@ -165,28 +165,30 @@ namespace ITV2ProtocolLibrary
     }
 
     /// <summary>
-    /// Category of a panel event buffer notification. The parser looks the category byte up by
-    /// its hex text (0x11 -> "11"), so each value is the decimal reading of that text: a
-    /// notification n is 0x0n, its restore 0x1n.
+    /// Category of a panel event buffer notification. The parser takes the first byte of the
+    /// event code and looks it up by its hex text (0x14 -> "14"), so each value is the decimal
+    /// reading of that text. The bytes are the ones 144's event handlers expect at the top of
+    /// their event codes (zone alarm 0x01xxxx, its restore 0x02xxxx, tamper 0x05xxxx, ...).
+    /// TestEventRestore has no code in the tree; it takes the byte after TestEvent's.
     /// </summary>
     public enum EventsCategoryEnum
     {
         AlarmNotification = 1,
-        TamperNotification = 2,
-        FaultNotification = 3,
-        ProgramChange = 4,
-        DeviceBatteryLow = 5,
-        ModuleTrouble = 6,
-        PanelTrouble = 7,
-        TestEvent = 8,
-        AlarmRestore = 11,
-        TamperRestore = 12,
-        FaultRestore = 13,
-        ProgramChangeRestore = 14,
-        DeviceBatteryLowRestore = 15,
-        ModuleTroubleRestore = 16,
-        PanelTroubleRestore = 17,
-        TestEventRestore = 18
+        AlarmRestore = 2,
+        TamperNotification = 5,
+        TamperRestore = 6,
+        FaultNotification = 7,
+        FaultRestore = 8,
+        DeviceBatteryLow = 9,
+        DeviceBatteryLowRestore = 10,
+        PanelTrouble = 14,
+        PanelTroubleRestore = 15,
+        ModuleTrouble = 16,
+        ModuleTroubleRestore = 17,
+        ProgramChange = 21,
+        ProgramChangeRestore = 22,
+        TestEvent = 23,
+        TestEventRestore = 24
     }
 
     /// <summary>

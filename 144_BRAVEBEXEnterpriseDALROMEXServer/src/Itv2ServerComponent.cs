@@ -203,6 +203,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
             Step("partition callbacks", Itv2PartitionController.RegisterCallbacks);
             Step("zone callbacks", Itv2ZoneController.RegisterCallbacks);
             Step("personnel callbacks", PersonnelObject.RegisterCallbacks);
+            Step("manual action callbacks", RegisterManualActionCallbacks);
             Step("panels", StartPanels);
             Step("heartbeat", StartHeartbeat);
         }
@@ -217,6 +218,18 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
             {
                 ITV2ServerHelper.WriteErrorLog(string.Format(CultureInfo.InvariantCulture, "Exception: Itv2ServerComponent.Startup ({0}).  Exception Details: {1}", name, ex.Message));
             }
+        }
+
+        /// <summary>The clients' manual actions on ITV2 panels (synchronize, firmware download, import) and the
+        /// status changes of manual actions go to the manual action controller.</summary>
+        private static void RegisterManualActionCallbacks()
+        {
+            var controller = ServerComponentKnownObjects.Instance.ManualActionController;
+            var panelType = new[] { typeof(Itv2IntrusionPanel).FullName };
+            ClientServerConnection.Instance.RegisterTypeClientCallback(typeof(BRAVEBEX.Enterprise.Common.IntrusionEventArgs.SynchronizeEventArgs), panelType, controller.SynchronizeActionOccured, NotificationReturn.Always);
+            ClientServerConnection.Instance.RegisterTypeClientCallback(typeof(BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs.FirmwreRequestEventArgs), panelType, controller.FirmwareDownloadActionOccured, NotificationReturn.Always);
+            ClientServerConnection.Instance.RegisterTypeClientCallback(typeof(BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs.ImportEventArgs), panelType, controller.ImportActionOccured, NotificationReturn.Always);
+            ClientServerConnection.Instance.RegisterTypeClientCallback(typeof(ObjectChangedEventArgs), new[] { typeof(LanneDex.CrossFire.Common.Objects.ManualAction).FullName }, controller.StatusChangedHandler, NotificationReturn.New);
         }
 
         private static void StartPanels()

@@ -1,5 +1,5 @@
 // Elevator floor status: written from its callers (003 FloorStatusArgs, 015 floor journaling, and the
-// server components 063 Veldadex and 064 ElleTia). Normal/Secure/Unsecure keep the values of 044's
+// server components 063 Veldadex, 064 ElleTia and 117 OTIS). Normal/Secure/Unsecure keep the values of 044's
 // ElevatorObjects.FloorStatus, which the stored FloorStatus property uses.
 namespace BRAVEBEX.Enterprise.Elevator.Helper
 {
@@ -20,5 +20,23 @@ namespace BRAVEBEX.Enterprise.Elevator.Helper
         LandingCallUp,
         LandingCallDown,
         NoNextCallContiguous,
+        // members the OTIS driver (117) names
+        NORMAL,
+        SECURE,
+        NOACCESS,
+        Deny,
+        Free,
+        NormalResidentRestriction,
+        LockResidentRestriction,
+        UnlockResidentRestriction,
+        FS_Normal,
+        FS_KeyLockdown,
+        FS_NoAccess,
+        // members the TK floor views (105) name
+        Null,
+        Release,
+        FLOOR_STATUS_NORMAL,
+        FLOOR_STATUS_SECURE,
+        FLOOR_STATUS_UNSECURE,
     }
 }

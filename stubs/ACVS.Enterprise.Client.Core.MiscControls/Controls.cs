@@ -14,9 +14,16 @@ namespace TORLEVO.Enterprise.Client.Core.Misc
     public delegate bool ValidateCoreDsoHandler(object sender, EventArgs e);
 
     /// <summary>Hosts an editor's panels over one data object; the host's save raises ValidateCoreDSO.</summary>
-    public class EditorContainer : UserControl, IDisposable
+    public class EditorContainer : TORLEVO.Enterprise.Client.Framework.AddIn.UserControlBase, IDisposable
     {
-        public event ValidateCoreDsoHandler ValidateCoreDSO;
+        /// <summary>The handler the host's save calls (the TK elevator add-ins name this nested type).</summary>
+        public delegate bool ValidateEventHandler(object sender, EventArgs e);
+
+        public event ValidateEventHandler ValidateCoreDSO;
+
+        /// <summary>The container's save buttons (an editor may hide them).</summary>
+        public Button SaveButton { get; } = new Button();
+        public Button SaveNewButton { get; } = new Button();
 
         public IList<UserControl> Panels { get; private set; } = new List<UserControl>();
 
@@ -36,7 +43,7 @@ namespace TORLEVO.Enterprise.Client.Core.Misc
             return container;
         }
 
-        public void Initialize(IAppServices appServices, string uniqueInstance, DataSet optionalArgs)
+        public override void Initialize(IAppServices appServices, string uniqueInstance, DataSet optionalArgs)
         {
             foreach (UserControl panel in Panels)
             {
@@ -68,7 +75,11 @@ namespace TORLEVO.Enterprise.Client.Core.Misc
     /// <summary>A dialog listing objects of the given lite types to pick from.</summary>
     public class ObjectSelectorWindow : Window
     {
-        public ObjectSelectorWindow(List<Type> liteTypes, bool showAll)
+        public ObjectSelectorWindow(IEnumerable<Type> liteTypes, bool showAll)
+        {
+        }
+        /// <summary>A selector over the objects of one lite type matching a where-clause (108).</summary>
+        public ObjectSelectorWindow(Type liteType, string whereClause, object[] arguments, bool showAll)
         {
         }
         public SelectionMode ObjectSelectionMode { get; set; }
@@ -83,7 +94,7 @@ namespace TORLEVO.Enterprise.Client.Core.Misc
 namespace TORLEVO.Enterprise.Client.Core.MiscControls
 {
     /// <summary>The image of a class (and its states), by resource keys.</summary>
-    public class StateImageBase : Image
+    public partial class StateImageBase : Image
     {
         public string[] StateImageKeys { get; set; }
         public string[] StateImageDescriptionKeys { get; set; }

@@ -23,13 +23,16 @@ namespace TORLEVO.Enterprise.Client.Core.Misc
         RightClick,
         Tabs,
         Dropdown,
-        Toolbar
+        Toolbar,
+        // members the TK elevator add-ins (032 103 104 105 108) name
+        None, Journal, Null, PrimaryTab, GroupCreate, GroupGeneralEdit, ContextMenu, ClassVerb, NewEditDelete,
+        ItemDetails, RightClickInstance, Toolbox, Search, Details
     }
 
     /// <summary>One action an add-in offers for a lite type (shown in menus, ribbons and toolbars).</summary>
-    public class AddInVerb
+    public partial class AddInVerb
     {
-        private readonly Func<object, EventArgs, bool> _execute;
+        private readonly ExecuteEventHandler _execute;
 
         public AddInVerb(string addInName, string dataType, CoreDSO[] dsos, string coreVerbFullName, string displayName)
             : this(addInName, dataType, dsos, coreVerbFullName, displayName, null, 0, true, null)
@@ -37,7 +40,7 @@ namespace TORLEVO.Enterprise.Client.Core.Misc
         }
 
         public AddInVerb(string addInName, string dataType, CoreDSO[] dsos, string coreVerbFullName, string displayName,
-            object icon, int groupNumber, bool enabled, Func<object, EventArgs, bool> execute)
+            object icon, int groupNumber, bool enabled, ExecuteEventHandler execute)
         {
             AddInName = addInName;
             DataType = dataType;
@@ -69,7 +72,7 @@ namespace TORLEVO.Enterprise.Client.Core.Misc
         }
     }
 
-    public static class GuiStaticLibrary
+    public static partial class GuiStaticLibrary
     {
         public const double SmallIconSize = 16;
         public const double LargeIconSize = 32;

@@ -1,13 +1,21 @@
 // Stand-in for a Galaxy intrusion panel on 127.0.0.1: it accepts the driver's command channel (TCP, the
 // panel's CommandPort), connects in to the driver's alarm channel (TCP, the host's AlarmPort), records the
-// frames it receives on each, and sends the frames it is told to. It answers nothing by itself: the
-// driver (109) with the protocol library in the tree (049) sends no handshake it could answer (see README).
+// frames it receives on each, and answers them as a panel would, with replies built by the Galaxy protocol
+// library's (049) own response classes: the handshake (panel identity, keypad session), status polls,
+// arm/disarm/bypass/output commands (the area/zone/output state changes and is reported), the
+// synchronization downloads (area, zone and output programming), and on the alarm channel the
+// Dummy (81) / OEM identifier (90) / new events (90 + one event line) exchange.
+// Every reply is two header bytes (11, response code), the data, and one checksum byte.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
 using System.Threading;
+using GalaxyProtocolLibrary;
+using GalaxyProtocolLibrary.RemoteProgrammingCommands;
 
 namespace GalaxyPanelDevice
 {
@@ -17,12 +25,22 @@ namespace GalaxyPanelDevice
         private readonly List<TcpClient> commandClients = new List<TcpClient>();
         private readonly List<byte[]> commandFrames = new List<byte[]>();
         private readonly List<byte[]> alarmFrames = new List<byte[]>();
+        private readonly List<string> commands = new List<string>();
+        private readonly Queue<string> eventLines = new Queue<string>();
+        private readonly Dictionary<int, byte> areaStates = new Dictionary<int, byte>();
+        private readonly Dictionary<int, byte> pendingAreaStates = new Dictionary<int, byte>();
+        private int pendingNewEvents;
         private TcpClient alarmClient;
         private volatile bool stopped;
 
         /// <summary>Listens for the command channel on 127.0.0.1 (port 0: a free port).</summary>
         public GalaxyPanelStandIn(int commandPort = 0)
         {
+            AreaCount = 8;
+            ZoneCount = 48;
+            AreaNames = new Dictionary<int, string>();
+            ZoneNames = new Dictionary<int, string>();
+            KeypadText = "GALAXY READY";
             commandListener = new TcpListener(IPAddress.Loopback, commandPort);
             commandListener.Start();
             new Thread(AcceptLoop) { IsBackground = true }.Start();
@@ -38,8 +56,25 @@ namespace GalaxyPanelDevice
         public byte[][] CommandFrames { get { lock (commandFrames) return commandFrames.ToArray(); } }
         public byte[][] AlarmFrames { get { lock (alarmFrames) return alarmFrames.ToArray(); } }
 
+        /// <summary>The control commands received, decoded, oldest first: "Arm area 1", "Disarm area 2",
+        /// "Bypass zone 21", "Reset zone 21", "Activate output 7", "Deactivate output 7".</summary>
+        public string[] Commands { get { lock (commands) return commands.ToArray(); } }
+
         /// <summary>Whether the alarm channel is connected.</summary>
         public bool AlarmConnected { get { var c = alarmClient; return c != null && c.Connected; } }
+
+        /// <summary>Whether the alarm channel exchange reached the event polls (a new events request came in).</summary>
+        public bool PollingEvents { get; private set; }
+
+        /// <summary>The programming the synchronization downloads read: areas 1..AreaCount, zones 0..ZoneCount-1
+        /// (by zone index), every one in area 1; names default to "Area n" / "Zone n" (n = index + 1).</summary>
+        public int AreaCount { get; set; }
+        public int ZoneCount { get; set; }
+        public Dictionary<int, string> AreaNames { get; private set; }
+        public Dictionary<int, string> ZoneNames { get; private set; }
+
+        /// <summary>The keypad display sent in answer to the keypad session request.</summary>
+        public string KeypadText { get; set; }
 
         /// <summary>Connects in to the driver's alarm channel on 127.0.0.1.</summary>
         public void ConnectAlarm(int alarmPort)
@@ -47,14 +82,21 @@ namespace GalaxyPanelDevice
             var c = new TcpClient();
             c.Connect(IPAddress.Loopback, alarmPort);
             alarmClient = c;
-            new Thread(() => ReadLoop(c, alarmFrames)) { IsBackground = true }.Start();
+            new Thread(() => ReadLoop(c, alarmFrames, AnswerAlarm)) { IsBackground = true }.Start();
         }
 
         /// <summary>Closes the alarm channel.</summary>
         public void DisconnectAlarm()
         {
             var c = alarmClient; alarmClient = null;
-            if (c != null) c.Close();
+            if (c != null) Close(c);
+        }
+
+        /// <summary>Shuts the connection down first, so a read waiting on it ends with the stream's end.</summary>
+        private static void Close(TcpClient c)
+        {
+            try { c.Client.Shutdown(SocketShutdown.Both); } catch (Exception) { }
+            c.Close();
         }
 
         /// <summary>Sends a frame on the alarm channel.</summary>
@@ -67,12 +109,23 @@ namespace GalaxyPanelDevice
             c.GetStream().Write(frame, 0, frame.Length);
         }
 
+        /// <summary>Reports an event: its lines (e.g. "#001234", "NBA1026/ri01/id005", "A1INTRUDER  1026")
+        /// go out one per new events request on the alarm channel.</summary>
+        public void ReportEvent(params string[] lines)
+        {
+            lock (eventLines)
+            {
+                foreach (var line in lines) eventLines.Enqueue(line);
+                if (pendingNewEvents > 0) { pendingNewEvents--; SendNextEventLine(); }
+            }
+        }
+
         /// <summary>Stops answering: closes every connection and stops listening.</summary>
         public void Stop()
         {
             stopped = true;
-            commandListener.Stop();
-            lock (commandClients) foreach (var c in commandClients) c.Close();
+            lock (commandListener) commandListener.Stop();
+            lock (commandClients) foreach (var c in commandClients) Close(c);
             DisconnectAlarm();
         }
 
@@ -82,15 +135,24 @@ namespace GalaxyPanelDevice
         {
             while (!stopped)
             {
+                // Polled, so stopping never closes the listener under a waiting accept.
                 TcpClient c;
-                try { c = commandListener.AcceptTcpClient(); }
+                try
+                {
+                    lock (commandListener)
+                    {
+                        if (stopped) return;
+                        c = commandListener.Pending() ? commandListener.AcceptTcpClient() : null;
+                    }
+                }
                 catch (Exception) { return; }
+                if (c == null) { Thread.Sleep(10); continue; }
                 lock (commandClients) commandClients.Add(c);
-                new Thread(() => ReadLoop(c, commandFrames)) { IsBackground = true }.Start();
+                new Thread(() => ReadLoop(c, commandFrames, frame => AnswerCommand(c, frame))) { IsBackground = true }.Start();
             }
         }
 
-        private static void ReadLoop(TcpClient c, List<byte[]> frames)
+        private void ReadLoop(TcpClient c, List<byte[]> frames, Action<byte[]> answer)
         {
             var buffer = new byte[4096];
             try
@@ -98,14 +160,162 @@ namespace GalaxyPanelDevice
                 var s = c.GetStream();
                 int n;
                 while ((n = s.Read(buffer, 0, buffer.Length)) > 0)
-                    lock (frames) frames.Add(buffer.Take(n).ToArray());
+                {
+                    var frame = buffer.Take(n).ToArray();
+                    lock (frames) frames.Add(frame);
+                    if (!stopped) answer(frame);
+                }
             }
+            catch (Exception) { }
+        }
+
+        /// <summary>Two header bytes and the data, then the checksum byte (049's checksum).</summary>
+        private static byte[] WithChecksum(byte[] reply)
+        {
+            string hex = Helper.Bytes2HexString(reply, reply.Length);
+            return reply.Concat(Helper.HexString2Bytes(Helper.GenerateChecksum(hex))).ToArray();
+        }
+
+        private static byte[] Reply(byte code, params byte[] data)
+        {
+            return WithChecksum(new byte[] { 0x11, code }.Concat(data).ToArray());
+        }
+
+        private static byte[] Prepare(ProtocolMessageBase response, string key, object value)
+        {
+            response.Parameter = new Dictionary<string, object> { { key, value } };
+            object context = new ProtocolLayerContext();
+            return WithChecksum(response.PrepareData(ref context));
+        }
+
+        private static byte[] NameBytes(string name)
+        {
+            // A length byte that counts itself, then the name.
+            var text = Encoding.ASCII.GetBytes(name);
+            return new[] { (byte)(text.Length + 1) }.Concat(text).ToArray();
+        }
+
+        private void AnswerCommand(TcpClient c, byte[] frame)
+        {
+            byte[] reply = CommandReply(frame);
+            try { c.GetStream().Write(reply, 0, reply.Length); }
+            catch (Exception) { }
+        }
+
+        private byte[] CommandReply(byte[] frame)
+        {
+            string hex = Helper.Bytes2HexString(frame, frame.Length).ToUpperInvariant();
+            if (hex.StartsWith("0005AD37", StringComparison.Ordinal))
+            {
+                // Panel identity (system information, system status): model code 42 (GD48).
+                return Prepare(new RequestForPanelIdResponse(), "PanelModelnumber", 0x42);
+            }
+            if (hex.StartsWith("0002", StringComparison.Ordinal))
+            {
+                // Keypad session / keys: the display text.
+                return Reply(0x85, Encoding.ASCII.GetBytes(KeypadText));
+            }
+            if (hex.StartsWith("0005FA03E8", StringComparison.Ordinal) && frame.Length >= 7)
+            {
+                byte sync = frame[5];
+                if (frame[6] == 0x01 && frame.Length >= 11)
+                    return Control(sync, frame[7], frame[8], frame[9]);
+                // A status poll: the area states changed since the last poll, if any.
+                byte[] entries;
+                lock (pendingAreaStates)
+                {
+                    entries = pendingAreaStates.SelectMany(a => new byte[] { 0x08, (byte)(a.Key - 1), a.Value }).ToArray();
+                    pendingAreaStates.Clear();
+                }
+                return Reply(0x85, new byte[] { sync, 0x00 }.Concat(entries).ToArray());
+            }
+            if (hex.StartsWith("0005", StringComparison.Ordinal) && frame.Length >= 6)
+            {
+                int index = frame[3] * 256 + frame[4];
+                switch (frame[2])
+                {
+                    case 0x29: // area programming (areas from 1)
+                        string areaName;
+                        if (!AreaNames.TryGetValue(index, out areaName)) areaName = "Area " + index;
+                        return Prepare(new AreaInformationProgrammingResponse(), "AreaInfo", NameBytes(areaName));
+                    case 0x06: // zone programming (zone index from 0): type 02 (intruder), area byte 00 (area 1)
+                        string zoneName;
+                        if (!ZoneNames.TryGetValue(index, out zoneName)) zoneName = "Zone " + (index + 1);
+                        var zone = new byte[] { 0x02, 0x00, 0x00, 0x00, 0x00 }.Concat(NameBytes(zoneName)).Concat(new byte[] { 0x01 }).ToArray();
+                        return Prepare(new ZoneInformationProgrammingResponse(), "ZoneInfo", zone);
+                    case 0x08: // output programming: function 01, the name length at byte 19
+                        var output = new byte[19]; output[0] = 0x01;
+                        var outputName = Encoding.ASCII.GetBytes("Output " + (index + 1));
+                        var outputInfo = output.Concat(new[] { (byte)(outputName.Length + 1) }).Concat(outputName).Concat(new byte[] { 0x00 }).ToArray();
+                        return Prepare(new OutputInformationProgrammingResponse(), "OutputInfo", outputInfo);
+                }
+            }
+            return Reply(0x85, 0x10, 0x00);
+        }
+
+        private byte[] Control(byte sync, byte kind, byte number, byte action)
+        {
+            string text;
+            byte[] entry = new byte[0];
+            switch (kind)
+            {
+                case 0x08:
+                    int area = number + 1;
+                    text = (action == 0x00 ? "Disarm" : "Arm") + " area " + area;
+                    byte state = action == 0x00 ? (byte)0x00 : (byte)0x04; // unset / full set
+                    lock (pendingAreaStates) { areaStates[area] = state; pendingAreaStates[area] = state; }
+                    entry = new byte[] { 0x08, number, state };
+                    break;
+                case 0x00:
+                    text = (action == 0x02 ? "Reset" : "Bypass") + " zone " + number;
+                    break;
+                default:
+                    text = (action == 0x02 ? "Deactivate" : "Activate") + " output " + number;
+                    break;
+            }
+            lock (commands) commands.Add(text);
+            // Accepted: the sync byte, 00, and the changed state, if any (at least four data bytes).
+            if (entry.Length == 0) entry = new byte[] { 0x00, 0x00 };
+            return Reply(0x85, new byte[] { sync, 0x00 }.Concat(entry).ToArray());
+        }
+
+        private void AnswerAlarm(byte[] frame)
+        {
+            if (frame.Length < 3) return;
+            switch (frame[2])
+            {
+                case 0xD0: // Dummy: ready
+                    SendAlarmSafe(Reply(0x81));
+                    break;
+                case 0xD1: // OEM identifier
+                    SendAlarmSafe(Reply(0x90));
+                    break;
+                case 0xD2: // new events: the next event line, or held until one is reported
+                    PollingEvents = true;
+                    lock (eventLines)
+                    {
+                        if (eventLines.Count > 0) SendNextEventLine();
+                        else pendingNewEvents++;
+                    }
+                    break;
+            }
+        }
+
+        private void SendNextEventLine()
+        {
+            SendAlarmSafe(Reply(0x90, Encoding.ASCII.GetBytes(eventLines.Dequeue())));
+        }
+
+        private void SendAlarmSafe(byte[] frame)
+        {
+            try { SendAlarm(frame); }
             catch (Exception) { }
         }
 
         /// <summary>Runs the stand-in panel: GalaxyPanelDevice.exe &lt;commandPort&gt; &lt;alarmPort&gt; [seconds].
         /// Listens on the command port, connects in to the alarm port (retrying until the driver listens),
-        /// prints what it receives, and stops after the seconds given (default: on Enter).</summary>
+        /// answers what it receives, reports one zone alarm once the event polls run, and stops after the
+        /// seconds given (default: on Enter).</summary>
         public static int Main(string[] args)
         {
             if (args.Length < 2)
@@ -117,15 +327,22 @@ namespace GalaxyPanelDevice
             {
                 Console.WriteLine("command channel listening on 127.0.0.1:" + panel.CommandPort);
                 int alarmPort = int.Parse(args[1]);
-                var until = DateTime.UtcNow.AddSeconds(args.Length > 2 ? double.Parse(args[2], System.Globalization.CultureInfo.InvariantCulture) : 3600);
+                var until = DateTime.UtcNow.AddSeconds(args.Length > 2 ? double.Parse(args[2], CultureInfo.InvariantCulture) : 3600);
                 while (!panel.AlarmConnected && DateTime.UtcNow < until)
                 {
                     try { panel.ConnectAlarm(alarmPort); Console.WriteLine("alarm channel connected to 127.0.0.1:" + alarmPort); }
                     catch (SocketException) { Thread.Sleep(500); }
                 }
+                while (!panel.PollingEvents && DateTime.UtcNow < until) Thread.Sleep(200);
+                if (panel.PollingEvents)
+                {
+                    Console.WriteLine("alarm channel polling events: reporting a zone alarm (zone 1001)");
+                    panel.ReportEvent("#001234", "NBA1001/ri01/id001", "A1INTRUDER  1001");
+                }
                 if (args.Length > 2) { while (DateTime.UtcNow < until) Thread.Sleep(200); }
                 else Console.ReadLine();
-                Console.WriteLine("command connections: " + panel.CommandConnections + ", command frames: " + panel.CommandFrames.Length + ", alarm frames: " + panel.AlarmFrames.Length);
+                Console.WriteLine("command connections: " + panel.CommandConnections + ", command frames: " + panel.CommandFrames.Length
+                    + ", alarm frames: " + panel.AlarmFrames.Length + ", commands: " + string.Join("; ", panel.Commands));
             }
             return 0;
         }

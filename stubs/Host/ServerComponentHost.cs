@@ -52,6 +52,17 @@ namespace Host
             return (ServerComponent)o;
         }
 
+        /// <summary>The component a type keeps in its public static Instance property (a Windows service host,
+        /// e.g. 060 for the OTIS driver, starts that one rather than creating its own).</summary>
+        public static ServerComponent StaticInstance(string typeName)
+        {
+            Type t = FindType(typeName);
+            if (t == null) throw new TypeLoadException("Type not found: " + typeName);
+            PropertyInfo p = t.GetProperty("Instance", BindingFlags.Public | BindingFlags.Static);
+            if (p == null) throw new MissingMemberException(typeName, "Instance");
+            return (ServerComponent)p.GetValue(null, null);
+        }
+
         /// <summary>Creates the component, calls Connect and starts the periodic Heartbeat.</summary>
         public ServerComponent Start(string typeName, TimeSpan heartbeatInterval)
         {
@@ -61,6 +72,7 @@ namespace Host
         public ServerComponent Start(ServerComponent component, TimeSpan heartbeatInterval)
         {
             Itv2StoredProcedures.Register();
+            OtisStoredProcedures.Register();
             Component = component;
             Component.Connect();
             heartbeatTimer = new Timer(_ => Beat(), null, heartbeatInterval, heartbeatInterval);

@@ -2,6 +2,12 @@
 // connects in), sends each frame after its account number in ASCII, opens its session and requests access with the frames 143's own message classes build
 // (unencrypted panel), answers every command the driver sends with a success Command Response, and sends
 // the notifications a test asks for. Every frame it receives is kept, with its command identifier.
+// Handshake as the driver (144) runs it: the panel's Open Session; the driver's Open Session, answered with a
+// Command Response; the driver's Request Access, answered with the panel's own Request Access. An Open
+// Session restarts the sequence numbers of both ends (143 resets them in the sender's context; the panel
+// resets its own when it receives the driver's). An arm or disarm command is answered, after its Command
+// Response, with the Arm/Disarm Notification of the partition, as a panel reports the change. A Section Read
+// is answered with the Section Read Response of the section's data where a test gave it (SectionData).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -23,9 +29,14 @@ namespace Itv2PanelDevice
         private NetworkStream stream;
         private Thread reader;
         private volatile bool running;
+        private volatile bool accessSent;
 
         /// <summary>The panel's account number, which the panel sends in ASCII before each frame.</summary>
         public string AccountNumber { get; set; } = "1234";
+
+        /// <summary>Section data the panel answers a Section Read (0x0721) with, by section number (sections
+        /// not here are answered with a Command Response).</summary>
+        public Dictionary<int, byte[]> SectionData { get; } = new Dictionary<int, byte[]>();
 
         /// <summary>Whether a command from the driver is answered with a success Command Response.</summary>
         public bool AnswerCommands { get; set; } = true;
@@ -50,23 +61,29 @@ namespace Itv2PanelDevice
 
         /// <summary>Connects the session as a panel does: its first Open Session is only looked at by the
         /// driver (which then accepts the connection); the next one, sent again unchanged (same sequence
-        /// number) until the driver acknowledges it, opens the session. False when no answer came.</summary>
+        /// number) until the driver answers with its own Open Session, opens the session. The driver's
+        /// Open Session and Request Access are answered as they come (see the top of the file). True once
+        /// the panel's Request Access has gone out; false when the handshake did not get that far.</summary>
         public bool OpenSession(TimeSpan timeout)
         {
             SendOpenSession();
             byte[] frame = BuildOpenSession();
             DateTime end = DateTime.UtcNow + timeout;
-            while (DateTime.UtcNow < end)
+            while (DateTime.UtcNow < end && !Received.Any(r => r.Key == (int)Itv2ProtocolCommonDefinition.OpenSessionCommand))
             {
                 SendFrame(frame);
                 DateTime wait = DateTime.UtcNow.AddMilliseconds(300);
-                while (DateTime.UtcNow < wait)
+                while (DateTime.UtcNow < wait && !Received.Any(r => r.Key == (int)Itv2ProtocolCommonDefinition.OpenSessionCommand))
                 {
-                    if (Received.Length > 0) return true;
                     Thread.Sleep(20);
                 }
             }
-            return false;
+            while (DateTime.UtcNow < end)
+            {
+                if (accessSent) return true;
+                Thread.Sleep(20);
+            }
+            return accessSent;
         }
 
         private byte[] BuildOpenSession()
@@ -84,6 +101,7 @@ namespace Itv2PanelDevice
         public void SendRequestAccess()
         {
             Send("REQUESTACCESS", null);
+            accessSent = true;
         }
 
         /// <summary>Builds the first message of the named 143 command with the parameters and sends it.</summary>
@@ -121,6 +139,47 @@ namespace Itv2PanelDevice
                 { "Partition", new[] { (byte)1, (byte)partition } }, { "ArmMode", (byte)armType }, { "Method", (byte)0 },
                 { "UserNumber", new[] { (byte)1, (byte)userNumber } },
             });
+        }
+
+        /// <summary>Panel Event Buffer Notification (0x0255) of one event: the partition, then the event code
+        /// (its first byte the category: 0x01xxxx zone alarm, 0x02xxxx alarm restore, ...), each a length
+        /// byte and the number. 143's message of it is parse-only, so the frame is built as its parser
+        /// reads it (no application sequence byte).</summary>
+        public byte[] SendEventNotification(int partition, int eventCode)
+        {
+            var data = new byte[] { 1, (byte)partition, 3, (byte)(eventCode >> 16), (byte)(eventCode >> 8), (byte)eventCode };
+            lock (sync)
+            {
+                byte[] frame = BuildFrame(0x0255, data, false);
+                SendFrame(frame);
+                return frame;
+            }
+        }
+
+        /// <summary>Section Read Response (0x4721) built by 143's SectionReadResponseMessage: the section, its
+        /// subsections (the flags count them) and the section's data bytes. For zone assignments (sections
+        /// 201-232, one per partition) subsection n holds zones 8n-7..8n, one bit each.</summary>
+        public byte[] SendSectionReadResponse(int section, int[] subsections, byte[] data)
+        {
+            var sections = new List<byte> { (byte)section };
+            sections.AddRange(subsections.Select(n => (byte)n));
+            return SendMessage(Itv2ProtocolMessage.SectionReadResponseMessage, new Dictionary<string, object>
+            {
+                { "Flags", (byte)(subsections.Length << 4) }, { "ModuleNumber", (byte)0 }, { "Sections", sections.ToArray() },
+                { "Index", (byte)0 }, { "Count", (byte)1 }, { "Data", data },
+            });
+        }
+
+        /// <summary>Builds the frame of a command and its data in the panel's sequence with the helper 143's
+        /// messages build theirs with (for frames without a 143 message that can build them, and frames a
+        /// test alters before sending).</summary>
+        public byte[] BuildFrame(int command, byte[] data, bool appSequence)
+        {
+            lock (sync)
+            {
+                context = ContextHelper.SetContext(context, false);
+                return MessageHelper.CreateMessageData(new[] { (byte)(command >> 8), (byte)command }, data, appSequence, appSequence, (Itv2ProtocolLayerContext)context);
+            }
         }
 
         /// <summary>Builds the frame of the first message of the named 143 command, in the panel's
@@ -196,25 +255,79 @@ namespace Itv2PanelDevice
         private void OnFrame(byte[] frame)
         {
             int command = -1;
+            byte[] data = null;
             try
             {
-                byte[] transport = MessageHelper.ExtractTransportData(MessageHelper.DecodeBytes(frame));
+                byte[] decoded = MessageHelper.DecodeBytes(frame);
+                byte[] transport = MessageHelper.ExtractTransportData(decoded);
                 if (transport != null && transport.Length >= 2) command = MessageHelper.ParseCommandIdentifier(transport, 0);
+                // The command's data after its application sequence byte, read into a context of its own.
+                object scratch = new Itv2ProtocolLayerContext();
+                if (command > 0) data = MessageHelper.ExtractMessageData(decoded, ref scratch, true);
             }
             catch (Exception)
             {
             }
             lock (received) received.Add(new KeyValuePair<int, byte[]>(command, frame));
-            if (AnswerCommands && command > 0 && command != (int)Itv2ProtocolCommonDefinition.CommandResponseCommand)
+            if (!AnswerCommands || command <= 0 || command == (int)Itv2ProtocolCommonDefinition.CommandResponseCommand)
             {
-                try
+                return;
+            }
+            try
+            {
+                switch (command)
                 {
-                    Send("COMMANDRESPONSE", new Dictionary<string, object> { { "ResponseCode", (byte)0 } });
-                }
-                catch (Exception)
-                {
+                    case (int)Itv2ProtocolCommonDefinition.OpenSessionCommand:
+                        // A fresh context: host, remote and application sequence numbers back at 0.
+                        lock (sync) context = new Itv2ProtocolLayerContext();
+                        SendCommandResponse();
+                        break;
+                    case (int)Itv2ProtocolCommonDefinition.RequestAccessCommand:
+                        SendRequestAccess();
+                        break;
+                    case ArmCommand:
+                    case DisarmCommand:
+                        SendCommandResponse();
+                        // Data: partition (length byte, number), then the arm mode byte (arm only).
+                        if (data != null && data.Length >= 2)
+                        {
+                            int partition = data[1];
+                            var armType = command == ArmCommand && data.Length > 2 ? (Itv2ProtocolArmTypes)data[2] : Itv2ProtocolArmTypes.DISARM;
+                            SendArmDisarmNotification(partition, armType, 1);
+                        }
+                        break;
+                    case SectionReadCommand:
+                        // Data: flags, section (2 bytes), subsections (2 bytes each), then index and count.
+                        byte[] sectionData;
+                        int section = data != null && data.Length >= 3 ? (data[1] << 8) | data[2] : -1;
+                        if (section >= 0 && SectionData.TryGetValue(section, out sectionData))
+                        {
+                            int subsection = data.Length >= 5 ? (data[3] << 8) | data[4] : 1;
+                            SendSectionReadResponse(section, new[] { subsection }, sectionData);
+                        }
+                        else
+                        {
+                            SendCommandResponse();
+                        }
+                        break;
+                    default:
+                        SendCommandResponse();
+                        break;
                 }
             }
+            catch (Exception)
+            {
+            }
+        }
+
+        private const int ArmCommand = 0x0900;
+        private const int DisarmCommand = 0x0901;
+        private const int SectionReadCommand = 0x0721;
+
+        /// <summary>Command Response (0x0502) with response code 0 (success).</summary>
+        private void SendCommandResponse()
+        {
+            Send("COMMANDRESPONSE", new Dictionary<string, object> { { "ResponseCode", (byte)0 } });
         }
 
         public void Dispose()

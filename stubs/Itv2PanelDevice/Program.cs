@@ -1,5 +1,5 @@
 // Stand-in for an ITV2 intrusion panel, run on its own: connects to the driver's alarm port, opens its
-// session, requests access and then answers the driver's commands until stopped.
+// session, requests access (as the driver's handshake asks) and then answers the driver's commands until stopped.
 using System;
 using System.Globalization;
 using System.Threading;
@@ -22,7 +22,6 @@ namespace Itv2PanelDevice
                 if (args.Length > 2 && args[2] != "--seconds") panel.AccountNumber = args[2];
                 panel.Connect(args[0], int.Parse(args[1], CultureInfo.InvariantCulture));
                 if (!panel.OpenSession(TimeSpan.FromSeconds(15))) Console.WriteLine("no answer from the driver");
-                panel.SendRequestAccess();
                 Console.WriteLine("panel " + panel.AccountNumber + " connected to " + args[0] + ":" + args[1]);
                 if (seconds != null) Thread.Sleep(TimeSpan.FromSeconds(double.Parse(seconds, CultureInfo.InvariantCulture)));
                 else Console.ReadLine();

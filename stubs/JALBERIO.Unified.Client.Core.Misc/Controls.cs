@@ -25,10 +25,12 @@ namespace JALBERIO.Unified.Client.Core.Misc
         public Button CloseButton { get; } = new Button();
 
         public IList<UserControl> Panels { get; private set; } = new List<UserControl>();
+        /// <summary>The object the container edits.</summary>
+        public object DataObject { get; set; }
 
         public static EditorContainer CreateGui(UserControl[] panels, object dataObject)
         {
-            var container = new EditorContainer { DataContext = dataObject };
+            var container = new EditorContainer { DataContext = dataObject, DataObject = dataObject };
             var stack = new StackPanel();
             foreach (UserControl panel in panels)
             {
@@ -64,6 +66,12 @@ namespace JALBERIO.Unified.Client.Core.Misc
     {
         public NameDescriptionControl(bool innerControl) { }
         public bool ShowEnabled { get; set; }
+        /// <summary>Whether the name and description entered pass the host's checks; the stand-in checks nothing (058).</summary>
+        public bool IsValid { get { return true; } }
+        /// <summary>The longest description the panel accepts (020).</summary>
+        public int MaxDescriptionLength { get; set; }
+        public int MaxNameLength { get; set; }
+        public bool ReadOnlyName { get; set; }
     }
 
     /// <summary>A dialog listing objects of a type (filtered by a where-clause) to pick from.</summary>

@@ -62,6 +62,14 @@ namespace JALBERIO.Unified.Client.Core.Misc
         ResultContextMenu,
         // members the Galaxy add-ins (030 039 041 050 110) name
         AllChanges, Context, Detail, Display, Dso, Edit, Grid, Home, Module, NonSpecific, Pane, Pivot, RightClick, TopToolbar, VisualizeRegion
+        ,
+        // members the Veldadex/TK elevator add-ins (018 035 055 058 090 020) name
+        Unused, GridContextMenu, Browsing, CreationEditing, ActionPane, Receiver, SystemTree, DirectMode,
+        _CoreVerbDenyNoContext, _CoreVerbDenyXtraContext, _CoreVerbDenyContextNew, _CoreVerbDenyContextSelection,
+        Ribbon, Settings, ContentPane, Collection, ClassImage, Publish, Panes, Tabs
+        ,
+        // members the intrusion add-ins (023 127 128 129 131) name
+        TreeHost, Navigator, Hardware, Setup, Table, Global, Store, ActionBar, Read, Enterprise, Update, CollectionGrid, Node, Tray
     }
 
     /// <summary>One action an add-in offers for a lite type (menus, ribbons, toolbars).</summary>
@@ -140,6 +148,21 @@ namespace JALBERIO.Unified.Client.Core.Misc
         {
             Enabled = enabled;
             _execute = execute;
+        }
+
+        /// <summary>A command with a handler and a toggle flag (as the TK kiosk add-in, 106, gives it).</summary>
+        public AddInCommand(string addInName, string dataType, CoreDSO[] dsos, string coreVerbFullName, string displayName, ImageSource icon,
+            int groupNumber, bool enabled, ExecuteEventHandler execute, bool isToggle)
+            : this(addInName, dataType, dsos, coreVerbFullName, displayName, icon, groupNumber, enabled, execute, isToggle, null)
+        {
+        }
+
+        /// <summary>A command with a handler, a toggle flag and a tag (as the Veldadex add-ins, 035, give it).</summary>
+        public AddInCommand(string addInName, string dataType, CoreDSO[] dsos, string coreVerbFullName, string displayName, ImageSource icon,
+            int groupNumber, bool enabled, ExecuteEventHandler execute, bool isToggle, object tag)
+            : this(addInName, dataType, dsos, coreVerbFullName, displayName, icon, groupNumber, enabled,
+                execute == null ? (Func<object, EventArgs, bool>)null : new Func<object, EventArgs, bool>(execute))
+        {
         }
 
         public bool Enabled { get; private set; }

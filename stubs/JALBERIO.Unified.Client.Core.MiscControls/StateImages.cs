@@ -35,6 +35,8 @@ namespace JALBERIO.Unified.Client.Core.MiscControls
     {
         protected CoreDSO _dataObject;
         protected int _currentKey;
+        /// <summary>The arguments the host passed with the image request (none here).</summary>
+        protected System.Data.DataSet _optionalArgs;
 
         public string[] StateImageKeys { get; set; }
         public string[] StateImageDescriptionKeys { get; set; }

@@ -28,6 +28,12 @@ namespace JALBERIO.Unified.Client.Core.Misc
         OK = Normal,
         Offline = Error,
         Undetermined = Unknown,
+        // named by the TK elevator add-in (104)
+        DEVICE_ERROR = Error,
+        NORMAL = Normal,
+        UNKNOWN = Unknown,
+        // named by the TK kiosk add-in (106)
+        Healthy = Normal,
         Disabled = 32,
         ExcludeChildren = 64,
     }

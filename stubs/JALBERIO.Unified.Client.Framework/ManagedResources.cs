@@ -44,6 +44,8 @@ namespace JALBERIO.Unified.Client.Framework
         public static ReadOnlyCollection<CultureInfo> CultureInfoList { get { return new List<CultureInfo> { _uiCulture }.AsReadOnly(); } }
 
         public static string FindResourceString(string key) { return key; }
+        /// <summary>A resource by key; the stand-in gives the key back (as FindResourceString).</summary>
+        public static object FindResource(string key) { return FindResourceString(key); }
         /// <summary>The translated name of an enum member; the stand-in gives the member name back.</summary>
         public static string GetTranslatedEnumValue(System.Type enumType, string valueName) { return valueName; }
         public static ImageSource FindResourceImageSource(string key) { return null; }

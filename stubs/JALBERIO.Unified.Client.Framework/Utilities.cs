@@ -56,7 +56,7 @@ namespace JALBERIO.Unified.Client.Framework
             table.Rows.Add(row);
         }
 
-        public static bool HasArg(DataSet args, string name)
+        public static bool HasArg(this DataSet args, string name)
         {
             DataTable table = ArgsTable(args);
             return table != null && table.Columns.Contains(name);

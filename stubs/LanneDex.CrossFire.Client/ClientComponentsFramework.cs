@@ -122,6 +122,8 @@ namespace LanneDex.CrossFire.Client.ClientComponentsFramework
     public class ViewExecutor : EditExecutor
     {
         public static readonly new string MenuID = typeof(ViewExecutor).FullName;
+        /// <summary>The executor key, as a constant (attribute DefaultVerb values name it).</summary>
+        public new const string VerbName = "LanneDex.CrossFire.Client.ClientComponentsFramework.ViewExecutor";
         public override string DisplayName { get { return "View"; } }
         protected override bool ReadOnly { get { return true; } }
     }
@@ -130,12 +132,16 @@ namespace LanneDex.CrossFire.Client.ClientComponentsFramework
     public class PopupViewExecutor : ViewExecutor
     {
         public static readonly new string MenuID = typeof(PopupViewExecutor).FullName;
+        /// <summary>The executor key, as a constant (attribute DefaultVerb values name it).</summary>
+        public new const string VerbName = "LanneDex.CrossFire.Client.ClientComponentsFramework.PopupViewExecutor";
     }
 
     /// <summary>As ViewExecutor (the client shows it in the current tab).</summary>
     public class ViewCurrentTabExecutor : ViewExecutor
     {
         public static readonly new string MenuID = typeof(ViewCurrentTabExecutor).FullName;
+        /// <summary>The executor key, as a constant (attribute DefaultVerb values name it).</summary>
+        public new const string VerbName = "LanneDex.CrossFire.Client.ClientComponentsFramework.ViewCurrentTabExecutor";
     }
 
     /// <summary>Opens the editor window for a new, unsaved object of the component's type; Save
@@ -143,6 +149,8 @@ namespace LanneDex.CrossFire.Client.ClientComponentsFramework
     public class NewExecutor : DefaultExecutorBase
     {
         public static readonly string MenuID = typeof(NewExecutor).FullName;
+        /// <summary>The executor key, as a constant (attribute DefaultVerb values name it).</summary>
+        public const string VerbName = "LanneDex.CrossFire.Client.ClientComponentsFramework.NewExecutor";
         public override string DisplayName { get { return "New"; } }
 
         public override object Execute(EventArgs args)
@@ -159,6 +167,8 @@ namespace LanneDex.CrossFire.Client.ClientComponentsFramework
     public class DeleteExecutor : DefaultExecutorBase
     {
         public static readonly string MenuID = typeof(DeleteExecutor).FullName;
+        /// <summary>The executor key, as a constant (attribute DefaultVerb values name it).</summary>
+        public const string VerbName = "LanneDex.CrossFire.Client.ClientComponentsFramework.DeleteExecutor";
         public override string DisplayName { get { return "Delete"; } }
 
         public override object Execute(EventArgs args)

@@ -13,6 +13,10 @@ namespace LanneDex.CrossFire.Client.Core
     public class ClientComponentAttribute : Attribute
     {
         public ClientComponentAttribute(Type objectType) { ObjectType = objectType; }
+        /// <summary>A component registered by name (custom controls, e.g. the ITV2 personnel tab 052): no object type.</summary>
+        public ClientComponentAttribute(string name, string displayName) { Name = name; DisplayName = displayName; }
+        public string Name { get; private set; }
+        public string DisplayName { get; private set; }
         public Type ObjectType { get; private set; }
         /// <summary>Key (executor full type name) of the executor run on double-click.</summary>
         public string DefaultVerb { get; set; }

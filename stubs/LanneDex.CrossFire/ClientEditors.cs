@@ -15,6 +15,10 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
         public string TypeFullName { get; set; }
         public int ObjectID { get; set; }
         public Guid Guid { get; set; }
+        /// <summary>The object's key (its values: the object id) (first named by 063).</summary>
+        public LanneDex.CrossFire.Common.Core.ObjectKey Key { get { return new LanneDex.CrossFire.Common.Core.ObjectKey(this); } }
+        /// <summary>The key values (the object id), as the ITV2 client (124) reads them.</summary>
+        public object[] Values { get { return new object[] { ObjectID }; } }
     }
 }
 

@@ -88,6 +88,14 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
         /// <summary>Starts again with an empty store, no callbacks and a fresh client interface engine.</summary>
         public static void Reset() { instance = new ClientServerConnection(); }
 
+        /// <summary>A Windows-service host's connection to the server (PelvoLia 007): always connected here; HeartBeat
+        /// marks the connection as a heartbeating server component; LostServerCommunication is never raised; Dispose
+        /// releases nothing.</summary>
+        public bool ConnectToServer() { return true; }
+        public bool HeartBeat { get; set; }
+        public static event EventHandler LostServerCommunication { add { } remove { } }
+        public void Dispose() { }
+
         private readonly object sync = new object();
         private readonly Dictionary<Type, SortedDictionary<int, Dictionary<string, object>>> store = new Dictionary<Type, SortedDictionary<int, Dictionary<string, object>>>();
         private readonly List<Callback> callbacks = new List<Callback>();
@@ -178,16 +186,17 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
             Dictionary<string, object> row;
             lock (sync)
             {
-                if (key == null || key.ClassType == null || !Table(key.ClassType).TryGetValue(key.ObjectID, out row)) return null;
+                if (key == null || key.ClassType == null || !Table(StoredType(key.ClassType, key.ObjectID)).TryGetValue(key.ObjectID, out row)) return null;
                 row = new Dictionary<string, object>(row);
             }
-            return Materialize(key.ClassType, row, true);
+            return Materialize(StoredType(key.ClassType, key.ObjectID), row, true);
         }
 
         /// <summary>The object with this key, or null (aggregates loaded when asked).</summary>
-        public object FindObject(ObjectKey key, bool loadAggregates)
+        // parameter names as the Galaxy client (047) passes them by name; the flag is not used here
+        public object FindObject(ObjectKey dataObjectKey, bool throwOnFail)
         {
-            return FindObject(key);
+            return FindObject(dataObjectKey);
         }
 
         /// <summary>The first object of the type matching the where-clause, or null.</summary>
@@ -207,6 +216,12 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
         public ServerResult UpdateObjectById(ObjectKey key, string[] propertyNames, object[] values, bool flag)
         {
             return UpdateObject(key, propertyNames, values);
+        }
+
+        /// <summary>Deletes the identified object (named by the OTIS driver, 117).</summary>
+        public ServerResult DeleteObjectById(DataServiceLayer.ObjectIdentifier identifier)
+        {
+            return DeleteObjectsById(new[] { identifier });
         }
 
         /// <summary>Deletes the identified objects.</summary>
@@ -233,6 +248,9 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
         }
 
         /// <summary>Light copy of the identified object (found by type and id), or null.</summary>
+        /// <summary>The object of the identifier (the TK kiosk add-in, 106, gives no flag).</summary>
+        public object FindCoreDSO(DataServiceLayer.ObjectIdentifier identifier) { return FindCoreDSO(identifier, false); }
+
         public object FindCoreDSO(DataServiceLayer.ObjectIdentifier identifier, bool flag)
         {
             return FindCoreDSO(identifier.TypeFullName, "ObjectID = ?", new object[] { identifier.ObjectID }, flag);
@@ -249,6 +267,9 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
         {
             return FindCollection(type, whereClause, arguments);
         }
+
+        /// <summary>Every object of the type (BelreRen client 074).</summary>
+        public object FindCollection(Type type) { return FindCollection(type, null, (object[])null); }
 
         /// <summary>Objects of the type (or derived) matching the where-clause ("A = ? AND B = ?"; null = all).</summary>
         public object FindCollection(Type type, string whereClause, params object[] arguments)
@@ -271,26 +292,28 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
 
         /// <summary>Sets the named properties (through the object's own property when it has one) and
         /// notifies the ObjectChanged callbacks. Names and values go pairwise.</summary>
-        public ServerResult UpdateObject(ObjectKey key, string[] propertyNames, object[] values)
+        public ServerResult UpdateObject(ObjectKey key, string[] propertyNames, object[] propertyValues)
         {
-            if (propertyNames == null || values == null || propertyNames.Length != values.Length)
-                throw new ArgumentException("propertyNames and values must pair up");
+            if (propertyNames == null || propertyValues == null || propertyNames.Length != propertyValues.Length)
+                throw new ArgumentException("propertyNames and propertyValues must pair up");
             Dictionary<string, object> row;
+            Type storedType;
             lock (sync)
             {
-                if (!Table(key.ClassType).TryGetValue(key.ObjectID, out row)) throw new InvalidOperationException("No object " + key);
+                storedType = StoredType(key.ClassType, key.ObjectID);
+                if (!Table(storedType).TryGetValue(key.ObjectID, out row)) throw new InvalidOperationException("No object " + key);
             }
-            var dso = Materialize(key.ClassType, new Dictionary<string, object>(row), false);
+            var dso = Materialize(storedType, new Dictionary<string, object>(row), false);
             for (int i = 0; i < propertyNames.Length; i++)
             {
                 PropertyInfo p = dso.GetType().GetProperty(propertyNames[i], BindingFlags.Public | BindingFlags.Instance);
                 if (p == null || !p.CanWrite || p.GetIndexParameters().Length > 0)
                     throw new ArgumentException("No property " + propertyNames[i] + " on " + dso.GetType().FullName);
-                p.SetValue(dso, values[i], null);
+                p.SetValue(dso, propertyValues[i], null);
             }
-            var changed = propertyNames.Select((n, i) => new Core.PropertyChangedEventArgs(n, row.ContainsKey(n) ? row[n] : null, values[i])).ToArray();
-            lock (sync) Table(key.ClassType)[key.ObjectID] = new Dictionary<string, object>(dso.Values);
-            Raise(new StoreChangeEventArgs { Kind = StoreChangeKind.Changed, Type = key.ClassType, ObjectID = key.ObjectID, Values = new Dictionary<string, object>(dso.Values), EventArgs = new ObjectChangedEventArgs(changed) });
+            var changed = propertyNames.Select((n, i) => new Core.PropertyChangedEventArgs(n, row.ContainsKey(n) ? row[n] : null, propertyValues[i])).ToArray();
+            lock (sync) Table(storedType)[key.ObjectID] = new Dictionary<string, object>(dso.Values);
+            Raise(new StoreChangeEventArgs { Kind = StoreChangeKind.Changed, Type = storedType, ObjectID = key.ObjectID, Values = new Dictionary<string, object>(dso.Values), EventArgs = new ObjectChangedEventArgs(changed) });
             return new ServerResult { OperationResult = dso };
         }
 
@@ -345,6 +368,12 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
         }
 
         /// <summary>Calls the handler when args of that type are sent for the object with that key.</summary>
+        // overload with a notification mode the ITV2 client (124) uses; the stand-in delivers the same way
+        public void RegisterObjectKeyClientCallback(Type eventArgsType, ObjectKey key, EventHandler callback, NotificationReturn notificationReturn)
+        {
+            RegisterObjectKeyClientCallback(eventArgsType, key, callback);
+        }
+
         public void RegisterObjectKeyClientCallback(Type eventArgsType, ObjectKey key, EventHandler callback)
         {
             lock (sync) callbacks.Add(new Callback { ArgsType = eventArgsType, Key = key, Handler = callback });
@@ -357,19 +386,26 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
         }
 
         /// <summary>Calls a method of a named service with the arguments.</summary>
-        public ServerResult ServiceRequest(string serviceTypeName, string methodName, params object[] parameters)
+        // parameter names as the Galaxy client (047) passes them by name
+        public ServerResult ServiceRequest(string interfaceName, string methodName, params object[] args)
         {
             object service;
             lock (sync)
             {
-                if (!services.TryGetValue(serviceTypeName, out service)) throw new InvalidOperationException("No service " + serviceTypeName);
+                if (!services.TryGetValue(interfaceName, out service)) throw new InvalidOperationException("No service " + interfaceName);
             }
-            object[] arguments = parameters;
+            object[] arguments = args;
             int n = arguments == null ? 0 : arguments.Length;
             MethodInfo m = service.GetType().GetMethods().FirstOrDefault(x => x.Name == methodName && x.GetParameters().Length == n);
-            if (m == null) throw new MissingMethodException(serviceTypeName, methodName);
+            if (m == null) throw new MissingMethodException(interfaceName, methodName);
             try { object r = m.Invoke(service, arguments); return r as ServerResult ?? new ServerResult { OperationResult = r }; }
             catch (TargetInvocationException e) { throw e.InnerException; }
+        }
+
+        /// <summary>The same call as the ITV2 driver (144) makes it, naming its arguments "parameters".</summary>
+        public ServerResult ServiceRequest(string serviceTypeName, string methodName, object[] parameters, params object[] unused)
+        {
+            return ServiceRequest(serviceTypeName, methodName, parameters);
         }
 
         internal void Deliver(object sender, EventArgs args, Func<object> objectParent)
@@ -389,7 +425,8 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
                     var wanted = c.Properties.SelectMany(p => p).ToList();
                     if (!changedArgs.ChangedProperties.Any(p => wanted.Contains(p.Property))) continue;
                 }
-                object s = (c.Return == NotificationReturn.ReturnObjectParent || c.Return == NotificationReturn.Once) && objectParent != null ? objectParent() : sender;
+                // DataservicePropertyEventArgs: the changed object itself comes with the property args (the Veldadex driver 063 casts the sender to ManualAction)
+                object s = (c.Return == NotificationReturn.ReturnObjectParent || c.Return == NotificationReturn.Once || c.Return == NotificationReturn.DataservicePropertyEventArgs) && objectParent != null ? objectParent() : sender;
                 c.Handler(s, args);
             }
         }
@@ -407,6 +444,19 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
         #endregion
 
         #region store helpers
+
+        /// <summary>The type the object with this id is stored under: the key's own type, else a base or derived
+        /// type of it holding that id (a key may name an object by its base or C-CURE type, as the BelreRen driver does).</summary>
+        private Type StoredType(Type keyType, int objectID)
+        {
+            lock (sync)
+            {
+                if (Table(keyType).ContainsKey(objectID)) return keyType;
+                foreach (var entry in store)
+                    if ((keyType.IsAssignableFrom(entry.Key) || entry.Key.IsAssignableFrom(keyType)) && entry.Value.ContainsKey(objectID)) return entry.Key;
+                return keyType;
+            }
+        }
 
         private SortedDictionary<int, Dictionary<string, object>> Table(Type type)
         {
@@ -453,12 +503,21 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
         {
             if (typeFullName != null && !TypeChain(type).Any(t => t.FullName == typeFullName)) return false;
             if (string.IsNullOrWhiteSpace(whereClause)) return true;
+            // "A = ? OR B = ? ..." (one argument per term): any term matching (first named by the Veldadex client 071)
+            string[] alternatives = Regex.Split(whereClause.Trim(), @"\s+OR\s+", RegexOptions.IgnoreCase);
+            if (alternatives.Length > 1)
+            {
+                for (int i = 0; i < alternatives.Length; i++)
+                    if (Matches(type, row, null, alternatives[i], new[] { arguments != null && i < arguments.Length ? arguments[i] : null })) return true;
+                return false;
+            }
             string[] terms = Regex.Split(whereClause.Trim(), @"\s+AND\s+", RegexOptions.IgnoreCase);
             int arg = 0;
             foreach (string term in terms)
             {
-                Match m = Regex.Match(term.Trim().Trim('(', ')'), @"^\[?(\w+)\]?\s*=\s*\?$");
-                if (!m.Success) throw new NotSupportedException("The in-memory data service answers only 'Prop = ?' clauses: " + whereClause);
+                // "Prop != ?" / "Prop <> ?" too: the ITV2 client (124) excludes the edited object that way
+                Match m = Regex.Match(term.Trim().Trim('(', ')'), @"^\[?(\w+)\]?\s*(=|!=|<>)\s*\?$");
+                if (!m.Success) throw new NotSupportedException("The in-memory data service answers only 'Prop = ?' (or '!=') clauses: " + whereClause);
                 object want = arguments != null && arg < arguments.Length ? arguments[arg] : null;
                 arg++;
                 object have;
@@ -467,7 +526,7 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
                     var k = row.Keys.FirstOrDefault(x => string.Equals(x.Trim(), m.Groups[1].Value, StringComparison.OrdinalIgnoreCase));
                     have = k == null ? null : row[k];
                 }
-                if (!SameValue(have, want)) return false;
+                if (SameValue(have, want) == (m.Groups[2].Value != "=")) return false;
             }
             return true;
         }

@@ -125,6 +125,27 @@ namespace LanneDex.CrossFire.Common.Core
         // members the Galaxy add-ins (041 110) name
         AssociatedDataSetOnly = 30,
         AllResults = 31,
+        // members the BelreRen driver (064) names
+        FullItem = 32,
+        EventManager = 33,
+        MultipleClients = 34,
+        ReturnPropertyChanges = 35,
+        DoNotWaitForResult = 36,
+        WaitForProcessingToComplete = 37,
+        WaitForProcessingToStart = 38,
+        // members the OTIS driver (117) names
+        Immediately = 101,
+        ImmediatelyAndWaitForCallbackCompletion = 102,
+        Normal = 103,
+        UseDSO = 104,
+        WaitForCallbackCompletion = 105,
+        // members the ITV2 client (124) names
+        Cluster = 106,
+        EventArgsOnly = 107,
+        ItvUpdates = 108,
+        SuccessOnly = 109,
+        SyncNotification = 110,
+        Target = 111,
     }
 
     /// <summary>Where a data-service request is answered from.</summary>
@@ -156,6 +177,35 @@ namespace LanneDex.CrossFire.Common.Core
         Browse = 45,
         // member the ITV2 lite objects (126) name
         CacheAndRetrieveFromCollectionStore = 44,
+        // member the Veldadex COP clearance add-in (035) names
+        Remote = 46,
+        // member the Veldadex direct elevator views (054) name
+        IgnoreProxies = 47,
+        // member the Veldadex DOP clearance views (089) name
+        Enabled = 48,
+        // member the Veldadex elevator add-in (090) names
+        LocalCache = 49,
+        // member the Veldadex global landing matrix views (091) name
+        DisableProxy = 50,
+        // member the TK default landing matrix add-in (032) names
+        ServerOnly = 51,
+        // members the TK clearance landing matrix add-in (103) names
+        Reconnect = 52,
+        ProxyOnly = 53,
+        // member the TK user type add-in (108) names
+        AllButBase = 54,
+        // member the TK register call add-in (058) names
+        RemoteOnly = 55,
+        // member the TK floor views (105) name
+        GetData_Refresh_WebCache = 56,
+        // member the TK elevator add-in (104) names
+        Thick = 57,
+        // member the TK kiosk add-in (106) names
+        GetLiteObject = 58,
+        // member the TK elevator action add-in (020) names
+        Uncached = 59,
+        // members the ITV2 client (124) names
+        NoRemoteProxy = 60,
     }
 
     /// <summary>One changed property in an ObjectChangedEventArgs.</summary>
@@ -174,6 +224,8 @@ namespace LanneDex.CrossFire.Common.Core
     {
         public ObjectChangedEventArgs(PropertyChangedEventArgs[] changedProperties) { ChangedProperties = changedProperties; }
         public PropertyChangedEventArgs[] ChangedProperties { get; private set; }
+        /// <summary>Whether the property is among the changed ones (BelreRen driver 064).</summary>
+        public bool Contains(string property) { return ChangedProperties != null && System.Array.Exists(ChangedProperties, p => p.Property == property); }
     }
 
     /// <summary>Sent when an object was created.</summary>
@@ -206,6 +258,8 @@ namespace LanneDex.CrossFire.Common.Core
         private readonly string source;
         public ErrorLogger(string source) { this.source = source; }
         public ErrorLogger(bool useEventLog) : this((string)null) { }
+        /// <summary>Logs an exception (named by the OTIS driver, 117).</summary>
+        public void WriteLogEntry(Exception exception, EventLogEntryType type) { WriteLogEntry(exception == null ? string.Empty : exception.ToString(), type); }
         public void WriteLogEntry(string message, EventLogEntryType type)
         {
             lock (entries) entries.Add(new KeyValuePair<string, string>(source, message));
@@ -215,6 +269,9 @@ namespace LanneDex.CrossFire.Common.Core
         public static KeyValuePair<string, string>[] Entries { get { lock (entries) return entries.ToArray(); } }
         /// <summary>Releases the logger (nothing held here).</summary>
         public void Dispose() { }
+        /// <summary>Raised when a trace switch level is changed from outside (never here; PelvoLia 007 listens).</summary>
+        public delegate void TraceLevelUpdatedEventHandler(string assemblyName, string switchName, int level);
+        public event TraceLevelUpdatedEventHandler TraceLevelUpdatedEvent { add { } remove { } }
     }
 
     /// <summary>Finds types across the assemblies loaded in the host process.</summary>

@@ -34,9 +34,22 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
         Update = 61,
         // members the BelreRen objects (114) name (ObjectState)
         Insert = Added,
+        // the name the Veldadex elevator add-in (090) uses for a new object (the same state as Added)
+        Inserted = Added,
+        // the name the TK kiosk add-in (106) checks where the other editors check for a new object (the same state as Added)
+        Normal = Added,
+        // the TK elevator action add-in's (020) name for a stored, unchanged object (the same state as Existing)
+        Clean = Existing,
         Transient = 81,
         // members the Veldadex parts (112) name
         CreatingNew = 82,
+        // the host's names the BelreRen client (074) uses (the same states as Added and Modified)
+        OS_NEW = Added,
+        OS_MODIFIED = Modified,
+        // member the OTIS client (072) names
+        Copy = 83,
+        // the host's name the Veldadex client (071) uses for an existing object that was changed (the same state as Modified)
+        Dirty = Modified,
     }
 
     /// <summary>Communication state of a device.</summary>
@@ -60,9 +73,11 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
         SetOnline = 43,
         CompletelyOperational = 44,
         ONLINE = 45,
+        // the TK elevator add-in (104): some of a system's links are offline
+        SomeOffline = 84,
         PartiallyOperational = 46,
         // members the Veldadex parts (112) name
-        Connected = 44,
+        Connected = 85,
         // members the Veldadex parts (063) name
         Active = 47,
         CommunicationFailed = 48,
@@ -71,6 +86,18 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
         CommunicationStateAvailable = 51,
         CommunicationStateUnAvailable = 52,
         Inactive = 53,
+        // members the BelreRen driver (064) names
+        On = 54,
+        ConnectionInProgress = 55,
+        // members the BelreRen client (074) names
+        CommonInitializing = 56,
+        Disabled = 57,
+        // members the OTIS driver (117) names
+        CommStateOnline = 86,
+        CommStateOffline = 87,
+        Connecting = 58,
+        NotCommunicated = 59,
+        OK = 60,
     }
 
     /// <summary>A persistent object as the data service hands it around.</summary>
@@ -91,6 +118,9 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
     [Serializable]
     public class DataServiceObject : IDataServiceObject, IDisposable
     {
+        /// <summary>Name of the object-id column (as where-clauses and the property bag name it).</summary>
+        public const string ObjectIdField = "ObjectID";
+
         private Dictionary<string, object> values = new Dictionary<string, object>();
         private DataServiceCollection container;
 
@@ -114,7 +144,7 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
         private Dictionary<string, object> loaded = new Dictionary<string, object>();
 
         /// <summary>Properties changed since the object was loaded, with their old and new values.</summary>
-        protected Dictionary<string, Core.PropertyChangedEventArgs> ChangedPropertyDictionary
+        public Dictionary<string, Core.PropertyChangedEventArgs> ChangedPropertyDictionary
         {
             get
             {
@@ -321,6 +351,8 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
         int Count { get; }
         DataServiceObject this[int index] { get; }
         bool LoadContainerOnEnumeration { get; set; }
+        /// <summary>The collection as a table: one row per object, one column per stored property.</summary>
+        System.Data.DataTable DataTable { get; }
     }
 
     /// <summary>Objects found by the data service, or the Container of an object.</summary>
@@ -461,6 +493,8 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
     [Serializable]
     public class CoreDevice : DataServiceObject
     {
+        /// <summary>The device's health value (ITV2 client 124 copies it between zones).</summary>
+        public virtual int CurrentHealth { get { object v = this["CurrentHealth"]; return v == null ? 0 : Convert.ToInt32(v); } set { this["CurrentHealth"] = value; } }
         /// <summary>Raised when a property of the device changes (bound views); the stand-in never raises it.</summary>
         public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged { add { } remove { } }
         public virtual CommunicationStateEnum CommunicationStatus

@@ -28,7 +28,18 @@ namespace LanneDex.CrossFire.Common.Objects
         Thursday = Thu,
         Friday = Fri,
         Saturday = Sat,
-        All = 8,
+        // names the OTIS driver (117) uses
+        DayOfWeek_Sunday = Sun,
+        DayOfWeek_Monday = Mon,
+        DayOfWeek_Tuesday = Tue,
+        DayOfWeek_Wednesday = Wed,
+        DayOfWeek_Thursday = Thu,
+        DayOfWeek_Friday = Fri,
+        DayOfWeek_Saturday = Sat,
+        DayOfWeek_Never = 8,
+        All = 10,
+        // member the BelreRen driver (064) names
+        AnyDayOfWeek = 9,
     }
 
     /// <summary>A schedule: active while one of its time intervals holds.</summary>

@@ -44,7 +44,11 @@ namespace LanneDex.CrossFire.Common.Objects
 
     [DataContract]
     [Serializable]
-    public class Group : GroupObject { }
+    public class Group : GroupObject
+    {
+        /// <summary>The type of the group's members.</summary>
+        public Type GroupType { get { return this["GroupType"] as Type; } set { this["GroupType"] = value; } }
+    }
 
     /// <summary>A schedule (time-zone pair); Active while its time window is on.</summary>
     [DataContract]
@@ -211,9 +215,12 @@ namespace LanneDex.CrossFire.Common.Objects
     [Serializable]
     public class ActionItem : DataServiceObject
     {
-        public Type TargetType { get; set; }
+        /// <summary>The kind of object acted on (kept with the item, as the BelreRen driver 064 reads it back).</summary>
+        public Type TargetType { get { return this["TargetType"] as Type; } set { this["TargetType"] = value; } }
         public string ActionType { get { return this["ActionType"] as string; } set { this["ActionType"] = value; } }
         public int TargetID { get { object v = this["TargetID"]; return v == null ? 0 : Convert.ToInt32(v); } set { this["TargetID"] = value; } }
+        /// <summary>The command object of the action (its runtime type tells the command apart).</summary>
+        public object ActionObject { get { return this["ActionObject"]; } set { this["ActionObject"] = value; } }
     }
 
     /// <summary>An event of the event server.</summary>
@@ -223,13 +230,16 @@ namespace LanneDex.CrossFire.Common.Objects
         public LanneDex.CrossFire.Common.ObjectDefinitions.EventStateCode ActiveStatus { get; set; }
         /// <summary>Id of the schedule that activates the event (0/1: none).</summary>
         public int ActiveScheduleID { get { object v = this["ActiveScheduleID"]; return v == null ? 0 : Convert.ToInt32(v); } set { this["ActiveScheduleID"] = value; } }
+        public int Priority { get { object v = this["Priority"]; return v == null ? 0 : Convert.ToInt32(v); } set { this["Priority"] = value; } }
+        /// <summary>Priority of the event (named by the OTIS driver, 117).</summary>
+        public int EventPriority { get { object v = this["EventPriority"]; return v == null ? 0 : Convert.ToInt32(v); } set { this["EventPriority"] = value; } }
     }
 }
 
 namespace LanneDex.CrossFire.Common.ObjectDefinitions
 {
     /// <summary>State of an event.</summary>
-    public enum EventStateCode { Inactive = 0, Active, Under_Investigation, Idle }
+    public enum EventStateCode { Inactive = 0, Active, Under_Investigation, Idle, Activate, Cleardown, /* members the OTIS driver (117) names */ InAlarm, Normal }
 }
 
 namespace LanneDex.CrossFire.Common.Core

@@ -27,6 +27,18 @@ namespace LanneDex.CrossFire.Common.Shared
         CardSwipeGranted = 9,
         CardSwipeReject = 10,
         CardSwiped = 11,
+        // members the BelreRen driver (064) names
+        Clearance = 12,
+        CardAccessOk = 13,
+        CardAccessExSuccess = 14,
+        CardAccessFail = 15,
+        ElevatorSystemLandingMatrixAllow = 16,
+        ElevatorSystemLandingMatrixDeny = 17,
+        // members the OTIS driver (117) names
+        CardAdmitted = 18,
+        CardRejected = 19,
+        ADMITTED = 20,
+        DENIED = 21,
     }
 
     /// <summary>Which object's partition a journal entry belongs to.</summary>
@@ -51,6 +63,12 @@ namespace LanneDex.CrossFire.Common.Shared
     public enum JournalLogStateCode
     {
         CardRejected = 10002,
+        // members the BelreRen driver (064) names
+        CardAdmit = 10003,
+        CardReject = 10004,
+        // members the OTIS driver (117) names
+        Admit = 10005,
+        Denied = 10006,
     }
 
     /// <summary>Journal action codes (the value is the message id).</summary>
@@ -62,6 +80,12 @@ namespace LanneDex.CrossFire.Common.Shared
         // members the Veldadex parts (063) name
         ManualActionSecuredLocked = 1179651,
         ManualActionUnsecuredUnlocked = 1179652,
+        // members the BelreRen driver (064) names
+        FloorSetSecure = 1179653,
+        FloorSetUnSecure = 1179654,
+        // members the OTIS driver (117) names
+        ManualActionGainControl = 1179655,
+        ManualActionGainControlUnsecure = 1179656,
     }
 }
 
@@ -84,6 +108,16 @@ namespace LanneDex.CrossFire.Common.ObjectDefinitions
         DoingNow = 42,
         DoneOK = 43,
         DonePartiallyNotOK = 44,
+        // members the BelreRen driver (064) names
+        Executing = 45,
+        Canceled = 46,
+        Completed = 47,
+        // members the OTIS driver (117) names
+        Activate = 48,
+        CancelorEnd = 49,
+        EventOver = 50,
+        Enabled = 51,
+        Acknowledged = 52,
     }
 
     /// <summary>How the journal processes (stores, queues, forwards) an entry sent to it. The journal
@@ -237,5 +271,8 @@ namespace LanneDex.CrossFire.Common.Objects
         public DateTime EndTime { get { object v = this["EndTime"]; return v == null ? DateTime.MinValue : (DateTime)v; } set { this["EndTime"] = value; } }
         public string OperatorName { get { return this["OperatorName"] as string; } set { this["OperatorName"] = value; } }
         public string TargetName { get { return this["TargetName"] as string; } set { this["TargetName"] = value; } }
+        // members the BelreRen driver (064) reads
+        public LanneDex.CrossFire.Common.ObjectDefinitions.ManualActionStatus Status { get { object v = this["Status"]; return v == null ? LanneDex.CrossFire.Common.ObjectDefinitions.ManualActionStatus.Pending : (LanneDex.CrossFire.Common.ObjectDefinitions.ManualActionStatus)v; } set { this["Status"] = value; } }
+        public int Priority { get { object v = this["Priority"]; return v == null ? 0 : Convert.ToInt32(v); } set { this["Priority"] = value; } }
     }
 }

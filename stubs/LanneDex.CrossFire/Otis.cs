@@ -12,9 +12,9 @@ namespace LanneDex.CrossFire.Common.Objects
     public class SystemVariables : DataServiceObject { }
 }
 
-namespace LanneDex.CrossFire.Common.Core
+namespace LanneDex.CrossFire.Common.Shared
 {
-    /// <summary>The host's trace helpers (first named by the OTIS objects 113).</summary>
+    /// <summary>The host's trace helpers (first named by the OTIS objects 113; every caller imports this namespace).</summary>
     public static class Utilities
     {
         /// <summary>Writes a formatted trace line when the switch lets the level through.</summary>

@@ -5,6 +5,8 @@ namespace LanneDex.CrossFire.Common.Shared
     public static class Constants
     {
         public const string OBJECT_AUDIT_OBJECT_CHANGE = "ObjectChanged";
+        // member the BelreRen driver (064) names
+        public const int BITSPERBYTE = 8;
     }
 
     /// <summary>Stands in for the host's log message names (the audit message type of a change).</summary>

@@ -7,7 +7,33 @@ namespace LanneDex.NextGen.Common.LogMessageFormats
         public enum JournalLogCardAdmitCode
         {
             Admitted = 0,
+            [JournalLogCardAdmitCode(1)]
+            Successful = 1,
+            // members the OTIS driver (117) names
+            [JournalLogCardAdmitCode(2)]
+            JournalAdmitValidCredential = 2,
+            [JournalLogCardAdmitCode(3)]
+            Access = 3,
         }
+    }
+
+    /// <summary>Stands in for the card-admitted log type.</summary>
+    public class CardAdmitted { }
+
+    /// <summary>Stands in for the attribute that gives a card-admit code its journal format number.</summary>
+    [System.AttributeUsage(System.AttributeTargets.Field)]
+    public class JournalLogCardAdmitCodeAttribute : System.Attribute
+    {
+        public JournalLogCardAdmitCodeAttribute(int format) { Format = format; }
+        public int Format { get; private set; }
+    }
+
+    /// <summary>Stands in for the attribute that gives a card-reject code its journal format number.</summary>
+    [System.AttributeUsage(System.AttributeTargets.Field)]
+    public class JournalLogCardRejectCodeAttribute : System.Attribute
+    {
+        public JournalLogCardRejectCodeAttribute(int format) { Format = format; }
+        public int Format { get; private set; }
     }
 }
 

@@ -23,9 +23,16 @@ namespace LanneDex.NextGen.Common.SecurityObjects
 namespace LanneDex.NextGen.Common.SecurityObjects
 {
     /// <summary>The host's system variables (here: none set, so each read gives its default).</summary>
-    public static class CCureSystemVariables
+    public class CCureSystemVariables : LanneDex.CrossFire.Common.DataServiceLayer.DataServiceObject
     {
-        public static bool GetSystemVariableBool(string category, string name) { return false; }
+        /// <summary>Variables set for a run, by "category/name" (the ITV2 clients 124/052 read UseCCureAsMasterUser and
+        /// UseGeneralPINForPINOnly); a variable not set reads false.</summary>
+        public static readonly System.Collections.Generic.Dictionary<string, bool> BoolValues = new System.Collections.Generic.Dictionary<string, bool>();
+        public static bool GetSystemVariableBool(string category, string name) { bool v; lock (BoolValues) return BoolValues.TryGetValue(category + "/" + name, out v) && v; }
+        // members the OTIS driver (117) names: a variable object as its change callback gets it,
+        // and the read with a default value
+        public virtual bool BoolValue { get { object v = this["BoolValue"]; return v != null && Convert.ToBoolean(v); } set { this["BoolValue"] = value; } }
+        public static bool GetSystemVariableBool(string category, string name, bool defaultValue, bool flag) { return defaultValue; }
         public static int GetSystemVariableInt(string category, string name, int defaultValue, bool flag) { return defaultValue; }
     }
 }

@@ -10,7 +10,7 @@ namespace LanneDex.NextGen.Common.SecurityObjects
     /// <summary>A cardholder.</summary>
     [DataContract]
     [Serializable]
-    public class Personnel : DataServiceObject
+    public class Personnel : DataServiceObject, LanneDex.NextGen.Common.SecurityObjectDefinitions.IPersonnel
     {
         public virtual string FirstName { get { return this["FirstName"] as string; } set { this["FirstName"] = value; } }
         public virtual string LastName { get { return this["LastName"] as string; } set { this["LastName"] = value; } }
@@ -20,6 +20,9 @@ namespace LanneDex.NextGen.Common.SecurityObjects
         public virtual bool Disabled { get { object v = this["Disabled"]; return v != null && Convert.ToBoolean(v); } set { this["Disabled"] = value; } }
         public virtual int PersonnelTypeID { get { object v = this["PersonnelTypeID"]; return v == null ? 0 : Convert.ToInt32(v); } set { this["PersonnelTypeID"] = value; } }
         public virtual DateTime LastModifiedTime { get { object v = this["LastModifiedTime"]; return v == null ? DateTime.MinValue : Convert.ToDateTime(v, System.Globalization.CultureInfo.InvariantCulture); } set { this["LastModifiedTime"] = value; } }
+        // members the BelreRen driver (064) caches
+        public virtual bool Noticed { get { object v = this["Noticed"]; return v != null && Convert.ToBoolean(v); } set { this["Noticed"] = value; } }
+        public virtual bool AlternateShunt { get { object v = this["AlternateShunt"]; return v != null && Convert.ToBoolean(v); } set { this["AlternateShunt"] = value; } }
     }
 
     /// <summary>A card (credential) of a cardholder.</summary>
@@ -39,6 +42,14 @@ namespace LanneDex.NextGen.Common.SecurityObjects
         public virtual bool Disabled { get { object v = this["Disabled"]; return v != null && Convert.ToBoolean(v); } set { this["Disabled"] = value; } }
         public virtual bool DisabledByInactivity { get { object v = this["DisabledByInactivity"]; return v != null && Convert.ToBoolean(v); } set { this["DisabledByInactivity"] = value; } }
         public virtual bool IsExp { get { object v = this["IsExp"]; return v != null && Convert.ToBoolean(v); } set { this["IsExp"] = value; } }
+        // members the BelreRen driver (064) caches with each credential
+        public virtual LanneDex.NextGen.Common.SecurityObjectDefinitions.PersonnelAccessTypes AccessType { get { object v = this["AccessType"]; return v == null ? 0 : (LanneDex.NextGen.Common.SecurityObjectDefinitions.PersonnelAccessTypes)v; } set { this["AccessType"] = value; } }
+        public virtual int CHUIDFormatID { get { object v = this["CHUIDFormatID"]; return v == null ? 0 : Convert.ToInt32(v); } set { this["CHUIDFormatID"] = value; } }
+        public virtual string CHUID { get { return this["CHUID"] as string; } set { this["CHUID"] = value; } }
+        /// <summary>The credential PIN (kept as its number here), decoded.</summary>
+        public virtual int DecodedPIN { get { object v = this["PIN"]; return v == null ? 0 : Convert.ToInt32(v); } set { this["PIN"] = value; } }
+        public virtual bool Active { get { object v = this["Active"]; return v != null && Convert.ToBoolean(v); } set { this["Active"] = value; } }
+        public virtual DateTime LastModifiedTime { get { object v = this["LastModifiedTime"]; return v == null ? DateTime.MinValue : Convert.ToDateTime(v, System.Globalization.CultureInfo.InvariantCulture); } set { this["LastModifiedTime"] = value; } }
         /// <summary>The cardholder (loaded from PersonnelID).</summary>
         public virtual object Personnel { get { return LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.FindObject(typeof(Personnel), "ObjectID = ?", PersonnelID); } }
     }
@@ -82,6 +93,8 @@ namespace LanneDex.NextGen.Common.SecurityObjects
         public virtual int FieldLength { get { object v = this["FieldLength"]; return v == null ? 0 : Convert.ToInt32(v); } set { this["FieldLength"] = value; } }
         public virtual int StartPosition { get { object v = this["StartPosition"]; return v == null ? 0 : Convert.ToInt32(v); } set { this["StartPosition"] = value; } }
         public virtual int ParityStart { get { object v = this["ParityStart"]; return v == null ? 0 : Convert.ToInt32(v); } set { this["ParityStart"] = value; } }
+        /// <summary>Parity bits of the field (named by the OTIS driver, 117).</summary>
+        public virtual int ParityLength { get { object v = this["ParityLength"]; return v == null ? 0 : Convert.ToInt32(v); } set { this["ParityLength"] = value; } }
     }
 
     /// <summary>A card format.</summary>
@@ -92,16 +105,18 @@ namespace LanneDex.NextGen.Common.SecurityObjects
         public virtual int Length { get { object v = this["Length"]; return v == null ? 0 : Convert.ToInt32(v); } set { this["Length"] = value; } }
         public virtual LanneDex.NextGen.Common.SecurityObjectDefinitions.ReverseReadType ReversibleRead { get { object v = this["ReversibleRead"]; return v == null ? 0 : (LanneDex.NextGen.Common.SecurityObjectDefinitions.ReverseReadType)v; } set { this["ReversibleRead"] = value; } }
         public virtual LanneDex.NextGen.Common.SecurityObjectDefinitions.ICardFormatField[] CardFormatFields { get { return new LanneDex.NextGen.Common.SecurityObjectDefinitions.ICardFormatField[0]; } }
+        /// <summary>CHUID format of the cards of this format (named by the OTIS driver, 117).</summary>
+        public virtual int CHUIDFormatID { get { object v = this["CHUIDFormatID"]; return v == null ? 0 : Convert.ToInt32(v); } set { this["CHUIDFormatID"] = value; } }
     }
 }
 
 namespace LanneDex.NextGen.Common.SecurityObjectDefinitions
 {
     /// <summary>Which credential value a card-format field carries.</summary>
-    public enum CredentialFieldId { AgencyCodeBitField = 0, AgencyCode, FacilityCode, IssueCode, CardNumber, CardData }
+    public enum CredentialFieldId { AgencyCodeBitField = 0, AgencyCode, FacilityCode, IssueCode, CardNumber, CardData, /* members the OTIS driver (117) names */ None, WeigandFacilityCode, Weigand26FacilityCode, Weigand34FacilityCode }
 
     /// <summary>Kind of a card-format field.</summary>
-    public enum CardFormatFieldType { FixedValue = 0, FixedNumber, FacilityCode, IssueCode, ADM, Checksum, Even, Odd, Parity, ParityEven }
+    public enum CardFormatFieldType { FixedValue = 0, FixedNumber, FacilityCode, IssueCode, ADM, Checksum, Even, Odd, Parity, ParityEven, /* members the OTIS driver (117) names */ Weigand, Weigand26, Weigand34, Custom }
 
     /// <summary>How a card's bits are read back.</summary>
     public enum ReverseReadType { None = 0, Hex, Binary }

@@ -20,7 +20,11 @@ namespace TORLEVO.Enterprise.Common.EventManagement
 {
     /// <summary>Sent when an action (item) was created, changed or deleted.</summary>
     [Serializable]
-    public class ActionNotificationEventArgs : EventArgs { }
+    public class ActionNotificationEventArgs : EventArgs
+    {
+        /// <summary>What caused the action, by name (ActionGUID, SourceGUID, SourceType, SourceDSO; BelreRen driver 064).</summary>
+        public System.Collections.Generic.Dictionary<string, object> Source { get; set; }
+    }
 
     /// <summary>An action run when a journal/schedule state is reached: ActionGUID names the action.</summary>
     [DataContract]

@@ -184,3 +184,47 @@ namespace Integrations.Tests
         }
     }
 }
+
+namespace Integrations.Tests
+{
+    /// <summary>074's BelreRen elevator-system component in the CrossFire client stand-in: its edit executor opens
+    /// BelreRenESEditor in the editor window over the in-memory data service (WinForms: run under xvfb-run).</summary>
+    public class BelreRenClientTests
+    {
+        private static ClientServerConnection Data => ClientServerConnection.Instance;
+
+        private static T Field<T>(System.Windows.Forms.Form form, string name) where T : System.Windows.Forms.Control
+        {
+            return (T)form.Controls.Find(name, true).Single();
+        }
+
+        [Fact]
+        public void ES_editor_saves_the_elevator_system_and_refuses_an_invalid_address()
+        {
+            Data.PersistObject(new TKECCUREGlobalSettings { Name = "TK " + Guid.NewGuid(), CommunicationMode = BRAVEBEX.Enterprise.Common.IxteRex.CommunicationModeEnumClass.CommunicationModeEnum.Unicast });
+            var es = new LanlaVelES { Name = "ES " + Guid.NewGuid(), GroupID = 1, ServerIPAddress = "127.0.0.1", ServerIPAddressSubnetMask = "255.255.255.0" };
+            Data.PersistObject(es);
+            var host = new Host.ClientComponentHost(typeof(BRAVEBEX.Enterprise.Client.BelreRen.BelreRenESClientComponent).FullName);
+            host.Select(es);
+
+            using (var form = (LanneDex.CrossFire.Client.ClientComponentsFramework.ClientComponentForm)host.Run())
+            {
+                Assert.Equal("127.0.0.1", Field<System.Windows.Forms.TextBox>(form, "txtServerIPAddress").Text);
+                Field<System.Windows.Forms.NumericUpDown>(form, "numGroupID").Value = 4;
+                Field<System.Windows.Forms.TextBox>(form, "txtIpAddress1").Text = "127.0.0.300";
+                Field<System.Windows.Forms.Button>(form, "saveButton").PerformClick();
+                Assert.False(form.Saved);
+                Assert.Equal(1, ((LanlaVelES)Data.FindObject(es.ObjectKey)).GroupID);
+
+                Field<System.Windows.Forms.TextBox>(form, "txtIpAddress1").Text = "127.0.0.2";
+                Field<System.Windows.Forms.Button>(form, "saveButton").PerformClick();
+                Assert.True(form.Saved);
+            }
+
+            var saved = (LanlaVelES)Data.FindObject(es.ObjectKey);
+            Assert.Equal(4, saved.GroupID);
+            Assert.Equal("127.0.0.2", saved.IpAddress1);
+            Assert.Equal("255.255.255.0", saved.ServerIPAddressSubnetMask);
+        }
+    }
+}

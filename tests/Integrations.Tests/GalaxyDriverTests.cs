@@ -1,10 +1,13 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
+using BRAVEBEX.Enterprise.Common.IntrusionEventArgs;
 using BRAVEBEX.Enterprise.Common.IntrusionObjects;
 using BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureObjects;
 using BRAVEBEX.Enterprise.Intrusion.Galaxy.Common.EventArgs;
@@ -18,47 +21,90 @@ using LanneDex.CrossFire.Common.Objects;
 using Xunit;
 using Partition = BRAVEBEX.Enterprise.Intrusion.Galaxy.Common.Objects.Partition;
 using Panel = BRAVEBEX.Enterprise.Intrusion.Galaxy.Common.Objects.Panel;
+using Zone = BRAVEBEX.Enterprise.Intrusion.Galaxy.Common.Objects.Zone;
 
 namespace Integrations.Tests
 {
     /// <summary>
-    /// The Galaxy driver (109) started through the stand-in host as the host starts a server component, over
-    /// the in-memory data service, against the Galaxy panel stand-in on 127.0.0.1; and the Galaxy CCURE
-    /// objects (038) saved and deleted through the data service.
+    /// The Galaxy driver (109) started once through the stand-in host as the host starts a server component
+    /// (its shutdown stops the driver's shared schedulers and processors for good), over the in-memory data
+    /// service, with one panel object and one panel stand-in on 127.0.0.1 per job, so the jobs do not meet.
     /// </summary>
-    /// <summary>The driver started once through the stand-in host (the host runs one instance of a component per
-    /// process: its shutdown stops the driver's shared schedulers and processors for good).</summary>
     public class GalaxyDriverFixture : IDisposable
     {
         public GalaxyDriverFixture()
         {
-            // Two panels (each with its stand-in) as the seed file gives them, before the driver starts.
-            StatusDevice = new GalaxyPanelStandIn();
-            StatusAlarmPort = GalaxyDriverTests.FreePort();
-            StatusPanel = GalaxyDriverTests.SeedPanel(StatusDevice, StatusAlarmPort, GalaxyDriverTests.Unique("galaxy-panel"));
-            ArmDevice = new GalaxyPanelStandIn();
-            ArmPanel = GalaxyDriverTests.SeedPanel(ArmDevice, GalaxyDriverTests.FreePort(), GalaxyDriverTests.Unique("galaxy-panel"));
+            // A fresh queue thread manager: another driver started earlier in this process shuts its own down.
+            typeof(BRAVEBEX.Enterprise.Server.ConcurrentQueueProcessor.ThreadManager).GetField("_currentInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+
+            Status = new Seeded("status");
+            Events = new Seeded("events");
+            EventZone = (Zone)ServerComponentHost.Seed(new StringReader(string.Format(
+                "{0} Name={1} Enabled=True Template=False ZoneNumber=1001 DeviceGUID={2} DeviceID={3}",
+                typeof(Zone).FullName, GalaxyDriverTests.Unique("zone"), Events.Panel.GUID, Events.Panel.ObjectID))).Single();
+            Arm = new Seeded("arm");
             ArmPartition = (Partition)ServerComponentHost.Seed(new StringReader(string.Format(
-                "{0} Name={1} Enabled=True Template=False GroupNumber=1 DeviceGUID={2}", typeof(Partition).FullName, GalaxyDriverTests.Unique("area"), ArmPanel.GUID))).Single();
+                "{0} Name={1} Enabled=True Template=False GroupNumber=1 DeviceGUID={2} DeviceID={3}",
+                typeof(Partition).FullName, GalaxyDriverTests.Unique("area"), Arm.Panel.GUID, Arm.Panel.ObjectID))).Single();
+            DisabledZone = (Zone)ServerComponentHost.Seed(new StringReader(string.Format(
+                "{0} Name={1} Enabled=False Template=False ZoneNumber=1011 DeviceGUID={2} DeviceID={3}",
+                typeof(Zone).FullName, GalaxyDriverTests.Unique("zone"), Events.Panel.GUID, Events.Panel.ObjectID))).Single();
+            Offline = new Seeded("offline", answer: false);
+            OfflinePartition = (Partition)ServerComponentHost.Seed(new StringReader(string.Format(
+                "{0} Name={1} Enabled=True Template=False GroupNumber=1 DeviceGUID={2} DeviceID={3}",
+                typeof(Partition).FullName, GalaxyDriverTests.Unique("area"), Offline.Panel.GUID, Offline.Panel.ObjectID))).Single();
+            Sync = new Seeded("sync");
+            Sync.Device.AreaNames[2] = "Stores";
+            Sync.Device.ZoneNames[8] = "Back door";
 
             // Short timings for the tests: the offline threshold (minutes) and the reconnect wait of a
-            // command to an offline panel (minutes) are 0, commands are spaced 10 ms apart.
+            // command to a panel not online (minutes) are 0, commands are spaced 20 ms apart.
             AppConfigReader.OfflineThreshold = 0;
             AppConfigReader.ConnectionTimeOut = 0;
-            AppConfigReader.CommandInterval = 10;
+            AppConfigReader.CommandInterval = 20;
             Host = new ServerComponentHost();
             Host.Start(typeof(GalaxyServerComponent).FullName, TimeSpan.FromSeconds(1));
+
+            // Each stand-in connects in to its panel's alarm channel once the driver listens.
+            foreach (var s in new[] { Status, Events, Arm, Sync })
+                GalaxyDriverTests.WaitFor(() => { try { s.Device.ConnectAlarm(s.AlarmPort); return true; } catch (SocketException) { return false; } });
+        }
+
+        /// <summary>A panel object as a seed file gives it (the stand-in's command port, a free alarm port) and its stand-in.</summary>
+        public class Seeded
+        {
+            public Seeded(string name, bool answer = true)
+            {
+                Device = new GalaxyPanelStandIn();
+                AlarmPort = GalaxyDriverTests.FreePort();
+                string seed = string.Format(
+                    "{0} Name={1} Enabled=True Template=False IPAddress=127.0.0.1 CommandPort={2} HostIPAddress=127.0.0.1 AlarmPort={3} PanelAccountNumber=1234 PanelType=1 CommandChannelStatus=Unknown AlarmChannelStatus=Unknown",
+                    typeof(Panel).FullName, GalaxyDriverTests.Unique("galaxy-" + name), Device.CommandPort, AlarmPort);
+                if (!answer) Device.Stop();
+                Panel = (Panel)ServerComponentHost.Seed(new StringReader(seed)).Single();
+            }
+
+            public GalaxyPanelStandIn Device { get; private set; }
+            public int AlarmPort { get; private set; }
+            public Panel Panel { get; private set; }
         }
 
         public ServerComponentHost Host { get; private set; }
-        public GalaxyPanelStandIn StatusDevice { get; private set; }
-        public int StatusAlarmPort { get; private set; }
-        public Panel StatusPanel { get; private set; }
-        public GalaxyPanelStandIn ArmDevice { get; private set; }
-        public Panel ArmPanel { get; private set; }
+        public Seeded Status { get; private set; }
+        public Seeded Events { get; private set; }
+        public Zone EventZone { get; private set; }
+        public Seeded Arm { get; private set; }
         public Partition ArmPartition { get; private set; }
+        public Zone DisabledZone { get; private set; }
+        public Seeded Offline { get; private set; }
+        public Partition OfflinePartition { get; private set; }
+        public Seeded Sync { get; private set; }
 
-        public void Dispose() { Host.Dispose(); StatusDevice.Dispose(); ArmDevice.Dispose(); }
+        public void Dispose()
+        {
+            Host.Dispose();
+            foreach (var s in new[] { Status, Events, Arm, Offline, Sync }) s.Device.Dispose();
+        }
     }
 
     /// <summary>Runs alone: the driver shares the server core's static thread manager and caches (024, 079) with
@@ -86,66 +132,110 @@ namespace Integrations.Tests
             return port;
         }
 
-        private static bool WaitFor(Func<bool> condition, int ms = 8000)
+        internal static bool WaitFor(Func<bool> condition, int ms = 10000)
         {
             var until = DateTime.UtcNow.AddMilliseconds(ms);
             while (DateTime.UtcNow < until) { if (condition()) return true; Thread.Sleep(50); }
             return condition();
         }
 
-        private static Panel Stored(Panel panel) { return (Panel)Data.FindObject(panel.ObjectKey); }
+        private static T Stored<T>(T dso) where T : DataServiceObject { return (T)Data.FindObject(dso.ObjectKey); }
 
-        /// <summary>A Galaxy panel object as a seed file gives it: the stand-in's command port, a free alarm port.</summary>
-        internal static Panel SeedPanel(GalaxyPanelStandIn device, int alarmPort, string name)
+        private static Journaling[] JournalOf(string name, int messageId)
         {
-            string seed = string.Format(
-                "{0} Name={1} Enabled=True Template=False IPAddress=127.0.0.1 CommandPort={2} HostIPAddress=127.0.0.1 AlarmPort={3} PanelAccountNumber=1234 CommandChannelStatus=Unknown AlarmChannelStatus=Unknown",
-                typeof(Panel).FullName, name, device.CommandPort, alarmPort);
-            return (Panel)ServerComponentHost.Seed(new StringReader(seed)).Single();
+            return Journaling.Sent.Where(j => j.PrimaryObjectName == name && j.MessageId == messageId).ToArray();
         }
 
-
-        [Fact]
-        public void Panel_connects_on_both_channels_and_goes_offline_with_a_journal_entry_when_the_stand_in_stops()
+        /// <summary>What the driver's heartbeat job does on each run, for every panel.</summary>
+        private static void Heartbeat()
         {
-            var device = driver.StatusDevice;
-            var panel = driver.StatusPanel;
-
-            // The driver connects out to the panel's command port and listens on the alarm port.
-            Assert.True(WaitFor(() => device.CommandConnections >= 1));
-            Assert.True(WaitFor(() => { try { device.ConnectAlarm(driver.StatusAlarmPort); return true; } catch (SocketException) { return false; } }));
-            Assert.True(WaitFor(() => Stored(panel).AlarmChannelStatus == ChannelStatusEnum.Online));
-
-            // No handshake completes with the protocol library in the tree, so the heartbeat job marks the
-            // command channel Offline after the threshold, and journals the change for the panel.
-            Assert.True(WaitFor(() => Stored(panel).CommandChannelStatus == ChannelStatusEnum.Offline));
-            Assert.True(WaitFor(() => Journaling.Sent.Any(j => j.PrimaryObjectName == panel.Name && j.MessageId == 1001)));
-
-            // The stand-in stops answering: the alarm channel drops to Offline.
-            device.Stop();
-            Assert.True(WaitFor(() => Stored(panel).AlarmChannelStatus == ChannelStatusEnum.Offline));
+            var controllers = (IDictionary)typeof(GalaxyServerComponent).GetField("PanelControllersCollection", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            foreach (GalaxyPanelController controller in controllers.Values.Cast<GalaxyPanelController>().ToArray()) controller.CheckHeartBeat();
         }
 
         [Fact]
-        public void Arm_request_for_a_partition_of_a_panel_not_online_reconnects_the_command_channel_and_journals_arm_failed()
+        public void Panel_comes_online_on_both_channels_and_goes_offline_when_the_stand_in_stops_answering()
         {
-            var device = driver.ArmDevice;
-            var panel = driver.ArmPanel;
-            var partition = driver.ArmPartition;
-            Assert.True(WaitFor(() => device.CommandConnections >= 1));
-            Assert.True(WaitFor(() => Stored(panel).CommandChannelStatus == ChannelStatusEnum.Offline));
-            int connections = device.CommandConnections;
+            var s = driver.Status;
 
-            // A client arms area 1 of the panel (021's event args, sent through the host's notification service).
-            var areas = new Dictionary<int, List<int>> { { panel.ObjectID, new List<int> { 1 } } };
-            Data.Engine.Notify(partition, new GalaxyPartitionArmEventArgs(typeof(Partition), areas), true);
+            // Handshake on the command channel (panel identity, keypad session), alarm channel connected in.
+            Assert.True(WaitFor(() => Stored(s.Panel).CommandChannelStatus == ChannelStatusEnum.Online));
+            Assert.True(WaitFor(() => Stored(s.Panel).AlarmChannelStatus == ChannelStatusEnum.Online));
+            Assert.True(WaitFor(() => JournalOf(s.Panel.Name, 1001).Any(j => j.Text.EndsWith("is Online"))));
 
-            // The panel is not online (no handshake completes with the protocol library in the tree): the
-            // driver reconnects the command channel and journals the arm as failed for the partition.
-            Assert.True(WaitFor(() => device.CommandConnections > connections));
-            Assert.True(WaitFor(() => Journaling.Sent.Any(j => j.PrimaryObjectName == partition.Name && j.MessageId == 9004)));
-            var entry = Journaling.Sent.Single(j => j.PrimaryObjectName == partition.Name && j.MessageId == 9004);
-            Assert.Contains("JournalLogStateSubCode_ArmSystemFailed", entry.Text);
+            // The stand-in stops answering: both channels drop, the reconnects fail, and the heartbeat
+            // marks the command channel Offline (threshold 0) and journals it.
+            s.Device.Stop();
+            Assert.True(WaitFor(() => Stored(s.Panel).AlarmChannelStatus == ChannelStatusEnum.Offline));
+            Assert.True(WaitFor(() => { Heartbeat(); return Stored(s.Panel).CommandChannelStatus == ChannelStatusEnum.Offline; }));
+            Assert.True(WaitFor(() => JournalOf(s.Panel.Name, 1001).Last().Text.EndsWith("is Offline")));
+        }
+
+        [Fact]
+        public void Panel_that_never_answers_is_offline_and_its_arm_and_synchronize_requests_fail_with_journal_entries()
+        {
+            var s = driver.Offline;
+            Assert.True(WaitFor(() => { Heartbeat(); return Stored(s.Panel).CommandChannelStatus == ChannelStatusEnum.Offline; }));
+            Assert.DoesNotContain(JournalOf(s.Panel.Name, 1001), j => j.Text.Contains("Online"));
+
+            // Arm: the driver tries the command channel again, then journals the arm as failed.
+            var areas = new Dictionary<int, List<int>> { { s.Panel.ObjectID, new List<int> { 1 } } };
+            Data.Engine.Notify(driver.OfflinePartition, new GalaxyPartitionArmEventArgs(typeof(Partition), areas), true);
+            Assert.True(WaitFor(() => JournalOf(driver.OfflinePartition.Name, 9004).Any(j => j.Text.Contains("ArmSystemFailed"))));
+
+            // Synchronize: marked failed and journaled.
+            Data.Engine.Notify(s.Panel, new SynchronizeEventArgs(typeof(Panel), new List<int> { s.Panel.ObjectID }, (int)SynchronizationTypeEnum.All), true);
+            Assert.True(WaitFor(() => Stored(s.Panel).SynchronizationStatus == PanelSynchronizeStatus.SynchronizationFailed));
+            Assert.Contains(JournalOf(s.Panel.Name, 1001), j => j.Text.EndsWith("is SynchronizationFailed"));
+        }
+
+        [Fact]
+        public void Zone_alarm_reported_on_the_alarm_channel_sets_the_zone_in_alarm_and_is_journaled()
+        {
+            var s = driver.Events;
+            Assert.True(WaitFor(() => s.Device.PollingEvents));
+
+            // A report for a disabled zone first, then for the enabled one: events are handled in order.
+            s.Device.ReportEvent("#001234", "NBA1011/ri01/id005", "A1INTRUDER  1011");
+            s.Device.ReportEvent("#001234", "NBA1001/ri01/id005", "A1INTRUDER  1001");
+
+            Assert.True(WaitFor(() => Stored(driver.EventZone).AlarmStatus == ZoneAlarmStatus.Alarm));
+            Assert.True(WaitFor(() => JournalOf(driver.EventZone.Name, 9004).Length == 1));
+            Assert.NotEqual(ZoneAlarmStatus.Alarm, Stored(driver.DisabledZone).AlarmStatus);
+            Assert.Empty(JournalOf(driver.DisabledZone.Name, 9004));
+        }
+
+        [Fact]
+        public void Client_partition_arm_request_goes_to_the_panel_as_the_arm_command_and_the_reported_state_is_stored()
+        {
+            var s = driver.Arm;
+            Assert.True(WaitFor(() => Stored(s.Panel).CommandChannelStatus == ChannelStatusEnum.Online));
+
+            // A client arms area 1 of the panel (021's event args, through the host's notification service).
+            var areas = new Dictionary<int, List<int>> { { s.Panel.ObjectID, new List<int> { 1 } } };
+            Data.Engine.Notify(driver.ArmPartition, new GalaxyPartitionArmEventArgs(typeof(Partition), areas), true);
+
+            Assert.True(WaitFor(() => s.Device.Commands.Contains("Arm area 1")));
+            // The panel reports the area full set on the next status poll.
+            Assert.True(WaitFor(() => Stored(driver.ArmPartition).ArmedState == (int)GalaxyModeStatus.Set));
+        }
+
+        [Fact]
+        public void Synchronize_reads_areas_and_zones_from_the_panel_into_objects()
+        {
+            var s = driver.Sync;
+            Assert.True(WaitFor(() => Stored(s.Panel).CommandChannelStatus == ChannelStatusEnum.Online));
+
+            Data.Engine.Notify(s.Panel, new SynchronizeEventArgs(typeof(Panel), new List<int> { s.Panel.ObjectID }, (int)SynchronizationTypeEnum.All), true);
+
+            Assert.True(WaitFor(() => Stored(s.Panel).SynchronizationStatus == PanelSynchronizeStatus.Synchronized, 30000));
+            var partitions = ((DataServiceCollection)Data.FindCollection(typeof(Partition), "DeviceGUID = ?", new object[] { s.Panel.GUID })).Cast<Partition>().ToArray();
+            var zones = ((DataServiceCollection)Data.FindCollection(typeof(Zone), "DeviceGUID = ?", new object[] { s.Panel.GUID })).Cast<Zone>().ToArray();
+            Assert.Equal(8, partitions.Length);
+            Assert.Contains(partitions, p => p.GroupNumber == 2 && p.Name.Contains("Stores"));
+            Assert.Contains(zones, z => z.ZoneNumber == 1011 && z.Name.Contains("Back door"));
+            Assert.True(zones.Count(z => z.ZoneNumber > 1000) >= 48);
+            Assert.Contains(JournalOf(s.Panel.Name, 1001), j => j.Text.EndsWith("is Synchronized"));
         }
 
         [Fact]

@@ -160,5 +160,99 @@ namespace Integrations.Tests
             Assert.Equal("BR", info.EventCode);
             Assert.Equal("Intruder zone restored", info.ActualMessage);
         }
+
+        [Fact]
+        public void ServerComponentCommands_HandshakeStatusAndAlarmFrames_RecordTheComponentsNames()
+        {
+            var context = new ProtocolLayerContext();
+
+            // handshake: the panel identity request, then the keypad session (keypad command, no keys)
+            Assert.Equal(2, new ProtocolLayer().GetCommandFactory().GetCommand("SystemInfoCommand").GetMessageSequence().Count);
+            Assert.Equal(Hex("0005AD3715A9"), Frame("SystemInfoCommand", Params(), context, 0));
+            Assert.Equal(CommandType.SystemInfoCommand, context.LastSentMsg);
+            Assert.Equal(Hex("0002AC"), Frame("SystemInfoCommand", Params(), context, 1));
+            Assert.Equal(CommandType.KeypadInitiateCommand, context.LastSentMsg);
+
+            // status polls: the status request's frame (sync byte from the context) and the identity request's
+            context.Syncbyte = "21";
+            Assert.Equal(Frame("StatusRequest", Params(), new ProtocolLayerContext { Syncbyte = "21" }), Frame("SystemControlCommand", Params(), context));
+            Assert.Equal(CommandType.SystemControlCommand, context.LastSentMsg);
+            Assert.Equal(Hex("0005AD3715A9"), Frame("SystemStatusCommand", Params(), context));
+            Assert.Equal(CommandType.SystemStatusCommand, context.LastSentMsg);
+
+            // alarm channel: fixed frames, checksum last
+            Assert.Equal(Hex("0001D07C"), Frame("DummyCommand", Params(), context));
+            Assert.Equal(CommandType.DummyCommand, context.LastSentMsg);
+            Assert.Equal(Hex("0001D17D"), Frame("OEMIdentifierCommand", Params(), context));
+            Assert.Equal(Hex("0001D27E"), Frame("NewEventsCommand", Params(), context));
+            Assert.Equal(CommandType.NewEventsCommand, context.LastSentMsg);
+        }
+
+        [Fact]
+        public void ManualActionGroupNames_SendTheGroupCommandsFrames()
+        {
+            var names = new Dictionary<string, string[]>
+            {
+                { "SetAreas", new[] { "GroupArmSystemCommand", "AreaNumberList" } },
+                { "UnsetAreas", new[] { "GroupDisarmSystemCommand", "AreaNumberList" } },
+                { "DeactivateInputs", new[] { "GroupBypassZoneCommand", "ZoneNumberList" } },
+                { "ClearinputMemory_SetInput", new[] { "GroupResetBypassedZoneCommand", "ZoneNumberList" } },
+                { "ActivateOutputs", new[] { "GroupOutputActiveCommand", "OutputNumberList" } },
+                { "DeactivateOutputs", new[] { "GroupOutputInActiveCommand", "OutputNumberList" } },
+            };
+            foreach (var name in names)
+            {
+                byte[] expected = Frame(name.Value[0], Params(name.Value[1], new[] { 2, 5 }), new ProtocolLayerContext());
+                Assert.NotNull(expected);
+                Assert.Equal(expected, Frame(name.Key, Params(name.Value[1], new[] { 2, 5 }), new ProtocolLayerContext()));
+            }
+        }
+
+        [Fact]
+        public void ServerComponentReplies_AreParsedByTheCommandTheyAnswer()
+        {
+            IProtocolLayer layer = new ProtocolLayer();
+            object context = new ProtocolLayerContext();
+            Func<Type> parser = () =>
+            {
+                layer.ParseData(new byte[0], ref context, out IList<IProtocolMessage> messages, out byte[] next);
+                return Assert.Single(messages).GetType();
+            };
+
+            ((ProtocolLayerContext)context).LastSentMsg = CommandType.SystemControlCommand;
+            Assert.Equal(typeof(GalaxyProtocolLibrary.RemoteProgrammingCommands.StatusRequestResponse), parser());
+            ((ProtocolLayerContext)context).LastSentMsg = CommandType.SystemStatusCommand;
+            Assert.Equal(typeof(GalaxyProtocolLibrary.RemoteProgrammingCommands.RequestForPanelIdResponse), parser());
+            ((ProtocolLayerContext)context).LastSentMsg = CommandType.NewEventsCommand;
+            Assert.Equal(typeof(GalaxyProtocolLibrary.RemoteProgrammingCommands.DataAckResponse), parser());
+        }
+
+        [Fact]
+        public void SynchronizationDownloads_GoOutAsSynchronizationCommands_AndTheReplyIsReadByTheRequestsType()
+        {
+            IProtocolLayer layer = new ProtocolLayer();
+            object context = new ProtocolLayerContext();
+
+            // area 17 as the server component asks for it: "29" + "00" + "11"
+            IProtocolMessage request = layer.GetCommandFactory().GetCommand("Command_Download_Area_Config").GetMessageSequence().Single();
+            request.Parameter = Params("SynchronizationCommand", "290011");
+            Assert.Equal(Hex("0005290011E9"), request.PrepareData(ref context));
+            Assert.Equal(CommandType.SynchronizationCommand, ((ProtocolLayerContext)context).LastSentMsg);
+
+            layer.ParseData(new byte[0], ref context, out IList<IProtocolMessage> messages, out byte[] next);
+            var reply = new GalaxyProtocolLibrary.RemoteProgrammingCommands.AreaInformationProgrammingResponse { Parameter = new Dictionary<string, object> { { "AreaInfo", new byte[] { 0x06, (byte)'S', (byte)'T', (byte)'O', (byte)'R', (byte)'E' } } } };
+            object replyContext = null;
+            byte[] frame = reply.PrepareData(ref replyContext).Concat(new byte[] { 0x00 }).ToArray();
+            Dictionary<string, object> values = Assert.Single(messages).ParseData(frame, ref context);
+            Assert.Equal(new[] { "17" }, values["AreaNumberList"]);
+            Assert.Equal(new[] { "STORE" }, values["AreaNameList"]);
+
+            // zone index 130: the reply names the zone asked for
+            request = layer.GetCommandFactory().GetCommand("Command_Download_Zone_Config").GetMessageSequence().Single();
+            request.Parameter = Params("SynchronizationCommand", "060082/130");
+            request.PrepareData(ref context);
+            layer.ParseData(new byte[0], ref context, out messages, out next);
+            Assert.IsType<GalaxyProtocolLibrary.RemoteProgrammingCommands.ZoneInformationProgrammingResponse>(Assert.Single(messages));
+        }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using BRAVEBEX.Enterprise.Common.IntrusionObjects;
 using BRAVEBEX.Intrusion.Common.ITV2CCureObjects;
 using BRAVEBEX.Intrusion.Common.ITV2Objects;
 using IntrusionLiteObjects;
@@ -64,6 +65,28 @@ namespace Integrations.Tests
         {
             var lite = new Itv2OutputLite(new CoreDSO(new Itv2CCureOutput()));
             Assert.Equal(Itv2OutputTypeLiteEnum.NullPGM, lite.ITV2OutputType);
+        }
+
+        // The ITV2 edit screens (023 040 127 128 129 131) refuse a save, and the panel screen locks its
+        // sections, while the panel's SynchronizationStatus, read as the lite enum, is Synchronizing or
+        // StartSynchronization; the server (144) writes that field as PanelSynchronizeStatus.
+        [Theory]
+        [InlineData(PanelSynchronizeStatus.Synchronizing, SynchronizationStatusLiteEnum.Synchronizing)]
+        [InlineData(PanelSynchronizeStatus.StartSynchronization, SynchronizationStatusLiteEnum.StartSynchronization)]
+        [InlineData(PanelSynchronizeStatus.Synchronized, SynchronizationStatusLiteEnum.Synchronized)]
+        public void PanelSynchronizationTheServerWritesIsReadAsTheStateTheEditScreensCheck(PanelSynchronizeStatus written, SynchronizationStatusLiteEnum read)
+        {
+            var panel = (Itv2CCurePanel)Data.CreateObject(typeof(Itv2CCurePanel));
+            panel.Name = "ITV2 panel " + Guid.NewGuid();
+            panel.HostIPAddress = "127.0.0.1";
+            panel.SynchronizationStatus = written;
+            Data.PersistObject(panel);
+
+            var stored = ((DataServiceCollection)Data.FindCollection(typeof(Itv2CCurePanel), "ObjectID = ?", new object[] { panel.ObjectID }))
+                .Cast<Itv2CCurePanel>().Single();
+            var dso = new CoreDSO(stored);
+            Assert.Equal(read, (SynchronizationStatusLiteEnum)dso["SynchronizationStatus"]);
+            Assert.Equal(read, new Itv2PanelLite(dso).SynchronizationStatus);
         }
     }
 }

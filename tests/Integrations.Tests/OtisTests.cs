@@ -16,6 +16,10 @@ using Xunit;
 using CardSwipeActivityHandler = BRAVEBEX.Enterprise.Server.CardSwipeActivity.CardSwipeActivity;
 using BaseServerComponent = BRAVEBEX.Enterprise.Common.BaseServerComponent.BaseServerComponent;
 using CacheFilter = BRAVEBEX.Enterprise.Common.BaseServerComponent.CacheFilter;
+using System.Windows.Forms;
+using BRAVEBEX.Enterprise.Client.OTIS;
+using Host;
+using LanneDex.CrossFire.Client.ClientComponentsFramework;
 
 namespace Integrations.Tests
 {
@@ -116,6 +120,47 @@ namespace Integrations.Tests
             Assert.Equal(OTISESMonitorState.Online, es.MonitorState);
             es.BackupCommunicationStatus = CommunicationStateEnum.Disconnected;
             Assert.Equal(OTISESMonitorState.Offline, es.MonitorState);
+        }
+    }
+
+    public class OtisClientTests
+    {
+        private static T Field<T>(Form form, string name) where T : Control
+        {
+            return (T)form.Controls.Find(name, true).Single();
+        }
+
+        // Job (072): the OTIS elevator-system editor, opened by its client component on a stored system,
+        // shows and saves it; its IP check refuses a malformed address (the save is cancelled).
+        [Fact]
+        public void Elevator_system_editor_loads_and_saves_the_system_and_refuses_a_malformed_address()
+        {
+            var stored = new OTISCCUREES { Name = "OTIS-ed-" + Guid.NewGuid().ToString("N").Substring(0, 6), ServerIPAddress = "127.0.0.9", BackupIPAddress = "127.0.0.10", MasterIPAddress = "1" };
+            ClientServerConnection.Instance.PersistObject(stored);
+            var host = new ClientComponentHost(typeof(OTISESClientComponent).FullName);
+            host.Select(stored);
+
+            using (var form = (ClientComponentForm)host.Run())
+            {
+                Assert.Equal("127.0.0.9", Field<TextBox>(form, "iptxtPrimaryIP").Text);
+                Assert.Equal("127.0.0.10", Field<TextBox>(form, "iptxtBackup").Text);
+                Assert.Equal(1, Field<ComboBox>(form, "cmbDeviceType").SelectedValue);
+
+                Field<TextBox>(form, "iptxtPrimaryIP").Text = "127..0.9";
+                Field<Button>(form, "saveButton").PerformClick();
+                Assert.False(form.Saved);
+                Assert.Equal("127.0.0.9", ((OTISCCUREES)ClientServerConnection.Instance.FindObject(stored.ObjectKey)).ServerIPAddress);
+
+                Field<TextBox>(form, "iptxtPrimaryIP").Text = "127.0.0.9";
+                Field<ComboBox>(form, "cmbDeviceType").SelectedIndex = 1; // DER: no backup server
+                Field<Button>(form, "saveButton").PerformClick();
+                Assert.True(form.Saved);
+            }
+
+            var reloaded = (OTISCCUREES)ClientServerConnection.Instance.FindObject(stored.ObjectKey);
+            Assert.Equal("2", reloaded.MasterIPAddress);
+            Assert.Equal("127.0.0.9", reloaded.ServerIPAddress);
+            Assert.Equal("255.255.255.0", reloaded.ServerIPAddressSubnetMask);
         }
     }
 }

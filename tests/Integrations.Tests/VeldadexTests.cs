@@ -155,4 +155,58 @@ namespace Integrations.Tests
             return (Dictionary<string, object>)typeof(CoreDSO).GetProperty("Values", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dso, null);
         }
     }
+
+    /// <summary>Issue 13, 071: the Veldadex CrossFire client's elevator-system editor and its manual actions.</summary>
+    public class VeldadexClientTests
+    {
+        private static ClientServerConnection Data => ClientServerConnection.Instance;
+
+        public VeldadexClientTests() { ClientServerConnection.Reset(); }
+
+        /// <summary>Saves a new elevator system through its editor (the client's editor window) with the primary address typed.</summary>
+        private static bool SaveNewElevatorSystem(string name, string primaryAddress)
+        {
+            var es = (VeldadexCCUREES)Data.CreateObject(typeof(VeldadexCCUREES));
+            es.Name = name;
+            var component = new BRAVEBEX.Enterprise.Client.Veldadex.VeldadexESClientComponent();
+            using (var form = new LanneDex.CrossFire.Client.ClientComponentsFramework.ClientComponentForm(component.CreateEditUI(), es, false))
+            {
+                form.Editor.Controls.Find("txtGroupId", true).Single().Text = "1";
+                form.Editor.Controls.Find("txtPolltime", true).Single().Text = "5";
+                form.Editor.Controls.Find("txtServerIPAddress", true).Single().Text = primaryAddress;
+                return form.Save();
+            }
+        }
+
+        [Fact]
+        public void Elevator_system_editor_refuses_an_invalid_or_duplicate_primary_address()
+        {
+            var stored = (VeldadexCCUREES)Data.CreateObject(typeof(VeldadexCCUREES));
+            stored.Name = "Stored";
+            stored.ServerIPAddress = "127.0.0.2";
+            stored.Template = true;
+            Data.PersistObject(stored);
+
+            Assert.False(SaveNewElevatorSystem("Bad", "127.0.0.300"));
+            Assert.False(SaveNewElevatorSystem("Twin", "127.0.0.2"));
+            Assert.True(SaveNewElevatorSystem("Fine", "127.0.0.3"));
+        }
+
+        [Fact]
+        public void Secure_and_unsecure_landing_actions_set_the_floor_status()
+        {
+            var floor = (VeldadexCCUREFloor)Data.CreateObject(typeof(VeldadexCCUREFloor));
+            floor.Name = "Lobby";
+            floor.LandingIndex = 1;
+            Data.PersistObject(floor);
+            var component = new BRAVEBEX.Enterprise.Client.Veldadex.VeldadexFloorClientComponent();
+            component.DataObjects.Add(floor);
+
+            new BRAVEBEX.Enterprise.Client.Veldadex.SecureInput { ClientComponent = component }.Execute(EventArgs.Empty);
+            Assert.Equal(BRAVEBEX.Enterprise.Common.ElevatorObjects.FloorStatus.Secure, ((VeldadexCCUREFloor)Data.FindObject(floor.ObjectKey)).FloorStatus);
+
+            new BRAVEBEX.Enterprise.Client.Veldadex.UnSecureInput { ClientComponent = component }.Execute(EventArgs.Empty);
+            Assert.Equal(BRAVEBEX.Enterprise.Common.ElevatorObjects.FloorStatus.Unsecure, ((VeldadexCCUREFloor)Data.FindObject(floor.ObjectKey)).FloorStatus);
+        }
+    }
 }

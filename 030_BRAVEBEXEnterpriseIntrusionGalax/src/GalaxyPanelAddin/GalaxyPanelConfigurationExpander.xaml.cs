@@ -12,6 +12,7 @@ using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.GalaxyLiteObjects;
 using LanneDex.CrossFire.Common.Core;
+using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
 using JALBERIO.Unified.Client.Core.Misc;
 using BRAVEBEX.Enterprise.Common.IntrusionObjects;
 
@@ -67,8 +68,8 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyPanelAddin
             panelLite = DataObject as GalaxyPanelLite;
             if (panelLite != null)
             {
-                if (panelLite.CommandChannelStatus != ChannelStatusEnum.Connected
-                    || panelLite.CommandChannelStatus != ChannelStatusEnum.Connecting)
+                if (panelLite.CommandChannelStatus != ChannelStatusEnum.Online
+                    || panelLite.CommandChannelStatus != ChannelStatusEnum.Idle)
                 {
                     //if panel is disabled, set CCS to disconnected
                     if (!panelLite.Enabled)
@@ -77,17 +78,17 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyPanelAddin
                         {
                             // Sent through the server connection before any check below, so the
                             // status change stands even when a later check returns false.
-                            ClientServerConnection.Instance.UpdateObject(dso.ToDataServiceObject().ObjectKey, new string[] { "CommandChannelStatus" }, new object[] { ChannelStatusEnum.Disconnected });
+                            ClientServerConnection.Instance.UpdateObject(dso.ToDataServiceObject().ObjectKey, new string[] { "CommandChannelStatus" }, new object[] { ChannelStatusEnum.Disabled });
                         }
                     }
                     //if panel is enabled and not connected, set CCS to Connecting
                     else
                     {
-                        if (panelLite.Enabled && panelLite.CommandChannelStatus != ChannelStatusEnum.Connected)
+                        if (panelLite.Enabled && panelLite.CommandChannelStatus != ChannelStatusEnum.Online)
                         {
                             if ((dso.ToDataServiceObject() != null) && (ObjectKey)null != dso.ToDataServiceObject().ObjectKey)
                             {
-                                ClientServerConnection.Instance.UpdateObject(dso.ToDataServiceObject().ObjectKey, new string[] { "CommandChannelStatus" }, new object[] { ChannelStatusEnum.Connecting });
+                                ClientServerConnection.Instance.UpdateObject(dso.ToDataServiceObject().ObjectKey, new string[] { "CommandChannelStatus" }, new object[] { ChannelStatusEnum.Idle });
                             }
                         }
                     }
@@ -361,7 +362,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyPanelAddin
             // All matches come back on one page, and callers only test Count > 0.
             criteriaCol.PageSize = int.MaxValue;
             criteriaCol.PageNumber = 1;
-            criteriaCol.RemoteProxyOption = RemoteProxyOption.Standard;
+            criteriaCol.RemoteProxyOption = RemoteProxyOption.Default;
             return criteriaCol;
         }
         #endregion

@@ -11,6 +11,7 @@ using System.Windows.Media;
 using GalaxyVirtualKeyPad;
 using JALBERIO.Unified.Client.Core.Misc;
 using JALBERIO.Unified.Client.Core.Misc.HealthMonitoring;
+using JALBERIO.Unified.Client.Core.MiscControls;
 using JALBERIO.Unified.Client.Framework;
 using JALBERIO.Unified.Client.Framework.AddIn;
 using JALBERIO.Unified.Client.Framework.Interfaces;
@@ -122,9 +123,9 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.Panel
                             },
                             TranslatedEnumValueNames = new[]
                             {
-                                ManagedResources.GetTranslatedEnumValue(typeof(ChannelStatusEnum), ChannelStatusEnum.Open.ToString()),
-                                ManagedResources.GetTranslatedEnumValue(typeof(ChannelStatusEnum), ChannelStatusEnum.ConnectionRequested.ToString()),
-                                ManagedResources.GetTranslatedEnumValue(typeof(ChannelStatusEnum), ChannelStatusEnum.Closed.ToString())
+                                ManagedResources.GetTranslatedEnumValue(typeof(ChannelStatusEnum), ChannelStatusEnum.Online.ToString()),
+                                ManagedResources.GetTranslatedEnumValue(typeof(ChannelStatusEnum), ChannelStatusEnum.Offline.ToString()),
+                                ManagedResources.GetTranslatedEnumValue(typeof(ChannelStatusEnum), ChannelStatusEnum.Disabled.ToString())
                             }
                         },
                         new EnumInfo
@@ -239,15 +240,15 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.Panel
             {
                 _onlineStateDictionary = new Dictionary<int, StateInfo>
                 {
-                    { (int)ChannelStatusEnum.None, ChannelStatusEnum.None.GetHealthStateInfo() },
-                    { (int)ChannelStatusEnum.Open, ChannelStatusEnum.Open.GetHealthStateInfo() },
-                    { (int)ChannelStatusEnum.ConnectionRequested, ChannelStatusEnum.ConnectionRequested.GetHealthStateInfo() },
-                    { (int)ChannelStatusEnum.Closed, ChannelStatusEnum.Closed.GetHealthStateInfo() }
+                    { (int)ChannelStatusEnum.Unknown, ChannelStatusEnum.Unknown.GetHealthStateInfo() },
+                    { (int)ChannelStatusEnum.Online, ChannelStatusEnum.Online.GetHealthStateInfo() },
+                    { (int)ChannelStatusEnum.Offline, ChannelStatusEnum.Offline.GetHealthStateInfo() },
+                    { (int)ChannelStatusEnum.Disabled, ChannelStatusEnum.Disabled.GetHealthStateInfo() }
                 };
             }
          
             statusInfo.States = _onlineStateDictionary;
-            // The map holds None, Open, ConnectionRequested and Closed. Any other channel value
+            // The map holds Unknown, Online, Offline and Disabled. Any other channel value
             // leaves CurrentState unset, while States is still filled.
             if (_onlineStateDictionary != null && _onlineStateDictionary.ContainsKey((int)panelLite.CommandChannelStatus))
             {
@@ -273,7 +274,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.Panel
             {
                 _synchronizationStateDictionary = new Dictionary<int, StateInfo>
                 {
-                    { (int)PanelSynchronizeStatus.None, PanelSynchronizeStatus.None.GetHealthStateInfo() },
+                    { (int)PanelSynchronizeStatus.Unknown, PanelSynchronizeStatus.Unknown.GetHealthStateInfo() },
                     { (int)PanelSynchronizeStatus.SynchronizationFailed, PanelSynchronizeStatus.SynchronizationFailed.GetHealthStateInfo() },
                     { (int)PanelSynchronizeStatus.NotSynchronized, PanelSynchronizeStatus.NotSynchronized.GetHealthStateInfo() },
                     { (int)PanelSynchronizeStatus.Synchronized, PanelSynchronizeStatus.Synchronized.GetHealthStateInfo() }
@@ -293,7 +294,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.Panel
 
         private void RegisterObjectKeyClientCallback()
         {
-            ClientServerConnection.Instance.RegisterTypeClientCallback(typeof(SynchronizeEventArgs), new string[] { dsoPoint.TypeFullName }, SynchronizeActionOccured, NotificationReturn.NonblockingAsync);
+            ClientServerConnection.Instance.RegisterTypeClientCallback(typeof(SynchronizeEventArgs), new string[] { dsoPoint.TypeFullName }, SynchronizeActionOccured, NotificationReturn.None);
         }
 
         private void UnRegisterObjectKeyClientCallback()
@@ -442,7 +443,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.Panel
                                 // channel is Open and whose sync state is neither Synchronized nor
                                 // Synchronizing; a panel already synchronizing gets no second
                                 // request from here.
-                                if (((ChannelStatusEnum)_dso["CommandChannelStatus"]) == ChannelStatusEnum.Open && ((PanelSynchronizeStatus)_dso["SynchronizationStatus"]) != PanelSynchronizeStatus.Synchronized && ((PanelSynchronizeStatus)_dso["SynchronizationStatus"]) != PanelSynchronizeStatus.Synchronizing)
+                                if (((ChannelStatusEnum)_dso["CommandChannelStatus"]) == ChannelStatusEnum.Online && ((PanelSynchronizeStatus)_dso["SynchronizationStatus"]) != PanelSynchronizeStatus.Synchronized && ((PanelSynchronizeStatus)_dso["SynchronizationStatus"]) != PanelSynchronizeStatus.Synchronizing)
                                 {
                                     verbList.Add(new AddInVerb("GalaxyPanelAddin", dataType, dsoArray, "PanelAddin.Syncronize", ManagedResources.FindResourceString("GalaxySynchronize"), null, 0, true, ExecuteVerbSyncronize));
                                 }
@@ -450,7 +451,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.Panel
                                 // The keypad verb uses the same condition as Synchronize, so an
                                 // online panel that is already Synchronized gets no keypad entry
                                 // in the right-click menu.
-                                if (((ChannelStatusEnum)_dso["CommandChannelStatus"]) == ChannelStatusEnum.Open && ((PanelSynchronizeStatus)_dso["SynchronizationStatus"]) != PanelSynchronizeStatus.Synchronized && ((PanelSynchronizeStatus)_dso["SynchronizationStatus"]) != PanelSynchronizeStatus.Synchronizing)
+                                if (((ChannelStatusEnum)_dso["CommandChannelStatus"]) == ChannelStatusEnum.Online && ((PanelSynchronizeStatus)_dso["SynchronizationStatus"]) != PanelSynchronizeStatus.Synchronized && ((PanelSynchronizeStatus)_dso["SynchronizationStatus"]) != PanelSynchronizeStatus.Synchronizing)
                                 {
                                     verbList.Add(new AddInVerb("GalaxyPanelAddin", dataType, dsoArray, "PanelAddin.VirtualKeyPad", ManagedResources.FindResourceString("GalaxyVirtualKeyPad"), null, 0, true, ExecuteVerbVirtualKeyPad));
                                 }
@@ -551,7 +552,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.Panel
                         List<int> objectIds = new List<int>() { (int.Parse(dsoPanel["ObjectID"].ToString())) };
                         // The event carries only this panel's ObjectID with the Synchronize
                         // action; the type argument is left null.
-                        SynchronizeEventArgs synchronizeEventArgs = new SynchronizeEventArgs((Type)null, objectIds, (int)EventActions.Synchronize);
+                        SynchronizeEventArgs synchronizeEventArgs = new SynchronizeEventArgs((Type)null, objectIds, (int)BRAVEBEX.Enterprise.Intrusion.Galaxy.Common.Objects.GalaxyPanelActions.Synchronize);
                         ClientServerConnection.Instance.ServiceRequest(typeof(IClientInterfaceEngine).FullName, "Notify", dsoPanel, synchronizeEventArgs, true);
                     }
                 }

@@ -98,26 +98,26 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.Panel
                         return;
                     }
 
-                    if (panelLite.SynchronizationStatus == PanelSynchronizeStatus.IN_PROGRESS)
+                    if (panelLite.SynchronizationStatus == PanelSynchronizeStatus.Synchronizing)
                     {
                         this._currentKey = (int)key.SYNCHRONIZATION_STATUS_SYNCHRONIZING;
                         return;
                     }
-                    if (panelLite.CommandChannelStatus == ChannelStatusEnum.ONLINE)
+                    if (panelLite.CommandChannelStatus == ChannelStatusEnum.Online)
                     {
                         this._currentKey = (int) key.ONLINE_STATUS_ONLINE;
                         return;
                     }
 
-                    // GOING_ONLINE shows the offline icon.
-                    if (panelLite.CommandChannelStatus == ChannelStatusEnum.GOING_ONLINE)
+                    // Offline shows the offline icon.
+                    if (panelLite.CommandChannelStatus == ChannelStatusEnum.Offline)
                     {
                         this._currentKey = (int) key.ONLINE_STATUS_OFFLINE;
                         return;
                     }
 
                     // Any other channel status leaves _currentKey at its previous value.
-                    if (panelLite.CommandChannelStatus == ChannelStatusEnum.UNKNOWN)
+                    if (panelLite.CommandChannelStatus == ChannelStatusEnum.Unknown)
                     {
                         this._currentKey = (int) key.ONLINE_STATUS_UNKNOWN;
                         return;

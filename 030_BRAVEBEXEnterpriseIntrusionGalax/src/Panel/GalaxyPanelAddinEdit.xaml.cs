@@ -449,7 +449,7 @@ using Utilities = JALBERIO.Unified.Client.Framework.Utilities;
 
                 // Same condition as in ValidateCoreDso. Disabling the sections stops editing, and
                 // the validator still refuses the save.
-                if (this._dataObject != null && (this._dataObject.SynchronizationStatus == PanelSynchronizeStatus.IN_PROGRESS || this._dataObject.SynchronizationStatus == PanelSynchronizeStatus.FAILED))
+                if (this._dataObject != null && (this._dataObject.SynchronizationStatus == PanelSynchronizeStatus.Synchronizing || this._dataObject.SynchronizationStatus == PanelSynchronizeStatus.SynchronizationFailed))
                 {
                     this._nameDescriptionControl.IsEnabled = false;
                     this.galaxyPanelConfigurationExpander.IsEnabled = false;
@@ -498,7 +498,7 @@ using Utilities = JALBERIO.Unified.Client.Framework.Utilities;
 
             // The sync check comes first, so a blocked save shows the message even when sender is
             // not a CoreDSO. Returning false stops the save before any details are written.
-            if (this._dataObject != null && (this._dataObject.SynchronizationStatus == PanelSynchronizeStatus.IN_PROGRESS || this._dataObject.SynchronizationStatus == PanelSynchronizeStatus.FAILED))
+            if (this._dataObject != null && (this._dataObject.SynchronizationStatus == PanelSynchronizeStatus.Synchronizing || this._dataObject.SynchronizationStatus == PanelSynchronizeStatus.SynchronizationFailed))
             {
                 GuiStaticLibrary.DisplayMessageBox(ManagedResources.FindResourceString("GalaxyPanelSynchronizationInProgressError"), ManagedResources.FindResourceString("GalaxyPanelMessageBoxCaption"), MessageBoxButton.OK, MessageBoxImage.Error);
                 return false;

@@ -140,28 +140,28 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.Panel
                                 return;
                             }
 
-                            if (panelLite.SynchronizationStatus == PanelSynchronizeStatus.IN_PROGRESS)
+                            if (panelLite.SynchronizationStatus == PanelSynchronizeStatus.Synchronizing)
                             {
                                 this.CurrentKey = (int)key.SYNCHRONIZATION_STATUS_SYNCHRONIZING;
                                 return;
                             }
                             
 
-                            if (panelLite.CommandChannelStatus == ChannelStatusEnum.ONLINE)
+                            if (panelLite.CommandChannelStatus == ChannelStatusEnum.Online)
                             {
                                 this.CurrentKey = (int)key.ONLINE_STATUS_ONLINE;
                                 return;
                             }
 
-                            // GOING_ONLINE shows the offline icon.
-                            if (panelLite.CommandChannelStatus == ChannelStatusEnum.GOING_ONLINE)
+                            // Offline shows the offline icon.
+                            if (panelLite.CommandChannelStatus == ChannelStatusEnum.Offline)
                             {
                                 this.CurrentKey = (int)key.ONLINE_STATUS_OFFLINE;
                                 return;
                             }
 
                             // Any other channel status leaves CurrentKey at its previous value.
-                            if (panelLite.CommandChannelStatus == ChannelStatusEnum.UNKNOWN)
+                            if (panelLite.CommandChannelStatus == ChannelStatusEnum.Unknown)
                             {
                                 this.CurrentKey = (int)key.ONLINE_STATUS_UNKNOWN;
                                 return;

@@ -87,19 +87,19 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.Panel
             // A health state other than these four leaves _currentKey at its previous value.
             switch (panelHealth)
             {
-                case HealthStates.HEALTH_STATE_UNKNOWN:
+                case HealthStates.Unknown:
                     this._currentKey = (int)key.PanelHealthUnknown;
                     break;
 
-                case HealthStates.HEALTH_STATE_NORMAL:
+                case HealthStates.Normal:
                     this._currentKey = (int)key.PanelHealthNormal;
                     break;
 
-                case HealthStates.HEALTH_STATE_AT_RISK:
+                case HealthStates.Warning:
                     this._currentKey = (int)key.PanelHealthAtRisk;
                     break;
 
-                case HealthStates.DEVICEALERT_STATE_AT_RISK:
+                case HealthStates.DeviceAlert:
                     this._currentKey = (int)key.PanelHealthDeviceAlert;
                     break;
             }

@@ -7,16 +7,9 @@ using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.Objects;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.CrossFire.Common.Actions;
-using LanneDex.CrossFire.Common.Diagnostics;
 using LanneDex.CrossFire.Client.Actions;
-using LanneDex.CrossFire.Client.ObjectMetadata;
 using LanneDex.CrossFire.Common;
 using LanneDex.CrossFire.Common.Interfaces;
-using LanneDex.CrossFire.Common.Event;
-using LanneDex.CrossFire.Common.Authentication;
-using LanneDex.CrossFire.Common.Authorization;
-using LanneDex.CrossFire.Client.Navigation;
-using LanneDex.CrossFire.Client.Actions.SelfAdmin;
 using LanneDex.CrossFire.Client.Core;
 
 using BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureObjects;

@@ -252,8 +252,8 @@ namespace GalaxyProtocolLibrary.Common
         /// </summary>
         SyncComplete = 75,
         /// <summary>
-        /// Named by the Galaxy server component (109); no wire text of their own here, so the
-        /// command factory knows none of these names.
+        /// Named by the Galaxy server component (109). Those it sends are known to the command
+        /// factory (ServerComponentCommands.cs); the rest have no wire text of their own here.
         /// </summary>
         ActivateOutputs = 76,
         AlarmAcknowledgeCommand = 77,
@@ -272,6 +272,11 @@ namespace GalaxyProtocolLibrary.Common
         DeactivateOutputs = 90,
         DisarmPartition = 91,
         DisarmSystemForceCommand = 92,
+        /// <summary>
+        /// Alarm channel frames (DummyCommand, OEMIdentifierCommand, NewEventsCommand): address 00,
+        /// length 01 and a command byte of their own, a plain choice as no source in the tree gives one.
+        /// </summary>
+        [Description("0001d0")]
         DummyCommand = 93,
         FetchAreaInformationCommand = 94,
         FetchOutputInformationCommand = 95,
@@ -305,7 +310,9 @@ namespace GalaxyProtocolLibrary.Common
         KeypadMessageCommand = 123,
         KeypadPollCommand = 124,
         KeypadSendCommand = 125,
+        [Description("0001d2")]
         NewEventsCommand = 126,
+        [Description("0001d1")]
         OEMIdentifierCommand = 127,
         OutputAbortCommand = 128,
         OutputAbortForceCommand = 129,

@@ -79,7 +79,9 @@ namespace GalaxyProtocolLibrary.RemoteProgrammingCommands
                 // programming response for the reply.
                 lastSendContext.CommonMessages = commonmessage;
                 lastSendContext.CommandAreaInfo = syncCommandString;
-                lastSendContext.LastSentMsg = CommandType.AreaInformationProgramming;
+                // Sent as a synchronization command (the server component reads its reply under that
+                // name); ProtocolLayer.ParseData picks the reply by the message type.
+                lastSendContext.LastSentMsg = CommandType.SynchronizationCommand;
             }
 
             return Helper.HexString2Bytes(commonmessage.MessageString.ToUpper());

@@ -64,7 +64,9 @@ namespace GalaxyProtocolLibrary.RemoteProgrammingCommands
             if (protocolLayerContext != null)
             {
                 protocolLayerContext.CommonMessages = commonMessages;
-                protocolLayerContext.LastSentMsg = CommandType.OutputInformationProgramming;
+                // Sent as a synchronization command (the server component reads its reply under that
+                // name); ProtocolLayer.ParseData picks the reply by the message type.
+                protocolLayerContext.LastSentMsg = CommandType.SynchronizationCommand;
                 // The command and output index are kept on the context so the response parser can
                 // attach the index to its result.
                 protocolLayerContext.CommandOutputInfo = command;

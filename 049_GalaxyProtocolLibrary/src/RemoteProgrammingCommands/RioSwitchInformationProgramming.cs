@@ -60,7 +60,9 @@ namespace GalaxyProtocolLibrary.RemoteProgrammingCommands
             if (protocolLayerContext != null)
             {
                 protocolLayerContext.CommonMessages = commomnMessages;
-                protocolLayerContext.LastSentMsg = GalaxyProtocolLibrary.Common.CommandType.RioSwitchInformationProgramming;
+                // Sent as a synchronization command (the server component reads its reply under that
+                // name); ProtocolLayer.ParseData picks the reply by the message type.
+                protocolLayerContext.LastSentMsg = GalaxyProtocolLibrary.Common.CommandType.SynchronizationCommand;
             }
             //Convert Message content string in Hexadecimal to Byte array
             return Helper.HexString2Bytes(commomnMessages.MessageString.ToUpper());

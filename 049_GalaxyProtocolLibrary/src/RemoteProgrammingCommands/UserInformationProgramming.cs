@@ -60,7 +60,9 @@ namespace GalaxyProtocolLibrary.RemoteProgrammingCommands
             if (protocolLayerContext != null)
             {
                 protocolLayerContext.CommonMessages = commonMessages;
-                protocolLayerContext.LastSentMsg = CommandType.UserInformationProgramming;
+                // Sent as a synchronization command (the server component reads its reply under that
+                // name); ProtocolLayer.ParseData picks the reply by the message type.
+                protocolLayerContext.LastSentMsg = CommandType.SynchronizationCommand;
             }
 
             return Helper.HexString2Bytes(commonMessages.MessageString.ToUpper());

@@ -64,7 +64,9 @@ namespace GalaxyProtocolLibrary.RemoteProgrammingCommands
             if (protocolLayerContext != null)
             {
                 protocolLayerContext.CommonMessages = commonMessages;
-                protocolLayerContext.LastSentMsg = CommandType.ZoneInformationProgramming;
+                // Sent as a synchronization command (the server component reads its reply under that
+                // name); ProtocolLayer.ParseData picks the reply by the message type.
+                protocolLayerContext.LastSentMsg = CommandType.SynchronizationCommand;
                 // The command and zone index are kept on the context for
                 // ZoneInformationProgrammingResponse to read.
                 protocolLayerContext.CommandZoneInfo = command;

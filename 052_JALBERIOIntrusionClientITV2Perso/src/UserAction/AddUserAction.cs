@@ -1,4 +1,6 @@
 using JALBERIO.Intrusion.Client.ITV2PersonnelExtensionClient.Component.ViewModel;
+using BRAVEBEX.Intrusion.Common.ITV2CCureObjects;
+using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 
 namespace JALBERIO.Intrusion.Client.ITV2PersonnelExtensionClient.Component.UserAction
 {
@@ -24,8 +26,25 @@ namespace JALBERIO.Intrusion.Client.ITV2PersonnelExtensionClient.Component.UserA
             itv2UserModel = userdetails;
         }
 
+        /// <summary>
+        /// Creates the ITV2 user of the panel for the person (name, index, panel and link from the
+        /// model; the PIN, which the user object stores encrypted, as the lookups by PIN expect) and saves it, unless another
+        /// user of the panel already holds the PIN.
+        /// </summary>
         public override void execute()
         {
+            if (ITV2PersonnelExtensionDataAccessHelper.CheckDuplicatUserObject(itv2UserModel, -1))
+            {
+                return;
+            }
+
+            var user = ITV2PersonnelExtensionDataAccessHelper.GetUserObject(userIndex, itv2UserModel) as Itv2CCureUser;
+            if (user != null)
+            {
+                user.UserPin = itv2UserModel.Userpin;
+                user.SystemContact = itv2UserModel.IsSystemContact;
+                ClientServerConnection.Instance.PersistObject(user);
+            }
         }
 
     }

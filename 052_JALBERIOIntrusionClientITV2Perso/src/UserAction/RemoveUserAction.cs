@@ -1,4 +1,6 @@
 using JALBERIO.Intrusion.Client.ITV2PersonnelExtensionClient.Component.ViewModel;
+using BRAVEBEX.Intrusion.Common.ITV2CCureObjects;
+using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 
 namespace JALBERIO.Intrusion.Client.ITV2PersonnelExtensionClient.Component.UserAction
 {
@@ -25,9 +27,26 @@ namespace JALBERIO.Intrusion.Client.ITV2PersonnelExtensionClient.Component.UserA
             DeleteItV2User(userIndex, itv2UserModel);
         }
 
+        /// <summary>
+        /// Deletes the panel's user at the index when it is the person's (its personnel GUID is the
+        /// model's), freeing the slot. False when there is no such user.
+        /// </summary>
         private bool DeleteItV2User(string userindex, ITV2PersonnelExtUserModel userdetails)
         {
-            return false;
+            int index;
+            if (!int.TryParse(userindex, out index))
+            {
+                return false;
+            }
+
+            var user = ClientServerConnection.Instance.FindObject(typeof(Itv2CCureUser), "UserIndex = ? and DeviceID = ?", index, userdetails.DeviceID) as Itv2CCureUser;
+            if (user == null || user.PersonnelGUID != userdetails.guid)
+            {
+                return false;
+            }
+
+            ClientServerConnection.Instance.DeleteObject(user.ObjectKey);
+            return true;
         }
     }
 }

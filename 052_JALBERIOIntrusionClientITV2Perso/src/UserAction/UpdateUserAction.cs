@@ -1,4 +1,6 @@
 using JALBERIO.Intrusion.Client.ITV2PersonnelExtensionClient.Component.ViewModel;
+using BRAVEBEX.Intrusion.Common.ITV2CCureObjects;
+using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 
 namespace JALBERIO.Intrusion.Client.ITV2PersonnelExtensionClient.Component.UserAction
 {
@@ -25,9 +27,31 @@ namespace JALBERIO.Intrusion.Client.ITV2PersonnelExtensionClient.Component.UserA
             UpdateItV2User(userIndex, itv2UserModel);
         }
 
+        /// <summary>
+        /// Links the panel's user at the index to the person: its personnel GUID, its name
+        /// (LastName_FirstName_PanelName_Index), the person's PIN (stored encrypted) and the system-contact
+        /// flag. False when the panel has no user at that index.
+        /// </summary>
         private bool UpdateItV2User(string userindex, ITV2PersonnelExtUserModel userdetails)
         {
-            return false;
+            int index;
+            if (!int.TryParse(userindex, out index))
+            {
+                return false;
+            }
+
+            var user = ClientServerConnection.Instance.FindObject(typeof(Itv2CCureUser), "UserIndex = ? and DeviceID = ?", index, userdetails.DeviceID) as Itv2CCureUser;
+            if (user == null)
+            {
+                return false;
+            }
+
+            user.PersonnelGUID = userdetails.guid;
+            user.Name = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}_{1}_{2}_{3}", userdetails.LastName, userdetails.FirstName, userdetails.PanelName, index);
+            user.UserPin = userdetails.Userpin;
+            user.SystemContact = userdetails.IsSystemContact;
+            ClientServerConnection.Instance.PersistObject(user);
+            return true;
         }
     }
 }

@@ -21,9 +21,9 @@ namespace JALBERIO.Intrusion.Client.ITV2PersonnelExtensionClient.Component.ViewM
         /// </summary>
         public UserActionInvoker()
         {
-            // Only the add command is registered, so lookups for the update or remove names return
-            // null.
             this.objArrayList.Add(new AddUserAction());
+            this.objArrayList.Add(new UpdateUserAction());
+            this.objArrayList.Add(new RemoveUserAction());
         }
 
         /// <summary>

@@ -76,7 +76,13 @@ namespace BRAVEBEX.Elevator.Veldadex.ProtocolMessages.Utilities
             Session_End = 2,
             No_Heartbeat = 3,
             Too_Many_Invalid_Messages = 4,
-            Bandwidth_Abuse = 5
+            Bandwidth_Abuse = 5,
+            // Local reasons the driver names when it closes a channel itself (never read from the wire).
+            CommunicationFailure = 6,
+            CommunicationInactive = 7,
+            SETTING_CHANGED = 8,
+            ShutDown = 9,
+            LowerLevelRequest = 10
 
         }
 

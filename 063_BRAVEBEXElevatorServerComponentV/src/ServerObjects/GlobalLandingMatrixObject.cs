@@ -148,7 +148,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex.ServerObjects
                                             {
                                                 elevatorSystem.GlobalSendESConfiguration(
                                                     elevatorObject,
-                                                    landingMatrix.LandingMatrixValues, true,
+                                                    (byte[])landingMatrix.LandingMatrixValues, true,
                                                     ElevatorChannelType.None);
                                             }
 
@@ -157,7 +157,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex.ServerObjects
                                             {
                                                 elevatorSystem.GlobalSendESConfiguration(
                                                     elevatorObject,
-                                                    landingMatrix.LandingMatrixValues, false,
+                                                    (byte[])landingMatrix.LandingMatrixValues, false,
                                                     ElevatorChannelType.None);
                                             }
                                         }
@@ -209,13 +209,13 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex.ServerObjects
                                 // The values sent are those of the deleted matrix, using the same
                                 // connected/disconnected rule as the change handler.
                                 elevatorSystem.GlobalSendESConfiguration(elevatorSystemObj,
-                                    landingMatrix.LandingMatrixValues, true, ElevatorChannelType.None);
+                                    (byte[])landingMatrix.LandingMatrixValues, true, ElevatorChannelType.None);
                             }
 
                             if (elevatorSystemObj.GlobalDisconnectedLandingMatrixID == landingMatrix.ObjectID)
                             {
                                 elevatorSystem.GlobalSendESConfiguration(elevatorSystemObj,
-                                    landingMatrix.LandingMatrixValues, false, ElevatorChannelType.None);
+                                    (byte[])landingMatrix.LandingMatrixValues, false, ElevatorChannelType.None);
                             }
                         }
                     }

@@ -11,6 +11,7 @@ using BRAVEBEX.Enterprise.VeldadexDataServiceObjects;
 using BRAVEBEX.Enterprise.Common.ElevatorObjects;
 using System.Diagnostics;
 using System.Globalization;
+using ObjectIdentifier = LanneDex.CrossFire.Common.Core.ObjectIdentifier;
 using static BRAVEBEX.Elevator.ServerComponent.Veldadex.Utilities.Enums;
 
 

@@ -36,7 +36,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex.Utilities
 
                 foreach (var elevatorSystem in allElevters)
                 {
-                    ConcurrentDictionary<int, CommandStructure> retryDictionary = elevatorSystem._senderMsgIdCollection;
+                    ConcurrentDictionary<uint, CommandStructure> retryDictionary = elevatorSystem._senderMsgIdCollection;
 
                     // Commands retried more than NumberOfRetries times are removed from the retry
                     // dictionary. They get no further timeout callback.

@@ -177,7 +177,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia.ServerObjects
                                                 // journaling.
                                                 ESs = BelreRenServerBusinessLogic.GetESByElevatorGUID(kiosk.ElevatorGUID);
 
-                                                if (ESs != null && ESs.Enabled && kiosk.CommunicationStatus == CommunicationStateEnum.Good)
+                                                if (ESs != null && ESs.Enabled && kiosk.CommunicationStatus == CommunicationStateEnum.Connected)
                                                 {
                                                     ESs.ProcessLandingMatrix((uint)personnelDso.ObjectID, kiosk.KioskIndex, kiosk.ObjectID, kiosk.DefaultLandingMatrixID, JournalLogMessageTypes.ElevatorSystemLandingMatrixDeny, 0x01, System.DateTime.UtcNow.Ticks);     
                                                 }
@@ -232,7 +232,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia.ServerObjects
             // This is shared by the status and clearance rejects. It denies at the elevator first,
             // then journals using the type and reason given.
             ESs = BelreRenServerBusinessLogic.GetESByElevatorGUID(kiosk.ElevatorGUID);
-            if (ESs != null && ESs.Enabled && kiosk.CommunicationStatus == CommunicationStateEnum.Good)
+            if (ESs != null && ESs.Enabled && kiosk.CommunicationStatus == CommunicationStateEnum.Connected)
             {
                 ESs.ProcessLandingMatrix((uint)personnelDso.ObjectID, kiosk.KioskIndex, kiosk.ObjectID, kiosk.DefaultLandingMatrixID, JournalLogMessageTypes.ElevatorSystemLandingMatrixDeny, 0x01, System.DateTime.UtcNow.Ticks);   
             }
@@ -285,7 +285,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia.ServerObjects
                     // The elevator system is only told when it exists, is enabled and the kiosk
                     // link is Good. The journal entry below is written whatever the outcome of
                     // that check.
-                    if (ESs != null && ESs.Enabled && kiosk.CommunicationStatus == CommunicationStateEnum.Good)
+                    if (ESs != null && ESs.Enabled && kiosk.CommunicationStatus == CommunicationStateEnum.Connected)
                     {
                         // Admit sends the Allow message type with flag 0x00. Every deny path sends
                         // Deny with 0x01. In all cases the kiosk's DefaultLandingMatrixID goes
@@ -300,7 +300,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia.ServerObjects
                     Trace.WriteIf(ElleTia._elevatorTraceSwitchPinEntry.TraceInfo, "Card Rejected");
                     ElevatorSystem ESs = null;  //to fetch the BelreRenESs object corresponding to kiosk's ElevatorGUID.
                     ESs = BelreRenServerBusinessLogic.GetESByElevatorGUID(kiosk.ElevatorGUID);
-                    if (ESs != null && ESs.Enabled && kiosk.CommunicationStatus == CommunicationStateEnum.Good)
+                    if (ESs != null && ESs.Enabled && kiosk.CommunicationStatus == CommunicationStateEnum.Connected)
                     {
                         ESs.ProcessLandingMatrix((uint)personnelDso.ObjectID, kiosk.KioskIndex, kiosk.ObjectID, kiosk.DefaultLandingMatrixID, JournalLogMessageTypes.ElevatorSystemLandingMatrixDeny, 0x01, System.DateTime.UtcNow.Ticks);    
                     }
@@ -388,7 +388,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia.ServerObjects
                 {
                     ElevatorSystem ESs = null;
                     ESs = BelreRenServerBusinessLogic.GetESByElevatorGUID(kioskObject.ElevatorGUID);
-                    if (ESs != null && ESs.Enabled && kioskObject.CommunicationStatus == CommunicationStateEnum.Good)
+                    if (ESs != null && ESs.Enabled && kioskObject.CommunicationStatus == CommunicationStateEnum.Connected)
                     {
                         // No cardholder is known for an unknown pin, so the personnel id sent is
                         // 0.

@@ -135,7 +135,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia.ServerObjects
         /// <returns></returns>
         public static GroupMember[] FindGroupByGroupID(int groupId)
         {
-            var objects = GroupObject.FindGroupMembers(groupId);
+            var objects = BRAVEBEX.Elevator.ServerComponent.ElleTia.GroupObject.FindGroupMembers(groupId);
             // Null or empty member lists both yield null, so callers need only a null check;
             // entries that fail the cast become null elements.
             return objects != null && objects.Length > 0 ? objects.Select(groupFloor=>groupFloor.ToDataServiceObject() as GroupMember).ToArray() : null;   

@@ -126,7 +126,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia.ServerObjects
 
                             // Only ONLINE kiosks receive the configuration; the first kiosk that
                             // is not online also ends the handler for all later entries.
-                            if (kiosk.CommunicationStatus != CommunicationStateEnum.ONLINE)
+                            if (kiosk.CommunicationStatus != CommunicationStateEnum.Connected)
                             {
                                 return;
                             }
@@ -164,7 +164,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia.ServerObjects
                                 return;
                             }
 
-                            if (kiosk.CommunicationStatus != CommunicationStateEnum.ONLINE)
+                            if (kiosk.CommunicationStatus != CommunicationStateEnum.Connected)
                             {
                                 return;
                             }

@@ -133,7 +133,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia.ServerObjects
             {
               // cacheDataOnClient is false so the client side keeps no copy; ManageCache holds
               // this record instead.
-              var cachedObject = ClientServerConnection.Instance.FindObject(typeof(Personnel), personalId, cacheDataOnClient: false);
+              var cachedObject = ClientServerConnection.Instance.FindObject(typeof(Personnel), personalId, false);
               var cachedPersonnel = cachedObject as Personnel;
               if (cachedPersonnel != null)
               {

@@ -555,7 +555,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia.ServerObjects
                     if (objCredentialCache != null)
                     {
                         objCredentialCache.AccessType = objCredential.AccessType;
-                        objCredentialCache.IssueCode = objCredential.IssueCode;
+                        objCredentialCache.IssueCode = (int)objCredential.IssueCode;
                         objCredentialCache.ChuidFormatID = objCredential.CHUIDFormatID;
                         objCredentialCache.CardNumber = objCredential.CardNumber;
                         objCredentialCache.FacilityCode = objCredential.FacilityCode;

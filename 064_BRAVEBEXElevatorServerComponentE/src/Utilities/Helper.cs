@@ -4,6 +4,7 @@ using System.Net;
 
 using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.DataServiceLayer;
+using ObjectIdentifier = LanneDex.CrossFire.Common.Core.ObjectIdentifier;
 using LanneDex.CrossFire.Common.ObjectDefinitions;
 using LanneDex.CrossFire.Common.Objects;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
@@ -428,7 +429,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia.Utilities
             }
             else
             {
-                return Convert.ToInt16(KIOSK_SIDE.NONE);
+                return Convert.ToInt16(KIOSK_SIDE.SIDE_NONE);
             }
         }
     }

@@ -42,7 +42,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia.Utilities
                     FetchTkElevatorDataSp resultSP = sr.OperationResult as FetchTkElevatorDataSp;
                     if (resultSP != null)
                     {
-                        ObservableDSOCollection[] oCol = resultSP.DataReturnMultipleResults;
+                        var oCol = resultSP.DataReturnMultipleResults;
                         // Any() only proves there is at least one result set. The code indexes
                         // sets 0, 1 and 2 directly, so fewer than three sets throws and the
                         // remaining caches are left empty.

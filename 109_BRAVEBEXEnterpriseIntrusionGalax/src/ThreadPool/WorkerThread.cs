@@ -31,6 +31,12 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent.ThreadPool
         private Thread workerThread;
 
         /// <summary>
+        /// The controllers added, for the time between a controller's construction (when it
+        /// connects) and its entry in PanelControllersCollection.
+        /// </summary>
+        private readonly ConcurrentDictionary<ObjectKey, GalaxyPanelController> added = new ConcurrentDictionary<ObjectKey, GalaxyPanelController>();
+
+        /// <summary>
         /// Gets the list of Galaxy Panel objects i.e. list of controllers managed by this thread.
         /// </summary>
         public ConcurrentDictionary<ObjectKey, bool> Workers
@@ -88,6 +94,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent.ThreadPool
                 // A new worker starts as busy (true). It is not sent anything until ResetJob marks
                 // it free.
                 this.workers[w.PanelObjectKey]= true;
+                this.added[w.PanelObjectKey] = w;
             }
         }
 
@@ -115,6 +122,8 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent.ThreadPool
                 w.ResetJob -= w_ResetJob;
                 w.SetJob -= w_SetJob;
                 bool value;
+                GalaxyPanelController removed;
+                this.added.TryRemove(w.PanelObjectKey, out removed);
                 return this.workers.TryRemove(w.PanelObjectKey, out value);
             }
 
@@ -175,9 +184,13 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent.ThreadPool
                                 foreach (var panelObjectKey in notbusyworkers)
                                 {
                                     GalaxyPanelController controller;
-                                    // Workers whose controller is no longer in the collection are
-                                    // skipped, and their entry stays in the dictionary.
+                                    // A controller not yet in the collection (still being set up)
+                                    // is the one added; one removed with RemoveWorker is in neither.
                                     GalaxyServerComponent.PanelControllersCollection.TryGetValue(panelObjectKey.Key,out controller);
+                                    if (controller == null)
+                                    {
+                                        added.TryGetValue(panelObjectKey.Key, out controller);
+                                    }
                                     if (controller != null)
                                     {
                                         FunctionInfo message;

@@ -2,26 +2,19 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Net.Sockets;
 using System.Runtime.CompilerServices;
-using System.Shared;
 
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.NextGen.Common.SecurityObjectDefinitions;
 
-using TORLEVO.Enterprise.Common.EventManagement.Objects;
 
-using ElevatorDriver;
 
-using OTISElevatorDriver.ElevatorCommunicationManager;
 
 using static BRAVEBEX.Enterprise.Elevator.Common.Enums;
 
 using BRAVEBEX.Enterprise.Server.ConcurrentTaskLibrary;
 using BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Utilities;
-using BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Wrapper;
-using BRAVEBEX.Enterprise.SymmetryServer.ElevatorComponents;
 
 using MessageContracts = BRAVEBEX.Intrusion.Common.JournalMessageContract;
-using ElevatorDriver.Objects;
 using BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects;
 
 namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.CommunicationManager

@@ -8,8 +8,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
-using BRAVEBEX.Enterprise.Common.BaseServerComponent.BaseObjects;
-using BRAVEBEX.Enterprise.Common.OTISObjects.DataServiceObjects.DecCredWiegand;
 using BRAVEBEX.Enterprise.Common.OTISObjects.Objects;
 using BRAVEBEX.Enterprise.OTISDataServiceObjects;
 using BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects;

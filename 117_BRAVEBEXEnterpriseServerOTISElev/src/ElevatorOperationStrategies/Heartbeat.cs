@@ -5,13 +5,10 @@ using System.Diagnostics;
 using System.Linq;
 using System.Net;
 using System.Globalization;
-using System.Shared;
 
 using LanneDex.CrossFire.Common.DataServiceLayer;
 
-using ElevatorDriver;
 using OTISElevatorProtocolMessages.Messages;
-using OTISElevatorDriver.ElevatorCommunicationManager;
 using BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.CommunicationManager;
 using BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.ElevatorOperationInterface;
 using BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects;
@@ -20,11 +17,8 @@ using BRAVEBEX.Enterprise.Common.OTISObjects.Objects;
 
 using MonotonicClockLibrary;
 
-using ElevatorProtocol.Enums;
 
 using MessageContracts = BRAVEBEX.Intrusion.Common.JournalMessageContract;
-using BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Common;
-using ElevatorServerComponent.Common.EventArgs;
 
 namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.ElevatorOperationStrategies
 {

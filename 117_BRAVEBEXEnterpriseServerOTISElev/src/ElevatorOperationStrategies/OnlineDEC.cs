@@ -412,7 +412,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.ElevatorOperatio
             OTISCCUREFloor floor = FloorObject.FindFloorObject(otisesdop.LandingObjectID);
 
             // Override matrix if floor status is not normal
-            var matrixOverride = ManualActionServerObject.GetOverrideStatusLandingMatrix(luPrimary, ldPrimary, floor.LandingIndex, floor.FloorStatus);
+            var matrixOverride = ManualActionServerObject.GetOverrideStatusLandingMatrix(luPrimary, ldPrimary, floor.LandingIndex, (BRAVEBEX.Enterprise.Elevator.Helper.FloorStatus)floor.FloorStatus);
 
             // ld and lu for active Override.
             byte[] luLmToBeSend = new byte[32]; byte[] ldLmToBeSend = new byte[32];

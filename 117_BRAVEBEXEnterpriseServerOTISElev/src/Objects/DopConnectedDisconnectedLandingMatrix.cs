@@ -125,7 +125,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                                 // Overrides for the kiosk's own landing are applied to both
                                 // 32-byte arrays in place before they are sent, so the order
                                 // matters: sending first would ship the unmodified matrix.
-                                ManualActionServerObject.GetOverrideStatusLandingMatrix(landingMatrixConnectedStatus, landingMatrixDisconnectedStatus, floorObject.LandingIndex, floorObject.FloorStatus);
+                                ManualActionServerObject.GetOverrideStatusLandingMatrix(landingMatrixConnectedStatus, landingMatrixDisconnectedStatus, floorObject.LandingIndex, (BRAVEBEX.Enterprise.Elevator.Helper.FloorStatus)floorObject.FloorStatus);
 
 
                                 var edgeDevice = OtisdecObject.FindDecObject(kiosk.ObjectID);
@@ -191,7 +191,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
 
                     var kiosklandingmatrixId = $"{connectedLandingMatrixId[0]}.{connectedLandingMatrixId[1]}.{kioskIndex[0]}.{kioskIndex[1]}";
                     var floorObject = FloorObject.FindFloorObject(kiosk.LandingObjectID);
-                    ManualActionServerObject.GetOverrideStatusLandingMatrix(landingMatrixConnectedStatus, landingMatrixDisconnectedStatus, floorObject.LandingIndex, floorObject.FloorStatus);
+                    ManualActionServerObject.GetOverrideStatusLandingMatrix(landingMatrixConnectedStatus, landingMatrixDisconnectedStatus, floorObject.LandingIndex, (BRAVEBEX.Enterprise.Elevator.Helper.FloorStatus)floorObject.FloorStatus);
 
 
                     var edgeDevice = OtisdecObject.FindDecObject(kiosk.ObjectID);

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 
 using BRAVEBEX.Enterprise.Common.BaseServerComponent;
 using BRAVEBEX.Enterprise.Elevator.Helper;
+using FloorStatus = BRAVEBEX.Enterprise.Elevator.Helper.FloorStatus;
 using BRAVEBEX.Enterprise.Common.ElevatorObjects;
 using BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Utilities;
 

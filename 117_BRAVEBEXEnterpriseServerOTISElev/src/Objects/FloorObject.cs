@@ -1,3 +1,4 @@
+using static BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.ElevatorDriver;
 using System;
 using System.Globalization;
 using System.Linq;
@@ -6,14 +7,13 @@ using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.Objects;
 using LanneDex.CrossFire.Common.ObjectDefinitions;
 using BRAVEBEX.Enterprise.Common.OTISObjects.Objects;
-using BRAVEBEX.Enterprise.Common.ServerComponentFramework;
 using BRAVEBEX.Enterprise.Elevator.Common.EventArgs;
 using BRAVEBEX.Enterprise.Elevator.Common;
-using ElevatorDriver;
 using System.Diagnostics;
 using BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Utilities;
 using BRAVEBEX.Enterprise.Common.ElevatorObjects;
 using BRAVEBEX.Enterprise.Elevator.Helper;
+using FloorStatus = BRAVEBEX.Enterprise.Elevator.Helper.FloorStatus;
 using BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects;
 using CrossFireObjects = LanneDex.CrossFire.Common.Objects;
 using BRAVEBEX.Enterprise.Objects.OTISCCUREESObjects;
@@ -254,7 +254,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                         OTISCCUREFloor floor = landing.ToDataServiceObject() as OTISCCUREFloor;
                         // Only floors not already in the normal state are updated. This avoids
                         // writing a status that has not changed.
-                        if (floor != null && floor.FloorStatus != FloorStatus.NormalResidentRestriction)
+                        if (floor != null && (FloorStatus)floor.FloorStatus != FloorStatus.NormalResidentRestriction)
                         {
                             // Each reset goes through the host's UpdateObject. When a floor was
                             // locked or unlocked, the resulting change event reaches

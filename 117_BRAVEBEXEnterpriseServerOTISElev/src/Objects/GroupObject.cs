@@ -1,8 +1,8 @@
+using static BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.ElevatorDriver;
 using System;
 using System.Linq;
 using LanneDex.CrossFire.Common.ObjectDefinitions;
 using LanneDex.CrossFire.Common.Objects;
-using BRAVEBEX.Enterprise.Common.ServerComponentFramework;
 using BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects;
 using BRAVEBEX.Enterprise.Common.OTISObjects.Objects;
 
@@ -12,7 +12,6 @@ using System.Diagnostics;
 using BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Utilities;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.NextGen.Common.SecurityObjects;
-using ElevatorDriver;
 using BRAVEBEX.Enterprise.Common.BaseServerComponent;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using BRAVEBEX.Enterprise.Common.OTISObjects;

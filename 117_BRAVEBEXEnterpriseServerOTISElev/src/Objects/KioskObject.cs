@@ -226,7 +226,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
 
         public static CoreDSO[] FindAllKioskObjects(int landingMatrixtId)
         {
-            TORLEVO.Helper objHelper = new TORLEVO.Helper();
+            TORLEVO::Helper objHelper = new TORLEVO::Helper();
 
             try
             {
@@ -246,7 +246,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
 
         public OTISESDOP FindKioskObjectByDoorId(int doorId)
         {
-            TORLEVO.Helper objHelper = new TORLEVO.Helper();
+            TORLEVO::Helper objHelper = new TORLEVO::Helper();
 
             try
             {
@@ -271,7 +271,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
         /// <returns></returns>
         public static OTISESDOP FindKioskObjectByIPAddress(String ipaddress)
         {
-            TORLEVO.Helper objHelper = new TORLEVO.Helper();
+            TORLEVO::Helper objHelper = new TORLEVO::Helper();
             byte[] kioskAry = System.Net.IPAddress.Parse(ipaddress).GetAddressBytes();
             // Only the first four octets are read, so an IPv6 address uses just the start of its
             // 16 bytes.
@@ -299,7 +299,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
 
         public static OTISESDOP FindKioskObjectByKioskId(int kioskId)
         {
-            TORLEVO.Helper objHelper = new TORLEVO.Helper();
+            TORLEVO::Helper objHelper = new TORLEVO::Helper();
 
             try
             {
@@ -318,7 +318,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
 
         public OTISESDOP FindKioskObjectByKioskGuId(Guid kioskGuId)
         {
-            TORLEVO.Helper objHelper = new TORLEVO.Helper();
+            TORLEVO::Helper objHelper = new TORLEVO::Helper();
 
             try
             {
@@ -337,7 +337,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
 
         public static CoreDSO[] FindKioskObjectByElevatorGuId(Guid elevatorGuId)
         {
-            TORLEVO.Helper objHelper = new TORLEVO.Helper();
+            TORLEVO::Helper objHelper = new TORLEVO::Helper();
 
             try
             {
@@ -356,7 +356,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
 
         public static OTISESDOP FindKioskObject(int kioskObjectId)
         {
-            TORLEVO.Helper objHelper = new TORLEVO.Helper();
+            TORLEVO::Helper objHelper = new TORLEVO::Helper();
 
             try
             {
@@ -375,7 +375,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
 
         public OTISESDOP FindKioskObjectbyId(int kioskObjectId)
         {
-            TORLEVO.Helper objHelper = new TORLEVO.Helper();
+            TORLEVO::Helper objHelper = new TORLEVO::Helper();
 
             try
             {
@@ -394,7 +394,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
 
         public static OTISESDOP FindKioskObjectByDefaultLandingMatrixObjectId(int objectId)
         {
-            TORLEVO.Helper objHelper = new TORLEVO.Helper();
+            TORLEVO::Helper objHelper = new TORLEVO::Helper();
 
             try
             {

@@ -10,6 +10,7 @@ using LanneDex.CrossFire.Common.ObjectDefinitions;
 using LanneDex.CrossFire.Common.Shared;
 using BRAVEBEX.Enterprise.Common.OTISObjects.Objects;
 using BRAVEBEX.Enterprise.Elevator.Helper;
+using FloorStatus = BRAVEBEX.Enterprise.Elevator.Helper.FloorStatus;
 using BRAVEBEX.Enterprise.Objects.OTISCCUREESObjects;
 using BRAVEBEX.Enterprise.Server.ElevatorServerComponent;
 using BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Utilities;

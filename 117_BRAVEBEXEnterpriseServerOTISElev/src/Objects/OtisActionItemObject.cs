@@ -1,12 +1,9 @@
 using System;
 using System.Globalization;
-using BRAVEBEX.Enterprise.Server.Common;
 using TORLEVO.Enterprise.Common.EventManagement;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.DataServiceLayer;
-using ObjectDefinitions=LanneDex.NextGen.Common.ObjectDefinitions.NetFramework;
 using ObjectAttributes = LanneDex.CrossFire.Common.Objects;
-using LanneDex.CrossFire.Common.Objects.NetFramework;
 using BaseCommon = BRAVEBEX.Enterprise.Common.BaseServerComponent;
 using COREDSO = LanneDex.CrossFire.Common.DataServiceLayer.CoreDSO;
 using DSO = LanneDex.CrossFire.Common.DataServiceLayer.DataServiceObject;
@@ -14,8 +11,6 @@ using ClientServerConnection = LanneDex.CrossFire.Common.ClientInterfaceLayer.Cl
 using BRAVEBEX.Enterprise.Common.ElevatorObjects;
 using LanneDex.CrossFire.Common.Shared;
 using BRAVEBEX.Enterprise.Common.OTISObjects.Objects;
-using NextGen.CommonObjects.IDatabaseLayer;
-using NextGen.CommonObjects.DatabaseLayer;
 using System.Diagnostics;
 
 namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects

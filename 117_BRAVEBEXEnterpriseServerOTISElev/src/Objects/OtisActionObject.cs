@@ -6,13 +6,14 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
     using System.Globalization;
     using System.Linq;
     using TORLEVO.Enterprise.Common.EventManagement;
-    using ElevatorDriver;
     using LanneDex.CrossFire.Common.ClientInterfaceLayer;
     using LanneDex.CrossFire.Common.DataServiceLayer;
     using LanneDex.CrossFire.Common.ObjectDefinitions;
     using LanneDex.CrossFire.Common.Objects;
     using BRAVEBEX.Enterprise.Common.OTISObjects.Objects;
     using BRAVEBEX.Enterprise.Elevator.Helper;
+    using FloorStatus = BRAVEBEX.Enterprise.Elevator.Helper.FloorStatus;
+    using static BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.ElevatorDriver;
     using BRAVEBEX.Enterprise.Objects.OTISCCUREESObjects;
     using BRAVEBEX.Enterprise.OTISDataServiceObjects;
     using BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Utilities;

@@ -14,7 +14,6 @@ using BRAVEBEX.Enterprise.Common.OTISObjects.Objects;
 using BRAVEBEX.Enterprise.Common.OTISObjects;
 using BRAVEBEX.Enterprise.Elevator.Common;
 using BRAVEBEX.Enterprise.OTISDataServiceObjects;
-using BRAVEBEX.Enterprise.OTISDataServiceObjects.Enums;
 using BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Utilities;
 
 namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects

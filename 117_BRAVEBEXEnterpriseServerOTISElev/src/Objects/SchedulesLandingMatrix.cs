@@ -5,7 +5,6 @@ using BRAVEBEX.Enterprise.Common.ElevatorObjects;
 using BRAVEBEX.Enterprise.Common.OTISObjects.Objects;
 using BRAVEBEX.Enterprise.Elevator.Common;
 using BRAVEBEX.Enterprise.Elevator.Common.EventArgs;
-using BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.ElevatorDriver;
 using BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Utilities;
 using BRAVEBEX.Enterprise.Common.BaseServerComponent;
 using BRAVEBEX.Enterprise.OTISDataServiceObjects;
@@ -127,7 +126,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                     var OpMode = ScheduleOperationMode.FindActiveOperationMode(kiosk.ObjectID,kiosk.DefaultDisconnectedLandingMatrixID);
                     if (decObject != null)
                     {
-                        ElevatorInterface.PreapareDlmPacketandSend(upLMatrix, downLMatrix, kioskIndex, OpMode,
+                        ElevatorDriver.ElevatorInterface.PreapareDlmPacketandSend(upLMatrix, downLMatrix, kioskIndex, OpMode,
                             decObject.AuditLog, Convert.ToBoolean(decObject.EnablePin));
                     }
                 }

@@ -8,7 +8,6 @@ using BRAVEBEX.Enterprise.Common.ElevatorObjects;
 using BRAVEBEX.Enterprise.Common.OTISObjects.Objects;
 using BRAVEBEX.Enterprise.Elevator.Common;
 using BRAVEBEX.Enterprise.OTISDataServiceObjects;
-using BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.ElevatorDriver;
 using BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Utilities;
 
 namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
@@ -135,7 +134,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                                        var OpMode= ScheduleOperationMode.FindActiveOperationMode(kiosk.ObjectID, kiosk.DefaultDisconnectedLandingMatrixID);
                                         if (decObject != null)
                                         {
-                                            ElevatorInterface.PreapareDlmPacketandSend(upLMatrix, downLMatrix, kioskIndex, OpMode,
+                                            ElevatorDriver.ElevatorInterface.PreapareDlmPacketandSend(upLMatrix, downLMatrix, kioskIndex, OpMode,
                                                 decObject.AuditLog, Convert.ToBoolean(decObject.EnablePin));
                                         }
                                     }
@@ -189,7 +188,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                                             var lmIndexbytes = BitConverter.GetBytes(kiosk.DefaultLandingMatrixID);
                                             var kioskIndex = string.Format("{2}.{3}.{0}.{1}", kioskIndexbytes[0], kioskIndexbytes[1], lmIndexbytes[0], lmIndexbytes[1]);
                                             
-                                            ElevatorInterface.PreapareDlmPacketandSend(upLMatrix, downLMatrix, kioskIndex, opMode,
+                                            ElevatorDriver.ElevatorInterface.PreapareDlmPacketandSend(upLMatrix, downLMatrix, kioskIndex, opMode,
                                                 decObject.AuditLog, Convert.ToBoolean(decObject.EnablePin));
                                         }
                                     }

@@ -10,7 +10,7 @@ using LanneDex.CrossFire.Common.Core;
 using BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Utilities;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.DataServiceLayer;
-using BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Utilities.XfireEventsProcessing;
+using static BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Utilities.XfireEventsProcessing;
 
 namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
 {
@@ -648,7 +648,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                     {
                         //update all fields that could be changed..
                         otisChanged.AccessType = credObj.AccessType;
-                        otisChanged.IssueCode = credObj.IssueCode;
+                        otisChanged.IssueCode = (int)credObj.IssueCode;
                         otisChanged.ChuidFormatID = credObj.CHUIDFormatID;
                         otisChanged.CardNumber = credObj.CardNumber;
                         otisChanged.FacilityCode = credObj.FacilityCode;

@@ -8,7 +8,7 @@ using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.NextGen.Common.SecurityObjects;
 using BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Utilities;
-using BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Utilities.XfireEventsProcessing;
+using static BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Utilities.XfireEventsProcessing;
 using System.Collections;
 
 namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects

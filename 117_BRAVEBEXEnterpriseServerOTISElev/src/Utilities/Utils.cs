@@ -1,5 +1,4 @@
 using System.Net.Sockets;
-using System.Shared;
 
 using LanneDex.NextGen.Common.LogMessageFormats;
 using LanneDex.CrossFire.Common.Core;
@@ -7,9 +6,6 @@ using LanneDex.NextGen.Common.SecurityObjectDefinitions;
 
 using BRAVEBEX.Enterprise.Elevator.Common;
 
-using ElevatorDriver;
-using TORLEVO.Enterprise.Control.JournalFormat;
-using BRAVEBEX.Enterprise.Elevator.Common.Journal;
 using BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects;
 
 namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Utilities

@@ -1,9 +1,6 @@
 using LanneDex.CrossFire.Client.ClientComponentsFramework;
 using LanneDex.CrossFire.Client.Core;
 using BRAVEBEX.Intrusion.Common.ITV2CCureObjects;
-using LanneDex.CrossFire.Client.Actions.Dialogs;
-using LanneDex.CrossFire.Client.Actions.Executors;
-using LanneDex.CrossFire.Client.Actions.Executors.Extensions;
 using LanneDex.CrossFire.Common.Actions;
 using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.DataServiceLayer;

@@ -82,4 +82,10 @@ public sealed class ContractAnnotationAttribute : Attribute
 
 } // class ContractAnnotationAttribute
 
+/// <summary>
+/// Marks an element whose value can never be null.
+/// </summary>
+[AttributeUsage(AttributeTargets.Method | AttributeTargets.Parameter | AttributeTargets.Property | AttributeTargets.Field)]
+public sealed class NotNullAttribute : Attribute { }
+
 } // namespace IntrusionUserAddin.Annotations

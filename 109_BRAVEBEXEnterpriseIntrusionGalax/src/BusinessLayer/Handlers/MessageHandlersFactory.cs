@@ -61,6 +61,9 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent.BusinessLa
             // System events share the alarm event handler.
             RegisterTypes(CommandType.AlarmEvent, CreateHandleForAlarmEvent);
             RegisterTypes(CommandType.SystemEvent, CreateHandleForAlarmEvent);
+            // Event lines on the alarm channel are queued under the command they answer.
+            RegisterTypes(CommandType.NewEventsCommand, CreateHandleForAlarmEvent);
+            RegisterTypes(CommandType.OEMIdentifierCommand, CreateHandleForAlarmEvent);
         }
 
         private IHandler CreateHandleForUserInformationProgramming()

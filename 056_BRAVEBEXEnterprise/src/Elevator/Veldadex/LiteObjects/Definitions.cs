@@ -41,6 +41,11 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.LiteObjects
             /// Lock to close
             /// </summary>
             Lock,
+            /// <summary>
+            /// The elevator editor's (090) name for "neither Open nor Lock": the specific disconnected
+            /// landing matrix applies, so it is stored as Specific.
+            /// </summary>
+            None = Specific,
         };
     }
 }

@@ -8,6 +8,7 @@ using LanneDex.CrossFire.Client.Core;
 using LanneDex.CrossFire.Common.Core;
 using BRAVEBEX.Enterprise.Objects.OTISCCUREESObjects;
 using System.Linq;
+using Properties = BRAVEBEX.Enterprise.Client.OTIS.Properties;
 
 namespace BRAVEBEX.Enterprise.Client.TELMERIO
 {
@@ -131,7 +132,7 @@ namespace BRAVEBEX.Enterprise.Client.TELMERIO
                     var icdCongifs = LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.FindCollection(typeof(OTISCCUREICDHeartBeatConfig), null, null) as LanneDex.CrossFire.Common.DataServiceLayer.IDataServiceCollection;
                     if (icdCongifs != null && icdCongifs.Count > 0)
                     {
-                        MessageBox.Show(Properties.Resources.ConfigError, Properties.Resources.TELMERIOConfiguration, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        MessageBox.Show(Properties.Resources.ConfigError, Properties.Resources.OTISConfiguration, MessageBoxButtons.OK, MessageBoxIcon.Error);
                         args.CancelArgs.Cancel = true;
                         return;
                     }
@@ -189,8 +190,8 @@ namespace BRAVEBEX.Enterprise.Client.TELMERIO
                 //Intialize heartbeat type combo box
                 Dictionary<int, string> dictHearBeatType = new Dictionary<int, string>
                 {
-                      {(int) HeartBeatType.MUlTICAST, Properties.Resources.Multicast },
-                      {(int) HeartBeatType.UNICAST,  Properties.Resources.Unicast  }
+                      {(int) HeartBeatType.Multicast, Properties.Resources.Multicast },
+                      {(int) HeartBeatType.Unicast,  Properties.Resources.Unicast  }
                 };
                 this.cmbHeartBeatType.DisplayMember = "Value";
                 this.cmbHeartBeatType.ValueMember = "Key";

@@ -1,0 +1,10 @@
+// Written for the build: 063 names BRAVEBEX.Elevator.Veldadex.ProtocolMessages.SessionResource.LiftKOMConstants,
+// declared nowhere in the tree. The floor count matches the 255-entry landing matrices the driver sends.
+namespace BRAVEBEX.Elevator.Veldadex.ProtocolMessages.SessionResource
+{
+    public static class LiftKOMConstants
+    {
+        /// <summary>Number of floor entries in a landing-point (mask) array.</summary>
+        public const int MAX_LP_FLOOR_COUNT = 255;
+    }
+}

@@ -1,0 +1,59 @@
+// Stand-in for the CrossFire database's procedure usp_FetchElevatorData that the OTIS driver (117) loads its
+// personnel, credential and clearance caches with: three result sets answered from the stored objects —
+// personnel-clearance pairs, personnel and credentials — each row holding the columns the procedure's reader
+// names, read from the object's properties (or its values); CardNumber as the database's decimal.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using LanneDex.CrossFire.Common.ClientInterfaceLayer;
+using LanneDex.CrossFire.Common.DataServiceLayer;
+
+namespace Host
+{
+    public static class OtisStoredProcedures
+    {
+        private static readonly string[] SetTypes =
+        {
+            "LanneDex.NextGen.Common.SecurityObjects.PersonnelClearancePair",
+            "LanneDex.NextGen.Common.SecurityObjects.Personnel",
+            "LanneDex.NextGen.Common.SecurityObjects.Credential",
+        };
+
+        /// <summary>Makes the data-service stand-in answer usp_FetchElevatorData from the stored objects.</summary>
+        public static void Register()
+        {
+            lock (CFStoredProcedureMultipleResults.Resolvers)
+                CFStoredProcedureMultipleResults.Resolvers["usp_FetchElevatorData"] = Answer;
+        }
+
+        private static List<CoreDSO>[] Answer(CFStoredProcedureMultipleResults procedure)
+        {
+            var sets = new List<CoreDSO>[SetTypes.Length];
+            for (int i = 0; i < SetTypes.Length; i++)
+            {
+                sets[i] = new List<CoreDSO>();
+                Type type = ServerComponentHost.FindType(SetTypes[i]);
+                string[] columns = procedure.ReaderPropertiesMultipleResults != null && procedure.ReaderPropertiesMultipleResults.Length > i
+                    ? procedure.ReaderPropertiesMultipleResults[i] : new string[0];
+                if (type == null) continue;
+                foreach (DataServiceObject stored in (DataServiceCollection)ClientServerConnection.Instance.FindCollection(type, null))
+                {
+                    var row = new DataServiceObject();
+                    foreach (string column in columns)
+                    {
+                        PropertyInfo p = type.GetProperty(column, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
+                        object value;
+                        try { value = p != null && p.GetIndexParameters().Length == 0 ? p.GetValue(stored, null) : stored[column]; }
+                        catch (TargetInvocationException) { value = stored[column]; }
+                        // The card number is a numeric (decimal) column in the database, as the driver reads it.
+                        if (value != null && string.Equals(column, "CardNumber", StringComparison.OrdinalIgnoreCase))
+                            value = Convert.ToDecimal(value, System.Globalization.CultureInfo.InvariantCulture);
+                        row[column] = value;
+                    }
+                    sets[i].Add(new CoreDSO(row));
+                }
+            }
+            return sets;
+        }
+    }
+}

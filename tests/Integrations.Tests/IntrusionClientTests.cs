@@ -1,0 +1,379 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using BRAVEBEX.Enterprise.Common.IntrusionEventArgs;
+using BRAVEBEX.Enterprise.Common.IntrusionObjects;
+using BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient;
+using BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureObjects;
+using BRAVEBEX.Enterprise.Intrusion.Galaxy.Common.EventArgs;
+using BRAVEBEX.Intrusion.Client.ITV2CCureClient;
+using BRAVEBEX.Intrusion.Common.ITV2CCureObjects;
+using BRAVEBEX.Intrusion.Common.ITV2Objects;
+using Host;
+using Itv2 = BRAVEBEX.Intrusion.Client.ITV2CCureClient;
+using Galaxy = BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient;
+using JALBERIO.Intrusion.Client.ITV2PersonnelExtensionClient.Component;
+using LanneDex.CrossFire.Client.ClientComponentsFramework;
+using LanneDex.CrossFire.Client.Core;
+using LanneDex.CrossFire.Common.ClientInterfaceLayer;
+using LanneDex.CrossFire.Common.DataServiceLayer;
+using LanneDex.NextGen.Common.SecurityObjects;
+using Xunit;
+
+namespace Integrations.Tests
+{
+    /// <summary>
+    /// The intrusion client components in the CrossFire client stand-in (WinForms: run under xvfb-run):
+    /// 124's ITV2 panel editor and operator commands, 047's Galaxy panel editor and manual actions, 052's
+    /// ITV2 tab of a personnel record. Each test starts from an empty in-memory data service.
+    /// </summary>
+    public class IntrusionClientTests
+    {
+        public IntrusionClientTests()
+        {
+            ClientServerConnection.Reset();
+            lock (CCureSystemVariables.BoolValues) CCureSystemVariables.BoolValues.Clear();
+        }
+
+        private static ClientServerConnection Data => ClientServerConnection.Instance;
+
+        private static T Save<T>(T dso) where T : DataServiceObject
+        {
+            Data.PersistObject(dso);
+            return dso;
+        }
+
+        private static T Field<T>(Control root, string name) where T : Control
+        {
+            return (T)root.Controls.Find(name, true).First(c => c is T);
+        }
+
+        /// <summary>Runs the action, closing every message box it opens; returns their captions.</summary>
+        private static List<string> DismissingMessageBoxes(Action action)
+        {
+            var seen = new List<string>();
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+                    if (f.GetType().FullName.Contains("MessageBox")) { seen.Add(f.Text); f.Close(); }
+            };
+            timer.Start();
+            try { action(); }
+            finally { timer.Stop(); timer.Dispose(); }
+            return seen;
+        }
+
+        private static EventArgs[] SentArgs()
+        {
+            return Data.Engine.Sent.Select(kv => kv.Value).ToArray();
+        }
+
+        // ---------------------------------------------------------------- 124: ITV2 panel editor
+
+        private static Itv2CCurePanel NewItv2Panel(string name, string account, int alarmPort)
+        {
+            var timeZone = Save(new CoreTimeZone { Name = "UTC" });
+            return Save(new Itv2CCurePanel
+            {
+                Name = name, Enabled = true, Template = false, ConnectionType = 0, HostIPAddress = "127.0.0.1", AlarmPort = alarmPort,
+                PanelAccountNumber = account, AccessCode = "1234", InstallerCode = "5555", TimeZone = timeZone.ObjectID,
+                ProtocolType = ProtocolTypeEnum.Neo,
+            });
+        }
+
+        private static string Itv2Text(string key)
+        {
+            return new System.Resources.ResourceManager("BRAVEBEX.Intrusion.Client.ITV2CCureClient.Properties.Resources", typeof(DalroMexPanelEditor).Assembly).GetString(key);
+        }
+
+        private static ClientComponentForm OpenItv2PanelEditor(Itv2CCurePanel panel)
+        {
+            var host = new ClientComponentHost(typeof(DalroMexPanelClientComponent).FullName);
+            host.Select(panel);
+            var form = (ClientComponentForm)host.Run();
+            Application.DoEvents();
+            return form;
+        }
+
+        [Fact]
+        public void The_itv2_panel_editor_saves_a_new_ip_address_and_alarm_port()
+        {
+            var panel = NewItv2Panel("ITV2 1", "0000000A1234", 34500);
+
+            using (var form = OpenItv2PanelEditor(panel))
+            {
+                Assert.Equal("127.0.0.1", Field<TextBox>(form, "txtIPAddress").Text);
+                Assert.Equal("34500", Field<TextBox>(form, "txtAlarmPort").Text);
+                Field<TextBox>(form, "txtIPAddress").Text = "10.1.2.3";
+                Field<TextBox>(form, "txtAlarmPort").Text = "34600";
+                Field<Button>(form, "saveButton").PerformClick();
+                Assert.True(form.Saved);
+            }
+
+            var stored = (Itv2CCurePanel)Data.FindObject(panel.ObjectKey);
+            Assert.Equal("10.1.2.3", stored.HostIPAddress);
+            Assert.Equal(34600, stored.AlarmPort);
+            Assert.Equal("0000000A1234", stored.PanelAccountNumber);
+        }
+
+        [Fact]
+        public void The_itv2_panel_editor_refuses_a_malformed_ip_address_an_out_of_range_port_and_a_taken_alarm_port()
+        {
+            NewItv2Panel("ITV2 other", "0000000B5678", 34700);
+            var panel = NewItv2Panel("ITV2 1", "0000000A1234", 34500);
+
+            foreach (var change in new[] { Tuple.Create("txtIPAddress", "10.1.2", "IPAddressNotInValidFormatError"), Tuple.Create("txtIPAddress", "0.1.2.3", "IPAddressInvalidOctetZeroError"),
+                Tuple.Create("txtAlarmPort", "80", "AlarmPortNotInRangeError"), Tuple.Create("txtAlarmPort", "34700", "PanelAlarmPortExistsError") })
+            {
+                using (var form = OpenItv2PanelEditor(panel))
+                {
+                    var box = Field<TextBox>(form, change.Item1);
+                    box.Text = change.Item2;
+                    Field<Button>(form, "saveButton").PerformClick();
+
+                    Assert.False(form.Saved);
+                    var errors = (ErrorProvider)typeof(DalroMexPanelEditor).GetField("DalroMexPanelErrorProvider", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(form.Editor);
+                    Assert.Equal(Itv2Text(change.Item3), errors.GetError(box));
+                }
+            }
+
+            var stored = (Itv2CCurePanel)Data.FindObject(panel.ObjectKey);
+            Assert.Equal("127.0.0.1", stored.HostIPAddress);
+            Assert.Equal(34500, stored.AlarmPort);
+        }
+
+        // ---------------------------------------------------------------- 124: ITV2 operator commands
+
+        [Fact]
+        public void Synchronize_from_panel_sends_the_selected_panels_ids_to_the_server_and_shows_only_for_an_online_panel()
+        {
+            var online = NewItv2Panel("ITV2 1", "0000000A1234", 34500);
+            online.OnlineStatus = OnlineStatusEnum.Online;
+            Save(online);
+            var offline = NewItv2Panel("ITV2 2", "0000000B5678", 34501);
+            var host = new ClientComponentHost(typeof(DalroMexPanelClientComponent).FullName);
+            var sync = (Itv2.SynchronizeAction)host.Component.Executors[typeof(Itv2.SynchronizeAction).FullName];
+            sync.ClientComponent = host.Component;
+
+            host.Select(offline);
+            Assert.False(sync.ShowOnContextMenu);
+            host.Select(online);
+            Assert.True(sync.ShowOnContextMenu);
+            host.Run(typeof(Itv2.SynchronizeAction).FullName);
+
+            var sent = Data.Engine.Sent.Single(kv => kv.Value is SynchronizeEventArgs);
+            Assert.Equal(online.ObjectID, ((Itv2CCurePanel)sent.Key).ObjectID);
+            Assert.Equal(new[] { online.ObjectID }, ((SynchronizeEventArgs)sent.Value).ObjectIds);
+            Assert.Equal(1, ((SynchronizeEventArgs)sent.Value).SynchronizationType);
+        }
+
+        [Fact]
+        public void A_global_away_arm_sends_the_access_code_to_each_selected_panel()
+        {
+            var panel = NewItv2Panel("ITV2 1", "0000000A1234", 34500);
+            var form = new PanelAccessCodeForm(new List<int> { panel.ObjectID }, PanelAccessCodeForm.GlobalArmActions.AwayArm);
+            form.Show();
+            Field<TextBox>(form, "textBoxAccessCode").Text = "4321";
+
+            form.ButtonOkClick();
+
+            var sent = Data.Engine.Sent.Single();
+            var arm = Assert.IsType<BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs.PartitionArmEventArgs>(sent.Value);
+            Assert.Equal(panel.ObjectID, ((Itv2CCurePanel)sent.Key).ObjectID);
+            Assert.Equal("4321", arm.AccessCode);
+            Assert.Equal(PartitionArmedStateEnum.AwayArm, arm.ArmMode);
+        }
+
+        [Fact]
+        public void A_user_import_csv_is_read_into_users_with_their_panel_accounts_and_a_malformed_row_is_reported()
+        {
+            string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "itv2-import-" + Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(dir);
+            string good = System.IO.Path.Combine(dir, "users.csv");
+            System.IO.File.WriteAllText(good, "CardNumber,PANELACCOUNTNUMBER,SYSTEMCONTACT\n1001,0000000A1234|0000000B5678,Yes|No\n1002,0000000A1234,\n,0000000C9999,\n");
+            string bad = System.IO.Path.Combine(dir, "bad.csv");
+            System.IO.File.WriteAllText(bad, "CardNumber,PANELACCOUNTNUMBER\n1001,\"0000000A1234\n");
+            var import = BRAVEBEX.Intrusion.Client.ITV2CCureClient.Import.ImportFileInstanceFactory.Create(Itv2Text("ImportCSV"));
+            import.FileType = Itv2Text("ImportCSV");
+            import.UserSelectedField = "CardNumber";
+
+            import.FileName = good;
+            Assert.True(import.Validate(System.Threading.CancellationToken.None).Result);
+            Assert.Equal(2, import.GetUsersCountFromImportingFile());
+            Assert.Equal(new[] { "0000000A1234", "0000000B5678" }, import.GetPanelNamesForUserFromImportingFile());
+
+            import.FileName = bad;
+            var error = Assert.Throws<AggregateException>(() => import.Validate(System.Threading.CancellationToken.None).Result);
+            Assert.IsType<BRAVEBEX.Intrusion.Client.ITV2CCureClient.Import.ImportUserException>(error.InnerException);
+            Assert.Equal(0, import.GetUsersCountFromImportingFile());
+        }
+
+        // ---------------------------------------------------------------- 047: Galaxy panel editor and actions
+
+        private static GalaxyCCurePanel NewGalaxyPanel(string name, string address, int alarmPort)
+        {
+            return Save(new GalaxyCCurePanel
+            {
+                Name = name, Enabled = true, Template = false, IPAddress = address, HostIPAddress = "127.0.0.1",
+                CommandPort = 17101, AlarmPort = alarmPort, PanelAccountNumber = "1234",
+            });
+        }
+
+        [Fact]
+        public void The_galaxy_panel_editor_saves_ports_in_range_and_refuses_one_outside_or_a_taken_alarm_port()
+        {
+            NewGalaxyPanel("Galaxy other", "127.0.0.2", 17200);
+            var panel = NewGalaxyPanel("Galaxy 1", "127.0.0.1", 17102);
+            var host = new ClientComponentHost(typeof(GalaxyPanelClientComponent).FullName);
+            host.Select(panel);
+
+            foreach (string refused in new[] { "1024", "17200" })
+            {
+                using (var form = (ClientComponentForm)host.Run())
+                {
+                    Application.DoEvents();
+                    Field<TextBox>(form, "txtAlarmPort").Text = refused;
+                    Field<Button>(form, "saveButton").PerformClick();
+                    Assert.False(form.Saved);
+                }
+            }
+
+            using (var form = (ClientComponentForm)host.Run())
+            {
+                Application.DoEvents();
+                Field<TextBox>(form, "txtAlarmPort").Text = "17300";
+                Field<Button>(form, "saveButton").PerformClick();
+                Assert.True(form.Saved);
+            }
+
+            Assert.Equal(17300, ((GalaxyCCurePanel)Data.FindObject(panel.ObjectKey)).AlarmPort);
+        }
+
+        [Fact]
+        public void Galaxy_manual_actions_send_their_event_args_for_the_selected_object()
+        {
+            var panel = NewGalaxyPanel("Galaxy 1", "127.0.0.1", 17102);
+            var partition = Save(new GalaxyCCurePartition { Name = "Area 1", Enabled = true, DeviceID = panel.ObjectID, GroupNumber = 3 });
+            var zone = Save(new GalaxyCCureZone { Name = "Zone 1001", Enabled = true, DeviceID = panel.ObjectID, ZoneIndex = 7 });
+            var output = Save(new GalaxyCCureOutput { Name = "Output 1", Enabled = true, DeviceID = panel.ObjectID, OutputIndex = 2 });
+            Func<Type, DataServiceObject, Type, EventArgs> run = (component, target, executor) =>
+            {
+                var host = new ClientComponentHost(component.FullName);
+                host.Select(target);
+                int before = Data.Engine.Sent.Length;
+                host.Run(executor.FullName);
+                return Data.Engine.Sent.Skip(before).Single().Value;
+            };
+
+            Assert.Equal(new[] { 3 }, ((GalaxyPartitionArmEventArgs)run(typeof(GalaxyPartitionClientComponent), partition, typeof(Galaxy.PartitionArmAction))).AreaNumbers[panel.ObjectID]);
+            Assert.Equal(new[] { 3 }, ((GalaxyPartitionDisarmEventArgs)run(typeof(GalaxyPartitionClientComponent), partition, typeof(Galaxy.PartitionDisarmAction))).AreaNumbers[panel.ObjectID]);
+            Assert.Equal(new[] { 7 }, ((GalaxyZoneBypassEventArgs)run(typeof(GalaxyZoneClientComponent), zone, typeof(Galaxy.ZoneBypassAction))).ZoneNumbers[panel.ObjectID]);
+            Assert.Equal(new[] { 7 }, ((GalaxyZoneResetEventArgs)run(typeof(GalaxyZoneClientComponent), zone, typeof(Galaxy.ZoneResetAction))).ZoneNumbers[panel.ObjectID]);
+            Assert.Equal(new[] { 2 }, ((GalaxyOutputActivateEventArgs)run(typeof(GalaxyOutputClientComponent), output, typeof(Galaxy.OutputActiveAction))).OutputNumbers[panel.ObjectID]);
+            var sync = (SynchronizeEventArgs)run(typeof(GalaxyPanelClientComponent), panel, typeof(Galaxy.SynchronizeAction));
+            Assert.Equal(new[] { panel.ObjectID }, sync.ObjectIds);
+            Assert.Equal((int)SynchronizationTypeEnum.Standard, sync.SynchronizationType);
+        }
+
+        // ---------------------------------------------------------------- 052: ITV2 tab of a personnel record
+
+        private static Itv2CCurePanel NewOnlineItv2PanelForUsers()
+        {
+            lock (CCureSystemVariables.BoolValues)
+            {
+                CCureSystemVariables.BoolValues["Personnel/UseCCureAsMasterUser"] = true;
+                CCureSystemVariables.BoolValues["Personnel/UseGeneralPINForPINOnly"] = true;
+            }
+            var panel = NewItv2Panel("ITV2 1", "0000000A1234", 34500);
+            panel.OnlineStatus = OnlineStatusEnum.Online;
+            panel.MaxUsers = 10;
+            return Save(panel);
+        }
+
+        private static Personnel NewPersonnel(int pin)
+        {
+            return Save(new Personnel { Name = "Doe, Jane", FirstName = "Jane", LastName = "Doe", PIN = pin });
+        }
+
+        private static ITV2PersonnelExtensionClient OpenTab(Personnel personnel)
+        {
+            var tab = (ITV2PersonnelExtensionClient)new ClientComponentHost(typeof(ITV2PersonnelExtensionClientComponent).FullName).Component.CreateEditUI();
+            tab.DataObject = personnel;
+            return tab;
+        }
+
+        private static void SaveTab(ITV2PersonnelExtensionClient tab, Personnel personnel)
+        {
+            var args = new SaveObjectEventArgs(personnel);
+            tab.Saving(tab, args);
+            Assert.False(args.CancelArgs.Cancel);
+            tab.Saved(tab, args);
+        }
+
+        private static Itv2CCureUser[] PanelUsers(Itv2CCurePanel panel)
+        {
+            return ((DataServiceCollection)Data.FindCollection(typeof(Itv2CCureUser), "DeviceID = ?", panel.ObjectID)).Cast<Itv2CCureUser>().ToArray();
+        }
+
+        [Fact]
+        public void Adding_a_panel_on_the_itv2_tab_allocates_the_next_free_user_index_and_creates_the_panel_user()
+        {
+            var panel = NewOnlineItv2PanelForUsers();
+            Save(new Itv2CCureUser { Name = "Taken", DeviceID = panel.ObjectID, UserIndex = 2, UserPin = "1111", Enabled = true });
+            var personnel = NewPersonnel(5678);
+            var tab = OpenTab(personnel);
+
+            Assert.True(tab.AddPanel(panel.ObjectID));
+            SaveTab(tab, personnel);
+
+            var created = PanelUsers(panel).Single(u => u.PersonnelGUID == personnel.GUID);
+            Assert.Equal(3, created.UserIndex);
+            Assert.Equal("5678", created.UserPin);
+            Assert.Equal(EncryptDecryptEngine.Encrypt("5678", true), created["UserPin"]);
+            Assert.Equal("Doe_Jane_ITV2 1_3", created.Name);
+        }
+
+        [Fact]
+        public void Adding_a_panel_links_the_panel_user_holding_the_same_pin_and_removing_it_deletes_that_user()
+        {
+            var panel = NewOnlineItv2PanelForUsers();
+            var existing = Save(new Itv2CCureUser { Name = "Unlinked", DeviceID = panel.ObjectID, UserIndex = 5, UserPin = "5678", Enabled = true });
+            var personnel = NewPersonnel(5678);
+            var tab = OpenTab(personnel);
+
+            Assert.True(tab.AddPanel(panel.ObjectID));
+            SaveTab(tab, personnel);
+            var linked = (Itv2CCureUser)Data.FindObject(existing.ObjectKey);
+            Assert.Equal(personnel.GUID, linked.PersonnelGUID);
+            Assert.Equal("Doe_Jane_ITV2 1_5", linked.Name);
+            Assert.Single(PanelUsers(panel));
+
+            tab = OpenTab(personnel);
+            tab.RemoveRow(0);
+            SaveTab(tab, personnel);
+            Assert.Null(Data.FindObject(existing.ObjectKey));
+        }
+
+        [Fact]
+        public void The_itv2_tab_refuses_a_pin_whose_length_differs_from_the_panel_access_code_or_equals_it()
+        {
+            var panel = NewOnlineItv2PanelForUsers();
+            foreach (int pin in new[] { 567, 1234 })
+            {
+                var personnel = NewPersonnel(pin);
+                var tab = OpenTab(personnel);
+                bool added = true;
+
+                var boxes = DismissingMessageBoxes(() => added = tab.AddPanel(panel.ObjectID));
+
+                Assert.False(added);
+                Assert.Single(boxes);
+                SaveTab(tab, personnel);
+            }
+
+            Assert.Empty(PanelUsers(panel));
+        }
+    }
+}
