@@ -25,8 +25,6 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureObjects
         Disabled,
         [EnumMember]
         Bypass,
-        // members the Galaxy client (047) names
-        Bypassed = 10,
     }
     [DataContract(Namespace = "BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureObjects")]
     public enum GalaxyPartitionMonitorState
@@ -43,12 +41,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureObjects
         [EnumMember]
         Alarm,
         [EnumMember]
-        Tamper,
-        // members the Galaxy client (047) names
-        AlarmAndArmed = 7,
-        Arm = 8,
-        Disarm = 9,
-        TamperInstruction = 10,
+        Tamper
     }
 
     [DataContract(Namespace = "BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureObjects")]
@@ -72,12 +65,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureObjects
         [EnumMember]
         PanelTamper,
         [EnumMember]
-        Synchronizing,
-        // members the Galaxy client (047) names
-        BatteryFail = 10,
-        Powerfail = 11,
-        Tamper = 12,
-        UnknownPanelState = 13,
+        Synchronizing
     }
 
     [DataContract(Namespace = "BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureObjects")]
@@ -114,8 +102,6 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureObjects
         [EnumMember]
         ModuleMissing = 4,
         [EnumMember]
-        ModuleRestored = 5,
-        // members the Galaxy client (047) names
-        Tampered = 8,
+        ModuleRestored = 5
     }
 }

@@ -211,9 +211,9 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
                         galaxyOutputObject.DeviceID), false) as GalaxyCCurePanel;
                 if (galaxyCcurePanelObject != null)
                 {
-                    // An in-progress or paused synchronization locks the editor.
-                    if (galaxyCcurePanelObject.SynchronizationStatus == PanelSynchronizeStatus.InProgress ||
-                        (galaxyCcurePanelObject.SynchronizationStatus == PanelSynchronizeStatus.Pause))
+                    // A synchronization in progress or queued locks the editor.
+                    if (galaxyCcurePanelObject.SynchronizationStatus == PanelSynchronizeStatus.Synchronizing ||
+                        (galaxyCcurePanelObject.SynchronizationStatus == PanelSynchronizeStatus.StartSynchronization))
                     {
                         foreach (System.Windows.Forms.TabPage page in this.GalaxyTabControl.TabPages)
                         {

@@ -85,16 +85,16 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
                     case (int)GalaxyPanelMonitorState.Synchronizing:
                         return Resources.GalaxyPanelSynchronizing;
 
-                    case (int)GalaxyPanelMonitorState.Powerfail:
+                    case (int)GalaxyPanelMonitorState.PowerFail:
                         return Resources.panelPowerfail;
 
-                    case (int)GalaxyPanelMonitorState.BatteryFail:
+                    case (int)GalaxyPanelMonitorState.BatteryTrouble:
                         return Resources.panelbatterytrouble;
 
-                    case (int)GalaxyPanelMonitorState.Tamper:
+                    case (int)GalaxyPanelMonitorState.PanelTamper:
                         return Resources.Galaxypaneltamper;
 
-                    case (int)GalaxyPanelMonitorState.UnknownPanelState:
+                    case (int)GalaxyPanelMonitorState.PanelTrouble:
                         return Resources.ControllerAlarm;
                 }
             }

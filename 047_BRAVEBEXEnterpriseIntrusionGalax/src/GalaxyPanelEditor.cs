@@ -244,7 +244,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
                 // Shows a message and stops every later check, but unlike the checks below it does
                 // not go through SetError, so args.CancelArgs is left as it was.
                 if (this.galaxyPanelObject.SynchronizationStatus == PanelSynchronizeStatus.Synchronizing ||
-                    this.galaxyPanelObject.SynchronizationStatus == PanelSynchronizeStatus.SynchronizeFailed)
+                    this.galaxyPanelObject.SynchronizationStatus == PanelSynchronizeStatus.SynchronizationFailed)
                 {
                     MessageBox.Show(
                         Resources.GalaxyPanelSynchronizationInProgressError,
@@ -266,12 +266,12 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
                             new object[] { 1 });
                     }
                 }
-                else if (this.galaxyPanelObject.Enabled && this.galaxyPanelObject.CommandChannelStatus != ChannelStatusEnum.ConnectionToPanelClosed && this.galaxyPanelObject.State != ObjectState.New)
+                else if (this.galaxyPanelObject.Enabled && this.galaxyPanelObject.CommandChannelStatus != ChannelStatusEnum.Offline && this.galaxyPanelObject.State != ObjectState.New)
                 {
                     // The stored copy is fetched again and must also not report
                     // ConnectionToPanelClosed. The edited copy passing that test is not enough.
                     var galpanel = ClientServerConnection.Instance.FindObject(this.galaxyPanelObject.ObjectKey, false) as GalaxyCCurePanel;
-                    if (galpanel != null && galpanel.CommandChannelStatus != ChannelStatusEnum.ConnectionToPanelClosed && galpanel.ObjectKey != null)
+                    if (galpanel != null && galpanel.CommandChannelStatus != ChannelStatusEnum.Offline && galpanel.ObjectKey != null)
                     {
                         ClientServerConnection.Instance.UpdateObject(
                             galpanel.ObjectKey,
@@ -532,7 +532,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
                 if (this.galaxyPanelObject != null)
                 {
                     if (this.galaxyPanelObject.SynchronizationStatus == PanelSynchronizeStatus.Synchronizing ||
-                    this.galaxyPanelObject.SynchronizationStatus == PanelSynchronizeStatus.SynchronizeFailed)
+                    this.galaxyPanelObject.SynchronizationStatus == PanelSynchronizeStatus.SynchronizationFailed)
                     {
                         // Only the direct children of each page are disabled. In Windows Forms a
                         // disabled layout panel also disables everything inside it.

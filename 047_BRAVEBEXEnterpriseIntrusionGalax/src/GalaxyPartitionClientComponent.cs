@@ -97,19 +97,19 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
                     // matched there fall through to the common image states.
                     switch((GalaxyPartitionMonitorState)stateEnumValue)
                     {
-                        case GalaxyPartitionMonitorState.Arm:
+                        case GalaxyPartitionMonitorState.Set:
                             return Resources.GalaxyPartitionArm;
 
-                        case GalaxyPartitionMonitorState.Disarm:
+                        case GalaxyPartitionMonitorState.Unset:
                             return Resources.GalaxyPartitionDisarm;
 
                         case GalaxyPartitionMonitorState.Disabled:
                             return Resources.GalaxyPartitionDisabled;
 
-                        case GalaxyPartitionMonitorState.AlarmAndArmed:
+                        case GalaxyPartitionMonitorState.Alarm:
                             return Resources.GalaxyPartitionAlarmAndArmed;
 
-                        case GalaxyPartitionMonitorState.TamperInstruction:
+                        case GalaxyPartitionMonitorState.Tamper:
                             return Resources.GalaxyPartitionTamper;
 
                         default:

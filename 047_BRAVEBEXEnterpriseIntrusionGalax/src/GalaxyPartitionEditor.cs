@@ -230,8 +230,8 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
                 // Editing is locked while the panel is synchronizing or after its synchronization
                 // failed.
                 if (null != galaxyPanel &&
-                    (galaxyPanel.SynchronizationStatus == PanelSynchronizeStatus.InProgress
-                    || galaxyPanel.SynchronizationStatus == PanelSynchronizeStatus.FailedDuringSync))
+                    (galaxyPanel.SynchronizationStatus == PanelSynchronizeStatus.Synchronizing
+                    || galaxyPanel.SynchronizationStatus == PanelSynchronizeStatus.SynchronizationFailed))
                 {
                     // Only the direct children of each page are disabled. Nested controls follow
                     // their parent's Enabled state.

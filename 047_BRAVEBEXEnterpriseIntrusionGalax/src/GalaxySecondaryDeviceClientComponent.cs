@@ -83,7 +83,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
                     {
 						case GalaxySecondaryDeviceMonitorState.Unknown:
 							return Resources.RIOunknown;
-						case GalaxySecondaryDeviceMonitorState.Tampered:
+						case GalaxySecondaryDeviceMonitorState.Tamper:
                             return Resources.RIOTampered;
 						case GalaxySecondaryDeviceMonitorState.Normal:
                             return Resources.RIOnormal;

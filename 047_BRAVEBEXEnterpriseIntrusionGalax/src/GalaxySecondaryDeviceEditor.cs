@@ -307,9 +307,9 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
 
 				if (panel != null)
 				{
-					// Only an upload or a download in progress locks the editor. Any other status
+					// Only a synchronization in progress or queued locks the editor. Any other status
 					// leaves the controls as they are.
-					if (panel.SynchronizationStatus == PanelSynchronizeStatus.UploadInProgress || panel.SynchronizationStatus == PanelSynchronizeStatus.DownloadInProgress)
+					if (panel.SynchronizationStatus == PanelSynchronizeStatus.Synchronizing || panel.SynchronizationStatus == PanelSynchronizeStatus.StartSynchronization)
 					{
 						foreach (System.Windows.Forms.TabPage tabPage in GalaxyTabControl.TabPages)
 						{

@@ -114,7 +114,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
                             return Resources.ZoneDisabled;
 
                         //if zone is in bypass mode show the bypass icon.
-                        case GalaxyZoneMonitorState.Bypassed:
+                        case GalaxyZoneMonitorState.Bypass:
                             return Resources.GalaxyZoneBypassed;
                     }
                 }

@@ -263,7 +263,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
                 if (galaxyPanelObject != null)
                 {
                     if (galaxyPanelObject.SynchronizationStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelSynchronizeStatus.Synchronizing ||
-                        galaxyPanelObject.SynchronizationStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelSynchronizeStatus.AutoSynchronizing)
+                        galaxyPanelObject.SynchronizationStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelSynchronizeStatus.StartSynchronization)
                     {
                         foreach (System.Windows.Forms.TabPage tabPage in GalaxyTabControl.TabPages)
                         {

@@ -64,8 +64,8 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
                             GalaxyCCurePanel galaxyPanel = ClientServerConnection.Instance.FindObject(new ObjectKey(typeof(GalaxyCCurePanel), galaxyPartition.DeviceID), false) as GalaxyCCurePanel;
                             if (galaxyPanel == null || galaxyPanel.Enabled == false ||
                                 galaxyPanel.CommandChannelStatus != ChannelStatusEnum.Online ||
-                                galaxyPanel.SynchronizationStatus == PanelSynchronizeStatus.InProgress ||
-                                galaxyPanel.SynchronizationStatus == PanelSynchronizeStatus.Error)
+                                galaxyPanel.SynchronizationStatus == PanelSynchronizeStatus.Synchronizing ||
+                                galaxyPanel.SynchronizationStatus == PanelSynchronizeStatus.SynchronizationFailed)
                                 return false;
                             
                             actionResult = true;

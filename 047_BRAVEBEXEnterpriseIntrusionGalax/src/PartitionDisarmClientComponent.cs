@@ -67,8 +67,8 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
                                 // have no synchronisation in progress or in error.
                                 if (galaxyPanel == null || galaxyPanel.Enabled == false ||
                                     galaxyPanel.CommandChannelStatus != ChannelStatusEnum.Online ||
-                                    galaxyPanel.SynchronizationStatus == PanelSynchronizeStatus.InProgress ||
-                                    galaxyPanel.SynchronizationStatus == PanelSynchronizeStatus.Error)
+                                    galaxyPanel.SynchronizationStatus == PanelSynchronizeStatus.Synchronizing ||
+                                    galaxyPanel.SynchronizationStatus == PanelSynchronizeStatus.SynchronizationFailed)
                                     return false;
                             }
 

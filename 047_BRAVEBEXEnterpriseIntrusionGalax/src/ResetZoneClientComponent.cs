@@ -59,9 +59,9 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
                                 panelId = objSelectedZone.DeviceID;
                                 GalaxyCCurePanel panel = ClientServerConnection.Instance.FindObject(new ObjectKey(typeof(GalaxyCCurePanel), objSelectedZone.DeviceID), false) as GalaxyCCurePanel;
                                 // The panel must be enabled and have a successful command channel.
-                                // It must also not be in the Initialize or StoreSuccess
+                                // It must also not be in the StartSynchronization or Synchronizing
                                 // synchronisation states.
-                                if (panel == null || !panel.Enabled || panel.CommandChannelStatus != ChannelStatusEnum.Succeeded || panel.SynchronizationStatus == PanelSynchronizeStatus.Initialize || panel.SynchronizationStatus == PanelSynchronizeStatus.StoreSuccess)
+                                if (panel == null || !panel.Enabled || panel.CommandChannelStatus != ChannelStatusEnum.Online || panel.SynchronizationStatus == PanelSynchronizeStatus.StartSynchronization || panel.SynchronizationStatus == PanelSynchronizeStatus.Synchronizing)
                                 {
                                     return false;
                                 }

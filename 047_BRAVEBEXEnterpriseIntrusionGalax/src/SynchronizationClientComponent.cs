@@ -45,9 +45,9 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
 
                         // Hidden unless the command channel is OK and no synchronization is
                         // running or awaiting acknowledgement.
-                        if (panel.CommandChannelStatus != ChannelStatusEnum.CHANNEL_STATUS_OK ||
-                            panel.SynchronizationStatus == PanelSynchronizeStatus.SynchronizeInProgress ||
-                            panel.SynchronizationStatus == PanelSynchronizeStatus.AwaitingAcknowledge)
+                        if (panel.CommandChannelStatus != ChannelStatusEnum.Online ||
+                            panel.SynchronizationStatus == PanelSynchronizeStatus.Synchronizing ||
+                            panel.SynchronizationStatus == PanelSynchronizeStatus.StartSynchronization)
                             return false;
 
                         canShow = true;

@@ -143,8 +143,8 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
                             // The keypad is offered only while the command channel is connected
                             // and the panel is neither offline nor invalid.
                             return
-                                (panel.CommandChannelStatus == ChannelStatusEnum.Connected) &&
-                                (panel.SynchronizationStatus != PanelSynchronizeStatus.Offline) &&
+                                (panel.CommandChannelStatus == ChannelStatusEnum.Online) &&
+                                (panel.SynchronizationStatus != PanelSynchronizeStatus.SynchronizationFailed) &&
                                 (panel.SynchronizationStatus != PanelSynchronizeStatus.Invalid);
                         }
                     }

@@ -68,8 +68,8 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
                              new ObjectKey(typeof(GalaxyCCurePanel), galaxyCCureZone.DeviceID), false) as GalaxyCCurePanel;
 
                             if ((null == panel) || (!panel.Enabled) || (panel.CommandChannelStatus != ChannelStatusEnum.Online)
-                                || (panel.SynchronizationStatus == PanelSynchronizeStatus.Running) ||
-                                (panel.SynchronizationStatus == PanelSynchronizeStatus.WaitingForUserResponse)
+                                || (panel.SynchronizationStatus == PanelSynchronizeStatus.Synchronizing) ||
+                                (panel.SynchronizationStatus == PanelSynchronizeStatus.StartSynchronization)
                                )
                             {
                                 return false;

@@ -111,9 +111,9 @@ namespace JALBERIO.Intrusion.Client.ITV2PersonnelExtensionClient.Component
             {
                 // Sync, upload or firmware download only logs a trace. The method still returns
                 // true whenever the panel exists.
-                if (panel.SynchronizationStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelSynchronizeStatus.Syncronizing
-                   || panel.SynchronizationStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelSynchronizeStatus.Upload
-                    || panel.FirmwareDownloadStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelFirmwareDownloadStatus.InProgress)
+                if (panel.SynchronizationStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelSynchronizeStatus.Synchronizing
+                   || panel.SynchronizationStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelSynchronizeStatus.StartSynchronization
+                    || panel.FirmwareDownloadStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelFirmwareDownloadStatus.Download)
                 {
 
                     Trace.TraceInformation("Sync or Download in Progress");

@@ -806,7 +806,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
             {
                 DataServiceObject primaryDso = (DataServiceObject)primaryDsoObject;
                 // The format stays empty for an unknown server name or for any state other than
-                // Available or UnAvailable, and then nothing is journaled.
+                // Online or Offline, and then nothing is journaled.
                 string formatstring = string.Empty;
                 // Server names are matched exactly, case included. A new channel needs its own
                 // case here, or its state changes are dropped.
@@ -816,12 +816,12 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                         {
                             switch(commStatus)
                             {
-                                case CommunicationStateEnum.Online:
+                                case CommunicationStateEnum.Offline:
                                     {
                                         formatstring = "JournalVeldadexElevatorMessageFormatString_2";
                                         break;
                                     }
-                                case CommunicationStateEnum.Offline:
+                                case CommunicationStateEnum.Online:
                                     {
                                         formatstring = "JournalVeldadexElevatorMessageFormatString_1";
                                         break;
@@ -833,12 +833,12 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                         {
                             switch (commStatus)
                             {
-                                case CommunicationStateEnum.Online:
+                                case CommunicationStateEnum.Offline:
                                     {
                                         formatstring = "JournalVeldadexElevatorMessageFormatString_4";
                                         break;
                                     }
-                                case CommunicationStateEnum.Offline:
+                                case CommunicationStateEnum.Online:
                                     {
                                         formatstring = "JournalVeldadexElevatorMessageFormatString_3";
                                         break;
@@ -850,12 +850,12 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                         {
                             switch (commStatus)
                             {
-                                case CommunicationStateEnum.Online:
+                                case CommunicationStateEnum.Offline:
                                     {
                                         formatstring = "JournalVeldadexElevatorMessageFormatString_22";
                                         break;
                                     }
-                                case CommunicationStateEnum.Offline:
+                                case CommunicationStateEnum.Online:
                                     {
                                         formatstring = "JournalVeldadexElevatorMessageFormatString_21";
                                         break;
@@ -867,12 +867,12 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                         {
                             switch (commStatus)
                             {
-                                case CommunicationStateEnum.Online:
+                                case CommunicationStateEnum.Offline:
                                     {
                                         formatstring = "JournalVeldadexElevatorMessageFormatString_24";
                                         break;
                                     }
-                                case CommunicationStateEnum.Offline:
+                                case CommunicationStateEnum.Online:
                                     {
                                         formatstring = "JournalVeldadexElevatorMessageFormatString_23";
                                         break;
@@ -884,12 +884,12 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                         {
                             switch (commStatus)
                             {
-                                case CommunicationStateEnum.Online:
+                                case CommunicationStateEnum.Offline:
                                     {
                                         formatstring = "JournalVeldadexElevatorMessageFormatString_26";
                                         break;
                                     }
-                                case CommunicationStateEnum.Offline:
+                                case CommunicationStateEnum.Online:
                                     {
                                         formatstring = "JournalVeldadexElevatorMessageFormatString_25";
                                         break;
@@ -901,12 +901,12 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                         {
                             switch (commStatus)
                             {
-                                case CommunicationStateEnum.Online:
+                                case CommunicationStateEnum.Offline:
                                     {
                                         formatstring = "JournalVeldadexElevatorMessageFormatString_13";
                                         break;
                                     }
-                                case CommunicationStateEnum.Offline:
+                                case CommunicationStateEnum.Online:
                                     {
                                         formatstring = "JournalVeldadexElevatorMessageFormatString_11";
                                         break;
@@ -918,12 +918,12 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                         {
                             switch (commStatus)
                             {
-                                case CommunicationStateEnum.Online:
+                                case CommunicationStateEnum.Offline:
                                     {
                                         formatstring = "JournalVeldadexElevatorMessageFormatString_14";
                                         break;
                                     }
-                                case CommunicationStateEnum.Offline:
+                                case CommunicationStateEnum.Online:
                                     {
                                         formatstring = "JournalVeldadexElevatorMessageFormatString_12";
                                         break;
@@ -935,12 +935,12 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                         {
                             switch (commStatus)
                             {
-                                case CommunicationStateEnum.Online:
+                                case CommunicationStateEnum.Offline:
                                     {
                                         formatstring = "JournalVeldadexElevatorMessageFormatString_28";
                                         break;
                                     }
-                                case CommunicationStateEnum.Offline:
+                                case CommunicationStateEnum.Online:
                                     {
                                         formatstring = "JournalVeldadexElevatorMessageFormatString_27";
                                         break;
@@ -952,12 +952,12 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                         {
                             switch (commStatus)
                             {
-                                case CommunicationStateEnum.Online:
+                                case CommunicationStateEnum.Offline:
                                     {
                                         formatstring = "JournalVeldadexElevatorMessageFormatString_30";
                                         break;
                                     }
-                                case CommunicationStateEnum.Offline:
+                                case CommunicationStateEnum.Online:
                                     {
                                         formatstring = "JournalVeldadexElevatorMessageFormatString_29";
                                         break;
@@ -969,12 +969,12 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                         {
                             switch (commStatus)
                             {
-                                case CommunicationStateEnum.Online:
+                                case CommunicationStateEnum.Offline:
                                     {
                                         formatstring = "JournalVeldadexElevatorMessageFormatString_32";
                                         break;
                                     }
-                                case CommunicationStateEnum.Offline:
+                                case CommunicationStateEnum.Online:
                                     {
                                         formatstring = "JournalVeldadexElevatorMessageFormatString_31";
                                         break;

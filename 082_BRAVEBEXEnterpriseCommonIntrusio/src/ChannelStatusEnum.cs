@@ -34,11 +34,5 @@ namespace BRAVEBEX.Enterprise.Common.IntrusionObjects
         Online,
         // members the Galaxy objects (038) name
         Idle = 4,
-        // members the Galaxy client (047) names
-        CHANNEL_STATUS_OK = 7,
-        Connected = 8,
-        ConnectionToPanelClosed = 9,
-        Established = 10,
-        Succeeded = 11,
     }
 }

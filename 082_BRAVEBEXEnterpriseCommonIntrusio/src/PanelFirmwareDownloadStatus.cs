@@ -72,18 +72,6 @@ namespace BRAVEBEX.Enterprise.Common.IntrusionObjects
         /// Panel retired
         /// </summary>
         [EnumMember]
-        Retire,
-        // members the ITV2 client (124) names
-        Downloading = 13,
-        Finalizing = 14,
-        InProgress = 15,
-        Passed = 16,
-        Pending = 17,
-        PendingAccept = 18,
-        Queued = 19,
-        Started = 20,
-        Stopping = 21,
-        // members the ITV2 client (124) names
-        Scheduled = 22,
+        Retire
     }
 }

@@ -25,10 +25,5 @@ namespace BRAVEBEX.Enterprise.Common.IntrusionObjects
         /// </summary>
         [EnumMember]
         NotBypassed,
-        // members the ITV2 client (124) names
-        BypassInProgress = 5,
-        BypassedOff = 6,
-        Off = 7,
-        ShuntInProgress = 8,
     }
 }

@@ -142,9 +142,9 @@ namespace BRAVEBEX.Enterprise.Server.CardSwipeActivity
                     == JournalLogMessageTypes.LegacyDoorAccessGranted.ToString())
                 {
                     // LegacyDoorAccessGranted is folded into DoorAccessGranted, so subscribers
-                    // only ever see DoorAccessGranted or DoorAccessCancelExit.
+                    // only ever see CardAdmitted (the admit the driver handles) or DoorAccessCancelExit.
                     ProcessCardSwipes(currentPersonnelDso, mpea,
-                        JournalLogMessageTypes.DoorAccessGranted, DateTime.UtcNow.Ticks);
+                        JournalLogMessageTypes.CardAdmitted, DateTime.UtcNow.Ticks);
                 }
                 else if (mpea.MessageType == CardSwipe.CardSwipedLocal.ToString())
                 {
@@ -217,7 +217,7 @@ namespace BRAVEBEX.Enterprise.Server.CardSwipeActivity
 
                     if (!isDuplicateCardSwipeEvent)
                     {
-                        if (cardSwipeMessageType == JournalLogMessageTypes.DoorAccessGranted)
+                        if (cardSwipeMessageType == JournalLogMessageTypes.CardAdmitted)
                         {
                             // Door Access Granted = unambiguous entry/exit
                             //   and the door settings contain all the info

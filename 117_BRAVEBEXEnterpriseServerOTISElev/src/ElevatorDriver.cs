@@ -549,7 +549,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver
             {
                 // A missing or offline kiosk cannot take a dispatch. On this path the
                 // process-queue counter is lowered before leaving.
-                if (ckioskObject == null || ckioskObject.CommunicationStatus != CommunicationStateEnum.CommStateOnline)
+                if (ckioskObject == null || ckioskObject.CommunicationStatus != CommunicationStateEnum.Online)
                 {
                     if (PerformanceCounters != null && PerformanceCounters.ProcessQueueCounter != null)
                     {
@@ -1134,9 +1134,9 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver
                     var eSystem = elevatorSystem.ToDataServiceObject() as OTISES;
                     if (eSystem == null)
                         continue;
-                    KioskObject.UpdateKioskStatus(eSystem, CommunicationStateEnum.CommStateOffline);
-                    ElevatorSystemObject.SetOnlineStatus(eSystem, CommunicationStateEnum.CommStateOffline, ElevatorSystemObject.ElevatorServerType.Primary);
-                    ElevatorSystemObject.SetOnlineStatus(eSystem, CommunicationStateEnum.CommStateOffline, ElevatorSystemObject.ElevatorServerType.Backup);
+                    KioskObject.UpdateKioskStatus(eSystem, CommunicationStateEnum.Offline);
+                    ElevatorSystemObject.SetOnlineStatus(eSystem, CommunicationStateEnum.Offline, ElevatorSystemObject.ElevatorServerType.Primary);
+                    ElevatorSystemObject.SetOnlineStatus(eSystem, CommunicationStateEnum.Offline, ElevatorSystemObject.ElevatorServerType.Backup);
                 }
 
                 CardSwipeActivity.UnLoadCache();

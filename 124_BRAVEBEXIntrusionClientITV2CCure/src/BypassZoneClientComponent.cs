@@ -67,7 +67,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                         {
                             // A zone that is already being bypassed or shunted must not receive a
                             // second request.
-                            if (itv2CcureZone.BypassStatus == ZoneBypassStatusEnum.BypassInProgress || itv2CcureZone.BypassStatus == ZoneBypassStatusEnum.ShuntInProgress)
+                            if (itv2CcureZone.BypassStatus == ZoneBypassStatusEnum.Bypassed)
                                 return false;
                             if (!itv2CcureZone.IsBypassable)
                                 return false;
@@ -76,7 +76,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                             Itv2CCurePanel objectAsUndeleted = ClientServerConnection.Instance.FindObject(new ObjectKey(typeof(Itv2CCurePanel), new object[]{itv2CcureZone.DeviceID}), false) as Itv2CCurePanel;
                             // The panel must be enabled and online, must not be waiting on or
                             // failing synchronization, and must not be downloading firmware.
-                            if (objectAsUndeleted == null || !objectAsUndeleted.Enabled || (objectAsUndeleted.OnlineStatus != OnlineStatusEnum.Online || objectAsUndeleted.SynchronizationStatus == PanelSynchronizeStatus.Waiting_Action || (objectAsUndeleted.SynchronizationStatus == PanelSynchronizeStatus.Error_Synchronizing || objectAsUndeleted.FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Downloading)))
+                            if (objectAsUndeleted == null || !objectAsUndeleted.Enabled || (objectAsUndeleted.OnlineStatus != OnlineStatusEnum.Online || objectAsUndeleted.SynchronizationStatus == PanelSynchronizeStatus.Synchronizing || (objectAsUndeleted.SynchronizationStatus == PanelSynchronizeStatus.SynchronizationFailed || objectAsUndeleted.FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Download)))
                                 return false;
                         }
                         return true;

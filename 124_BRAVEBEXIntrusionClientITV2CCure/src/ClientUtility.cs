@@ -31,10 +31,10 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                     if (dataServiceObject != null && ClientServerConnection.Instance.FindObject(typeof (Itv2CCurePartition), Convert.ToInt32(dataServiceObject["TargetObjectID"]), false) is Itv2CCurePartition itvCcurePartition)
                     {
                         Itv2CCurePanel objectAsUndeleted = ClientServerConnection.Instance.FindObject(new ObjectKey(typeof (Itv2CCurePanel), (object) itvCcurePartition.DeviceID), false) as Itv2CCurePanel;
-                        // "Ready" means the panel exists, is online, is not in Waiting_Action or
-                        // Error_Synchronizing, and is not downloading firmware. Unlike the zone
+                        // "Ready" means the panel exists, is online, is not Synchronizing or
+                        // SynchronizationFailed, and is not downloading firmware. Unlike the zone
                         // menu, Enabled is not checked here.
-                        if (objectAsUndeleted == null || objectAsUndeleted.OnlineStatus != OnlineStatusEnum.Online || objectAsUndeleted.SynchronizationStatus == PanelSynchronizeStatus.Waiting_Action || (objectAsUndeleted.SynchronizationStatus == PanelSynchronizeStatus.Error_Synchronizing || objectAsUndeleted.FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Downloading))
+                        if (objectAsUndeleted == null || objectAsUndeleted.OnlineStatus != OnlineStatusEnum.Online || objectAsUndeleted.SynchronizationStatus == PanelSynchronizeStatus.Synchronizing || (objectAsUndeleted.SynchronizationStatus == PanelSynchronizeStatus.SynchronizationFailed || objectAsUndeleted.FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Download))
                         return false;
                     }
                 }
@@ -57,7 +57,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                         // panel hides the entry. The member is not checked for null before it is
                         // indexed.
                         Itv2CCurePanel objectAsUndeleted = ClientServerConnection.Instance.FindObject(typeof (Itv2CCurePanel), Convert.ToInt32(dataServiceObject["TargetObjectID"]), false) as Itv2CCurePanel;
-                        if (objectAsUndeleted == null || objectAsUndeleted.OnlineStatus != OnlineStatusEnum.Online || objectAsUndeleted.SynchronizationStatus == PanelSynchronizeStatus.Waiting_Action || (objectAsUndeleted.SynchronizationStatus == PanelSynchronizeStatus.Error_Synchronizing || objectAsUndeleted.FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Downloading))
+                        if (objectAsUndeleted == null || objectAsUndeleted.OnlineStatus != OnlineStatusEnum.Online || objectAsUndeleted.SynchronizationStatus == PanelSynchronizeStatus.Synchronizing || (objectAsUndeleted.SynchronizationStatus == PanelSynchronizeStatus.SynchronizationFailed || objectAsUndeleted.FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Download))
                         return false;
                     }
                 }
@@ -82,7 +82,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                         if (dataServiceObject != null && ClientServerConnection.Instance.FindObject(typeof (Itv2CCureZone), Convert.ToInt32(dataServiceObject["TargetObjectID"]), false) is Itv2CCureZone itv2CcureZone)
                         {
                             Itv2CCurePanel objectAsUndeleted = ClientServerConnection.Instance.FindObject(new ObjectKey(typeof (Itv2CCurePanel), (object) itv2CcureZone.DeviceID), false) as Itv2CCurePanel;
-                            if (objectAsUndeleted == null || objectAsUndeleted.OnlineStatus != OnlineStatusEnum.Online || objectAsUndeleted.SynchronizationStatus == PanelSynchronizeStatus.Waiting_Action || (objectAsUndeleted.SynchronizationStatus == PanelSynchronizeStatus.Error_Synchronizing || objectAsUndeleted.FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Downloading))
+                            if (objectAsUndeleted == null || objectAsUndeleted.OnlineStatus != OnlineStatusEnum.Online || objectAsUndeleted.SynchronizationStatus == PanelSynchronizeStatus.Synchronizing || (objectAsUndeleted.SynchronizationStatus == PanelSynchronizeStatus.SynchronizationFailed || objectAsUndeleted.FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Download))
                                 return false;
                         }
                     }
@@ -107,7 +107,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                         if (dataServiceObject != null && ClientServerConnection.Instance.FindObject(typeof(Itv2CCureOutput), Convert.ToInt32(dataServiceObject["TargetObjectID"]), false) is Itv2CCureOutput itv2CCureOutput)
                         {
                             Itv2CCurePanel objectAsUndeleted = ClientServerConnection.Instance.FindObject(new ObjectKey(typeof(Itv2CCurePanel), (object)itv2CCureOutput.DeviceID), false) as Itv2CCurePanel;
-                            if (objectAsUndeleted == null || objectAsUndeleted.OnlineStatus != OnlineStatusEnum.Online || objectAsUndeleted.SynchronizationStatus == PanelSynchronizeStatus.Waiting_Action || (objectAsUndeleted.SynchronizationStatus == PanelSynchronizeStatus.Error_Synchronizing || objectAsUndeleted.FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Downloading))
+                            if (objectAsUndeleted == null || objectAsUndeleted.OnlineStatus != OnlineStatusEnum.Online || objectAsUndeleted.SynchronizationStatus == PanelSynchronizeStatus.Synchronizing || (objectAsUndeleted.SynchronizationStatus == PanelSynchronizeStatus.SynchronizationFailed || objectAsUndeleted.FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Download))
                                 return false;
                         }
                     }
@@ -130,7 +130,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                         if (dataServiceObject != null && ClientServerConnection.Instance.FindObject(typeof(Itv2CCureUser), Convert.ToInt32(dataServiceObject["TargetObjectID"]), false) is Itv2CCureUser itv2CCureUser)
                         {
                             Itv2CCurePanel objectAsUndeleted = ClientServerConnection.Instance.FindObject(new ObjectKey(typeof(Itv2CCurePanel), (object)itv2CCureUser.DeviceID), false) as Itv2CCurePanel;
-                            if (objectAsUndeleted == null || objectAsUndeleted.OnlineStatus != OnlineStatusEnum.Online || objectAsUndeleted.SynchronizationStatus == PanelSynchronizeStatus.Waiting_Action || (objectAsUndeleted.SynchronizationStatus == PanelSynchronizeStatus.Error_Synchronizing || objectAsUndeleted.FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Downloading))
+                            if (objectAsUndeleted == null || objectAsUndeleted.OnlineStatus != OnlineStatusEnum.Online || objectAsUndeleted.SynchronizationStatus == PanelSynchronizeStatus.Synchronizing || (objectAsUndeleted.SynchronizationStatus == PanelSynchronizeStatus.SynchronizationFailed || objectAsUndeleted.FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Download))
                                 return false;
                         }
                     }

@@ -180,7 +180,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
 				})) as BRAVEBEX.Intrusion.Common.ITV2CCureObjects.Itv2CCurePanel;
 				// While the panel's sync is in progress or queued, only the message is shown and
 				// no control value is copied into the object.
-				if (itv2CCurePanel != null && (itv2CCurePanel.SynchronizationStatus == PanelSynchronizeStatus.InProgress || itv2CCurePanel.SynchronizationStatus == PanelSynchronizeStatus.Queued))
+				if (itv2CCurePanel != null && (itv2CCurePanel.SynchronizationStatus == PanelSynchronizeStatus.Synchronizing || itv2CCurePanel.SynchronizationStatus == PanelSynchronizeStatus.StartSynchronization))
 				{
 					MessageBox.Show(Properties.Resources.Itv2PanelSynchronizationInProgressError, Properties.Resources.MessageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				}
@@ -435,7 +435,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                     }
                     // For the None type, the type and zone controls are locked and the combo shows
                     // no selection.
-                    if (this.itv2OutputObject.ITV2OutputType != ITV2OutputTypeEnum.None)
+                    if (this.itv2OutputObject.ITV2OutputType != ITV2OutputTypeEnum.NullPGM)
                     {
                         this.comboBoxOutputType.SelectedIndex = num;
                     }
@@ -472,7 +472,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                 // Disabling the top-level panel on each page also disables every control inside
                 // it. Controls.Find(...)[0] throws if the parent form has no nameTextBox or
                 // descriptionTextBox.
-                if (itv2CCurePanel != null && (itv2CCurePanel.SynchronizationStatus == PanelSynchronizeStatus.InProgress || itv2CCurePanel.SynchronizationStatus == PanelSynchronizeStatus.Queued))
+                if (itv2CCurePanel != null && (itv2CCurePanel.SynchronizationStatus == PanelSynchronizeStatus.Synchronizing || itv2CCurePanel.SynchronizationStatus == PanelSynchronizeStatus.StartSynchronization))
                 {
                     foreach (object obj2 in this.DalroMexOutputTabControl.TabPages)
                     {

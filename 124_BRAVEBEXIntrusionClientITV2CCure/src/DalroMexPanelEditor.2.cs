@@ -405,7 +405,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                     // While the panel is syncing, has pending modifications or is downloading
                     // firmware, every control on every tab is disabled. Name and description on
                     // the host form are disabled too, so nothing is edited mid-operation.
-                    if (this.itv2PanelObject.SynchronizationStatus == PanelSynchronizeStatus.Syncing || this.itv2PanelObject.SynchronizationStatus == PanelSynchronizeStatus.Modified || this.itv2PanelObject.FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Downloading)
+                    if (this.itv2PanelObject.SynchronizationStatus == PanelSynchronizeStatus.Synchronizing || this.itv2PanelObject.SynchronizationStatus == PanelSynchronizeStatus.Modified || this.itv2PanelObject.FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Download)
                     {
                         foreach (TabPage dalroMexTabPage in this.DalroMexTabControl.TabPages)
                         {

@@ -298,7 +298,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
             }
 
             Itv2CCurePanel stored = ClientServerConnection.Instance.FindObject(this.itv2PanelObject.ObjectKey) as Itv2CCurePanel;
-            if (stored != null && (stored.SynchronizationStatus == PanelSynchronizeStatus.InProgress || stored.SynchronizationStatus == PanelSynchronizeStatus.Queued))
+            if (stored != null && (stored.SynchronizationStatus == PanelSynchronizeStatus.Synchronizing || stored.SynchronizationStatus == PanelSynchronizeStatus.StartSynchronization))
             {
                 MessageBox.Show(Resources.Itv2PanelSynchronizationInProgressError, Resources.MessageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 return true;

@@ -361,13 +361,13 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
 
                 //disabled status will update the panel disaled                                               
                 if (itv2PanelObject.Enabled && itv2PanelObject.Enabled && 
-                    itv2PanelObject.OnlineStatus != OnlineStatusEnum.DISABLED && ObjectState.New != itv2PanelObject.State)
+                    itv2PanelObject.OnlineStatus != OnlineStatusEnum.Disabled && ObjectState.New != itv2PanelObject.State)
                 {                
                     // The stored copy of the panel is re-read, because its online status may
                     // differ from the copy being edited.
                     Itv2CCurePanel itv2Panel = ClientServerConnection.Instance.FindObject(this.itv2PanelObject.ObjectKey) as Itv2CCurePanel;
 
-                    if (itv2Panel != null && itv2Panel.OnlineStatus != OnlineStatusEnum.DISABLED)
+                    if (itv2Panel != null && itv2Panel.OnlineStatus != OnlineStatusEnum.Disabled)
                     {
                         if (itv2Panel.ObjectKey != null)
                         {
@@ -376,11 +376,11 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                             ClientServerConnection.Instance.UpdateObject(itv2Panel.ObjectKey, new string[] { "OnlineStatus" }, new object[] { 2 });
                         }                          
                     }
-                    else if ((itv2Panel != null) && (itv2Panel.OnlineStatus == OnlineStatusEnum.DISABLED))
+                    else if ((itv2Panel != null) && (itv2Panel.OnlineStatus == OnlineStatusEnum.Disabled))
                     {
                         // If the server already has the panel disabled, the edited copy takes that
                         // status so the save does not overwrite it.
-                        itv2PanelObject.OnlineStatus = OnlineStatusEnum.DISABLED;                        
+                        itv2PanelObject.OnlineStatus = OnlineStatusEnum.Disabled;                        
                     }
 
                     //Update the panel-protocoltype to zone class in local variable.

@@ -207,12 +207,12 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
             if (itv2UserObject.State == ObjectState.New && itv2ParentPanel != null) {
                 // New users cannot be created while the panel is downloading, force-synchronising,
                 // importing, re-importing or receiving firmware, and the form closes at once.
-                if (itv2ParentPanel.SynchronizationStatus == PanelSynchronizeStatus.Downloading ||
-                    itv2ParentPanel.SynchronizationStatus == PanelSynchronizeStatus.ForceSynchronizeMode ||
+                if (itv2ParentPanel.SynchronizationStatus == PanelSynchronizeStatus.Synchronizing ||
+                    itv2ParentPanel.SynchronizationStatus == PanelSynchronizeStatus.StartSynchronization ||
                     itv2ParentPanel.ImportStatus == ImportStatusEnum.ImportInProgress ||
-                    itv2ParentPanel.ImportStatus == ImportStatusEnum.ReImport ||
-                    itv2ParentPanel.FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Downloading ||
-                    itv2ParentPanel.FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Queued) {
+                    itv2ParentPanel.ImportStatus == ImportStatusEnum.Pending ||
+                    itv2ParentPanel.FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Download ||
+                    itv2ParentPanel.FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Initiate) {
                     MessageBox.Show(Properties.Resources.Itv2PanelSynchronizationInProgressError, 
                                     Properties.Resources.MessageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     var parentForm = (Form)TopLevelControl;
@@ -359,8 +359,8 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
             // while the panel is synchronising or the user is disabled. New users reach this point
             // already enabled.
             if ( ( ( itv2ParentPanel != null ) && 
-                   ( ( itv2ParentPanel.SynchronizationStatus == PanelSynchronizeStatus.Downloading ) || 
-                     ( itv2ParentPanel.SynchronizationStatus == PanelSynchronizeStatus.ForceSynchronizeMode ) ) ) ||
+                   ( ( itv2ParentPanel.SynchronizationStatus == PanelSynchronizeStatus.Synchronizing ) || 
+                     ( itv2ParentPanel.SynchronizationStatus == PanelSynchronizeStatus.StartSynchronization ) ) ) ||
                  ( !itv2UserObject.Enabled )
             )
             {
@@ -427,8 +427,8 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                     {
                         // Saving is refused while the panel is downloading or in force-synchronise
                         // mode.
-                        if (itv2ParentPanel.SynchronizationStatus == PanelSynchronizeStatus.Downloading ||
-                            itv2ParentPanel.SynchronizationStatus == PanelSynchronizeStatus.ForceSynchronizeMode)
+                        if (itv2ParentPanel.SynchronizationStatus == PanelSynchronizeStatus.Synchronizing ||
+                            itv2ParentPanel.SynchronizationStatus == PanelSynchronizeStatus.StartSynchronization)
                         {
                             MessageBox.Show(Properties.Resources.Itv2PanelSynchronizationInProgressError,
                                 Properties.Resources.MessageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);

@@ -1268,11 +1268,11 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                     // false.
                     if (itv2CCurePanel != null && !String.IsNullOrWhiteSpace(itv2CCurePanel.FirmwareVersion) &&
                         (itv2CCurePanel.SynchronizationStatus == PanelSynchronizeStatus.Synchronizing ||                                                       
-                         itv2CCurePanel.SynchronizationStatus == PanelSynchronizeStatus.PendingChanges ||
-                         itv2CCurePanel.FirmwareDownloadStatus== PanelFirmwareDownloadStatus.InProgress) ||
-                        (itv2CCurePanel.ImportStatus == ImportStatusEnum.ActiveDirectoryImportInprogress ||
-                         itv2CCurePanel.ImportStatus == ImportStatusEnum.PersonnelUserImportInprogress ||
-                         itv2CCurePanel.FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Pending)
+                         itv2CCurePanel.SynchronizationStatus == PanelSynchronizeStatus.StartSynchronization ||
+                         itv2CCurePanel.FirmwareDownloadStatus== PanelFirmwareDownloadStatus.Download) ||
+                        (itv2CCurePanel.ImportStatus == ImportStatusEnum.ImportInProgress ||
+                         itv2CCurePanel.ImportStatus == ImportStatusEnum.Pending ||
+                         itv2CCurePanel.FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Initiate)
                         )
                     {
                         System.Diagnostics.Trace.TraceInformation(Resources.Itv2PanelSynchronizationInProgressError);

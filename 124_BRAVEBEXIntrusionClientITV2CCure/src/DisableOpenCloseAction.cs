@@ -146,13 +146,13 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
 
                             // Panels that are offline, syncing, importing, or scheduled for or
                             // running a firmware update also hide the action.
-                            if (ccurePanel.OnlineStatus != OnlineStatusEnum.Connected ||
-                                    ccurePanel.SynchronizationStatus == PanelSynchronizeStatus.InProgress ||
-                                    ccurePanel.SynchronizationStatus == PanelSynchronizeStatus.ScheduledForAfterExpansionBoardUpdate ||
+                            if (ccurePanel.OnlineStatus != OnlineStatusEnum.Online ||
+                                    ccurePanel.SynchronizationStatus == PanelSynchronizeStatus.Synchronizing ||
+                                    ccurePanel.SynchronizationStatus == PanelSynchronizeStatus.StartSynchronization ||
                                     ccurePanel.ImportStatus == ImportStatusEnum.ImportInProgress ||
-                                    ccurePanel.ImportStatus == ImportStatusEnum.ScheduledForImport ||
-                                    ccurePanel.FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Scheduled ||
-                                    ccurePanel.FirmwareDownloadStatus == PanelFirmwareDownloadStatus.InProgress
+                                    ccurePanel.ImportStatus == ImportStatusEnum.Pending ||
+                                    ccurePanel.FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Initiate ||
+                                    ccurePanel.FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Download
                                 )
                                 return false;
 

@@ -237,7 +237,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
 
                             if (panel == null || !panel.Enabled || panel.OnlineStatus != OnlineStatusEnum.Online
                                 || panel.SynchronizationStatus == Enterprise.Common.IntrusionObjects.PanelSynchronizeStatus.Synchronizing
-                                || panel.SynchronizationStatus == Enterprise.Common.IntrusionObjects.PanelSynchronizeStatus.SynchronizationPending)
+                                || panel.SynchronizationStatus == Enterprise.Common.IntrusionObjects.PanelSynchronizeStatus.StartSynchronization)
                             {
                                 return false;
                             }

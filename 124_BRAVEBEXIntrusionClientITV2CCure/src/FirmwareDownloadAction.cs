@@ -153,10 +153,10 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                             if (panel.OnlineStatus != BRAVEBEX.Intrusion.Common.ITV2Objects.OnlineStatusEnum.Online ||
                                  panel.SynchronizationStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelSynchronizeStatus.NotSynchronized ||
                                  panel.SynchronizationStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelSynchronizeStatus.Synchronizing ||
-                                 panel.ImportStatus == BRAVEBEX.Intrusion.Common.ITV2Objects.ImportStatusEnum.Importing ||
-                                 panel.ImportStatus == BRAVEBEX.Intrusion.Common.ITV2Objects.ImportStatusEnum.NotImported ||
-                                 panel.FirmwareDownloadStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelFirmwareDownloadStatus.PendingAccept ||
-                                 panel.FirmwareDownloadStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelFirmwareDownloadStatus.Downloading)
+                                 panel.ImportStatus == BRAVEBEX.Intrusion.Common.ITV2Objects.ImportStatusEnum.ImportInProgress ||
+                                 panel.ImportStatus == BRAVEBEX.Intrusion.Common.ITV2Objects.ImportStatusEnum.Unknown ||
+                                 panel.FirmwareDownloadStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelFirmwareDownloadStatus.Initiate ||
+                                 panel.FirmwareDownloadStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelFirmwareDownloadStatus.Download)
                             {
                                 return false;
                             }

@@ -265,7 +265,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                                 // Users are added only while the panel is not fully synchronized,
                                 // firmware-passed and import-completed. The else branch reports
                                 // the panel as busy.
-                                if (panel.SynchronizationStatus != PanelSynchronizeStatus.Passed || panel.FirmwareDownloadStatus != PanelFirmwareDownloadStatus.Passed || panel.ImportStatus != ImportStatusEnum.Completed)
+                                if (panel.SynchronizationStatus != PanelSynchronizeStatus.Synchronized || panel.FirmwareDownloadStatus != PanelFirmwareDownloadStatus.Success || panel.ImportStatus != ImportStatusEnum.Completed)
                                 {
                                     object[] selectedPersonnelArg = new object[] { objectId };
                                     Personnel selectedPersonnel = LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.FindObject(typeof(Personnel), "objectID = ?", selectedPersonnelArg) as Personnel;
@@ -455,9 +455,9 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                         // The command is hidden once the panel has synchronized, imported or
                         // downloaded firmware, or while any of these is under way. It appears only
                         // for a panel still waiting on all three.
-                        if (panel.SynchronizationStatus == PanelSynchronizeStatus.StartedDeviceDataImport || panel.SynchronizationStatus == PanelSynchronizeStatus.Passed ||
+                        if (panel.SynchronizationStatus == PanelSynchronizeStatus.Synchronizing || panel.SynchronizationStatus == PanelSynchronizeStatus.Synchronized ||
                             panel.ImportStatus == ImportStatusEnum.Completed || panel.ImportStatus == ImportStatusEnum.Running ||
-                            panel.FirmwareDownloadStatus == PanelFirmwareDownloadStatus.InProgress || panel.FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Passed)
+                            panel.FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Download || panel.FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Success)
                         {
                             return false;
                         }

@@ -217,9 +217,9 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                                 if ((panel == null) ||
                                     (panel.Enabled == false) ||
                                     (panel.OnlineStatus != OnlineStatusEnum.Online) ||
-                                    (panel.SynchronizationStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelSynchronizeStatus.Syncronizing) ||
-                                    (panel.SynchronizationStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelSynchronizeStatus.SynchronizeFailed) ||
-                                    (panel.FirmwareDownloadStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelFirmwareDownloadStatus.Downloading)
+                                    (panel.SynchronizationStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelSynchronizeStatus.Synchronizing) ||
+                                    (panel.SynchronizationStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelSynchronizeStatus.SynchronizationFailed) ||
+                                    (panel.FirmwareDownloadStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelFirmwareDownloadStatus.Download)
                                     ) return false;
                             }
                             // Reached only when every returned output passed both the type check

@@ -163,13 +163,13 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                             // the whole selection, so one busy panel blocks the command for every
                             // selected panel.
                             if ((OnlineStatusEnum)((Itv2IntrusionPanel)itv2CcurePanel).OnlineStatus != OnlineStatusEnum.Online ||
-                            ((IntrusionPanel)itv2CcurePanel).SynchronizationStatus == PanelSynchronizeStatus.Partial ||
+                            ((IntrusionPanel)itv2CcurePanel).SynchronizationStatus == PanelSynchronizeStatus.StartSynchronization ||
                             ((IntrusionPanel)itv2CcurePanel).SynchronizationStatus == PanelSynchronizeStatus.Synchronizing ||
-                            ((Itv2IntrusionPanel)itv2CcurePanel).ImportStatus == ImportStatusEnum.Exporting ||
-                            ((Itv2IntrusionPanel)itv2CcurePanel).ImportStatus == ImportStatusEnum.Importing ||
+                            ((Itv2IntrusionPanel)itv2CcurePanel).ImportStatus == ImportStatusEnum.Pending ||
+                            ((Itv2IntrusionPanel)itv2CcurePanel).ImportStatus == ImportStatusEnum.ImportInProgress ||
 
-                            ((IntrusionPanel)itv2CcurePanel).FirmwareDownloadStatus == PanelFirmwareDownloadStatus.InProgress ||
-                            ((IntrusionPanel)itv2CcurePanel).FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Finalizing)
+                            ((IntrusionPanel)itv2CcurePanel).FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Download ||
+                            ((IntrusionPanel)itv2CcurePanel).FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Initiate)
                             {
                                 return false;
                             }
@@ -313,13 +313,13 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                             // The same readiness checks as the away-arm command: every selected
                             // panel must be online and idle.
                             if ((OnlineStatusEnum)((Itv2IntrusionPanel)itv2CcurePanel).OnlineStatus != OnlineStatusEnum.Online ||
-                            ((IntrusionPanel)itv2CcurePanel).SynchronizationStatus == PanelSynchronizeStatus.Partial ||
+                            ((IntrusionPanel)itv2CcurePanel).SynchronizationStatus == PanelSynchronizeStatus.StartSynchronization ||
                             ((IntrusionPanel)itv2CcurePanel).SynchronizationStatus == PanelSynchronizeStatus.Synchronizing ||
-                            ((Itv2IntrusionPanel)itv2CcurePanel).ImportStatus == ImportStatusEnum.Exporting ||
-                            ((Itv2IntrusionPanel)itv2CcurePanel).ImportStatus == ImportStatusEnum.Importing ||
+                            ((Itv2IntrusionPanel)itv2CcurePanel).ImportStatus == ImportStatusEnum.Pending ||
+                            ((Itv2IntrusionPanel)itv2CcurePanel).ImportStatus == ImportStatusEnum.ImportInProgress ||
 
-                            ((IntrusionPanel)itv2CcurePanel).FirmwareDownloadStatus == PanelFirmwareDownloadStatus.InProgress ||
-                            ((IntrusionPanel)itv2CcurePanel).FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Finalizing)
+                            ((IntrusionPanel)itv2CcurePanel).FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Download ||
+                            ((IntrusionPanel)itv2CcurePanel).FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Initiate)
                             {
                                 return false;
                             }
@@ -457,13 +457,13 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                             }
 
                             if ((OnlineStatusEnum)((Itv2IntrusionPanel)itv2CcurePanel).OnlineStatus != OnlineStatusEnum.Online ||
-                            ((IntrusionPanel)itv2CcurePanel).SynchronizationStatus == PanelSynchronizeStatus.Partial ||
+                            ((IntrusionPanel)itv2CcurePanel).SynchronizationStatus == PanelSynchronizeStatus.StartSynchronization ||
                             ((IntrusionPanel)itv2CcurePanel).SynchronizationStatus == PanelSynchronizeStatus.Synchronizing ||
-                            ((Itv2IntrusionPanel)itv2CcurePanel).ImportStatus == ImportStatusEnum.Exporting ||
-                            ((Itv2IntrusionPanel)itv2CcurePanel).ImportStatus == ImportStatusEnum.Importing ||
+                            ((Itv2IntrusionPanel)itv2CcurePanel).ImportStatus == ImportStatusEnum.Pending ||
+                            ((Itv2IntrusionPanel)itv2CcurePanel).ImportStatus == ImportStatusEnum.ImportInProgress ||
 
-                            ((IntrusionPanel)itv2CcurePanel).FirmwareDownloadStatus == PanelFirmwareDownloadStatus.InProgress ||
-                            ((IntrusionPanel)itv2CcurePanel).FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Finalizing)
+                            ((IntrusionPanel)itv2CcurePanel).FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Download ||
+                            ((IntrusionPanel)itv2CcurePanel).FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Initiate)
                             {
                                 return false;
                             }
@@ -654,13 +654,13 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                             // The same readiness checks as the arm commands, so reporting can be
                             // enabled only when every selected panel is online and idle.
                             if ((OnlineStatusEnum)((Itv2IntrusionPanel)itv2CcurePanel).OnlineStatus != OnlineStatusEnum.Online ||
-                            ((IntrusionPanel)itv2CcurePanel).SynchronizationStatus == PanelSynchronizeStatus.Partial ||
+                            ((IntrusionPanel)itv2CcurePanel).SynchronizationStatus == PanelSynchronizeStatus.StartSynchronization ||
                             ((IntrusionPanel)itv2CcurePanel).SynchronizationStatus == PanelSynchronizeStatus.Synchronizing ||
-                            ((Itv2IntrusionPanel)itv2CcurePanel).ImportStatus == ImportStatusEnum.Exporting ||
-                            ((Itv2IntrusionPanel)itv2CcurePanel).ImportStatus == ImportStatusEnum.Importing ||
+                            ((Itv2IntrusionPanel)itv2CcurePanel).ImportStatus == ImportStatusEnum.Pending ||
+                            ((Itv2IntrusionPanel)itv2CcurePanel).ImportStatus == ImportStatusEnum.ImportInProgress ||
 
-                            ((IntrusionPanel)itv2CcurePanel).FirmwareDownloadStatus == PanelFirmwareDownloadStatus.InProgress ||
-                            ((IntrusionPanel)itv2CcurePanel).FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Finalizing)
+                            ((IntrusionPanel)itv2CcurePanel).FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Download ||
+                            ((IntrusionPanel)itv2CcurePanel).FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Initiate)
                             {
                                 return false;
                             }

@@ -147,7 +147,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                             }
 
                             //Do not show it for a panel being synchronized or downloading firmware
-                            if (curePanel.SynchronizationStatus == PanelSynchronizeStatus.Importing || curePanel.SynchronizationStatus == PanelSynchronizeStatus.ImportingAndExporting || curePanel.FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Downloading || curePanel.FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Queued)
+                            if (curePanel.SynchronizationStatus == PanelSynchronizeStatus.Synchronizing || curePanel.SynchronizationStatus == PanelSynchronizeStatus.StartSynchronization || curePanel.FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Download || curePanel.FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Initiate)
                             {
                                 return false;
                             }

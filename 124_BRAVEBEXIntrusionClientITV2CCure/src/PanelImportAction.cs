@@ -181,7 +181,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
 
                             // A panel must be online and must not be synchronizing, importing,
                             // waiting for import data, or downloading or queued for firmware.
-                            if (!(curePanel.OnlineStatus == OnlineStatusEnum.Online) || curePanel.SynchronizationStatus == PanelSynchronizeStatus.Importing || curePanel.SynchronizationStatus == PanelSynchronizeStatus.ImportingAndExporting || curePanel.ImportStatus == ImportStatusEnum.WaitingForData || curePanel.ImportStatus == ImportStatusEnum.Importing || curePanel.FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Downloading || curePanel.FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Queued)
+                            if (!(curePanel.OnlineStatus == OnlineStatusEnum.Online) || curePanel.SynchronizationStatus == PanelSynchronizeStatus.Synchronizing || curePanel.SynchronizationStatus == PanelSynchronizeStatus.StartSynchronization || curePanel.ImportStatus == ImportStatusEnum.Pending || curePanel.ImportStatus == ImportStatusEnum.ImportInProgress || curePanel.FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Download || curePanel.FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Initiate)
                             {
                                 return false;
                             }

@@ -166,7 +166,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                             {
                                 // Panel lookup uses the partition's DeviceID column.
                                 Itv2CCurePanel panel = ClientServerConnection.Instance.FindObject(new ObjectKey(typeof(Itv2CCurePanel), new object[] { partition["DeviceID"] }), false) as Itv2CCurePanel;
-                                if ((panel == null) || (panel.OnlineStatus != OnlineStatusEnum.Online) || (panel.SynchronizationStatus == PanelSynchronizeStatus.Synchronizing) || (panel.SynchronizationStatus == PanelSynchronizeStatus.Unknown) || (panel.FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Downloading))
+                                if ((panel == null) || (panel.OnlineStatus != OnlineStatusEnum.Online) || (panel.SynchronizationStatus == PanelSynchronizeStatus.Synchronizing) || (panel.SynchronizationStatus == PanelSynchronizeStatus.Unknown) || (panel.FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Download))
                                 {
                                     return false;
                                 }

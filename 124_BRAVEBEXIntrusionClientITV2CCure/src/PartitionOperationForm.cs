@@ -237,15 +237,15 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
             PartitionArmedStateEnum armedState = PartitionArmedStateEnum.NotArmed;
             if (this.radioButtonAwayArm.Checked)
             {
-                armedState = PartitionArmedStateEnum.AwayArmed;
+                armedState = PartitionArmedStateEnum.AwayArm;
             }
             if (this.radioButtonNightArm.Checked)
             {
-                armedState = PartitionArmedStateEnum.NightArmed;
+                armedState = PartitionArmedStateEnum.NightArm;
             }
             if (this.radioButtonArmWithNoEntryDelay.Checked)
             {
-                armedState = PartitionArmedStateEnum.ArmedWithNoEntryDelay;
+                armedState = PartitionArmedStateEnum.ArmWithNoEntryDelay;
             }
             if (this.radioButtonQuickArm.Checked)
             {
@@ -257,7 +257,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
             }
             if (this.radioButtonUserArm.Checked)
             {
-                armedState = PartitionArmedStateEnum.UserArmed;
+                armedState = PartitionArmedStateEnum.UserArm;
             }
             if (this.radioButtonStayArmWithNoEntryDelay.Checked)
             {

@@ -80,8 +80,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
 
                             foreach (DataServiceObject zone in dataServiceCollection)
                             {
-                                if ((ZoneBypassStatusEnum)zone["BypassStatus"] == ZoneBypassStatusEnum.BypassedOff ||
-                                    (ZoneBypassStatusEnum)zone["BypassStatus"] == ZoneBypassStatusEnum.Off)
+                                if ((ZoneBypassStatusEnum)zone["BypassStatus"] == ZoneBypassStatusEnum.NotBypassed)
                                     return false;
 
                                 if ((bool)zone["IsBypassable"] == false)
@@ -95,8 +94,8 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                                 if (panelObject == null || panelObject.Enabled == false ||
                                     panelObject.OnlineStatus != BRAVEBEX.Intrusion.Common.ITV2Objects.OnlineStatusEnum.Online ||
                                     panelObject.SynchronizationStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelSynchronizeStatus.Synchronizing ||
-                                    panelObject.SynchronizationStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelSynchronizeStatus.Saving ||
-                                    panelObject.FirmwareDownloadStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelFirmwareDownloadStatus.Downloading)
+                                    panelObject.SynchronizationStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelSynchronizeStatus.StartSynchronization ||
+                                    panelObject.FirmwareDownloadStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelFirmwareDownloadStatus.Download)
                                     return false;
                             }
 

@@ -54,11 +54,11 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                             }
                             if (tstObject.OnlineStatus != BRAVEBEX.Intrusion.Common.ITV2Objects.OnlineStatusEnum.Online
                                 || tstObject.SynchronizationStatus == PanelSynchronizeStatus.Synchronizing
-                                || tstObject.SynchronizationStatus == PanelSynchronizeStatus.Saving
-                                || tstObject.ImportStatus == ImportStatusEnum.Synchronizing 
-                                || tstObject.ImportStatus == ImportStatusEnum.Importing 
-                                || tstObject.FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Downloading
-                                || tstObject.FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Stopping)
+                                || tstObject.SynchronizationStatus == PanelSynchronizeStatus.StartSynchronization
+                                || tstObject.ImportStatus == ImportStatusEnum.Pending 
+                                || tstObject.ImportStatus == ImportStatusEnum.ImportInProgress 
+                                || tstObject.FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Download
+                                || tstObject.FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Initiate)
                             {
                                 result = false;
                                 return result;

@@ -102,12 +102,12 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                                 // import or firmware download under way, and with no failed
                                 // synchronization on record.
                                 if (panel.OnlineStatus != BRAVEBEX.Intrusion.Common.ITV2Objects.OnlineStatusEnum.Online
-                                    || panel.SynchronizationStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelSynchronizeStatus.InProgress
-                                    || panel.SynchronizationStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelSynchronizeStatus.Failed
-                                    || panel.ImportStatus == BRAVEBEX.Intrusion.Common.ITV2Objects.ImportStatusEnum.Synchronizing
-                                    || panel.ImportStatus == BRAVEBEX.Intrusion.Common.ITV2Objects.ImportStatusEnum.Importing
-                                    || panel.FirmwareDownloadStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelFirmwareDownloadStatus.Started
-                                    || panel.FirmwareDownloadStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelFirmwareDownloadStatus.InProgress)
+                                    || panel.SynchronizationStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelSynchronizeStatus.Synchronizing
+                                    || panel.SynchronizationStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelSynchronizeStatus.SynchronizationFailed
+                                    || panel.ImportStatus == BRAVEBEX.Intrusion.Common.ITV2Objects.ImportStatusEnum.Pending
+                                    || panel.ImportStatus == BRAVEBEX.Intrusion.Common.ITV2Objects.ImportStatusEnum.ImportInProgress
+                                    || panel.FirmwareDownloadStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelFirmwareDownloadStatus.Initiate
+                                    || panel.FirmwareDownloadStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelFirmwareDownloadStatus.Download)
                                 {
                                     return false;
                                 }

@@ -129,7 +129,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                             // Both conditions are required. An offline panel, or one not in sync,
                             // hides the entry. If no key resolves to a panel, the property falls
                             // through to false.
-                            return (itv2CCurePanel.OnlineStatus == OnlineStatusEnum.Online && itv2CCurePanel.SynchronizationStatus == PanelSynchronizeStatus.InSync);
+                            return (itv2CCurePanel.OnlineStatus == OnlineStatusEnum.Online && itv2CCurePanel.SynchronizationStatus == PanelSynchronizeStatus.Synchronized);
                         }
                     }
                 }

@@ -525,7 +525,7 @@ namespace BRAVEBEX.Intrusion.Common.ITV2CCureObjects
                         {
                             return Itv2PanelMonitorState.Online;
                         }
-                        // Any OnlineStatus other than Online or Offline, such as NotOnline or
+                        // Any OnlineStatus other than Online or Offline, such as Unknown or
                         // Disabled, is shown here as Offline.
                         return Itv2PanelMonitorState.Offline;
                 }
@@ -1275,11 +1275,11 @@ namespace BRAVEBEX.Intrusion.Common.ITV2CCureObjects
         {
             try
             {
-                // A new panel starts as NotOnline. Existing panels load their related objects only
+                // A new panel starts as Offline. Existing panels load their related objects only
                 // when the caller asks for the Container.
                 if (State == LanneDex.CrossFire.Common.DataServiceLayer.ObjectState.New)
                 {
-                    OnlineStatus = OnlineStatusEnum.NotOnline;
+                    OnlineStatus = OnlineStatusEnum.Offline;
                 }
                 else if (loadContainer)
                 {

@@ -77,16 +77,7 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
         Pending = 10,
         Queued = 11,
         Running = 12,
-        // members the ITV2 client (124) names
-        ActiveDirectoryImportInprogress = 15,
-        Exporting = 16,
-        Importing = 17,
-        NotImported = 18,
-        PersonnelUserImportInprogress = 19,
-        ReImport = 20,
-        ScheduledForImport = 21,
-        Synchronizing = 22,
-        WaitingForData = 23,
+
     }
 
     /// <summary>
@@ -679,7 +670,6 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
         Toggled = 226,
         Unused = 227,
         // members the ITV2 client (124) names
-        None = 228,
         PGM1 = 229,
         PGM2 = 230,
         PGM3 = 231,

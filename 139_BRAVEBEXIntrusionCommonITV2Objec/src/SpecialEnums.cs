@@ -124,12 +124,8 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
         Exitdelay = 46,
         Inhibit = 47,
         Instant = 48,
-        // members the ITV2 client (124) names
-        ArmedWithNoEntryDelay = 49,
-        AwayArmed = 50,
-        NightArmed = 51,
+        // member the ITV2 client (124) names
         StayAlarmIsSilenced = 52,
-        UserArmed = 53,
     }
 
     /// <summary>
@@ -244,13 +240,6 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
         /// </summary>
         [EnumMember]
         Online,
-        IsPartiallyOnline = 4,
-        OFFLINE = 5,
-        PanelReceivingMessages = 6,
-        NotOnline = 7,
-        // members the ITV2 client (124) names
-        Connected = 10,
-        DISABLED = 11,
     }
 
     /// <summary>

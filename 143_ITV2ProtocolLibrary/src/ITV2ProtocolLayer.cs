@@ -66,9 +66,10 @@ namespace ITV2ProtocolLibrary
 
             byte[] extractedData = MessageHelper.ExtractTransportData(data2);
 
-            // At most two bytes of transport data cannot hold both a sequence byte and a command,
-            // so the frame is treated as invalid.
-            if (extractedData != null && extractedData.Length <= 2)
+            // Fewer than two bytes of transport data cannot hold a sequence byte and a command, so
+            // the frame is treated as invalid. Exactly two are the sequence numbers of a simple ack
+            // (no command word), parsed below as ACK.
+            if (extractedData != null && extractedData.Length < 2)
             {
                 return ProtocolMessageType.Invalid;
             }
@@ -104,6 +105,14 @@ namespace ITV2ProtocolLibrary
 
             switch (command)
             {
+                // A simple ack: no command word, so ParseCommandIdentifier gives -1 (ACK). It is a
+                // Response carrying the simple ack message, so the acknowledgement reaches whoever
+                // waits for it (144 waits for it as ACK).
+                case Itv2ProtocolCommonDefinition.ACK when extractedData?.Length == 2:
+                    messages.Add(Itv2ProtocolMessageFactory.GetMessage(Itv2ProtocolMessage.SimpleAckMessage,
+                        _protocolVersion));
+                    return ProtocolMessageType.Response;
+
                 case Itv2ProtocolCommonDefinition.OpenSessionCommand:
                     messages.Add(Itv2ProtocolMessageFactory.GetMessage(Itv2ProtocolMessage.OpenSessionMessage,
                         _protocolVersion));

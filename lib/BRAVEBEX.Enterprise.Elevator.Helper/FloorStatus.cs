@@ -20,18 +20,6 @@ namespace BRAVEBEX.Enterprise.Elevator.Helper
         LandingCallUp,
         LandingCallDown,
         NoNextCallContiguous,
-        // members the OTIS driver (117) names
-        NORMAL,
-        SECURE,
-        NOACCESS,
-        Deny,
-        Free,
-        NormalResidentRestriction,
-        LockResidentRestriction,
-        UnlockResidentRestriction,
-        FS_Normal,
-        FS_KeyLockdown,
-        FS_NoAccess,
         // members the TK floor views (105) name
         Null,
         Release,

@@ -8,6 +8,11 @@
 // resets its own when it receives the driver's). An arm or disarm command is answered, after its Command
 // Response, with the Arm/Disarm Notification of the partition, as a panel reports the change. A Section Read
 // is answered with the Section Read Response of the section's data where a test gave it (SectionData).
+// A simple ack is a frame of the sequence numbers only (143's SimpleAckMessage). Entering and leaving
+// configuration mode are answered with their Command Response, then a simple ack (144 waits for the one or the
+// other: the Command Response in configuration writes and bypass, the ack in synchronization; the one it does not
+// wait for is passed over). A Command Request that names no message (no selector bytes) and the late-to-open
+// reads (the panel has none) get the simple ack only.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -296,6 +301,26 @@ namespace Itv2PanelDevice
                             SendArmDisarmNotification(partition, armType, 1);
                         }
                         break;
+                    case EnterConfigCommand:
+                    case ExitConfigCommand:
+                        SendCommandResponse();
+                        SendSimpleAck();
+                        break;
+                    case LateToOpenControlReadCommand:
+                    case LateToOpenTimeReadCommand:
+                        SendSimpleAck();
+                        break;
+                    case CommandRequestCommand:
+                        // Data: the selector (command word of the message asked for) and its extra bytes.
+                        if (data == null || data.Length == 0)
+                        {
+                            SendSimpleAck();
+                        }
+                        else
+                        {
+                            SendCommandResponse();
+                        }
+                        break;
                     case SectionReadCommand:
                         // Data: flags, section (2 bytes), subsections (2 bytes each), then index and count.
                         byte[] sectionData;
@@ -323,6 +348,21 @@ namespace Itv2PanelDevice
         private const int ArmCommand = 0x0900;
         private const int DisarmCommand = 0x0901;
         private const int SectionReadCommand = 0x0721;
+        private const int EnterConfigCommand = 0x0704;
+        private const int ExitConfigCommand = 0x0701;
+        private const int LateToOpenControlReadCommand = 0x0732;
+        private const int LateToOpenTimeReadCommand = 0x0733;
+        private const int CommandRequestCommand = 0x0800;
+
+        /// <summary>Simple ack: the panel's sequence numbers only, no command.</summary>
+        public void SendSimpleAck()
+        {
+            lock (sync)
+            {
+                IProtocolMessage ack = Itv2ProtocolMessageFactory.GetMessage(Itv2ProtocolMessage.SimpleAckMessage, Itv2ProtocolVersion.V129);
+                SendFrame(ack.PrepareData(ref context));
+            }
+        }
 
         /// <summary>Command Response (0x0502) with response code 0 (success).</summary>
         private void SendCommandResponse()

@@ -313,7 +313,9 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
             }
             var changed = propertyNames.Select((n, i) => new Core.PropertyChangedEventArgs(n, row.ContainsKey(n) ? row[n] : null, propertyValues[i])).ToArray();
             lock (sync) Table(storedType)[key.ObjectID] = new Dictionary<string, object>(dso.Values);
-            Raise(new StoreChangeEventArgs { Kind = StoreChangeKind.Changed, Type = storedType, ObjectID = key.ObjectID, Values = new Dictionary<string, object>(dso.Values), EventArgs = new ObjectChangedEventArgs(changed) });
+            // as the data service does, writing every property with the value it already holds is no change (the OTIS driver 117
+            // rewrites a DEC's ScheduledOperationMode from its own change handler)
+            if (changed.Any(c => !Equals(c.OldValue, dso.Values.ContainsKey(c.Property) ? dso.Values[c.Property] : c.NewValue))) Raise(new StoreChangeEventArgs { Kind = StoreChangeKind.Changed, Type = storedType, ObjectID = key.ObjectID, Values = new Dictionary<string, object>(dso.Values), EventArgs = new ObjectChangedEventArgs(changed) });
             return new ServerResult { OperationResult = dso };
         }
 
@@ -408,7 +410,7 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
             return ServiceRequest(serviceTypeName, methodName, parameters);
         }
 
-        internal void Deliver(object sender, EventArgs args, Func<object> objectParent)
+        internal void Deliver(object sender, EventArgs args, Func<bool, object> objectParent)
         {
             if (sender == null || args == null) return;
             Type senderType = sender is CoreDSO ? ((CoreDSO)sender).ObjectType : sender.GetType();
@@ -425,8 +427,8 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
                     var wanted = c.Properties.SelectMany(p => p).ToList();
                     if (!changedArgs.ChangedProperties.Any(p => wanted.Contains(p.Property))) continue;
                 }
-                // DataservicePropertyEventArgs: the changed object itself comes with the property args (the Veldadex driver 063 casts the sender to ManualAction)
-                object s = (c.Return == NotificationReturn.ReturnObjectParent || c.Return == NotificationReturn.Once || c.Return == NotificationReturn.DataservicePropertyEventArgs) && objectParent != null ? objectParent() : sender;
+                // DataservicePropertyEventArgs: the changed object itself, loaded with its Container, comes with the property args (the Veldadex driver 063 casts the sender to ManualAction and reads its action items)
+                object s = (c.Return == NotificationReturn.ReturnObjectParent || c.Return == NotificationReturn.Once || c.Return == NotificationReturn.DataservicePropertyEventArgs) && objectParent != null ? objectParent(c.Return == NotificationReturn.DataservicePropertyEventArgs) : sender;
                 c.Handler(s, args);
             }
         }
@@ -438,7 +440,7 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
             var values = e.Values;
             var type = e.Type;
             var copy = new CoreDSO(Materialize(type, values, false));
-            Deliver(copy, e.EventArgs, () => Materialize(type, values, false));
+            Deliver(copy, e.EventArgs, loadAggregates => Materialize(type, values, loadAggregates));
         }
 
         #endregion

@@ -92,12 +92,6 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
         // members the BelreRen client (074) names
         CommonInitializing = 56,
         Disabled = 57,
-        // members the OTIS driver (117) names
-        CommStateOnline = 86,
-        CommStateOffline = 87,
-        Connecting = 58,
-        NotCommunicated = 59,
-        OK = 60,
     }
 
     /// <summary>A persistent object as the data service hands it around.</summary>

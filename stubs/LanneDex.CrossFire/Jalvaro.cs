@@ -221,6 +221,12 @@ namespace LanneDex.CrossFire.Common.Objects
         public int TargetID { get { object v = this["TargetID"]; return v == null ? 0 : Convert.ToInt32(v); } set { this["TargetID"] = value; } }
         /// <summary>The command object of the action (its runtime type tells the command apart).</summary>
         public object ActionObject { get { return this["ActionObject"]; } set { this["ActionObject"] = value; } }
+
+        /// <summary>An item saved in an object's Container is linked to that object (SourceID/SourceType), which loads it back by them.</summary>
+        protected override void Validate()
+        {
+            if (Aggregate != null && this["SourceID"] == null) { this["SourceID"] = Aggregate.ObjectID; this["SourceType"] = Aggregate.GetType().FullName; }
+        }
     }
 
     /// <summary>An event of the event server.</summary>

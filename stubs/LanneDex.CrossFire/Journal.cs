@@ -274,5 +274,13 @@ namespace LanneDex.CrossFire.Common.Objects
         // members the BelreRen driver (064) reads
         public LanneDex.CrossFire.Common.ObjectDefinitions.ManualActionStatus Status { get { object v = this["Status"]; return v == null ? LanneDex.CrossFire.Common.ObjectDefinitions.ManualActionStatus.Pending : (LanneDex.CrossFire.Common.ObjectDefinitions.ManualActionStatus)v; } set { this["Status"] = value; } }
         public int Priority { get { object v = this["Priority"]; return v == null ? 0 : Convert.ToInt32(v); } set { this["Priority"] = value; } }
+
+        /// <summary>Loaded with its Container when asked: the action items saved with it (linked by SourceID/SourceType).</summary>
+        protected override void Initialize(bool loadAggregateCollection)
+        {
+            if (!loadAggregateCollection || ObjectID <= 0) return;
+            foreach (DataServiceObject item in (DataServiceCollection)LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.FindCollection(typeof(ActionItem), "SourceID = ? AND SourceType = ?", ObjectID, GetType().FullName))
+                Container.Add(item);
+        }
     }
 }

@@ -210,6 +210,63 @@ namespace Integrations.Tests
             Assert.Equal(0, import.GetUsersCountFromImportingFile());
         }
 
+        private static void PumpUntil(Func<bool> done)
+        {
+            var until = DateTime.UtcNow.AddSeconds(10);
+            while (!done() && DateTime.UtcNow < until) { Application.DoEvents(); System.Threading.Thread.Sleep(10); }
+            Assert.True(done());
+        }
+
+        [Fact]
+        public void A_user_import_creates_panel_users_for_the_matching_personnel_and_reports_the_rows_it_rejects()
+        {
+            var panelA = NewOnlineItv2PanelForUsers();
+            var panelB = NewItv2Panel("ITV2 2", "0000000B5678", 34501);
+            panelB.OnlineStatus = OnlineStatusEnum.Online;
+            panelB.MaxUsers = 10;
+            foreach (var p in new[] { panelA, panelB }) { p.FirmwareVersion = "1.20"; Save(p); }
+            var people = new[] { Tuple.Create("Doe", "Jane", 5678, "1001"), Tuple.Create("Roe", "John", 4321, "1002"), Tuple.Create("Poe", "Max", 1111, "1004") }.Select(t =>
+            {
+                var person = new Personnel { Name = t.Item1 + ", " + t.Item2, LastName = t.Item1, FirstName = t.Item2, PIN = t.Item3 };
+                person["Text1"] = t.Item4;
+                return Save(person);
+            }).ToArray();
+            Save(new Itv2CCureUser { Name = "Holder", DeviceID = panelA.ObjectID, UserIndex = 9, UserPin = "1111", Enabled = true });
+            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "itv2-import-" + Guid.NewGuid().ToString("N") + ".csv");
+            System.IO.File.WriteAllText(file, "Text1,PANELACCOUNTNUMBER,SYSTEMCONTACT\n1001,0000000A1234|0000000B5678,No|Yes\n1002,0000000A1234,\n1003,0000000C9999,\n1004,0000000A1234,\n");
+            var host = new ClientComponentHost(typeof(BRAVEBEX.Intrusion.Client.ITV2CCureClient.DalroMexUserImportConfigurationClient.DalroMexUserImportConfigurationClientComponent).FullName);
+            host.Select(Save(new Itv2CCureUserImportConfiguration { Name = "User import" }));
+
+            using (var form = (ClientComponentForm)host.Run())
+            {
+                Application.DoEvents();
+                Field<RadioButton>(form, "csvradiobutton").Checked = true;
+                Field<TextBox>(form, "FileNameTextbox").Text = file;
+                Field<TextBox>(form, "fieldSelectionTextBox").Text = "Text1";
+                Field<Button>(form, "validatebutton").PerformClick();
+                PumpUntil(() => Field<Button>(form, "Importbutton").Enabled);
+                Field<Button>(form, "Importbutton").PerformClick();
+                PumpUntil(() => Field<Label>(form, "ImportProgressstatuslabel").Text.StartsWith("Import Completed"));
+
+                Assert.StartsWith("Import Completed: Created = 3, Updated =0, Rejected = 2", Field<Label>(form, "ImportProgressstatuslabel").Text);
+                var log = (List<string>)typeof(DalroMexUserImportConfigurationEditor).GetField("importstatusList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(form.Editor);
+                Assert.Contains(log, l => l.Contains("1003 - 0000000C9999 - Reject: Unidentified/Invalid panel account number"));
+                Assert.Contains(log, l => l.Contains("1004 - 0000000A1234 - Reject:  Personnel pin is invalid/duplicate pin"));
+            }
+
+            var onA = PanelUsers(panelA).Where(u => u.Name != "Holder").OrderBy(u => u.UserIndex).ToArray();
+            Assert.Equal(new[] { people[0].GUID, people[1].GUID }, onA.Select(u => u.PersonnelGUID));
+            Assert.Equal(new[] { "Doe_Jane_ITV2 1_2", "Roe_John_ITV2 1_3" }, onA.Select(u => u.Name));
+            Assert.Equal(new[] { "5678", "4321" }, onA.Select(u => u.UserPin));
+            var onB = PanelUsers(panelB).Single();
+            Assert.Equal(people[0].GUID, onB.PersonnelGUID);
+            Assert.True(onB.SystemContact && !onA[0].SystemContact);
+            Assert.Equal(4, ((DataServiceCollection)Data.FindCollection(typeof(Itv2CCureUser), null, null)).Count);
+            var end = (BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs.Itv2UserImportArgs)Data.Engine.Sent.Last(kv => kv.Value is BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs.Itv2UserImportArgs).Value;
+            Assert.False(end.ImportEnabled);
+            Assert.Equal(new[] { 2, 3 }, end.Itv2UserIndexIds[panelA.ObjectID]);
+        }
+
         // ---------------------------------------------------------------- 047: Galaxy panel editor and actions
 
         private static GalaxyCCurePanel NewGalaxyPanel(string name, string address, int alarmPort)

@@ -118,5 +118,23 @@ namespace Integrations.Tests
                 layer.CheckHealthOfPacketAndSendAck(third, third.Length, out ack, out ackNeeded, ref host));
             Assert.Equal(0u, ((Itv2ProtocolLayerContext)host).RemoteSequenceNumber);
         }
+
+        [Fact]
+        public void SimpleAck_IsParsedAsAResponse_CarryingTheAckMessage()
+        {
+            // A panel's simple ack after one frame of its own: the sequence numbers only, no command word.
+            object panel = new Itv2ProtocolLayerContext();
+            BuildCommandResponse(ref panel, 0x00);
+            byte[] ack = Itv2ProtocolMessageFactory.GetMessage(Itv2ProtocolMessage.SimpleAckMessage, Itv2ProtocolVersion.V129).PrepareData(ref panel);
+
+            Assert.Equal((int)Itv2ProtocolCommonDefinition.ACK, MessageHelper.ParseCommandIdentifier(MessageHelper.ExtractTransportData(ack), 0));
+            object host = new Itv2ProtocolLayerContext();
+            var layer = new Itv2ProtocolLayer(Itv2ProtocolVersion.ITv2VersionOne);
+            ProtocolMessageType type = layer.ParseData(ack, ref host, out IList<IProtocolMessage> messages, out _);
+
+            Assert.Equal(ProtocolMessageType.Response, type);
+            Assert.IsType<ITV2ProtocolLibrary.Messages.V129.SimpleAckMessage>(Assert.Single(messages));
+            Assert.NotNull(messages[0].ParseData(ack, ref host));
+        }
     }
 }

@@ -89,7 +89,7 @@ namespace Integrations.Tests
             var swipe = Assert.Single(swipes);
             Assert.Equal((uint)personnel.ObjectID, swipe.Item1);
             Assert.Equal(reader.ObjectID, swipe.Item2);
-            Assert.Equal(JournalLogMessageTypes.DoorAccessGranted, swipe.Item3);
+            Assert.Equal(JournalLogMessageTypes.CardAdmitted, swipe.Item3);
             Assert.True(activity.PersonnelDsoMapdictionary.ContainsKey((uint)personnel.ObjectID));
         }
 

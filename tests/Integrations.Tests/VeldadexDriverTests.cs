@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using BRAVEBEX.Elevator.ServerComponent.Veldadex;
+using BRAVEBEX.Enterprise.Client.CCUREVeldadexElevatorJournalMessageType;
 using BRAVEBEX.Enterprise.Common.ElevatorObjects;
 using BRAVEBEX.Enterprise.Objects.BelriBex;
 using Host;
@@ -10,42 +11,38 @@ using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.CrossFire.Common.Objects;
+using LanneDex.CrossFire.Common.ObjectDefinitions;
 using VeldadexControllerDevice;
 using Xunit;
 
 namespace Integrations.Tests
 {
-    /// <summary>The Veldadex elevator journal message type as a CCURE journal assembly would register it (none is in the
-    /// tree); here it forwards to the journal stand-in. Found and created by 027's JournalProxyBase through TypeManager.</summary>
-    public class VeldadexTestElevatorJournalContract : BRAVEBEX.Intrusion.Common.JournalMessageContract.IJournalMessageContract
-    {
-        public string MessageType() { return "JournalVeldadexElevatorMessageType"; }
-        public BRAVEBEX.Intrusion.Common.JournalMessageContract.ContractType MessageContractType { get { return BRAVEBEX.Intrusion.Common.JournalMessageContract.ContractType.Message; } }
-        public void JournalMessage(BRAVEBEX.Intrusion.Common.JournalMessageContract.IJournalHelper journalHelper)
-        {
-            var entry = new Journaling(typeof(VeldadexTestElevatorJournalContract)) { MessageType = journalHelper.MessageTypeProperty, PrimaryObjectName = journalHelper.MsgFormatParameterDictionary != null && journalHelper.MsgFormatParameterDictionary.ContainsKey("Object") ? Convert.ToString(journalHelper.MsgFormatParameterDictionary["Object"]) : null };
-            entry.AddMessageItem("Format", journalHelper.MessageFormatProperty);
-            entry.Send();
-        }
-    }
-
     /// <summary>One Veldadex driver for the class (its state is process-wide), started through the stand-in host
     /// over a seeded elevator system whose controller is the stand-in on 127.0.0.1.</summary>
     public class VeldadexDriverFixture : IDisposable
     {
         public readonly VeldadexController Controller;
         public readonly VeldadexCCUREES ElevatorSystem;
+        public readonly VeldadexCcureGlobalLandingMatrix GlobalMatrix;
         public readonly ServerComponentHost Host = new ServerComponentHost();
         public readonly string Tag = Guid.NewGuid().ToString("N").Substring(0, 8);
 
         public VeldadexDriverFixture()
         {
+            // A fresh data service: drivers started by earlier test classes keep their callbacks on the old one.
+            ClientServerConnection.Reset();
             Controller = new VeldadexController(0, 0);
             // The driver reads its ports and heartbeat timeout from the host's configuration; here they point at the stand-in.
             AppConfigReader.ServerPortNo = Controller.EliPort;
             AppConfigReader.RCGIFServerPortNo = Controller.RcgifPort;
             AppConfigReader.HeartBeatTimeOut = 3000;
-            ElevatorSystem = (VeldadexCCUREES)Seed("BRAVEBEX.Enterprise.Objects.BelriBex.VeldadexCCUREES Name=ES-{0} ServerIPAddress=127.0.0.1 Enabled=true Template=false PollTime=1 GroupID=1 NumberOfFloors=8 CommunicationStatus=Offline BackupCommunicationStatus=Offline EDAPrimaryCommunicationStatus=Offline EDABackupCommunicationStatus=Offline", Tag);
+            // The elevator system's connected global landing matrix: every landing open (door open/close, open door block/confirm).
+            GlobalMatrix = (VeldadexCcureGlobalLandingMatrix)ClientServerConnection.Instance.CreateObject(typeof(VeldadexCcureGlobalLandingMatrix));
+            GlobalMatrix.Name = "GLM-" + Tag;
+            GlobalMatrix.Template = false;
+            GlobalMatrix.LandingMatrixValues = Enumerable.Repeat((byte)27, 8).ToArray();
+            ClientServerConnection.Instance.PersistObject(GlobalMatrix);
+            ElevatorSystem = (VeldadexCCUREES)Seed("BRAVEBEX.Enterprise.Objects.BelriBex.VeldadexCCUREES Name=ES-{0} ServerIPAddress=127.0.0.1 Enabled=true Template=false PollTime=1 GroupID=1 NumberOfFloors=8 CommunicationStatus=Offline BackupCommunicationStatus=Offline EDAPrimaryCommunicationStatus=Offline EDABackupCommunicationStatus=Offline SendToDOP=true GlobalConnectedLandingMatrixID={1}", Tag, GlobalMatrix.ObjectID);
             Seed("BRAVEBEX.Enterprise.Objects.BelriBex.VeldadexCCUREElevatorDirectCall Name=EDC-{0} ElevatorObjectID={1} ElevatorGUID={2}", Tag, ElevatorSystem.ObjectID, ElevatorSystem.GUID);
             Host.Start(typeof(VeldadexServerComponent).FullName, TimeSpan.FromSeconds(1));
         }
@@ -74,13 +71,20 @@ namespace Integrations.Tests
                 && Current().EDAPrimaryCommunicationStatus == CommunicationStateEnum.Online, TimeSpan.FromSeconds(10)), Diag());
         }
 
-        /// <summary>Waits for the elevator system's journal entry of the format.</summary>
-        public Journaling WaitForJournal(string format)
+        /// <summary>Waits for the elevator system's journal entry of the Veldadex elevator log type with the message id
+        /// (among the entries sent after the first <paramref name="after"/>).</summary>
+        public Journaling WaitForJournal(int messageId, int after = 0)
         {
             Journaling found = null;
-            WaitUntil(() => (found = Journaling.Sent.FirstOrDefault(j => j.PrimaryObjectName == ElevatorSystem.Name
-                && j.MessageItems.Any(i => i.Key == "Format" && (string)i.Value == format))) != null, TimeSpan.FromSeconds(10));
+            WaitUntil(() => (found = Journaling.Sent.Skip(after).FirstOrDefault(j => j.LogType == typeof(JournalVeldadexElevatorMessageType)
+                && j.PrimaryObjectName == ElevatorSystem.Name && j.MessageId == messageId)) != null, TimeSpan.FromSeconds(10));
             return found;
+        }
+
+        /// <summary>A floor of the elevator system at the landing.</summary>
+        public DataServiceObject Floor(string name, int landingIndex)
+        {
+            return Seed("BRAVEBEX.Enterprise.Objects.BelriBex.VeldadexCCUREFloor Name={0}-{1} LandingIndex={2} ElevatorGUID={3} ElevatorObjectID={4} FloorStatus=Normal Template=false", name, Tag, landingIndex, ElevatorSystem.GUID, ElevatorSystem.ObjectID);
         }
 
         public string Diag()
@@ -89,7 +93,7 @@ namespace Integrations.Tests
             return "\nSTATUS: " + (es == null ? "none" : es.CommunicationStatus + "/" + es.EDAPrimaryCommunicationStatus) +
                    "\nERR: " + string.Join("\n", ErrorLogger.Entries.Select(e => e.Value).Take(30)) +
                    "\nFRAMES: " + string.Join("; ", Controller.Received.Select(x => x.ToString()).Take(30)) +
-                   "\nJOURNAL: " + string.Join("; ", Journaling.Sent.Select(j => j.MessageType + ":" + j.PrimaryObjectName + ":" + j.MessageItems.FirstOrDefault().Value).Take(30));
+                   "\nJOURNAL: " + string.Join("; ", Journaling.Sent.Select(j => j.LogType.Name + ":" + j.MessageId + ":" + j.PrimaryObjectName).Take(30));
         }
 
         public void Dispose()
@@ -112,22 +116,32 @@ namespace Integrations.Tests
         public void Eli_and_rcgif_channels_come_online_are_journaled_and_go_offline_when_heartbeats_stop()
         {
             f.WaitOnline();
-            Assert.NotNull(f.WaitForJournal("JournalVeldadexElevatorMessageFormatString_2"));   // ELI primary online
-            Assert.NotNull(f.WaitForJournal("JournalVeldadexElevatorMessageFormatString_13"));  // RCGIF primary online
-
+            // 063 journals a primary link going offline with formats "_2" (ELI) and "_13" (RCGIF), coming online with "_1"
+            // and "_11"; 053 sends them as 070's messages 902/913 and 901/911, whose texts are these.
             f.Controller.Answer = false;
             try
             {
                 Assert.True(VeldadexDriverFixture.WaitUntil(() => f.Current().CommunicationStatus == CommunicationStateEnum.Offline
-                    && f.Current().EDAPrimaryCommunicationStatus == CommunicationStateEnum.Offline, TimeSpan.FromSeconds(10)), f.Diag());
-                Assert.NotNull(f.WaitForJournal("JournalVeldadexElevatorMessageFormatString_1"));   // ELI primary offline
-                Assert.NotNull(f.WaitForJournal("JournalVeldadexElevatorMessageFormatString_11"));  // RCGIF primary offline
+                    && f.Current().EDAPrimaryCommunicationStatus == CommunicationStateEnum.Offline, TimeSpan.FromSeconds(30)), f.Diag());
+                var eliOffline = f.WaitForJournal(902);
+                Assert.True(eliOffline != null, f.Diag());
+                Assert.Equal("'" + f.ElevatorSystem.Name + "' Destination Dispatch(ELI) Server A is Offline", eliOffline.Text);
+                var rcgifOffline = f.WaitForJournal(913);
+                Assert.True(rcgifOffline != null, f.Diag());
+                Assert.Equal("'" + f.ElevatorSystem.Name + "' Elevator Direct Access(RCGIF) Server A is Offline", rcgifOffline.Text);
             }
             finally
             {
                 f.Controller.Answer = true;
             }
+            int before = Journaling.Sent.Length;
             f.WaitOnline();
+            var eliOnline = f.WaitForJournal(901, before);
+            Assert.True(eliOnline != null, f.Diag());
+            Assert.Equal("'" + f.ElevatorSystem.Name + "' Destination Dispatch(ELI) Server A is Online", eliOnline.Text);
+            var rcgifOnline = f.WaitForJournal(911, before);
+            Assert.True(rcgifOnline != null, f.Diag());
+            Assert.Equal("'" + f.ElevatorSystem.Name + "' Elevator Direct Access(RCGIF) Server A is Online", rcgifOnline.Text);
         }
 
         [Fact]
@@ -162,6 +176,141 @@ namespace Integrations.Tests
             Assert.True(frame.Bytes[31] == 1, bytes);   // DOP 1 (high byte of KioskIndex 0x0102) ...
             Assert.True(BitConverter.ToUInt16(frame.Bytes, 32) == 2, bytes);   // ... at floor 2
             Assert.Equal(new uint[] { 1, 1, 1, 1, 0, 0, 0, 0 }, Enumerable.Range(0, 8).Select(i => BitConverter.ToUInt32(frame.Bytes, 36 + 4 * i)).ToArray());
+        }
+
+        /// <summary>The host's card-swipe notification: the cardholder as primary object, the door (reader) as secondary.</summary>
+        private static void Swipe(DataServiceObject person, DataServiceObject door, string messageType)
+        {
+            ClientServerConnection.Instance.Engine.Notify(new CoreDSO(person), new LanneDex.CrossFire.Common.EventServer.MessageProxyEventArgs
+            {
+                MessageType = messageType, MessageTime = DateTime.UtcNow, StateCode = "1", SecondaryObject = new CoreDSO(door),
+            }, true);
+        }
+
+        [Fact]
+        public void A_card_admitted_at_a_DOP_reader_opens_the_DOP_with_the_clearance_mask_and_a_rejected_card_opens_nothing()
+        {
+            f.WaitOnline();
+            // Access control: a cardholder holding a clearance, the DOP's reader door.
+            var door = VeldadexDriverFixture.Seed("LanneDex.NextGen.Common.SecurityObjects.Door Name=Reader-{0}", f.Tag);
+            var person = VeldadexDriverFixture.Seed("LanneDex.NextGen.Common.SecurityObjects.Personnel Name=Person-{0} FirstName=Ann LastName=Lift", f.Tag);
+            var clearance = VeldadexDriverFixture.Seed("LanneDex.NextGen.Common.SecurityObjects.Clearance Name=Clearance-{0}", f.Tag);
+            VeldadexDriverFixture.Seed("LanneDex.NextGen.Common.SecurityObjects.PersonnelClearancePairBase PersonnelID={0} ClearanceID={1}", person.ObjectID, clearance.ObjectID);
+            // The clearance's DOP landing matrix: call type 0 -> a default landing matrix allowing landings 1, 2 (front) and 4 (rear).
+            var lm = (VeldadexCCUREDefaultLandingMatrix)ClientServerConnection.Instance.CreateObject(typeof(VeldadexCCUREDefaultLandingMatrix));
+            lm.Name = "CardLM-" + f.Tag;
+            lm.Template = false;
+            lm.LandingMatrixValues = new byte[] { 1, 1, 0, 2, 0, 0, 0, 0 };
+            ClientServerConnection.Instance.PersistObject(lm);
+            var clm = (VeldadexCCUREDOPClearanceLandingMatrix)ClientServerConnection.Instance.CreateObject(typeof(VeldadexCCUREDOPClearanceLandingMatrix));
+            clm.Name = "CLM-" + f.Tag;
+            clm.Template = false;
+            clm.ClearanceIndex = clearance.ObjectID;
+            clm.ElevatorObjectID = f.ElevatorSystem.ObjectID;
+            clm.ElevatorGUID = f.ElevatorSystem.GUID;
+            clm.Container.Add(new BRAVEBEX.Enterprise.Common.VeldadexObjects.VeldadexESDOPClearanceLandingMatrixMap { LandingMatrixID = lm.ObjectID, CallType = 0, Priority = 0, Lifts = new byte[8] });
+            ClientServerConnection.Instance.PersistObject(clm);
+            // The DOP (id 3, KioskIndex 0x0301) at landing 1, read by the door.
+            var floor = f.Floor("Lobby", 1);
+            VeldadexDriverFixture.Seed("BRAVEBEX.Enterprise.Objects.BelriBex.VeldadexCCUREDOP Name=CardDOP-{0} KioskIndex=769 ElevatorGUID={1} LandingGUID={2} DoorID={3} Template=false Enabled=true", f.Tag, f.ElevatorSystem.GUID, floor.GUID, door.ObjectID);
+            Thread.Sleep(300);
+            f.Controller.Clear();
+
+            Swipe(person, door, "CardSwipeAdmit");
+
+            var open = f.Controller.WaitFor(fr => fr.MessageType == (ushort)BRAVEBEX.Elevator.Veldadex.ProtocolMessages.Utilities.CommonUtilClass.ApplicationMsgType.OPEN_DOP, TimeSpan.FromSeconds(5));
+            Assert.True(open != null, f.Diag());
+            Assert.Equal(3, open.DopId);
+            Assert.Equal(1, open.DopFloorId);
+            Assert.Equal((decimal)person.ObjectID, open.UserId);
+            // One entry an allowed landing: its number, bit 24 for the front door, bit 25 for the rear.
+            Assert.Equal(new uint[] { 1 | 1u << 24, 2 | 1u << 24, 4 | 1u << 25 }, open.Mask);
+
+            f.Controller.Clear();
+            Swipe(person, door, "CardRejected");
+            // The DOP is told of the denial (a DOP message), and no DOP-open frame goes out.
+            Assert.True(f.Controller.WaitFor(fr => fr.MessageType == (ushort)BRAVEBEX.Elevator.Veldadex.ProtocolMessages.Utilities.CommonUtilClass.ApplicationMsgType.DOP_MESSAGE, TimeSpan.FromSeconds(5)) != null, f.Diag());
+            Thread.Sleep(300);
+            Assert.DoesNotContain(f.Controller.Received, fr => fr.MessageType == (ushort)BRAVEBEX.Elevator.Veldadex.ProtocolMessages.Utilities.CommonUtilClass.ApplicationMsgType.OPEN_DOP);
+        }
+
+        [Fact]
+        public void A_floor_secured_by_a_manual_action_sends_the_secure_command_and_is_journaled()
+        {
+            f.WaitOnline();
+            var floor = f.Floor("Secure", 3);
+            // The operator's manual action: secure that floor (one action item).
+            var action = new ManualAction { Name = "Secure-" + f.Tag, OperatorName = "operator", Status = ManualActionStatus.Pending };
+            action.Container.Add(new ActionItem { TargetType = typeof(VeldadexCCUREFloor), TargetID = floor.ObjectID, ActionType = typeof(BRAVEBEX.Enterprise.Common.VeldadexObjects.VeldadexEsSecureCommand).FullName, ActionObject = new BRAVEBEX.Enterprise.Common.VeldadexObjects.VeldadexEsSecureCommand() });
+            ClientServerConnection.Instance.PersistObject(action);
+            Thread.Sleep(300);
+            f.Controller.Clear();
+
+            // The host's action engine runs it.
+            ClientServerConnection.Instance.UpdateObject(action.ObjectKey, new[] { "Status" }, new object[] { ManualActionStatus.DoingNow });
+            try
+            {
+                var frame = f.Controller.WaitFor(fr => fr.MessageType == (ushort)BRAVEBEX.Elevator.Veldadex.ProtocolMessages.Utilities.CommonUtilClass.ApplicationMsgType.DOP_GLOBAL_DEFAULT_MASK, TimeSpan.FromSeconds(5));
+                Assert.True(frame != null, f.Diag());
+                // Global mask body (after header and sub-header 1): system state, mask position, number of floors, then one uint a floor:
+                // landing 3 has its door bits cleared, the others keep the global matrix's value.
+                Assert.Equal(new uint[] { 27, 27, 0, 27, 27, 27, 27, 27 }, Enumerable.Range(0, 8).Select(i => BitConverter.ToUInt32(frame.Bytes, 33 + 4 * i)).ToArray());
+                Assert.True(VeldadexDriverFixture.WaitUntil(() => ClientServerConnection.Instance.Engine.Sent.Select(n => n.Key).OfType<JournalLog>().Any(j => j.PrimaryObjectName == action.Name
+                    && j.SecondaryObjectKey != null && j.SecondaryObjectKey.ObjectID == floor.ObjectID && j.MessageId == (int)LanneDex.CrossFire.Common.Shared.JournalLogActionCode.ManualActionSecuredLocked), TimeSpan.FromSeconds(5)), f.Diag());
+            }
+            finally
+            {
+                ClientServerConnection.Instance.UpdateObject(action.ObjectKey, new[] { "Status" }, new object[] { ManualActionStatus.Cancelled });
+            }
+        }
+    }
+}
+
+namespace Integrations.Tests
+{
+    /// <summary>053's journal plug-in for the Veldadex elevator log type (070), called as 027's journal proxy calls it.</summary>
+    public class VeldadexElevatorJournalMessageTests
+    {
+        private static Journaling Journal(string format, System.Collections.Generic.Dictionary<string, object> parameters)
+        {
+            int before = Journaling.Sent.Length;
+            new BRAVEBEX.Enterprice.Elevator.Veldadex.Victor.JournalHelper.VeldadexElevatorJournalMessage().JournalMessage(new BRAVEBEX.Intrusion.Common.IjournalProxy.JournalHelper
+            {
+                MessageFormatProperty = format,
+                MessageTypeProperty = "JournalVeldadexElevatorMessageType",
+                MsgPersistOption = BRAVEBEX.Intrusion.Common.JournalMessageContract.PersistMessage.DoNotPersistMessage,
+                MsgFormatParameterDictionary = parameters
+            });
+            return Journaling.Sent.Skip(before).SingleOrDefault();
+        }
+
+        [Fact]
+        public void A_dispatched_car_is_journaled_with_its_user_call_type_floor_and_side_in_the_format_order()
+        {
+            var person = (DataServiceObject)ClientServerConnection.Instance.CreateObject(typeof(LanneDex.NextGen.Common.SecurityObjects.Personnel));
+            person["Name"] = "Ann-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            ClientServerConnection.Instance.PersistObject(person);
+            var entry = Journal("JournalVeldadexElevatorMessageFormatString_15", new System.Collections.Generic.Dictionary<string, object>
+            {
+                { "User", person["Name"] }, { "ServingElevatorId", "B" }, { "UserType", "0" }, { "DestinationFloor", "5" }, { "FloorSide", "Front" },
+                { "PrimaryObject", person }, { "MessageTime", new DateTime(2026, 5, 14, 13, 45, 0).ToString(System.Globalization.CultureInfo.InvariantCulture) },
+                { "MessageUtc", new DateTime(2026, 5, 14, 11, 45, 0) }, { "stateCode", "7" },
+            });
+
+            Assert.NotNull(entry);
+            Assert.Equal(typeof(JournalVeldadexElevatorMessageType), entry.LogType);
+            Assert.Equal(915, entry.MessageId);
+            Assert.Equal(person.ObjectKey, entry.PrimaryObjectKey);
+            Assert.Equal(new DateTime(2026, 5, 14, 13, 45, 0), entry.MessageDateTime);
+            Assert.Equal("Elevator B is dispatched for User '" + person["Name"] + "' (Call Type 0) and is directed toward Floor 5, Front.", entry.Text);
+            Assert.Contains(entry.MessageItems, i => i.Key == "StateCode" && (string)i.Value == "7");
+        }
+
+        [Fact]
+        public void An_unknown_format_or_a_missing_parameter_sends_nothing()
+        {
+            Assert.Null(Journal("JournalVeldadexElevatorMessageFormatString_19", new System.Collections.Generic.Dictionary<string, object> { { "Object", "ES-1" } }));
+            Assert.Null(Journal("JournalVeldadexElevatorMessageFormatString_5", new System.Collections.Generic.Dictionary<string, object> { { "Object", "ES-1" } }));
         }
     }
 }

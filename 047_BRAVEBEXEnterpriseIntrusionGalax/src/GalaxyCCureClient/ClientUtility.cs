@@ -54,7 +54,7 @@ namespace GalaxyCCureClient
                                 // and it must be neither synchronizing nor failed. Any member
                                 // whose panel breaks one of these rules hides the menu for the
                                 // whole group.
-                                if ((panel == null) || (panel.CommandChannelStatus != BRAVEBEX.Enterprise.Common.IntrusionObjects.ChannelStatusEnum.Established) || (panel.SynchronizationStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelSynchronizeStatus.SynchronizationFailed) || (panel.SynchronizationStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelSynchronizeStatus.SynchronizationStarted))
+                                if ((panel == null) || (panel.CommandChannelStatus != BRAVEBEX.Enterprise.Common.IntrusionObjects.ChannelStatusEnum.Online) || (panel.SynchronizationStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelSynchronizeStatus.SynchronizationFailed) || (panel.SynchronizationStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelSynchronizeStatus.Synchronizing))
                                     return false;
                             }
                          }
@@ -81,7 +81,7 @@ namespace GalaxyCCureClient
                     foreach (DataServiceObject groupMember in coll)
                     {
                         GalaxyCCurePanel panel = ClientServerConnection.Instance.FindObject(typeof(GalaxyCCurePanel), Convert.ToInt32(groupMember["TargetObjectID"])) as GalaxyCCurePanel;
-                        if ((panel == null) || (panel.CommandChannelStatus != BRAVEBEX.Enterprise.Common.IntrusionObjects.ChannelStatusEnum.Established) || (panel.SynchronizationStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelSynchronizeStatus.SynchronizationFailed) || (panel.SynchronizationStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelSynchronizeStatus.SynchronizationStarted))
+                        if ((panel == null) || (panel.CommandChannelStatus != BRAVEBEX.Enterprise.Common.IntrusionObjects.ChannelStatusEnum.Online) || (panel.SynchronizationStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelSynchronizeStatus.SynchronizationFailed) || (panel.SynchronizationStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelSynchronizeStatus.Synchronizing))
                             return false;
                     }
                 }
@@ -116,7 +116,7 @@ namespace GalaxyCCureClient
                             {
                                 temp = zone.DeviceID;
                                 GalaxyCCurePanel panel = ClientServerConnection.Instance.FindObject(new ObjectKey(typeof(GalaxyCCurePanel), zone.DeviceID)) as GalaxyCCurePanel;
-                                if ((panel == null) || (panel.CommandChannelStatus != BRAVEBEX.Enterprise.Common.IntrusionObjects.ChannelStatusEnum.Established) || (panel.SynchronizationStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelSynchronizeStatus.SynchronizationFailed) || (panel.SynchronizationStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelSynchronizeStatus.SynchronizationStarted))
+                                if ((panel == null) || (panel.CommandChannelStatus != BRAVEBEX.Enterprise.Common.IntrusionObjects.ChannelStatusEnum.Online) || (panel.SynchronizationStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelSynchronizeStatus.SynchronizationFailed) || (panel.SynchronizationStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelSynchronizeStatus.Synchronizing))
                                     return false;
                             }
                         }
@@ -152,7 +152,7 @@ namespace GalaxyCCureClient
                             {
                                 temp = output.DeviceID;
                                 GalaxyCCurePanel panel = ClientServerConnection.Instance.FindObject(new ObjectKey(typeof(GalaxyCCurePanel), output.DeviceID)) as GalaxyCCurePanel;
-                                if ((panel == null) || (panel.CommandChannelStatus != BRAVEBEX.Enterprise.Common.IntrusionObjects.ChannelStatusEnum.Established) || (panel.SynchronizationStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelSynchronizeStatus.SynchronizationFailed) || (panel.SynchronizationStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelSynchronizeStatus.SynchronizationStarted))
+                                if ((panel == null) || (panel.CommandChannelStatus != BRAVEBEX.Enterprise.Common.IntrusionObjects.ChannelStatusEnum.Online) || (panel.SynchronizationStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelSynchronizeStatus.SynchronizationFailed) || (panel.SynchronizationStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelSynchronizeStatus.Synchronizing))
                                     return false;
                             }
                         }

@@ -290,6 +290,8 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.CommunicationMan
 
                 _clientDECSendData = TransportLibrary.v2.ClientConnectionUdp.GetClientConnection(clientParam);
                 this._clientDECSendData.ErrorOccured = this.ErrorOccured;
+                // Bound to the server's port, it can be the socket the system hands the DECs' answers to (Linux does).
+                this._clientDECSendData.DataReceived = this.ProcessDecUnicastData;
                 this._clientDECSendData.Connect();
 
                 Trace.WriteLineIf(Diagnostics.Traceverbose, "_clientDECSendData Initialized");

@@ -265,14 +265,14 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                                 FloorActionStructure eventFloorActionObject = new FloorActionStructure
                                 {
                                     FloorIndex = floor.LandingIndex,
-                                    FloorOverrideStatus = FloorStatus.Deny,
+                                    FloorOverrideStatus = FloorStatus.Secure,
                                     ManualActionObject = null,
                                     EventActionObject = xfEventObject
                                 };
                                 // The record is stored before the floor command is sent, so a
                                 // later Normal or group change can still find it.
                                 ManualActionServerObject.AddExecutedManualAction(floor.ObjectID, eventFloorActionObject);
-                                ManualActionServerObject.DoFloorAction(floor, FloorStatus.Deny);
+                                ManualActionServerObject.DoFloorAction(floor, FloorStatus.Secure);
                             }
                             //Normal
                             else if (activeStatus == EventStateCode.Normal)
@@ -294,12 +294,12 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                                 FloorActionStructure eventFloorActionObject = new FloorActionStructure
                                 {
                                     FloorIndex = floor.LandingIndex,
-                                    FloorOverrideStatus = FloorStatus.Free,
+                                    FloorOverrideStatus = FloorStatus.Unsecure,
                                     ManualActionObject = null,
                                     EventActionObject = xfEventObject
                                 };
                                 ManualActionServerObject.AddExecutedManualAction(floor.ObjectID, eventFloorActionObject);
-                                ManualActionServerObject.DoFloorAction(floor, FloorStatus.Free);
+                                ManualActionServerObject.DoFloorAction(floor, FloorStatus.Unsecure);
                             }
                             //Normal
                             else if (activeStatus == EventStateCode.Normal)
@@ -339,12 +339,12 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                                         FloorActionStructure eventFloorActionObject = new FloorActionStructure
                                         {
                                             FloorIndex = floor.LandingIndex,
-                                            FloorOverrideStatus = FloorStatus.Deny,
+                                            FloorOverrideStatus = FloorStatus.Secure,
                                             ManualActionObject = null,
                                             EventActionObject = xfEventObject
                                         };
                                         ManualActionServerObject.AddExecutedManualAction(floor.ObjectID, eventFloorActionObject);
-                                        ManualActionServerObject.DoFloorAction(floor, FloorStatus.Deny);
+                                        ManualActionServerObject.DoFloorAction(floor, FloorStatus.Secure);
                                     }
                                     else if (activeStatus == EventStateCode.Normal)
                                     {
@@ -366,12 +366,12 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                                         FloorActionStructure eventFloorActionObject = new FloorActionStructure
                                         {
                                             FloorIndex = floor.LandingIndex,
-                                            FloorOverrideStatus = FloorStatus.Free,
+                                            FloorOverrideStatus = FloorStatus.Unsecure,
                                             ManualActionObject = null,
                                             EventActionObject = xfEventObject
                                         };
                                         ManualActionServerObject.AddExecutedManualAction(floor.ObjectID, eventFloorActionObject);
-                                        ManualActionServerObject.DoFloorAction(floor, FloorStatus.Free);
+                                        ManualActionServerObject.DoFloorAction(floor, FloorStatus.Unsecure);
                                     }
                                     else if (activeStatus == EventStateCode.Normal)
                                     {
@@ -511,26 +511,26 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                                                 FloorActionStructure eventFloorActionObject = new FloorActionStructure
                                                 {
                                                     FloorIndex = floor.LandingIndex,
-                                                    FloorOverrideStatus = FloorStatus.Deny,
+                                                    FloorOverrideStatus = FloorStatus.Secure,
                                                     ManualActionObject = null,
                                                     EventActionObject = floorAction.Value.EventActionObject
                                                 };
                                                 // The record is added before the floor command,
                                                 // matching the order used in PerformAction.
                                                 ManualActionServerObject.AddExecutedManualAction(floor.ObjectID, eventFloorActionObject);
-                                                ManualActionServerObject.DoFloorAction(floor, FloorStatus.Deny);
+                                                ManualActionServerObject.DoFloorAction(floor, FloorStatus.Secure);
                                             }
                                             else if (actionType == typeof(OTISEsUnSecureCommand))
                                             {
                                                 FloorActionStructure eventFloorActionObject = new FloorActionStructure
                                                 {
                                                     FloorIndex = floor.LandingIndex,
-                                                    FloorOverrideStatus = FloorStatus.Free,
+                                                    FloorOverrideStatus = FloorStatus.Unsecure,
                                                     ManualActionObject = null,
                                                     EventActionObject = floorAction.Value.EventActionObject
                                                 };
                                                 ManualActionServerObject.AddExecutedManualAction(floor.ObjectID, eventFloorActionObject);
-                                                ManualActionServerObject.DoFloorAction(floor, FloorStatus.Free);
+                                                ManualActionServerObject.DoFloorAction(floor, FloorStatus.Unsecure);
                                             }
 										}
 

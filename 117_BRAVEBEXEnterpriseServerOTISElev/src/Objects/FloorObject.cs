@@ -146,34 +146,34 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                             // OldValue and NewValue are cast straight to FloorStatus, so a null or
                             // a value of another type throws and ends the whole loop through the
                             // catch.
-                            if ((FloorStatus)argument.OldValue == FloorStatus.NormalResidentRestriction && (FloorStatus)argument.NewValue == FloorStatus.LockResidentRestriction)
+                            if ((FloorStatus)argument.OldValue == FloorStatus.Normal && (FloorStatus)argument.NewValue == FloorStatus.Secure)
                             {
                                 //Normal--> Lock
                                 JournalEvents.JornalFloorLock(changedObject);
                             }
-                            if ((FloorStatus)argument.OldValue == FloorStatus.NormalResidentRestriction && (FloorStatus)argument.NewValue == FloorStatus.UnlockResidentRestriction)
+                            if ((FloorStatus)argument.OldValue == FloorStatus.Normal && (FloorStatus)argument.NewValue == FloorStatus.Unsecure)
                             {
                                 //Normal--> Unlock
                                 JournalEvents.JornalFloorUnlock(changedObject);
                             }
-                            if ((FloorStatus)argument.OldValue == FloorStatus.UnlockResidentRestriction && (FloorStatus)argument.NewValue == FloorStatus.LockResidentRestriction)
+                            if ((FloorStatus)argument.OldValue == FloorStatus.Unsecure && (FloorStatus)argument.NewValue == FloorStatus.Secure)
                             {
                                 //Unlock --> Lock
                                 JournalEvents.JornalFloorLock(changedObject);
                             }
-                            if ((FloorStatus)argument.OldValue == FloorStatus.LockResidentRestriction && (FloorStatus)argument.NewValue == FloorStatus.UnlockResidentRestriction)
+                            if ((FloorStatus)argument.OldValue == FloorStatus.Secure && (FloorStatus)argument.NewValue == FloorStatus.Unsecure)
                             {
                                 //Lock-->Unlock
                                 JournalEvents.JornalFloorUnlock(changedObject);
                             }
                             // Both the lock-to-normal and the unlock-to-normal transitions write
                             // the same normal journal entry.
-                            if ((FloorStatus)argument.OldValue == FloorStatus.LockResidentRestriction && (FloorStatus)argument.NewValue == FloorStatus.NormalResidentRestriction)
+                            if ((FloorStatus)argument.OldValue == FloorStatus.Secure && (FloorStatus)argument.NewValue == FloorStatus.Normal)
                             {
                                 //Lock -->Normal
                                 JournalEvents.JornalFloorNormal(changedObject);
                             }
-                            if ((FloorStatus)argument.OldValue == FloorStatus.UnlockResidentRestriction && (FloorStatus)argument.NewValue == FloorStatus.NormalResidentRestriction)
+                            if ((FloorStatus)argument.OldValue == FloorStatus.Unsecure && (FloorStatus)argument.NewValue == FloorStatus.Normal)
                             {
                                 //Unlock -->Normal
                                 JournalEvents.JornalFloorNormal(changedObject);
@@ -254,12 +254,12 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                         OTISCCUREFloor floor = landing.ToDataServiceObject() as OTISCCUREFloor;
                         // Only floors not already in the normal state are updated. This avoids
                         // writing a status that has not changed.
-                        if (floor != null && (FloorStatus)floor.FloorStatus != FloorStatus.NormalResidentRestriction)
+                        if (floor != null && (FloorStatus)floor.FloorStatus != FloorStatus.Normal)
                         {
                             // Each reset goes through the host's UpdateObject. When a floor was
                             // locked or unlocked, the resulting change event reaches
                             // FloorObjectChanged and is journaled as a return to normal.
-                            UpdateFloorStatus(floor.ObjectID, FloorStatus.NormalResidentRestriction);
+                            UpdateFloorStatus(floor.ObjectID, FloorStatus.Normal);
                         }
                     }
                 }

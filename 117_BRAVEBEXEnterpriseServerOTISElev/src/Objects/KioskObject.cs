@@ -160,10 +160,10 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                                     // tested for null before the casts because a null unboxed to
                                     // the enum throws.
                                     if (eventArgs.NewValue != null &&
-                                        (CommunicationStateEnum) eventArgs.OldValue == CommunicationStateEnum.Connecting &&
+                                        (CommunicationStateEnum) eventArgs.OldValue == CommunicationStateEnum.NotConnected &&
                                         (CommunicationStateEnum) eventArgs.NewValue == CommunicationStateEnum.Connected)
                                     {
-                                        // Going from Connecting to Connected is journalled as
+                                        // Going from NotConnected to Connected is journalled as
                                         // online, and the active operation mode is pushed right
                                         // away. DefaultDisconnectedLandingMatrixID is passed in as
                                         // the fallback mode.
@@ -189,11 +189,11 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                                         OtisdecObject.SendKioskMatrix(otisESDOP, operationMode);
                                     }
 
-                                    // Both Connected to Connecting and Disconnected to Connecting
+                                    // Both Connected to NotConnected and Disconnected to NotConnected
                                     // are journalled as offline. No matrix is sent for these.
                                     if (eventArgs.NewValue != null &&
                                         (CommunicationStateEnum) eventArgs.OldValue == CommunicationStateEnum.Connected &&
-                                        (CommunicationStateEnum) eventArgs.NewValue == CommunicationStateEnum.Connecting)
+                                        (CommunicationStateEnum) eventArgs.NewValue == CommunicationStateEnum.NotConnected)
                                     {
                                         OTISES elevatorSystem =
                                             ElevatorSystemObject.FindElevatorSystemByGuid(otisESDOP.ElevatorGUID);
@@ -202,7 +202,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
 
                                     if (eventArgs.NewValue != null &&
                                         (CommunicationStateEnum) eventArgs.OldValue == CommunicationStateEnum.Disconnected &&
-                                        (CommunicationStateEnum) eventArgs.NewValue == CommunicationStateEnum.Connecting)
+                                        (CommunicationStateEnum) eventArgs.NewValue == CommunicationStateEnum.NotConnected)
                                     {
                                         OTISES elevatorSystem =
                                             ElevatorSystemObject.FindElevatorSystemByGuid(otisESDOP.ElevatorGUID);

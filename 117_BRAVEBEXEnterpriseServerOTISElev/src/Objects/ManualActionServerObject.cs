@@ -169,7 +169,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                                 FloorActionStructure strFloorActionObj = new FloorActionStructure
                                 {
                                     FloorIndex = floor.LandingIndex,
-                                    FloorOverrideStatus = FloorStatus.SECURE,
+                                    FloorOverrideStatus = FloorStatus.Secure,
                                     ManualActionObject = mAction,
                                     EventActionObject = null
                                 };
@@ -178,7 +178,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                                 // end paths it is written after the change, so a failure in
                                 // DoFloorAction there leaves no journal record.
                                 JournalEvents.ManualAction(mAction, new ObjectKey(typeof(OTISCCUREFloor), actionItem.TargetID), ManualActionStatus.Activate, JournalLogActionCode.ManualActionGainControl, JounalLogActionSubCode.ManualActionGainControlSecure, DateTime.Now);
-                                DoFloorAction(floor, FloorStatus.SECURE);
+                                DoFloorAction(floor, FloorStatus.Secure);
                             }
                             else if (newMActionStatus == ManualActionStatus.EventOver || newMActionStatus == ManualActionStatus.CancelorEnd)
                             {
@@ -190,7 +190,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                                     {
                                         CancelAction(mAction);
                                         RemoveExecutedManualAction(floor.ObjectID);
-                                        DoFloorAction(floor, FloorStatus.NORMAL);
+                                        DoFloorAction(floor, FloorStatus.Normal);
                                         JournalEvents.ManualAction(mAction, new ObjectKey(typeof(OTISCCUREFloor), actionItem.TargetID), newMActionStatus, JournalLogActionCode.ManualActionGainControl, JounalLogActionSubCode.ManualActionGainControlNone, DateTime.Now);
                                     }
                                 }
@@ -214,7 +214,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                                 {
                                         CancelAction(mAction);
                                         RemoveExecutedManualAction(floor.ObjectID);
-                                        DoFloorAction(floor, FloorStatus.NORMAL);
+                                        DoFloorAction(floor, FloorStatus.Normal);
 
                                    }
                                 JournalEvents.ManualAction(mAction, new ObjectKey(typeof(OTISCCUREFloor), actionItem.TargetID), newMActionStatus, JournalLogActionCode.ManualActionGainControl, JounalLogActionSubCode.ManualActionGainControlNone, DateTime.Now);
@@ -230,13 +230,13 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                                 FloorActionStructure strFloorActionObj = new FloorActionStructure
                                 {
                                     FloorIndex = floor.LandingIndex,
-                                    FloorOverrideStatus = FloorStatus.NOACCESS,
+                                    FloorOverrideStatus = FloorStatus.Unsecure,
                                     ManualActionObject = mAction,
                                     EventActionObject = null
                                 };
                                 AddExecutedManualAction(floor.ObjectID, strFloorActionObj);
                                 JournalEvents.ManualAction(mAction, new ObjectKey(typeof(OTISCCUREFloor), actionItem.TargetID), newMActionStatus, JournalLogActionCode.ManualActionGainControlUnsecure, JounalLogActionSubCode.ManualActionGainControlUnsecureNoAccess, DateTime.Now);
-                                DoFloorAction(floor, FloorStatus.NOACCESS);
+                                DoFloorAction(floor, FloorStatus.Unsecure);
                             }
                             else if (newMActionStatus == ManualActionStatus.EventOver || newMActionStatus == ManualActionStatus.CancelorEnd)
                             {
@@ -246,7 +246,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                                     {
                                         CancelAction(mAction);
                                         RemoveExecutedManualAction(floor.ObjectID);
-                                        DoFloorAction(floor, FloorStatus.NORMAL);
+                                        DoFloorAction(floor, FloorStatus.Normal);
                                         JournalEvents.ManualAction(mAction, new ObjectKey(typeof(OTISCCUREFloor), actionItem.TargetID), newMActionStatus, JournalLogActionCode.ManualActionGainControlUnsecure, JounalLogActionSubCode.ManualActionGainControlUnsecureNone, DateTime.Now);
                                     }
                                 }
@@ -268,7 +268,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                                 {
                                         CancelAction(mAction);
                                         RemoveExecutedManualAction(floor.ObjectID);
-                                        DoFloorAction(floor, FloorStatus.NORMAL);
+                                        DoFloorAction(floor, FloorStatus.Normal);
 
                                 }
                                 JournalEvents.ManualAction(mAction, new ObjectKey(typeof(OTISCCUREFloor), actionItem.TargetID), newMActionStatus, JournalLogActionCode.ManualActionGainControlUnsecure, JounalLogActionSubCode.ManualActionGainControlUnsecureNone, DateTime.Now);
@@ -303,12 +303,12 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                                         FloorActionStructure strFloorActionObj = new FloorActionStructure
                                         {
                                             FloorIndex = floor.LandingIndex,
-                                            FloorOverrideStatus = FloorStatus.SECURE,
+                                            FloorOverrideStatus = FloorStatus.Secure,
                                             ManualActionObject = mAction,
                                             EventActionObject = null
                                         };
                                         AddExecutedManualAction(floor.ObjectID, strFloorActionObj);
-                                        DoFloorAction(floor, FloorStatus.SECURE);
+                                        DoFloorAction(floor, FloorStatus.Secure);
                                     }
                                     else if(newMActionStatus == ManualActionStatus.CancelorEnd || newMActionStatus == ManualActionStatus.EventOver)
                                     {
@@ -318,7 +318,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                                         {
                                                        
                                             RemoveExecutedManualAction(floor.ObjectID);
-                                            DoFloorAction(floor, FloorStatus.NORMAL);
+                                            DoFloorAction(floor, FloorStatus.Normal);
                                         }
                                     }
                                             else if (newMActionStatus == ManualActionStatus.Acknowledged)
@@ -330,7 +330,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                                                 {
                                                     RemoveExecutedManualAction(floor.ObjectID);
                                                 }
-                                                DoFloorAction(floor, FloorStatus.NORMAL);
+                                                DoFloorAction(floor, FloorStatus.Normal);
 
                                             }
                                 }
@@ -357,12 +357,12 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                                         FloorActionStructure strFloorActionObj = new FloorActionStructure
                                         {
                                             FloorIndex = floor.LandingIndex,
-                                            FloorOverrideStatus = FloorStatus.NOACCESS,
+                                            FloorOverrideStatus = FloorStatus.Unsecure,
                                             ManualActionObject = mAction,
                                             EventActionObject = null
                                         };
                                         AddExecutedManualAction(floor.ObjectID, strFloorActionObj);
-                                        DoFloorAction(floor, FloorStatus.NOACCESS);
+                                        DoFloorAction(floor, FloorStatus.Unsecure);
                                     }
                                     else if (newMActionStatus == ManualActionStatus.CancelorEnd || newMActionStatus == ManualActionStatus.EventOver)
                                     {
@@ -370,7 +370,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                                         {
 
                                             RemoveExecutedManualAction(floor.ObjectID);
-                                            DoFloorAction(floor, FloorStatus.NORMAL);
+                                            DoFloorAction(floor, FloorStatus.Normal);
                                         }
                                     }
                                             else if (newMActionStatus == ManualActionStatus.Acknowledged)
@@ -379,7 +379,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                                                 {
                                                     RemoveExecutedManualAction(floor.ObjectID);
                                                 }
-                                                DoFloorAction(floor, FloorStatus.NORMAL);
+                                                DoFloorAction(floor, FloorStatus.Normal);
                                             }
 
                                 }
@@ -466,12 +466,12 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                                 if (mActionItem.ActionType == typeof(OTISEsSecureCommand).FullName)
                                 {
                                     command = GetOverrideStatusLandingMatrix(frontLandingMatrix, rearLandingMatrix,
-                                        floor.LandingIndex, FloorStatus.SECURE);
+                                        floor.LandingIndex, FloorStatus.Secure);
                                 }
                                 else if (mActionItem.ActionType == typeof(OTISEsUnSecureCommand).FullName)
                                 {
                                     command = GetOverrideStatusLandingMatrix(frontLandingMatrix, rearLandingMatrix,
-                                        floor.LandingIndex, FloorStatus.NOACCESS);
+                                        floor.LandingIndex, FloorStatus.Unsecure);
                                 }
                             }
                         }
@@ -492,12 +492,12 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                                     if (actionObjType == typeof(OTISEsSecureCommand))
                                     {
                                         command = GetOverrideStatusLandingMatrix(frontLandingMatrix, rearLandingMatrix,
-                                            floor.LandingIndex, FloorStatus.SECURE);
+                                            floor.LandingIndex, FloorStatus.Secure);
                                     }
                                     else if (actionObjType == typeof(OTISEsUnSecureCommand))
                                     {
                                         command = GetOverrideStatusLandingMatrix(frontLandingMatrix, rearLandingMatrix,
-                                            floor.LandingIndex, FloorStatus.NOACCESS);
+                                            floor.LandingIndex, FloorStatus.Unsecure);
                                     }
                                 }
                             }
@@ -525,13 +525,13 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                                             {
                                                 command = GetOverrideStatusLandingMatrix(frontLandingMatrix,
                                                     rearLandingMatrix,
-                                                    floor.LandingIndex, FloorStatus.SECURE);
+                                                    floor.LandingIndex, FloorStatus.Secure);
                                             }
                                             else if (actionItem.ActionType == typeof(OTISEsUnSecureCommand).FullName)
                                             {
                                                 command = GetOverrideStatusLandingMatrix(frontLandingMatrix,
                                                     rearLandingMatrix,
-                                                    floor.LandingIndex, FloorStatus.NOACCESS);
+                                                    floor.LandingIndex, FloorStatus.Unsecure);
                                             }
                                         }
                                     }
@@ -547,13 +547,13 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                                             {
                                                 command = GetOverrideStatusLandingMatrix(frontLandingMatrix,
                                                     rearLandingMatrix,
-                                                    floor.LandingIndex, FloorStatus.SECURE);
+                                                    floor.LandingIndex, FloorStatus.Secure);
                                             }
                                             else if (actionObjType == typeof(OTISEsUnSecureCommand))
                                             {
                                                 command = GetOverrideStatusLandingMatrix(frontLandingMatrix,
                                                     rearLandingMatrix,
-                                                    floor.LandingIndex, FloorStatus.NOACCESS);
+                                                    floor.LandingIndex, FloorStatus.Unsecure);
                                             }
                                         }
                                     }
@@ -632,7 +632,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                                 kioskObj.ToDataServiceObject() as OTISESDOP;
                         // Kiosks that are not communicating or are disconnected are skipped; they
                         // are not queued for a later send.
-                        if(kiosk == null || kiosk.CommunicationStatus == CommunicationStateEnum.NotCommunicated  || kiosk.CommunicationStatus == CommunicationStateEnum.Disconnected)
+                        if(kiosk == null || kiosk.CommunicationStatus == CommunicationStateEnum.Offline  || kiosk.CommunicationStatus == CommunicationStateEnum.Disconnected)
                             continue;
 
                         kioskObjectId = kiosk.ObjectID;
@@ -664,7 +664,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                                                             FloorStatus actionType)
         {
             // Clear floor from the LM
-            if (actionType == FloorStatus.SECURE)
+            if (actionType == FloorStatus.Secure)
             {
                 if (floorNumber >= 0)
                 {
@@ -697,7 +697,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                 }
             }
             // Set unsecure floors in the LM
-            else if (actionType == FloorStatus.NOACCESS)
+            else if (actionType == FloorStatus.Unsecure)
             {
                 if (floorNumber >= 0)
                 {
@@ -812,7 +812,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                     OTISCCUREFloor floor = FloorObject.FindFloorObject(floorActionObj.Key);
                     if (floor == null)
                         continue;
-                    DoFloorAction(floor, FloorStatus.NORMAL);
+                    DoFloorAction(floor, FloorStatus.Normal);
                 }
             }
         }
@@ -837,7 +837,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                     if (floor == null || !ExecutedManualActions.ContainsKey(floor.ObjectID))
                         continue;
                     RemoveExecutedManualAction(floor.ObjectID);
-                    DoFloorAction(floor, FloorStatus.NORMAL);
+                    DoFloorAction(floor, FloorStatus.Normal);
                 }
             }
         }
@@ -870,26 +870,26 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                                 FloorActionStructure strFloorActionObj = new FloorActionStructure
                                 {
                                     FloorIndex = floor.LandingIndex,
-                                    FloorOverrideStatus = FloorStatus.SECURE,
+                                    FloorOverrideStatus = FloorStatus.Secure,
                                     ManualActionObject = floorActionObj.Value.ManualActionObject,
                                     EventActionObject = null
                                 };
                                 AddExecutedManualAction(floor.ObjectID, strFloorActionObj);
                                 JournalEvents.ManualAction(floorActionObj.Value.ManualActionObject, new ObjectKey(typeof(OTISCCUREFloor), mActionItem.TargetID), ManualActionStatus.Activate, JournalLogActionCode.ManualActionGainControlUnsecure, JounalLogActionSubCode.ManualActionGainControlUnsecureNoAccess, DateTime.Now);
-                                DoFloorAction(floor, FloorStatus.SECURE);
+                                DoFloorAction(floor, FloorStatus.Secure);
                             }
                             else if (actionObjType == typeof(OTISEsUnSecureCommand))
                             {
                                 FloorActionStructure strFloorActionObj = new FloorActionStructure
                                 {
                                     FloorIndex = floor.LandingIndex,
-                                    FloorOverrideStatus = FloorStatus.NOACCESS,
+                                    FloorOverrideStatus = FloorStatus.Unsecure,
                                     ManualActionObject = floorActionObj.Value.ManualActionObject,
                                     EventActionObject = null
                                 };
                                 AddExecutedManualAction(floor.ObjectID, strFloorActionObj);
                                 JournalEvents.ManualAction(floorActionObj.Value.ManualActionObject, new ObjectKey(typeof(OTISCCUREFloor), mActionItem.TargetID), ManualActionStatus.Activate, JournalLogActionCode.ManualActionGainControlUnsecure, JounalLogActionSubCode.ManualActionGainControlUnsecureNoAccess, DateTime.Now);
-                                DoFloorAction(floor, FloorStatus.NOACCESS);
+                                DoFloorAction(floor, FloorStatus.Unsecure);
                             }
                         }
                     }
@@ -1023,12 +1023,12 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                                         FloorActionStructure strFloorActionObj = new FloorActionStructure
                                         {
                                             FloorIndex = floor.LandingIndex,
-                                            FloorOverrideStatus = FloorStatus.SECURE,
+                                            FloorOverrideStatus = FloorStatus.Secure,
                                             ManualActionObject = mAction,
                                             EventActionObject = null
                                         };
                                         AddExecutedManualAction(floor.ObjectID, strFloorActionObj);
-                                        DoFloorAction(floor, FloorStatus.SECURE);
+                                        DoFloorAction(floor, FloorStatus.Secure);
                                     }
                                 }
                                 else if (actionItem.ActionType == typeof(OTISEsUnSecureCommand).FullName)
@@ -1040,12 +1040,12 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                                         FloorActionStructure strFloorActionObj = new FloorActionStructure
                                         {
                                             FloorIndex = floor.LandingIndex,
-                                            FloorOverrideStatus = FloorStatus.NOACCESS,
+                                            FloorOverrideStatus = FloorStatus.Unsecure,
                                             ManualActionObject = mAction,
                                             EventActionObject = null
                                         };
                                         AddExecutedManualAction(floor.ObjectID, strFloorActionObj);
-                                        DoFloorAction(floor, FloorStatus.NOACCESS);
+                                        DoFloorAction(floor, FloorStatus.Unsecure);
                                     }
                                 }
                             }
@@ -1075,12 +1075,12 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                                         FloorActionStructure strFloorActionObj = new FloorActionStructure
                                         {
                                             FloorIndex = floor.LandingIndex,
-                                            FloorOverrideStatus = FloorStatus.SECURE,
+                                            FloorOverrideStatus = FloorStatus.Secure,
                                             ManualActionObject = mAction,
                                             EventActionObject = null
                                         };
                                         AddExecutedManualAction(floor.ObjectID, strFloorActionObj);
-                                        DoFloorAction(floor, FloorStatus.SECURE);
+                                        DoFloorAction(floor, FloorStatus.Secure);
 
                                     }
                                 }
@@ -1104,12 +1104,12 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                                         FloorActionStructure strFloorActionObj = new FloorActionStructure
                                         {
                                             FloorIndex = floor.LandingIndex,
-                                            FloorOverrideStatus = FloorStatus.NOACCESS,
+                                            FloorOverrideStatus = FloorStatus.Unsecure,
                                             ManualActionObject = mAction,
                                             EventActionObject = null
                                         };
                                         AddExecutedManualAction(floor.ObjectID, strFloorActionObj);
-                                        DoFloorAction(floor, FloorStatus.NOACCESS);
+                                        DoFloorAction(floor, FloorStatus.Unsecure);
                                     }
                                 }
                             }

@@ -69,14 +69,14 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                                 {
                                     // An action ID of 1 maps to key lockdown, an ID of 2 maps to
                                     // no access, and any other ID falls back to normal access.
-                                    var floorAction = FloorStatus.FS_Normal;
+                                    var floorAction = FloorStatus.Normal;
                                     if (actionId == 1)
                                     {
-                                        floorAction = FloorStatus.FS_KeyLockdown;
+                                        floorAction = FloorStatus.Secure;
                                     }
                                     else if (actionId == 2)
                                     {
-                                        floorAction = FloorStatus.FS_NoAccess;
+                                        floorAction = FloorStatus.Unsecure;
                                     }
 
                                     VictorActionSturcture victorActionArgs = null;
@@ -387,7 +387,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
             {
                 // Lockdown is checked first across every schedule, so one schedule asking for key
                 // lockdown outranks any number asking for normal access or no access.
-                if (actionItem.Value.Where(i => i.ActionID == (int)FloorStatus.FS_KeyLockdown).Any())
+                if (actionItem.Value.Where(i => i.ActionID == (int)FloorStatus.Secure).Any())
                 {
                     var timespec = SchedulesObject.FindScheduleObject(actionItem.Key);
                     activeLockdown.Add(timespec);
@@ -396,14 +396,14 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
 
             if (activeLockdown.Any())
             {
-                return (int)FloorStatus.FS_KeyLockdown;
+                return (int)FloorStatus.Secure;
             }
 
             // This pass runs only when no schedule asked for lockdown. Normal access is preferred
             // over no access, so it is checked before the FS_NoAccess pass.
             foreach (var actionItem in enumerable)
             {
-                if (actionItem.Value.Where(i => i.ActionID == (int)FloorStatus.FS_Normal).Any())
+                if (actionItem.Value.Where(i => i.ActionID == (int)FloorStatus.Normal).Any())
                 {
                     var timespec = SchedulesObject.FindScheduleObject(actionItem.Key);
                     otherAction.Add(timespec);
@@ -412,12 +412,12 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
 
             if (otherAction.Any())
             {
-                return (int)FloorStatus.FS_Normal;
+                return (int)FloorStatus.Normal;
             }
 
             foreach (var actionItem in enumerable)
             {
-                if (actionItem.Value.Where(i => i.ActionID == (int)FloorStatus.FS_NoAccess).Any())
+                if (actionItem.Value.Where(i => i.ActionID == (int)FloorStatus.Unsecure).Any())
                 {
                     var timespec = SchedulesObject.FindScheduleObject(actionItem.Key);
                     // Items found here go into otherAction, the same list the normal-access pass
@@ -429,7 +429,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
 
             if (otherAction.Any())
             {
-                return (int)FloorStatus.FS_NoAccess;
+                return (int)FloorStatus.Unsecure;
             }
 
             // The method returns -1 when no item carries a lockdown, normal or no-access action

@@ -159,7 +159,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
 
                 // A landing matrix is sent only to kiosks that are currently communicating.
                 // Offline kiosks just get the stored mode update above.
-                if (kioskObject.CommunicationStatus == CommunicationStateEnum.OK)
+                if (kioskObject.CommunicationStatus == CommunicationStateEnum.Online)
                 {
                     KioskObject kiosk = new KioskObject();
                     byte[] floorMasks = kiosk.GetFullLandingMatrix(kioskObject, false);

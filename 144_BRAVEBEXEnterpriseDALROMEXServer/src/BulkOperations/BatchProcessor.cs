@@ -91,9 +91,9 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.BulkOperations
 				foreach (var objectId in objectIds)
 				{
 					Itv2IntrusionPanel panel = ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Panel.FindPanelByObjectId(objectId);
-					// Only panels reported as OFFLINE are queued; any other panel in the list is
+					// Only online panels are queued; any other panel in the list is
 					// skipped without a log entry.
-					if (panel.OnlineStatus == OnlineStatusEnum.OFFLINE)
+					if (panel.OnlineStatus == OnlineStatusEnum.Online)
 					{
 						BatchOperationEntry entry = new BatchOperationEntry { ObjectId = objectId, Operation = operation, Parameters = parameters };
 						_panelsToBeProcessed.Enqueue(entry);

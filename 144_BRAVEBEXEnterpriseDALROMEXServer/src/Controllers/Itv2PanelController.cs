@@ -1706,7 +1706,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
                         ITV2ServerHelper.WriteTraceLog(message);
                         ITV2ServerHelper.WriteErrorLog(message);
                         if (ClientServerConnection.Instance.UpdateObject(intrusionPanel.ObjectKey, new string[] { "SynchronizationStatus", "OnlineStatus" },
-                            new object[] { PanelSynchronizeStatus.Failed, onlineStatus }) != null)
+                            new object[] { PanelSynchronizeStatus.SynchronizationFailed, onlineStatus }) != null)
                         {
                             ITV2ServerHelper.WriteTraceLog("Itv2PanelController:TerminateConnection [TERMINATECONNECTION] synchronization failed update to panel object success");
                         }
@@ -1714,7 +1714,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
                         {
                             ITV2ServerHelper.WriteTraceLog("Itv2PanelController:TerminateConnection [TERMINATECONNECTION] synchronization failed update to panel object Failed");
                         }
-                        Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalPanelSynchronizationStatusActivity(intrusionPanel, PanelSynchronizeStatus.Failed);
+                        Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalPanelSynchronizationStatusActivity(intrusionPanel, PanelSynchronizeStatus.SynchronizationFailed);
                     }
                     else if (intrusionPanel.ImportStatus == ImportStatusEnum.ImportInProgress
                         || intrusionPanel.ImportStatus == ImportStatusEnum.ImportPending)
@@ -1980,8 +1980,8 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
         {
             ServerResult status = ClientServerConnection.Instance.UpdateObject(panel.ObjectKey,
                 new string[] { "SynchronizationStatus", "OnlineStatus" },
-                new object[] { PanelSynchronizeStatus.Failed, OnlineStatusEnum.Offline });
-            Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalPanelSynchronizationStatusActivity(panel, PanelSynchronizeStatus.Failed);
+                new object[] { PanelSynchronizeStatus.SynchronizationFailed, OnlineStatusEnum.Offline });
+            Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalPanelSynchronizationStatusActivity(panel, PanelSynchronizeStatus.SynchronizationFailed);
             if (status?.Exception != null)
             {
                 ITV2ServerHelper.WriteErrorLog("FailSynchronization Exception: " + status.Exception.Message);
@@ -2035,14 +2035,14 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
                 {
                     CurrentOperation = OperationEnums.Synchronization;
                     this.ResetSendTrack();
-                    if (type == SynchronizationTypeEnum.SynchronizeToPanel)
+                    if (type == SynchronizationTypeEnum.SynchronizeFromPanel)
                     {
                         var syncController = new Synchronization(this, false);
                         syncController.Send();
                         ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Panel.SetSynchronizationStatus(panelObj.ObjectKey, PanelSynchronizeStatus.Synchronizing);
                         Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalPanelSynchronizationStatusActivity(panelObj, PanelSynchronizeStatus.Synchronizing);
                     }
-                    if (type == SynchronizationTypeEnum.SynchronizeFromPanel)
+                    if (type == SynchronizationTypeEnum.SynchronizeToPanel)
                     {
                         this.WasConfigurationWriteDone = true;
                         var panel = new ImportExportController().GetSerializedObject(panelObj.ObjectID,GetLateToOpenControl(panelObj));

@@ -432,7 +432,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
         /// <param name="e"></param>
         private static void InvokeConfigurationWriteCommand(Itv2IntrusionPanel panel, ConfigurationWriteEventArgs e)
         {
-            if (panel == null || (panel.OnlineStatus != OnlineStatusEnum.IsPartiallyOnline))
+            if (panel == null || (panel.OnlineStatus != OnlineStatusEnum.Online))
             {
                 return;
             }
@@ -753,7 +753,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
                 if (itv2IntrusionPartition == null)
                     return;
                 itv2PanelObject = ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Panel.FindPanelByObjectId(itv2IntrusionPartition.DeviceID);
-                if (itv2PanelObject == null || itv2PanelObject.OnlineStatus != OnlineStatusEnum.IsPartiallyOnline)
+                if (itv2PanelObject == null || itv2PanelObject.OnlineStatus != OnlineStatusEnum.Online)
                 {
                     return;
                 }
@@ -784,7 +784,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
                 // The online state is checked again because it can change after the check at the
                 // top. Without config mode, the assignments are written without the enter and exit
                 // steps.
-                if (itv2PanelObject.OnlineStatus == OnlineStatusEnum.IsPartiallyOnline)
+                if (itv2PanelObject.OnlineStatus == OnlineStatusEnum.Online)
                 {
                     itv2ZoneAssignmentConfigurationOperation.PrepareAndSendEnterConfig(itv2PanelObject.InstallerCode);
                 }
@@ -793,7 +793,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
                 // sender partition.
                 itv2ZoneAssignmentConfigurationOperation.WriteZoneAssignments(
                     zoneAssignmentSetEventArgs.PartitionNumber, zoneAssignmentSetEventArgs.AssignedZones, itv2PanelObject);
-                if (itv2PanelObject.OnlineStatus == OnlineStatusEnum.IsPartiallyOnline)
+                if (itv2PanelObject.OnlineStatus == OnlineStatusEnum.Online)
                 {
                     itv2ZoneAssignmentConfigurationOperation.PrepareAndSendExitConfig();
                 }
@@ -832,7 +832,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
                     return;
 
                 itv2PanelObject = ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Panel.FindPanelByObjectId(itv2IntrusionPartition.DeviceID);
-                if (itv2PanelObject == null || itv2PanelObject.OnlineStatus != OnlineStatusEnum.IsPartiallyOnline)
+                if (itv2PanelObject == null || itv2PanelObject.OnlineStatus != OnlineStatusEnum.Online)
                 {
                     return;
                 }
@@ -918,7 +918,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
                         ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Panel.
                         FindPanelByObjectId(itv2Partition.DeviceID);
 
-                    if (itv2PanelObject == null || itv2PanelObject.OnlineStatus != OnlineStatusEnum.IsPartiallyOnline)
+                    if (itv2PanelObject == null || itv2PanelObject.OnlineStatus != OnlineStatusEnum.Online)
                         return;
 
                     Itv2PanelController itv2PanelController =

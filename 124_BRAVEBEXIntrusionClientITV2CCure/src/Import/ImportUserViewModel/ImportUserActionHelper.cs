@@ -20,7 +20,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient.Import.ImportUserViewModel
         /// </summary>
         internal static bool CheckDuplicatUserObject(string userCode, int panelId)
         {
-            var duplicateObject = ClientServerConnection.Instance.FindObject(typeof(Itv2IntrusionUsers), "UserPin = ? and DeviceID = ?", new object[] { userCode, panelId });
+            var duplicateObject = ClientServerConnection.Instance.FindObject(typeof(Itv2IntrusionUsers), "UserPin = ? and DeviceID = ?", new object[] { EncryptDecryptEngine.Encrypt(userCode, true), panelId });
             return (duplicateObject is Itv2IntrusionUsers) ? true : false;
         }
 

@@ -183,8 +183,8 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient.Import.ImportUserViewModel
             {                
                 return false;
             }
-            else if (_device != null && ((_device.SynchronizationStatus == PanelSynchronizeStatus.InProgress || _device.SynchronizationStatus == PanelSynchronizeStatus.NotSynced
-                || _device.FirmwareDownloadStatus == PanelFirmwareDownloadStatus.InProgress) || _device.ImportStatus == ImportStatusEnum.InProgress))
+            else if (_device != null && ((_device.SynchronizationStatus == PanelSynchronizeStatus.Synchronizing || _device.SynchronizationStatus == PanelSynchronizeStatus.StartSynchronization
+                || _device.FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Download) || _device.ImportStatus == ImportStatusEnum.InProgress))
             {
                 Trace.TraceInformation(Resources.Itv2PanelSynchronizationInProgressError);
                 return false;

@@ -43,6 +43,15 @@ namespace ITV2ProtocolLibrary.Messages.V129
             }
         }
 
+        /// <summary>
+        /// A simple ack carries only its sequence numbers (the protocol layer's health check takes
+        /// them), so it parses to no values.
+        /// </summary>
+        public override System.Collections.Generic.Dictionary<string, object> ParseData(byte[] data, ref object protocolLayerContext)
+        {
+            return new System.Collections.Generic.Dictionary<string, object>();
+        }
+
         #region Not applicable items
 
         /// <summary>

@@ -33,9 +33,9 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                 ObjectHelper.UpdateObject(panel.ObjectKey, paramNames, paramValues);
                 ITV2ServerHelper.WriteTraceLog(string.Format(CultureInfo.InvariantCulture, "Open session received from panel '{0}'", panel.Name));
 
-                // The panel is marked as receiving messages before the return type is chosen, so
-                // the status is set on both outcomes.
-                ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Panel.SetOnlineStatus(panel.ObjectKey, OnlineStatusEnum.PanelReceivingMessages);
+                // The panel is marked Offline (receiving messages, access not yet granted: Request
+                // Access sets Online) before the return type is chosen, so the status is set on both outcomes.
+                ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Panel.SetOnlineStatus(panel.ObjectKey, OnlineStatusEnum.Offline);
 
                 // Reconnect is chosen only when the flag is present and true; otherwise the
                 // session is reported as Offline.
