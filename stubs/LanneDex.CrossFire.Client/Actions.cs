@@ -48,17 +48,7 @@ namespace LanneDex.CrossFire.Client.ClientComponentsFramework
         {
             var command = Command as SetProperty;
             if (command == null || ClientComponent == null || !CanExecute()) return null;
-            foreach (ObjectKey key in ClientComponent.DataObjectKeys)
-            {
-                var target = ClientServerConnection.Instance.FindObject(key) as DataServiceObject;
-                PropertyInfo p = target == null ? null : target.GetType().GetProperty(command.Property);
-                if (p == null || !p.CanWrite) continue;
-                object value = command.Value;
-                if (value != null && p.PropertyType.IsEnum) value = Enum.ToObject(p.PropertyType, value);
-                else if (value != null && !p.PropertyType.IsInstanceOfType(value)) value = Convert.ChangeType(value, p.PropertyType);
-                p.SetValue(target, value, null);
-                ClientServerConnection.Instance.PersistObject(target);
-            }
+            SetOnSelection(command.Property, command.Value);
             return null;
         }
     }
@@ -73,14 +63,7 @@ namespace LanneDex.CrossFire.Client.ClientComponentsFramework
         public override object Execute(EventArgs args)
         {
             if (ClientComponent == null) return null;
-            foreach (ObjectKey key in ClientComponent.DataObjectKeys)
-            {
-                var target = ClientServerConnection.Instance.FindObject(key) as DataServiceObject;
-                PropertyInfo p = target == null ? null : target.GetType().GetProperty("MaintenanceMode");
-                if (p == null || !p.CanWrite) continue;
-                p.SetValue(target, Mode, null);
-                ClientServerConnection.Instance.PersistObject(target);
-            }
+            SetOnSelection("MaintenanceMode", Mode);
             return null;
         }
     }

@@ -95,6 +95,23 @@ namespace LanneDex.CrossFire.Client.ClientComponentsFramework
         public abstract string DisplayName { get; }
         public abstract object Execute(EventArgs args);
         protected PlatformClientComponent Component { get { return ClientComponent as PlatformClientComponent; } }
+
+        /// <summary>Sets the property (where the object has it) to the value on each selected object, read afresh from
+        /// the data service, and saves it.</summary>
+        protected void SetOnSelection(string property, object value)
+        {
+            foreach (ObjectKey key in ClientComponent.DataObjectKeys)
+            {
+                var target = ClientServerConnection.Instance.FindObject(key) as DataServiceObject;
+                PropertyInfo p = target == null ? null : target.GetType().GetProperty(property);
+                if (p == null || !p.CanWrite) continue;
+                object v = value;
+                if (v != null && p.PropertyType.IsEnum) v = Enum.ToObject(p.PropertyType, v);
+                else if (v != null && !p.PropertyType.IsInstanceOfType(v)) v = Convert.ChangeType(v, p.PropertyType);
+                p.SetValue(target, v, null);
+                ClientServerConnection.Instance.PersistObject(target);
+            }
+        }
     }
 
     /// <summary>Opens the editor window for the first selected object (read afresh from the data

@@ -122,7 +122,7 @@ namespace Integrations.Tests
             try
             {
                 Assert.True(VeldadexDriverFixture.WaitUntil(() => f.Current().CommunicationStatus == CommunicationStateEnum.Offline
-                    && f.Current().EDAPrimaryCommunicationStatus == CommunicationStateEnum.Offline, TimeSpan.FromSeconds(30)), f.Diag());
+                    && f.Current().EDAPrimaryCommunicationStatus == CommunicationStateEnum.Offline, TimeSpan.FromSeconds(10)), f.Diag());
                 var eliOffline = f.WaitForJournal(902);
                 Assert.True(eliOffline != null, f.Diag());
                 Assert.Equal("'" + f.ElevatorSystem.Name + "' Destination Dispatch(ELI) Server A is Offline", eliOffline.Text);
