@@ -27,8 +27,9 @@ namespace BRAVEBEX.Enterprise.Common.IntrusionObjects
         /// </summary>
         [EnumMember]
         SynchronizeToPanel,
-        // members the Galaxy server component (109) names
-        All = 3,
-        Standard = 4,
+        // members the Galaxy (109) and ITV2 (144) server components name: the operator's and the
+        // actions' synchronization, a download from the panel
+        All = SynchronizeFromPanel,
+        Standard = SynchronizeFromPanel,
     }
 }

@@ -952,6 +952,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                                     }
                                     break;
 
+                                case GalaxyProtocolLibrary.Common.CommandType.BypassZoneCommand:
                                 case GalaxyProtocolLibrary.Common.CommandType.ResetBypassInputCommand:
                                     if (response == "84" && data == string.Empty)
                                     {
@@ -983,6 +984,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                                     break;
 
                                 case GalaxyProtocolLibrary.Common.CommandType.DisarmSystemCommand:
+                                case GalaxyProtocolLibrary.Common.CommandType.GroupDisarmSystemCommand:
                                     if (response == "84" && data == string.Empty)
                                     {
                                         isValidMessage = false;
@@ -1009,6 +1011,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                                     break;
 
                                 case GalaxyProtocolLibrary.Common.CommandType.ArmSystemCommand:
+                                case GalaxyProtocolLibrary.Common.CommandType.GroupArmSystemCommand:
                                     if (response == "84" && data == string.Empty)
                                     {
                                         isValidMessage = false;

@@ -4,7 +4,9 @@
 // library's (049) own response classes: the handshake (panel identity, keypad session), status polls,
 // arm/disarm/bypass/output commands (the area/zone/output state changes and is reported), the
 // synchronization downloads (area, zone and output programming), and on the alarm channel the
-// Dummy (81) / OEM identifier (90) / new events (90 + one event line) exchange.
+// Dummy (81) / OEM identifier (90) / new events (90 + one event line) exchange. Zone and area events
+// (alarm, restore, set, unset) are reported as its standard input asks; a zone bypass/reset is logged
+// as a bypass/unbypass event.
 // Every reply is two header bytes (11, response code), the data, and one checksum byte.
 using System;
 using System.Collections.Generic;
@@ -218,13 +220,13 @@ namespace GalaxyPanelDevice
             if (hex.StartsWith("0005FA03E8", StringComparison.Ordinal) && frame.Length >= 7)
             {
                 byte sync = frame[5];
-                if (frame[6] == 0x01 && frame.Length >= 11)
-                    return Control(sync, frame[7], frame[8], frame[9]);
+                if (frame[6] > 0x00 && frame.Length >= 11)
+                    return Control(sync, frame);
                 // A status poll: the area states changed since the last poll, if any.
                 byte[] entries;
                 lock (pendingAreaStates)
                 {
-                    entries = pendingAreaStates.SelectMany(a => new byte[] { 0x08, (byte)(a.Key - 1), a.Value }).ToArray();
+                    entries = AreaEntries(pendingAreaStates);
                     pendingAreaStates.Clear();
                 }
                 return Reply(0x85, new byte[] { sync, 0x00 }.Concat(entries).ToArray());
@@ -253,29 +255,71 @@ namespace GalaxyPanelDevice
             return Reply(0x85, 0x10, 0x00);
         }
 
-        private byte[] Control(byte sync, byte kind, byte number, byte action)
+        /// <summary>Area status entries in area order, as 049's status reply parse reads them: the first with its
+        /// address (08, area index), each later one as 0x80 + its distance from the area before; then the state.</summary>
+        private static byte[] AreaEntries(Dictionary<int, byte> states)
         {
-            string text;
-            byte[] entry = new byte[0];
-            switch (kind)
+            var entries = new List<byte>();
+            int previous = 0;
+            foreach (var a in states.OrderBy(a => a.Key))
             {
-                case 0x08:
-                    int area = number + 1;
-                    text = (action == 0x00 ? "Disarm" : "Arm") + " area " + area;
-                    byte state = action == 0x00 ? (byte)0x00 : (byte)0x04; // unset / full set
-                    lock (pendingAreaStates) { areaStates[area] = state; pendingAreaStates[area] = state; }
-                    entry = new byte[] { 0x08, number, state };
-                    break;
-                case 0x00:
-                    text = (action == 0x02 ? "Reset" : "Bypass") + " zone " + number;
-                    break;
-                default:
-                    text = (action == 0x02 ? "Deactivate" : "Activate") + " output " + number;
-                    break;
+                entries.AddRange(previous == 0 ? new byte[] { 0x08, (byte)(a.Key - 1) } : new[] { (byte)(0x80 + a.Key - previous) });
+                entries.Add(a.Value);
+                previous = a.Key;
             }
-            lock (commands) commands.Add(text);
-            // Accepted: the sync byte, 00, and the changed state, if any (at least four data bytes).
-            if (entry.Length == 0) entry = new byte[] { 0x00, 0x00 };
+            return entries.ToArray();
+        }
+
+        /// <summary>Sets an area's state (00 unset, 04 full set), reported on the next status poll.</summary>
+        public void SetArea(int area, byte state)
+        {
+            lock (pendingAreaStates) { areaStates[area] = state; pendingAreaStates[area] = state; }
+        }
+
+        /// <summary>The zone address the panel reports a zone index under (line * 1000 + module * 10 + input).</summary>
+        private static int ZoneAddress(int index)
+        {
+            return 1000 * (index / 128 + 1) + 10 * (index / 8 % 16) + index % 8 + 1;
+        }
+
+        /// <summary>A control command: the count of entries at byte 6, then the kind (08 areas: each entry an area and
+        /// the action, the first area by index, each later one as 0x80 + its distance from the one before; a zone:
+        /// its index in two bytes and the action; an output: its number and the action).</summary>
+        private byte[] Control(byte sync, byte[] frame)
+        {
+            var texts = new List<string>();
+            byte[] entry;
+            byte action = frame[9];
+            if (frame[7] == 0x08)
+            {
+                var changed = new Dictionary<int, byte>();
+                for (int k = 0, area = 0; k < frame[6] && 10 + 2 * k < frame.Length; k++)
+                {
+                    area = k == 0 ? frame[8] + 1 : area + frame[8 + 2 * k] - 0x80;
+                    action = frame[9 + 2 * k];
+                    texts.Add((action == 0x00 ? "Disarm" : "Arm") + " area " + area);
+                    changed[area] = action == 0x00 ? (byte)0x00 : (byte)0x04; // unset / full set
+                    SetArea(area, changed[area]);
+                }
+                entry = AreaEntries(changed);
+            }
+            else if (frame[7] < 0x04)
+            {
+                // Bypass (01) or reset (02) of a zone: the zone's entry, and the panel logs the bypass or
+                // unbypass as an event on the alarm channel.
+                int zone = frame[7] * 256 + frame[8];
+                texts.Add((action == 0x02 ? "Reset" : "Bypass") + " zone " + zone);
+                entry = new byte[] { frame[7], frame[8], 0x00 };
+                int address = ZoneAddress(zone);
+                ReportEvent("#001234", "N" + (action == 0x02 ? "BU" : "BB") + address + "/ri01/id001", "A1" + (action == 0x02 ? "UNOMIT" : "OMIT") + "  " + address);
+            }
+            else
+            {
+                texts.Add((action == 0x02 ? "Deactivate" : "Activate") + " output " + frame[8]);
+                entry = new byte[] { 0x00, 0x00 };
+            }
+            lock (commands) commands.AddRange(texts);
+            // Accepted: the sync byte, 00, and the changed states.
             return Reply(0x85, new byte[] { sync, 0x00 }.Concat(entry).ToArray());
         }
 
@@ -312,15 +356,34 @@ namespace GalaxyPanelDevice
             catch (Exception) { }
         }
 
+        /// <summary>Reports what a standard input line asks for: "alarm &lt;zone&gt;" / "restore &lt;zone&gt;" (a zone address, e.g.
+        /// 1001) as a burglary alarm / restoral event, "set &lt;area&gt;" / "unset &lt;area&gt;" (1-based) as the area's state
+        /// change, reported on the next status poll, and its closing / opening event. False for any other line.</summary>
+        public bool Input(string line)
+        {
+            var words = (line ?? "").Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            int number;
+            if (words.Length != 2 || !int.TryParse(words[1], out number)) return false;
+            switch (words[0])
+            {
+                case "alarm": ReportEvent("#001234", "NBA" + number + "/ri01/id001", "A1INTRUDER  " + number); return true;
+                case "restore": ReportEvent("#001234", "NBR" + number + "/ri01/id001", "A1RESTORE   " + number); return true;
+                case "set": SetArea(number, 0x04); ReportEvent("#001234", "NCL/ri" + number.ToString("00") + "/id001", "A1FULL SET  " + number); return true;
+                case "unset": SetArea(number, 0x00); ReportEvent("#001234", "NOP/ri" + number.ToString("00") + "/id001", "A1UNSET     " + number); return true;
+            }
+            return false;
+        }
+
         /// <summary>Runs the stand-in panel: GalaxyPanelDevice.exe &lt;commandPort&gt; &lt;alarmPort&gt; [seconds].
         /// Listens on the command port, connects in to the alarm port (retrying until the driver listens),
-        /// answers what it receives, reports one zone alarm once the event polls run, and stops after the
-        /// seconds given (default: on Enter).</summary>
+        /// answers what it receives, reports the events its standard input asks for (see Input), and stops
+        /// after the seconds given (default: on an empty line or the input's end).</summary>
         public static int Main(string[] args)
         {
             if (args.Length < 2)
             {
                 Console.WriteLine("usage: mono GalaxyPanelDevice.exe <commandPort> <alarmPort> [seconds]");
+                Console.WriteLine("  stdin: alarm <zone> | restore <zone> | set <area> | unset <area>");
                 return 1;
             }
             using (var panel = new GalaxyPanelStandIn(int.Parse(args[0])))
@@ -328,19 +391,20 @@ namespace GalaxyPanelDevice
                 Console.WriteLine("command channel listening on 127.0.0.1:" + panel.CommandPort);
                 int alarmPort = int.Parse(args[1]);
                 var until = DateTime.UtcNow.AddSeconds(args.Length > 2 ? double.Parse(args[2], CultureInfo.InvariantCulture) : 3600);
-                while (!panel.AlarmConnected && DateTime.UtcNow < until)
+                var done = new ManualResetEvent(false);
+                new Thread(() =>
+                {
+                    string line;
+                    while ((line = Console.ReadLine()) != null && (line.Length > 0 || args.Length > 2))
+                        if (line.Length > 0) Console.WriteLine(panel.Input(line) ? "reporting: " + line : "not understood: " + line);
+                    if (args.Length == 2) done.Set();
+                }) { IsBackground = true }.Start();
+                while (!panel.AlarmConnected && DateTime.UtcNow < until && !done.WaitOne(0))
                 {
                     try { panel.ConnectAlarm(alarmPort); Console.WriteLine("alarm channel connected to 127.0.0.1:" + alarmPort); }
                     catch (SocketException) { Thread.Sleep(500); }
                 }
-                while (!panel.PollingEvents && DateTime.UtcNow < until) Thread.Sleep(200);
-                if (panel.PollingEvents)
-                {
-                    Console.WriteLine("alarm channel polling events: reporting a zone alarm (zone 1001)");
-                    panel.ReportEvent("#001234", "NBA1001/ri01/id001", "A1INTRUDER  1001");
-                }
-                if (args.Length > 2) { while (DateTime.UtcNow < until) Thread.Sleep(200); }
-                else Console.ReadLine();
+                while (DateTime.UtcNow < until && !done.WaitOne(200)) { }
                 Console.WriteLine("command connections: " + panel.CommandConnections + ", command frames: " + panel.CommandFrames.Length
                     + ", alarm frames: " + panel.AlarmFrames.Length + ", commands: " + string.Join("; ", panel.Commands));
             }

@@ -221,12 +221,46 @@ namespace Integrations.Tests
         }
 
         [Fact]
-        public void Synchronize_reads_areas_and_zones_from_the_panel_into_objects()
+        public void Client_partition_arm_request_for_two_areas_sets_both()
+        {
+            var s = driver.Arm;
+            Assert.True(WaitFor(() => Stored(s.Panel).CommandChannelStatus == ChannelStatusEnum.Online));
+            var areas = new[] { 2, 3 }.Select(n => (Partition)ServerComponentHost.Seed(new StringReader(string.Format(
+                "{0} Name={1} Enabled=True Template=False GroupNumber={2} DeviceGUID={3} DeviceID={4}",
+                typeof(Partition).FullName, Unique("area"), n, s.Panel.GUID, s.Panel.ObjectID))).Single()).ToArray();
+
+            // Two areas go to the panel as one group arm; the panel reports both full set.
+            var request = new Dictionary<int, List<int>> { { s.Panel.ObjectID, new List<int> { 2, 3 } } };
+            Data.Engine.Notify(areas[0], new GalaxyPartitionArmEventArgs(typeof(Partition), request), true);
+
+            Assert.True(WaitFor(() => areas.All(a => Stored(a).ArmedState == (int)GalaxyModeStatus.Set)));
+            Assert.Single(s.Device.Commands, "Arm area 2");
+        }
+
+        [Fact]
+        public void Client_zone_bypass_request_is_answered_once_and_the_panel_reports_the_zone_bypassed()
+        {
+            var s = driver.Arm;
+            Assert.True(WaitFor(() => Stored(s.Panel).CommandChannelStatus == ChannelStatusEnum.Online));
+            var zone = (Zone)ServerComponentHost.Seed(new StringReader(string.Format(
+                "{0} Name={1} Enabled=True Template=False ZoneNumber=1011 ZoneIndex=8 DeviceGUID={2} DeviceID={3}",
+                typeof(Zone).FullName, Unique("zone"), s.Panel.GUID, s.Panel.ObjectID))).Single();
+
+            var zones = new Dictionary<int, List<int>> { { s.Panel.ObjectID, new List<int> { 8 } } };
+            Data.Engine.Notify(zone, new GalaxyZoneBypassEventArgs(typeof(Zone), zones), true);
+
+            Assert.True(WaitFor(() => Stored(zone).GalaxyInputSupervisionStatus == GalaxyInputSupervisionStatusEnum.Bypassed));
+            Assert.Single(s.Device.Commands, "Bypass zone 8");
+        }
+
+        [Fact]
+        public void Synchronize_from_the_client_reads_areas_and_zones_from_the_panel_into_objects()
         {
             var s = driver.Sync;
             Assert.True(WaitFor(() => Stored(s.Panel).CommandChannelStatus == ChannelStatusEnum.Online));
 
-            Data.Engine.Notify(s.Panel, new SynchronizeEventArgs(typeof(Panel), new List<int> { s.Panel.ObjectID }, (int)SynchronizationTypeEnum.All), true);
+            // The client's synchronize (047's SyncEnum.ObjectSync) and the manual action's are Standard.
+            Data.Engine.Notify(s.Panel, new SynchronizeEventArgs(typeof(Panel), new List<int> { s.Panel.ObjectID }, (int)SynchronizationTypeEnum.Standard), true);
 
             Assert.True(WaitFor(() => Stored(s.Panel).SynchronizationStatus == PanelSynchronizeStatus.Synchronized, 30000));
             var partitions = ((DataServiceCollection)Data.FindCollection(typeof(Partition), "DeviceGUID = ?", new object[] { s.Panel.GUID })).Cast<Partition>().ToArray();
