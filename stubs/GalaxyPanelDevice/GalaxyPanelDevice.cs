@@ -303,7 +303,7 @@ namespace GalaxyPanelDevice
                 }
                 entry = AreaEntries(changed);
             }
-            else if (frame[7] < 0x04)
+            else if (frame[7] == 0x00)
             {
                 // Bypass (01) or reset (02) of a zone: the zone's entry, and the panel logs the bypass or
                 // unbypass as an event on the alarm channel.
