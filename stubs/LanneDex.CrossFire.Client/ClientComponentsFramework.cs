@@ -197,7 +197,7 @@ namespace LanneDex.CrossFire.Client.ClientComponentsFramework
         }
     }
 
-    /// <summary>The client's editor window: the edit control above Save and Cancel. Save runs the
+    /// <summary>The client's editor window: the Enabled (and maintenance-mode) check box and the edit control above Save and Cancel. Save runs the
     /// control's Saving, stores the object (its Validate runs in the data service) and runs Saved;
     /// Cancel (or closing the window) runs Canceled and stores nothing.</summary>
     public class ClientComponentForm : Form
@@ -230,8 +230,18 @@ namespace LanneDex.CrossFire.Client.ClientComponentsFramework
             buttons.Controls.Add(saveButton);
             editor.Dock = DockStyle.Fill;
             Controls.Add(editor);
+            // The window's maintenance-mode check box (the editor sets and reads it) and its Enabled check box,
+            // which writes the object's Enabled as it changes; editors find both by name.
+            if (behavior != null && behavior.ShowMaintenanceMode)
+                Controls.Add(new CheckBox { Name = "checkBoxMaintenanceMode", Text = "Maintenance Mode", Dock = DockStyle.Top });
+            if (behavior != null && behavior.ShowDefaultControls)
+            {
+                var enabledCheckBox = new CheckBox { Name = "enabledCheckBox", Text = "Enabled", Checked = dataObject.Enabled, Enabled = behavior.EnabledCheckBoxEnabled && !readOnly, Dock = DockStyle.Top };
+                enabledCheckBox.CheckedChanged += (s, e) => DataObject.Enabled = enabledCheckBox.Checked;
+                Controls.Add(enabledCheckBox);
+            }
             Controls.Add(buttons);
-            ClientSize = new Size(editor.Width, editor.Height + buttons.Height);
+            ClientSize = new Size(editor.Width, editor.Height + buttons.Height + Controls.OfType<CheckBox>().Sum(c => c.Height));
             FormBorderStyle = behavior != null && behavior.Sizable ? FormBorderStyle.Sizable : FormBorderStyle.FixedDialog;
             StartPosition = FormStartPosition.CenterScreen;
             Text = (dataObject.State == ObjectState.Added ? "New " : "") + dataObject.GetType().Name

@@ -84,6 +84,22 @@ namespace LanneDex.CrossFire.Client.ClientComponentsFramework.ControlLibrary
                 var h = ValueChanged;
                 if (h != null) h(this, EventArgs.Empty);
             };
+            // An object's key bound to Text shows as that object's name (its type is what the control picks
+            // from) and is read back as the key picked.
+            DataBindings.CollectionChanged += (s, e) =>
+            {
+                var b = e.Element as Binding;
+                if (b == null || e.Action != System.ComponentModel.CollectionChangeAction.Add) return;
+                b.Format += (o, a) =>
+                {
+                    var key = a.Value as ObjectKey;
+                    if (key == null) return;
+                    if (ObjectType == null) ObjectType = key.ClassType;
+                    Value = key;
+                    a.Value = SelectedText.Text;
+                };
+                b.Parse += (o, a) => { if (a.DesiredType == typeof(ObjectKey)) a.Value = Value; };
+            };
         }
 
         public event EventHandler ValueChanged;
@@ -104,7 +120,7 @@ namespace LanneDex.CrossFire.Client.ClientComponentsFramework.ControlLibrary
                 SelectedText.Text = picked == null ? string.Empty : picked.Name ?? string.Empty;
             }
         }
-        public override string Text { get { return base.Text; } set { base.Text = value; list.Text = value; } }
+        public override string Text { get { return base.Text; } set { base.Text = value; Fill(); } }
         public bool ReadOnly { get { return !list.Enabled; } set { list.Enabled = !value; } }
         public IClientComponent ClientComp { get; set; }
         public string[] ValidPropertyList { get; set; }
@@ -157,6 +173,7 @@ namespace LanneDex.CrossFire.Client.ClientComponentsFramework.ControlLibrary
             var found = ClientServerConnection.Instance.FindCollection(ObjectType, WhereClause ?? string.Empty, WhereArgs ?? new object[0]) as System.Collections.IEnumerable;
             if (found != null) foreach (var o in found.OfType<DataServiceObject>()) list.Items.Add(o);
             list.DisplayMember = "Name";
+            list.Text = base.Text;
         }
     }
 

@@ -50,16 +50,16 @@ namespace LanneDex.CrossFire.Client.Core
     /// <summary>How the editor window around an edit control looks.</summary>
     public class ClientComponentFormBehavior
     {
-        /// <summary>The window's own name/description/enabled fields (not drawn by this stand-in:
-        /// editors that set this show those fields themselves).</summary>
+        /// <summary>The window's own name/description fields (not drawn by this stand-in: editors that set
+        /// this show those fields themselves) and its Enabled check box (drawn).</summary>
         public bool ShowDefaultControls { get; set; }
-        /// <summary>The window's maintenance-mode check box and description field (BelreRen client 074; not drawn).</summary>
+        /// <summary>The window's maintenance-mode check box (drawn) and description field (BelreRen client 074; not drawn).</summary>
         public bool ShowMaintenanceMode { get; set; }
         public bool ShowDescription { get; set; }
         /// <summary>Whether the window can be resized.</summary>
         public bool Sizable { get; set; }
-        /// <summary>The window's toolbar, Save-and-New and Create-Copy buttons, partition field and
-        /// Enabled check box (not drawn by this stand-in).</summary>
+        /// <summary>The window's toolbar, Save-and-New and Create-Copy buttons and partition field (not drawn by
+        /// this stand-in); whether its Enabled check box can be changed.</summary>
         public bool ShowToolBar { get; set; }
         public bool ShowSaveAndNew { get; set; }
         public bool ShowCreateCopy { get; set; }
