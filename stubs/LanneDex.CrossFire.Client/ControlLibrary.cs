@@ -68,7 +68,7 @@ namespace LanneDex.CrossFire.Client.ClientComponentsFramework.ControlLibrary
     /// its key and Text its name.</summary>
     public class SelectionControl : UserControl
     {
-        private readonly ComboBox list = new ComboBox { Dock = DockStyle.Fill, DropDownStyle = ComboBoxStyle.DropDownList };
+        private readonly ComboBox list = new ComboBox { Dock = DockStyle.Fill, DropDownStyle = ComboBoxStyle.DropDownList, DisplayMember = "Name" };
         private ObjectKey value;
 
         public SelectionControl()
@@ -89,7 +89,7 @@ namespace LanneDex.CrossFire.Client.ClientComponentsFramework.ControlLibrary
             DataBindings.CollectionChanged += (s, e) =>
             {
                 var b = e.Element as Binding;
-                if (b == null || e.Action != System.ComponentModel.CollectionChangeAction.Add) return;
+                if (b == null || b.PropertyName != "Text" || e.Action != System.ComponentModel.CollectionChangeAction.Add) return;
                 b.Format += (o, a) =>
                 {
                     var key = a.Value as ObjectKey;
@@ -118,9 +118,14 @@ namespace LanneDex.CrossFire.Client.ClientComponentsFramework.ControlLibrary
                 // The picked object's name shows in SelectedText (ITV2 client 124 reads it).
                 var picked = value == null ? null : ClientServerConnection.Instance.FindObject(value) as DataServiceObject;
                 SelectedText.Text = picked == null ? string.Empty : picked.Name ?? string.Empty;
+                // ... and in the list, picked, before the list is opened.
+                var shown = list.SelectedItem as DataServiceObject;
+                if (shown != null && Equals(shown.ObjectKey, value)) return;
+                list.Items.Clear();
+                if (picked != null) list.SelectedIndex = list.Items.Add(picked);
             }
         }
-        public override string Text { get { return base.Text; } set { base.Text = value; Fill(); } }
+        public override string Text { get { return base.Text; } set { base.Text = value; list.Text = value; } }
         public bool ReadOnly { get { return !list.Enabled; } set { list.Enabled = !value; } }
         public IClientComponent ClientComp { get; set; }
         public string[] ValidPropertyList { get; set; }
@@ -172,8 +177,6 @@ namespace LanneDex.CrossFire.Client.ClientComponentsFramework.ControlLibrary
             if (ObjectType == null) return;
             var found = ClientServerConnection.Instance.FindCollection(ObjectType, WhereClause ?? string.Empty, WhereArgs ?? new object[0]) as System.Collections.IEnumerable;
             if (found != null) foreach (var o in found.OfType<DataServiceObject>()) list.Items.Add(o);
-            list.DisplayMember = "Name";
-            list.Text = base.Text;
         }
     }
 

@@ -162,5 +162,31 @@ namespace Integrations.Tests
             Assert.Equal("127.0.0.9", reloaded.ServerIPAddress);
             Assert.Equal("255.255.255.0", reloaded.ServerIPAddressSubnetMask);
         }
+
+        // Job (072): the ICD heartbeat settings editor shows the stored ICD version and heartbeat type and
+        // saves the ones picked (3.1 split into major and minor).
+        [Fact]
+        public void ICD_heartbeat_editor_shows_the_stored_settings_and_saves_a_new_version_and_type()
+        {
+            var stored = new OTISCCUREICDHeartBeatConfig { Name = "ICD-" + Guid.NewGuid().ToString("N").Substring(0, 6), MajorICDVersion = 2, MinorICDVersion = 2, HeartBeatType = (int)HeartBeatType.Unicast };
+            ClientServerConnection.Instance.PersistObject(stored);
+            var host = new ClientComponentHost(typeof(OTISICDHeartbeatConfigClientComponent).FullName);
+            host.Select(stored);
+
+            using (var form = (ClientComponentForm)host.Run())
+            {
+                Assert.Equal(2.2, ((KeyValuePair<int, double>)Field<ComboBox>(form, "cmbICDVersion").SelectedItem).Value);
+                Assert.Equal((int)HeartBeatType.Unicast, ((KeyValuePair<int, string>)Field<ComboBox>(form, "cmbHeartBeatType").SelectedItem).Key);
+                Field<ComboBox>(form, "cmbICDVersion").SelectedIndex = 4; // 3.1
+                Field<ComboBox>(form, "cmbHeartBeatType").SelectedIndex = 0; // multicast
+                Field<Button>(form, "saveButton").PerformClick();
+                Assert.True(form.Saved);
+            }
+
+            var reloaded = (OTISCCUREICDHeartBeatConfig)ClientServerConnection.Instance.FindObject(stored.ObjectKey);
+            Assert.Equal(3, reloaded.MajorICDVersion);
+            Assert.Equal(1, reloaded.MinorICDVersion);
+            Assert.Equal((int)HeartBeatType.Multicast, reloaded.HeartBeatType);
+        }
     }
 }
