@@ -68,7 +68,7 @@ namespace LanneDex.CrossFire.Client.ClientComponentsFramework.ControlLibrary
     /// its key and Text its name.</summary>
     public class SelectionControl : UserControl
     {
-        private readonly ComboBox list = new ComboBox { Dock = DockStyle.Fill, DropDownStyle = ComboBoxStyle.DropDownList };
+        private readonly ComboBox list = new ComboBox { Dock = DockStyle.Fill, DropDownStyle = ComboBoxStyle.DropDownList, DisplayMember = "Name" };
         private ObjectKey value;
 
         public SelectionControl()
@@ -83,6 +83,22 @@ namespace LanneDex.CrossFire.Client.ClientComponentsFramework.ControlLibrary
                 base.Text = o == null ? string.Empty : o.Name;
                 var h = ValueChanged;
                 if (h != null) h(this, EventArgs.Empty);
+            };
+            // An object's key bound to Text shows as that object's name (its type is what the control picks
+            // from) and is read back as the key picked.
+            DataBindings.CollectionChanged += (s, e) =>
+            {
+                var b = e.Element as Binding;
+                if (b == null || b.PropertyName != "Text" || e.Action != System.ComponentModel.CollectionChangeAction.Add) return;
+                b.Format += (o, a) =>
+                {
+                    var key = a.Value as ObjectKey;
+                    if (key == null) return;
+                    if (ObjectType == null) ObjectType = key.ClassType;
+                    Value = key;
+                    a.Value = SelectedText.Text;
+                };
+                b.Parse += (o, a) => { if (a.DesiredType == typeof(ObjectKey)) a.Value = Value; };
             };
         }
 
@@ -102,6 +118,11 @@ namespace LanneDex.CrossFire.Client.ClientComponentsFramework.ControlLibrary
                 // The picked object's name shows in SelectedText (ITV2 client 124 reads it).
                 var picked = value == null ? null : ClientServerConnection.Instance.FindObject(value) as DataServiceObject;
                 SelectedText.Text = picked == null ? string.Empty : picked.Name ?? string.Empty;
+                // ... and in the list, picked, before the list is opened.
+                var shown = list.SelectedItem as DataServiceObject;
+                if (shown != null && Equals(shown.ObjectKey, value)) return;
+                list.Items.Clear();
+                if (picked != null) list.SelectedIndex = list.Items.Add(picked);
             }
         }
         public override string Text { get { return base.Text; } set { base.Text = value; list.Text = value; } }
@@ -156,7 +177,6 @@ namespace LanneDex.CrossFire.Client.ClientComponentsFramework.ControlLibrary
             if (ObjectType == null) return;
             var found = ClientServerConnection.Instance.FindCollection(ObjectType, WhereClause ?? string.Empty, WhereArgs ?? new object[0]) as System.Collections.IEnumerable;
             if (found != null) foreach (var o in found.OfType<DataServiceObject>()) list.Items.Add(o);
-            list.DisplayMember = "Name";
         }
     }
 
