@@ -155,7 +155,7 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
                     if (dso.ObjectID <= 0) dso.Values["ObjectID"] = nextId++;
                     else nextId = Math.Max(nextId, dso.ObjectID + 1);
                     if (dso.GUID == Guid.Empty) dso.GUID = Guid.NewGuid();
-                    table[dso.ObjectID] = new Dictionary<string, object>(dso.Values);
+                    table[dso.ObjectID] = Copy(dso.Values);
                     change = new StoreChangeEventArgs { Kind = StoreChangeKind.Created, EventArgs = new ObjectCreatedEventArgs(dso.GetType(), dso.GUID, dso.Name) };
                 }
                 else
@@ -163,7 +163,7 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
                     var old = table[dso.ObjectID];
                     var changed = dso.Values.Where(kv => !old.ContainsKey(kv.Key) || !Equals(old[kv.Key], kv.Value))
                         .Select(kv => new Core.PropertyChangedEventArgs(kv.Key, old.ContainsKey(kv.Key) ? old[kv.Key] : null, kv.Value)).ToArray();
-                    table[dso.ObjectID] = new Dictionary<string, object>(dso.Values);
+                    table[dso.ObjectID] = Copy(dso.Values);
                     change = new StoreChangeEventArgs { Kind = StoreChangeKind.Changed, EventArgs = new ObjectChangedEventArgs(changed) };
                 }
                 change.Type = dso.GetType();
@@ -309,10 +309,12 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
                 PropertyInfo p = dso.GetType().GetProperty(propertyNames[i], BindingFlags.Public | BindingFlags.Instance);
                 if (p == null || !p.CanWrite || p.GetIndexParameters().Length > 0)
                     throw new ArgumentException("No property " + propertyNames[i] + " on " + dso.GetType().FullName);
-                p.SetValue(dso, propertyValues[i], null);
+                // a database keeps an enum by its number: a value of another enum type is the property's own of that number
+                // (109 resets a Galaxy output's ActiveStatus with a GalaxyOutputActions value)
+                p.SetValue(dso, p.PropertyType.IsEnum && propertyValues[i] is Enum ? Enum.ToObject(p.PropertyType, propertyValues[i]) : propertyValues[i], null);
             }
             var changed = propertyNames.Select((n, i) => new Core.PropertyChangedEventArgs(n, row.ContainsKey(n) ? row[n] : null, propertyValues[i])).ToArray();
-            lock (sync) Table(storedType)[key.ObjectID] = new Dictionary<string, object>(dso.Values);
+            lock (sync) Table(storedType)[key.ObjectID] = Copy(dso.Values);
             // as the data service does, writing every property with the value it already holds is no change (the OTIS driver 117
             // rewrites a DEC's ScheduledOperationMode from its own change handler)
             if (changed.Any(c => !Equals(c.OldValue, dso.Values.ContainsKey(c.Property) ? dso.Values[c.Property] : c.NewValue))) Raise(new StoreChangeEventArgs { Kind = StoreChangeKind.Changed, Type = storedType, ObjectID = key.ObjectID, Values = new Dictionary<string, object>(dso.Values), EventArgs = new ObjectChangedEventArgs(changed) });
@@ -427,8 +429,11 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
                     var wanted = c.Properties.SelectMany(p => p).ToList();
                     if (!changedArgs.ChangedProperties.Any(p => wanted.Contains(p.Property))) continue;
                 }
-                // DataservicePropertyEventArgs: the changed object itself, loaded with its Container, comes with the property args (the Veldadex driver 063 casts the sender to ManualAction and reads its action items)
-                object s = (c.Return == NotificationReturn.ReturnObjectParent || c.Return == NotificationReturn.Once || c.Return == NotificationReturn.DataservicePropertyEventArgs) && objectParent != null ? objectParent(c.Return == NotificationReturn.DataservicePropertyEventArgs) : sender;
+                // DataservicePropertyEventArgs, and a change registered with None (as the host sends it): the changed object itself,
+                // loaded with its Container (the Veldadex 063, BelreRen 064 and OTIS 117 drivers cast the sender to ManualAction and
+                // read its action items); a creation or deletion with None comes as the light copy (the Jalvaro driver 102 reads it so)
+                bool whole = c.Return == NotificationReturn.DataservicePropertyEventArgs || c.Return == NotificationReturn.None && changedArgs != null;
+                object s = (whole || c.Return == NotificationReturn.ReturnObjectParent || c.Return == NotificationReturn.Once) && objectParent != null ? objectParent(whole) : sender;
                 c.Handler(s, args);
             }
         }
@@ -547,11 +552,17 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
             return o is int || o is long || o is short || o is byte || o is uint || o is ushort || o is sbyte || o is ulong;
         }
 
+        /// <summary>The values as a database row holds them apart from their object: an array (a landing matrix) copied, not shared.</summary>
+        private static Dictionary<string, object> Copy(Dictionary<string, object> values)
+        {
+            return values.ToDictionary(kv => kv.Key, kv => kv.Value is Array ? ((Array)kv.Value).Clone() : kv.Value);
+        }
+
         /// <summary>A fresh object of the type holding a copy of the values, as loaded from storage.</summary>
         internal static DataServiceObject Materialize(Type type, Dictionary<string, object> values, bool loadAggregates)
         {
             var dso = (DataServiceObject)Activator.CreateInstance(type, true);
-            dso.Values = new Dictionary<string, object>(values);
+            dso.Values = Copy(values);
             dso.State = ObjectState.Existing;
             dso.RunInitialize(loadAggregates);
             return dso;

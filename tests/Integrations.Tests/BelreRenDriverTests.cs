@@ -11,6 +11,7 @@ using BRAVEBEX.Elevator.ServerComponent.ElleTia;
 using Host;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.DataServiceLayer;
+using LanneDex.CrossFire.Common.ObjectDefinitions;
 using LanneDex.CrossFire.Common.Objects;
 using Xunit;
 
@@ -276,6 +277,35 @@ namespace Integrations.Tests
             finally
             {
                 f.ES.Silent = false;
+            }
+        }
+
+        [Fact]
+        public void Floor_secured_by_an_operators_manual_action_while_the_ES_is_online_sends_the_locked_landing()
+        {
+            f.WaitOnline(f.Main);
+            var floor = f.SeedKiosk(f.Main, 1, 5, 45, 0).Item1;
+            var action = new ManualAction { Name = "Lock5-" + f.Tag, Status = ManualActionStatus.Pending };
+            action.Container.Add(new ActionItem { TargetType = typeof(BRAVEBEX.Enterprise.Objects.LanlaVel.LanlaVelFloor), TargetID = floor.ObjectID, ActionType = typeof(BRAVEBEX.Enterprise.Common.IxteRex.BelreRenESSecureCommand).FullName });
+            ClientServerConnection.Instance.PersistObject(action);
+            Thread.Sleep(300); // the kiosk reaches the driver's live cache
+
+            // The host's action engine runs it.
+            DateTime start = DateTime.UtcNow;
+            ClientServerConnection.Instance.UpdateObject(action.ObjectKey, new[] { "Status" }, new object[] { ManualActionStatus.Executing });
+            try
+            {
+                var config = f.ES.WaitFor(r => r.At >= start && r.Command == TKCommands.ESConfiguration && BitConverter.ToUInt32(r.Bytes, 10) == (1u << 24 | 45), Wait);
+                Assert.True(config != null, f.Diag());
+                var message = new ESConfiguration();
+                message.DeSerialize(config.Bytes);
+                // Landing 5 secured: bit 4 of the front (byte 0) and of the rear half (byte 16).
+                Assert.Equal(0x10, message.LandingMatrix[0] & 0x10);
+                Assert.Equal(0x10, message.LandingMatrix[16] & 0x10);
+            }
+            finally
+            {
+                ClientServerConnection.Instance.UpdateObject(action.ObjectKey, new[] { "Status" }, new object[] { ManualActionStatus.Canceled });
             }
         }
 

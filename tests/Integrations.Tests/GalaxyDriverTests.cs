@@ -38,6 +38,9 @@ namespace Integrations.Tests
             typeof(BRAVEBEX.Enterprise.Server.ConcurrentQueueProcessor.ThreadManager).GetField("_currentInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 
             Status = new Seeded("status");
+            // An output stored for the panel: the driver resets it as the panel connects.
+            ServerComponentHost.Seed(new StringReader(string.Format("{0} Name={1} Enabled=True Template=False OutputNumber=1 DeviceGUID={2} DeviceID={3}",
+                typeof(Output).FullName, GalaxyDriverTests.Unique("output"), Status.Panel.GUID, Status.Panel.ObjectID))).Single();
             Events = new Seeded("events");
             EventZone = (Zone)ServerComponentHost.Seed(new StringReader(string.Format(
                 "{0} Name={1} Enabled=True Template=False ZoneNumber=1001 DeviceGUID={2} DeviceID={3}",

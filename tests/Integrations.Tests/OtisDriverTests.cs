@@ -7,6 +7,7 @@ using BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver;
 using Host;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.DataServiceLayer;
+using LanneDex.CrossFire.Common.ObjectDefinitions;
 using LanneDex.CrossFire.Common.Objects;
 using OtisDispatcherDevice;
 using Xunit;
@@ -179,6 +180,29 @@ namespace Integrations.Tests
             Assert.True(call != null, f.Diag());
             Assert.False((bool)call["CredentialValid"]);
             Assert.All((byte[])call["AuthorizedFrontDoor"], b => Assert.Equal(0, b));
+        }
+
+        [Fact]
+        public void Floor_secured_by_an_operators_manual_action_is_stored_secure_and_the_DEC_sent_its_matrix()
+        {
+            var floor = (OTISCCUREFloor)OtisDriverFixture.Seed("BRAVEBEX.Enterprise.Objects.OTISCCUREESObjects.OTISCCUREFloor Name=F2-{0} LandingIndex=2 ElevatorGUID={1} ElevatorObjectID={2} Template=false", f.Tag, f.Es.GUID, f.Es.ObjectID);
+            var action = new ManualAction { Name = "Lock2-" + f.Tag, Status = ManualActionStatus.Pending };
+            action.Container.Add(new ActionItem { TargetType = typeof(OTISCCUREFloor), TargetID = floor.ObjectID, ActionType = typeof(BRAVEBEX.Enterprise.Common.OTISObjects.Objects.OTISEsSecureCommand).FullName });
+            ClientServerConnection.Instance.PersistObject(action);
+            ClientServerConnection.Instance.UpdateObject(f.Kiosk.ObjectKey, new[] { "CommunicationStatus" }, new object[] { CommunicationStateEnum.Online });
+            Thread.Sleep(300);
+
+            // The host's action engine runs it.
+            ClientServerConnection.Instance.UpdateObject(action.ObjectKey, new[] { "Status" }, new object[] { ManualActionStatus.Activate });
+            try
+            {
+                Assert.True(f.Dispatcher.WaitFor(p => p.Port == "DEC" && p.Type == OTISElevatorProtocolMessages.Messages.PacketType.DecAllowedFloors, Wait) != null, f.Diag());
+                Assert.Equal(BRAVEBEX.Enterprise.Common.ElevatorObjects.FloorStatus.Secure, ((OTISCCUREFloor)ClientServerConnection.Instance.FindObject(floor.ObjectKey)).FloorStatus);
+            }
+            finally
+            {
+                ClientServerConnection.Instance.UpdateObject(action.ObjectKey, new[] { "Status" }, new object[] { ManualActionStatus.CancelorEnd });
+            }
         }
 
         [Fact]

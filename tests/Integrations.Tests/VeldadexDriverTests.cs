@@ -235,7 +235,7 @@ namespace Integrations.Tests
         }
 
         [Fact]
-        public void A_floor_secured_by_a_manual_action_sends_the_secure_command_and_is_journaled()
+        public void A_floor_secured_by_a_manual_action_sends_the_secure_command_and_is_journaled_and_cancelled_is_given_back()
         {
             f.WaitOnline();
             var floor = f.Floor("Secure", 3);
@@ -260,8 +260,13 @@ namespace Integrations.Tests
             }
             finally
             {
+                f.Controller.Clear();
                 ClientServerConnection.Instance.UpdateObject(action.ObjectKey, new[] { "Status" }, new object[] { ManualActionStatus.Cancelled });
             }
+            // Cancelled: the next global mask has landing 3's door bits back.
+            var back = f.Controller.WaitFor(fr => fr.MessageType == (ushort)BRAVEBEX.Elevator.Veldadex.ProtocolMessages.Utilities.CommonUtilClass.ApplicationMsgType.DOP_GLOBAL_DEFAULT_MASK, TimeSpan.FromSeconds(5));
+            Assert.True(back != null, f.Diag());
+            Assert.Equal(27u, BitConverter.ToUInt32(back.Bytes, 33 + 4 * 2));
         }
     }
 }
