@@ -21,6 +21,7 @@ namespace Integrations.Tests
         public readonly OtisDispatcher Dispatcher;
         public readonly OTISCCUREES Es;
         public readonly BRAVEBEX.Enterprise.Objects.OTISCCUREESObjects.OTISCCUREDOP Kiosk;
+        public readonly DataServiceObject Dec;
         public readonly ServerComponentHost Host = new ServerComponentHost();
         public readonly string Tag = Guid.NewGuid().ToString("N").Substring(0, 8);
 
@@ -32,7 +33,7 @@ namespace Integrations.Tests
             // A DEC (kiosk) at 127.0.0.1: its address is its default-landing-matrix id (first two octets, 127.0)
             // and kiosk index (last two, 0.1 = 256), as the driver reads it.
             Kiosk = (BRAVEBEX.Enterprise.Objects.OTISCCUREESObjects.OTISCCUREDOP)Seed("BRAVEBEX.Enterprise.Objects.OTISCCUREESObjects.OTISCCUREDOP Name=DEC-{0} KioskIndex=256 DefaultLandingMatrixID=127 ElevatorObjectID={1} ElevatorGUID={2} Enabled=true Template=false CommunicationStatus=Online", Tag, Es.ObjectID, Es.GUID);
-            Seed("BRAVEBEX.Enterprise.OTISDataServiceObjects.OTISDEC Name=DECX-{0} KioskObjectID={1} IpAddress=127.0.0.1", Tag, Kiosk.ObjectID);
+            Dec = Seed("BRAVEBEX.Enterprise.OTISDataServiceObjects.OTISDEC Name=DECX-{0} KioskObjectID={1} IpAddress=127.0.0.1", Tag, Kiosk.ObjectID);
             SeedCardholder();
             // The kiosk's card reader (a door): the host's card admits at it reach the driver through 116.
             Reader = Save(new LanneDex.NextGen.Common.SecurityObjects.Door { Name = "Reader-" + Tag });
@@ -147,7 +148,7 @@ namespace Integrations.Tests
         {
             f.Dispatcher.Beating = true;
             // A kiosk online at a system online (an earlier test's silence may have taken both offline; the kiosk's DEC
-            // stays NotConnected after that, see README).
+            // is NotConnected until the dispatcher reports it again).
             DateTime end = DateTime.UtcNow + Wait;
             while (Stored().CommunicationStatus != CommunicationStateEnum.Online && DateTime.UtcNow < end) Thread.Sleep(20);
             ClientServerConnection.Instance.UpdateObject(f.Kiosk.ObjectKey, new[] { "CommunicationStatus" }, new object[] { CommunicationStateEnum.Online });
@@ -164,6 +165,36 @@ namespace Integrations.Tests
             Assert.Equal(0x0A, ((byte[])call["AuthorizedFrontDoor"])[0]);
             Assert.Equal(0x04, ((byte[])call["AuthorizedRearDoor"])[0]);
             Assert.All(((byte[])call["AuthorizedFrontDoor"]).Skip(1), b => Assert.Equal(0, b));
+        }
+
+        private OTISCCUREDOP StoredKiosk() { return (OTISCCUREDOP)ClientServerConnection.Instance.FindObject(f.Kiosk.ObjectKey); }
+
+        private void Until(Func<bool> done) { DateTime end = DateTime.UtcNow + Wait; while (!done() && DateTime.UtcNow < end) Thread.Sleep(20); }
+
+        [Fact]
+        public void After_the_system_reconnects_its_kiosk_is_online_again_and_a_door_admit_sends_the_DEC_call()
+        {
+            f.Dispatcher.Beating = true;
+            Until(() => Stored().CommunicationStatus == CommunicationStateEnum.Online);
+            f.Dispatcher.Beating = false;
+            Until(() => StoredKiosk().CommunicationStatus == CommunicationStateEnum.NotConnected);
+            f.Dispatcher.Beating = true;
+            Until(() => Stored().CommunicationStatus == CommunicationStateEnum.Online);
+            // The dispatcher reports the kiosk's DEC (127.0.0.1) online; then a DEC setting changes (the kiosk's status is set again).
+            f.Dispatcher.SendDecOnline(0, 1);
+            Until(() => StoredKiosk().CommunicationStatus == CommunicationStateEnum.Online);
+            ClientServerConnection.Instance.UpdateObject(f.Dec.ObjectKey, new[] { "OperationMode" }, new object[] { 3 });
+            Thread.Sleep(300);
+            Assert.True(StoredKiosk().CommunicationStatus == CommunicationStateEnum.Online, StoredKiosk().CommunicationStatus + f.Diag());
+
+            var before = f.Dispatcher.Received;
+            ClientServerConnection.Instance.Engine.Notify(new CoreDSO(f.Cardholder), new LanneDex.CrossFire.Common.EventServer.MessageProxyEventArgs
+            {
+                MessageType = "DoorAccessGranted", MessageTime = DateTime.UtcNow, SecondaryObject = new CoreDSO(f.Reader),
+            }, true);
+            var call = OtisDispatcher.Call(f.Dispatcher.WaitFor(p => !before.Contains(p) && p.Port == "DEC" && p.Type == OTISElevatorProtocolMessages.Messages.PacketType.DecAuthorizedFloors, Wait));
+            Assert.True(call != null, f.Diag());
+            Assert.True((bool)call["CredentialValid"]);
         }
 
         [Fact]

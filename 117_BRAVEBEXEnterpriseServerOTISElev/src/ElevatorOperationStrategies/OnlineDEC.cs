@@ -311,9 +311,9 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.ElevatorOperatio
             var resultOffline = kioskCollection.Where(i =>
             {
                 var decDop = i.ToDataServiceObject() as OTISESDOP;
-                // Unknown terminals are treated like offline ones, so a report can move them
+                // Unknown and NotConnected terminals are treated like offline ones, so a report can move them
                 // straight to online.
-                return decDop != null && (decDop.CommunicationStatus == CommunicationStateEnum.Offline || decDop.CommunicationStatus == CommunicationStateEnum.Unknown);
+                return decDop != null && (decDop.CommunicationStatus == CommunicationStateEnum.Offline || decDop.CommunicationStatus == CommunicationStateEnum.Unknown || decDop.CommunicationStatus == CommunicationStateEnum.NotConnected);
             });
 
             // Mark the Online DECs offline if they are not reported online

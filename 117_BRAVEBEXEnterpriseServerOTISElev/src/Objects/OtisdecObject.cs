@@ -219,8 +219,8 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                 Trace.WriteLineIf(Diagnostics.Traceverbose, "Dec ip to be updated is :" + kioskIp4Octet);
                 var elevatorObject = ElevatorSystemObject.FindElevatorSystemObject(kioskObj.ElevatorObjectID);
                 // Only the link that is currently connected is checked, and the primary link wins.
-                // The backup is considered only when the primary is not Connected.
-                if (elevatorObject.CommunicationStatus == CommunicationStateEnum.Connected)
+                // The backup is considered only when the primary is not Online.
+                if (elevatorObject.CommunicationStatus == CommunicationStateEnum.Online)
                 {
                     // The match is a substring test against the first three octets. Any address
                     // containing "10.10.5." passes.
@@ -228,7 +228,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                 }
                 else
                 {
-                    if (elevatorObject.BackupCommunicationStatus == CommunicationStateEnum.Connected)
+                    if (elevatorObject.BackupCommunicationStatus == CommunicationStateEnum.Online)
                     {
                         if(elevatorObject.BackupIPAddress.Contains(kioskIp3Octet)) flag = true;
                     }
@@ -245,7 +245,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                 // for the lookup. A non-numeric value throws FormatException.
                 var kiosH1 = CheckKioskOnlineStatus(octet4, elevatorObject);
 
-                SetOnlineStatus(kioskObj, kiosH1 ? CommunicationStateEnum.Connected : state, elevatorObject);
+                SetOnlineStatus(kioskObj, kiosH1 ? CommunicationStateEnum.Online : state, elevatorObject);
                 // A matrix is sent only to kiosks that are online, so an offline kiosk gets its
                 // matrix on a later change.
                 if (kiosH1)
