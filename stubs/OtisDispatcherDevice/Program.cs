@@ -2,7 +2,8 @@
 //   mono OtisDispatcherDevice.exe [--interval <ms>] [--seconds <n>]
 // It uses the driver's default ports (OtisAppconfigReader; 060's shipped config), sends the DES heartbeat
 // every interval, prints each packet it receives (driver heartbeats, DEC calls), and on each line typed
-// "card <subnet> <id> <bits> <hex>" sends a card read at that DEC; it stops on end of input or after n seconds.
+// "card <subnet> <id> <bits> <hex>" sends a card read at that DEC; it stops after n seconds or, without --seconds,
+// on end of input.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -40,8 +41,7 @@ namespace OtisDispatcherDevice
                     }
                 }) { IsBackground = true };
                 printer.Start();
-                if (seconds >= 0) Thread.Sleep(TimeSpan.FromSeconds(seconds));
-                else
+                var reader = new Thread(() =>
                 {
                     string line;
                     while ((line = Console.ReadLine()) != null)
@@ -54,7 +54,10 @@ namespace OtisDispatcherDevice
                             Console.WriteLine("card read sent, packet id " + d.SendCardRead(byte.Parse(w[1]), byte.Parse(w[2]), int.Parse(w[3]), data));
                         }
                     }
-                }
+                }) { IsBackground = true };
+                reader.Start();
+                if (seconds >= 0) Thread.Sleep(TimeSpan.FromSeconds(seconds));
+                else reader.Join();
                 Thread.Sleep(200);
             }
             return 0;
