@@ -72,6 +72,7 @@ namespace Host
         public ServerComponent Start(ServerComponent component, TimeSpan heartbeatInterval)
         {
             Itv2StoredProcedures.Register();
+            BelreRenStoredProcedures.Register();
             OtisStoredProcedures.Register();
             Component = component;
             Component.Connect();

@@ -48,7 +48,7 @@ namespace Integrations.Tests
             AppConfigReader.OutgoingMessagesUDPPort = ES.OutgoingPort;
 
             // The object assemblies load before the seed names their types.
-            GC.KeepAlive(new[] { typeof(BRAVEBEX.Enterprise.Objects.LanlaVel.LanlaVelES), typeof(BRAVEBEX.Enterprise.Client.CCUREElevatorJournalMessageType.JournalElevatorMessageType), typeof(BRAVEBEX.Enterprise.Common.CCUREElevatorJournalHelper.ElevatorMessage) });
+            GC.KeepAlive(new[] { typeof(BRAVEBEX.Enterprise.Objects.LanlaVel.LanlaVelES), typeof(BRAVEBEX.Enterprise.Client.CCUREElevatorJournalMessageType.JournalElevatorMessageType), typeof(BRAVEBEX.Enterprise.Common.CCUREElevatorJournalHelper.ElevatorMessage), typeof(LanneDex.NextGen.Common.SecurityObjects.Personnel) });
             Seed("BRAVEBEX.Enterprise.Objects.LanlaVel.TKECCUREGlobalSettings Name=TK-{0} CommunicationMode=Broadcast Template=false", Tag);
             Main = SeedES("ES1-" + Tag, 1);
             Lost = SeedES("ES2-" + Tag, 2);
@@ -57,47 +57,19 @@ namespace Integrations.Tests
             // The third ES stays silent until a test brings it online.
             Late = new BelreRenES(3, esHeartBeatPort, incomingPort, 0, 0) { HeartbeatsOn = false };
             // The credentials, cardholders and their clearances the driver caches at start come from its stored
-            // procedure (three result sets): a cardholder with an active credential (PIN 1234) and one whose
-            // credential is lost (PIN 5678), both holding clearance PinClearance. Stored PINs are encrypted.
-            CFStoredProcedureMultipleResults.Resolvers["usp_FetchTkElevatorData"] = sp => new[]
-            {
-                new[] { Row("PersonnelID", PinHolder, "ClearanceID", PinClearance), Row("PersonnelID", LostHolder, "ClearanceID", PinClearance) }.ToList(),
-                new[] { Person(PinHolder, "Holder-" + Tag), Person(LostHolder, "Loser-" + Tag) }.ToList(),
-                new[] { Credential(8861, PinHolder, 1234, false), Credential(40861, LostHolder, 5678, true) }.ToList(),
-            };
+            // procedure, which the stand-in host answers from the stored objects: a cardholder with an active credential
+            // (PIN 1234) and one whose credential is lost (PIN 5678), both holding clearance PinClearance (the driver
+            // decodes stored PINs with the key of ids ending 8861 modulo 32000, hence those credential ids).
+            Seed("LanneDex.NextGen.Common.SecurityObjects.Personnel ObjectID={0} Name=Holder-{1}", PinHolder, Tag);
+            Seed("LanneDex.NextGen.Common.SecurityObjects.Personnel ObjectID={0} Name=Loser-{1}", LostHolder, Tag);
+            Seed("LanneDex.NextGen.Common.SecurityObjects.Credential ObjectID=8861 PersonnelID={0} PIN=1234 Active=true ActivationDateTime=2020-01-01 ExpirationDateTime=2099-01-01", PinHolder);
+            Seed("LanneDex.NextGen.Common.SecurityObjects.Credential ObjectID=40861 PersonnelID={0} PIN=5678 Lost=true Active=true ActivationDateTime=2020-01-01 ExpirationDateTime=2099-01-01", LostHolder);
+            foreach (int holder in new[] { PinHolder, LostHolder })
+                Seed("LanneDex.NextGen.Common.SecurityObjects.PersonnelClearancePair PersonnelID={0} ClearanceID={1}", holder, PinClearance);
             Host.Start(typeof(ElleTia).FullName, TimeSpan.FromSeconds(1));
         }
 
         public const int PinHolder = 90001, LostHolder = 90002, PinClearance = 90010;
-
-        private static CoreDSO Row(params object[] pairs)
-        {
-            var dso = new CoreDevice();
-            for (int i = 0; i < pairs.Length; i += 2) dso[(string)pairs[i]] = pairs[i + 1];
-            return new CoreDSO(dso);
-        }
-
-        private static CoreDSO Person(int id, string name)
-        {
-            return Row("ObjectID", id, "Name", name, "PIN", 0, "Disabled", false, "Noticed", false, "AlternateShunt", false);
-        }
-
-        /// <summary>A credential row; the PIN is stored encrypted as the host keeps it (the driver decodes
-        /// credential PINs with the hash of ids ending 8861 modulo 32000, hence those ids).</summary>
-        private static int EncryptPIN(int pin, int id)
-        {
-            // The driver's own (internal) encoder, as the host stores PINs.
-            var helper = typeof(ElleTia).Assembly.GetType("BRAVEBEX.Elevator.ServerComponent.ElleTia.Utilities.Helper");
-            return (int)helper.GetMethod("EncryptPIN").Invoke(null, new object[] { pin, id });
-        }
-
-        private static CoreDSO Credential(int id, int personnelId, int pin, bool lost)
-        {
-            return Row("ObjectID", id, "PersonnelID", personnelId, "GUID", System.Guid.NewGuid(), "AccessType", LanneDex.NextGen.Common.SecurityObjectDefinitions.PersonnelAccessTypes.None,
-                "ChuidFormatID", 0, "FacilityCode", 0L, "CardNumber", 0m, "IssueCode", 0, "PIN", EncryptPIN(pin, id),
-                "ActivationDateTime", DateTime.Now.AddDays(-1), "ExpirationDateTime", DateTime.Now.AddYears(1), "Stolen", false, "Lost", lost, "Disabled", false,
-                "LastModifiedTime", DateTime.Now, "Active", true, "Expired", false, "DisabledByInactivity", false, "CHUID", "");
-        }
 
         private static DataServiceObject SeedES(string name, int group)
         {
