@@ -60,9 +60,9 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                 if (sender != null)
                 {
                     OTISESDOP otisESDOP = ((CoreDSO)sender).ToDataServiceObject() as OTISESDOP;
-                    // A packet is sent only when the kiosk is Connected; a kiosk that is offline
+                    // A packet is sent only when the kiosk is Online; a kiosk that is offline
                     // when deleted gets nothing.
-                    if (otisESDOP!=null && otisESDOP.CommunicationStatus == CommunicationStateEnum.Connected)
+                    if (otisESDOP!=null && otisESDOP.CommunicationStatus == CommunicationStateEnum.Online)
                     {
                         // Both matrices are all zero, so no landing bit is set in what the
                         // controller receives for the removed kiosk.
@@ -161,9 +161,9 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                                     // the enum throws.
                                     if (eventArgs.NewValue != null &&
                                         (CommunicationStateEnum) eventArgs.OldValue == CommunicationStateEnum.NotConnected &&
-                                        (CommunicationStateEnum) eventArgs.NewValue == CommunicationStateEnum.Connected)
+                                        (CommunicationStateEnum) eventArgs.NewValue == CommunicationStateEnum.Online)
                                     {
-                                        // Going from NotConnected to Connected is journalled as
+                                        // Going from NotConnected to Online is journalled as
                                         // online, and the active operation mode is pushed right
                                         // away. DefaultDisconnectedLandingMatrixID is passed in as
                                         // the fallback mode.
@@ -178,7 +178,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
 
                                     if (eventArgs.NewValue != null &&
                                         (CommunicationStateEnum) eventArgs.OldValue == CommunicationStateEnum.Disconnected &&
-                                        (CommunicationStateEnum) eventArgs.NewValue == CommunicationStateEnum.Connected)
+                                        (CommunicationStateEnum) eventArgs.NewValue == CommunicationStateEnum.Online)
                                     {
                                         OTISES elevatorSystem =
                                             ElevatorSystemObject.FindElevatorSystemByGuid(otisESDOP.ElevatorGUID);
@@ -189,10 +189,10 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                                         OtisdecObject.SendKioskMatrix(otisESDOP, operationMode);
                                     }
 
-                                    // Both Connected to NotConnected and Disconnected to NotConnected
+                                    // Both Online to NotConnected and Disconnected to NotConnected
                                     // are journalled as offline. No matrix is sent for these.
                                     if (eventArgs.NewValue != null &&
-                                        (CommunicationStateEnum) eventArgs.OldValue == CommunicationStateEnum.Connected &&
+                                        (CommunicationStateEnum) eventArgs.OldValue == CommunicationStateEnum.Online &&
                                         (CommunicationStateEnum) eventArgs.NewValue == CommunicationStateEnum.NotConnected)
                                     {
                                         OTISES elevatorSystem =

@@ -116,7 +116,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                                 // then skipped.
                                 if (kiosk == null)
                                     return;
-                                if (kiosk.CommunicationStatus == CommunicationStateEnum.Connected)
+                                if (kiosk.CommunicationStatus == CommunicationStateEnum.Online)
                                 {
                                     var kioskObject = new KioskObject();
                                     var getLM = kioskObject.GetFullLandingMatrix(kiosk, false);
@@ -157,7 +157,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                                 var kiosk = helperObject.FindObjectByObjectId(oModeSchedule.KioskObjectID, typeof(Enterprise.Common.OTISObjects.Objects.OTISESDOP)).ToDataServiceObject() as Enterprise.Common.OTISObjects.Objects.OTISESDOP;
                                 if (kiosk == null)
                                     return;
-                                if (kiosk.CommunicationStatus == CommunicationStateEnum.Connected)
+                                if (kiosk.CommunicationStatus == CommunicationStateEnum.Online)
                                 {
                                     var decObject = OtisdecObject.FindDecObject(kiosk.ObjectID);
                                     if (decObject != null)
