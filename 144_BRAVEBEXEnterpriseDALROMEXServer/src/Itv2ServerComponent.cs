@@ -262,6 +262,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
             {
                 if (startup != null) startup.Wait(TimeSpan.FromSeconds(30));
                 if (scheduler != null) scheduler.Shutdown().Wait();
+                ServerComponentKnownObjects.Instance.Processor.Shutdown();
                 foreach (var pair in PanelControllersCollection.ToList())
                 {
                     pair.Value.StopPanelTcpServer();
