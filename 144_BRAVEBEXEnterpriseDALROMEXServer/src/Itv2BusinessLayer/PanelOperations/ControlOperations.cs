@@ -173,8 +173,8 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.PanelOp
                 {"AccessCode", panelAccessCode}
             };
 
-            // Off selects DISARM and every other mode selects ARM. ArmMode is sent as the enum's
-            // byte value in both cases.
+            // Off (Disarm's value, as are Disarmed and NotArmed) selects DISARM and every other mode
+            // selects ARM. ArmMode is sent as the enum's byte value in both cases.
             if (armMode == PartitionArmedStateEnum.Off)
             {
                 commandName = Itv2Commands.Itv2Commands.DISARM.ToString();
