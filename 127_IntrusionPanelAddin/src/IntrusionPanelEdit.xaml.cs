@@ -38,6 +38,7 @@ namespace IntrusionPanelAddin
         private DataSet optionalArgs;
         private NameDescriptionControl nameDescriptionControl;
         private IntrusionPanelExpander panelExpander;
+        private LateToOpenExpander lateToOpenExpander;
         private EditorContainer content = new EditorContainer();
         private LoadingControl loadingControl;
         private string header;
@@ -111,7 +112,7 @@ namespace IntrusionPanelAddin
                     new PanelSystemTroublesStatusExpander(false),
                     new PanelServiceTroublesStatusExpander(false),
                     new VirtualZonesExpander(false),
-                    new LateToOpenExpander(false)
+                    lateToOpenExpander = new LateToOpenExpander(false)
                 };
                 content = EditorContainer.CreateGui(panels, DataObject);
                 content.Initialize(appServices, uniqueInstance, optionalArgs);
@@ -143,7 +144,8 @@ namespace IntrusionPanelAddin
 
         /// <summary>
         /// Runs before the container saves: false (with a message) while the panel synchronizes,
-        /// false for a sender that is not a CoreDSO, else the panel expander's check-and-write.
+        /// false for a sender that is not a CoreDSO, else each expander's save: the panel's
+        /// check-and-write, then the late-to-open hours' check.
         /// </summary>
         private bool ValidateCoreDSO(object sender, EventArgs e)
         {
@@ -158,7 +160,7 @@ namespace IntrusionPanelAddin
             {
                 return false;
             }
-            return panelExpander.SavePanelDetails(coreDso);
+            return panelExpander.SavePanelDetails(coreDso) && lateToOpenExpander.SaveObject(coreDso);
         }
 
         public object TabDisplayName
