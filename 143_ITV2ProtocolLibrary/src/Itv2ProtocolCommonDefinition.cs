@@ -70,7 +70,9 @@ namespace ITV2ProtocolLibrary
         // Names used by the server component for the same frames.
         ACK = -1,
         ResponseCommandError = CommandErrorCommand,
-        UNKNOWN_RESPONSE = CommandErrorCommand,
+        // 144 waits for it after Enter Configuration and as the other answer to a status request,
+        // as it waits for COMMANDRESPONSE/StaleData elsewhere: the panel's Command Response.
+        UNKNOWN_RESPONSE = CommandResponseCommand,
         COMMANDRESPONSE = CommandResponseCommand,
         COMMANDSUCCESS = CommandResponseCommand,
         CommandStatusResponse = CommandResponseCommand,

@@ -8,11 +8,15 @@
 // resets its own when it receives the driver's). An arm or disarm command is answered, after its Command
 // Response, with the Arm/Disarm Notification of the partition, as a panel reports the change. A Section Read
 // is answered with the Section Read Response of the section's data where a test gave it (SectionData).
-// A simple ack is a frame of the sequence numbers only (143's SimpleAckMessage). Entering and leaving
+// A simple ack is a frame of the sequence numbers only (143's SimpleAckMessage); a Poll gets one. Entering and leaving
 // configuration mode are answered with their Command Response, then a simple ack (144 waits for the one or the
 // other: the Command Response in configuration writes and bypass, the ack in synchronization; the one it does not
 // wait for is passed over). A Command Request that names no message (no selector bytes) and the late-to-open
-// reads (the panel has none) get the simple ack only.
+// reads (the panel has none) get the simple ack only. The status a synchronization reads is answered from the
+// panel's state, with 143's messages: a partition or zone status Command Request with the Partition Status
+// (arm modes the arm/disarm commands set) or Zone Status (zones in alarm, bypassed), a bypass read with the
+// bypassed zones and the partition's zones (its zone-assignment SectionData), the user code, attribute and
+// partition-assignment reads with the panel's users (none programmed: empty codes).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -45,6 +49,21 @@ namespace Itv2PanelDevice
 
         /// <summary>Whether a command from the driver is answered with a success Command Response.</summary>
         public bool AnswerCommands { get; set; } = true;
+
+        /// <summary>Arm mode of each partition armed by a command (absent: disarmed).</summary>
+        public Dictionary<int, Itv2ProtocolArmTypes> ArmModes { get; } = new Dictionary<int, Itv2ProtocolArmTypes>();
+
+        /// <summary>Zones in alarm (set by ZoneAlarm, cleared by its restore) and zones bypassed.</summary>
+        public HashSet<int> AlarmedZones { get; } = new HashSet<int>();
+        public HashSet<int> BypassedZones { get; } = new HashSet<int>();
+
+        /// <summary>Zone alarm (event 0x01zzzz) or its restore (0x02zzzz) of a zone on a partition, as the
+        /// panel's event buffer notification reports it.</summary>
+        public void ZoneAlarm(int zone, int partition, bool alarm)
+        {
+            lock (AlarmedZones) { if (alarm) AlarmedZones.Add(zone); else AlarmedZones.Remove(zone); }
+            SendEventNotification(partition, ((alarm ? 1 : 2) << 16) | zone);
+        }
 
         /// <summary>Connects to the driver's listening port.</summary>
         public void Connect(string host, int port)
@@ -298,6 +317,7 @@ namespace Itv2PanelDevice
                         {
                             int partition = data[1];
                             var armType = command == ArmCommand && data.Length > 2 ? (Itv2ProtocolArmTypes)data[2] : Itv2ProtocolArmTypes.DISARM;
+                            lock (ArmModes) { if (armType == Itv2ProtocolArmTypes.DISARM) ArmModes.Remove(partition); else ArmModes[partition] = armType; }
                             SendArmDisarmNotification(partition, armType, 1);
                         }
                         break;
@@ -306,8 +326,21 @@ namespace Itv2PanelDevice
                         SendCommandResponse();
                         SendSimpleAck();
                         break;
+                    case BypassReadCommand:
+                        SendBypassRead(data != null && data.Length > 1 ? data[1] : 1);
+                        break;
+                    case UserCodesReadCommand:
+                    case UserAttributesReadCommand:
+                    case UserAssignmentsReadCommand:
+                        {
+                            int at = 0;
+                            int start = ReadNumber(data, ref at);
+                            SendUserRead(command, start, ReadNumber(data, ref at));
+                        }
+                        break;
                     case LateToOpenControlReadCommand:
                     case LateToOpenTimeReadCommand:
+                    case (int)Itv2ProtocolCommonDefinition.PollCommand:
                         SendSimpleAck();
                         break;
                     case CommandRequestCommand:
@@ -315,6 +348,16 @@ namespace Itv2PanelDevice
                         if (data == null || data.Length == 0)
                         {
                             SendSimpleAck();
+                        }
+                        else if (data.Length > 2 && (data[0] << 8 | data[1]) == (int)Itv2ProtocolCommonDefinition.PartitionStatus)
+                        {
+                            SendPartitionStatus(data.Skip(3).Take(data[2]).ToArray());
+                        }
+                        else if (data.Length > 2 && (data[0] << 8 | data[1]) == (int)Itv2ProtocolCommonDefinition.ZoneStatusResponseCommand)
+                        {
+                            int at = 2;
+                            int first = ReadNumber(data, ref at);
+                            SendZoneStatus(first, ReadNumber(data, ref at));
                         }
                         else
                         {
@@ -353,6 +396,83 @@ namespace Itv2PanelDevice
         private const int LateToOpenControlReadCommand = 0x0732;
         private const int LateToOpenTimeReadCommand = 0x0733;
         private const int CommandRequestCommand = 0x0800;
+        private const int BypassReadCommand = 0x0735;
+        private const int UserCodesReadCommand = 0x0736;
+        private const int UserAttributesReadCommand = 0x0737;
+        private const int UserAssignmentsReadCommand = 0x0738;
+
+        /// <summary>A number as ITV2 sends it: a length byte, then that many bytes, high first.</summary>
+        private static int ReadNumber(byte[] data, ref int at)
+        {
+            int length = data[at++], value = 0;
+            for (int i = 0; i < length; i++) value = (value << 8) | data[at++];
+            return value;
+        }
+
+        /// <summary>Partition Status (0x0812) of the partitions in the request's bit mask: status byte 1 has
+        /// bit 0 armed with bit 1 stay or bit 2 away, or bit 1 (ready) when disarmed.</summary>
+        private void SendPartitionStatus(byte[] mask)
+        {
+            var status = new List<byte>();
+            for (int bit = 0; bit < mask.Length * 8; bit++)
+            {
+                if ((mask[bit / 8] & (1 << (bit % 8))) == 0) continue;
+                Itv2ProtocolArmTypes mode;
+                bool armed;
+                lock (ArmModes) armed = ArmModes.TryGetValue(bit + 1, out mode);
+                status.Add((byte)(!armed ? 0x02 : mode == Itv2ProtocolArmTypes.STAY ? 0x03 : 0x05));
+                status.Add(0);
+            }
+            SendMessage(Itv2ProtocolMessage.PartitionStatus, new Dictionary<string, object>
+            {
+                { "DeviceSource", "Simulator" }, { "PartitionBitMaskLength", (byte)mask.Length }, { "PartitionBitMask", mask },
+                { "BytesOfPartitionStatus", (byte)2 }, { "PartitionStatus", status.ToArray() },
+            });
+        }
+
+        /// <summary>Zone Status (0x0811) of count zones from first, one byte each: bit 5 alarm, bit 7 bypassed.</summary>
+        private void SendZoneStatus(int first, int count)
+        {
+            var status = new byte[Math.Max(count, 0)];
+            lock (AlarmedZones)
+                for (int i = 0; i < status.Length; i++)
+                    status[i] = (byte)((AlarmedZones.Contains(first + i) ? 0x20 : 0) | (BypassedZones.Contains(first + i) ? 0x80 : 0));
+            SendMessage(Itv2ProtocolMessage.ZoneStatusResponseMessage, new Dictionary<string, object>
+            {
+                { "DeviceSource", "Simulator" }, { "ZoneStartIndex", Helper.VariableBytesFromNumericValue(first) },
+                { "Length", Helper.VariableBytesFromNumericValue(count) }, { "ZoneStatusLength", (byte)1 }, { "ByteStreamOfZoneStatus", status },
+            });
+        }
+
+        /// <summary>Bypass read response (0x4735): the bypassed zones, then the partition's zones (from its
+        /// zone-assignment section 200+partition), one bit a zone, 248 zones.</summary>
+        private void SendBypassRead(int partition)
+        {
+            var bypassed = new byte[31];
+            var assigned = new byte[31];
+            byte[] section;
+            if (SectionData.TryGetValue(200 + partition, out section)) Array.Copy(section, assigned, Math.Min(section.Length, assigned.Length));
+            lock (AlarmedZones)
+                foreach (int zone in BypassedZones.Where(z => z >= 1 && z <= 248)) bypassed[(zone - 1) / 8] |= (byte)(1 << ((zone - 1) % 8));
+            SendMessage(Itv2ProtocolMessage.BypassZonesReadResponse, new Dictionary<string, object>
+            {
+                { "Partition", new[] { (byte)1, (byte)partition } }, { "ByPassInfo", bypassed }, { "PartitionAssignmentInfo", assigned },
+            });
+        }
+
+        /// <summary>User code (0x4736), attribute (0x4737) or partition-assignment (0x4738) read response for
+        /// count users from start: no user is programmed, so every code, attribute and assignment is empty.</summary>
+        private void SendUserRead(int command, int start, int count)
+        {
+            var message = command == UserCodesReadCommand ? Itv2ProtocolMessage.UserReadAccessCodesMessage
+                : command == UserAttributesReadCommand ? Itv2ProtocolMessage.UserReadAccessCodesAttributesMessage : Itv2ProtocolMessage.UserReadAccessCodeAssignmentMessage;
+            SendMessage(message, new Dictionary<string, object>
+            {
+                { "DeviceSource", "Simulator" }, { "UserCodeStartIndex", start }, { "UserCodeCount", count }, { "NumberOfUsers", count },
+                { "AccessCodeLength", 2 }, { "AccessCodeList", new byte[count] }, { "AttributeLength", 1 }, { "UserAttributes", new byte[count] },
+                { "PartitionBitMaskLength", 1 }, { "PartitionBitMask", new byte[count] },
+            });
+        }
 
         /// <summary>Simple ack: the panel's sequence numbers only, no command.</summary>
         public void SendSimpleAck()
