@@ -274,6 +274,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
                 TimeSpecObject.UnInitialize();
                 ITV2ActionItemsObject.UnInitialize();
                 ServerComponentKnownObjects.Instance.Itv2Cache.Unload();
+                BRAVEBEX.Enterprise.Server.ConcurrentQueueProcessor.ThreadManager.Instance.StopAll();
                 heartbeat = false;
             }
             catch (Exception ex)
