@@ -262,6 +262,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
             {
                 if (startup != null) startup.Wait(TimeSpan.FromSeconds(30));
                 if (scheduler != null) scheduler.Shutdown().Wait();
+                ServerComponentKnownObjects.Instance.Processor.Shutdown();
                 foreach (var pair in PanelControllersCollection.ToList())
                 {
                     pair.Value.StopPanelTcpServer();
@@ -273,6 +274,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
                 TimeSpecObject.UnInitialize();
                 ITV2ActionItemsObject.UnInitialize();
                 ServerComponentKnownObjects.Instance.Itv2Cache.Unload();
+                BRAVEBEX.Enterprise.Server.ConcurrentQueueProcessor.ThreadManager.Instance.StopAll();
                 heartbeat = false;
             }
             catch (Exception ex)
