@@ -28,6 +28,8 @@ namespace Integrations.Tests
 
         public OtisDriverFixture()
         {
+            // A fresh data service: earlier test classes (the ICD editor's save among them) leave objects and callbacks on the old one.
+            ClientServerConnection.Reset();
             Dispatcher = new OtisDispatcher(new DispatcherPorts(), 200) { Beating = false };
             Seed("BRAVEBEX.Enterprise.Objects.OTISCCUREESObjects.OTISCCUREICDHeartBeatConfig Name=ICD-{0} MajorICDVersion=2 MinorICDVersion=0 HeartBeatType=2 Encryption=false", Tag);
             Es = (OTISCCUREES)Seed("BRAVEBEX.Enterprise.Objects.OTISCCUREESObjects.OTISCCUREES Name=OTIS-{0} ServerIPAddress=127.0.0.1 BackupIPAddress=0.0.0.0 MasterIPAddress=1 Enabled=true Template=false CommunicationStatus=Offline BackupCommunicationStatus=Offline", Tag);
