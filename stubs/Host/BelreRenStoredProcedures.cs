@@ -2,7 +2,8 @@
 // personnel, credential and clearance caches with: three result sets answered from the stored objects —
 // personnel-clearance pairs, personnel and credentials — each row holding the columns the procedure's reader names,
 // read from the object's properties (or its values) and typed as the database's columns; a PIN as the database keeps
-// it, encoded with the driver's own encoder (its Helper.EncryptPIN, keyed by the row's id; 0: no PIN).
+// it, encoded with the driver's own encoder (its Helper.EncryptPIN) under the one key its decoder reads every PIN
+// with (8861, whatever the row's id; 0: no PIN).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -62,7 +63,7 @@ namespace Host
                         if (value == null) value = t.IsValueType ? Activator.CreateInstance(t) : null;
                         else value = t.IsEnum ? Enum.ToObject(t, value) : Convert.ChangeType(value, t, CultureInfo.InvariantCulture);
                         if (string.Equals(column, "PIN", StringComparison.OrdinalIgnoreCase) && (int)value != 0)
-                            value = encrypt.Invoke(null, new object[] { value, stored.ObjectID });
+                            value = encrypt.Invoke(null, new object[] { value, 8861 });
                         row[column] = value;
                     }
                     sets[i].Add(new CoreDSO(row));

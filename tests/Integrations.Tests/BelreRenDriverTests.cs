@@ -59,8 +59,7 @@ namespace Integrations.Tests
             Late = new BelreRenES(3, esHeartBeatPort, incomingPort, 0, 0) { HeartbeatsOn = false };
             // The credentials, cardholders and their clearances the driver caches at start come from its stored
             // procedure, which the stand-in host answers from the stored objects: a cardholder with an active credential
-            // (PIN 1234) and one whose credential is lost (PIN 5678), both holding clearance PinClearance (the driver
-            // decodes stored PINs with the key of ids ending 8861 modulo 32000, hence those credential ids).
+            // (PIN 1234) and one whose credential is lost (PIN 5678), both holding clearance PinClearance.
             Seed("LanneDex.NextGen.Common.SecurityObjects.Personnel ObjectID={0} Name=Holder-{1}", PinHolder, Tag);
             Seed("LanneDex.NextGen.Common.SecurityObjects.Personnel ObjectID={0} Name=Loser-{1}", LostHolder, Tag);
             Seed("LanneDex.NextGen.Common.SecurityObjects.Credential ObjectID=8861 PersonnelID={0} PIN=1234 Active=true ActivationDateTime=2020-01-01 ExpirationDateTime=2099-01-01", PinHolder);
