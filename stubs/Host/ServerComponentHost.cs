@@ -106,16 +106,20 @@ namespace Host
 
         /// <summary>Saves objects into the in-memory data service, one a line:
         /// "Type.Full.Name Prop=Value Prop=Value" (values without spaces; '#' starts a comment).
-        /// A value is converted to the property's type (enums by name or number). Returns the objects.</summary>
+        /// A value is converted to the property's type (enums by name or number, a System.Type by its full name, a byte[]
+        /// as 0x and hex). A line starting with '+' is an object of the Container of the one above it, saved with it as
+        /// its aggregate. Returns the objects.</summary>
         public static List<DataServiceObject> Seed(TextReader reader)
         {
             var saved = new List<DataServiceObject>();
+            DataServiceObject aggregate = null;
             string line;
             while ((line = reader.ReadLine()) != null)
             {
                 line = line.Trim();
                 if (line.Length == 0 || line.StartsWith("#", StringComparison.Ordinal)) continue;
-                string[] parts = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+                bool child = line.StartsWith("+", StringComparison.Ordinal);
+                string[] parts = line.TrimStart('+').Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
                 Type t = FindType(parts[0]);
                 if (t == null) throw new TypeLoadException("Type not found: " + parts[0]);
                 var dso = (DataServiceObject)ClientServerConnection.Instance.CreateObject(t);
@@ -127,18 +131,24 @@ namespace Host
                     if (p != null && p.CanWrite && p.GetIndexParameters().Length == 0)
                         p.SetValue(dso, Convert(text, p.PropertyType), null);
                     else
-                        dso[name] = text;
+                        // a stored procedure's column: a whole number as the database's int
+                        dso[name] = dso is StoredProcedureRow && int.TryParse(text, NumberStyles.None, CultureInfo.InvariantCulture, out int number) ? (object)number : text;
                 }
-                ClientServerConnection.Instance.PersistObject(dso);
+                if (child) aggregate.Container.Add(dso); else aggregate = dso;
+                ClientServerConnection.Instance.PersistObject(aggregate);
                 saved.Add(dso);
             }
             return saved;
         }
 
-        private static object Convert(string text, Type type)
+        internal static object Convert(string text, Type type)
         {
             Type u = Nullable.GetUnderlyingType(type) ?? type;
             if (u == typeof(string)) return text;
+            if (u == typeof(Type)) return FindType(text) ?? throw new TypeLoadException("Type not found: " + text);
+            // binary as SQL writes it, 0x and hex (also for an object-typed property kept as a binary column: landing matrices)
+            if ((u == typeof(byte[]) || u == typeof(object)) && text.StartsWith("0x", StringComparison.Ordinal))
+                return Enumerable.Range(0, (text.Length - 2) / 2).Select(i => System.Convert.ToByte(text.Substring(2 + 2 * i, 2), 16)).ToArray();
             if (u.IsEnum) return Enum.Parse(u, text, true);
             if (u == typeof(Guid)) return Guid.Parse(text);
             return System.Convert.ChangeType(text, u, CultureInfo.InvariantCulture);

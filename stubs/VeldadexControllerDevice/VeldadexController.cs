@@ -35,7 +35,8 @@ namespace VeldadexControllerDevice
         public uint[] Mask { get; set; }
         public override string ToString()
         {
-            return Channel + " " + (IsHeartbeat ? "heartbeat" : "type " + MessageType + " id " + MessageID);
+            return Channel + " " + (IsHeartbeat ? "heartbeat" : (CommonUtilClass.ApplicationMsgType)MessageType + " id " + MessageID)
+                + (Mask == null ? "" : " DOP " + DopId + " floor " + DopFloorId + " user " + UserId + " mask " + string.Join(",", Mask.Select(m => "0x" + m.ToString("X8"))));
         }
     }
 
