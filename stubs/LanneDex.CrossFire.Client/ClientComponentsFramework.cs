@@ -174,7 +174,10 @@ namespace LanneDex.CrossFire.Client.ClientComponentsFramework
         {
             if (Component == null || Component.ObjectType == null) return null;
             var dso = (DataServiceObject)ClientServerConnection.Instance.CreateObject(Component.ObjectType);
-            var form = new ClientComponentForm(Component.CreateEditUI(), dso, false);
+            // a component that builds no edit control (074 without its global settings) opens no editor
+            Control editor = Component.CreateEditUI();
+            if (editor == null) return null;
+            var form = new ClientComponentForm(editor, dso, false);
             form.Show();
             return form;
         }
