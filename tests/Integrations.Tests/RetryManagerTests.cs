@@ -14,12 +14,12 @@ namespace Integrations.Tests
             var fired = new ManualResetEventSlim();
             object firedData = null;
             var removedFired = false;
-            var removed = watcher.AddToTimeOutWatcher("gone", 150, (data, id) => removedFired = true);
+            var removed = watcher.AddToTimeOutWatcher("gone", 600, (data, id) => removedFired = true);
             watcher.AddToTimeOutWatcher("due", 100, (data, id) => { firedData = data; fired.Set(); });
             watcher.RemoveFromTimeOutWatcher(removed);
 
             Assert.True(fired.Wait(5000));
-            Thread.Sleep(300);
+            Thread.Sleep(700);
             Assert.Equal("due", firedData);
             Assert.False(removedFired);
             Assert.Equal(0, watcher.Count());
