@@ -26,7 +26,14 @@ namespace BelreRenESDevice
 
         public override string ToString()
         {
-            return (HeartBeat ? "heartbeat " : Command + " #" + PacketID + " ") + BitConverter.ToString(Bytes);
+            string matrix = "";
+            if (!HeartBeat && Command == TKCommands.ESConfiguration)
+            {
+                var config = new ESConfiguration();
+                config.DeSerialize(Bytes);
+                matrix = " (landing matrix " + BitConverter.ToString(config.LandingMatrix) + ")";
+            }
+            return (HeartBeat ? "heartbeat " : Command + " #" + PacketID + " ") + BitConverter.ToString(Bytes) + matrix;
         }
     }
 

@@ -28,7 +28,8 @@ namespace VeldadexControllerDevice
         public ushort MessageType { get; set; }
         /// <summary>The sender's message id (acknowledged in the reply).</summary>
         public uint MessageID { get; set; }
-        /// <summary>For DOP-open frames: the DOP, its floor and the floor mask sent (one uint a floor).</summary>
+        /// <summary>For DOP-open frames: the DOP, its floor and the floor mask sent (one uint a floor); for global
+        /// default masks the mask alone.</summary>
         public byte DopId { get; set; }
         public ushort DopFloorId { get; set; }
         public decimal UserId { get; set; }
@@ -36,7 +37,8 @@ namespace VeldadexControllerDevice
         public override string ToString()
         {
             return Channel + " " + (IsHeartbeat ? "heartbeat" : (CommonUtilClass.ApplicationMsgType)MessageType + " id " + MessageID)
-                + (Mask == null ? "" : " DOP " + DopId + " floor " + DopFloorId + " user " + UserId + " mask " + string.Join(",", Mask.Select(m => "0x" + m.ToString("X8"))));
+                + (Mask == null ? "" : (MessageType == (ushort)CommonUtilClass.ApplicationMsgType.OPEN_DOP ? " DOP " + DopId + " floor " + DopFloorId + " user " + UserId : "")
+                + " mask " + string.Join(",", Mask.Select(m => "0x" + m.ToString("X8"))));
         }
     }
 
@@ -160,6 +162,8 @@ namespace VeldadexControllerDevice
                     f.MessageID = BitConverter.ToUInt32(frame, 13);
                     if (f.MessageType == (ushort)CommonUtilClass.ApplicationMsgType.OPEN_DOP)
                         ReadDopOpen(frame, f);
+                    else if (f.MessageType == (ushort)CommonUtilClass.ApplicationMsgType.DOP_GLOBAL_DEFAULT_MASK || f.MessageType == (ushort)CommonUtilClass.ApplicationMsgType.COP_GLOBAL_DEFAULT_MASK)
+                        ReadGlobalMask(frame, f);
                     reply = EliStatus(f.MessageID);
                 }
             }
@@ -183,6 +187,17 @@ namespace VeldadexControllerDevice
             var mask = new List<uint>();
             while (reader.BaseStream.Position + 4 <= frame.Length) mask.Add(reader.ReadUInt32());
             f.Mask = mask.ToArray();
+        }
+
+        /// <summary>DOP or COP global default mask body as 062's DOPOrCOPGlobalDefaultMaskEntity writes it (its
+        /// DeSerialize reads no uint array): system state (1), reserved (1), number of floors (2), one uint a floor.</summary>
+        private static void ReadGlobalMask(byte[] frame, ReceivedFrame f)
+        {
+            var reader = new BinaryReader(new MemoryStream(frame));
+            new HeaderEntity().DeSerialize(reader);
+            new VeldadexSubHeader1Entity().DeSerialize(reader);
+            reader.ReadUInt16();
+            f.Mask = Enumerable.Range(0, reader.ReadUInt16()).Select(i => reader.ReadUInt32()).ToArray();
         }
 
         /// <summary>Status response (type 150, code OK) whose response id is the acknowledged message id.</summary>
