@@ -31,6 +31,7 @@ namespace GalaxyPanelDevice
         private readonly Queue<string> eventLines = new Queue<string>();
         private readonly Dictionary<int, byte> areaStates = new Dictionary<int, byte>();
         private readonly Dictionary<int, byte> pendingAreaStates = new Dictionary<int, byte>();
+        private readonly Dictionary<int, byte> pendingOutputStates = new Dictionary<int, byte>();
         private int pendingNewEvents;
         private TcpClient alarmClient;
         private volatile bool stopped;
@@ -222,11 +223,13 @@ namespace GalaxyPanelDevice
                 byte sync = frame[5];
                 if (frame[6] > 0x00 && frame.Length >= 11)
                     return Control(sync, frame);
-                // A status poll: the area states changed since the last poll, if any.
+                // A status poll: the output and area states changed since the last poll, if any (each output
+                // with its address, 04 and its index, first).
                 byte[] entries;
                 lock (pendingAreaStates)
                 {
-                    entries = AreaEntries(pendingAreaStates);
+                    entries = pendingOutputStates.OrderBy(o => o.Key).SelectMany(o => new byte[] { 0x04, (byte)o.Key, o.Value }).Concat(AreaEntries(pendingAreaStates)).ToArray();
+                    pendingOutputStates.Clear();
                     pendingAreaStates.Clear();
                 }
                 return Reply(0x85, new byte[] { sync, 0x00 }.Concat(entries).ToArray());
@@ -315,8 +318,11 @@ namespace GalaxyPanelDevice
             }
             else
             {
+                // An output: its entry (04, output index) with its new state (bit 0 set when on), also
+                // reported on the next status poll.
                 texts.Add((action == 0x02 ? "Deactivate" : "Activate") + " output " + frame[8]);
-                entry = new byte[] { 0x00, 0x00 };
+                entry = new byte[] { 0x04, frame[8], (byte)(action == 0x02 ? 0x00 : 0x01) };
+                lock (pendingAreaStates) pendingOutputStates[frame[8]] = entry[2];
             }
             lock (commands) commands.AddRange(texts);
             // Accepted: the sync byte, 00, and the changed states.

@@ -257,6 +257,22 @@ namespace Integrations.Tests
         }
 
         [Fact]
+        public void Client_output_activate_request_switches_the_output_on_as_the_panel_reports_it()
+        {
+            var s = driver.Arm;
+            Assert.True(WaitFor(() => Stored(s.Panel).CommandChannelStatus == ChannelStatusEnum.Online));
+            var output = (Output)ServerComponentHost.Seed(new StringReader(string.Format(
+                "{0} Name={1} Enabled=True Template=False OutputNumber=1004 OutputIndex=3 DeviceGUID={2} DeviceID={3}",
+                typeof(Output).FullName, Unique("output"), s.Panel.GUID, s.Panel.ObjectID))).Single();
+
+            var outputs = new Dictionary<int, List<int>> { { s.Panel.ObjectID, new List<int> { 3 } } };
+            Data.Engine.Notify(output, new GalaxyOutputActivateEventArgs(typeof(Output), outputs), true);
+
+            Assert.True(WaitFor(() => Stored(output).ActiveStatus == OutputActiveStatusEnum.Active));
+            Assert.Single(s.Device.Commands, "Activate output 3");
+        }
+
+        [Fact]
         public void Synchronize_from_the_client_reads_areas_and_zones_from_the_panel_into_objects()
         {
             var s = driver.Sync;

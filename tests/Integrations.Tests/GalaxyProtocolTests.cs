@@ -70,6 +70,7 @@ namespace Integrations.Tests
             // output 7: 01 = on, 02 = off
             Assert.Equal(Hex("0005FA03E81001040701B3"), Frame("OutputActiveCommand", Params("OutputNumberList", 7), context));
             Assert.Equal(Hex("0005FA03E81001040702B4"), Frame("OutputInActiveCommand", Params("OutputNumberList", 7), context));
+            Assert.Equal(CommandType.OutputInActiveCommand, context.LastSentMsg);
         }
 
         [Fact]

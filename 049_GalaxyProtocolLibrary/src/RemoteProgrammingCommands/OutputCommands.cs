@@ -252,10 +252,10 @@ namespace GalaxyProtocolLibrary.RemoteProgrammingCommands
                 MessageTime = DateTime.Now,
                 MessageString = stringBuilder.ToString(),
             };
-            // Only the frame is stored in the context. LastSentMsg is not set by this command.
             if (context is ProtocolLayerContext context1)
             {
                 context1.CommonMessages = commonMessages;
+                context1.LastSentMsg = CommandType.OutputInActiveCommand;
             }
 
             return Helper.HexString2Bytes(commonMessages.MessageString.ToUpper());
@@ -314,10 +314,10 @@ namespace GalaxyProtocolLibrary.RemoteProgrammingCommands
                 MessageTime = DateTime.Now,
                 MessageString = stringBuilder.ToString(),
             };
-            // Only the frame is stored in the context. LastSentMsg is not set by this command.
             if (context is ProtocolLayerContext layerContext)
             {
                 layerContext.CommonMessages = commonMessages;
+                layerContext.LastSentMsg = CommandType.OutputActiveCommand;
             }
 
             return Helper.HexString2Bytes(commonMessages.MessageString.ToUpper());
