@@ -46,7 +46,11 @@ namespace Host
             switch (w[0])
             {
                 case "client":
-                    ClientComponentHost.RunCommand(w);
+                    // the client's notices reach the server over the wire, an object as its light copy (the ITV2 and Galaxy
+                    // drivers, 144 and 109, read the sender of an arm or disarm request as a CoreDSO)
+                    data.RegisterService(typeof(IClientInterfaceEngine).FullName, new ClientNotices());
+                    try { ClientComponentHost.RunCommand(w); }
+                    finally { data.RegisterService(typeof(IClientInterfaceEngine).FullName, data.Engine); }
                     Console.WriteLine("client done: " + w[2]);
                     break;
                 case "set":
@@ -76,6 +80,15 @@ namespace Host
                 default:
                     Console.WriteLine("unknown action " + w[0] + " (client, set, card, quit)");
                     break;
+            }
+        }
+
+        private class ClientNotices : IClientInterfaceEngine
+        {
+            public void Notify(object sender, EventArgs args, bool immediate)
+            {
+                var dso = sender as DataServiceObject;
+                ClientServerConnection.Instance.Engine.Notify(dso != null ? new CoreDSO(dso) : sender, args, immediate);
             }
         }
 

@@ -318,6 +318,7 @@ namespace Itv2PanelDevice
                             int partition = data[1];
                             var armType = command == ArmCommand && data.Length > 2 ? (Itv2ProtocolArmTypes)data[2] : Itv2ProtocolArmTypes.DISARM;
                             lock (ArmModes) { if (armType == Itv2ProtocolArmTypes.DISARM) ArmModes.Remove(partition); else ArmModes[partition] = armType; }
+                            Console.WriteLine("received " + (command == ArmCommand ? "ARM (0x0900)" : "DISARM (0x0901)") + " partition " + partition + (command == ArmCommand ? " mode " + armType : ""));
                             SendArmDisarmNotification(partition, armType, 1);
                         }
                         break;

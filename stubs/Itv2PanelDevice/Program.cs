@@ -1,9 +1,11 @@
 // Stand-in for an ITV2 intrusion panel, run on its own: connects to the driver's alarm port, opens its
 // session, requests access (as the driver's handshake asks) and then answers the driver's commands until stopped.
 // Standard-input lines "alarm <zone> [<partition>]" and "restore <zone> [<partition>]" (partition 1 by default)
-// report a zone alarm or its restore; it stops on an empty line or end of input, or after --seconds.
+// report a zone alarm or its restore; it stops on an empty line or end of input, or after --seconds. It prints each
+// arm or disarm command it receives and, at its end, the frames received by command identifier.
 using System;
 using System.Globalization;
+using System.Linq;
 using System.Threading;
 
 namespace Itv2PanelDevice
@@ -41,7 +43,7 @@ namespace Itv2PanelDevice
                 input.Start();
                 if (seconds != null) Thread.Sleep(TimeSpan.FromSeconds(double.Parse(seconds, CultureInfo.InvariantCulture)));
                 else input.Join();
-                Console.WriteLine("frames received from the driver: " + panel.Received.Length);
+                Console.WriteLine("frames received from the driver: " + panel.Received.Length + " (" + string.Join(", ", panel.Received.GroupBy(r => r.Key).Select(g => "0x" + g.Key.ToString("X4") + " x" + g.Count())) + ")");
             }
             return 0;
         }

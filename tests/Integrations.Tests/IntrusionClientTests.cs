@@ -187,6 +187,24 @@ namespace Integrations.Tests
         }
 
         [Fact]
+        public void The_partition_arm_disarm_dialog_sends_a_disarm_with_the_access_code_for_the_selected_partition()
+        {
+            var panel = NewItv2Panel("ITV2 1", "0000000A1234", 34500);
+            var partition = Save(new Itv2CCurePartition { Name = "Partition 1", Enabled = true, GroupNumber = 1, DeviceID = panel.ObjectID });
+            var form = new PartitionOperationForm(new List<int> { partition.ObjectID });
+            form.Show();
+            Field<RadioButton>(form, "radioButtonDisarm").Checked = true;
+            Field<TextBox>(form, "textBoxAccessCode").Text = "4321";
+
+            Field<Button>(form, "buttonOK").PerformClick();
+
+            var sent = Data.Engine.Sent.Single();
+            var disarm = Assert.IsType<BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs.PartitionDisarmEventArgs>(sent.Value);
+            Assert.Equal(partition.ObjectID, ((Itv2CCurePartition)sent.Key).ObjectID);
+            Assert.Equal("4321", disarm.AccessCode);
+        }
+
+        [Fact]
         public void A_user_import_csv_is_read_into_users_with_their_panel_accounts_and_a_malformed_row_is_reported()
         {
             string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "itv2-import-" + Guid.NewGuid().ToString("N"));
