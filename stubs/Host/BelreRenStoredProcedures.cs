@@ -42,34 +42,15 @@ namespace Host
                 { "Active", b }, { "Expired", b }, { "DisabledByInactivity", b }, { "CHUID", typeof(string) },
             };
             MethodInfo encrypt = ServerComponentHost.FindType("BRAVEBEX.Elevator.ServerComponent.ElleTia.Utilities.Helper").GetMethod("EncryptPIN");
-            var sets = new List<CoreDSO>[SetTypes.Length];
-            for (int i = 0; i < SetTypes.Length; i++)
+            return OtisStoredProcedures.Rows(procedure, SetTypes, (column, value) =>
             {
-                sets[i] = new List<CoreDSO>();
-                Type type = ServerComponentHost.FindType(SetTypes[i]);
-                string[] columns = procedure.ReaderPropertiesMultipleResults != null && procedure.ReaderPropertiesMultipleResults.Length > i
-                    ? procedure.ReaderPropertiesMultipleResults[i] : new string[0];
-                if (type == null) continue;
-                foreach (DataServiceObject stored in (DataServiceCollection)ClientServerConnection.Instance.FindCollection(type, null))
-                {
-                    var row = new DataServiceObject();
-                    foreach (string column in columns)
-                    {
-                        PropertyInfo p = type.GetProperty(column, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
-                        object value;
-                        try { value = p != null && p.GetIndexParameters().Length == 0 ? p.GetValue(stored, null) : stored[column]; }
-                        catch (TargetInvocationException) { value = stored[column]; }
-                        Type t = columnTypes[column];
-                        if (value == null) value = t.IsValueType ? Activator.CreateInstance(t) : null;
-                        else value = t.IsEnum ? Enum.ToObject(t, value) : Convert.ChangeType(value, t, CultureInfo.InvariantCulture);
-                        if (string.Equals(column, "PIN", StringComparison.OrdinalIgnoreCase) && (int)value != 0)
-                            value = encrypt.Invoke(null, new object[] { value, 8861 });
-                        row[column] = value;
-                    }
-                    sets[i].Add(new CoreDSO(row));
-                }
-            }
-            return sets;
+                Type t = columnTypes[column];
+                if (value == null) value = t.IsValueType ? Activator.CreateInstance(t) : null;
+                else value = t.IsEnum ? Enum.ToObject(t, value) : Convert.ChangeType(value, t, CultureInfo.InvariantCulture);
+                if (string.Equals(column, "PIN", StringComparison.OrdinalIgnoreCase) && (int)value != 0)
+                    value = encrypt.Invoke(null, new object[] { value, 8861 });
+                return value;
+            });
         }
     }
 }

@@ -28,27 +28,33 @@ namespace Host
 
         private static List<CoreDSO>[] Answer(CFStoredProcedureMultipleResults procedure)
         {
-            var sets = new List<CoreDSO>[SetTypes.Length];
-            for (int i = 0; i < SetTypes.Length; i++)
+            // The card number is a numeric (decimal) column in the database, as the driver reads it.
+            return Rows(procedure, SetTypes, (column, value) => value != null && string.Equals(column, "CardNumber", StringComparison.OrdinalIgnoreCase)
+                ? Convert.ToDecimal(value, System.Globalization.CultureInfo.InvariantCulture) : value);
+        }
+
+        /// <summary>One result set for each type: a row for each stored object, holding the columns the procedure's
+        /// reader names, read from the object's properties (or its values) and passed through <paramref name="column"/>.</summary>
+        public static List<CoreDSO>[] Rows(CFStoredProcedureMultipleResults procedure, string[] setTypes, Func<string, object, object> column)
+        {
+            var sets = new List<CoreDSO>[setTypes.Length];
+            for (int i = 0; i < setTypes.Length; i++)
             {
                 sets[i] = new List<CoreDSO>();
-                Type type = ServerComponentHost.FindType(SetTypes[i]);
+                Type type = ServerComponentHost.FindType(setTypes[i]);
                 string[] columns = procedure.ReaderPropertiesMultipleResults != null && procedure.ReaderPropertiesMultipleResults.Length > i
                     ? procedure.ReaderPropertiesMultipleResults[i] : new string[0];
                 if (type == null) continue;
                 foreach (DataServiceObject stored in (DataServiceCollection)ClientServerConnection.Instance.FindCollection(type, null))
                 {
                     var row = new DataServiceObject();
-                    foreach (string column in columns)
+                    foreach (string name in columns)
                     {
-                        PropertyInfo p = type.GetProperty(column, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
+                        PropertyInfo p = type.GetProperty(name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
                         object value;
-                        try { value = p != null && p.GetIndexParameters().Length == 0 ? p.GetValue(stored, null) : stored[column]; }
-                        catch (TargetInvocationException) { value = stored[column]; }
-                        // The card number is a numeric (decimal) column in the database, as the driver reads it.
-                        if (value != null && string.Equals(column, "CardNumber", StringComparison.OrdinalIgnoreCase))
-                            value = Convert.ToDecimal(value, System.Globalization.CultureInfo.InvariantCulture);
-                        row[column] = value;
+                        try { value = p != null && p.GetIndexParameters().Length == 0 ? p.GetValue(stored, null) : stored[name]; }
+                        catch (TargetInvocationException) { value = stored[name]; }
+                        row[name] = column(name, value);
                     }
                     sets[i].Add(new CoreDSO(row));
                 }
