@@ -37,11 +37,12 @@ namespace ITV2ProtocolLibrary
 
     /// <summary>
     /// Zone definition codes of section 001, one byte per zone; parsed values are reported by
-    /// name, so the names are the ones the server's zone definition enum uses.
+    /// name, so the names are the ones the server's zone definition enum uses (a null zone, the
+    /// panel's unused zone, is the server's Disabled, which a synchronization creates no zone for).
     /// </summary>
     public enum ZoneDefinitions : byte
     {
-        NullZone = 0x00
+        Disabled = 0x00
     }
 
     /// <summary>

@@ -7,7 +7,9 @@
 // Session restarts the sequence numbers of both ends (143 resets them in the sender's context; the panel
 // resets its own when it receives the driver's). An arm or disarm command is answered, after its Command
 // Response, with the Arm/Disarm Notification of the partition, as a panel reports the change. A Section Read
-// is answered with the Section Read Response of the section's data where a test gave it (SectionData).
+// is answered with the Section Read Response of the subsections asked for, from the panel's sections
+// (SectionData: what a Section Write stored or a test gave, else zeros); a Section Write is stored there and
+// answered with a Command Response.
 // A simple ack is a frame of the sequence numbers only (143's SimpleAckMessage); a Poll gets one. Entering and leaving
 // configuration mode are answered with their Command Response, then a simple ack (144 waits for the one or the
 // other: the Command Response in configuration writes and bypass, the ack in synchronization; the one it does not
@@ -43,8 +45,9 @@ namespace Itv2PanelDevice
         /// <summary>The panel's account number, which the panel sends in ASCII before each frame.</summary>
         public string AccountNumber { get; set; } = "1234";
 
-        /// <summary>Section data the panel answers a Section Read (0x0721) with, by section number (sections
-        /// not here are answered with a Command Response).</summary>
+        /// <summary>The panel's sections by number, one byte a subsection from subsection 1 (zone definitions:
+        /// a zone's type; zone assignments: 8 zones), which a Section Read (0x0721) answers and a Section Write
+        /// (0x0722) sets; bytes not held read as zero.</summary>
         public Dictionary<int, byte[]> SectionData { get; } = new Dictionary<int, byte[]>();
 
         /// <summary>Whether a command from the driver is answered with a success Command Response.</summary>
@@ -181,16 +184,17 @@ namespace Itv2PanelDevice
         }
 
         /// <summary>Section Read Response (0x4721) built by 143's SectionReadResponseMessage: the section, its
-        /// subsections (the flags count them) and the section's data bytes. For zone assignments (sections
-        /// 201-232, one per partition) subsection n holds zones 8n-7..8n, one bit each.</summary>
+        /// subsections (the flags count them), the count of subsections (one data byte each) and the data.
+        /// For zone assignments (sections 201-232, one per partition) subsection n holds zones 8n-7..8n, one
+        /// bit each.</summary>
         public byte[] SendSectionReadResponse(int section, int[] subsections, byte[] data)
         {
             var sections = new List<byte> { (byte)section };
             sections.AddRange(subsections.Select(n => (byte)n));
             return SendMessage(Itv2ProtocolMessage.SectionReadResponseMessage, new Dictionary<string, object>
             {
-                { "Flags", (byte)(subsections.Length << 4) }, { "ModuleNumber", (byte)0 }, { "Sections", sections.ToArray() },
-                { "Index", (byte)0 }, { "Count", (byte)1 }, { "Data", data },
+                { "Flags", (byte)(subsections.Length << 4 | 2) }, { "ModuleNumber", (byte)0 }, { "Sections", sections.ToArray() },
+                { "Index", (byte)0 }, { "Count", (byte)data.Length }, { "Data", data },
             });
         }
 
@@ -366,17 +370,29 @@ namespace Itv2PanelDevice
                         }
                         break;
                     case SectionReadCommand:
-                        // Data: flags, section (2 bytes), subsections (2 bytes each), then index and count.
-                        byte[] sectionData;
-                        int section = data != null && data.Length >= 3 ? (data[1] << 8) | data[2] : -1;
-                        if (section >= 0 && SectionData.TryGetValue(section, out sectionData))
+                    case SectionWriteCommand:
                         {
-                            int subsection = data.Length >= 5 ? (data[3] << 8) | data[4] : 1;
-                            SendSectionReadResponse(section, new[] { subsection }, sectionData);
-                        }
-                        else
-                        {
-                            SendCommandResponse();
+                            // Data: flags (bits 4-6 the subsection count, bit 0 an index byte, bit 1 a count
+                            // byte), section (2 bytes), subsections (2 bytes each), index, count, then a write's data.
+                            int depth = (data[0] >> 4) & 7, at = 3 + 2 * depth;
+                            int section = (data[1] << 8) | data[2], subsection = depth > 0 ? (data[3] << 8) | data[4] : 1;
+                            if ((data[0] & 1) != 0) at++;
+                            int count = (data[0] & 2) != 0 ? data[at++] : 1;
+                            byte[] held;
+                            if (!SectionData.TryGetValue(section, out held)) held = new byte[0];
+                            if (command == SectionWriteCommand)
+                            {
+                                byte[] written = data.Skip(at).ToArray();
+                                Array.Resize(ref held, Math.Max(held.Length, subsection - 1 + written.Length));
+                                Array.Copy(written, 0, held, subsection - 1, written.Length);
+                                SectionData[section] = held;
+                                Console.WriteLine("received SECTION WRITE (0x0722) section " + section + " subsection " + subsection + " data " + BitConverter.ToString(written));
+                                SendCommandResponse();
+                            }
+                            else
+                            {
+                                SendSectionReadResponse(section, new[] { subsection }, held.Skip(subsection - 1).Concat(new byte[count]).Take(count).ToArray());
+                            }
                         }
                         break;
                     default:
@@ -392,6 +408,7 @@ namespace Itv2PanelDevice
         private const int ArmCommand = 0x0900;
         private const int DisarmCommand = 0x0901;
         private const int SectionReadCommand = 0x0721;
+        private const int SectionWriteCommand = 0x0722;
         private const int EnterConfigCommand = 0x0704;
         private const int ExitConfigCommand = 0x0701;
         private const int LateToOpenControlReadCommand = 0x0732;

@@ -2,7 +2,7 @@
 // session, requests access (as the driver's handshake asks) and then answers the driver's commands until stopped.
 // Standard-input lines "alarm <zone> [<partition>]" and "restore <zone> [<partition>]" (partition 1 by default)
 // report a zone alarm or its restore; it stops on an empty line or end of input, or after --seconds. It prints each
-// arm or disarm command it receives and, at its end, the frames received by command identifier.
+// arm, disarm or section write it receives and, at its end, the frames received by command identifier.
 using System;
 using System.Globalization;
 using System.Linq;
