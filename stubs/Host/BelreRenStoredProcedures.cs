@@ -15,13 +15,6 @@ namespace Host
 {
     public static class BelreRenStoredProcedures
     {
-        private static readonly string[] SetTypes =
-        {
-            "LanneDex.NextGen.Common.SecurityObjects.PersonnelClearancePair",
-            "LanneDex.NextGen.Common.SecurityObjects.Personnel",
-            "LanneDex.NextGen.Common.SecurityObjects.Credential",
-        };
-
         /// <summary>Makes the data-service stand-in answer usp_FetchTkElevatorData from the stored objects.</summary>
         public static void Register()
         {
@@ -42,7 +35,7 @@ namespace Host
                 { "Active", b }, { "Expired", b }, { "DisabledByInactivity", b }, { "CHUID", typeof(string) },
             };
             MethodInfo encrypt = ServerComponentHost.FindType("BRAVEBEX.Elevator.ServerComponent.ElleTia.Utilities.Helper").GetMethod("EncryptPIN");
-            return OtisStoredProcedures.Rows(procedure, SetTypes, (column, value) =>
+            return OtisStoredProcedures.Rows(procedure, OtisStoredProcedures.SetTypes, (column, value) =>
             {
                 Type t = columnTypes[column];
                 if (value == null) value = t.IsValueType ? Activator.CreateInstance(t) : null;

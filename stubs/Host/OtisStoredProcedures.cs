@@ -12,7 +12,8 @@ namespace Host
 {
     public static class OtisStoredProcedures
     {
-        private static readonly string[] SetTypes =
+        /// <summary>The three result sets' types (064's procedure returns the same three).</summary>
+        internal static readonly string[] SetTypes =
         {
             "LanneDex.NextGen.Common.SecurityObjects.PersonnelClearancePair",
             "LanneDex.NextGen.Common.SecurityObjects.Personnel",
