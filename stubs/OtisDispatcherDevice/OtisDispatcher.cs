@@ -5,7 +5,9 @@
 //  - receives the packets the driver sends to a DEC (allowed floors, authorized floors = the call a card
 //    may make) on the DEC port, and acknowledges each (packet id + DecIsOnlineReply) to the driver's DEC port;
 //  - sends a card read at a DEC (security credential data) or the list of DECs online to the driver's DES port,
-//    and records the driver's acknowledgements on its DES port.
+//    and records the driver's acknowledgements on its DES port;
+//  - on connection (the first driver heartbeat heard since it started or since its own heartbeats fell silent)
+//    reports its DEC online: the DEC it plays, at its DEC socket's address (127.0.0.1: subnet 0, DEC 1).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -43,7 +45,7 @@ namespace OtisDispatcherDevice
         private readonly List<ReceivedPacket> received = new List<ReceivedPacket>();
         private readonly Timer beat;
         private int packetId = 1000;
-        private volatile bool stopped;
+        private volatile bool stopped, connected;
 
         public OtisDispatcher(DispatcherPorts ports, int heartbeatIntervalMs)
         {
@@ -54,7 +56,7 @@ namespace OtisDispatcherDevice
             Listen(heartbeatSocket, "heartbeat", 0);
             Listen(desSocket, "DES", 4);
             Listen(decSocket, "DEC", 4);
-            beat = new Timer(_ => { if (Beating) SendHeartbeat(); }, null, 0, heartbeatIntervalMs);
+            beat = new Timer(_ => { if (Beating) SendHeartbeat(); else connected = false; }, null, 0, heartbeatIntervalMs);
         }
 
         public DispatcherPorts Ports { get; private set; }
@@ -63,6 +65,9 @@ namespace OtisDispatcherDevice
         public volatile bool Beating = true;
 
         public ReceivedPacket[] Received { get { lock (received) return received.ToArray(); } }
+
+        /// <summary>Raised with a line for each report of DECs online the stand-in sends on connection.</summary>
+        public event Action<string> DecsReported;
 
         public ReceivedPacket WaitFor(Func<ReceivedPacket, bool> match, TimeSpan timeout)
         {
@@ -138,6 +143,14 @@ namespace OtisDispatcherDevice
                             PacketId = typeOffset == 4 && data.Length >= 4 ? BitConverter.ToInt32(data, 0) : 0,
                         };
                         lock (received) received.Add(p);
+                        // Connected: the DES reports the DECs it has online (the driver brings their kiosks online from it).
+                        if (name == "heartbeat" && Beating && !connected)
+                        {
+                            connected = true;
+                            byte[] dec = ((IPEndPoint)decSocket.Client.LocalEndPoint).Address.GetAddressBytes();
+                            int id = SendDecOnline(dec[2], dec[3]);
+                            DecsReported?.Invoke("DECs online reported: subnet " + dec[2] + ", DEC " + dec[3] + ", packet id " + id);
+                        }
                         // A DEC acknowledges what the driver sends it.
                         if (name == "DEC" && (p.Type == PacketType.DecAuthorizedFloors || p.Type == PacketType.DecAllowedFloors))
                         {

@@ -1,7 +1,8 @@
 // Stand-in for an OTIS dispatcher (DES) and its DECs, run on its own beside the stand-in host:
 //   mono OtisDispatcherDevice.exe [--interval <ms>] [--seconds <n>]
 // It uses the driver's default ports (OtisAppconfigReader; 060's shipped config), sends the DES heartbeat
-// every interval, prints each packet it receives (driver heartbeats, DEC calls), and on each line typed
+// every interval, prints each packet it receives (driver heartbeats, DEC calls) and its report of DECs online when the
+// driver's heartbeats first reach it, and on each line typed
 // "card <subnet> <id> <bits> <hex>" sends a card read at that DEC; it stops after n seconds or, without --seconds,
 // on end of input.
 using System;
@@ -25,6 +26,7 @@ namespace OtisDispatcherDevice
             {
                 Console.WriteLine("OTIS dispatcher stand-in on 127.0.0.1: heartbeats to " + d.Ports.DriverHeartbeat + ", card reads to " + d.Ports.DriverDes +
                                   "; listening: heartbeat " + d.Ports.Heartbeat + ", DES " + d.Ports.Des + ", DEC " + d.Ports.Dec);
+                d.DecsReported += Console.WriteLine;
                 int shown = 0;
                 var printer = new Thread(() =>
                 {

@@ -181,10 +181,10 @@ namespace Integrations.Tests
             Until(() => Stored().CommunicationStatus == CommunicationStateEnum.Online);
             f.Dispatcher.Beating = false;
             Until(() => StoredKiosk().CommunicationStatus == CommunicationStateEnum.NotConnected);
+            // The dispatcher beats again: on hearing the driver it reports its DEC (127.0.0.1) online, which brings the
+            // kiosk back; then a DEC setting changes (the kiosk's status is set again).
             f.Dispatcher.Beating = true;
             Until(() => Stored().CommunicationStatus == CommunicationStateEnum.Online);
-            // The dispatcher reports the kiosk's DEC (127.0.0.1) online; then a DEC setting changes (the kiosk's status is set again).
-            f.Dispatcher.SendDecOnline(0, 1);
             Until(() => StoredKiosk().CommunicationStatus == CommunicationStateEnum.Online);
             ClientServerConnection.Instance.UpdateObject(f.Dec.ObjectKey, new[] { "OperationMode" }, new object[] { 3 });
             Thread.Sleep(300);
