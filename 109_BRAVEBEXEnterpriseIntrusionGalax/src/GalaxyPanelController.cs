@@ -953,7 +953,9 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                                     break;
 
                                 case GalaxyProtocolLibrary.Common.CommandType.BypassZoneCommand:
-                                case GalaxyProtocolLibrary.Common.CommandType.ResetBypassInputCommand:
+                                case GalaxyProtocolLibrary.Common.CommandType.ResetBypassedZoneCommand:
+                                case GalaxyProtocolLibrary.Common.CommandType.GroupBypassZoneCommand:
+                                case GalaxyProtocolLibrary.Common.CommandType.GroupResetBypassedZoneCommand:
                                     if (response == "84" && data == string.Empty)
                                     {
                                         isValidMessage = false;

@@ -309,12 +309,13 @@ namespace GalaxyPanelDevice
             else if (frame[7] == 0x00)
             {
                 // Bypass (01) or reset (02) of a zone: the zone's entry, and the panel logs the bypass or
-                // unbypass as an event on the alarm channel.
+                // unbypass as an event on the alarm channel (the unbypass with the text 049 reads as a zone's).
                 int zone = frame[7] * 256 + frame[8];
                 texts.Add((action == 0x02 ? "Reset" : "Bypass") + " zone " + zone);
                 entry = new byte[] { frame[7], frame[8], 0x00 };
                 int address = ZoneAddress(zone);
-                ReportEvent("#001234", "N" + (action == 0x02 ? "BU" : "BB") + address + "/ri01/id001", "A1" + (action == 0x02 ? "UNOMIT" : "OMIT") + "  " + address);
+                var code = action == 0x02 ? GalaxyProtocolLibrary.Common.EventResponse.BU : GalaxyProtocolLibrary.Common.EventResponse.BB;
+                ReportEvent("#001234", "N" + code + address + "/ri01/id001", "A1" + (action == 0x02 ? "FORCE OMT" : "OMIT  " + address));
             }
             else
             {

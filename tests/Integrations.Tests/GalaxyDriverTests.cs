@@ -257,6 +257,25 @@ namespace Integrations.Tests
         }
 
         [Fact]
+        public void Client_zone_reset_request_is_answered_once_and_the_panel_unbypass_event_resets_the_zone()
+        {
+            var s = driver.Arm;
+            Assert.True(WaitFor(() => Stored(s.Panel).CommandChannelStatus == ChannelStatusEnum.Online));
+            var zone = (Zone)ServerComponentHost.Seed(new StringReader(string.Format(
+                "{0} Name={1} Enabled=True Template=False ZoneNumber=1013 ZoneIndex=10 DeviceGUID={2} DeviceID={3}",
+                typeof(Zone).FullName, Unique("zone"), s.Panel.GUID, s.Panel.ObjectID))).Single();
+            var zones = new Dictionary<int, List<int>> { { s.Panel.ObjectID, new List<int> { 10 } } };
+            Data.Engine.Notify(zone, new GalaxyZoneBypassEventArgs(typeof(Zone), zones), true);
+            Assert.True(WaitFor(() => Stored(zone).GalaxyInputSupervisionStatus == GalaxyInputSupervisionStatusEnum.Bypassed));
+
+            // The reset's reply is taken as the reset's; the panel's unbypass event brings the zone back.
+            Data.Engine.Notify(zone, new GalaxyZoneResetEventArgs(typeof(Zone), zones), true);
+            Assert.True(WaitFor(() => JournalOf(zone.Name, 9004).Any(j => j.Text.Contains("JournalLogStateSubCode_Reset"))));
+            Assert.Equal(GalaxyInputSupervisionStatusEnum.Omitted, Stored(zone).GalaxyInputSupervisionStatus);
+            Assert.Single(s.Device.Commands, "Reset zone 10");
+        }
+
+        [Fact]
         public void Client_output_activate_request_switches_the_output_on_as_the_panel_reports_it()
         {
             var s = driver.Arm;

@@ -318,7 +318,6 @@ namespace GalaxyProtocolLibrary.Common
         OutputAbortForceCommand = 129,
         OutputAbortWithPointCommand = 130,
         PanelSummarycommand = 131,
-        ResetBypassInputCommand = 132,
         ResetOutput = 133,
         ResetZoneBypass = 134,
         SendKeyPadCommand = 135,
