@@ -276,6 +276,22 @@ namespace Integrations.Tests
         }
 
         [Fact]
+        public void Client_partition_arm_and_disarm_are_journaled_as_the_status_the_area_holds()
+        {
+            var s = driver.Arm;
+            Assert.True(WaitFor(() => Stored(s.Panel).CommandChannelStatus == ChannelStatusEnum.Online));
+            var area = (Partition)ServerComponentHost.Seed(new StringReader(string.Format(
+                "{0} Name={1} Enabled=True Template=False GroupNumber=5 DeviceGUID={2} DeviceID={3}",
+                typeof(Partition).FullName, Unique("area"), s.Panel.GUID, s.Panel.ObjectID))).Single();
+            var request = new Dictionary<int, List<int>> { { s.Panel.ObjectID, new List<int> { 5 } } };
+
+            Data.Engine.Notify(area, new GalaxyPartitionArmEventArgs(typeof(Partition), request), true);
+            Assert.True(WaitFor(() => JournalOf(area.Name, 9003).Any(j => j.Text.TrimEnd('.').EndsWith("is Set"))));
+            Data.Engine.Notify(area, new GalaxyPartitionDisarmEventArgs(typeof(Partition), request), true);
+            Assert.True(WaitFor(() => JournalOf(area.Name, 9003).Last().Text.TrimEnd('.').EndsWith("is Unset")));
+        }
+
+        [Fact]
         public void Client_output_activate_request_switches_the_output_on_as_the_panel_reports_it()
         {
             var s = driver.Arm;
