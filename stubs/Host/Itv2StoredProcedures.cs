@@ -1,6 +1,6 @@
 // Stand-in for the CrossFire database's ITV2 stored procedures (GetItv2Partitions, GetItv2Zones, ...) that the
 // ITV2 driver (144) loads its caches with: each answers with the stored objects of the procedure's type, one
-// row an object, the columns the procedure's reader names read from the object's properties (or its values).
+// row an object, the columns the procedure's reader names read from the object's stored values (or its properties).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -46,7 +46,8 @@ namespace Host
                     {
                         PropertyInfo p = type.GetProperty(column, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
                         object value;
-                        try { value = p != null && p.GetIndexParameters().Length == 0 ? p.GetValue(stored, null) : stored[column]; }
+                        // the column as the database holds it (a user's PIN encrypted, as 144 decrypts it), else the property's value
+                        try { value = stored[column] == null && p != null && p.GetIndexParameters().Length == 0 ? p.GetValue(stored, null) : stored[column]; }
                         catch (TargetInvocationException) { value = stored[column]; }
                         row[column] = value;
                     }

@@ -10,6 +10,7 @@ using System.Reflection;
 using System.Text.RegularExpressions;
 using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.DataServiceLayer;
+using LanneDex.CrossFire.Common.Shared;
 
 namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
 {
@@ -189,7 +190,8 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
                 if (key == null || key.ClassType == null || !Table(StoredType(key.ClassType, key.ObjectID)).TryGetValue(key.ObjectID, out row)) return null;
                 row = new Dictionary<string, object>(row);
             }
-            return Materialize(StoredType(key.ClassType, key.ObjectID), row, true);
+            Type stored = StoredType(key.ClassType, key.ObjectID);
+            return Materialize(UpcastsFrom(key.ClassType, stored) ? key.ClassType : stored, row, true);
         }
 
         /// <summary>The object with this key, or null (aggregates loaded when asked).</summary>
@@ -429,10 +431,11 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
                     var wanted = c.Properties.SelectMany(p => p).ToList();
                     if (!changedArgs.ChangedProperties.Any(p => wanted.Contains(p.Property))) continue;
                 }
-                // DataservicePropertyEventArgs, and a change registered with None (as the host sends it): the changed object itself,
-                // loaded with its Container (the Veldadex 063, BelreRen 064 and OTIS 117 drivers cast the sender to ManualAction and
-                // read its action items); a creation or deletion with None comes as the light copy (the Jalvaro driver 102 reads it so)
-                bool whole = c.Return == NotificationReturn.DataservicePropertyEventArgs || c.Return == NotificationReturn.None && changedArgs != null;
+                // DataservicePropertyEventArgs, and a change registered with None or New (as the host sends it): the changed object
+                // itself, loaded with its Container (the Veldadex 063, BelreRen 064, OTIS 117 and, with New, Galaxy 109 drivers cast the
+                // sender to ManualAction and read its action items); a creation or deletion with None comes as the light copy (the
+                // Jalvaro driver 102 reads it so)
+                bool whole = c.Return == NotificationReturn.DataservicePropertyEventArgs || (c.Return == NotificationReturn.None || c.Return == NotificationReturn.New) && changedArgs != null;
                 object s = (whole || c.Return == NotificationReturn.ReturnObjectParent || c.Return == NotificationReturn.Once) && objectParent != null ? objectParent(whole) : sender;
                 c.Handler(s, args);
             }
@@ -465,6 +468,14 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
             }
         }
 
+        /// <summary>Whether objects stored as that type are read back as the type asked for: the base type its
+        /// ForceUpcastFromBaseType names (124 asks for Itv2CCurePartition and finds the partitions 144's synchronization stores as
+        /// Itv2IntrusionPartition).</summary>
+        private static bool UpcastsFrom(Type asked, Type stored)
+        {
+            return asked != null && asked.GetCustomAttributes(typeof(ForceUpcastFromBaseTypeAttribute), false).Any(a => ((ForceUpcastFromBaseTypeAttribute)a).BaseTypeToUpcast == stored.FullName);
+        }
+
         private SortedDictionary<int, Dictionary<string, object>> Table(Type type)
         {
             SortedDictionary<int, Dictionary<string, object>> t;
@@ -475,12 +486,16 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
         private List<KeyValuePair<Type, Dictionary<string, object>>> Select(CollectionCriteria criteria)
         {
             var result = new List<KeyValuePair<Type, Dictionary<string, object>>>();
+            Type asked = criteria.TypeFullName == null ? null : AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(criteria.TypeFullName, false)).FirstOrDefault(t => t != null);
             lock (sync)
             {
                 foreach (var table in store)
+                {
+                    bool upcast = UpcastsFrom(asked, table.Key);
                     foreach (var row in table.Value.Values)
-                        if (Matches(table.Key, row, criteria.TypeFullName, criteria.WhereClause, criteria.Arguments) && InMatches(row, criteria.InStatementInfo))
-                            result.Add(new KeyValuePair<Type, Dictionary<string, object>>(table.Key, new Dictionary<string, object>(row)));
+                        if (Matches(table.Key, row, upcast ? null : criteria.TypeFullName, criteria.WhereClause, criteria.Arguments) && InMatches(row, criteria.InStatementInfo))
+                            result.Add(new KeyValuePair<Type, Dictionary<string, object>>(upcast ? asked : table.Key, new Dictionary<string, object>(row)));
+                }
             }
             if (criteria.PageSize > 0)
                 result = result.Skip(Math.Max(0, criteria.PageNumber - 1) * criteria.PageSize).Take(criteria.PageSize).ToList();

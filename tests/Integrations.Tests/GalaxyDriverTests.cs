@@ -59,6 +59,7 @@ namespace Integrations.Tests
             Sync = new Seeded("sync");
             Sync.Device.AreaNames[2] = "Stores";
             Sync.Device.ZoneNames[8] = "Back door";
+            ManualSync = new Seeded("manual-sync");
 
             // Short timings for the tests: the offline threshold (minutes) and the reconnect wait of a
             // command to a panel not online (minutes) are 0, commands are spaced 20 ms apart.
@@ -69,7 +70,7 @@ namespace Integrations.Tests
             Host.Start(typeof(GalaxyServerComponent).FullName, TimeSpan.FromSeconds(1));
 
             // Each stand-in connects in to its panel's alarm channel once the driver listens.
-            foreach (var s in new[] { Status, Events, Arm, Sync })
+            foreach (var s in new[] { Status, Events, Arm, Sync, ManualSync })
                 GalaxyDriverTests.WaitFor(() => { try { s.Device.ConnectAlarm(s.AlarmPort); return true; } catch (SocketException) { return false; } });
         }
 
@@ -102,11 +103,12 @@ namespace Integrations.Tests
         public Seeded Offline { get; private set; }
         public Partition OfflinePartition { get; private set; }
         public Seeded Sync { get; private set; }
+        public Seeded ManualSync { get; private set; }
 
         public void Dispose()
         {
             Host.Dispose();
-            foreach (var s in new[] { Status, Events, Arm, Offline, Sync }) s.Device.Dispose();
+            foreach (var s in new[] { Status, Events, Arm, Offline, Sync, ManualSync }) s.Device.Dispose();
         }
     }
 
@@ -289,6 +291,21 @@ namespace Integrations.Tests
             Assert.Contains(zones, z => z.ZoneNumber == 1011 && z.Name.Contains("Back door"));
             Assert.True(zones.Count(z => z.ZoneNumber > 1000) >= 48);
             Assert.Contains(JournalOf(s.Panel.Name, 1001), j => j.Text.EndsWith("is Synchronized"));
+        }
+
+        [Fact]
+        public void Manual_action_triggered_with_a_synchronize_item_synchronizes_its_panel()
+        {
+            var s = driver.ManualSync;
+            Assert.True(WaitFor(() => Stored(s.Panel).CommandChannelStatus == ChannelStatusEnum.Online));
+            // A manual action with one action item, the Galaxy synchronize command on the panel (109 registers its handler with New).
+            var action = (ManualAction)ServerComponentHost.Seed(new StringReader(string.Format("{0} Name={1} Status=Pending\n+ {2} TargetType={3} TargetID={4} ActionType={5}",
+                typeof(ManualAction).FullName, Unique("manual-sync"), typeof(ActionItem).FullName, typeof(GalaxyCCurePanel).FullName, s.Panel.ObjectID,
+                "BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureObjects.SyncCommand"))).First();
+
+            Data.UpdateObject(action.ObjectKey, new[] { "Status" }, new object[] { LanneDex.CrossFire.Common.ObjectDefinitions.ManualActionStatus.Triggered });
+
+            Assert.True(WaitFor(() => Stored(s.Panel).SynchronizationStatus == PanelSynchronizeStatus.Synchronized, 30000));
         }
 
         [Fact]
