@@ -73,6 +73,7 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
         public void Notify(object sender, EventArgs args, bool immediate)
         {
             lock (sent) sent.Add(new KeyValuePair<object, EventArgs>(sender, args));
+            if (sender is Objects.JournalLog) Objects.Journaling.Record((Objects.JournalLog)sender);
             ClientServerConnection.Instance.Deliver(sender, args, null);
         }
         /// <summary>Notifications sent so far (sender, args), oldest first.</summary>

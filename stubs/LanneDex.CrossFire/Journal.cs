@@ -241,6 +241,15 @@ namespace LanneDex.CrossFire.Common.Objects
         /// with the message items in the order of the format's tags.</summary>
         public string Text { get { return JournalLogTranslator.Translate(this); } }
 
+        /// <summary>A journal entry a component handed to the client interface engine's Notify (015's manual-action
+        /// entries), recorded with the entries sent (its log type JournalLog: no text is rendered for it).</summary>
+        internal static void Record(JournalLog log)
+        {
+            var entry = new Journaling(typeof(JournalLog)) { MessageType = log.MessageType, MessageTypeId = log.MessageTypeId, MessageUTC = log.MessageUTC, PrimaryObjectKey = log.PrimaryObjectKey, PrimaryObjectName = log.PrimaryObjectName, SecondaryObjectKey = log.SecondaryObjectKey, SecondaryObjectName = log.SecondaryObjectName, MessageId = log.MessageId };
+            entry.items.AddRange(log.MessageItems);
+            entry.Send();
+        }
+
         /// <summary>Entries sent so far, oldest first.</summary>
         public static Journaling[] Sent { get { lock (sent) return sent.ToArray(); } }
         public static void ClearSent() { lock (sent) sent.Clear(); }

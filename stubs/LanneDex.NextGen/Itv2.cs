@@ -22,13 +22,17 @@ namespace LanneDex.NextGen.Common.SecurityObjects
 
 namespace LanneDex.NextGen.Common.SecurityObjects
 {
-    /// <summary>The host's system variables (here: none set, so each read gives its default).</summary>
+    /// <summary>The host's system variables, stored objects of this type (a seed line
+    /// "LanneDex.NextGen.Common.SecurityObjects.CCureSystemVariables Category=Personnel Name=UseCCureAsMasterUser BoolValue=true").</summary>
     public class CCureSystemVariables : LanneDex.CrossFire.Common.DataServiceLayer.DataServiceObject
     {
-        /// <summary>Variables set for a run, by "category/name" (the ITV2 clients 124/052 read UseCCureAsMasterUser and
-        /// UseGeneralPINForPINOnly); a variable not set reads false.</summary>
-        public static readonly System.Collections.Generic.Dictionary<string, bool> BoolValues = new System.Collections.Generic.Dictionary<string, bool>();
-        public static bool GetSystemVariableBool(string category, string name) { bool v; lock (BoolValues) return BoolValues.TryGetValue(category + "/" + name, out v) && v; }
+        /// <summary>The stored variable of the category and name (the ITV2 clients 124/052 read UseCCureAsMasterUser and
+        /// UseGeneralPINForPINOnly); a variable not stored reads false.</summary>
+        public static bool GetSystemVariableBool(string category, string name)
+        {
+            var v = LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.FindObject(typeof(CCureSystemVariables), "Category = ? AND Name = ?", category, name) as CCureSystemVariables;
+            return v != null && v.BoolValue;
+        }
         // members the OTIS driver (117) names: a variable object as its change callback gets it,
         // and the read with a default value
         public virtual bool BoolValue { get { object v = this["BoolValue"]; return v != null && Convert.ToBoolean(v); } set { this["BoolValue"] = value; } }

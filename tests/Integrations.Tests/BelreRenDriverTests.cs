@@ -273,6 +273,8 @@ namespace Integrations.Tests
                 // Landing 5 secured: bit 4 of the front (byte 0) and of the rear half (byte 16).
                 Assert.Equal(0x10, message.LandingMatrix[0] & 0x10);
                 Assert.Equal(0x10, message.LandingMatrix[16] & 0x10);
+                // the manual action's entry (015's, handed to the client interface engine) is listed in the journal
+                Assert.True(BelreRenDriverFixture.WaitForJournal(j => j.PrimaryObjectName == action.Name && j.MessageId == (int)LanneDex.CrossFire.Common.Shared.JournalLogActionCode.FloorSetSecure, Wait) != null, f.Diag());
             }
             finally
             {

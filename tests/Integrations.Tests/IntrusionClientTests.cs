@@ -33,7 +33,6 @@ namespace Integrations.Tests
         public IntrusionClientTests()
         {
             ClientServerConnection.Reset();
-            lock (CCureSystemVariables.BoolValues) CCureSystemVariables.BoolValues.Clear();
         }
 
         private static ClientServerConnection Data => ClientServerConnection.Instance;
@@ -352,14 +351,28 @@ namespace Integrations.Tests
             Assert.Equal((int)SynchronizationTypeEnum.Standard, sync.SynchronizationType);
         }
 
+        [Fact]
+        public void The_client_command_refuses_a_bypass_of_a_disabled_galaxy_zone_which_the_menu_hides()
+        {
+            var panel = NewGalaxyPanel("Galaxy 1", "127.0.0.1", 17102);
+            var zone = Save(new GalaxyCCureZone { Name = "Zone 1004", Enabled = false, DeviceID = panel.ObjectID, ZoneIndex = 3 });
+
+            int result = ClientComponentHost.RunCommand(new[] { "client", typeof(GalaxyZoneClientComponent).Assembly.Location, typeof(GalaxyZoneClientComponent).FullName,
+                "--object", zone.ObjectID.ToString(System.Globalization.CultureInfo.InvariantCulture), "--executor", "ZoneBypassAction" });
+
+            Assert.Equal(1, result);
+            Assert.DoesNotContain(SentArgs(), a => a is GalaxyZoneBypassEventArgs);
+        }
+
         // ---------------------------------------------------------------- 052: ITV2 tab of a personnel record
 
         private static Itv2CCurePanel NewOnlineItv2PanelForUsers()
         {
-            lock (CCureSystemVariables.BoolValues)
+            foreach (string name in new[] { "UseCCureAsMasterUser", "UseGeneralPINForPINOnly" })
             {
-                CCureSystemVariables.BoolValues["Personnel/UseCCureAsMasterUser"] = true;
-                CCureSystemVariables.BoolValues["Personnel/UseGeneralPINForPINOnly"] = true;
+                var variable = new CCureSystemVariables { Name = name, BoolValue = true };
+                variable["Category"] = "Personnel";
+                Save(variable);
             }
             var panel = NewItv2Panel("ITV2 1", "0000000A1234", 34500);
             panel.OnlineStatus = OnlineStatusEnum.Online;
@@ -429,6 +442,22 @@ namespace Integrations.Tests
             tab.RemoveRow(0);
             SaveTab(tab, personnel);
             Assert.Null(Data.FindObject(existing.ObjectKey));
+        }
+
+        [Fact]
+        public void The_itv2_tab_refuses_a_panel_while_a_personnel_system_variable_is_stored_off()
+        {
+            var panel = NewOnlineItv2PanelForUsers();
+            var variable = Data.FindObject(typeof(CCureSystemVariables), "Name = ?", "UseGeneralPINForPINOnly");
+            Data.UpdateObject(variable.ObjectKey, new[] { "BoolValue" }, new object[] { false });
+            var personnel = NewPersonnel(5678);
+            var tab = OpenTab(personnel);
+            bool added = true;
+
+            var boxes = DismissingMessageBoxes(() => added = tab.AddPanel(panel.ObjectID));
+
+            Assert.False(added);
+            Assert.Single(boxes);
         }
 
         [Fact]

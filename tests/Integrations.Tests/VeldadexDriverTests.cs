@@ -255,7 +255,8 @@ namespace Integrations.Tests
                 // Global mask body (after header and sub-header 1): system state, mask position, number of floors, then one uint a floor:
                 // landing 3 has its door bits cleared, the others keep the global matrix's value.
                 Assert.Equal(new uint[] { 27, 27, 0, 27, 27, 27, 27, 27 }, Enumerable.Range(0, 8).Select(i => BitConverter.ToUInt32(frame.Bytes, 33 + 4 * i)).ToArray());
-                Assert.True(VeldadexDriverFixture.WaitUntil(() => ClientServerConnection.Instance.Engine.Sent.Select(n => n.Key).OfType<JournalLog>().Any(j => j.PrimaryObjectName == action.Name
+                // the manual action's entry (015's, handed to the client interface engine) is listed in the journal
+                Assert.True(VeldadexDriverFixture.WaitUntil(() => Journaling.Sent.Any(j => j.PrimaryObjectName == action.Name
                     && j.SecondaryObjectKey != null && j.SecondaryObjectKey.ObjectID == floor.ObjectID && j.MessageId == (int)LanneDex.CrossFire.Common.Shared.JournalLogActionCode.ManualActionSecuredLocked), TimeSpan.FromSeconds(5)), f.Diag());
             }
             finally
