@@ -6,9 +6,11 @@
 // Command Response; the driver's Request Access, answered with the panel's own Request Access. An Open
 // Session restarts the sequence numbers of both ends (143 resets them in the sender's context; the panel
 // resets its own when it receives the driver's). An arm or disarm command is answered, after its Command
-// Response, with the Arm/Disarm Notification of the partition, as a panel reports the change. A Section Read
-// is answered with the Section Read Response of the subsections asked for, from the panel's sections
-// (SectionData: what a Section Write stored or a test gave, else zeros); a Section Write is stored there and
+// Response, with the Arm/Disarm Notification of the partition, as a panel reports the change; partition 0 (a
+// global command) arms or disarms each of the panel's partitions (the bits of its partition enable section 200)
+// and notifies each, with user 0, as a panel reports a global command. A Section Read is answered with the
+// Section Read Response of the subsections asked for, from the panel's sections (SectionData: the programming
+// given at start, what a Section Write stored or a test gave, else zeros); a Section Write is stored there and
 // answered with a Command Response.
 // A simple ack is a frame of the sequence numbers only (143's SimpleAckMessage); a Poll gets one. Entering and leaving
 // configuration mode are answered with their Command Response, then a simple ack (144 waits for the one or the
@@ -46,9 +48,29 @@ namespace Itv2PanelDevice
         public string AccountNumber { get; set; } = "1234";
 
         /// <summary>The panel's sections by number, one byte a subsection from subsection 1 (zone definitions:
-        /// a zone's type; zone assignments: 8 zones), which a Section Read (0x0721) answers and a Section Write
-        /// (0x0722) sets; bytes not held read as zero.</summary>
+        /// a zone's code; partition enable (200) and zone assignments: 8 partitions or zones, one bit each), which
+        /// a Section Read (0x0721) answers and a Section Write (0x0722) sets; bytes not held read as zero.</summary>
         public Dictionary<int, byte[]> SectionData { get; } = new Dictionary<int, byte[]>();
+
+        /// <summary>Sets a section's bytes from a subsection on, as a Section Write (0x0722) does (also the panel's
+        /// programming given at start).</summary>
+        public void WriteSection(int section, int subsection, byte[] data)
+        {
+            byte[] held;
+            if (!SectionData.TryGetValue(section, out held)) held = new byte[0];
+            Array.Resize(ref held, Math.Max(held.Length, subsection - 1 + data.Length));
+            Array.Copy(data, 0, held, subsection - 1, data.Length);
+            SectionData[section] = held;
+        }
+
+        /// <summary>The panel's partitions: the bits of its partition enable section (200), bit 0 of subsection 1
+        /// partition 1.</summary>
+        public int[] Partitions()
+        {
+            byte[] mask;
+            if (!SectionData.TryGetValue(200, out mask)) return new int[0];
+            return Enumerable.Range(0, mask.Length * 8).Where(bit => (mask[bit / 8] & (1 << (bit % 8))) != 0).Select(bit => bit + 1).ToArray();
+        }
 
         /// <summary>Whether a command from the driver is answered with a success Command Response.</summary>
         public bool AnswerCommands { get; set; } = true;
@@ -321,9 +343,12 @@ namespace Itv2PanelDevice
                         {
                             int partition = data[1];
                             var armType = command == ArmCommand && data.Length > 2 ? (Itv2ProtocolArmTypes)data[2] : Itv2ProtocolArmTypes.DISARM;
-                            lock (ArmModes) { if (armType == Itv2ProtocolArmTypes.DISARM) ArmModes.Remove(partition); else ArmModes[partition] = armType; }
                             Console.WriteLine("received " + (command == ArmCommand ? "ARM (0x0900)" : "DISARM (0x0901)") + " partition " + partition + (command == ArmCommand ? " mode " + armType : ""));
-                            SendArmDisarmNotification(partition, armType, 1);
+                            foreach (int each in partition == 0 ? Partitions() : new[] { partition })
+                            {
+                                lock (ArmModes) { if (armType == Itv2ProtocolArmTypes.DISARM) ArmModes.Remove(each); else ArmModes[each] = armType; }
+                                SendArmDisarmNotification(each, armType, partition == 0 ? 0 : 1);
+                            }
                         }
                         break;
                     case EnterConfigCommand:
@@ -383,9 +408,7 @@ namespace Itv2PanelDevice
                             if (command == SectionWriteCommand)
                             {
                                 byte[] written = data.Skip(at).ToArray();
-                                Array.Resize(ref held, Math.Max(held.Length, subsection - 1 + written.Length));
-                                Array.Copy(written, 0, held, subsection - 1, written.Length);
-                                SectionData[section] = held;
+                                WriteSection(section, subsection, written);
                                 Console.WriteLine("received SECTION WRITE (0x0722) section " + section + " subsection " + subsection + " data " + BitConverter.ToString(written));
                                 SendCommandResponse();
                             }

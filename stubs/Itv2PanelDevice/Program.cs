@@ -3,8 +3,13 @@
 // Standard-input lines "alarm <zone> [<partition>]" and "restore <zone> [<partition>]" (partition 1 by default)
 // report a zone alarm or its restore; it stops on an empty line or end of input, or after --seconds. It prints each
 // arm, disarm or section write it receives and, at its end, the frames received by command identifier.
+// --program <file>: the panel's programming, one line a run of subsections "<section> <subsection> <byte> ..."
+// (section and subsection decimal, each byte two hex digits, from that subsection on; '#' starts a comment), e.g.
+// "1 9 05" zone 9's definition code, "200 1 03" partitions 1 and 2 enabled, "201 1 07" zones 1-3 in partition 1;
+// every section not programmed reads as zeros.
 using System;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Threading;
 
@@ -16,14 +21,23 @@ namespace Itv2PanelDevice
         {
             if (args.Length < 2)
             {
-                Console.WriteLine("usage: mono Itv2PanelDevice.exe <driver host> <alarm port> [<account number>] [--seconds <n>]");
+                Console.WriteLine("usage: mono Itv2PanelDevice.exe <driver host> <alarm port> [<account number>] [--program <file>] [--seconds <n>]");
                 return 1;
             }
             int i = Array.IndexOf(args, "--seconds");
             string seconds = i >= 0 && i + 1 < args.Length ? args[i + 1] : null;
+            int p = Array.IndexOf(args, "--program");
             using (var panel = new Itv2Panel())
             {
-                if (args.Length > 2 && args[2] != "--seconds") panel.AccountNumber = args[2];
+                if (args.Length > 2 && !args[2].StartsWith("--")) panel.AccountNumber = args[2];
+                if (p >= 0 && p + 1 < args.Length)
+                {
+                    foreach (string line in File.ReadAllLines(args[p + 1]))
+                    {
+                        string[] w = line.Split('#')[0].Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+                        if (w.Length > 2) panel.WriteSection(int.Parse(w[0]), int.Parse(w[1]), w.Skip(2).Select(b => byte.Parse(b, NumberStyles.HexNumber)).ToArray());
+                    }
+                }
                 panel.Connect(args[0], int.Parse(args[1], CultureInfo.InvariantCulture));
                 if (!panel.OpenSession(TimeSpan.FromSeconds(15))) Console.WriteLine("no answer from the driver");
                 Console.WriteLine("panel " + panel.AccountNumber + " connected to " + args[0] + ":" + args[1]);
