@@ -37,10 +37,11 @@ namespace ITV2ProtocolLibrary
 
     /// <summary>
     /// Zone definition codes of section 001, one byte per zone; parsed values are reported by
-    /// name, so the names are the ones the server's zone definition enum uses (a null zone, the
-    /// panel's unused zone, is the server's Disabled, which a synchronization creates no zone for).
+    /// name, so the names are the ones the server's zone definition enum uses, with the same numbers
+    /// (a null zone, the panel's unused zone, is the server's Disabled, which a synchronization
+    /// creates no zone for). A code not named here is not stored by the server, nor written back.
     /// </summary>
-    public enum ZoneDefinitions : byte
+    public enum ZoneDefinitions
     {
         Disabled = 0x00
     }

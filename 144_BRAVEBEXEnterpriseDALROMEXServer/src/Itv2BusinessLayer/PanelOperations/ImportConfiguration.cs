@@ -41,8 +41,10 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.PanelOp
             var writer = new ConfigurationWrite(_controller);
             writer.PrepareAndSendEnterConfig(panel.InstallerCode);
 
+            // A zone whose stored definition is no panel code (one the server never read: int.MinValue, or
+            // its own Unknown) is left as it is on the panel.
             var zoneDefinitions = (_configuration.Zones ?? new List<Zone>())
-                .Where(zone => zone != null && zone.IsEnabled && zone.Configuration != null)
+                .Where(zone => zone != null && zone.IsEnabled && zone.Configuration != null && Enum.IsDefined(typeof(ZoneDefinitions), zone.Configuration.ZoneType))
                 .GroupBy(zone => zone.Configuration.ZoneNumber)
                 .ToDictionary(group => group.Key, group => (ZoneDefinitions)group.First().Configuration.ZoneType);
             if (zoneDefinitions.Count > 0)
