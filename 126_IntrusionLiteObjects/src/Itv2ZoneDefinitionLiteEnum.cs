@@ -14,9 +14,9 @@ namespace IntrusionLiteObjects
         [EnumMember]
         Standard,
         [EnumMember]
-        Disabled,
+        Disabled = NullZone,
         [EnumMember]
-        Unknown,
+        Unknown = 3,
         [EnumMember]
         ZONE_IS_UNKNOWN
     }
