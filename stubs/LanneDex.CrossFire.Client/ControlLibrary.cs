@@ -175,12 +175,15 @@ namespace LanneDex.CrossFire.Client.ClientComponentsFramework.ControlLibrary
         {
             list.Items.Clear();
             if (ObjectType == null) return;
-            var found = ClientServerConnection.Instance.FindCollection(ObjectType, WhereClause ?? string.Empty, WhereArgs ?? new object[0]) as System.Collections.IEnumerable;
+            // The in-memory data service answers "Prop = ?" clauses: a quoted literal (072's "GroupType = '…'") goes as an argument.
+            var args = new List<object>(WhereArgs ?? new object[0]);
+            string where = System.Text.RegularExpressions.Regex.Replace(WhereClause ?? string.Empty, "'([^']*)'", m => { args.Add(m.Groups[1].Value); return "?"; });
+            var found = ClientServerConnection.Instance.FindCollection(ObjectType, where, args.ToArray()) as System.Collections.IEnumerable;
             if (found != null) foreach (var o in found.OfType<DataServiceObject>()) list.Items.Add(o);
         }
     }
 
-    /// <summary>A grid column of selection cells: each cell holds the key of an object of ObjectType.</summary>
+    /// <summary>A grid column of selection cells, picking objects of ObjectType (matching WhereClause/WhereArgs).</summary>
     public class DataGridViewSelectionColumn : DataGridViewColumn
     {
         public DataGridViewSelectionColumn() : base(new DataGridViewSelectionCell()) { }
@@ -199,10 +202,78 @@ namespace LanneDex.CrossFire.Client.ClientComponentsFramework.ControlLibrary
         public bool NoFilter { get; set; }
     }
 
-    /// <summary>A grid cell holding the key of the selected object (Value) and showing its name.</summary>
+    /// <summary>A grid cell whose value is the picked object as a ListViewItem (its name, Tag = its key), edited with a
+    /// SelectionControl of the column's object type; a stored object's key set as the value becomes that item.</summary>
     public class DataGridViewSelectionCell : DataGridViewTextBoxCell
     {
-        public ObjectKey ObjectKey { get { return Value as ObjectKey; } }
+        public ObjectKey ObjectKey { get { var item = Value as ListViewItem; return item == null ? null : item.Tag as ObjectKey; } }
+        public override Type EditType { get { return typeof(DataGridViewSelectionEditingControl); } }
+        public override Type ValueType { get { return typeof(ListViewItem); } }
+
+        protected override bool SetValue(int rowIndex, object value)
+        {
+            var key = value as ObjectKey;
+            return base.SetValue(rowIndex, key == null ? value : Item(key));
+        }
+
+        protected override object GetFormattedValue(object value, int rowIndex, ref DataGridViewCellStyle cellStyle, System.ComponentModel.TypeConverter valueTypeConverter, System.ComponentModel.TypeConverter formattedValueTypeConverter, DataGridViewDataErrorContexts context)
+        {
+            var item = value as ListViewItem;
+            return item == null ? string.Empty : item.Text;
+        }
+
+        public override void InitializeEditingControl(int rowIndex, object initialFormattedValue, DataGridViewCellStyle dataGridViewCellStyle)
+        {
+            var picker = (SelectionControl)DataGridView.EditingControl;
+            var column = OwningColumn as DataGridViewSelectionColumn;
+            if (column != null)
+            {
+                picker.ObjectType = column.ObjectType;
+                picker.WhereClause = column.WhereClause;
+                picker.WhereArgs = column.WhereArgs;
+                picker.DialogType = column.DialogType;
+            }
+            picker.Value = ObjectKey;
+        }
+
+        /// <summary>The value committed from the editing control: the object picked there.</summary>
+        public override object ParseFormattedValue(object formattedValue, DataGridViewCellStyle cellStyle, System.ComponentModel.TypeConverter formattedValueTypeConverter, System.ComponentModel.TypeConverter valueTypeConverter)
+        {
+            var picker = DataGridView == null ? null : DataGridView.EditingControl as SelectionControl;
+            return picker == null ? Value : picker.Value == null ? null : Item(picker.Value);
+        }
+
+        private static ListViewItem Item(ObjectKey key)
+        {
+            var picked = ClientServerConnection.Instance.FindObject(key) as DataServiceObject;
+            return new ListViewItem(picked == null ? key.ToString() : picked.Name) { Tag = key };
+        }
+    }
+
+    /// <summary>The selection cell's editing control: a SelectionControl that marks the cell changed when an object is picked.</summary>
+    public class DataGridViewSelectionEditingControl : SelectionControl, IDataGridViewEditingControl
+    {
+        public DataGridViewSelectionEditingControl()
+        {
+            ValueChanged += (s, e) =>
+            {
+                EditingControlValueChanged = true;
+                if (EditingControlDataGridView != null) EditingControlDataGridView.NotifyCurrentCellDirty(true);
+            };
+        }
+
+        public object EditingControlFormattedValue { get { return SelectedText.Text; } set { } }
+        public int EditingControlRowIndex { get; set; }
+        public bool EditingControlValueChanged { get; set; }
+        public Cursor EditingPanelCursor { get { return Cursors.Default; } }
+        public bool RepositionEditingControlOnValueChange { get { return false; } }
+        public void ApplyCellStyleToEditingControl(DataGridViewCellStyle dataGridViewCellStyle) { }
+        public bool EditingControlWantsInputKey(Keys keyData, bool dataGridViewWantsInputKey)
+        {
+            return (keyData & Keys.KeyCode) == Keys.Up || (keyData & Keys.KeyCode) == Keys.Down || !dataGridViewWantsInputKey;
+        }
+        public object GetEditingControlFormattedValue(DataGridViewDataErrorContexts context) { return SelectedText.Text; }
+        public void PrepareEditingControlForEdit(bool selectAll) { }
     }
 
     /// <summary>Args of the triggers control's SelectedPropertyValueChanging.</summary>
