@@ -188,5 +188,112 @@ namespace Integrations.Tests
             Assert.Equal(1, reloaded.MinorICDVersion);
             Assert.Equal((int)HeartBeatType.Multicast, reloaded.HeartBeatType);
         }
+
+        private static T Stored<T>(ClientComponentHost host, int objectId) where T : DataServiceObject
+        {
+            return (T)host.StoredObjects().Single(o => o.ObjectID == objectId);
+        }
+
+        // What the operator does in a selection cell: picks the object in its selection control, then leaves the cell.
+        private static void Pick(DataGridView grid, int row, IDataServiceObject picked)
+        {
+            grid.CurrentCell = grid.Rows[row].Cells[0];
+            grid.BeginEdit(false);
+            ((LanneDex.CrossFire.Client.ClientComponentsFramework.ControlLibrary.SelectionControl)grid.EditingControl).Value = picked.ObjectKey;
+            grid.EndEdit();
+        }
+
+        // Job (072): the user-type editor's group cells show a stored row's personnel group by name and take a group
+        // picked in their selection control; each row is saved with its group's id and its user type.
+        [Fact]
+        public void User_type_editor_keeps_a_stored_rows_group_and_saves_a_row_with_a_picked_group()
+        {
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 6);
+            var es = new OTISCCUREES { Name = "OTIS-ut-" + tag, ServerIPAddress = "127.0.0.9", BackupIPAddress = "127.0.0.10", MasterIPAddress = "1" };
+            ClientServerConnection.Instance.PersistObject(es);
+            var riders = new LanneDex.CrossFire.Common.Objects.Group { Name = "Riders-" + tag, GroupType = typeof(Personnel) };
+            var cleaners = new LanneDex.CrossFire.Common.Objects.Group { Name = "Cleaners-" + tag, GroupType = typeof(Personnel) };
+            ClientServerConnection.Instance.PersistObject(riders);
+            ClientServerConnection.Instance.PersistObject(cleaners);
+            var userTypes = new OTISCCUREElevatorDirectCall { Name = "UserTypes-" + tag, ParentObjectID = es.ObjectID, ElevatorObjectID = es.ObjectID };
+            userTypes.Container.Add(new OTISESElevatorDirectDoorMap { DoorID = cleaners.ObjectID, TerminalID = 0x45 });
+            ClientServerConnection.Instance.PersistObject(userTypes);
+            var host = new ClientComponentHost(typeof(OTISUserTypeClientComponent).FullName);
+            host.Select(Stored<OTISCCUREElevatorDirectCall>(host, userTypes.ObjectID));
+
+            using (var form = (ClientComponentForm)host.Run())
+            {
+                var grid = Field<DataGridView>(form, "dataGridViewUserTypeMap");
+                Assert.Equal(cleaners.Name, grid.Rows[0].Cells[0].FormattedValue);
+                Field<ToolStrip>(form, "toolStripOTISUserType").Items["toolStripButtonAddDoor"].PerformClick();
+                Pick(grid, 1, riders);
+                grid.Rows[1].Cells[3].Value = true; // TD08
+                Field<Button>(form, "saveButton").PerformClick();
+                Assert.True(form.Saved);
+            }
+
+            var rows = Stored<OTISCCUREElevatorDirectCall>(host, userTypes.ObjectID).Container.Cast<OTISESElevatorDirectDoorMap>().ToDictionary(m => m.DoorID, m => m.TerminalID);
+            Assert.Equal(2, rows.Count);
+            Assert.Equal(0x45, rows[cleaners.ObjectID]);
+            Assert.Equal(0x09, rows[riders.ObjectID]);
+        }
+
+        // Job (072): the DOP clearance landing-matrix editor shows a stored row's landing matrix by name, keeps it on
+        // save and saves a row with the landing matrix picked in its selection cell.
+        [Fact]
+        public void DOP_clearance_editor_keeps_a_stored_landing_matrix_and_saves_a_picked_one()
+        {
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 6);
+            var es = new OTISCCUREES { Name = "OTIS-dop-" + tag, ServerIPAddress = "127.0.0.9", BackupIPAddress = "127.0.0.10", MasterIPAddress = "1" };
+            var clearance = new Clearance { Name = "Tenants-" + tag };
+            var lobby = new OTISCCUREDefaultLandingMatrix { Name = "DLM-Lobby-" + tag };
+            var roof = new OTISCCUREDefaultLandingMatrix { Name = "DLM-Roof-" + tag };
+            foreach (DataServiceObject o in new DataServiceObject[] { es, clearance, lobby, roof }) ClientServerConnection.Instance.PersistObject(o);
+            var dop = new OTISCCUREDOPClearanceLandingMatrix { Name = "DOPCLM-" + tag, ClearanceIndex = clearance.ObjectID, HomeFloor = 1, ParentObjectID = es.ObjectID, ElevatorObjectID = es.ObjectID };
+            dop.Container.Add(new OTISESDOPClearanceLandingMatrixMap { LandingMatrixID = lobby.ObjectID });
+            ClientServerConnection.Instance.PersistObject(dop);
+            var host = new ClientComponentHost(typeof(OTISDOPClearanceLandingMatrixClientComponent).FullName);
+            host.Select(Stored<OTISCCUREDOPClearanceLandingMatrix>(host, dop.ObjectID));
+
+            using (var form = (ClientComponentForm)host.Run())
+            {
+                var grid = Field<DataGridView>(form, "dataGridViewCallType");
+                Assert.Equal(lobby.Name, grid.Rows[0].Cells[0].FormattedValue);
+                Field<ToolStrip>(form, "toolStripOTISCallType").Items["toolStripButtonAddCallType"].PerformClick();
+                Pick(grid, 1, roof);
+                Field<Button>(form, "saveButton").PerformClick();
+                Assert.True(form.Saved);
+            }
+
+            var matrices = Stored<OTISCCUREDOPClearanceLandingMatrix>(host, dop.ObjectID).Container.Cast<OTISESDOPClearanceLandingMatrixMap>().Select(m => m.LandingMatrixID);
+            Assert.Equal(new[] { lobby.ObjectID, roof.ObjectID }, matrices.OrderBy(id => id));
+        }
+
+        // Job (072): the default landing-matrix and ICD heartbeat windows open with Save inside them, the floor grid's
+        // eight columns all shown, and the ICD lists inside.
+        [Fact]
+        public void Landing_matrix_and_ICD_windows_open_with_Save_and_their_controls_inside()
+        {
+            var matrix = new OTISCCUREDefaultLandingMatrix { Name = "DLM-win-" + Guid.NewGuid().ToString("N").Substring(0, 6) };
+            var icd = new OTISCCUREICDHeartBeatConfig { Name = "ICD-win-" + Guid.NewGuid().ToString("N").Substring(0, 6), MajorICDVersion = 3, MinorICDVersion = 1, HeartBeatType = (int)HeartBeatType.Multicast };
+            ClientServerConnection.Instance.PersistObject(matrix);
+            ClientServerConnection.Instance.PersistObject(icd);
+            foreach (var opened in new[] { Tuple.Create(typeof(OTISDefaultLandingMatrixClientComponent), (IDataServiceObject)matrix, new[] { "dataGridViewLandingMatrix", "saveButton" }),
+                                           Tuple.Create(typeof(OTISICDHeartbeatConfigClientComponent), (IDataServiceObject)icd, new[] { "cmbICDVersion", "cmbHeartBeatType", "lblICDHeartBeatNote", "saveButton" }) })
+            {
+                var host = new ClientComponentHost(opened.Item1.FullName);
+                host.Select(opened.Item2);
+                using (var form = (ClientComponentForm)host.Run())
+                {
+                    foreach (string name in opened.Item3)
+                    {
+                        Control c = Field<Control>(form, name);
+                        Assert.True(form.ClientRectangle.Contains(form.RectangleToClient(c.RectangleToScreen(c.ClientRectangle))), name + " outside the window");
+                    }
+                    if (opened.Item2 == matrix) Assert.Equal(8, Field<DataGridView>(form, "dataGridViewLandingMatrix").DisplayedColumnCount(false));
+                    form.Close();
+                }
+            }
+        }
     }
 }
