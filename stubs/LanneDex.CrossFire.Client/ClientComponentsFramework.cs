@@ -200,8 +200,8 @@ namespace LanneDex.CrossFire.Client.ClientComponentsFramework
         }
     }
 
-    /// <summary>The client's editor window: the Enabled (and maintenance-mode) check box and the edit control above Save and Cancel. Save runs the
-    /// control's Saving, stores the object (its Validate runs in the data service) and runs Saved;
+    /// <summary>The client's editor window: the name box, the Enabled (and maintenance-mode) check box and the edit control above Save and Cancel.
+    /// Save marks an existing object Modified, runs the control's Saving, stores the object (its Validate runs in the data service) and runs Saved;
     /// Cancel (or closing the window) runs Canceled and stores nothing.</summary>
     public class ClientComponentForm : Form
     {
@@ -242,9 +242,13 @@ namespace LanneDex.CrossFire.Client.ClientComponentsFramework
                 var enabledCheckBox = new CheckBox { Name = "enabledCheckBox", Text = "Enabled", Checked = dataObject.Enabled, Enabled = behavior.EnabledCheckBoxEnabled && !readOnly, Dock = DockStyle.Top };
                 enabledCheckBox.CheckedChanged += (s, e) => DataObject.Enabled = enabledCheckBox.Checked;
                 Controls.Add(enabledCheckBox);
+                // the window's name box, above it: shows the object's Name and writes it as it changes
+                var nameTextBox = new TextBox { Name = "nameTextBox", Text = dataObject.Name, Enabled = !readOnly, Dock = DockStyle.Top };
+                nameTextBox.TextChanged += (s, e) => DataObject.Name = nameTextBox.Text;
+                Controls.Add(nameTextBox);
             }
             Controls.Add(buttons);
-            ClientSize = new Size(editor.Width, editor.Height + buttons.Height + Controls.OfType<CheckBox>().Sum(c => c.Height));
+            ClientSize = new Size(editor.Width, editor.Height + Controls.Cast<Control>().Where(c => c != editor).Sum(c => c.Height));
             FormBorderStyle = behavior != null && behavior.Sizable ? FormBorderStyle.Sizable : FormBorderStyle.FixedDialog;
             StartPosition = FormStartPosition.CenterScreen;
             Text = (dataObject.State == ObjectState.Added ? "New " : "") + dataObject.GetType().Name
@@ -271,6 +275,8 @@ namespace LanneDex.CrossFire.Client.ClientComponentsFramework
         /// <summary>Runs the save (as the Save button does); false when the edit control stopped it.</summary>
         public bool Save()
         {
+            // an existing object saved from its editor is a changed one, as the client marks it before the editor's Saving
+            if (DataObject.State == ObjectState.Existing) DataObject.State = ObjectState.Modified;
             var args = new SaveObjectEventArgs(DataObject);
             if (events != null) events.Saving(this, args);
             if (args.CancelArgs.Cancel) return false;

@@ -50,8 +50,8 @@ namespace LanneDex.CrossFire.Client.Core
     /// <summary>How the editor window around an edit control looks.</summary>
     public class ClientComponentFormBehavior
     {
-        /// <summary>The window's own name/description fields (not drawn by this stand-in: editors that set
-        /// this show those fields themselves) and its Enabled check box (drawn).</summary>
+        /// <summary>The window's own name box and Enabled check box (drawn) and description field (not drawn by
+        /// this stand-in).</summary>
         public bool ShowDefaultControls { get; set; }
         /// <summary>The window's maintenance-mode check box (drawn) and description field (BelreRen client 074; not drawn).</summary>
         public bool ShowMaintenanceMode { get; set; }

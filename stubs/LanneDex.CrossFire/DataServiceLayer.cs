@@ -214,8 +214,8 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
 
         public ObjectState State { get; set; }
 
-        /// <summary>Key of this object in the data service.</summary>
-        public ObjectKey ObjectKey { get { return new ObjectKey(GetType(), ObjectID) { GUID = GUID }; } }
+        /// <summary>Key of this object in the data service; null for an object not yet saved (it has no id yet).</summary>
+        public ObjectKey ObjectKey { get { return ObjectID <= 0 ? null : new ObjectKey(GetType(), ObjectID) { GUID = GUID }; } }
 
         /// <summary>Light copy of this object's values.</summary>
         public virtual object OptimizedObject { get { return new CoreDSO(this); } }

@@ -2,8 +2,10 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using BRAVEBEX.Enterprise.Client.AlarmFWCCureClient;
+using BRAVEBEX.Enterprise.Client.OTIS;
 using BRAVEBEX.Enterprise.Common.AlarmFWCCureObjects;
 using BRAVEBEX.Enterprise.Common.AlarmFWObjects;
+using BRAVEBEX.Enterprise.Objects.OTISCCUREESObjects;
 using Host;
 using LanneDex.CrossFire.Client.ClientComponentsFramework;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
@@ -17,7 +19,8 @@ namespace Integrations.Tests
     /// 067's alarm-filter client component in the CrossFire client stand-in, started as the host's
     /// client command starts it (by type name, executors registered): its executors open the
     /// AlarmFilterEditor in the editor window over the in-memory data service (WinForms: run under
-    /// xvfb-run), save into it and delete from it (076's Validate and Delete).
+    /// xvfb-run), save into it and delete from it (076's Validate and Delete). Also an edited object saved from the
+    /// editor window as a changed one (072's OTIS elevator-system editor).
     /// </summary>
     public class CrossFireClientTests
     {
@@ -133,6 +136,34 @@ namespace Integrations.Tests
             Assert.DoesNotContain(ViewExecutor.MenuID, executors.Keys);
             Assert.DoesNotContain(PopupViewExecutor.MenuID, executors.Keys);
             Assert.DoesNotContain(ViewCurrentTabExecutor.MenuID, executors.Keys);
+        }
+
+        // Job (072): an elevator system saved from its editor is a changed one, so its editor refuses another system's
+        // address as its primary and saves its own two addresses swapped.
+        [Fact]
+        public void The_otis_system_editor_refuses_another_systems_address_and_saves_its_own_swapped()
+        {
+            ClientServerConnection.Reset();
+            var east = Save(new OTISCCUREES { Name = "OTIS-East", ServerIPAddress = "127.0.0.11", BackupIPAddress = "127.0.0.12", MasterIPAddress = "1" });
+            Save(new OTISCCUREES { Name = "OTIS-West", ServerIPAddress = "127.0.0.21", BackupIPAddress = "127.0.0.22", MasterIPAddress = "1" });
+            var host = new ClientComponentHost(typeof(OTISESClientComponent).FullName);
+            host.Select(east);
+
+            using (var form = (ClientComponentForm)host.Run())
+            {
+                Field<TextBox>(form, "iptxtPrimaryIP").Text = "127.0.0.21";
+                Field<Button>(form, "saveButton").PerformClick();
+                Assert.False(form.Saved);
+
+                Field<TextBox>(form, "iptxtPrimaryIP").Text = "127.0.0.12";
+                Field<TextBox>(form, "iptxtBackup").Text = "127.0.0.11";
+                Field<Button>(form, "saveButton").PerformClick();
+                Assert.True(form.Saved);
+            }
+
+            var stored = (OTISCCUREES)Data.FindObject(east.ObjectKey);
+            Assert.Equal("127.0.0.12", stored.ServerIPAddress);
+            Assert.Equal("127.0.0.11", stored.BackupIPAddress);
         }
     }
 }

@@ -144,6 +144,31 @@ namespace Integrations.Tests
             Assert.Equal(34500, stored.AlarmPort);
         }
 
+        // Job (124): the user editor opens on a stored ITV2 user (its name in the window's name box, which the editor
+        // greys) and saves the code typed.
+        [Fact]
+        public void The_itv2_user_editor_opens_on_a_stored_user_and_saves_its_new_code()
+        {
+            var panel = NewItv2Panel("ITV2 1", "0000000A1234", 34500);
+            panel.OnlineStatus = OnlineStatusEnum.Online;
+            Save(panel);
+            var user = Save(new Itv2CCureUser { Name = "User-4", DeviceID = panel.ObjectID, UserIndex = 4, UserPin = "2468", Enabled = true });
+            var host = new ClientComponentHost(typeof(DalroMexUserEditor).Namespace + ".DalroMexUserClientComponent");
+            host.Select(user);
+
+            using (var form = (ClientComponentForm)host.Run())
+            {
+                Application.DoEvents();
+                Assert.Equal("User-4", Field<TextBox>(form, "nameTextBox").Text);
+                Assert.False(Field<TextBox>(form, "nameTextBox").Enabled);
+                Field<TextBox>(form, "txtUserPIN").Text = "8642";
+                Field<Button>(form, "saveButton").PerformClick();
+                Assert.True(form.Saved);
+            }
+
+            Assert.Equal("8642", ((Itv2CCureUser)Data.FindObject(user.ObjectKey)).UserPin);
+        }
+
         // ---------------------------------------------------------------- 124: ITV2 operator commands
 
         [Fact]
@@ -324,6 +349,66 @@ namespace Integrations.Tests
             }
 
             Assert.Equal(17300, ((GalaxyCCurePanel)Data.FindObject(panel.ObjectKey)).AlarmPort);
+        }
+
+        // Job (047): a new panel is named in the window's name box and saved disabled, with the address and account typed;
+        // a name another panel holds is refused on that box.
+        [Fact]
+        public void A_new_galaxy_panel_is_saved_disabled_with_its_name_address_and_account_and_a_taken_name_is_refused()
+        {
+            NewGalaxyPanel("Galaxy 1", "127.0.0.1", 17102);
+            var host = new ClientComponentHost(typeof(GalaxyPanelClientComponent).FullName);
+
+            foreach (string name in new[] { "Galaxy 1", "Galaxy 2" })
+            {
+                using (var form = (ClientComponentForm)host.Run(NewExecutor.MenuID))
+                {
+                    Application.DoEvents();
+                    Assert.False(Field<CheckBox>(form, "enabledCheckBox").Checked);
+                    Field<TextBox>(form, "nameTextBox").Text = name;
+                    Field<TextBox>(form, "txtPanelAccountNumber").Text = "5678";
+                    Field<TextBox>(form, "txtPanelIPAddress").Text = "127.0.0.3";
+                    Field<TextBox>(form, "txtHostIPAddress").Text = "127.0.0.1";
+                    Field<TextBox>(form, "txtCommandPort").Text = "17201";
+                    Field<TextBox>(form, "txtAlarmPort").Text = "17202";
+                    Field<Button>(form, "saveButton").PerformClick();
+
+                    Assert.Equal(name == "Galaxy 2", form.Saved);
+                    if (!form.Saved)
+                        Assert.Equal("Name already exists. Enter a different name.", ((GalaxyPanelEditor)form.Editor).ComponentErrorProvider.GetError(Field<TextBox>(form, "nameTextBox")));
+                }
+            }
+
+            var saved = (GalaxyCCurePanel)Data.FindObject(typeof(GalaxyCCurePanel), "Name = ?", "Galaxy 2");
+            Assert.False(saved.Enabled);
+            Assert.Equal("127.0.0.3", saved.IPAddress);
+            Assert.Equal("5678", saved.PanelAccountNumber);
+            Assert.Equal(2, ((DataServiceCollection)Data.FindCollection(typeof(GalaxyCCurePanel), null, null)).Count);
+        }
+
+        // Job (047): the output editor opens on an output as 109's synchronization stores it (its function set) and saves it.
+        [Fact]
+        public void The_galaxy_output_editor_opens_on_a_synchronized_output_and_saves_its_flags()
+        {
+            var panel = NewGalaxyPanel("Galaxy 1", "127.0.0.1", 17102);
+            var output = Save(new GalaxyCCureOutput { Name = "Siren1001-RIO0-Galaxy 1", Enabled = true, DeviceID = panel.ObjectID, DeviceGUID = panel.GUID, OutputType = 1,
+                OutputNumber = 1001, OutputIndex = 0, BoardID = panel.ObjectID, ActiveStatus = OutputActiveStatusEnum.Inactive, OpSendToJournal = true, OpSendToMonitorStation = true });
+            var host = new ClientComponentHost(typeof(GalaxyOutputClientComponent).FullName);
+            host.Select(output);
+
+            using (var form = (ClientComponentForm)host.Run())
+            {
+                Application.DoEvents();
+                Assert.Equal("Bells", Field<TextBox>(form, "txtOutputFunctions").Text);
+                Assert.Equal("Main Board", Field<TextBox>(form, "txtBoard").Text);
+                Field<CheckBox>(form, "checkBoxSendToMonitoringStation").Checked = false;
+                Field<Button>(form, "saveButton").PerformClick();
+                Assert.True(form.Saved);
+            }
+
+            var stored = (GalaxyCCureOutput)Data.FindObject(output.ObjectKey);
+            Assert.False(stored.OpSendToMonitorStation);
+            Assert.True(stored.OpSendToJournal);
         }
 
         [Fact]
