@@ -216,7 +216,6 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.DataServiceObjects
         [EnumMember]SynchronizationFault = 4,
         // Members named by 048, 100, 102 and 073 (one enum with every member its callers name).
         [EnumMember]InProgress = Synchronizing,
-        [EnumMember]Completed = FinishedSynchronization,
         [EnumMember]SyncCompleted = FinishedSynchronization,
         [EnumMember]SyncDone = FinishedSynchronization,
         [EnumMember]Successful = FinishedSynchronization,
@@ -231,6 +230,8 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.DataServiceObjects
         [EnumMember]GetSchedule = 11,
         [EnumMember]SendSchedule = 12,
         [EnumMember]AbortSchedule = 13,
+        // 073 hides Synchronize while an elevator is Completed, as while it is Synchronizing: not a finished synchronization.
+        [EnumMember]Completed = 14,
     }
     #endregion
 

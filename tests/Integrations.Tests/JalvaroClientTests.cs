@@ -3,9 +3,11 @@ using System.Linq;
 using System.Windows.Forms;
 using BRAVEBEX.Enterprise.Client.Jalvaro;
 using BRAVEBEX.Enterprise.Elevator.Jalvaro.CCURE.Objects;
+using BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.DataServiceObjects;
 using Host;
 using LanneDex.CrossFire.Client.ClientComponentsFramework;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
+using LanneDex.CrossFire.Common.DataServiceLayer;
 using Xunit;
 
 namespace Integrations.Tests
@@ -70,6 +72,22 @@ namespace Integrations.Tests
             Assert.Equal(24040, reloaded.DatabaseInterfacePort);
             Assert.Equal(15050, reloaded.CallTypePort);
             Assert.Equal(26060, reloaded.LiveReportingPort);
+        }
+
+        /// <summary>073 offers "Synchronize" for an online elevator unless a synchronization is under way: once 102 has
+        /// finished one (SyncCompleted), it is offered again.</summary>
+        [Theory]
+        [InlineData(PersonnelSyncState.SyncCompleted, true)]
+        [InlineData(PersonnelSyncState.Synchronizing, false)]
+        public void Synchronize_is_on_the_menu_unless_a_synchronization_is_under_way(PersonnelSyncState status, bool offered)
+        {
+            var elevator = StoredElevator();
+            Data.UpdateObject(elevator.ObjectKey, new[] { "Enabled", "CommunicationStatus", "SynchronizingStatus" }, new object[] { true, CommunicationStateEnum.Online, status });
+            var host = new ClientComponentHost(typeof(JalvaroElevatorClientComponent).FullName);
+            host.Select((JalvaroCCUREElevatorObject)Data.FindObject(elevator.ObjectKey));
+            var synchronize = (ManualActionExecutor)host.Component.Executors.First(e => e.Key.EndsWith("+SynchronizeAction")).Value;
+            synchronize.ClientComponent = host.Component;
+            Assert.Equal(offered, synchronize.ShowOnContextMenu);
         }
 
         [Theory]
