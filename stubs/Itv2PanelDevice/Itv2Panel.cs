@@ -403,8 +403,6 @@ namespace Itv2PanelDevice
                             int section = (data[1] << 8) | data[2], subsection = depth > 0 ? (data[3] << 8) | data[4] : 1;
                             if ((data[0] & 1) != 0) at++;
                             int count = (data[0] & 2) != 0 ? data[at++] : 1;
-                            byte[] held;
-                            if (!SectionData.TryGetValue(section, out held)) held = new byte[0];
                             if (command == SectionWriteCommand)
                             {
                                 byte[] written = data.Skip(at).ToArray();
@@ -414,6 +412,8 @@ namespace Itv2PanelDevice
                             }
                             else
                             {
+                                byte[] held;
+                                if (!SectionData.TryGetValue(section, out held)) held = new byte[0];
                                 SendSectionReadResponse(section, new[] { subsection }, held.Skip(subsection - 1).Concat(new byte[count]).Take(count).ToArray());
                             }
                         }

@@ -175,10 +175,7 @@ namespace LanneDex.CrossFire.Client.ClientComponentsFramework.ControlLibrary
         {
             list.Items.Clear();
             if (ObjectType == null) return;
-            // The in-memory data service answers "Prop = ?" clauses: a quoted literal (072's "GroupType = '…'") goes as an argument.
-            var args = new List<object>(WhereArgs ?? new object[0]);
-            string where = System.Text.RegularExpressions.Regex.Replace(WhereClause ?? string.Empty, "'([^']*)'", m => { args.Add(m.Groups[1].Value); return "?"; });
-            var found = ClientServerConnection.Instance.FindCollection(ObjectType, where, args.ToArray()) as System.Collections.IEnumerable;
+            var found = ClientServerConnection.Instance.FindCollection(ObjectType, WhereClause ?? string.Empty, WhereArgs ?? new object[0]) as System.Collections.IEnumerable;
             if (found != null) foreach (var o in found.OfType<DataServiceObject>()) list.Items.Add(o);
         }
     }

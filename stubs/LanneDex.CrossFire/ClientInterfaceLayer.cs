@@ -487,7 +487,7 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
         private List<KeyValuePair<Type, Dictionary<string, object>>> Select(CollectionCriteria criteria)
         {
             var result = new List<KeyValuePair<Type, Dictionary<string, object>>>();
-            Type asked = criteria.TypeFullName == null ? null : AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(criteria.TypeFullName, false)).FirstOrDefault(t => t != null);
+            Type asked = criteria.TypeFullName == null ? null : TypeManager.Instance[criteria.TypeFullName];
             lock (sync)
             {
                 foreach (var table in store)
@@ -538,11 +538,11 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
             int arg = 0;
             foreach (string term in terms)
             {
-                // "Prop != ?" / "Prop <> ?" too: the ITV2 client (124) excludes the edited object that way
-                Match m = Regex.Match(term.Trim().Trim('(', ')'), @"^\[?(\w+)\]?\s*(=|!=|<>)\s*\?$");
-                if (!m.Success) throw new NotSupportedException("The in-memory data service answers only 'Prop = ?' (or '!=') clauses: " + whereClause);
-                object want = arguments != null && arg < arguments.Length ? arguments[arg] : null;
-                arg++;
+                // "Prop != ?" / "Prop <> ?" too: the ITV2 client (124) excludes the edited object that way; a quoted literal in
+                // place of the ? (072's "GroupType = '…'") is compared as it is
+                Match m = Regex.Match(term.Trim().Trim('(', ')'), @"^\[?(\w+)\]?\s*(=|!=|<>)\s*(?:\?|'([^']*)')$");
+                if (!m.Success) throw new NotSupportedException("The in-memory data service answers only 'Prop = ?' (or '!=', or a quoted literal) clauses: " + whereClause);
+                object want = m.Groups[3].Success ? m.Groups[3].Value : arguments != null && arg < arguments.Length ? arguments[arg++] : null;
                 object have;
                 if (!row.TryGetValue(m.Groups[1].Value, out have))
                 {
