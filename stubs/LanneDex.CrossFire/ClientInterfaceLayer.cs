@@ -150,7 +150,9 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
             StoreChangeEventArgs change;
             lock (sync)
             {
-                var table = Table(dso.GetType());
+                // an existing object goes back into the row it is stored in (one read through ForceUpcastFromBaseType is stored as its base type)
+                Type storedType = dso.ObjectID > 0 ? StoredType(dso.GetType(), dso.ObjectID) : dso.GetType();
+                var table = Table(storedType);
                 bool isNew = dso.ObjectID <= 0 || !table.ContainsKey(dso.ObjectID);
                 if (isNew)
                 {
@@ -168,7 +170,7 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
                     table[dso.ObjectID] = Copy(dso.Values);
                     change = new StoreChangeEventArgs { Kind = StoreChangeKind.Changed, EventArgs = new ObjectChangedEventArgs(changed) };
                 }
-                change.Type = dso.GetType();
+                change.Type = storedType;
                 change.ObjectID = dso.ObjectID;
                 change.Values = new Dictionary<string, object>(dso.Values);
             }

@@ -385,15 +385,16 @@ namespace Integrations.Tests
             Assert.Equal(2, ((DataServiceCollection)Data.FindCollection(typeof(GalaxyCCurePanel), null, null)).Count);
         }
 
-        // Job (047): the output editor opens on an output as 109's synchronization stores it (its function set) and saves it.
+        // Job (047): the output editor opens on an output as 109's synchronization stores it (025's Output, its function set),
+        // read as the C-CURE output, and saves it into that one output.
         [Fact]
         public void The_galaxy_output_editor_opens_on_a_synchronized_output_and_saves_its_flags()
         {
             var panel = NewGalaxyPanel("Galaxy 1", "127.0.0.1", 17102);
-            var output = Save(new GalaxyCCureOutput { Name = "Siren1001-RIO0-Galaxy 1", Enabled = true, DeviceID = panel.ObjectID, DeviceGUID = panel.GUID, OutputType = 1,
+            var synchronized = Save(new BRAVEBEX.Enterprise.Intrusion.Galaxy.Common.Objects.Output { Name = "Siren1001-RIO0-Galaxy 1", Enabled = true, DeviceID = panel.ObjectID, DeviceGUID = panel.GUID, OutputType = 1,
                 OutputNumber = 1001, OutputIndex = 0, BoardID = panel.ObjectID, ActiveStatus = OutputActiveStatusEnum.Inactive, OpSendToJournal = true, OpSendToMonitorStation = true });
             var host = new ClientComponentHost(typeof(GalaxyOutputClientComponent).FullName);
-            host.Select(output);
+            host.Select((DataServiceObject)Data.FindObject(typeof(GalaxyCCureOutput), synchronized.ObjectID, true));
 
             using (var form = (ClientComponentForm)host.Run())
             {
@@ -405,7 +406,7 @@ namespace Integrations.Tests
                 Assert.True(form.Saved);
             }
 
-            var stored = (GalaxyCCureOutput)Data.FindObject(output.ObjectKey);
+            var stored = (GalaxyCCureOutput)Assert.Single((DataServiceCollection)Data.FindCollection(typeof(GalaxyCCureOutput), null, null));
             Assert.False(stored.OpSendToMonitorStation);
             Assert.True(stored.OpSendToJournal);
         }
