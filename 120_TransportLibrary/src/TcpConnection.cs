@@ -313,6 +313,10 @@ namespace TransportLibrary
                 // Cuts short the wait between connection attempts.
                 _connectionTimeoutEvent.Set();
 
+                // Ends a Receive blocked past its timeout (Mono starts the timeout over each time
+                // the GC stops the thread), so the thread sees ExitState.
+                _socket?.Close();
+
                 //Wait for the connection thread to exit
                 if (_tcpConnectionThread != null)
                 {
@@ -504,10 +508,10 @@ namespace TransportLibrary
                                 }
                                 catch (SocketException sEx)
                                 {
-                                    // A receive timeout only means nothing arrived within
+                                    // A receive timeout (WouldBlock under Mono) only means nothing arrived within
                                     // _receiveTimedOut; the connection stays up and the loop reads
                                     // again.
-                                    if (sEx.SocketErrorCode == SocketError.TimedOut)
+                                    if (sEx.SocketErrorCode == SocketError.TimedOut || sEx.SocketErrorCode == SocketError.WouldBlock)
                                     {
                                         continue;
                                     }

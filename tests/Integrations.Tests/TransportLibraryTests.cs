@@ -218,6 +218,37 @@ namespace Integrations.Tests
         }
 
         [Fact]
+        public void TcpClient_WithOneSecondReceiveTimeout_StaysConnectedWhileQuiet_ThenReceives()
+        {
+            // 063 opens its ELI and RCGIF links so: a 1000 ms receive timeout, retrying forever.
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var client = TransportFactory.GetTcpClientTransportObject("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port, 1000, 0, 1024, 100, true);
+            var statuses = new BlockingCollection<DeviceStatus>();
+            var got = new BlockingCollection<string>();
+            client.ConnectionStatusCallBackEvent += (s, status) => statuses.Add(status);
+            client.ProcessDataCallBackEvent += (s, b, n) => got.Add(Text(b, n));
+            try
+            {
+                client.Start();
+                using (var side = listener.AcceptSocket())
+                {
+                    Assert.True(statuses.TryTake(out var s1, Wait));
+                    Assert.Equal(DeviceStatus.IsConnected, s1);
+                    Assert.False(statuses.TryTake(out var s2, 2500), "link went " + s2 + " while quiet");
+                    side.Send(Bytes("frame"));
+                    Assert.True(got.TryTake(out var frame, Wait));
+                    Assert.Equal("frame", frame);
+                }
+            }
+            finally
+            {
+                client.Stop();
+                listener.Stop();
+            }
+        }
+
+        [Fact]
         public void TcpClient_GivesUpAfterMaxRetriesConsecutiveFailures()
         {
             int port = FreeTcpPort(); // nothing listens there: every connect is refused
