@@ -151,7 +151,7 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
             lock (sync)
             {
                 // an existing object goes back into the row it is stored in (one read through ForceUpcastFromBaseType is stored as its base type)
-                Type storedType = dso.ObjectID > 0 ? StoredType(dso.GetType(), dso.ObjectID) : dso.GetType();
+                Type storedType = StoredType(dso.GetType(), dso.ObjectID);
                 var table = Table(storedType);
                 bool isNew = dso.ObjectID <= 0 || !table.ContainsKey(dso.ObjectID);
                 if (isNew)
