@@ -52,10 +52,10 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                 if (ESPerformanceCounters._CPUDatabasePerformanceAggregateForCOP != null)
                 { ESPerformanceCounters._CPUDatabasePerformanceAggregateForCOP.NextValue(); }
 
-                // The clearance matrix is loaded only for granted swipes. Any other swipe type
+                // The clearance matrix is loaded only for admitted swipes. Any other swipe type
                 // leaves it null and falls through to the "not mapped" branch, which only traces
                 // and updates counters.
-                if (cardSwipeMessageType == JournalLogMessageTypes.CardSwipeGranted)
+                if (cardSwipeMessageType == JournalLogMessageTypes.CardSwipeAdmit)
                 { clearancelandingmatrix = ClearanceLandingMatrixObject.FindAllClearanceLandingMatrixForPersonnel(personalID, this.ObjectID); }
 
                 if (clearancelandingmatrix != null && clearancelandingmatrix.Count() >= 1)
@@ -184,7 +184,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                 // Both the clearance matrix and a cached personnel object are needed to compute a
                 // destination. A person missing from ManageCache falls to the "not mapped" branch
                 // even when clearances exist.
-                if (cardSwipeMessageType == JournalLogMessageTypes.CardSwipeGranted)
+                if (cardSwipeMessageType == JournalLogMessageTypes.CardSwipeAdmit)
                 {
                     // DW-16462
                     clearancelandingmatrix = DopClearanceLandingMatrix.FindAllClearanceLandingMatrixForPersonnel(personalID, ObjectID);

@@ -538,11 +538,11 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex.Utilities
 
         /// <summary>
         /// System-state byte of the default-mask frames: whether the access-control system is
-        /// connected. The tree gives no numbers for it; 0 and 1 are this build's choice.
+        /// connected. Connected is 2, the value 062's protocol library tests for.
         /// </summary>
         public enum CareSystemState : byte
         {
-            Connected = 0,
+            Connected = 2,
             Disconnected = 1
         }
 

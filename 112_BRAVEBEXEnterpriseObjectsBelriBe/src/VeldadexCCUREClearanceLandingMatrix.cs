@@ -1,8 +1,11 @@
+using System;
 using LanneDex.CrossFire.Common.Shared;
 using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.CrossFire.Common.Objects;
 using BRAVEBEX.Enterprise.Common.VeldadexObjects;
+using LanneDex.NextGen.Common.SecurityObjects;
+using ObjectIdentifier = LanneDex.CrossFire.Common.Core.ObjectIdentifier;
 
 namespace BRAVEBEX.Enterprise.Objects.BelriBex
 {
@@ -19,6 +22,26 @@ namespace BRAVEBEX.Enterprise.Objects.BelriBex
         {
             get { return FolderID; }
             set { FolderID = value; }
+        }
+
+        /// <summary>
+        /// Gets / Sets the key of the clearance (bound by 071's editor), as VeldadexCCUREDOPClearanceLandingMatrix has it.
+        /// </summary>
+        public ObjectKey ClearanceName
+        {
+            get
+            {
+                // An unset ClearanceIndex (Int32.MinValue) maps to a Clearance key of 0.
+                return new ObjectKey(
+                    typeof(Clearance),
+                    (ClearanceIndex == Int32.MinValue) ? 0 : ClearanceIndex);
+            }
+
+            set
+            {
+                // The first identifier value must be an Int32, or the cast throws.
+                ClearanceIndex = (Int32)((ObjectIdentifier)value).Values[0];
+            }
         }
     }
 }

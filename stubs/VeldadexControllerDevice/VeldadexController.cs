@@ -34,10 +34,16 @@ namespace VeldadexControllerDevice
         public ushort DopFloorId { get; set; }
         public decimal UserId { get; set; }
         public uint[] Mask { get; set; }
+        /// <summary>For DOP default masks with call types: the system state and each call type's mask, in frame order.</summary>
+        public byte SystemState { get; set; }
+        public List<KeyValuePair<byte, uint[]>> CallTypeMasks { get; set; }
         public override string ToString()
         {
             return Channel + " " + (IsHeartbeat ? "heartbeat" : (CommonUtilClass.ApplicationMsgType)MessageType + " id " + MessageID)
-                + (Mask == null ? "" : (MessageType == (ushort)CommonUtilClass.ApplicationMsgType.OPEN_DOP ? " DOP " + DopId + " floor " + DopFloorId + " user " + UserId : "")
+                + (CallTypeMasks == null ? "" : " state " + SystemState + " DOP " + DopId + " floor " + DopFloorId
+                    + string.Concat(CallTypeMasks.Select(c => " call type " + c.Key + " mask " + string.Join(",", c.Value.Select(m => "0x" + m.ToString("X8"))))))
+                + (Mask == null ? "" : (MessageType == (ushort)CommonUtilClass.ApplicationMsgType.OPEN_DOP ? " DOP " + DopId + " floor " + DopFloorId + " user " + UserId
+                    : MessageType == (ushort)CommonUtilClass.ApplicationMsgType.OPEN_COP ? " car " + DopId + " group " + DopFloorId + " user " + UserId : "")
                 + " mask " + string.Join(",", Mask.Select(m => "0x" + m.ToString("X8"))));
         }
     }
@@ -160,8 +166,10 @@ namespace VeldadexControllerDevice
                 else
                 {
                     f.MessageID = BitConverter.ToUInt32(frame, 13);
-                    if (f.MessageType == (ushort)CommonUtilClass.ApplicationMsgType.OPEN_DOP)
+                    if (f.MessageType == (ushort)CommonUtilClass.ApplicationMsgType.OPEN_DOP || f.MessageType == (ushort)CommonUtilClass.ApplicationMsgType.OPEN_COP)
                         ReadDopOpen(frame, f);
+                    else if (f.MessageType == (ushort)CommonUtilClass.ApplicationMsgType.DOP_DEFAULT_MASK_With_CallType)
+                        ReadCallTypeMasks(frame, f);
                     else if (f.MessageType == (ushort)CommonUtilClass.ApplicationMsgType.DOP_GLOBAL_DEFAULT_MASK || f.MessageType == (ushort)CommonUtilClass.ApplicationMsgType.COP_GLOBAL_DEFAULT_MASK)
                         ReadGlobalMask(frame, f);
                     reply = EliStatus(f.MessageID);
@@ -173,20 +181,34 @@ namespace VeldadexControllerDevice
 
         /// <summary>DOP-open body as 062's DOPOpenEntity writes it (its DeSerialize is not supported): after the
         /// header (9) and sub-header 1 (20): DOP id (1), floor id (2), timeout (2), user id (decimal, 16),
-        /// number of opens (2), then the mask, one uint a floor.</summary>
+        /// number of opens (2), then the mask, one uint a floor. A COP-open body (COPOpen) is the same with the
+        /// car (elevator id, 1) and its group (1) in place of the DOP and floor.</summary>
         private static void ReadDopOpen(byte[] frame, ReceivedFrame f)
         {
             var reader = new BinaryReader(new MemoryStream(frame));
             new HeaderEntity().DeSerialize(reader);
             new VeldadexSubHeader1Entity().DeSerialize(reader);
             f.DopId = reader.ReadByte();
-            f.DopFloorId = reader.ReadUInt16();
+            f.DopFloorId = f.MessageType == (ushort)CommonUtilClass.ApplicationMsgType.OPEN_COP ? reader.ReadByte() : reader.ReadUInt16();
             reader.ReadUInt16();
             f.UserId = reader.ReadDecimal();
             reader.ReadUInt16();
             var mask = new List<uint>();
             while (reader.BaseStream.Position + 4 <= frame.Length) mask.Add(reader.ReadUInt32());
             f.Mask = mask.ToArray();
+        }
+
+        /// <summary>DOP default mask with call types as 062's CreateDopDefaultMaskWithCallTypeCommand writes it: after the header
+        /// and sub-header 1, system state (1), DOP id (1), floor id (2), number of call types (1), then for each call type its
+        /// id (1), number of floors (2) and one uint a floor.</summary>
+        private static void ReadCallTypeMasks(byte[] frame, ReceivedFrame f)
+        {
+            var reader = new BinaryReader(new MemoryStream(frame, 29, frame.Length - 29));
+            f.SystemState = reader.ReadByte();
+            f.DopId = reader.ReadByte();
+            f.DopFloorId = reader.ReadUInt16();
+            f.CallTypeMasks = Enumerable.Range(0, reader.ReadByte()).Select(i => new KeyValuePair<byte, uint[]>(reader.ReadByte(),
+                Enumerable.Range(0, reader.ReadUInt16()).Select(j => reader.ReadUInt32()).ToArray())).ToList();
         }
 
         /// <summary>DOP or COP global default mask body as 062's DOPOrCOPGlobalDefaultMaskEntity writes it (its

@@ -172,10 +172,58 @@ namespace Integrations.Tests
             Assert.True(frame != null, f.Diag());
             // DOP default mask body (after header and sub-header 1): system state, reserved, DOP id, floor id, number of floors, then one uint a floor.
             string bytes = BitConverter.ToString(frame.Bytes);
-            Assert.True(frame.Bytes[29] == 0, bytes);   // connected
+            Assert.True(frame.Bytes[29] == 2, bytes);   // connected
             Assert.True(frame.Bytes[31] == 1, bytes);   // DOP 1 (high byte of KioskIndex 0x0102) ...
             Assert.True(BitConverter.ToUInt16(frame.Bytes, 32) == 2, bytes);   // ... at floor 2
             Assert.Equal(new uint[] { 1, 1, 1, 1, 0, 0, 0, 0 }, Enumerable.Range(0, 8).Select(i => BitConverter.ToUInt32(frame.Bytes, 36 + 4 * i)).ToArray());
+        }
+
+        [Fact]
+        public void A_DOP_call_type_edit_sends_its_connected_and_disconnected_call_type_masks()
+        {
+            f.WaitOnline();
+            var day = (VeldadexCCUREDefaultLandingMatrix)VeldadexDriverFixture.Seed("BRAVEBEX.Enterprise.Objects.BelriBex.VeldadexCCUREDefaultLandingMatrix Name=Day-{0} Template=false LandingMatrixValues=0x1B1B000000000000", f.Tag);
+            var night = (VeldadexCCUREDefaultLandingMatrix)VeldadexDriverFixture.Seed("BRAVEBEX.Enterprise.Objects.BelriBex.VeldadexCCUREDefaultLandingMatrix Name=Night-{0} Template=false LandingMatrixValues=0x1B00000000000000", f.Tag);
+            var floor = f.Floor("CallType", 4);
+            var dop = VeldadexDriverFixture.Seed("BRAVEBEX.Enterprise.Objects.BelriBex.VeldadexCCUREDOP Name=CallTypeDOP-{0} KioskIndex=1540 ElevatorGUID={1} LandingGUID={2} Template=false Enabled=true", f.Tag, f.ElevatorSystem.GUID, floor.GUID);
+            var row = new BRAVEBEX.Enterprise.Common.VeldadexObjects.VeldadexESDOPConnectedDisconnectedLandingMatrix { CallType = 3, ConnectedLandingMatrixID = day.ObjectID, DisconnectedLandingMatrixID = night.ObjectID };
+            dop.Container.Add(row);
+            ClientServerConnection.Instance.PersistObject(dop);
+            Thread.Sleep(300);
+            f.Controller.Clear();
+
+            // The row's call type changed (a DOP edit): both call-type masks of DOP 6 at landing 4 are sent.
+            ClientServerConnection.Instance.UpdateObject(row.ObjectKey, new[] { "CallType" }, new object[] { 7 });
+
+            Assert.True(VeldadexDriverFixture.WaitUntil(() => f.Controller.Received.Count(fr => fr.CallTypeMasks != null && fr.DopId == 6) == 2, TimeSpan.FromSeconds(5)), f.Diag());
+            var masks = f.Controller.Received.Where(fr => fr.CallTypeMasks != null).ToDictionary(fr => fr.SystemState, fr => fr.CallTypeMasks.Single());
+            Assert.Equal(7, masks[2].Key);   // connected: the day matrix
+            Assert.Equal(new uint[] { 27, 27, 0, 0, 0, 0, 0, 0 }, masks[2].Value);
+            Assert.Equal(new uint[] { 27, 0, 0, 0, 0, 0, 0, 0 }, masks[1].Value);   // disconnected: the night matrix
+        }
+
+        [Fact]
+        public void A_card_admitted_at_a_COP_door_opens_the_car_with_the_clearance_landing_matrix()
+        {
+            f.WaitOnline();
+            var door = VeldadexDriverFixture.Seed("LanneDex.NextGen.Common.SecurityObjects.Door Name=CarReader-{0}", f.Tag);
+            var person = VeldadexDriverFixture.Seed("LanneDex.NextGen.Common.SecurityObjects.Personnel Name=Rider-{0} FirstName=Bo LastName=Car", f.Tag);
+            var clearance = VeldadexDriverFixture.Seed("LanneDex.NextGen.Common.SecurityObjects.Clearance Name=CarClearance-{0}", f.Tag);
+            VeldadexDriverFixture.Seed("LanneDex.NextGen.Common.SecurityObjects.PersonnelClearancePairBase PersonnelID={0} ClearanceID={1}", person.ObjectID, clearance.ObjectID);
+            // The clearance's COP landing matrix allows landings 1 and 3 (front) and 2 (rear).
+            VeldadexDriverFixture.Seed("BRAVEBEX.Enterprise.Objects.BelriBex.VeldadexCCUREClearanceLandingMatrix Name=CarCLM-{0} Template=false ClearanceIndex={1} ElevatorObjectID={2} ElevatorGUID={3} LandingMatrixValues=0x0102010000000000", f.Tag, clearance.ObjectID, f.ElevatorSystem.ObjectID, f.ElevatorSystem.GUID);
+            VeldadexDriverFixture.Seed("BRAVEBEX.Enterprise.Objects.BelriBex.VeldadexCCURECOP Name=Car-{0} ElevatorID=4 ElevatorGUID={1} ElevatorObjectID={2} FrontDoorID={3} NumberOfFloors=8 Template=false Enabled=true", f.Tag, f.ElevatorSystem.GUID, f.ElevatorSystem.ObjectID, door.ObjectID);
+            Thread.Sleep(300);
+            f.Controller.Clear();
+
+            Swipe(person, door, "CardSwipeAdmit");
+
+            var open = f.Controller.WaitFor(fr => fr.MessageType == (ushort)BRAVEBEX.Elevator.Veldadex.ProtocolMessages.Utilities.CommonUtilClass.ApplicationMsgType.OPEN_COP, TimeSpan.FromSeconds(5));
+            Assert.True(open != null, f.Diag());
+            Assert.Equal(4, open.DopId);   // car 4 of group 1
+            Assert.Equal(1, open.DopFloorId);
+            Assert.Equal((decimal)person.ObjectID, open.UserId);
+            Assert.Equal(new uint[] { 1 | 1u << 24, 2 | 1u << 25, 3 | 1u << 24 }, open.Mask);
         }
 
         /// <summary>The host's card-swipe notification: the cardholder as primary object, the door (reader) as secondary.</summary>
