@@ -538,7 +538,8 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex.Utilities
 
         /// <summary>
         /// System-state byte of the default-mask frames: whether the access-control system is
-        /// connected. Connected is 2, the value 062's protocol library tests for.
+        /// connected. Connected is 2, the value 062's protocol library tests for; it takes any other
+        /// value as disconnected, and 1 is this build's choice.
         /// </summary>
         public enum CareSystemState : byte
         {
