@@ -45,6 +45,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
             Executors.Add(typeof(DisableOpenCloseAction).FullName, new DisableOpenCloseAction());
             Executors.Add(typeof(PanelExportAction).FullName, new PanelExportAction());
             Executors.Add(typeof(PanelImportAction).FullName, new PanelImportAction());
+            Executors.Add(typeof(FirmwareDownloadAction).FullName, new FirmwareDownloadAction());
             // The view executors are removed after the base registration, leaving editing as the
             // only way to open a panel.
             Executors.Remove("LanneDex.CrossFire.Client.ClientComponentsFramework.ViewExecutor");

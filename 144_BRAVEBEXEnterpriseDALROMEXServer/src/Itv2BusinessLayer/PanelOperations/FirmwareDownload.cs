@@ -201,6 +201,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.PanelOp
                     ITV2ServerHelper.WriteTraceLog("No recommended updates found");
 
                     Itv2ServerComponent.Itv2JournalHelperObject.JournalRemoteFirmwareDownloadStatus(panel, "FirmwareDownloadNoRecommendedUpdates");
+                    _controller.OperationComplete();
                     return;
                 }
 
@@ -250,11 +251,13 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.PanelOp
                 else
                 {
                     Itv2ServerComponent.Itv2JournalHelperObject.JournalRemoteFirmwareDownloadStatus(panel, "FirmwareDownloadNotStarted");
+                    _controller.OperationComplete();
                 }
             }
             catch (Exception ex)
             {
                 Utility.LogException(ex, "Firmware Download - Download Firmware()", _controller.LocalPanel.Name);
+                _controller.OperationComplete();
             }
         }
 
@@ -397,6 +400,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.PanelOp
             catch (Exception ex)
             {
                 Utility.LogException(ex, "Firmware Download - Send section write()", _controller.LocalPanel.Name);
+                _controller.OperationComplete();
             }
         }
 
@@ -578,12 +582,14 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.PanelOp
                     var panel = ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Panel.FindPanelByObjectId(_controller.PanelObjectId);
                     ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Panel.SetFirmwareDownloadStatus(panel, PanelFirmwareDownloadStatus.Failure);
                     Itv2ServerComponent.Itv2JournalHelperObject.JournalRemoteFirmwareDownloadStatus(panel, "FirmwareDownloadAuthorizationFailed");
+                    _controller.OperationComplete();
                 }
             }
             catch (Exception ex)
             {
                 ITV2ServerHelper.WriteErrorLog(string.Format(CultureInfo.InvariantCulture,
                     "Exception: Firmware Download - Authorize User. Exception Details: {0}", ex.Message));
+                _controller.OperationComplete();
             }
         }
 
