@@ -52,11 +52,11 @@ namespace CommonUtilityClasses
 
         /// <summary>
         /// The form the Galaxy CrossFire client (047) calls: the panel as a light copy, named by its
-        /// type; opens the keypad for the panel object. The close callback is not called.
+        /// type; opens the Galaxy keypad (033) for the panel, which calls closed with its ObjectID.
         /// </summary>
         public static void ShowKeyPad(string panelTypeName, CoreDSO panel, Action<int> closed)
         {
-            ShowKeyPad(panel.ToDataServiceObject() as IntrusionPanel);
+            new GalaxyVirtualKeyPad.Keypad(panelTypeName, panel, closed).Show();
         }
 
         private static void CtrlOnKeypadClosed(object sender, EventArgs eventArgs)
