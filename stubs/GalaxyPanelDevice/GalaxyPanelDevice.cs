@@ -1,4 +1,4 @@
-// Stand-in for a Galaxy intrusion panel on 127.0.0.1: it accepts the driver's command channel (TCP, the
+// Stand-in for a Galaxy intrusion panel on 127.0.0.1 (or another loopback address): it accepts the driver's command channel (TCP, the
 // panel's CommandPort), connects in to the driver's alarm channel (TCP, the host's AlarmPort), records the
 // frames it receives on each, and answers them as a panel would, with replies built by the Galaxy protocol
 // library's (049) own response classes: the handshake (panel identity, keypad session), status polls,
@@ -36,15 +36,15 @@ namespace GalaxyPanelDevice
         private TcpClient alarmClient;
         private volatile bool stopped;
 
-        /// <summary>Listens for the command channel on 127.0.0.1 (port 0: a free port).</summary>
-        public GalaxyPanelStandIn(int commandPort = 0)
+        /// <summary>Listens for the command channel on 127.0.0.1 or the address given (port 0: a free port).</summary>
+        public GalaxyPanelStandIn(int commandPort = 0, string address = "127.0.0.1")
         {
             AreaCount = 8;
             ZoneCount = 48;
             AreaNames = new Dictionary<int, string>();
             ZoneNames = new Dictionary<int, string>();
             KeypadText = "GALAXY READY";
-            commandListener = new TcpListener(IPAddress.Loopback, commandPort);
+            commandListener = new TcpListener(IPAddress.Parse(address), commandPort);
             commandListener.Start();
             new Thread(AcceptLoop) { IsBackground = true }.Start();
         }

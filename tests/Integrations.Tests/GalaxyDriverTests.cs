@@ -9,12 +9,14 @@ using System.Reflection;
 using System.Threading;
 using BRAVEBEX.Enterprise.Common.IntrusionEventArgs;
 using BRAVEBEX.Enterprise.Common.IntrusionObjects;
+using BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient;
 using BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureObjects;
 using BRAVEBEX.Enterprise.Intrusion.Galaxy.Common.EventArgs;
 using BRAVEBEX.Enterprise.Intrusion.Galaxy.Common.Objects;
 using BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent;
 using GalaxyPanelDevice;
 using Host;
+using LanneDex.CrossFire.Client.ClientComponentsFramework;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.CrossFire.Common.Objects;
@@ -341,6 +343,29 @@ namespace Integrations.Tests
             Data.UpdateObject(action.ObjectKey, new[] { "Status" }, new object[] { LanneDex.CrossFire.Common.ObjectDefinitions.ManualActionStatus.Triggered });
 
             Assert.True(WaitFor(() => Stored(s.Panel).SynchronizationStatus == PanelSynchronizeStatus.Synchronized, 30000));
+        }
+
+        // Job (047 → 109): a panel saved with 047's New, enabled, while the driver runs is connected and journaled Online.
+        [Fact]
+        public void Panel_created_with_the_client_while_the_driver_runs_comes_online()
+        {
+            using (var device = new GalaxyPanelStandIn(0, "127.0.0.9"))
+            {
+                int alarmPort = FreePort();
+                string name = Unique("galaxy-new");
+                using (var form = (ClientComponentForm)new ClientComponentHost(typeof(GalaxyPanelClientComponent).FullName).Run(NewExecutor.MenuID))
+                {
+                    System.Windows.Forms.Application.DoEvents();
+                    foreach (string entry in new[] { "nameTextBox=" + name, "txtPanelAccountNumber=1234", "txtPanelIPAddress=127.0.0.9", "txtHostIPAddress=127.0.0.1", "txtCommandPort=" + device.CommandPort, "txtAlarmPort=" + alarmPort })
+                        form.Controls.Find(entry.Split('=')[0], true)[0].Text = entry.Split('=')[1];
+                    ((System.Windows.Forms.CheckBox)form.Controls.Find("enabledCheckBox", true)[0]).Checked = true;
+                    ((System.Windows.Forms.Button)form.Controls.Find("saveButton", true)[0]).PerformClick();
+                    Assert.True(form.Saved);
+                }
+
+                Assert.True(WaitFor(() => { try { device.ConnectAlarm(alarmPort); return true; } catch (SocketException) { return false; } }));
+                Assert.True(WaitFor(() => JournalOf(name, 1001).Any(j => j.Text.EndsWith("is Online"))));
+            }
         }
 
         [Fact]
