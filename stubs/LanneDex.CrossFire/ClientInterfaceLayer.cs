@@ -434,15 +434,22 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
                     var wanted = c.Properties.SelectMany(p => p).ToList();
                     if (!changedArgs.ChangedProperties.Any(p => wanted.Contains(p.Property))) continue;
                 }
-                // DataservicePropertyEventArgs, and a change registered with None or New (as the host sends it): the changed object
-                // itself, loaded with its Container (the Veldadex 063, BelreRen 064, OTIS 117 and, with New, Galaxy 109 drivers cast the
-                // sender to ManualAction and read its action items); a creation or deletion with None comes as the light copy (the
-                // Jalvaro driver 102 reads it so)
-                bool whole = c.Return == NotificationReturn.DataservicePropertyEventArgs || (c.Return == NotificationReturn.None || c.Return == NotificationReturn.New) && changedArgs != null;
-                object s = (whole || c.Return == NotificationReturn.ReturnObjectParent || c.Return == NotificationReturn.Once) && objectParent != null ? objectParent(whole) : sender;
+                // a stored object's notice comes in the form its handler reads (each reads one), by how it registered: the deleted
+                // object's key (063's, 064's and 117's personnel deletions); the light copy (CoreDSO) for the queued and background
+                // ones (063's, 064's and 117's personnel and clearance-pair creations, 064's and 117's credential deletions, 109's
+                // zone changes, 144's creations), and a clearance pair's with None (102 reads its transaction counters from it); else
+                // the object itself, loaded with its Container (the drivers' manual actions, 144's personnel, partition, zone and
+                // output changes and deletions, 117's and 064's personnel and credential changes, 102's personnel and credentials)
+                bool light = LightCopy.Contains(c.Return) || c.Return == NotificationReturn.None && changedArgs == null && TypeChain(senderType).Any(t => t.Name == "PersonnelClearancePair");
+                object s = objectParent == null || light ? sender : KeyOnly.Contains(c.Return) ? (object)((INotifier)sender).ObjectKey : objectParent(true);
                 c.Handler(s, args);
             }
         }
+
+        private static readonly NotificationReturn[] KeyOnly = { NotificationReturn.Immediate, NotificationReturn.WaitForProcessingToStart, NotificationReturn.WaitForCallbackCompletion };
+        private static readonly NotificationReturn[] LightCopy = { NotificationReturn.BackgroundProcess, NotificationReturn.DeferredWithQueuing, NotificationReturn.RaiseAfterNotification,
+            NotificationReturn.WaitForProcessingToComplete, NotificationReturn.ReturnPropertyChanges, NotificationReturn.ImmediatelyAndWaitForCallbackCompletion,
+            NotificationReturn.ImmediateReturn, NotificationReturn.ARStandardReturnViaClientInterface, NotificationReturn.WaitForExecution };
 
         private void Raise(StoreChangeEventArgs e)
         {
