@@ -156,6 +156,9 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
                 bool isNew = dso.ObjectID <= 0 || !table.ContainsKey(dso.ObjectID);
                 if (isNew)
                 {
+                    // a new row holds every column, as a database row does: one not set with its default (a cache's "Template = ?"
+                    // finds it, a change notice's old value is that default)
+                    foreach (var kv in Defaults(dso.GetType())) if (!dso.Values.ContainsKey(kv.Key)) dso.Values[kv.Key] = kv.Value;
                     if (dso.ObjectID <= 0) dso.Values["ObjectID"] = nextId++;
                     else nextId = Math.Max(nextId, dso.ObjectID + 1);
                     if (dso.GUID == Guid.Empty) dso.GUID = Guid.NewGuid();
@@ -581,6 +584,19 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
         private static Dictionary<string, object> Copy(Dictionary<string, object> values)
         {
             return values.ToDictionary(kv => kv.Key, kv => kv.Value is Array ? ((Array)kv.Value).Clone() : kv.Value);
+        }
+
+        /// <summary>The value columns of the type with their defaults (a text column's is null): each value property of a blank object
+        /// written back with what it reads.</summary>
+        private static Dictionary<string, object> Defaults(Type type)
+        {
+            var blank = (DataServiceObject)Activator.CreateInstance(type, true);
+            foreach (PropertyInfo p in type.GetProperties(BindingFlags.Public | BindingFlags.Instance))
+            {
+                if (!p.CanRead || !p.CanWrite || p.GetIndexParameters().Length > 0 || !p.PropertyType.IsValueType) continue;
+                try { p.SetValue(blank, p.GetValue(blank, null), null); } catch (Exception) { }
+            }
+            return blank.Values;
         }
 
         /// <summary>A fresh object of the type holding a copy of the values, as loaded from storage.</summary>
