@@ -233,7 +233,7 @@ namespace LanneDex.CrossFire.Common.Objects
     [Serializable]
     public class XFEvent : DataServiceObject
     {
-        public LanneDex.CrossFire.Common.ObjectDefinitions.EventStateCode ActiveStatus { get; set; }
+        public LanneDex.CrossFire.Common.ObjectDefinitions.EventStateCode ActiveStatus { get { object v = this["ActiveStatus"]; return v == null ? LanneDex.CrossFire.Common.ObjectDefinitions.EventStateCode.Inactive : (LanneDex.CrossFire.Common.ObjectDefinitions.EventStateCode)v; } set { this["ActiveStatus"] = value; } }
         /// <summary>Id of the schedule that activates the event (0/1: none).</summary>
         public int ActiveScheduleID { get { object v = this["ActiveScheduleID"]; return v == null ? 0 : Convert.ToInt32(v); } set { this["ActiveScheduleID"] = value; } }
         public int Priority { get { object v = this["Priority"]; return v == null ? 0 : Convert.ToInt32(v); } set { this["Priority"] = value; } }
