@@ -1,7 +1,9 @@
 // Stand-in for what reaches a running server component from outside while the LanneDex CrossFire server runs it:
 // an operator's client (its executors, over the same data service), a save or the action engine writing an
-// object's properties, and the event server's card-read notices. Read one a line from standard input.
+// object's properties, the event server's card-read notices and the action engine's notice of an action it runs.
+// Read one a line from standard input.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -77,8 +79,18 @@ namespace Host
                         Console.WriteLine("card " + w[2] + " of " + person.Name + " at " + door.GetType().Name + " " + door.ObjectID + " " + w[3] + ": " + string.Join(", ", forms));
                         break;
                     }
+                case "action":
+                    {
+                        // the action engine runs a stored action (an event's or a schedule's): its notice, with the source that started it
+                        DataServiceObject action = Find(int.Parse(w[1], CultureInfo.InvariantCulture)), source = Find(int.Parse(w[2], CultureInfo.InvariantCulture));
+                        var notice = (EventArgs)Activator.CreateInstance(ServerComponentHost.FindType("TORLEVO.Enterprise.Common.EventManagement.ActionNotificationEventArgs"));
+                        notice.GetType().GetProperty("Source").SetValue(notice, new Dictionary<string, object> { { "ActionGUID", action.GUID }, { "SourceGUID", source.GUID }, { "SourceType", source.GetType().FullName }, { "SourceDSO", new CoreDSO(source) } }, null);
+                        data.Engine.Notify(action, notice, true);
+                        Console.WriteLine("action " + action.GetType().Name + " " + action.ObjectID + " started by " + source.GetType().Name + " " + source.ObjectID);
+                        break;
+                    }
                 default:
-                    Console.WriteLine("unknown action " + w[0] + " (client, set, card, quit)");
+                    Console.WriteLine("unknown action " + w[0] + " (client, set, card, action, quit)");
                     break;
             }
         }
