@@ -551,6 +551,8 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
                     var k = row.Keys.FirstOrDefault(x => string.Equals(x.Trim(), m.Groups[1].Value, StringComparison.OrdinalIgnoreCase));
                     have = k == null ? null : row[k];
                 }
+                // a database keeps the class of every row: an unseeded ClassType is the stored type's full name, or a base's it is asked by
+                if (have == null && m.Groups[1].Value == "ClassType") have = TypeChain(type).Select(t => t.FullName).FirstOrDefault(n => SameValue(n, want)) ?? type.FullName;
                 if (SameValue(have, want) == (m.Groups[2].Value != "=")) return false;
             }
             return true;
