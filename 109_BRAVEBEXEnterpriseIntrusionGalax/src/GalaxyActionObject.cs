@@ -310,7 +310,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                                             {
                                                 var actionItemsObjs =
                                                     GalaxyActionItemsObject.FindAllActionsInDb4ParentId(
-                                                        journalAction.ObjectID);
+                                                        actionObject.ObjectID);
                                                 if (actionItemsObjs != null && actionItemsObjs.Any())
                                                     foreach (var actiontmp in actionItemsObjs)
                                                     {

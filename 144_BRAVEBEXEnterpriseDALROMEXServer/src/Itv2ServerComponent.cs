@@ -10,6 +10,7 @@ using Quartz;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.DataServiceLayer;
+using BRAVEBEX.Enterprise.Common.BaseServerComponent;
 using BRAVEBEX.Enterprise.Common.IntrusionObjects;
 using BRAVEBEX.Enterprise.Server.IntrusionServerComponent;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers;
@@ -221,7 +222,8 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
         }
 
         /// <summary>The clients' manual actions on ITV2 panels (synchronize, firmware download, import) and the
-        /// status changes of manual actions go to the manual action controller.</summary>
+        /// status changes of manual actions and events go to the manual action controller, which reads the events, action
+        /// items and group members from the cache when a panel comes online.</summary>
         private static void RegisterManualActionCallbacks()
         {
             var controller = ServerComponentKnownObjects.Instance.ManualActionController;
@@ -230,6 +232,11 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
             ClientServerConnection.Instance.RegisterTypeClientCallback(typeof(BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs.FirmwreRequestEventArgs), panelType, controller.FirmwareDownloadActionOccured, NotificationReturn.Always);
             ClientServerConnection.Instance.RegisterTypeClientCallback(typeof(BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs.ImportEventArgs), panelType, controller.ImportActionOccured, NotificationReturn.Always);
             ClientServerConnection.Instance.RegisterTypeClientCallback(typeof(ObjectChangedEventArgs), new[] { typeof(LanneDex.CrossFire.Common.Objects.ManualAction).FullName }, controller.StatusChangedHandler, NotificationReturn.New);
+            var eventCacheFilter = new CacheFilter { TypeFullName = typeof(LanneDex.CrossFire.Common.Objects.XFEvent).FullName, KeepLive = true };
+            eventCacheFilter.customChangedCallback += controller.EventObjectChanged;
+            BaseServerComponent.LoadCache(eventCacheFilter);
+            BaseServerComponent.LoadCache(new CacheFilter { TypeFullName = typeof(LanneDex.CrossFire.Common.Objects.ActionItem).FullName, KeepLive = true });
+            BaseServerComponent.LoadCache(new CacheFilter { TypeFullName = typeof(LanneDex.CrossFire.Common.Objects.GroupMember).FullName, KeepLive = true });
         }
 
         private static void StartPanels()
