@@ -36,6 +36,8 @@ namespace Integrations.Tests
         {
             // A fresh queue thread manager: another driver started earlier in this process shuts its own down.
             typeof(BRAVEBEX.Enterprise.Server.ConcurrentQueueProcessor.ThreadManager).GetField("_currentInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            // and fresh caches (079's: the first driver to cache a type keeps it)
+            typeof(BRAVEBEX.Enterprise.Common.BaseServerComponent.BaseServerComponent).GetField("_dsoCache", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new Dictionary<string, ObservableDSOCollection>());
 
             Status = new Seeded("status");
             // An output stored for the panel: the driver resets it as the panel connects.
@@ -60,6 +62,19 @@ namespace Integrations.Tests
             Sync.Device.AreaNames[2] = "Stores";
             Sync.Device.ZoneNames[8] = "Back door";
             ManualSync = new Seeded("manual-sync");
+            // A panel that finds, as it comes online, an Active event arming its area 1 and an Active schedule whose
+            // action (its journal action for the Active state) force-synchronizes the panel.
+            Reapply = new Seeded("reapply");
+            Reapply.Device.ZoneCount = 1; // a short download: the synchronization runs while the other jobs start
+            Guid schedule = Guid.NewGuid(), action = Guid.NewGuid();
+            var area = ServerComponentHost.Seed(new StringReader(string.Format("{0} Name={1} Enabled=True Template=False GroupNumber=1 DeviceGUID={2} DeviceID={3}",
+                typeof(Partition).FullName, GalaxyDriverTests.Unique("area"), Reapply.Panel.GUID, Reapply.Panel.ObjectID))).Single();
+            var reapply = ServerComponentHost.Seed(new StringReader(string.Format("{0} Name=Alert Enabled=True ActiveStatus=Active\n+ {1} TargetType={2} TargetID={3} ActionType={4}\n" +
+                "{5} GUID={6} Name=Night Active=True\n{7} GUID={8} Name=Night-sync\n{9} ActionGUID={8} SourceGUID={6} EnumValue=Active",
+                typeof(XFEvent).FullName, typeof(ActionItem).FullName, typeof(GalaxyCCurePartition).FullName, area.ObjectID, ConstantDefinition.GalaxyArmAction,
+                typeof(TimeSpec).FullName, schedule, typeof(GalaxyAction).FullName, action, typeof(TORLEVO.Enterprise.Common.EventManagement.JournalActions).FullName)));
+            ServerComponentHost.Seed(new StringReader(string.Format("{0} ParentObjectID={1} DeviceType={2} DeviceGUID={3} ActionID=1",
+                typeof(GalaxyActionItems).FullName, reapply[3].ObjectID, typeof(GalaxyCCurePanel).FullName, Reapply.Panel.GUID)));
 
             // Short timings for the tests: the offline threshold (minutes) and the reconnect wait of a
             // command to a panel not online (minutes) are 0, commands are spaced 20 ms apart.
@@ -70,7 +85,7 @@ namespace Integrations.Tests
             Host.Start(typeof(GalaxyServerComponent).FullName, TimeSpan.FromSeconds(1));
 
             // Each stand-in connects in to its panel's alarm channel once the driver listens.
-            foreach (var s in new[] { Status, Events, Arm, Sync, ManualSync })
+            foreach (var s in new[] { Status, Events, Arm, Sync, ManualSync, Reapply })
                 GalaxyDriverTests.WaitFor(() => { try { s.Device.ConnectAlarm(s.AlarmPort); return true; } catch (SocketException) { return false; } });
         }
 
@@ -104,11 +119,12 @@ namespace Integrations.Tests
         public Partition OfflinePartition { get; private set; }
         public Seeded Sync { get; private set; }
         public Seeded ManualSync { get; private set; }
+        public Seeded Reapply { get; private set; }
 
         public void Dispose()
         {
             Host.Dispose();
-            foreach (var s in new[] { Status, Events, Arm, Offline, Sync, ManualSync }) s.Device.Dispose();
+            foreach (var s in new[] { Status, Events, Arm, Offline, Sync, ManualSync, Reapply }) s.Device.Dispose();
         }
     }
 
@@ -341,6 +357,30 @@ namespace Integrations.Tests
             Data.UpdateObject(action.ObjectKey, new[] { "Status" }, new object[] { LanneDex.CrossFire.Common.ObjectDefinitions.ManualActionStatus.Triggered });
 
             Assert.True(WaitFor(() => Stored(s.Panel).SynchronizationStatus == PanelSynchronizeStatus.Synchronized, 30000));
+        }
+
+        [Fact]
+        public void Event_going_active_arms_the_area_of_its_action_item_and_going_inactive_disarms_it()
+        {
+            var s = driver.Reapply;
+            Assert.True(WaitFor(() => Stored(s.Panel).CommandChannelStatus == ChannelStatusEnum.Online));
+            var area = ServerComponentHost.Seed(new StringReader(string.Format("{0} Name={1} Enabled=True Template=False GroupNumber=3 DeviceGUID={2} DeviceID={3}",
+                typeof(Partition).FullName, Unique("area"), s.Panel.GUID, s.Panel.ObjectID))).Single();
+            var xfEvent = ServerComponentHost.Seed(new StringReader(string.Format("{0} Name={1} Enabled=True\n+ {2} TargetType={3} TargetID={4} ActionType={5}",
+                typeof(XFEvent).FullName, Unique("event"), typeof(ActionItem).FullName, typeof(GalaxyCCurePartition).FullName, area.ObjectID, ConstantDefinition.GalaxyArmAction))).First();
+
+            Data.UpdateObject(xfEvent.ObjectKey, new[] { "ActiveStatus" }, new object[] { LanneDex.CrossFire.Common.ObjectDefinitions.EventStateCode.Active });
+            Assert.True(WaitFor(() => s.Device.Commands.Contains("Arm area 3")));
+            Data.UpdateObject(xfEvent.ObjectKey, new[] { "ActiveStatus" }, new object[] { LanneDex.CrossFire.Common.ObjectDefinitions.EventStateCode.Inactive });
+            Assert.True(WaitFor(() => s.Device.Commands.Contains("Disarm area 3")));
+        }
+
+        [Fact]
+        public void Panel_coming_online_rearms_the_area_of_an_active_event_and_runs_the_active_schedules_synchronize()
+        {
+            var s = driver.Reapply;
+            Assert.True(WaitFor(() => s.Device.Commands.Contains("Arm area 1")));
+            Assert.True(WaitFor(() => JournalOf(s.Panel.Name, 1001).Any(j => j.Text.EndsWith("is Synchronized")), 30000));
         }
 
         [Fact]
