@@ -2,7 +2,8 @@
 // - the data-exchange port: answers a heartbeat with a heartbeat, a personnel record (InsertChangePerson) with
 //   its acknowledgement (InsertChangePersonEcho), a personnel delete with DeletePersonnelEcho and a zone-access
 //   matrix with RestrictedLandingMatrixEcho, echoing the packet id;
-// - each call-type port: answers a heartbeat with a heartbeat and a call (by id, by profile, direct) with its Ack;
+// - each call-type port: answers a heartbeat with a heartbeat and a call (by id, by profile, direct) with its Ack,
+//   a zone allocation matrix write with the Ack of the call type it is for (…WRITE: by profile, …WRITELT: by id);
 // - each live-reporting port: sends what the test or operator hands to SendLiveReport.
 // Every frame received is kept (Received) so a caller can see what the driver sent. Stop closes every socket,
 // which is how the controller "stops answering".
@@ -163,6 +164,8 @@ namespace JalvaroControllerDevice
                     case CallByTypes.CallbyIDWithNack: return Header(packetId, (int)CallByTypes.CallbyIDAck);
                     case CallByTypes.CallByProfileWithNack: return Header(packetId, (int)CallByTypes.CallByProfileAck);
                     case CallByTypes.DirectCallWithNack: return Header(packetId, (int)CallByTypes.DirectCallAck);
+                    case CallByTypes.ZONEALLOCATIONMATRIXWRITE: return Header(packetId, (int)CallByTypes.CallByProfileAck);
+                    case CallByTypes.ZONEALLOCATIONMATRIXWRITELT: return Header(packetId, (int)CallByTypes.CallbyIDAck);
                     default: return null;
                 }
             }
