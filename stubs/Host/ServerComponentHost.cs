@@ -108,8 +108,8 @@ namespace Host
         /// <summary>Saves objects into the in-memory data service, one a line:
         /// "Type.Full.Name Prop=Value Prop=Value" (values without spaces; '#' starts a comment).
         /// A value is converted to the property's type (enums by name or number, a System.Type by its full name, a byte[]
-        /// as 0x and hex). A line starting with '+' is an object of the Container of the one above it, saved with it as
-        /// its aggregate. Returns the objects.</summary>
+        /// as 0x and hex, an object-typed property given a type name as an instance of that type). A line starting with
+        /// '+' is an object of the Container of the one above it, saved with it as its aggregate. Returns the objects.</summary>
         public static List<DataServiceObject> Seed(TextReader reader)
         {
             var saved = new List<DataServiceObject>();
@@ -150,6 +150,8 @@ namespace Host
             // binary as SQL writes it, 0x and hex (also for an object-typed property kept as a binary column: landing matrices)
             if ((u == typeof(byte[]) || u == typeof(object)) && text.StartsWith("0x", StringComparison.Ordinal))
                 return Enumerable.Range(0, (text.Length - 2) / 2).Select(i => System.Convert.ToByte(text.Substring(2 + 2 * i, 2), 16)).ToArray();
+            // an object-typed property given a type name (an action item's command object): an instance, as the client stores it
+            if (u == typeof(object) && FindType(text) is Type commandType) return Activator.CreateInstance(commandType);
             if (u.IsEnum) return Enum.Parse(u, text, true);
             if (u == typeof(Guid)) return Guid.Parse(text);
             return System.Convert.ChangeType(text, u, CultureInfo.InvariantCulture);
