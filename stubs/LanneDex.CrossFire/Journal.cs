@@ -96,7 +96,8 @@ namespace LanneDex.CrossFire.Common.ObjectDefinitions
     {
         Pending = 0,
         Run = 1,
-        ExecuteManually = 2,
+        // 015 names it by name only; 2 is 063's number for DoingNow (its FindAllManualAction asks for Status 2)
+        ExecuteManually = 53,
         ExecuteScheduled = 3,
         Save = 4,
         // members the Galaxy driver (109) names
@@ -105,7 +106,7 @@ namespace LanneDex.CrossFire.Common.ObjectDefinitions
         Enable = 40,
         // members the Veldadex parts (063) name
         Cancelled = 41,
-        DoingNow = 42,
+        DoingNow = 2,
         DoneOK = 43,
         DonePartiallyNotOK = 44,
         // members the BelreRen driver (064) names
