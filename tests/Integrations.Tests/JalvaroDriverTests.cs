@@ -241,6 +241,54 @@ namespace Integrations.Tests
             Assert.All(progress, p => Assert.Equal(2, p.TotalPersonnelCount));
         }
 
+        /// <summary>An elevator of the test's own on controller c; its id is chosen here, so that its call-type port map
+        /// (read as the driver takes the elevator up) is stored before it.</summary>
+        private JalvaroElevatorObject SeedOwnElevator(JalvaroController c, int id)
+        {
+            JalvaroDriverFixture.Seed("BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.Objects.JalvaroCallTypePortMapObject ElevatorObjectID={0} CallTypePort={1}", id, c.CallTypePorts[0]);
+            return (JalvaroElevatorObject)JalvaroDriverFixture.Seed("BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.Objects.JalvaroElevatorObject ObjectID={0} Name=JalvaroOwn{0}-{1} ServerIPAddress=127.0.0.1 DatabaseInterfacePort={2} CallTypePort={3} Enabled=true Template=false CommunicationStatus=Offline CardFormatType=Proprietary", id, f.Tag, c.DataExchangePort, c.CallTypePorts[0]);
+        }
+
+        [Fact]
+        public void Event_under_investigation_synchronizes_the_elevator_its_item_names()
+        {
+            f.WaitOnline(f.MainElevator);
+            using (var c = new JalvaroController(0, new[] { 0 }, null))
+            {
+                int id = new Random().Next(100000, 900000);
+                JalvaroDriverFixture.Seed("LanneDex.NextGen.Common.SecurityObjects.Personnel ObjectID={0} Name=Event,Eve FirstName=Eve LastName=Event", id + 1);
+                JalvaroDriverFixture.Seed("LanneDex.CrossFire.Common.DataServiceLayer.StoredProcedureRow ProcedureName=dbo.JalvaroWiegandPersonnelRecords @object_id={0} PersonnelId={1} LastName=Event FirstName=Eve CompanyName=Acme ClearanceName=Lobby Batch1=4242 ActivationDateTime=2026-01-01T00:00:00 ExpirationDateTime=2030-06-30T18:00:00 LastModifiedTime=2026-01-01T00:00:00", id, id + 1);
+                var elevator = SeedOwnElevator(c, id);
+                Assert.True(SpinWait.SpinUntil(() => ((JalvaroElevatorObject)Find(typeof(JalvaroElevatorObject), id)).CommunicationStatus == CommunicationStateEnum.Online, Wait), f.Diag());
+                var xfEvent = ServerComponentHost.Seed(new StringReader(string.Format("LanneDex.CrossFire.Common.Objects.XFEvent Name=Sync-{0} ActiveStatus=Inactive\n+ LanneDex.CrossFire.Common.Objects.ActionItem TargetType=BRAVEBEX.Enterprise.Elevator.Jalvaro.CCURE.Objects.JalvaroCCUREElevatorObject TargetID={1} ActionType={2}", f.Tag, id, typeof(PersonnelSynchronizationCommand).FullName))).First();
+
+                ClientServerConnection.Instance.UpdateObject(xfEvent.ObjectKey, new[] { "ActiveStatus" }, new object[] { LanneDex.CrossFire.Common.ObjectDefinitions.EventStateCode.Under_Investigation });
+
+                var record = c.WaitFor(fr => fr.Port == ControllerPort.DataExchange && fr.Code == (int)FunctionTypes.InsertChangePersonNack && fr.Text.Substring(5).StartsWith(id + 1 + "|Event|Eve|"), Wait);
+                Assert.True(record != null, f.Diag());
+                ClientServerConnection.Instance.DeleteObject(elevator.ObjectKey);
+            }
+        }
+
+        [Fact]
+        public void Unrestricted_car_zones_of_an_active_schedule_are_allowed_one_packet_each_as_the_elevator_comes_online()
+        {
+            f.WaitOnline(f.MainElevator);
+            using (var c = new JalvaroController(0, new[] { 0 }, null))
+            {
+                // the matrix is stored before its schedule (so its own creation sends nothing), both before the elevator
+                int id = new Random().Next(100000, 900000);
+                JalvaroDriverFixture.Seed("BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.Objects.JalvaroUnrestrictedCLMObject ElevatorObjectID={0} ScheduleIndex={1} CallTypeID=Car UnrestrictedLandingMatrixValues=3,5 CallTypePort={2} RedundantCallTypePort={2} Template=false", id, id + 1, c.CallTypePorts[0]);
+                JalvaroDriverFixture.Seed("LanneDex.CrossFire.Common.Objects.ScheduleTimeZonePair ObjectID={0} Active=true", id + 1);
+                var elevator = SeedOwnElevator(c, id);
+
+                // zone 5 goes out only once the controller has acknowledged zone 3
+                foreach (string zone in new[] { "3", "5" })
+                    Assert.True(c.WaitFor(fr => fr.Port == ControllerPort.CallType && fr.Text.EndsWith("|Zone_" + zone + "_Access_Allow"), Wait) != null, f.Diag());
+                ClientServerConnection.Instance.DeleteObject(elevator.ObjectKey);
+            }
+        }
+
         [Fact]
         public void Live_report_availability_becomes_the_availability_journal_entry_with_or_without_SOM()
         {
