@@ -135,6 +135,8 @@ namespace Integrations.Tests
             // A driver shut down earlier in this test process stopped the process-wide thread manager;
             // start from a fresh one, as a new server process does.
             typeof(BRAVEBEX.Enterprise.Server.ConcurrentQueueProcessor.ThreadManager).GetField("_currentInstance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+            // and fresh caches (079's: the first driver to cache a type, e.g. the events, keeps it)
+            typeof(BRAVEBEX.Enterprise.Common.BaseServerComponent.BaseServerComponent).GetField("_dsoCache", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, new Dictionary<string, ObservableDSOCollection>());
             Host.Start(typeof(BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ElevatorDriver).FullName, TimeSpan.FromSeconds(1));
         }
 
