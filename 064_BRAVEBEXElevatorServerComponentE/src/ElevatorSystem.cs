@@ -1341,10 +1341,15 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
                         }
                         else if (property.Property == "GroupID")
                         {
-                            // A group change forces the system offline. Heartbeats are matched by
-                            // group, so the new group has to bring it back online.
+                            // A group change forces the system offline, the running system's own status
+                            // too. Heartbeats are matched by group, so the new group brings it back online.
                             ClientServerConnection.Instance.UpdateObject(tempESObject.ObjectKey, new string[] { "CommunicationStatus" }, new object[] { Convert.ToInt32(CommunicationStateEnum.Off) });
                             SetOnlineStatus(tempESObject, CommunicationStateEnum.Off);
+                            ElevatorSystem movedES = BelreRenServerBusinessLogic.GetESByObjectID(tempESObject.ObjectID);
+                            if (movedES != null)
+                            {
+                                movedES._communicationStatus = CommunicationStateEnum.Off;
+                            }
                         }
                         else if (property.Property == "CommunicationStatus")
                         {

@@ -71,7 +71,7 @@ namespace Integrations.Tests
 
         public const int PinHolder = 90001, LostHolder = 90002, PinClearance = 90010;
 
-        private static DataServiceObject SeedES(string name, int group)
+        public static DataServiceObject SeedES(string name, int group)
         {
             return Seed("BRAVEBEX.Enterprise.Objects.LanlaVel.LanlaVelES Name={0} GroupID={1} ServerIPAddress=127.0.0.1 ServerIPAddressSubnetMask=255.255.255.255 Enabled=true Template=false CommunicationStatus=Off", name, group);
         }
@@ -151,6 +151,23 @@ namespace Integrations.Tests
             var offline = BelreRenDriverFixture.WaitForJournal(j => j.PrimaryObjectName == name && (j.Text ?? "").EndsWith("is Offline"), Wait);
             Assert.True(offline != null, f.Diag());
             Assert.Equal(CommunicationStateEnum.Off, ((BRAVEBEX.Enterprise.Common.IxteRex.BelreRenES)ClientServerConnection.Instance.FindObject(f.Lost.ObjectKey)).CommunicationStatus);
+        }
+
+        [Fact]
+        public void ES_moved_to_another_group_goes_offline_and_comes_back_online_with_that_groups_ES()
+        {
+            using (new BelreRenES(4, AppConfigReader.ESHeartBeatUnicastUDPPort, AppConfigReader.IncomingMessagesUDPPort, 0, 0))
+            using (new BelreRenES(5, AppConfigReader.ESHeartBeatUnicastUDPPort, AppConfigReader.IncomingMessagesUDPPort, 0, 0))
+            {
+                var es = BelreRenDriverFixture.SeedES("ES4-" + f.Tag, 4);
+                f.WaitOnline(es);
+                ClientServerConnection.Instance.UpdateObject(es.ObjectKey, new[] { "GroupID" }, new object[] { 5 });
+                Assert.True(BelreRenDriverFixture.WaitForJournal(j => j.PrimaryObjectName == es.Name && (j.Text ?? "").EndsWith("is Offline"), Wait) != null, f.Diag());
+                Func<bool> backOnline = () => Journaling.Sent.Count(j => j.PrimaryObjectName == es.Name && (j.Text ?? "").EndsWith("is Online")) == 2;
+                for (DateTime end = DateTime.UtcNow + Wait; !backOnline() && DateTime.UtcNow < end; ) Thread.Sleep(20);
+                Assert.True(backOnline(), f.Diag());
+                Assert.Equal(CommunicationStateEnum.On, ((BRAVEBEX.Enterprise.Common.IxteRex.BelreRenES)ClientServerConnection.Instance.FindObject(es.ObjectKey)).CommunicationStatus);
+            }
         }
 
         [Fact]
