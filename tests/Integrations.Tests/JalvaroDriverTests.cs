@@ -128,7 +128,8 @@ namespace Integrations.Tests
         {
             Main = new JalvaroController(0, new[] { 0 }, new[] { 0 });
             Lost = new JalvaroController(0, null, null);
-            MainElevator = SeedElevator("JalvaroMain-" + Tag, Main, "CardFormatType=Proprietary");
+            // zones 1-16 and the XML protocol, under which 102 lists the zones it sends
+            MainElevator = SeedElevator("JalvaroMain-" + Tag, Main, "CardFormatType=Proprietary NumberOfZones=16 ZoneStartRange=1 ProtocolVersion=XML");
             LostElevator = SeedElevator("JalvaroLost-" + Tag, Lost, "");
             Seed("BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.Objects.JalvaroCallTypePortMapObject ElevatorObjectID={0} CallTypePort={1}", MainElevator.ObjectID, Main.CallTypePorts[0]);
             Seed("BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.Objects.JalvaroLiveReportingMapObject ElevatorObjectID={0} LiveReportingPort={1}", MainElevator.ObjectID, Main.LiveReportingPorts[0]);
@@ -140,7 +141,8 @@ namespace Integrations.Tests
 
         private static JalvaroElevatorObject SeedElevator(string name, JalvaroController c, string more)
         {
-            return (JalvaroElevatorObject)Seed("BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.Objects.JalvaroElevatorObject Name={0} ServerIPAddress=127.0.0.1 DatabaseInterfacePort={1} CallTypePort={2} LiveReportingPort={3} Enabled=true Template=false CommunicationStatus=Offline EmergencyONText=FIRE-ON EmergencyOFFText=FIRE-OFF " + more,
+            // stored as the C-CURE elevator the client (073) edits
+            return (JalvaroElevatorObject)Seed("BRAVEBEX.Enterprise.Elevator.Jalvaro.CCURE.Objects.JalvaroCCUREElevatorObject Name={0} ServerIPAddress=127.0.0.1 DatabaseInterfacePort={1} CallTypePort={2} LiveReportingPort={3} Enabled=true Template=false CommunicationStatus=Offline EmergencyONText=FIRE-ON EmergencyOFFText=FIRE-OFF " + more,
                 name, c.DataExchangePort, c.CallTypePorts.DefaultIfEmpty(0).First(), c.LiveReportingPorts.DefaultIfEmpty(0).First());
         }
 
@@ -318,6 +320,33 @@ namespace Integrations.Tests
 
             Assert.NotNull(f.Main.WaitFor(fr => fr.Port == ControllerPort.CallType && fr.Text.Contains("T" + later[0] + "|"), Wait));
             Assert.DoesNotContain(f.Main.Received, fr => fr.Text.Contains("T" + outside[0] + "|") || fr.Text.Contains("T" + old[0] + "|"));
+        }
+
+        [Fact]
+        public void Clearance_landing_matrix_saved_in_073s_editor_sends_the_zone_access_of_its_cardholders()
+        {
+            f.WaitOnline(f.MainElevator);
+            int es = f.MainElevator.ObjectID;
+            var schedule = JalvaroDriverFixture.Seed("LanneDex.CrossFire.Common.Objects.ScheduleTimeZonePair Name=Zones-{0} Active=true", f.Tag);
+            var person = JalvaroDriverFixture.Seed("LanneDex.NextGen.Common.SecurityObjects.Personnel Name=Zone{0},Ann", f.Tag);
+            var clearance = JalvaroDriverFixture.Seed("LanneDex.NextGen.Common.SecurityObjects.Clearance Name=Zones-{0}", f.Tag);
+            var clm = JalvaroDriverFixture.Seed("BRAVEBEX.Enterprise.Elevator.Jalvaro.CCURE.Objects.JalvaroCCUREClearanceLandingMatrix Name=CLM-{0} ClearanceIndex={1} ScheduleIndex={2} ElevatorObjectID={3} LandingMatrixValues=1 Template=false", f.Tag, clearance.ObjectID, schedule.ObjectID, es);
+            // then the database's zones for the schedule's cardholders (the stand-in data service answers from its rows), so the
+            // matrix's creation sent none
+            JalvaroDriverFixture.Seed("LanneDex.CrossFire.Common.DataServiceLayer.StoredProcedureRow ProcedureName=dbo.JalvaroFetchZoneNumberBasedOnActiveSchedules @elevator_object_id={0} @schedule_index={1} PersonnelID={2} ActiveList=1,3", es, schedule.ObjectID, person.ObjectID);
+
+            var host = new ClientComponentHost(typeof(BRAVEBEX.Enterprise.Client.Jalvaro.JalvaroClearanceLandingMatrixClientComponent).FullName);
+            host.Select(clm);
+            using (var form = (LanneDex.CrossFire.Client.ClientComponentsFramework.ClientComponentForm)host.Run(LanneDex.CrossFire.Client.ClientComponentsFramework.EditExecutor.MenuID))
+            {
+                // zone 3, the third box of the first row
+                ((System.Windows.Forms.DataGridView)form.Controls.Find("dataGridViewLandingMatrix", true).Single()).Rows[0].Cells[2].Value = true;
+                Assert.True(form.Save());
+            }
+
+            var zones = f.Main.WaitFor(fr => fr.Port == ControllerPort.DataExchange && fr.Code == (int)FunctionTypes.SetZoneAccess && fr.Text.Contains(person.ObjectID + "|1,3|Always|"), Wait);
+            Assert.True(zones != null, f.Diag());
+            Assert.EndsWith("|1,3|Always|2,4,5,6,7,8,9,10,11,12,13,14,15,16|None|", zones.Text);
         }
 
         [Fact]
