@@ -200,7 +200,8 @@ namespace LanneDex.CrossFire.Client.ClientComponentsFramework.ControlLibrary
     }
 
     /// <summary>A grid cell whose value is the picked object as a ListViewItem (its name, Tag = its key), edited with a
-    /// SelectionControl of the column's object type; a stored object's key set as the value becomes that item.</summary>
+    /// SelectionControl of the column's object type; a stored object's key set as the value becomes that item, and the
+    /// cell's Tag (as 071's DOP editor reads a loaded row's matrices).</summary>
     public class DataGridViewSelectionCell : DataGridViewTextBoxCell
     {
         public ObjectKey ObjectKey { get { var item = Value as ListViewItem; return item == null ? null : item.Tag as ObjectKey; } }
@@ -210,6 +211,7 @@ namespace LanneDex.CrossFire.Client.ClientComponentsFramework.ControlLibrary
         protected override bool SetValue(int rowIndex, object value)
         {
             var key = value as ObjectKey;
+            if (key != null) Tag = key;
             return base.SetValue(rowIndex, key == null ? value : Item(key));
         }
 
