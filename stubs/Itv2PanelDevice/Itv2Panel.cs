@@ -115,6 +115,15 @@ namespace Itv2PanelDevice
         /// the panel's Request Access has gone out; false when the handshake did not get that far.</summary>
         public bool OpenSession(TimeSpan timeout)
         {
+            if (OpensSession)
+            {
+                // Sent again unchanged, as above, until the driver acknowledges it.
+                byte[] open;
+                lock (sync) open = BuildOpenSession(true);
+                for (DateTime until = DateTime.UtcNow + timeout; DateTime.UtcNow < until && Received.Length == 0; Thread.Sleep(300)) SendFrame(open);
+                if (Received.Length > 0) SendRequestAccess();
+                return accessSent;
+            }
             SendOpenSession();
             byte[] frame = BuildOpenSession();
             DateTime end = DateTime.UtcNow + timeout;
@@ -135,15 +144,24 @@ namespace Itv2PanelDevice
             return accessSent;
         }
 
-        private byte[] BuildOpenSession()
+        /// <summary>A Neo or Pro panel (ProtocolType Neo/Pro): it opens the session itself. 144 sends such a panel
+        /// no handshake of its own (143's Open Session needs the encryption type 144 gives only to ITV2 panels), so
+        /// the panel's Open Session goes on with its numbering (143's simulator form, which does not restart it),
+        /// which the driver takes as the panel's session (not as a reconnect to answer with its handshake); once the
+        /// driver has acknowledged it, the panel's Request Access follows.</summary>
+        public bool OpensSession { get; set; }
+
+        private byte[] BuildOpenSession(bool continued = false)
         {
-            return Build("HANDSHAKE", new Dictionary<string, object>
+            var parameters = new Dictionary<string, object>
             {
                 { "DeviceType", (byte)1 }, { "DeviceID", new byte[2] }, { "SWVersion", new byte[] { 1, 0 } },
                 { "ProtocolVersion", new byte[] { 1, 0x81 } }, { "TxBuffer", new byte[] { 0x08, 0x00 } },
                 { "RxBuffer", new byte[] { 0x04, 0x00 } }, { "IdentifierLength", 0x10 }, { "Identifier", new byte[16] },
                 { "EncryptionType", 1 },
-            });
+            };
+            if (continued) parameters.Add("DeviceSource", "Simulator");
+            return Build("HANDSHAKE", parameters);
         }
 
         /// <summary>Request Access (0x060E).</summary>

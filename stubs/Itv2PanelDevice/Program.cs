@@ -7,6 +7,7 @@
 // (section and subsection decimal, each byte two hex digits, from that subsection on; '#' starts a comment), e.g.
 // "1 9 05" zone 9's definition code, "200 1 03" partitions 1 and 2 enabled, "201 1 07" zones 1-3 in partition 1;
 // every section not programmed reads as zeros.
+// --protocol Neo|Pro: the panel's protocol type as 144 stores it; such a panel opens the session itself (Itv2Panel).
 using System;
 using System.Globalization;
 using System.IO;
@@ -21,7 +22,7 @@ namespace Itv2PanelDevice
         {
             if (args.Length < 2)
             {
-                Console.WriteLine("usage: mono Itv2PanelDevice.exe <driver host> <alarm port> [<account number>] [--program <file>] [--seconds <n>]");
+                Console.WriteLine("usage: mono Itv2PanelDevice.exe <driver host> <alarm port> [<account number>] [--program <file>] [--protocol ITV2|Neo|Pro] [--seconds <n>]");
                 return 1;
             }
             int i = Array.IndexOf(args, "--seconds");
@@ -30,6 +31,8 @@ namespace Itv2PanelDevice
             using (var panel = new Itv2Panel())
             {
                 if (args.Length > 2 && !args[2].StartsWith("--")) panel.AccountNumber = args[2];
+                int t = Array.IndexOf(args, "--protocol");
+                panel.OpensSession = t >= 0 && t + 1 < args.Length && (args[t + 1] == "Neo" || args[t + 1] == "Pro");
                 if (p >= 0 && p + 1 < args.Length)
                 {
                     foreach (string line in File.ReadAllLines(args[p + 1]))

@@ -617,10 +617,10 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
                 // The completion journal goes on the send queue after the test command has been
                 // sent. It runs in the queue's order, not at once.
                 int queueIdentifier = Convert.ToInt32(QueueIdentifierEnum.SendQueue);
-                Itv2Partition itv2Partition =
+                Itv2IntrusionPartition itv2Partition =
                     ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Partition
-                        .FindPartitionByPartitionNumberAndPanelId(systemTest.PartitionNumber,
-                            itv2PanelObject.ObjectID);
+                        .FindPartitionByPartitionNumberAndPanelGuid(systemTest.PartitionNumber,
+                            itv2PanelObject.GUID);
                 Itv2SystemTestCompletedJournal Itv2SystemTestCompletedCommand =
                     new Itv2SystemTestCompletedJournal(itv2PanelObject, itv2Partition)
                         {QueueIdentifier = queueIdentifier};

@@ -15,9 +15,9 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2Commands
     internal class Itv2SystemTestCompletedJournal : ICommand
     {
         private readonly Itv2IntrusionPanel _panel;
-        private readonly Itv2Partition _partition;
+        private readonly Itv2IntrusionPartition _partition;
 
-        public Itv2SystemTestCompletedJournal(Itv2IntrusionPanel panel, Itv2Partition partition)
+        public Itv2SystemTestCompletedJournal(Itv2IntrusionPanel panel, Itv2IntrusionPartition partition)
         {
             _panel = panel;
             _partition = partition;

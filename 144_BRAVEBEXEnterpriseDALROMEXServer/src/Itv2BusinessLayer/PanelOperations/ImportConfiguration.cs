@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using BRAVEBEX.Enterprise.Common.IntrusionObjects;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers;
 using BRAVEBEX.Enterprise.DALROMEX.ServerComponent.ServerComponentHelpers;
 using BRAVEBEX.Enterprise.ServerCompoenent.ITV2ImportExport.Objects;
@@ -62,6 +63,12 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.PanelOp
             }
 
             writer.PrepareAndSendExitConfig();
+            if (!_isImport)
+            {
+                // A synchronization to the panel ends as one from the panel does: Synchronized once the writes are sent.
+                _controller.SendStatusCommand(panel, new[] { "SynchronizationStatus", "LastSynchronizeTime" }, new object[] { PanelSynchronizeStatus.Synchronized, DateTime.Now });
+                _controller.SendJournalCommand(panel);
+            }
             ITV2ServerHelper.WriteTraceLog(string.Format(CultureInfo.InvariantCulture,
                 "ImportConfiguration.Send: {0} zone definitions and {1} output types sent to panel '{2}' ({3})",
                 zoneDefinitions.Count, outputTypes.Count, panel.Name, _isImport ? "import" : "synchronize to panel"));
