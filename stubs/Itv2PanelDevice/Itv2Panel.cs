@@ -425,7 +425,7 @@ namespace Itv2PanelDevice
                             {
                                 byte[] written = data.Skip(at).ToArray();
                                 WriteSection(section, subsection, written);
-                                Console.WriteLine("received SECTION WRITE (0x0722) section " + section + " subsection " + subsection + " data " + BitConverter.ToString(written));
+                                Console.WriteLine("received SECTION WRITE (0x0722) section " + section + " subsection " + (depth > 1 ? string.Join(".", Enumerable.Range(0, depth).Select(k => (data[3 + 2 * k] << 8) | data[4 + 2 * k])) : subsection.ToString()) + " data " + BitConverter.ToString(written));
                                 SendCommandResponse();
                             }
                             else
