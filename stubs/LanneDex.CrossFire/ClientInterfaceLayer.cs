@@ -429,6 +429,7 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
             {
                 targets = callbacks.Where(c => c.ArgsType.IsInstanceOfType(args) && (c.Key != null ? sender is INotifier && c.Key.Equals(((INotifier)sender).ObjectKey) : c.TypeNames == null ? c.ArgsType != typeof(EventArgs) : TypeChain(senderType).Any(t => c.TypeNames.Contains(t.FullName)))).ToList();
             }
+            var echoes = new List<Action>();
             foreach (var c in targets)
             {
                 var changedArgs = args as ObjectChangedEventArgs;
@@ -445,8 +446,20 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
                 // output changes and deletions, 117's and 064's personnel and credential changes, 102's personnel and credentials)
                 bool light = LightCopy.Contains(c.Return) || c.Return == NotificationReturn.None && changedArgs == null && TypeChain(senderType).Any(t => t.Name == "PersonnelClearancePair");
                 object s = objectParent == null || light ? sender : KeyOnly.Contains(c.Return) ? (object)((INotifier)sender).ObjectKey : objectParent(true);
-                c.Handler(s, args);
+                if (c.Key == null) { c.Handler(s, args); continue; }
+                var keyed = c;
+                echoes.Add(() =>
+                {
+                    bool live;
+                    lock (sync) live = callbacks.Contains(keyed);
+                    try { if (live) keyed.Handler(s, args); }
+                    catch (Exception e) { Console.Error.WriteLine("callback on " + keyed.Key + ": " + e.Message); }
+                });
             }
+            // a callback on one object's key is a client's: the server's echo reaches it over the wire once the notice has been
+            // delivered here (a tenth of a second on), if it is still registered then (124's zone bypass and reset and system test
+            // notify again from it, and unregister once their own Notify has returned)
+            if (echoes.Count > 0) System.Threading.ThreadPool.QueueUserWorkItem(_ => { System.Threading.Thread.Sleep(100); echoes.ForEach(e => e()); });
         }
 
         private static readonly NotificationReturn[] KeyOnly = { NotificationReturn.Immediate, NotificationReturn.WaitForProcessingToStart, NotificationReturn.WaitForCallbackCompletion };
