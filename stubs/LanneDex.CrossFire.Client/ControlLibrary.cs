@@ -76,14 +76,7 @@ namespace LanneDex.CrossFire.Client.ClientComponentsFramework.ControlLibrary
             Height = list.Height;
             Controls.Add(list);
             list.DropDown += (s, e) => Fill();
-            list.SelectionChangeCommitted += (s, e) =>
-            {
-                var o = list.SelectedItem as DataServiceObject;
-                Value = o == null ? null : o.ObjectKey;
-                base.Text = o == null ? string.Empty : o.Name;
-                var h = ValueChanged;
-                if (h != null) h(this, EventArgs.Empty);
-            };
+            list.SelectionChangeCommitted += (s, e) => Commit();
             // An object's key bound to Text shows as that object's name (its type is what the control picks
             // from) and is read back as the key picked.
             DataBindings.CollectionChanged += (s, e) =>
@@ -103,6 +96,23 @@ namespace LanneDex.CrossFire.Client.ClientComponentsFramework.ControlLibrary
         }
 
         public event EventHandler ValueChanged;
+
+        /// <summary>The operator opens the list and picks the object at the index (the host's --input).</summary>
+        public void Pick(int index)
+        {
+            Fill();
+            list.SelectedIndex = index;
+            Commit();
+        }
+
+        private void Commit()
+        {
+            var o = list.SelectedItem as DataServiceObject;
+            Value = o == null ? null : o.ObjectKey;
+            base.Text = o == null ? string.Empty : o.Name;
+            var h = ValueChanged;
+            if (h != null) h(this, EventArgs.Empty);
+        }
 
         public Type ObjectType { get; set; }
         public string WhereClause { get; set; }
@@ -152,15 +162,32 @@ namespace LanneDex.CrossFire.Client.ClientComponentsFramework.ControlLibrary
         /// <summary>The picked objects' text box and keys, which an editor may clear (Veldadex client 071).</summary>
         public System.Windows.Forms.TextBox SelectedText { get; } = new System.Windows.Forms.TextBox();
         public List<ObjectKey> SelectedList { get; } = new List<ObjectKey>();
-        // Members the ITV2 client's personnel association (124) uses: the picker dialog. This stand-in
-        // shows no dialog: DoSelectionControl answers Cancel with nothing picked.
+        // Members the ITV2 client's personnel association (124) uses: the picker dialog (a list of the objects of the type
+        // matching WhereClause, OK and Cancel); OK keeps the objects picked in SelectedList.
         public bool ObjectsShown { get; set; }
         public bool MultiSelect { get; set; }
         public bool EnableToolbar { get; set; }
         public HelpProvider FormHelpProvider { get; set; }
         public ErrorProvider FormErrorProvider { get; set; }
         public void SetCollectionArgs(object args) { }
-        public DialogResult DoSelectionControl(Type objectType) { return DialogResult.Cancel; }
+        public DialogResult DoSelectionControl(Type objectType)
+        {
+            ObjectType = objectType;
+            using (var dialog = new Form { Name = "selectionDialog", Text = objectType.Name })
+            {
+                var found = new ListBox { Name = "selectionList", Dock = DockStyle.Fill, DisplayMember = "Name", SelectionMode = MultiSelect ? SelectionMode.MultiExtended : SelectionMode.One };
+                found.Items.AddRange(Found().ToArray());
+                var ok = new Button { Name = "selectionOK", Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Bottom };
+                var cancel = new Button { Name = "selectionCancel", Text = "Cancel", DialogResult = DialogResult.Cancel, Dock = DockStyle.Bottom };
+                dialog.Controls.AddRange(new Control[] { found, ok, cancel });
+                dialog.AcceptButton = ok;
+                dialog.CancelButton = cancel;
+                DialogResult result = dialog.ShowDialog();
+                SelectedList.Clear();
+                if (result == DialogResult.OK) SelectedList.AddRange(found.SelectedItems.Cast<DataServiceObject>().Select(o => o.ObjectKey));
+                return result;
+            }
+        }
         public int SelectedCount { get { return SelectedList.Count; } }
         public ListViewItem this[int index]
         {
@@ -174,9 +201,14 @@ namespace LanneDex.CrossFire.Client.ClientComponentsFramework.ControlLibrary
         private void Fill()
         {
             list.Items.Clear();
-            if (ObjectType == null) return;
+            list.Items.AddRange(Found().ToArray());
+        }
+
+        private IEnumerable<DataServiceObject> Found()
+        {
+            if (ObjectType == null) return new DataServiceObject[0];
             var found = ClientServerConnection.Instance.FindCollection(ObjectType, WhereClause ?? string.Empty, WhereArgs ?? new object[0]) as System.Collections.IEnumerable;
-            if (found != null) foreach (var o in found.OfType<DataServiceObject>()) list.Items.Add(o);
+            return found == null ? new DataServiceObject[0] : found.OfType<DataServiceObject>();
         }
     }
 
