@@ -26,7 +26,8 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
         /// <summary>The host's name for an object not yet saved (the same state as Added).</summary>
         New = Added,
         Change = 6,
-        Create = 7,
+        // the OTIS client's (072) and 071's, 058's, 100's and 106's name for a new object (the same state as Added)
+        Create = Added,
         Changed = 8,
         // members the ITV2 CCURE objects (137) name
         Unchanged = 60,
