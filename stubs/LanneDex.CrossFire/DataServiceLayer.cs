@@ -351,7 +351,7 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
     }
 
     /// <summary>Objects found by the data service, or the Container of an object.</summary>
-    public class DataServiceCollection : IDataServiceCollection, IEnumerable<DataServiceObject>
+    public class DataServiceCollection : IDataServiceCollection, ICollection<DataServiceObject>
     {
         private readonly List<DataServiceObject> items = new List<DataServiceObject>();
         private readonly DataServiceObject owner;
@@ -380,6 +380,11 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
         public void Add(IDataServiceObject item) { Add((DataServiceObject)item); }
         public bool Remove(DataServiceObject item) { Load(); return items.Remove(item); }
         public bool Contains(IDataServiceObject item) { Load(); return items.Contains(item as DataServiceObject); }
+        // the rest of a collection (071's floor editor counts one cast to ICollection<DataServiceObject>)
+        public bool Contains(DataServiceObject item) { return Contains((IDataServiceObject)item); }
+        public void Clear() { Load(); items.Clear(); }
+        public void CopyTo(DataServiceObject[] array, int arrayIndex) { Load(); items.CopyTo(array, arrayIndex); }
+        public bool IsReadOnly { get { return false; } }
         /// <summary>The objects as an array.</summary>
         public DataServiceObject[] ToArray() { Load(); return items.ToArray(); }
         /// <summary>The objects as a table: one row an object, one column a stored property.</summary>
