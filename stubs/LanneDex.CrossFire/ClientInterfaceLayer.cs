@@ -564,10 +564,10 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
             foreach (string term in terms)
             {
                 // "Prop != ?" / "Prop <> ?" too: the ITV2 client (124) excludes the edited object that way; a quoted literal in
-                // place of the ? (072's "GroupType = '…'") is compared as it is
-                Match m = Regex.Match(term.Trim().Trim('(', ')'), @"^\[?(\w+)\]?\s*(=|!=|<>)\s*(?:\?|'([^']*)')$");
-                if (!m.Success) throw new NotSupportedException("The in-memory data service answers only 'Prop = ?' (or '!=', or a quoted literal) clauses: " + whereClause);
-                object want = m.Groups[3].Success ? m.Groups[3].Value : arguments != null && arg < arguments.Length ? arguments[arg++] : null;
+                // place of the ? (072's "GroupType = '…'") is compared as it is, a bare number (074's "Template=0") as a number
+                Match m = Regex.Match(term.Trim().Trim('(', ')'), @"^\[?(\w+)\]?\s*(=|!=|<>)\s*(?:\?|'([^']*)'|(-?\d+))$");
+                if (!m.Success) throw new NotSupportedException("The in-memory data service answers only 'Prop = ?' (or '!=', or a quoted literal or number) clauses: " + whereClause);
+                object want = m.Groups[3].Success ? m.Groups[3].Value : m.Groups[4].Success ? (object)long.Parse(m.Groups[4].Value, CultureInfo.InvariantCulture) : arguments != null && arg < arguments.Length ? arguments[arg++] : null;
                 object have;
                 if (!row.TryGetValue(m.Groups[1].Value, out have))
                 {
@@ -583,7 +583,8 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
         {
             if (a == null || b == null) return a == null && b == null;
             if (a.Equals(b)) return true;
-            if ((a is Enum || IsIntegral(a)) && (b is Enum || IsIntegral(b)))
+            // a number as a database compares it: an enum by its number, a bool as 0 or 1
+            if ((a is Enum || a is bool || IsIntegral(a)) && (b is Enum || b is bool || IsIntegral(b)))
                 return Convert.ToInt64(a, CultureInfo.InvariantCulture) == Convert.ToInt64(b, CultureInfo.InvariantCulture);
             return string.Equals(Convert.ToString(a, CultureInfo.InvariantCulture), Convert.ToString(b, CultureInfo.InvariantCulture), StringComparison.OrdinalIgnoreCase);
         }
