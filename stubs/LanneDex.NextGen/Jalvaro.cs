@@ -46,7 +46,8 @@ namespace LanneDex.NextGen.Common.SecurityObjects
         public virtual LanneDex.NextGen.Common.SecurityObjectDefinitions.PersonnelAccessTypes AccessType { get { object v = this["AccessType"]; return v == null ? 0 : (LanneDex.NextGen.Common.SecurityObjectDefinitions.PersonnelAccessTypes)v; } set { this["AccessType"] = value; } }
         public virtual int CHUIDFormatID { get { object v = this["CHUIDFormatID"]; return v == null ? 0 : Convert.ToInt32(v); } set { this["CHUIDFormatID"] = value; } }
         public virtual string CHUID { get { return this["CHUID"] as string; } set { this["CHUID"] = value; } }
-        /// <summary>The credential PIN (kept as its number here), decoded.</summary>
+        /// <summary>The credential PIN (kept as its number here; a PIN changed is a change of "PIN", as 064 reads it), and decoded.</summary>
+        public virtual int PIN { get { object v = this["PIN"]; return v == null ? 0 : Convert.ToInt32(v); } set { this["PIN"] = value; } }
         public virtual int DecodedPIN { get { object v = this["PIN"]; return v == null ? 0 : Convert.ToInt32(v); } set { this["PIN"] = value; } }
         public virtual bool Active { get { object v = this["Active"]; return v != null && Convert.ToBoolean(v); } set { this["Active"] = value; } }
         public virtual DateTime LastModifiedTime { get { object v = this["LastModifiedTime"]; return v == null ? DateTime.MinValue : Convert.ToDateTime(v, System.Globalization.CultureInfo.InvariantCulture); } set { this["LastModifiedTime"] = value; } }
