@@ -26,7 +26,8 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
         /// <summary>The host's name for an object not yet saved (the same state as Added).</summary>
         New = Added,
         Change = 6,
-        Create = 7,
+        // the OTIS client's (072) and 071's, 058's, 100's and 106's name for a new object (the same state as Added)
+        Create = Added,
         Changed = 8,
         // members the ITV2 CCURE objects (137) name
         Unchanged = 60,
@@ -350,7 +351,7 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
     }
 
     /// <summary>Objects found by the data service, or the Container of an object.</summary>
-    public class DataServiceCollection : IDataServiceCollection, IEnumerable<DataServiceObject>
+    public class DataServiceCollection : IDataServiceCollection, ICollection<DataServiceObject>
     {
         private readonly List<DataServiceObject> items = new List<DataServiceObject>();
         private readonly DataServiceObject owner;
@@ -379,6 +380,11 @@ namespace LanneDex.CrossFire.Common.DataServiceLayer
         public void Add(IDataServiceObject item) { Add((DataServiceObject)item); }
         public bool Remove(DataServiceObject item) { Load(); return items.Remove(item); }
         public bool Contains(IDataServiceObject item) { Load(); return items.Contains(item as DataServiceObject); }
+        // the rest of a collection (071's floor editor counts one cast to ICollection<DataServiceObject>)
+        public bool Contains(DataServiceObject item) { return Contains((IDataServiceObject)item); }
+        public void Clear() { Load(); items.Clear(); }
+        public void CopyTo(DataServiceObject[] array, int arrayIndex) { Load(); items.CopyTo(array, arrayIndex); }
+        public bool IsReadOnly { get { return false; } }
         /// <summary>The objects as an array.</summary>
         public DataServiceObject[] ToArray() { Load(); return items.ToArray(); }
         /// <summary>The objects as a table: one row an object, one column a stored property.</summary>
