@@ -18,7 +18,8 @@
 // wait for is passed over). A Command Request that names no message (no selector bytes) and the late-to-open
 // reads (the panel has none) get the simple ack only. The status a synchronization reads is answered from the
 // panel's state, with 143's messages: a partition or zone status Command Request with the Partition Status
-// (arm modes the arm/disarm commands set) or Zone Status (zones in alarm, bypassed), a bypass read with the
+// (arm modes the arm/disarm commands set) or Zone Status (zones in alarm, bypassed; a single zone bypass write (0x074A)
+// bypasses or unbypasses a zone and is reported with its Single Zone Bypass Status), a bypass read with the
 // bypassed zones and the partition's zones (its zone-assignment SectionData), the user code, attribute and
 // partition-assignment reads with the panel's users (none programmed: empty codes).
 using System;
@@ -374,6 +375,22 @@ namespace Itv2PanelDevice
                         SendCommandResponse();
                         SendSimpleAck();
                         break;
+                    case SingleBypassWriteCommand:
+                        {
+                            // Data: partition and zone (each a length byte and the number), then 1 bypass or 0 unbypass;
+                            // the panel reports the zone's new state with a Single Zone Bypass Status (0x0820).
+                            int at = 0;
+                            ReadNumber(data, ref at);
+                            int zone = ReadNumber(data, ref at);
+                            bool bypass = data[at] == 1;
+                            lock (AlarmedZones) { if (bypass) BypassedZones.Add(zone); else BypassedZones.Remove(zone); }
+                            Console.WriteLine("received SINGLE ZONE BYPASS WRITE (0x074A) zone " + zone + (bypass ? " bypass" : " unbypass"));
+                            SendCommandResponse();
+                            // Built as 143's parser reads it (zone as a length byte and the number, then the state, after
+                            // the application sequence byte; its message class builds the driver's request form, without).
+                            lock (sync) SendFrame(BuildFrame(0x0820, new byte[] { 1, (byte)zone, (byte)(bypass ? 1 : 0) }, true));
+                        }
+                        break;
                     case BypassReadCommand:
                         SendBypassRead(data != null && data.Length > 1 ? data[1] : 1);
                         break;
@@ -456,6 +473,7 @@ namespace Itv2PanelDevice
         private const int LateToOpenTimeReadCommand = 0x0733;
         private const int CommandRequestCommand = 0x0800;
         private const int BypassReadCommand = 0x0735;
+        private const int SingleBypassWriteCommand = 0x074A;
         private const int UserCodesReadCommand = 0x0736;
         private const int UserAttributesReadCommand = 0x0737;
         private const int UserAssignmentsReadCommand = 0x0738;
