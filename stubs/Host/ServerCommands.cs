@@ -87,8 +87,10 @@ namespace Host
         {
             public void Notify(object sender, EventArgs args, bool immediate)
             {
+                // a stored object as its light copy; anything else (a journal entry a server component makes while the client's
+                // save reaches it: 063's manual-action entry) as it is
                 var dso = sender as DataServiceObject;
-                ClientServerConnection.Instance.Engine.Notify(dso != null ? new CoreDSO(dso) : sender, args, immediate);
+                ClientServerConnection.Instance.Engine.Notify(dso != null && dso.ObjectID > 0 ? new CoreDSO(dso) : sender, args, immediate);
             }
         }
 

@@ -14,12 +14,14 @@ using LanneDex.CrossFire.Common.Actions;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.DataServiceLayer;
+using LanneDex.CrossFire.Common.ObjectDefinitions;
+using LanneDex.CrossFire.Common.Objects;
 
 namespace LanneDex.CrossFire.Client.ClientComponentsFramework
 {
     /// <summary>A manual action of a client component's context menu: runs its set-property command on the
     /// selected objects when CanExecute allows (the host's action engine sets the command's property to its
-    /// value on each target object and saves it).</summary>
+    /// value on each target object and saves it, and starts a manual action holding the command for each).</summary>
     public class ManualActionExecutor : DefaultExecutorBase
     {
         private readonly string displayName;
@@ -49,6 +51,13 @@ namespace LanneDex.CrossFire.Client.ClientComponentsFramework
             var command = Command as SetProperty;
             if (command == null || ClientComponent == null || !CanExecute()) return null;
             SetOnSelection(command.Property, command.Value);
+            // the action engine also keeps the run as a manual action, one item a selected object carrying the command, and
+            // starts it: the drivers act on that (063 secures a landing for 071's Secure Landing, gives it for Un-Secure)
+            var action = new ManualAction { Name = DisplayName, Status = ManualActionStatus.Pending };
+            foreach (ObjectKey key in ClientComponent.DataObjectKeys)
+                action.Container.Add(new ActionItem { TargetType = key.ClassType, TargetID = key.ObjectID, ActionType = Command.GetType().FullName, ActionObject = Command });
+            ClientServerConnection.Instance.PersistObject(action);
+            ClientServerConnection.Instance.UpdateObject(action.ObjectKey, new[] { "Status" }, new object[] { ManualActionStatus.DoingNow });
             return null;
         }
     }
