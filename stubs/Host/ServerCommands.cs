@@ -62,6 +62,22 @@ namespace Host
                         Console.WriteLine("set " + o.GetType().Name + " " + o.ObjectID + ": " + string.Join(" ", w.Skip(2)));
                         break;
                     }
+                case "new":
+                    {
+                        // a save of a new object in the host's own editors (personnel, credentials, clearance pairs, groups): a seed
+                        // line, saved through the data service, which raises its created notices
+                        DataServiceObject o = ServerComponentHost.Seed(new StringReader(string.Join(" ", w.Skip(1)))).Single();
+                        Console.WriteLine("new " + o.GetType().Name + " " + o.ObjectID);
+                        break;
+                    }
+                case "delete":
+                    {
+                        // an object deleted there: through its own Delete, which raises its deleted notices
+                        DataServiceObject o = Find(int.Parse(w[1], CultureInfo.InvariantCulture));
+                        data.DeleteObject(o.ObjectKey);
+                        Console.WriteLine("deleted " + o.GetType().Name + " " + o.ObjectID);
+                        break;
+                    }
                 case "card":
                     {
                         // the event server's notices of one card read, in each form the drivers register for

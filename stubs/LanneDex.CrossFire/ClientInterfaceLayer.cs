@@ -474,6 +474,9 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
             var values = e.Values;
             var type = e.Type;
             var copy = new CoreDSO(Materialize(type, values, false));
+            // one save or deletion is a transaction of one change, as its notice's light copy tells (102 reads the counters)
+            copy["NumberOfChangesThisTransaction"] = 1;
+            copy["ProcessingOrder"] = 0;
             Deliver(copy, e.EventArgs, loadAggregates => Materialize(type, values, loadAggregates));
         }
 
