@@ -391,6 +391,17 @@ namespace Itv2PanelDevice
                             lock (sync) SendFrame(BuildFrame(0x0820, new byte[] { 1, (byte)zone, (byte)(bypass ? 1 : 0) }, true));
                         }
                         break;
+                    case UserCodesWriteCommand:
+                        {
+                            // Data: first user and user count (each a length byte and the number), the code length, then
+                            // each user's code in BCD (all zeros: the user's code removed).
+                            int at = 0;
+                            int first = ReadNumber(data, ref at), users = ReadNumber(data, ref at), length = data[at++];
+                            for (int u = 0; u < users; u++)
+                                Console.WriteLine("received USER CODE WRITE (0x0746) user " + (first + u) + " code " + BitConverter.ToString(data, at + u * length, length).Replace("-", ""));
+                            SendCommandResponse();
+                        }
+                        break;
                     case BypassReadCommand:
                         SendBypassRead(data != null && data.Length > 1 ? data[1] : 1);
                         break;
@@ -474,6 +485,7 @@ namespace Itv2PanelDevice
         private const int CommandRequestCommand = 0x0800;
         private const int BypassReadCommand = 0x0735;
         private const int SingleBypassWriteCommand = 0x074A;
+        private const int UserCodesWriteCommand = 0x0746;
         private const int UserCodesReadCommand = 0x0736;
         private const int UserAttributesReadCommand = 0x0737;
         private const int UserAssignmentsReadCommand = 0x0738;

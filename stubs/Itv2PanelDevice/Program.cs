@@ -2,7 +2,8 @@
 // session, requests access (as the driver's handshake asks) and then answers the driver's commands until stopped.
 // Standard-input lines "alarm <zone> [<partition>]" and "restore <zone> [<partition>]" (partition 1 by default)
 // report a zone alarm or its restore; it stops on an empty line or end of input, or after --seconds. It prints each
-// arm, disarm or section write it receives and, at its end, the frames received by command identifier.
+// arm, disarm, section write, single zone bypass write and user code write it receives and, at its end, the frames
+// received by command identifier.
 // --program <file>: the panel's programming, one line a run of subsections "<section> <subsection> <byte> ..."
 // (section and subsection decimal, each byte two hex digits, from that subsection on; '#' starts a comment), e.g.
 // "1 9 05" zone 9's definition code, "200 1 03" partitions 1 and 2 enabled, "201 1 07" zones 1-3 in partition 1;
