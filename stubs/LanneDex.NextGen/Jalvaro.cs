@@ -60,13 +60,12 @@ namespace LanneDex.NextGen.Common.SecurityObjects
     [Serializable]
     public class Clearance : DataServiceObject { }
 
-    /// <summary>Links a cardholder to a clearance.</summary>
+    /// <summary>Links a cardholder to a clearance: the pair the drivers read as its base (063, 064 and 117 register for
+    /// PersonnelClearancePairBase and cast to it).</summary>
     [DataContract]
     [Serializable]
-    public class PersonnelClearancePair : DataServiceObject
+    public class PersonnelClearancePair : PersonnelClearancePairBase
     {
-        public virtual int PersonnelID { get { object v = this["PersonnelID"]; return v == null ? 0 : Convert.ToInt32(v); } set { this["PersonnelID"] = value; } }
-        public virtual int ClearanceID { get { object v = this["ClearanceID"]; return v == null ? 0 : Convert.ToInt32(v); } set { this["ClearanceID"] = value; } }
         public virtual string ClearanceName { get { object v = this["ClearanceName"]; return v == null ? null : Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture); } set { this["ClearanceName"] = value; } }
         /// <summary>The cardholder (loaded from PersonnelID).</summary>
         public virtual object Personnel { get { return LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.FindObject(typeof(Personnel), "ObjectID = ?", PersonnelID); } }
