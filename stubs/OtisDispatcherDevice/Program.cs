@@ -1,6 +1,6 @@
 // Stand-in for an OTIS dispatcher (DES) and its DECs, run on its own beside the stand-in host:
-//   mono OtisDispatcherDevice.exe [--interval <ms>] [--seconds <n>]
-// It uses the driver's default ports (OtisAppconfigReader; 060's shipped config), sends the DES heartbeat
+//   mono OtisDispatcherDevice.exe [--interval <ms>] [--seconds <n>] [--ports <driverHeartbeat>,<driverDes>,<driverDec>,<heartbeat>,<des>,<dec>]
+// It uses the driver's default ports (OtisAppconfigReader; 060's shipped config) or those given, sends the DES heartbeat
 // every interval, prints each packet it receives (driver heartbeats, DEC calls) and its report of DECs online when the
 // driver's heartbeats first reach it, and on each line typed
 // "card <subnet> <id> <bits> <hex>" sends a card read at that DEC; it stops after n seconds or, without --seconds,
@@ -22,7 +22,14 @@ namespace OtisDispatcherDevice
                 return i >= 0 && i + 1 < args.Length ? int.Parse(args[i + 1], CultureInfo.InvariantCulture) : fallback;
             };
             int seconds = option("--seconds", -1);
-            using (var d = new OtisDispatcher(new DispatcherPorts(), option("--interval", 1000)))
+            var ports = new DispatcherPorts();
+            int at = Array.IndexOf(args, "--ports");
+            if (at >= 0)
+            {
+                int[] p = args[at + 1].Split(',').Select(x => int.Parse(x, CultureInfo.InvariantCulture)).ToArray();
+                ports = new DispatcherPorts { DriverHeartbeat = p[0], DriverDes = p[1], DriverDec = p[2], Heartbeat = p[3], Des = p[4], Dec = p[5] };
+            }
+            using (var d = new OtisDispatcher(ports, option("--interval", 1000)))
             {
                 Console.WriteLine("OTIS dispatcher stand-in on 127.0.0.1: heartbeats to " + d.Ports.DriverHeartbeat + ", card reads to " + d.Ports.DriverDes +
                                   "; listening: heartbeat " + d.Ports.Heartbeat + ", DES " + d.Ports.Des + ", DEC " + d.Ports.Dec);
