@@ -311,6 +311,37 @@ namespace Integrations.Tests
             Assert.Equal(1, deny.Bytes[18]);
         }
 
+        [Fact]
+        public void Cardholder_added_while_running_is_admitted_by_PIN_and_a_PIN_changed_replaces_the_old_one()
+        {
+            f.WaitOnline(f.Main);
+            var seeded = f.SeedKiosk(f.Main, 1, 52, 52, 0);
+            var schedule = BelreRenDriverFixture.Seed("LanneDex.CrossFire.Common.Objects.TimeSpec Name=Always52-{0} Active=true Template=false", f.Tag);
+            BelreRenDriverFixture.Seed("BRAVEBEX.Enterprise.Common.IxteRex.Objects.TKDecClearanceMapObject KioskObjectID={0} ClearanceObjectID={1} ScheduleID={2}", seeded.Item2.ObjectID, BelreRenDriverFixture.PinClearance, schedule.ObjectID);
+            // the host's editors save a new cardholder, a credential and its clearance while the driver runs
+            var holder = BelreRenDriverFixture.Seed("LanneDex.NextGen.Common.SecurityObjects.Personnel Name=Newcomer-{0}", f.Tag);
+            var credential = BelreRenDriverFixture.Seed("LanneDex.NextGen.Common.SecurityObjects.Credential PersonnelID={0} PIN=1470 Active=true ActivationDateTime=2020-01-01 ExpirationDateTime=2099-01-01", holder.ObjectID);
+            BelreRenDriverFixture.Seed("LanneDex.NextGen.Common.SecurityObjects.PersonnelClearancePair PersonnelID={0} ClearanceID={1}", holder.ObjectID, BelreRenDriverFixture.PinClearance);
+            Thread.Sleep(500); // the driver's queue of data-service notices
+            uint kioskIndex = 1u << 24 | 52;
+            // the ES's answer at the kiosk for a user (bytes 14-17; byte 18 the validity) after a given frame
+            Func<int, ReceivedFrame, ReceivedFrame> swipe = (user, after) => f.ES.WaitFor(r => r.Command == TKCommands.CardSwipe && BitConverter.ToUInt32(r.Bytes, 10) == kioskIndex
+                && BitConverter.ToUInt32(r.Bytes, 14) == user && Array.IndexOf(f.ES.Received, r) > Array.IndexOf(f.ES.Received, after), Wait);
+
+            f.ES.SendPin(52, 1, 1, kioskIndex, "1470");
+            Assert.True(swipe(holder.ObjectID, null) != null, f.Diag());
+            ClientServerConnection.Instance.UpdateObject(credential.ObjectKey, new[] { "PIN" }, new object[] { 2580 });
+            Thread.Sleep(500);
+            f.ES.SendPin(52, 1, 1, kioskIndex, "1470");
+            var unknown = swipe(0, null);
+            Assert.True(unknown != null, f.Diag());
+            Assert.Equal(1, unknown.Bytes[18]);
+            f.ES.SendPin(52, 1, 1, kioskIndex, "2580");
+            var admitted = swipe(holder.ObjectID, unknown);
+            Assert.True(admitted != null, f.Diag());
+            Assert.Equal(0, admitted.Bytes[18]);
+        }
+
         private static T Find<T>(string where, params object[] args) where T : DataServiceObject
         {
             var found = ClientServerConnection.Instance.FindCollection(typeof(T), where, args) as System.Collections.IEnumerable;
