@@ -18,7 +18,8 @@
 // wait for is passed over). A Command Request that names no message (no selector bytes) and the late-to-open
 // reads (the panel has none) get the simple ack only. The status a synchronization reads is answered from the
 // panel's state, with 143's messages: a partition or zone status Command Request with the Partition Status
-// (arm modes the arm/disarm commands set) or Zone Status (zones in alarm, bypassed), a bypass read with the
+// (arm modes the arm/disarm commands set) or Zone Status (zones in alarm, bypassed; a single zone bypass write (0x074A)
+// bypasses or unbypasses a zone and is reported with its Single Zone Bypass Status), a bypass read with the
 // bypassed zones and the partition's zones (its zone-assignment SectionData), the user code, attribute and
 // partition-assignment reads with the panel's users (none programmed: empty codes).
 using System;
@@ -115,6 +116,15 @@ namespace Itv2PanelDevice
         /// the panel's Request Access has gone out; false when the handshake did not get that far.</summary>
         public bool OpenSession(TimeSpan timeout)
         {
+            if (OpensSession)
+            {
+                // Sent again unchanged, as above, until the driver acknowledges it.
+                byte[] open;
+                lock (sync) open = BuildOpenSession(true);
+                for (DateTime until = DateTime.UtcNow + timeout; DateTime.UtcNow < until && Received.Length == 0; Thread.Sleep(300)) SendFrame(open);
+                if (Received.Length > 0) SendRequestAccess();
+                return accessSent;
+            }
             SendOpenSession();
             byte[] frame = BuildOpenSession();
             DateTime end = DateTime.UtcNow + timeout;
@@ -135,15 +145,24 @@ namespace Itv2PanelDevice
             return accessSent;
         }
 
-        private byte[] BuildOpenSession()
+        /// <summary>A Neo or Pro panel (ProtocolType Neo/Pro): it opens the session itself. 144 sends such a panel
+        /// no handshake of its own (143's Open Session needs the encryption type 144 gives only to ITV2 panels), so
+        /// the panel's Open Session goes on with its numbering (143's simulator form, which does not restart it),
+        /// which the driver takes as the panel's session (not as a reconnect to answer with its handshake); once the
+        /// driver has acknowledged it, the panel's Request Access follows.</summary>
+        public bool OpensSession { get; set; }
+
+        private byte[] BuildOpenSession(bool continued = false)
         {
-            return Build("HANDSHAKE", new Dictionary<string, object>
+            var parameters = new Dictionary<string, object>
             {
                 { "DeviceType", (byte)1 }, { "DeviceID", new byte[2] }, { "SWVersion", new byte[] { 1, 0 } },
                 { "ProtocolVersion", new byte[] { 1, 0x81 } }, { "TxBuffer", new byte[] { 0x08, 0x00 } },
                 { "RxBuffer", new byte[] { 0x04, 0x00 } }, { "IdentifierLength", 0x10 }, { "Identifier", new byte[16] },
                 { "EncryptionType", 1 },
-            });
+            };
+            if (continued) parameters.Add("DeviceSource", "Simulator");
+            return Build("HANDSHAKE", parameters);
         }
 
         /// <summary>Request Access (0x060E).</summary>
@@ -356,6 +375,33 @@ namespace Itv2PanelDevice
                         SendCommandResponse();
                         SendSimpleAck();
                         break;
+                    case SingleBypassWriteCommand:
+                        {
+                            // Data: partition and zone (each a length byte and the number), then 1 bypass or 0 unbypass;
+                            // the panel reports the zone's new state with a Single Zone Bypass Status (0x0820).
+                            int at = 0;
+                            ReadNumber(data, ref at);
+                            int zone = ReadNumber(data, ref at);
+                            bool bypass = data[at] == 1;
+                            lock (AlarmedZones) { if (bypass) BypassedZones.Add(zone); else BypassedZones.Remove(zone); }
+                            Console.WriteLine("received SINGLE ZONE BYPASS WRITE (0x074A) zone " + zone + (bypass ? " bypass" : " unbypass"));
+                            SendCommandResponse();
+                            // Built as 143's parser reads it (zone as a length byte and the number, then the state, after
+                            // the application sequence byte; its message class builds the driver's request form, without).
+                            lock (sync) SendFrame(BuildFrame(0x0820, new byte[] { 1, (byte)zone, (byte)(bypass ? 1 : 0) }, true));
+                        }
+                        break;
+                    case UserCodesWriteCommand:
+                        {
+                            // Data: first user and user count (each a length byte and the number), the code length, then
+                            // each user's code in BCD (all zeros: the user's code removed).
+                            int at = 0;
+                            int first = ReadNumber(data, ref at), users = ReadNumber(data, ref at), length = data[at++];
+                            for (int u = 0; u < users; u++)
+                                Console.WriteLine("received USER CODE WRITE (0x0746) user " + (first + u) + " code " + BitConverter.ToString(data, at + u * length, length).Replace("-", ""));
+                            SendCommandResponse();
+                        }
+                        break;
                     case BypassReadCommand:
                         SendBypassRead(data != null && data.Length > 1 ? data[1] : 1);
                         break;
@@ -407,7 +453,7 @@ namespace Itv2PanelDevice
                             {
                                 byte[] written = data.Skip(at).ToArray();
                                 WriteSection(section, subsection, written);
-                                Console.WriteLine("received SECTION WRITE (0x0722) section " + section + " subsection " + subsection + " data " + BitConverter.ToString(written));
+                                Console.WriteLine("received SECTION WRITE (0x0722) section " + section + " subsection " + (depth > 1 ? string.Join(".", Enumerable.Range(0, depth).Select(k => (data[3 + 2 * k] << 8) | data[4 + 2 * k])) : subsection.ToString()) + " data " + BitConverter.ToString(written));
                                 SendCommandResponse();
                             }
                             else
@@ -438,6 +484,8 @@ namespace Itv2PanelDevice
         private const int LateToOpenTimeReadCommand = 0x0733;
         private const int CommandRequestCommand = 0x0800;
         private const int BypassReadCommand = 0x0735;
+        private const int SingleBypassWriteCommand = 0x074A;
+        private const int UserCodesWriteCommand = 0x0746;
         private const int UserCodesReadCommand = 0x0736;
         private const int UserAttributesReadCommand = 0x0737;
         private const int UserAssignmentsReadCommand = 0x0738;

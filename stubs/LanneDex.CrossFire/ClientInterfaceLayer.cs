@@ -429,6 +429,7 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
             {
                 targets = callbacks.Where(c => c.ArgsType.IsInstanceOfType(args) && (c.Key != null ? sender is INotifier && c.Key.Equals(((INotifier)sender).ObjectKey) : c.TypeNames == null ? c.ArgsType != typeof(EventArgs) : TypeChain(senderType).Any(t => c.TypeNames.Contains(t.FullName)))).ToList();
             }
+            var echoes = new List<Action>();
             foreach (var c in targets)
             {
                 var changedArgs = args as ObjectChangedEventArgs;
@@ -445,8 +446,20 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
                 // output changes and deletions, 117's and 064's personnel and credential changes, 102's personnel and credentials)
                 bool light = LightCopy.Contains(c.Return) || c.Return == NotificationReturn.None && changedArgs == null && TypeChain(senderType).Any(t => t.Name == "PersonnelClearancePair");
                 object s = objectParent == null || light ? sender : KeyOnly.Contains(c.Return) ? (object)((INotifier)sender).ObjectKey : objectParent(true);
-                c.Handler(s, args);
+                if (c.Key == null) { c.Handler(s, args); continue; }
+                var keyed = c;
+                echoes.Add(() =>
+                {
+                    bool live;
+                    lock (sync) live = callbacks.Contains(keyed);
+                    try { if (live) keyed.Handler(s, args); }
+                    catch (Exception e) { Console.Error.WriteLine("callback on " + keyed.Key + ": " + e.Message); }
+                });
             }
+            // a callback on one object's key is a client's: the server's echo reaches it over the wire once the notice has been
+            // delivered here (a tenth of a second on), if it is still registered then (124's zone bypass and reset and system test
+            // notify again from it, and unregister once their own Notify has returned)
+            if (echoes.Count > 0) System.Threading.ThreadPool.QueueUserWorkItem(_ => { System.Threading.Thread.Sleep(100); echoes.ForEach(e => e()); });
         }
 
         private static readonly NotificationReturn[] KeyOnly = { NotificationReturn.Immediate, NotificationReturn.WaitForProcessingToStart, NotificationReturn.WaitForCallbackCompletion };
@@ -461,6 +474,9 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
             var values = e.Values;
             var type = e.Type;
             var copy = new CoreDSO(Materialize(type, values, false));
+            // one save or deletion is a transaction of one change, as its notice's light copy tells (102 reads the counters)
+            copy["NumberOfChangesThisTransaction"] = 1;
+            copy["ProcessingOrder"] = 0;
             Deliver(copy, e.EventArgs, loadAggregates => Materialize(type, values, loadAggregates));
         }
 
@@ -551,10 +567,10 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
             foreach (string term in terms)
             {
                 // "Prop != ?" / "Prop <> ?" too: the ITV2 client (124) excludes the edited object that way; a quoted literal in
-                // place of the ? (072's "GroupType = '…'") is compared as it is
-                Match m = Regex.Match(term.Trim().Trim('(', ')'), @"^\[?(\w+)\]?\s*(=|!=|<>)\s*(?:\?|'([^']*)')$");
-                if (!m.Success) throw new NotSupportedException("The in-memory data service answers only 'Prop = ?' (or '!=', or a quoted literal) clauses: " + whereClause);
-                object want = m.Groups[3].Success ? m.Groups[3].Value : arguments != null && arg < arguments.Length ? arguments[arg++] : null;
+                // place of the ? (072's "GroupType = '…'") is compared as it is, a bare number (074's "Template=0") as a number
+                Match m = Regex.Match(term.Trim().Trim('(', ')'), @"^\[?(\w+)\]?\s*(=|!=|<>)\s*(?:\?|'([^']*)'|(-?\d+))$");
+                if (!m.Success) throw new NotSupportedException("The in-memory data service answers only 'Prop = ?' (or '!=', or a quoted literal or number) clauses: " + whereClause);
+                object want = m.Groups[3].Success ? m.Groups[3].Value : m.Groups[4].Success ? (object)long.Parse(m.Groups[4].Value, CultureInfo.InvariantCulture) : arguments != null && arg < arguments.Length ? arguments[arg++] : null;
                 object have;
                 if (!row.TryGetValue(m.Groups[1].Value, out have))
                 {
@@ -572,7 +588,8 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
         {
             if (a == null || b == null) return a == null && b == null;
             if (a.Equals(b)) return true;
-            if ((a is Enum || IsIntegral(a)) && (b is Enum || IsIntegral(b)))
+            // a number as a database compares it: an enum by its number, a bool as 0 or 1
+            if ((a is Enum || a is bool || IsIntegral(a)) && (b is Enum || b is bool || IsIntegral(b)))
                 return Convert.ToInt64(a, CultureInfo.InvariantCulture) == Convert.ToInt64(b, CultureInfo.InvariantCulture);
             return string.Equals(Convert.ToString(a, CultureInfo.InvariantCulture), Convert.ToString(b, CultureInfo.InvariantCulture), StringComparison.OrdinalIgnoreCase);
         }
