@@ -21,7 +21,10 @@
 // (arm modes the arm/disarm commands set) or Zone Status (zones in alarm, bypassed; a single zone bypass write (0x074A)
 // bypasses or unbypasses a zone and is reported with its Single Zone Bypass Status), a bypass read with the
 // bypassed zones and the partition's zones (its zone-assignment SectionData), the user code, attribute and
-// partition-assignment reads with the panel's users (none programmed: empty codes).
+// partition-assignment reads with the panel's users (none programmed: empty codes). An event reporting
+// configuration write (0x0762) is stored by event type (open/close: one bit a zone) and answered with a Command
+// Response; a read (0x0761) with a Command Response, then the Event Reporting Configuration Response of what was written
+// (one zero byte, all off, when nothing was).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -52,6 +55,10 @@ namespace Itv2PanelDevice
         /// a zone's code; partition enable (200) and zone assignments: 8 partitions or zones, one bit each), which
         /// a Section Read (0x0721) answers and a Section Write (0x0722) sets; bytes not held read as zero.</summary>
         public Dictionary<int, byte[]> SectionData { get; } = new Dictionary<int, byte[]>();
+
+        /// <summary>The event reporting data written (0x0762) by event type (1 open/close: one bit a zone; 2 the
+        /// event buffer: bit 0 on); a type not written reads as one zero byte.</summary>
+        public Dictionary<int, byte[]> EventReporting { get; } = new Dictionary<int, byte[]>();
 
         /// <summary>Sets a section's bytes from a subsection on, as a Section Write (0x0722) does (also the panel's
         /// programming given at start).</summary>
@@ -464,6 +471,23 @@ namespace Itv2PanelDevice
                             }
                         }
                         break;
+                    case EventReportingWriteCommand:
+                        // Data: reporting type, event type, the length of the event data, the event data.
+                        lock (EventReporting) EventReporting[data[1]] = data.Skip(3).Take(data[2]).ToArray();
+                        Console.WriteLine("received EVENT REPORTING CONFIGURATION WRITE (0x0762) type " + data[1] + " data " + BitConverter.ToString(data, 3, data[2]));
+                        SendCommandResponse();
+                        break;
+                    case EventReportingReadCommand:
+                        {
+                            // Data: reporting type, event type. The response (0x4761) is built as 143's parser reads it
+                            // (its message class sends fixed bytes): no application sequence byte.
+                            byte[] written;
+                            lock (EventReporting) if (!EventReporting.TryGetValue(data[1], out written)) written = new byte[1];
+                            Console.WriteLine("received EVENT REPORTING CONFIGURATION READ (0x0761) type " + data[1] + ", answered data " + BitConverter.ToString(written));
+                            SendCommandResponse();
+                            lock (sync) SendFrame(BuildFrame(0x4761, new byte[] { data[0], data[1], (byte)written.Length }.Concat(written).ToArray(), false));
+                        }
+                        break;
                     default:
                         SendCommandResponse();
                         break;
@@ -489,6 +513,8 @@ namespace Itv2PanelDevice
         private const int UserCodesReadCommand = 0x0736;
         private const int UserAttributesReadCommand = 0x0737;
         private const int UserAssignmentsReadCommand = 0x0738;
+        private const int EventReportingReadCommand = 0x0761;
+        private const int EventReportingWriteCommand = 0x0762;
 
         /// <summary>A number as ITV2 sends it: a length byte, then that many bytes, high first.</summary>
         private static int ReadNumber(byte[] data, ref int at)
