@@ -106,7 +106,7 @@ namespace Host
                         break;
                     }
                 default:
-                    Console.WriteLine("unknown action " + w[0] + " (client, set, card, action, quit)");
+                    Console.WriteLine("unknown action " + w[0] + " (client, set, new, delete, card, action, quit)");
                     break;
             }
         }
