@@ -447,6 +447,8 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
                                     if (isSuccess != null)
                                     {
                                         ITV2ServerHelper.WriteTraceLog($"Access code And Name Update  successful for User at user index : {itv2User.UserIndex}  for panel {panelName}" );
+                                        itv2User.Name = userName;
+                                        itv2User.UserPin = personnelAccessCode;
                                         ServerComponentKnownObjects.Instance.Itv2Cache.UserProfile.AddOrUpdate(itv2User);
                                     }
                                 }
