@@ -9,9 +9,9 @@
 // Response, with the Arm/Disarm Notification of the partition, as a panel reports the change; partition 0 (a
 // global command) arms or disarms each of the panel's partitions (the bits of its partition enable section 200)
 // and notifies each, with user 0, as a panel reports a global command. A Section Read is answered with the
-// Section Read Response of the subsections asked for, from the panel's sections (SectionData: the programming
-// given at start, what a Section Write stored or a test gave, else zeros); a Section Write is stored there and
-// answered with a Command Response.
+// Section Read Response of the subsections asked for (a timer read: the three bytes of its partition), from the
+// panel's sections (SectionData: the programming given at start, what a Section Write stored or a test gave, else
+// zeros); a Section Write is stored there and answered with a Command Response.
 // A simple ack is a frame of the sequence numbers only (143's SimpleAckMessage); a Poll gets one. Entering and leaving
 // configuration mode are answered with their Command Response, then a simple ack (144 waits for the one or the
 // other: the Command Response in configuration writes and bypass, the ack in synchronization; the one it does not
@@ -52,7 +52,8 @@ namespace Itv2PanelDevice
         public string AccountNumber { get; set; } = "1234";
 
         /// <summary>The panel's sections by number, one byte a subsection from subsection 1 (zone definitions:
-        /// a zone's code; partition enable (200) and zone assignments: 8 partitions or zones, one bit each), which
+        /// a zone's code; partition enable (200) and zone assignments: 8 partitions or zones, one bit each; Width names
+        /// the sections that hold more a subsection), which
         /// a Section Read (0x0721) answers and a Section Write (0x0722) sets; bytes not held read as zero.</summary>
         public Dictionary<int, byte[]> SectionData { get; } = new Dictionary<int, byte[]>();
 
@@ -65,10 +66,18 @@ namespace Itv2PanelDevice
         public void WriteSection(int section, int subsection, byte[] data)
         {
             byte[] held;
+            int at = (subsection - 1) * Width(section);
             if (!SectionData.TryGetValue(section, out held)) held = new byte[0];
-            Array.Resize(ref held, Math.Max(held.Length, subsection - 1 + data.Length));
-            Array.Copy(data, 0, held, subsection - 1, data.Length);
+            Array.Resize(ref held, Math.Max(held.Length, at + data.Length));
+            Array.Copy(data, 0, held, at, data.Length);
             SectionData[section] = held;
+        }
+
+        /// <summary>Bytes a subsection of the section holds: zone attributes (2) and output attributes (10) two, system
+        /// timers (5: entry delays 1 and 2, exit delay of a partition) three, every other section one.</summary>
+        public static int Width(int section)
+        {
+            return section == 2 || section == 10 ? 2 : section == 5 ? 3 : 1;
         }
 
         /// <summary>The panel's partitions: the bits of its partition enable section (200), bit 0 of subsection 1
@@ -231,19 +240,24 @@ namespace Itv2PanelDevice
             }
         }
 
-        /// <summary>Section Read Response (0x4721) built by 143's SectionReadResponseMessage: the section, its
-        /// subsections (the flags count them), the count of subsections (one data byte each) and the data.
+        /// <summary>Section Read Response (0x4721): the section, its subsections (the flags count them), the count (of
+        /// subsections, of bytes for a timer read) and the data.
         /// For zone assignments (sections 201-232, one per partition) subsection n holds zones 8n-7..8n, one
         /// bit each.</summary>
-        public byte[] SendSectionReadResponse(int section, int[] subsections, byte[] data)
+        public byte[] SendSectionReadResponse(int section, int[] subsections, byte[] data, int count)
         {
-            var sections = new List<byte> { (byte)section };
-            sections.AddRange(subsections.Select(n => (byte)n));
-            return SendMessage(Itv2ProtocolMessage.SectionReadResponseMessage, new Dictionary<string, object>
+            // Laid out as 143's SectionReadResponseMessage lays it out, whose section bytes stop at 255 (560, the virtual
+            // zones, is beyond): flags, section and subsections two bytes each, count, data; no application sequence byte.
+            var bytes = new List<byte> { (byte)(subsections.Length << 4 | 2) };
+            foreach (int n in new[] { section }.Concat(subsections)) bytes.AddRange(new[] { (byte)(n >> 8), (byte)n });
+            bytes.Add((byte)count);
+            bytes.AddRange(data);
+            lock (sync)
             {
-                { "Flags", (byte)(subsections.Length << 4 | 2) }, { "ModuleNumber", (byte)0 }, { "Sections", sections.ToArray() },
-                { "Index", (byte)0 }, { "Count", (byte)data.Length }, { "Data", data },
-            });
+                byte[] frame = BuildFrame(0x4721, bytes.ToArray(), false);
+                SendFrame(frame);
+                return frame;
+            }
         }
 
         /// <summary>Builds the frame of a command and its data in the panel's sequence with the helper 143's
@@ -465,9 +479,11 @@ namespace Itv2PanelDevice
                             }
                             else
                             {
+                                // count subsections, but a timer read's count is the three bytes of its one subsection
                                 byte[] held;
+                                int units = section == 5 ? 1 : count, width = Width(section);
                                 if (!SectionData.TryGetValue(section, out held)) held = new byte[0];
-                                SendSectionReadResponse(section, new[] { subsection }, held.Skip(subsection - 1).Concat(new byte[count]).Take(count).ToArray());
+                                SendSectionReadResponse(section, new[] { subsection }, held.Skip((subsection - 1) * width).Concat(new byte[units * width]).Take(units * width).ToArray(), units);
                             }
                         }
                         break;

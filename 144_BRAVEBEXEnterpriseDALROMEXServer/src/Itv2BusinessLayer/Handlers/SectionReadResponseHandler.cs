@@ -661,8 +661,8 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
 
         /// <summary>
         /// Writes three partition timers, creating the partition if needed and allowed by
-        /// MaxPartitions. A reply without "Partition" is ignored. A missing timer key throws and is
-        /// logged by the catch.
+        /// MaxPartitions. A reply without "Partition", or of a partition beyond MaxPartitions, is ignored. A
+        /// missing timer key throws and is logged by the catch.
         /// </summary>
         private void ParseSystemTimers(Dictionary<string, object> systemTimers, Itv2LocalPanel panel)
         {
@@ -681,6 +681,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                     ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Partition.CreatePartition(partitionNumber, panel);
                     partition = ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Partition.FindPartitionByPartitionNumberAndPanelId(partitionNumber, panel.ObjectId);
                 }
+                if (partition == null) return;
 
                 // The names in this array pair with the values below by position, so both arrays
                 // must keep the same order.
