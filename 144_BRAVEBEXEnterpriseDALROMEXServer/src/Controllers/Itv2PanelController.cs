@@ -687,6 +687,12 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
                                     continue;
                                 }
                             }
+                            else
+                            {
+                                // As an encrypted frame above, the frame is passed on with its escapes undone (a sequence number
+                                // of 0x7E arrives as 7D 01).
+                                receivedPackets = MessageHelper.DecodeBytes(receivedPackets);
+                            }
 
                             var queueId = Convert.ToInt32(QueueIdentifierEnum.RecceiveQueue);
                             new Itv2ReceiveQueueCommand(this.protocolLayer, receivedPackets, this) { QueueIdentifier = queueId }.Process();

@@ -71,7 +71,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2Commands
                     // partially accepted packet is acknowledged but not dispatched.
                     if (acceptedLength == _packetData.Length && _packetData != null && _packetData.Length != 0)
                     {
-                        var transportData = MessageHelper.ExtractTransportData(MessageHelper.DecodeBytes(_packetData));
+                        var transportData = MessageHelper.ExtractTransportData(_packetData);
                         // At least two transport bytes are needed because the first two are read
                         // below to tell the handshake steps apart.
                         if (transportData != null && transportData.Length >= 2)
