@@ -232,8 +232,8 @@ namespace LanneDex.CrossFire.Client.ClientComponentsFramework.ControlLibrary
     }
 
     /// <summary>A grid cell whose value is the picked object as a ListViewItem (its name, Tag = its key), edited with a
-    /// SelectionControl of the column's object type; a stored object's key set as the value becomes that item, and the
-    /// cell's Tag (as 071's DOP editor reads a loaded row's matrices).</summary>
+    /// SelectionControl of the column's object type; a stored object's key set as the value becomes that item. The key, set
+    /// or picked, is the cell's Tag too (as 071's DOP editor reads a loaded row's matrices, 124's panel editor a slot's zone).</summary>
     public class DataGridViewSelectionCell : DataGridViewTextBoxCell
     {
         public ObjectKey ObjectKey { get { var item = Value as ListViewItem; return item == null ? null : item.Tag as ObjectKey; } }
@@ -242,9 +242,9 @@ namespace LanneDex.CrossFire.Client.ClientComponentsFramework.ControlLibrary
 
         protected override bool SetValue(int rowIndex, object value)
         {
-            var key = value as ObjectKey;
+            var key = value as ObjectKey ?? (value is ListViewItem ? ((ListViewItem)value).Tag as ObjectKey : null);
             if (key != null) Tag = key;
-            return base.SetValue(rowIndex, key == null ? value : Item(key));
+            return base.SetValue(rowIndex, value is ObjectKey ? Item(key) : value);
         }
 
         protected override object GetFormattedValue(object value, int rowIndex, ref DataGridViewCellStyle cellStyle, System.ComponentModel.TypeConverter valueTypeConverter, System.ComponentModel.TypeConverter formattedValueTypeConverter, DataGridViewDataErrorContexts context)
