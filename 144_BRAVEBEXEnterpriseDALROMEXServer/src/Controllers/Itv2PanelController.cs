@@ -1638,7 +1638,9 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
             {
                 var commandReqName = Itv2Commands.Itv2Commands.VIRTUALZONEWRITECOMMAND.ToString();
 
-                this.EnqueueReceiveResponse(new List<ITV2ProtocolLibrary.Itv2ProtocolCommonDefinition> { Itv2ProtocolCommonDefinition.VirtualZoneWriteResponse});
+                // Waits for the read's answer (0x4761), not its Command Response, so the panel's event configuration is
+                // stored before the Synchronized status that follows sends the event buffer write, which carries it.
+                this.EnqueueReceiveResponse(new List<ITV2ProtocolLibrary.Itv2ProtocolCommonDefinition> { Itv2ProtocolCommonDefinition.EventConfigurationResponseCommand});
                 Dictionary<string, bool> eventTypeResponse = new Dictionary<string, bool>
                 {
                     {"ReportingTypeNotification", true },
