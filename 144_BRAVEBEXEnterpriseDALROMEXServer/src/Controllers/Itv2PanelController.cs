@@ -1245,28 +1245,6 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
                                     FetchStatuses(panel);
                                     if (controller != null)
                                     {
-                                        var queueId = Convert.ToInt32(QueueIdentifierEnum.MiscQueue);
-                                        var eventSchedulesCommand1 = new ActiveEventSchedulesCommand(controller) { QueueIdentifier = queueId };
-                                        controller.queueProcessor.Enqueue(queueId, eventSchedulesCommand1);
-
-                                        var manualActionComamnd = new ActiveManualActionCommand(controller) { QueueIdentifier = queueId };
-                                        controller.queueProcessor.Enqueue(queueId, manualActionComamnd);
-
-                                        var panelScheduledActionCommand =
-                                            new PanelScheduledActionCommand(controller) { QueueIdentifier = queueId };
-                                        controller.queueProcessor.Enqueue(queueId, panelScheduledActionCommand);
-
-                                        var partitionScheduledActionCommand =
-                                            new PartitionScheduledActionCommand(controller, panel.GUID) { QueueIdentifier = queueId };
-                                        controller.queueProcessor.Enqueue(queueId, partitionScheduledActionCommand);
-
-                                        var activeZoneScheduleCommand =
-                                            new ZoneScheduledActionCommand(controller, panel.ObjectID) { QueueIdentifier = queueId };
-                                        controller.queueProcessor.Enqueue(queueId, activeZoneScheduleCommand);
-
-                                        var activeOutScheduleCommand =
-                                            new OutputScheduledActionCommand(controller, panel.GUID) { QueueIdentifier = queueId };
-                                        controller.queueProcessor.Enqueue(queueId, activeOutScheduleCommand);
                                         ITV2ServerHelper.WriteTraceLog(string.Format("Itv2PanelController: Itv2PanelObjectChanged: [PANELOBJECTCHNAGED OnlineStatus] : Controller is not null for panel '{0}' ", panel.Name));
                                     }
                                     else
@@ -1566,6 +1544,29 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
             object[] values = { PanelSynchronizeStatus.Synchronized, DateTime.Now };
             this.SendStatusCommand(intrusionPanel, properties, values);
             this.SendJournalCommand(intrusionPanel);
+            // The active events and schedules are re-applied once the status fetch has queued its requests, so their commands' awaited answers follow the fetch's.
+            var queueId = Convert.ToInt32(QueueIdentifierEnum.MiscQueue);
+            var eventSchedulesCommand1 = new ActiveEventSchedulesCommand(this) { QueueIdentifier = queueId };
+            this.queueProcessor.Enqueue(queueId, eventSchedulesCommand1);
+
+            var manualActionComamnd = new ActiveManualActionCommand(this) { QueueIdentifier = queueId };
+            this.queueProcessor.Enqueue(queueId, manualActionComamnd);
+
+            var panelScheduledActionCommand =
+                new PanelScheduledActionCommand(this) { QueueIdentifier = queueId };
+            this.queueProcessor.Enqueue(queueId, panelScheduledActionCommand);
+
+            var partitionScheduledActionCommand =
+                new PartitionScheduledActionCommand(this, intrusionPanel.GUID) { QueueIdentifier = queueId };
+            this.queueProcessor.Enqueue(queueId, partitionScheduledActionCommand);
+
+            var activeZoneScheduleCommand =
+                new ZoneScheduledActionCommand(this, intrusionPanel.ObjectID) { QueueIdentifier = queueId };
+            this.queueProcessor.Enqueue(queueId, activeZoneScheduleCommand);
+
+            var activeOutScheduleCommand =
+                new OutputScheduledActionCommand(this, intrusionPanel.GUID) { QueueIdentifier = queueId };
+            this.queueProcessor.Enqueue(queueId, activeOutScheduleCommand);
         }
 
         public void FetchZoneStatusRequests(Itv2IntrusionPanel panel)
