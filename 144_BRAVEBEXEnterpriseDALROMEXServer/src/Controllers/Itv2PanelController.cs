@@ -1898,12 +1898,14 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
         public void DisconnectTransportLayer()
         {
             ITV2ServerHelper.WriteTraceLog(String.Format("Itv2PanelController:DisconnectTransportLayer Enter for Panel '{0}' controller",this.itv2Panel.Name));
-            if (this.TransportLayer != null)
+            // Read once: the disconnect handler and a shutdown can run this at the same time, and the other may null it.
+            var transportLayer = this.TransportLayer;
+            if (transportLayer != null)
             {
                 this.validConnectionExists = false;
                 RemoteIp = "";
                 ITV2ServerHelper.WriteTraceLog(string.Format("Itv2PanelController:DisconnectTransportLayer ClientConnection[TRANSPORTLAYER]- Exists for Panel '{0}' controller",this.itv2Panel.Name));
-                if (!this.TransportLayer.Disconnect())
+                if (!transportLayer.Disconnect())
                 {
                     ITV2ServerHelper.WriteTraceLog(String.Format("Itv2PanelController:DisconnectTransportLayer ClientConnection[TRANSPORTLAYER]- Exists : DISCONNECT FAILED  for Panel '{0}' controller",this.itv2Panel.Name));
                 }
