@@ -49,8 +49,9 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
             try
             {
                 // Only text carrying an XML declaration is parsed; empty, null or plain-text
-                // payloads are skipped silently and reach the finally block without raising the
-                // completion event.
+                // payloads are skipped silently and reach the finally block, which alone resumes the
+                // queue (a completion event with no response needed would resume it a second time,
+                // dropping the next report unprocessed).
                 if (!string.IsNullOrEmpty(Recivingxml) && Recivingxml.Contains("<?xml"))
                 {
                     XmlDocument xdoc = new XmlDocument();
@@ -437,14 +438,6 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
                             ElevatorDriver.ElevatorDriverInstance.AvailabilitywithoutSom(elevatorObject, Available, null, null);
                             Helper.WriteTraceLog("Availability messages without SOM Journelled");
                         }
-                    }
-
-                    // The completion event is raised only when the whole message was parsed and
-                    // journalled; an exception or a message without an XML declaration leaves it
-                    // unraised, though the queue still resumes.
-                    if (ProcessingCompleted != null)
-                    {
-                        ProcessingCompleted(this, new CommandEventArguments(IsResponseNeeded, 0, 0, QueueIdentifier));
                     }
                 }
             }
