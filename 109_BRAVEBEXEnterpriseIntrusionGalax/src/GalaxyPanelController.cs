@@ -69,6 +69,11 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
         public bool virtualKeypadMode;
         private TransportLibrary.v2.ConnectionState clientConnectionState;
         public bool isOnline = false;
+        /// <summary>
+        /// Held by the heartbeat from its isOnline check through its Offline write, and by the handshake's Online
+        /// write, so an Offline decided before the handshake is never written after its Online.
+        /// </summary>
+        private readonly object commandStatusLock = new object();
         private DateTime LastStatusCheckTime = DateTime.UtcNow;
         public bool isSynchronizationInprogress = false;
         /// <summary>
@@ -1194,7 +1199,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                                             "Handshake completed for Panel '" + galaxyPanel.Name + "' and Status set to Online");
                                         // The database status write runs on the medium-priority
                                         // scheduler, so the receive callback is not blocked.
-                                        Task.Factory.StartNew(() => SetCommandPortlOnlineStatus(ChannelStatusEnum.Online), CancellationToken.None, TaskCreationOptions.None, ServerComponentKnownObjects.Instance.TaskSchedulerMediumPriority);
+                                        Task.Factory.StartNew(() => { lock (commandStatusLock) SetCommandPortlOnlineStatus(ChannelStatusEnum.Online); }, CancellationToken.None, TaskCreationOptions.None, ServerComponentKnownObjects.Instance.TaskSchedulerMediumPriority);
                                         isValidMessage = true;
                                     }
                                     else
@@ -1606,6 +1611,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
             // The difference is truncated to whole minutes. For example, 4 minutes 59 seconds
             // counts as 4.
             var diff = (int)(DateTime.UtcNow - LastStatusCheckTime).TotalMinutes;
+            lock (commandStatusLock)
             if (isOnline == false && diff >= AppConfigReader.OfflineThreshold)
             {
                 GalaxyServerHelper.WriteCommunicationTraceLog(
