@@ -29,6 +29,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
 
         QueueProcessor _bulkProcessor;
         BatchProcessor _processor;
+        readonly object processorLock = new object();
 
         Itv2ManualActionController _manualActionController;
 
@@ -97,7 +98,10 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
             {
                 // The batch processor captures the journal helper at first access, so that helper
                 // must already be set by then.
-                return _processor ?? (_processor = new BatchProcessor(Itv2ServerComponent.IntrusionFrameworkJournalHelper));
+                // Under a lock: panels coming online together each ask for it first, and a second processor's
+                // worker thread, which nothing shuts down, would keep the process alive after shutdown.
+                lock (processorLock)
+                    return _processor ?? (_processor = new BatchProcessor(Itv2ServerComponent.IntrusionFrameworkJournalHelper));
             }
         }
 
