@@ -29,7 +29,6 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
 
         QueueProcessor _bulkProcessor;
         BatchProcessor _processor;
-        readonly object processorLock = new object();
 
         Itv2ManualActionController _manualActionController;
 
@@ -100,7 +99,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
                 // must already be set by then.
                 // Under a lock: panels coming online together each ask for it first, and a second processor's
                 // worker thread, which nothing shuts down, would keep the process alive after shutdown.
-                lock (processorLock)
+                lock (InstanceLock)
                     return _processor ?? (_processor = new BatchProcessor(Itv2ServerComponent.IntrusionFrameworkJournalHelper));
             }
         }
