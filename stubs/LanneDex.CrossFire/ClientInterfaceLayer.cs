@@ -306,23 +306,26 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
                 throw new ArgumentException("propertyNames and propertyValues must pair up");
             Dictionary<string, object> row;
             Type storedType;
+            DataServiceObject dso;
+            // read, set and written back under one lock, so that two updates of one object at once (a Galaxy panel's command
+            // and alarm channel status as it connects) both stay, as a database keeps both columns
             lock (sync)
             {
                 storedType = StoredType(key.ClassType, key.ObjectID);
                 if (!Table(storedType).TryGetValue(key.ObjectID, out row)) throw new InvalidOperationException("No object " + key);
-            }
-            var dso = Materialize(storedType, new Dictionary<string, object>(row), false);
-            for (int i = 0; i < propertyNames.Length; i++)
-            {
-                PropertyInfo p = dso.GetType().GetProperty(propertyNames[i], BindingFlags.Public | BindingFlags.Instance);
-                if (p == null || !p.CanWrite || p.GetIndexParameters().Length > 0)
-                    throw new ArgumentException("No property " + propertyNames[i] + " on " + dso.GetType().FullName);
-                // a database keeps an enum by its number: a value of another enum type is the property's own of that number
-                // (109 resets a Galaxy output's ActiveStatus with a GalaxyOutputActions value)
-                p.SetValue(dso, p.PropertyType.IsEnum && propertyValues[i] is Enum ? Enum.ToObject(p.PropertyType, propertyValues[i]) : propertyValues[i], null);
+                dso = Materialize(storedType, new Dictionary<string, object>(row), false);
+                for (int i = 0; i < propertyNames.Length; i++)
+                {
+                    PropertyInfo p = dso.GetType().GetProperty(propertyNames[i], BindingFlags.Public | BindingFlags.Instance);
+                    if (p == null || !p.CanWrite || p.GetIndexParameters().Length > 0)
+                        throw new ArgumentException("No property " + propertyNames[i] + " on " + dso.GetType().FullName);
+                    // a database keeps an enum by its number: a value of another enum type is the property's own of that number
+                    // (109 resets a Galaxy output's ActiveStatus with a GalaxyOutputActions value)
+                    p.SetValue(dso, p.PropertyType.IsEnum && propertyValues[i] is Enum ? Enum.ToObject(p.PropertyType, propertyValues[i]) : propertyValues[i], null);
+                }
+                Table(storedType)[key.ObjectID] = Copy(dso.Values);
             }
             var changed = propertyNames.Select((n, i) => new Core.PropertyChangedEventArgs(n, row.ContainsKey(n) ? row[n] : null, propertyValues[i])).ToArray();
-            lock (sync) Table(storedType)[key.ObjectID] = Copy(dso.Values);
             // as the data service does, writing every property with the value it already holds is no change (the OTIS driver 117
             // rewrites a DEC's ScheduledOperationMode from its own change handler)
             if (changed.Any(c => !Equals(c.OldValue, dso.Values.ContainsKey(c.Property) ? dso.Values[c.Property] : c.NewValue))) Raise(new StoreChangeEventArgs { Kind = StoreChangeKind.Changed, Type = storedType, ObjectID = key.ObjectID, Values = new Dictionary<string, object>(dso.Values), EventArgs = new ObjectChangedEventArgs(changed) });
