@@ -4,7 +4,7 @@
 // library's (049) own response classes: the handshake (panel identity, keypad session), status polls,
 // arm/disarm/bypass/output commands (the area/zone/output state changes and is reported), the
 // synchronization downloads (area, zone and output programming), and on the alarm channel the
-// Dummy (81) / OEM identifier (90) / new events (90 + one event line) exchange. Zone and area events
+// Dummy (81) / OEM identifier (90) / new events (90 + one event line, 81 when none came in 2 s) exchange. Zone and area events
 // (alarm, restore, set, unset) are reported as its standard input asks; a zone bypass/reset is logged
 // as a bypass/unbypass event.
 // Every reply is two header bytes (11, response code), the data, and one checksum byte.
@@ -33,6 +33,7 @@ namespace GalaxyPanelDevice
         private readonly Dictionary<int, byte> pendingAreaStates = new Dictionary<int, byte>();
         private readonly Dictionary<int, byte> pendingOutputStates = new Dictionary<int, byte>();
         private int pendingNewEvents;
+        private readonly Timer heldPolls;
         private TcpClient alarmClient;
         private volatile bool stopped;
 
@@ -44,6 +45,7 @@ namespace GalaxyPanelDevice
             AreaNames = new Dictionary<int, string>();
             ZoneNames = new Dictionary<int, string>();
             KeypadText = "GALAXY READY";
+            heldPolls = new Timer(AnswerHeldPolls);
             commandListener = new TcpListener(IPAddress.Parse(address), commandPort);
             commandListener.Start();
             new Thread(AcceptLoop) { IsBackground = true }.Start();
@@ -341,15 +343,24 @@ namespace GalaxyPanelDevice
                 case 0xD1: // OEM identifier
                     SendAlarmSafe(Reply(0x90));
                     break;
-                case 0xD2: // new events: the next event line, or held until one is reported
+                case 0xD2: // new events: the next event line, or held until one is reported, for 2 s at most
                     PollingEvents = true;
                     lock (eventLines)
                     {
                         if (eventLines.Count > 0) SendNextEventLine();
-                        else pendingNewEvents++;
+                        else { pendingNewEvents++; heldPolls.Change(2000, Timeout.Infinite); }
                     }
                     break;
             }
+        }
+
+        /// <summary>Answers the polls still held as having no event (81), as a panel answers every poll: the driver sends
+        /// a poll again when it is not answered in its retry time (10 s), and with two polls out two event lines can reach
+        /// it in one read, which it takes as one line.</summary>
+        private void AnswerHeldPolls(object state)
+        {
+            lock (eventLines)
+                for (; pendingNewEvents > 0; pendingNewEvents--) SendAlarmSafe(Reply(0x81));
         }
 
         private void SendNextEventLine()
