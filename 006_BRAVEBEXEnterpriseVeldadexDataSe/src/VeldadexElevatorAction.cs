@@ -61,11 +61,14 @@ namespace BRAVEBEX.Enterprise.VeldadexDataServiceObjects
             {              
                 
                 string.Format(System.Globalization.CultureInfo.InvariantCulture, "Exception Details: {0}", exException.Message);
+                // No items were found: the action still comes up, only without them.
+                base.Initialize(loadContainer);
             }
             catch (Exception exException)
             {                          
     
                 string.Format(System.Globalization.CultureInfo.InvariantCulture, "Exception Details: {0}", exException.Message);
+                throw;
             }
 
         }
