@@ -58,6 +58,7 @@ namespace PelvoLia
 
             // Write an entry into the log
             EventLog evtLog = new EventLog();
+            evtLog.Source = diagSource;
             // Creating an event source needs administrative rights, which the LocalSystem account
             // has.
             if (!EventLog.SourceExists(diagSource))
