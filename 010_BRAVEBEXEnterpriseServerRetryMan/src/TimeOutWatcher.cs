@@ -24,6 +24,7 @@ namespace BRAVEBEX.Enterprise.Server.RetryManagerLibrary
         /// </summary>
         private int _currentTimeOut = -1;
         private bool _stopped;
+        private readonly object _waitTimeOutLock = new object();
 
         public TimeOutWatcher()
         {
@@ -95,9 +96,8 @@ namespace BRAVEBEX.Enterprise.Server.RetryManagerLibrary
             TimeOutObjectContainer returnValue = null;
 
             // Unknown ids return null, the same as an item whose stored data is null.
-            if (_retryMessageDictionary.ContainsKey(tokenId))
+            if (_retryMessageDictionary.TryGetValue(tokenId, out returnValue))
             {
-                _retryMessageDictionary.TryGetValue(tokenId, out returnValue);
                 return returnValue.ObjectData;
             }
 
@@ -168,6 +168,11 @@ namespace BRAVEBEX.Enterprise.Server.RetryManagerLibrary
                                 }
                             });
                         }
+                        else
+                        {
+                            // Nothing was due yet, so recompute the wait from the remaining deadlines.
+                            SetWaitTimeOut(_token);
+                        }
                     }
                 }
             }
@@ -184,37 +189,39 @@ namespace BRAVEBEX.Enterprise.Server.RetryManagerLibrary
 
         private void SetWaitTimeOut(CancellationToken cancellationToken)
         {
-            // Get a local copy of the dictionary values
-            var match = _retryMessageDictionary.ToArray();
-
-            if (match.Any())
+            lock (_waitTimeOutLock)
             {
-                // Find the value closest to the current time out, so that it can be used as the next time out notification time.
-                var orderByLinq =
-                    match.OrderBy(timeOutObjectContainer => timeOutObjectContainer.Value.NextActionTime).FirstOrDefault();
+                // Get a local copy of the dictionary values
+                var match = _retryMessageDictionary.ToArray();
 
-                if (orderByLinq.Value != null)
+                if (match.Any())
                 {
-                    // Absolute value makes an overdue deadline wait as long as it is late, e.g.
-                    // 300 ms overdue gives a 300 ms wait, not an immediate one.
-                    var difference = Math.Abs(orderByLinq.Value.NextActionTime.Subtract(DateTime.UtcNow).TotalMilliseconds);
-                    if (difference <= 0)
+                    // Find the value closest to the current time out, so that it can be used as the next time out notification time.
+                    var orderByLinq =
+                        match.OrderBy(timeOutObjectContainer => timeOutObjectContainer.Value.NextActionTime).FirstOrDefault();
+
+                    if (orderByLinq.Value != null)
                     {
-                        _currentTimeOut = 1;
-                    }
-                    else
-                    {
-                        _currentTimeOut = (int)difference;
+                        // An overdue deadline gives the shortest wait, so it fires at once.
+                        var difference = orderByLinq.Value.NextActionTime.Subtract(DateTime.UtcNow).TotalMilliseconds;
+                        if (difference <= 0)
+                        {
+                            _currentTimeOut = 1;
+                        }
+                        else
+                        {
+                            _currentTimeOut = (int)Math.Ceiling(difference);
+                        }
                     }
                 }
-            }
-            else
-            {
-                _currentTimeOut = -1;
-            }
+                else
+                {
+                    _currentTimeOut = -1;
+                }
 
-            // Always cancels to wake the watcher so it picks up the newly computed wait.
-            _tokenSource.Cancel();
+                // Always cancels to wake the watcher so it picks up the newly computed wait.
+                _tokenSource.Cancel();
+            }
         }
 
         public delegate void TimerFiredDelegate(object timeOutObjectContainer, Guid tokenId);
