@@ -22,7 +22,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Victor.GroupAddin
 
         public static bool GetIsDisabledProperty(Control control)
         {
-            return (bool)control.GetValue(AttachedProperty);
+            return bool.TryParse(control.GetValue(AttachedProperty) as string, out bool result) && result;
         }
 
         public static void SetIsDisabledProperty(Control control, string value)
