@@ -37,6 +37,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Victor.GroupAddin
         private LoadingControl _loadingControl;
         private string _header;
         private ObjectGroupControl _objectGroupControl;
+        private EventHandler _dataObjectChangedHandler;
 
         // By default do not expand panel on load
         public static readonly DependencyProperty InitiallyExpandedProperty =
@@ -205,9 +206,10 @@ namespace BRAVEBEX.Enterprise.Elevator.Victor.GroupAddin
                 }
 
                 DependencyPropertyDescriptor FrameworkElementLoadedPropertyDescriptor = DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(Edit));
-                FrameworkElementLoadedPropertyDescriptor.AddValueChanged(this, (s, ev) =>
+                _dataObjectChangedHandler = (s, ev) =>
                 {
-                });
+                };
+                FrameworkElementLoadedPropertyDescriptor.AddValueChanged(this, _dataObjectChangedHandler);
                 if (_objectGroupControl == null)
                 {
                     _objectGroupControl = new ObjectGroupControl(true);
@@ -304,14 +306,14 @@ namespace BRAVEBEX.Enterprise.Elevator.Victor.GroupAddin
             catch (Exception ex)
             {
                 // After a traced exception, execution continues past the finally block and returns
-                // true.
+                // false.
                 ex.ExceptionTrace();
             }
             finally
             {
                 Mouse.OverrideCursor = originalCursor;
             }
-            return true;
+            return false;
         }
 
 
@@ -410,11 +412,17 @@ namespace BRAVEBEX.Enterprise.Elevator.Victor.GroupAddin
         {
             if (disposing)
             {
-                // Only the editor container is released here. Shutdown calls this after
-                // base.Shutdown.
+                // The editor container is released and the value-changed handler removed here.
+                // Shutdown calls this after base.Shutdown.
                 if (_content != null)
                 {
                     _content.Dispose();
+                }
+
+                if (_dataObjectChangedHandler != null)
+                {
+                    DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(Edit)).RemoveValueChanged(this, _dataObjectChangedHandler);
+                    _dataObjectChangedHandler = null;
                 }
             }
         }
