@@ -12,7 +12,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.DopAddin
         public static DependencyProperty AttachedProperty = DependencyProperty.RegisterAttached("IsDisabled", typeof(string), typeof(DisablePasteAttachedProperty), new PropertyMetadata("Disable Paste Attached Property", OnMyDisablePasteAttachedPropertyChanged));
         public static bool GetIsDisabledProperty(Control control)
         {
-            return (bool)control.GetValue(AttachedProperty);
+            return bool.TryParse(control.GetValue(AttachedProperty) as string, out bool result) && result;
         }
         public static void SetIsDisabledProperty(Control control, string value)
         {
