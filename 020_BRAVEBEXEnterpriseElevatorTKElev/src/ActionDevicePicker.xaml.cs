@@ -88,6 +88,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.ElevatorActionAddin
             int action = 0;
             var dsoLite = DataObject as DsoLiteBase;
             TheList = new ObservableCollection<ActionType>();
+            LstDeviceCollection.ItemsSource = TheList;
             // The combo box lists the FloorStatus members in ascending value order, so its index
             // lines up with the ActionID stored by Save.
             cmbAction.ItemsSource = Enum.GetValues(typeof(FloorStatus));
@@ -201,6 +202,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.ElevatorActionAddin
                                 templist.Add(i);
                         });
                     TheList = templist;
+                    _chklist.Clear();
                     LstDeviceCollection.ItemsSource = TheList;
 
                     DataContext = this;
@@ -238,8 +240,9 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.ElevatorActionAddin
         /// </summary>
         public void Save()
         {
-            // ActionList is never cleared here, so a second Save on the same instance adds the
-            // earlier floors again alongside the current ones.
+            // ActionList is cleared first, so a second Save on the same instance writes only the
+            // current floors.
+            ActionList.Clear();
             if (TheList != null)
             {
                 foreach (var allitems in TheList.Where(item => item.dso != null))
