@@ -185,7 +185,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.ElevatorActionAddin
             var addinName = "TkElevatorActionAddin";
             // Pane and tab commands are produced only when this name equals the lite type's full
             // name; the default is that type.
-            var type = Utilities.GetArgValue(methodArgs, "Datatype", _liteObjectType).FullName;
+            var type = Utilities.GetArgValue(methodArgs, "Datatype", _liteObjectType.FullName);
             var context = Utilities.GetArgValue(methodArgs, "Context", VerbContext.None.ToString());
             // Enum.Parse is case-sensitive and throws on a Context that is not a VerbContext name;
             // a missing Context means None.
