@@ -123,7 +123,7 @@ namespace IntrusionVirtualZoneAddin
                                                                    ,
                                                                    EnumValueNames = new[] { BRAVEBEX.Enterprise.Common.IntrusionObjects.ZoneOpenCloseStatus.Open.ToString(), BRAVEBEX.Enterprise.Common.IntrusionObjects.ZoneOpenCloseStatus.Close.ToString() }
                                                                    ,
-                                                                   TranslatedEnumValueNames = new string[] { ManagedResources.GetTranslatedEnumValue(typeof(BRAVEBEX.Enterprise.Common.IntrusionObjects.ZoneOpenCloseStatus), BRAVEBEX.Enterprise.Common.IntrusionObjects.ZoneOpenCloseStatus.Close.ToString()), ManagedResources.GetTranslatedEnumValue(typeof(BRAVEBEX.Enterprise.Common.IntrusionObjects.ZoneOpenCloseStatus), BRAVEBEX.Enterprise.Common.IntrusionObjects.ZoneOpenCloseStatus.Open.ToString()) }
+                                                                   TranslatedEnumValueNames = new string[] { ManagedResources.GetTranslatedEnumValue(typeof(BRAVEBEX.Enterprise.Common.IntrusionObjects.ZoneOpenCloseStatus), BRAVEBEX.Enterprise.Common.IntrusionObjects.ZoneOpenCloseStatus.Open.ToString()), ManagedResources.GetTranslatedEnumValue(typeof(BRAVEBEX.Enterprise.Common.IntrusionObjects.ZoneOpenCloseStatus), BRAVEBEX.Enterprise.Common.IntrusionObjects.ZoneOpenCloseStatus.Close.ToString()) }
                                                                }
                                                        }
                                 }
