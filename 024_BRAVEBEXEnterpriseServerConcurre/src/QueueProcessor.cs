@@ -201,8 +201,9 @@ namespace BRAVEBEX.Enterprise.Server.ConcurrentQueueProcessor
 
                 if (queue != null)
                 {
-                    // Subscribed per enqueue; if the same command instance is enqueued twice, it
-                    // will raise completion into this handler twice.
+                    // Subscribed per enqueue; removed first so a command instance enqueued again
+                    // raises completion into this handler only once.
+                    command.ProcessingCompleted -= CommandProcessingCompleted;
                     command.ProcessingCompleted += CommandProcessingCompleted;
                     queue.Enqueue(command);
 
