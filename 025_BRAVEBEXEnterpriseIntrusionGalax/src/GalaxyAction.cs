@@ -45,8 +45,9 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Common.Objects
 		/// </remarks>
 		protected override void Initialize( bool loadContainer )
 		{
-			// Every exception from loading children or from base.Initialize is swallowed, so a
-			// failed load leaves the container partly filled with no error raised.
+			// Only a DataServiceException from loading children is swallowed; the base is still
+			// initialized then, and any other exception is raised to the caller.
+			bool baseInitializing = false;
 			try
 			{
 				// Only call initialize if the object is in existing state.
@@ -81,14 +82,21 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Common.Objects
 				}
 				// Call Initialize on the base class.
 
+				baseInitializing = true;
 				base.Initialize( loadContainer );
 			}
 			catch( DataServiceException )
 			{
 				// Occurs if there are no children.
+				if( baseInitializing )
+				{
+					throw;
+				}
+				base.Initialize( loadContainer );
 			}
 			catch( Exception )
 			{
+				throw;
 			}
 		}
 	}
