@@ -1532,9 +1532,9 @@ namespace JALBERIO.Unified.Client.Framework.AddIn
             // publication table: type, method, directions, types, argument names, description.
             methodPublishTable.Rows.Add(new object[] { typeName, "GetClassImageSource", "in,out", "object,JALBERIO.Unified.Client.Core.MiscControls.StateImageSourceBase",
                 "Argument, ClassImageSource", "Get class image source for given argument data" });
-            // The handler is wrapped in a new delegate. Unpublishing with the original handler
-            // still removes it, because delegate equality compares target and method.
-            RegisterMethodHandler(typeName, "GetClassImageSource", new ACVSMethodHandler(handler));
+            // The handler is registered as given, so unpublishing with the same handler removes
+            // it, because delegate equality compares target and method.
+            RegisterMethodHandler(typeName, "GetClassImageSource", handler);
         }
 
         /// <summary>
