@@ -147,6 +147,11 @@ using Utilities = JALBERIO.Unified.Client.Framework.Utilities;
         private GalaxyPanelStatusExpander galaxyPanelStatusExpander;
 
         /// <summary>
+        /// The listener registered for changes of the DataObject property.
+        /// </summary>
+        private EventHandler _dataObjectValueChanged = (h, f) => { };
+
+        /// <summary>
         ///     The default constructor to initialize the edit control.
         /// </summary>
         public GalaxyPanelAddinEdit()
@@ -179,6 +184,7 @@ using Utilities = JALBERIO.Unified.Client.Framework.Utilities;
             }
 
             this._loadingControl = null;
+            DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(GalaxyPanelAddinEdit)).RemoveValueChanged(this, this._dataObjectValueChanged);
             // base.Shutdown runs before Dispose, and Dispose disposes _editorContainer.
             base.Shutdown();
             this.Dispose();
@@ -398,7 +404,7 @@ using Utilities = JALBERIO.Unified.Client.Framework.Utilities;
             {
                 this._dataObjectLoaded = true;
 
-                DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(GalaxyPanelAddinEdit)).AddValueChanged(this, (h, f) => { });
+                DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(GalaxyPanelAddinEdit)).AddValueChanged(this, this._dataObjectValueChanged);
 
                 // Reused if it already exists, so a second build keeps the same group control.
                 if (this._objectGroupControl == null)
