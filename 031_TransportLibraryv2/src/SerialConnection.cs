@@ -62,7 +62,7 @@ namespace TransportLibrary.v2
             _serialPort.WriteTimeout = 2000;
             _serialPort.DataReceived += new SerialDataReceivedEventHandler(SerialPort_DataReceived);
             _serialPort.ErrorReceived += new SerialErrorReceivedEventHandler(SerialPort_ErrorReceived);
-            // Bytes beyond this capacity stay in the driver buffer for the next DataReceived
+            // Bytes beyond this capacity are read by further passes within the same DataReceived
             // event.
             _receiveBuffer = new byte[_receiveBufferCapacity];
         }
@@ -245,24 +245,29 @@ namespace TransportLibrary.v2
             try
             {
                 int numBytes;
-                lock (_serialLock)
+                bool moreBytes;
+                do
                 {
-                    // The count is capped at the buffer capacity, so a burst larger than the
-                    // buffer arrives in more than one event.
-                    numBytes = _serialPort.Read(_receiveBuffer, 0, _receiveBufferCapacity);
-                }
-                if (numBytes > 0)
-                {
-                    if (DataReceived != null)
+                    lock (_serialLock)
                     {
-                        // Shrinks the buffer to the exact length, so a handler sees only the bytes
-                        // that were received, for example 7 elements for 7 bytes.
-                        Array.Resize(ref _receiveBuffer, numBytes);
-                        DataReceived(this, _receiveBuffer, numBytes);
+                        // The count is capped at the buffer capacity, so a burst larger than the
+                        // buffer is read in more than one pass.
+                        numBytes = _serialPort.Read(_receiveBuffer, 0, _receiveBufferCapacity);
+                        moreBytes = numBytes > 0 && _serialPort.IsOpen && _serialPort.BytesToRead > 0;
                     }
-                    // Allocate new receive buffer to avoid overwritting the existing buffer
-                    _receiveBuffer = new byte[_receiveBufferCapacity];
-                }
+                    if (numBytes > 0)
+                    {
+                        if (DataReceived != null)
+                        {
+                            // Shrinks the buffer to the exact length, so a handler sees only the bytes
+                            // that were received, for example 7 elements for 7 bytes.
+                            Array.Resize(ref _receiveBuffer, numBytes);
+                            DataReceived(this, _receiveBuffer, numBytes);
+                        }
+                        // Allocate new receive buffer to avoid overwritting the existing buffer
+                        _receiveBuffer = new byte[_receiveBufferCapacity];
+                    }
+                } while (moreBytes);
             }
             catch (Exception ex)
             {
