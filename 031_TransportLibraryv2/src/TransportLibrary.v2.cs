@@ -92,9 +92,8 @@ namespace TransportLibrary.v2
             catch (Exception e)
             {
                 // Every failure, including the TransportLibraryExceptions thrown above, is wrapped
-                // here with the inner exception of the caught one, so for those direct throws the
-                // inner exception is null.
-                throw new TransportLibraryException("Exception Occured while creating an instance of Server, check your parameters", e.InnerException);
+                // here with the caught exception as its inner exception.
+                throw new TransportLibraryException("Exception Occured while creating an instance of Server, check your parameters", e);
             }
             return server;
         }
