@@ -139,14 +139,14 @@ namespace TransportLibrary.v2
             IPAddress multicastIP = IPAddress.Parse(multicastIpAddress);
             // Port 0 lets the OS choose the local sending port on the given interface.
             IPEndPoint localEP = new IPEndPoint(IPAddress.Parse(localIpAddress), 0);
-            // Joins the group before binding, and the TTL limits how many routers the sent
+            // Binds before joining the group, and the TTL limits how many routers the sent
             // datagrams may cross.
+            newsock.Bind(localEP);
             newsock.SetSocketOption(SocketOptionLevel.IP,
                             SocketOptionName.AddMembership,
                         new MulticastOption(multicastIP));
             newsock.SetSocketOption(SocketOptionLevel.IP,
                         SocketOptionName.MulticastTimeToLive, ttl);
-            newsock.Bind(localEP);
 
             IPEndPoint REPE = new IPEndPoint(multicastIP, multicastPortNumber);
             _remoteEndPoint = REPE;
@@ -288,14 +288,20 @@ namespace TransportLibrary.v2
                 // true.
                 if (_userCreatedInstance && _socket!=null)
                 {
-                    // Shutdown on an unconnected UDP socket can throw, so the Close below may be
-                    // skipped and the error reported instead.
-                    _socket.Shutdown(SocketShutdown.Both);
-                    if (_socket.Connected)
+                    // Shutdown on an unconnected UDP socket can throw; the socket is still closed
+                    // and the error reported.
+                    try
                     {
-                        _socket.Disconnect(false);
+                        _socket.Shutdown(SocketShutdown.Both);
+                        if (_socket.Connected)
+                        {
+                            _socket.Disconnect(false);
+                        }
                     }
-                    _socket.Close();
+                    finally
+                    {
+                        _socket.Close();
+                    }
                 }
                 retVal = true;
             }
