@@ -136,12 +136,20 @@ namespace TransportLibrary.v2
             {
                 if (_socket != null)
                 {
-                    _socket.Shutdown(SocketShutdown.Both);
-                    if (_socket.Connected)
+                    // Shutdown on the unconnected server socket can throw; the socket is still
+                    // closed and the error reported.
+                    try
                     {
-                        _socket.Disconnect(false);
+                        _socket.Shutdown(SocketShutdown.Both);
+                        if (_socket.Connected)
+                        {
+                            _socket.Disconnect(false);
+                        }
                     }
-                    _socket.Close();
+                    finally
+                    {
+                        _socket.Close();
+                    }
                 }
                 // Clients already handed out keep a reference to the closed socket, and any send
                 // on them then fails.
@@ -180,31 +188,35 @@ namespace TransportLibrary.v2
                 if (_socket != null)
                 {
                     int numBytes = _socket.EndReceiveFrom(ar, ref _remoteEndPoint);
+                    EndPoint senderEndPoint = _remoteEndPoint;
                     if (_receiveBuffer != null)
                     {
                         // Swaps in a new buffer and re-arms the receive before the handlers run,
                         // so a slow handler does not delay the next datagram.
                         byte[] copy = _receiveBuffer;
                         _receiveBuffer = new byte[_receiveBufferCapacity];
-                        // _remoteEndPoint is passed by ref to the next receive, so the sender is
-                        // read from it below.
+                        // _remoteEndPoint is passed by ref to the next receive, so the sender was
+                        // copied from it above.
                         _socket.BeginReceiveFrom(_receiveBuffer, 0, _receiveBufferCapacity, SocketFlags.None, ref _remoteEndPoint, new AsyncCallback(OnDataReceived), null);
                         if (numBytes > 0)
                         {
                             Array.Resize(ref copy, numBytes);
                             UDPClient client;
-                            IPEndPoint remoteIpEndPoint = (IPEndPoint)_remoteEndPoint;
+                            IPEndPoint remoteIpEndPoint = (IPEndPoint)senderEndPoint;
                             // An end point never seen before gets a new client, and ClientCreated
                             // fires before its first DataReceived.
-                            if (!_dictEPClient.ContainsKey(_remoteEndPoint))
+                            lock (_dictEPClient)
                             {
-                                client = new UDPClient(_socket, remoteIpEndPoint);
-                                _dictEPClient[remoteIpEndPoint] = client;
-                                ClientCreated(client);
-                            }
-                            else
-                            {
-                                client = _dictEPClient[_remoteEndPoint];
+                                if (!_dictEPClient.ContainsKey(senderEndPoint))
+                                {
+                                    client = new UDPClient(_socket, remoteIpEndPoint);
+                                    _dictEPClient[remoteIpEndPoint] = client;
+                                    ClientCreated(client);
+                                }
+                                else
+                                {
+                                    client = _dictEPClient[senderEndPoint];
+                                }
                             }
                             if (DataReceived != null)
                             {
