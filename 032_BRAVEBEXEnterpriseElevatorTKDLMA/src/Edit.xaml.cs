@@ -39,6 +39,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.DLMAddin
         private LoadingControl _loadingControl;
         private string _header;
         private ObjectGroupControl _objectGroupControl;
+        private EventHandler _dataObjectValueChanged;
         #endregion
 
         #region public properties and dependency properties
@@ -229,7 +230,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.DLMAddin
                 }
                 // Covers both an empty record name and a record that did not cast to the lite
                 // type, which leaves the registered default of an empty string.
-                if (TabDisplayName.Equals(""))
+                if (TabDisplayName == null || TabDisplayName.Equals(""))
                 {
                     TabDisplayName = ManagedResources.FindResourceString("TKDLMAddin_NewLabel");
                 }
@@ -267,9 +268,10 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.DLMAddin
                 }
 
                 DependencyPropertyDescriptor dependencyPropertyDescriptor = DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(Edit));
-                dependencyPropertyDescriptor.AddValueChanged(this, delegate
+                _dataObjectValueChanged = delegate
                 {
-                });
+                };
+                dependencyPropertyDescriptor.AddValueChanged(this, _dataObjectValueChanged);
 
                 if (this._objectGroupControl == null)
                     this._objectGroupControl = new ObjectGroupControl(true);
@@ -349,6 +351,11 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.DLMAddin
         {
             if (disposing)
             {
+                if (_dataObjectValueChanged != null)
+                {
+                    DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(Edit)).RemoveValueChanged(this, _dataObjectValueChanged);
+                    _dataObjectValueChanged = null;
+                }
                 if (_content != null)
                 {
                     _content.Dispose();
