@@ -21,7 +21,8 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.UserTypeAddin
 
         public static bool GetIsDisabledProperty(Control control)
         {
-            return (bool)control.GetValue(AttachedProperty );
+            bool result;
+            return bool.TryParse((string)control.GetValue(AttachedProperty ), out result) && result;
         }
 
         public static void SetIsDisabledProperty(Control control, string value)
