@@ -33,6 +33,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.UserTypeAddin
 		// Plugins
 		private UserTypeDetails _directElevatorDetails;
 		private UserTypeMap _directElevatorDoorMap;
+		private EventHandler _dataObjectChangedHandler;
 		
 
 		private bool _dataObjectLoaded;
@@ -217,9 +218,10 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.UserTypeAddin
                 }
 
                 // Add event handler for when the data changes
-                DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(Edit)).AddValueChanged(this, (c, s) =>
+                _dataObjectChangedHandler = (c, s) =>
                 {
-                });
+                };
+                DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(Edit)).AddValueChanged(this, _dataObjectChangedHandler);
 
                 // Reused if it already exists, so LoadContents always has an instance to
                 // initialize.
@@ -229,7 +231,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.UserTypeAddin
                 }
 
                 _directElevatorDetails = new UserTypeDetails(true);
-                _directElevatorDoorMap = new UserTypeMap(true, _dataObject);
+                _directElevatorDoorMap = new UserTypeMap(true, DataObject as TelmerioEsElevatorDirectCallLite);
 
                 NameDescriptionControl nameDescriptionControl = new NameDescriptionControl(true);
 
@@ -267,6 +269,13 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.UserTypeAddin
             // _content is never null here: it is either the built editor or the field-initialized
             // container.
             _content.SaveButton.Visibility = Visibility.Collapsed;
+        }
+
+        protected override void OnPropertyChanged(DependencyPropertyChangedEventArgs e)
+        {
+            base.OnPropertyChanged(e);
+            if (e.Property == DataObjectProperty && _isLoaded && !_dataObjectLoaded && e.NewValue != null)
+                Edit_Loaded(this, null);
         }
 
         private void Edit_DataContextChanged(object sender, System.Windows.DependencyPropertyChangedEventArgs e)
@@ -323,8 +332,8 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.UserTypeAddin
             }
             catch (Exception x)
             {
-                // The exception is traced and not rethrown. The method returns whatever
-                // returnValue held when it was thrown.
+                // The exception is traced and not rethrown. The method returns false.
+                returnValue = false;
                 Utilities.ExceptionTrace(x);
             }
             finally
@@ -434,10 +443,15 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.UserTypeAddin
 
         protected virtual void Dispose(bool disposing)
 		{
-			// Disposes only the editor container; calling with disposing false releases nothing.
+			// Disposes the editor container and removes the value-changed handler; calling with disposing false releases nothing.
 			if (disposing && _content != null)
 			{
 				_content.Dispose();
+			}
+			if (disposing && _dataObjectChangedHandler != null)
+			{
+				DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(Edit)).RemoveValueChanged(this, _dataObjectChangedHandler);
+				_dataObjectChangedHandler = null;
 			}
 		}
         #endregion
