@@ -424,11 +424,11 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.CopClearanceAddin
 
                 if (_clearanceLandingMatrixLite.LandingMatrixValues != null)
                 {
-                    // The stored object is preferred when it exists. Otherwise the values already
-                    // on the data object are used.
+                    // The stored object is preferred when it exists and holds values. Otherwise the
+                    // values already on the data object are used.
                     var obj = GuiStaticLibrary.GetCoreDSO("BRAVEBEX.Enterprise.Common.VeldadexObjects.VeldadexESClearanceLandingMatrix", _clearanceLandingMatrixLite.GUID)
                         as ClearanceLandingMatrixLite;
-                    if (obj != null)
+                    if (obj != null && obj.LandingMatrixValues != null)
                     {
                         _landingMatrix = (byte[])obj.LandingMatrixValues;
                     }
@@ -453,14 +453,15 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.CopClearanceAddin
             {
                 string.Format(CultureInfo.InvariantCulture, "Exception Details: {0}",
                     dae.Message);
-                // Data service errors propagate to the caller. Any other error is swallowed and
-                // leaves the matrix as it was.
+                // Data service errors propagate to the caller. Any other error also propagates
+                // while a data object is present; without one it leaves the matrix as it was.
                 throw dae;
             }
             catch (Exception ex)
             {
                 string.Format(CultureInfo.InvariantCulture, "Exception Details: {0}",
                     ex.Message);
+                if (_clearanceLandingMatrixLite != null) throw;
             }
         }
 
