@@ -25,9 +25,11 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.CopClearanceAddin
     /// <returns></returns>
     public static bool GetIsDisabledProperty(Control control)
     {
-      // The property is registered as a string, so this cast throws InvalidCastException for any
-      // stored value, including the string default.
-      return (bool)control.GetValue(AttachedProperty);
+      // The property is registered as a string, so the stored value is parsed; a value that is not
+      // a boolean string, including the string default, yields false.
+      bool result;
+      bool.TryParse(control.GetValue(AttachedProperty) as string, out result);
+      return result;
     }
 
     /// <summary>
