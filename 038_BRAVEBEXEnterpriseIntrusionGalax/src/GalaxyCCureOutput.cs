@@ -630,8 +630,11 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureObjects
 			}
 		}
 
+		private Exception actionLoadException;
+
 		protected override void Initialize(bool loadContainer)
 		{
+			this.actionLoadException = null;
 			try
 			{
 				// Only stored objects have actions to load; a new object has no ObjectID yet that
@@ -672,6 +675,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureObjects
 			{
 				string str2 = string.Format(CultureInfo.InvariantCulture, "Exception Details: {0}", arg2.Message);
 				EventLog.WriteEntry("Galaxy CCure Output Object", str2);
+				this.actionLoadException = arg2;
 			}
 		}
 
@@ -681,6 +685,10 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureObjects
 			// reaches every action tied to this output. The oldPartitionID and currentOperator
 			// arguments are not read here.
 			this.Initialize(true);
+			if (this.actionLoadException != null)
+			{
+				throw this.actionLoadException;
+			}
 			foreach (DataServiceObject dataServiceObject in base.Container)
 			{
 				// Only actions that carry a partition value are moved; an action whose PartitionID
