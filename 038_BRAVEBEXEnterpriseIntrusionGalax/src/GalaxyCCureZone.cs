@@ -271,7 +271,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureObjects
         /// The cache entry lists the properties this state is derived from. A new status read by
         /// the getter needs to be added here as well.
         /// </summary>
-        [PropertyCacheEnabled("Enabled,AlarmStatus,InputStateStatus,GalaxyInputSupervisionStatus"), MonitorState]
+        [PropertyCacheEnabled("Enabled,AlarmStatus,InputStateStatus,GalaxyInputHardwareStatus,GalaxyInputSupervisionStatus"), MonitorState]
         [UserSelectable(UserSelectableParams.ReadOnly), ToolTipText(typeof(GalaxyCCureZone), "MonitorState"),
         NoAuditDetail(NoAuditDetailAttributeOptions.NoUpdateAudit | NoAuditDetailAttributeOptions.NoReadAudit)]
         public GalaxyZoneMonitorState MonitorState
