@@ -65,6 +65,11 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyZoneAddin
         private LoadingControl _loadingControl;
 
         /// <summary>
+        /// DataObject value-changed handler
+        /// </summary>
+        private EventHandler _dataObjectValueChanged;
+
+        /// <summary>
         /// InitiallyExpanded
         /// </summary>
         public static readonly DependencyProperty InitiallyExpandedProperty =
@@ -271,10 +276,11 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyZoneAddin
             if (DataObject != null)
             {
                 _dataObjectLoaded = true;
+                _dataObjectValueChanged = (h, f) =>
+                {
+                };
                 DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(GalaxyZoneAddinEdit)).AddValueChanged(
-                    this, (h, f) =>
-                    {
-                    });
+                    this, _dataObjectValueChanged);
 
                 // An existing group control is reused rather than replaced.
                 if (_objectGroupControl == null)
@@ -480,13 +486,20 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyZoneAddin
         /// <param name="disposing">True to dispose false to finalize</param>
         protected virtual void Dispose(bool disposing)
         {
-            // The editor container is the only resource released. With disposing false nothing is
-            // done.
+            // The editor container is disposed and the DataObject value-changed handler removed.
+            // With disposing false nothing is done.
             if (disposing)
             {
                 if (_editorContainer != null)
                 {
                     _editorContainer.Dispose();
+                }
+
+                if (_dataObjectValueChanged != null)
+                {
+                    DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(GalaxyZoneAddinEdit)).RemoveValueChanged(
+                        this, _dataObjectValueChanged);
+                    _dataObjectValueChanged = null;
                 }
             }
         }
