@@ -180,6 +180,8 @@ namespace IntrusionOutputAddin
 
 		private bool isLoaded = false;
 
+		private EventHandler dataObjectChangedHandler = null;
+
 		LoadingControl loadingControl = null;
 
 		private string header;
@@ -261,7 +263,7 @@ namespace IntrusionOutputAddin
 			{
 				dataObjectLoaded = true;
 				DependencyPropertyDescriptor dpd = DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(OutputEdit));
-				dpd.AddValueChanged(this, (s, e1) =>
+				dpd.AddValueChanged(this, dataObjectChangedHandler = (s, e1) =>
 				{
 					return;
 				});
@@ -306,7 +308,7 @@ namespace IntrusionOutputAddin
 			content.SaveNewButton.Visibility = Visibility.Collapsed;
 
 			// Disable items if Panel Synchronization is in progress.
-			LanneDex.CrossFire.Common.DataServiceLayer.CoreDSO panelDso = ClientServerConnection.Instance.FindCoreDSO(LiteObjectTypes.Itv2PanelTypeFullName, "GUID = ?", new object[] { dataObject.DeviceGUID }, false) as CoreDSO;
+			LanneDex.CrossFire.Common.DataServiceLayer.CoreDSO panelDso = dataObject == null ? null : ClientServerConnection.Instance.FindCoreDSO(LiteObjectTypes.Itv2PanelTypeFullName, "GUID = ?", new object[] { dataObject.DeviceGUID }, false) as CoreDSO;
 			if (panelDso != null)
 			{
 				if ((SynchronizationStatusLiteEnum)panelDso["SynchronizationStatus"] == SynchronizationStatusLiteEnum.Synchronizing ||
@@ -434,6 +436,11 @@ namespace IntrusionOutputAddin
 				if (content != null)
 				{
 					content.Dispose();
+				}
+				if (dataObjectChangedHandler != null)
+				{
+					DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(OutputEdit)).RemoveValueChanged(this, dataObjectChangedHandler);
+					dataObjectChangedHandler = null;
 				}
 			}
 		}
