@@ -167,7 +167,11 @@ namespace IntrusionOutputAddin
                     // The saved zone number is turned back into its name, because the combo is
                     // selected by name.
                     var currZone = FetchZonesOnLoad(_outputLite.ZoneFollower);
-                    cmbZoneFollower.SelectedValue = currZone.Select(item => item["Name"].ToString()).ToList()[0];
+                    var currZoneName = currZone.Select(item => item["Name"].ToString()).FirstOrDefault();
+                    if (currZoneName != null)
+                    {
+                        cmbZoneFollower.SelectedValue = currZoneName;
+                    }
                 }
             }
         }
