@@ -112,9 +112,9 @@ namespace IntrusionOutputAddin
                         var groups =
                             ClientServerConnection.Instance.FindObservableCollection(groupFilter, false, CultureInfo.CurrentCulture) as ObservableDSOCollection;
 
-                        // If the partition query returns no collection, this output is skipped
-                        // without a message.
-                        if (groups != null)
+                        // If the partition query returns no collection or an empty one, this output
+                        // is skipped without a message.
+                        if (groups != null && groups.Count > 0)
                         {
                             var groupDso = groups[0];
 
