@@ -50,6 +50,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyOutputAddin
         private bool _isLoaded;
         private JALBERIO.Unified.Client.Core.Misc.LoadingControl _loadingControl;
         private string _header;
+        private EventHandler _dataObjectChangedHandler;
 
         private ObjectGroupControl _objectGroupControl;
         private NameDescriptionControl _nameDescriptionControl;
@@ -185,8 +186,9 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyOutputAddin
             if (DataObject != null)
             {
                 _dataObjectLoaded = true;
+                _dataObjectChangedHandler = (h, f) => { return; };
                 DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(GalaxyOutputAddinEdit))
-                    .AddValueChanged(this, (h, f) => { return; });
+                    .AddValueChanged(this, _dataObjectChangedHandler);
 
                 // The group, information and status controls are reused if they already exist. The
                 // name/description control is always created anew.
@@ -392,6 +394,13 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyOutputAddin
             //Tell the garbage collector not to call the finalizer when this instance is garbage collected.
             //This method prevents the finalizer from running if it wasn't already run.
             GC.SuppressFinalize(this);
+
+            if (_dataObjectChangedHandler != null)
+            {
+                DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(GalaxyOutputAddinEdit))
+                    .RemoveValueChanged(this, _dataObjectChangedHandler);
+                _dataObjectChangedHandler = null;
+            }
 
             // The group control is shut down after Dispose(true). The null check makes the call
             // from Shutdown, which already nulled it, skip this step.
