@@ -71,6 +71,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.FloorAddin
         LoadingControl _loadingControl;
         string _header;
         private ObjectGroupControl _objectGroupControl;
+        private EventHandler _dataObjectChangedHandler;
 
         public event PropertyChangedEventHandler PropertyChanged;
 
@@ -216,9 +217,10 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.FloorAddin
 
 
                 System.ComponentModel.DependencyPropertyDescriptor descriptor = System.ComponentModel.DependencyPropertyDescriptor.FromProperty(Edit.DataObjectProperty, typeof(Edit));
-                descriptor.AddValueChanged(this, (c, o) =>
+                _dataObjectChangedHandler = (c, o) =>
                 {
-                });
+                };
+                descriptor.AddValueChanged(this, _dataObjectChangedHandler);
 
                 // Must exist before LoadContents, which calls OnDataObjectInitialized on it once
                 // the panels are shown.
@@ -308,6 +310,11 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.FloorAddin
             if ((disposing) && (_content != null))
             {
                 _content.Dispose();
+            }
+            if ((disposing) && (_dataObjectChangedHandler != null))
+            {
+                System.ComponentModel.DependencyPropertyDescriptor.FromProperty(Edit.DataObjectProperty, typeof(Edit)).RemoveValueChanged(this, _dataObjectChangedHandler);
+                _dataObjectChangedHandler = null;
             }
         }
     }
