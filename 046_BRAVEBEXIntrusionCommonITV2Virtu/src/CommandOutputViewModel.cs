@@ -14,7 +14,7 @@ namespace BRAVEBEX.Intrusion.Common.ITV2VirtualKeyPad
     /// Lists one row per panel output and rebuilds that list whenever the output handler reports an
     /// update.
     /// </summary>
-    public class CommandOutputViewModel
+    public class CommandOutputViewModel : INotifyPropertyChanged
     {
         public CommandOutputViewModel(IVkOutputActionHandler actionHandler, IVkOutputUiHandler uiHandler)
         {
