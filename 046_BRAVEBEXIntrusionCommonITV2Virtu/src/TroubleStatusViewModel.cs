@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
@@ -7,8 +8,9 @@ using BRAVEBEX.Intrusion.Common.Interfaces;
 
 namespace BRAVEBEX.Intrusion.Common.ITV2VirtualKeyPad
 {
-    public class TroubleStatusViewModel
+    public class TroubleStatusViewModel : INotifyPropertyChanged
     {
+        public event PropertyChangedEventHandler PropertyChanged;
         public TroubleStatusViewModel(ITroubleUiHandler handler)
         {
             _handler = handler;
@@ -49,6 +51,9 @@ namespace BRAVEBEX.Intrusion.Common.ITV2VirtualKeyPad
                 };
                 i++;
             }
+            var handler = PropertyChanged;
+            if (handler != null)
+                handler(this, new PropertyChangedEventArgs("Troubles"));
         }
 
         public TroubleStatusRowViewModel[] Troubles { get; set; }
