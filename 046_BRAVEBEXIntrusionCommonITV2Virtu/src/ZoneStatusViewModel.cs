@@ -14,7 +14,7 @@ namespace BRAVEBEX.Intrusion.Common.ITV2VirtualKeyPad
     /// <summary>
     /// Lists the sensors and rebuilds the rows when the zone handler reports an update.
     /// </summary>
-    public class ZoneStatusViewModel
+    public class ZoneStatusViewModel : INotifyPropertyChanged
     {
         private readonly IVkZoneUiHandler _uiHandler;
         private readonly IVkZoneActionHandler _actionHandler;
