@@ -396,9 +396,8 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
                 this.galaxyPanelObject.AlarmPort = Convert.ToInt32(this.txtAlarmPort.Text);
                 this.galaxyPanelObject.CommandPort = Convert.ToInt32(txtCommandPort.Text);
 
-                // This field is assigned in both branches of the load handler. The check box value
-                // is therefore copied even when the operator lacks the maintenance-mode rights and
-                // the box is disabled.
+                // This field is assigned in both branches of the load handler, and both load the
+                // stored value into the box, so without the rights the stored value is kept.
                 if (maintenanceModeCheckBox != null)
                 {
                     this.galaxyPanelObject.MaintenanceMode = maintenanceModeCheckBox.Checked;
@@ -406,6 +405,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
             }
             catch (Exception ex)
             {
+                args.CancelArgs.Cancel = true;
                 EventLog.WriteEntry("Galaxy Client: GalaxyPanelEditor.Saving() ", ex.Message);
             }
         }
@@ -575,6 +575,10 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
                 {
                     this.maintenanceModeCheckBox = this.ParentForm.Controls["checkBoxMaintenanceMode"] as CheckBox;
                     MaintenanceModeUtilities.DisableCheckBox(this.maintenanceModeCheckBox);
+                    if (maintenanceModeCheckBox != null)
+                    {
+                        this.maintenanceModeCheckBox.Checked = galaxyPanelObject.MaintenanceMode;
+                    }
                 }
             }
             catch (Exception ex)
