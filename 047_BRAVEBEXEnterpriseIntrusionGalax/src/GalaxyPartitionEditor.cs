@@ -277,6 +277,10 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
                 {
                     maintenanceModeCheckBox = this.ParentForm.Controls["checkBoxMaintenanceMode"] as CheckBox;
                     MaintenanceModeUtilities.DisableCheckBox(maintenanceModeCheckBox);
+                    if (null != maintenanceModeCheckBox)
+                    {
+                        maintenanceModeCheckBox.Checked = this.galaxyPartitionObject.MaintenanceMode;
+                    }
                 }
             }
             catch (Exception ex)
