@@ -302,6 +302,10 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
                     else
                     {
                         maintenanceModeCheckBox = this.ParentForm.Controls["checkBoxMaintenanceMode"] as System.Windows.Forms.CheckBox;
+                        if (maintenanceModeCheckBox != null)
+                        {
+                            maintenanceModeCheckBox.Checked = galaxyZoneObject.MaintenanceMode;
+                        }
                         LanneDex.CrossFire.Client.Core.MaintenanceModeUtilities.DisableCheckBox(maintenanceModeCheckBox);
                     }
                 }
