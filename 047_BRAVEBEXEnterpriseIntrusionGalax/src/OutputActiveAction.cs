@@ -37,6 +37,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
                 // outputs 2 and 7 on device 5 and output 1 on device 9 give {5: [2, 7], 9: [1]}.
                 Dictionary<int, List<int>> outputIndexesForEachDevice = new Dictionary<int, List<int>>();
                 GalaxyCCureOutput galaxyActiveOutput = null;
+                GalaxyCCureOutput lastGroupOutput = null;
                 foreach (ObjectKey objectKey in ClientComponent.DataObjectKeys)
                 {
                     Group outputGroup = ClientServerConnection.Instance.FindObject(objectKey as ObjectKey, false) as Group;
@@ -57,6 +58,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
                                     galaxyActiveOutput = ClientServerConnection.Instance.FindObject(typeof(GalaxyCCureOutput), outputId, false) as GalaxyCCureOutput;
                                     if (galaxyActiveOutput != null)
                                     {
+                                        lastGroupOutput = galaxyActiveOutput;
                                         // Outputs from all selected groups are merged per device,
                                         // so one batched request covers them. The same index can
                                         // be listed twice.
@@ -80,11 +82,10 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
                         if (galaxyActiveOutput != null)
                         {
                             // A single selected output gets its own request.
-                            outputIndexesForEachDevice.Add(galaxyActiveOutput.DeviceID, new List<int> { galaxyActiveOutput.OutputIndex });
-                            GalaxyOutputActivateEventArgs eventArgsForOutputCommand = new GalaxyOutputActivateEventArgs(null, outputIndexesForEachDevice);
-                            // The entry is taken back out, so the batched request after the loop
+                            Dictionary<int, List<int>> singleOutputIndexes = new Dictionary<int, List<int>> { { galaxyActiveOutput.DeviceID, new List<int> { galaxyActiveOutput.OutputIndex } } };
+                            GalaxyOutputActivateEventArgs eventArgsForOutputCommand = new GalaxyOutputActivateEventArgs(null, singleOutputIndexes);
+                            // It uses its own map, so the batched request after the loop
                             // does not send this output again.
-                            outputIndexesForEachDevice.Remove(galaxyActiveOutput.DeviceID);
                             ClientServerConnection.Instance.ServiceRequest(typeof(IClientInterfaceEngine).FullName, "Notify", galaxyActiveOutput, eventArgsForOutputCommand, true);
                         }
 
@@ -92,12 +93,12 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
 
 
                 }
-                // Group outputs go in one request. That request uses the last output looked up as
+                // Group outputs go in one request. That request uses the last group output found as
                 // its target object.
-                if (outputIndexesForEachDevice.Count > 0 && galaxyActiveOutput != null)
+                if (outputIndexesForEachDevice.Count > 0 && lastGroupOutput != null)
                 {
                     GalaxyOutputActivateEventArgs eventArgsForOutputCommand = new GalaxyOutputActivateEventArgs(null, outputIndexesForEachDevice);
-                    ClientServerConnection.Instance.ServiceRequest(typeof(IClientInterfaceEngine).FullName, "Notify", galaxyActiveOutput, eventArgsForOutputCommand, true);
+                    ClientServerConnection.Instance.ServiceRequest(typeof(IClientInterfaceEngine).FullName, "Notify", lastGroupOutput, eventArgsForOutputCommand, true);
                 }
             }
 
