@@ -36,6 +36,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
                 // example, outputs 2 and 7 on device 5 give {5: [2, 7]}.
                 Dictionary<int, List<int>> outputIndexesForEachDevice = new Dictionary<int, List<int>>();
                 GalaxyCCureOutput galaxyInactiveOutput = null;
+                GalaxyCCureOutput batchTargetOutput = null;
                 foreach (ObjectKey objectKey in ClientComponent.DataObjectKeys)
                 {
                     Group outputGroup = ClientServerConnection.Instance.FindObject(objectKey as ObjectKey, false) as Group;
@@ -56,6 +57,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
                                     galaxyInactiveOutput = ClientServerConnection.Instance.FindObject(typeof(GalaxyCCureOutput), outputId, false) as GalaxyCCureOutput;
                                     if (galaxyInactiveOutput != null)
                                     {
+                                        batchTargetOutput = galaxyInactiveOutput;
                                         // Outputs from all selected groups are merged per device,
                                         // so one batched request covers them. The same index can
                                         // be listed twice.
@@ -79,21 +81,21 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
                         if (galaxyInactiveOutput != null)
                         {
                             // A single selected output gets its own request.
-                            outputIndexesForEachDevice.Add(galaxyInactiveOutput.DeviceID, new List<int> { galaxyInactiveOutput.OutputIndex });
-                            GalaxyOutputDeactivateEventArgs eventArgsForOutputCommand = new GalaxyOutputDeactivateEventArgs(null, outputIndexesForEachDevice);
-                            // The entry is taken back out, so the batched request after the loop
-                            // does not send this output again.
-                            outputIndexesForEachDevice.Remove(galaxyInactiveOutput.DeviceID);
+                            Dictionary<int, List<int>> singleOutputIndexes = new Dictionary<int, List<int>>();
+                            singleOutputIndexes.Add(galaxyInactiveOutput.DeviceID, new List<int> { galaxyInactiveOutput.OutputIndex });
+                            GalaxyOutputDeactivateEventArgs eventArgsForOutputCommand = new GalaxyOutputDeactivateEventArgs(null, singleOutputIndexes);
+                            // The entry is kept out of the shared map, so the batched request after
+                            // the loop does not send this output again.
                             ClientServerConnection.Instance.ServiceRequest(typeof(IClientInterfaceEngine).FullName, "Notify", galaxyInactiveOutput, eventArgsForOutputCommand, true);
                         }
                     }
                 }
-                // Group outputs go in one request. That request uses the last output looked up as
+                // Group outputs go in one request. That request uses the last group output found as
                 // its target object.
-                if (outputIndexesForEachDevice.Count > 0 && galaxyInactiveOutput != null)
+                if (outputIndexesForEachDevice.Count > 0 && batchTargetOutput != null)
                 {
                     GalaxyOutputDeactivateEventArgs eventArgsForOutputCommand = new GalaxyOutputDeactivateEventArgs(null, outputIndexesForEachDevice);
-                    ClientServerConnection.Instance.ServiceRequest(typeof(IClientInterfaceEngine).FullName, "Notify", galaxyInactiveOutput, eventArgsForOutputCommand, true);
+                    ClientServerConnection.Instance.ServiceRequest(typeof(IClientInterfaceEngine).FullName, "Notify", batchTargetOutput, eventArgsForOutputCommand, true);
                 }
             }
 
