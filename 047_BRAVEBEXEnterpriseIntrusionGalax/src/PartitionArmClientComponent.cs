@@ -103,6 +103,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
                     // 2, give {5: [1, 3], 7: [2]}.
                     Dictionary<int, List<int>> partitionList = new Dictionary<int, List<int>>();
                     GalaxyCCurePartition galaxyPartition = null;
+                    GalaxyCCurePartition batchTarget = null;
 
                     foreach (var dataObject in this.ClientComponent.DataObjectKeys)
                     {
@@ -132,6 +133,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
                                                                                        false) as GalaxyCCurePartition;
                                         if (galaxyPartition != null)
                                         {
+                                            batchTarget = galaxyPartition;
                                             // The same partition can be listed twice if it belongs
                                             // to more than one selected group.
                                             if (partitionList.ContainsKey(galaxyPartition.DeviceID))
@@ -155,26 +157,25 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
                                                        as GalaxyCCurePartition;                            
                             if (galaxyPartition != null)
                             {
-                                partitionList.Add(galaxyPartition.DeviceID, new List<int>
+                                Dictionary<int, List<int>> singlePartitionList = new Dictionary<int, List<int>>();
+                                singlePartitionList.Add(galaxyPartition.DeviceID, new List<int>
                                 {
                                     galaxyPartition.GroupNumber
                                 });
 
-                                GalaxyPartitionArmEventArgs galaxyPartitionArmArgs = new GalaxyPartitionArmEventArgs(null, partitionList);
-                                // Removing the entry keeps this partition out of the batched
+                                GalaxyPartitionArmEventArgs galaxyPartitionArmArgs = new GalaxyPartitionArmEventArgs(null, singlePartitionList);
+                                // A separate map keeps this partition out of the batched
                                 // request sent after the loop.
-                                partitionList.Remove(galaxyPartition.DeviceID);
-
                                 ClientServerConnection.Instance.ServiceRequest(typeof(IClientInterfaceEngine).FullName, "Notify", galaxyPartition, galaxyPartitionArmArgs, true);
                             }
                         }
                     }
                     // One Notify carries every partition found through groups, keyed by panel. The
-                    // target is the last partition looked up in the loop.
-                    if (partitionList.Count > 0 && galaxyPartition != null)
+                    // target is the last partition found through a group.
+                    if (partitionList.Count > 0 && batchTarget != null)
                     {
                         GalaxyPartitionArmEventArgs galaxyPartitionArmArgs = new GalaxyPartitionArmEventArgs(null, partitionList);
-                        ClientServerConnection.Instance.ServiceRequest(typeof(IClientInterfaceEngine).FullName, "Notify", galaxyPartition, galaxyPartitionArmArgs, true); 
+                        ClientServerConnection.Instance.ServiceRequest(typeof(IClientInterfaceEngine).FullName, "Notify", batchTarget, galaxyPartitionArmArgs, true); 
                     }
                 }
             }
