@@ -107,6 +107,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
                     // example, members on device 5 with numbers 1 and 3 give {5: [1, 3]}.
                     Dictionary<int, List<int>> partitionList = new Dictionary<int, List<int>>();
                     GalaxyCCurePartition galaxyPartition = null;
+                    GalaxyCCurePartition lastGroupPartition = null;
 
                     foreach (var dataObject in this.ClientComponent.DataObjectKeys)
                     {
@@ -135,6 +136,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
                                                                                        false) as GalaxyCCurePartition;
                                         if (galaxyPartition != null)
                                         {
+                                            lastGroupPartition = galaxyPartition;
                                             if (partitionList.ContainsKey(galaxyPartition.DeviceID))
                                             {
                                                 partitionList[galaxyPartition.DeviceID].Add(galaxyPartition.GroupNumber);
@@ -157,26 +159,25 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
 
                             if (galaxyPartition != null)
                             {
-                                partitionList.Add(galaxyPartition.DeviceID, new List<int>
+                                Dictionary<int, List<int>> singlePartition = new Dictionary<int, List<int>>();
+                                singlePartition.Add(galaxyPartition.DeviceID, new List<int>
                                 {
                                     galaxyPartition.GroupNumber
                                 });
 
-                                GalaxyPartitionDisarmEventArgs galaxyPartitionDisarmEventArgs = new GalaxyPartitionDisarmEventArgs(null, partitionList);
-                                // Removing the entry keeps this partition out of the batched
+                                GalaxyPartitionDisarmEventArgs galaxyPartitionDisarmEventArgs = new GalaxyPartitionDisarmEventArgs(null, singlePartition);
+                                // The partition is kept in its own map, out of the batched
                                 // request sent after the loop.
-                                partitionList.Remove(galaxyPartition.DeviceID);
-
                                 ClientServerConnection.Instance.ServiceRequest(typeof(IClientInterfaceEngine).FullName, "Notify", galaxyPartition, galaxyPartitionDisarmEventArgs, true);
                             }
                         }
                     }
                     // One Notify carries every partition found through groups. The target is the
-                    // last partition looked up in the loop.
-                    if (partitionList.Count > 0 && galaxyPartition != null)
+                    // last group member found in the loop.
+                    if (partitionList.Count > 0 && lastGroupPartition != null)
                     {
                         GalaxyPartitionDisarmEventArgs galaxyPartitionDisarmEventArgs = new GalaxyPartitionDisarmEventArgs(null, partitionList);
-                        ClientServerConnection.Instance.ServiceRequest(typeof(IClientInterfaceEngine).FullName, "Notify", galaxyPartition, galaxyPartitionDisarmEventArgs, true);
+                        ClientServerConnection.Instance.ServiceRequest(typeof(IClientInterfaceEngine).FullName, "Notify", lastGroupPartition, galaxyPartitionDisarmEventArgs, true);
                     }
                 }
             }
