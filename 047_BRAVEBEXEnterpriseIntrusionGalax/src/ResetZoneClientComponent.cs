@@ -97,6 +97,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
                 {
                     Dictionary<Int32, List<Int32>> zonesData = new Dictionary<Int32, List<Int32>>();
                     GalaxyCCureZone objSelectedZone = null;
+                    GalaxyCCureZone lastGroupZone = null;
                     foreach (Object obj in ClientComponent.DataObjectKeys)
                     {
                         var objectKey = obj as ObjectKey;
@@ -120,6 +121,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
                                     objSelectedZone = ClientServerConnection.Instance.FindObject(typeof(GalaxyCCureZone), zoneID, false) as GalaxyCCureZone;
                                     if (objSelectedZone != null)
                                     {
+                                        lastGroupZone = objSelectedZone;
                                         if (zonesData.ContainsKey(objSelectedZone.DeviceID))
                                         {
                                             zonesData[objSelectedZone.DeviceID].Add(objSelectedZone.ZoneIndex);
@@ -140,11 +142,10 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
                             if (objSelectedZone != null)
                             {
                                 // A directly selected zone is sent in its own request straight
-                                // away. Its entry is removed afterwards so the closing batch does
+                                // away. It uses its own dictionary so the closing batch does
                                 // not send it again.
-                                zonesData.Add(objSelectedZone.DeviceID, new List<Int32> { objSelectedZone.ZoneIndex });
-                                GalaxyZoneResetEventArgs galaxyZoneResetEventArgs = new GalaxyZoneResetEventArgs(null, zonesData);
-                                zonesData.Remove(objSelectedZone.DeviceID);
+                                var singleZoneData = new Dictionary<Int32, List<Int32>> { { objSelectedZone.DeviceID, new List<Int32> { objSelectedZone.ZoneIndex } } };
+                                GalaxyZoneResetEventArgs galaxyZoneResetEventArgs = new GalaxyZoneResetEventArgs(null, singleZoneData);
                                 ClientServerConnection.Instance.ServiceRequest(
                                     interfaceName:  typeof(IClientInterfaceEngine).FullName,
                                     methodName: "Notify",
@@ -153,15 +154,15 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
                         }
                     }
 
-                    // All group zones go out in one request. The last zone found is passed as the
+                    // All group zones go out in one request. The last group zone found is passed as the
                     // notify source.
-                    if (zonesData.Count > 0 && objSelectedZone != null)
+                    if (zonesData.Count > 0 && lastGroupZone != null)
                     {
                         GalaxyZoneResetEventArgs galaxyZoneResetEventArgs = new GalaxyZoneResetEventArgs(null, zonesData);
                         ClientServerConnection.Instance.ServiceRequest(
                             interfaceName: typeof(IClientInterfaceEngine).FullName,
                             methodName: "Notify",
-                            args: new Object[] { objSelectedZone, galaxyZoneResetEventArgs, true });
+                            args: new Object[] { lastGroupZone, galaxyZoneResetEventArgs, true });
                     }
                 }
             }
