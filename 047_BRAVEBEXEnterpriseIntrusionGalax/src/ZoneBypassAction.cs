@@ -112,6 +112,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
                     // Maps panel DeviceID to the zone indexes to bypass on that panel.
                     Dictionary<int, List<int>> SelectedZonesDictionary = new Dictionary<int, List<int>>();
                     GalaxyCCureZone galaxyCCureZone = null;
+                    GalaxyCCureZone lastGroupZone = null;
                     foreach (var objectKey in ClientComponent.DataObjectKeys)
                     {
                         Group zoneGroup = ClientServerConnection.Instance.FindObject(objectKey as ObjectKey, false) as Group;
@@ -132,6 +133,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
                                         galaxyCCureZone = ClientServerConnection.Instance.FindObject(typeof(GalaxyCCureZone), zoneId, false) as GalaxyCCureZone;
                                         if (null != galaxyCCureZone)
                                         {
+                                            lastGroupZone = galaxyCCureZone;
                                             // Zones are not de-duplicated: zone index 3 of panel 7
                                             // in two selected groups gives {7: [3, 3]}.
                                             if (SelectedZonesDictionary.ContainsKey(galaxyCCureZone.DeviceID))
@@ -152,24 +154,24 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
                             galaxyCCureZone = ClientServerConnection.Instance.FindObject(objectKey as ObjectKey, false) as GalaxyCCureZone;
                             if (null != galaxyCCureZone)
                             {
-                                // The zone is removed again right after its args are built, so the
-                                // group request after the loop does not include it.
-                                SelectedZonesDictionary.Add(galaxyCCureZone.DeviceID, new List<int> { galaxyCCureZone.ZoneIndex });
-                                GalaxyZoneBypassEventArgs args2 = new GalaxyZoneBypassEventArgs(null, SelectedZonesDictionary);
-                                SelectedZonesDictionary.Remove(galaxyCCureZone.DeviceID);
+                                // The zone is put in its own map, so the group request after the
+                                // loop does not include it.
+                                Dictionary<int, List<int>> singleZoneDictionary = new Dictionary<int, List<int>>();
+                                singleZoneDictionary.Add(galaxyCCureZone.DeviceID, new List<int> { galaxyCCureZone.ZoneIndex });
+                                GalaxyZoneBypassEventArgs args2 = new GalaxyZoneBypassEventArgs(null, singleZoneDictionary);
                                 ClientServerConnection.Instance.ServiceRequest(typeof(IClientInterfaceEngine).FullName, "Notify",
                                                                    new object[] { galaxyCCureZone, args2, true });
                             }
                         }
                     }
 
-                    // The last zone looked up is passed as the target for the whole map, which may
+                    // The last group zone found is passed as the target for the whole map, which may
                     // hold several panels.
-                    if ((SelectedZonesDictionary.Count > 0) && (null != galaxyCCureZone))
+                    if ((SelectedZonesDictionary.Count > 0) && (null != lastGroupZone))
                     {
                         GalaxyZoneBypassEventArgs galaxyZoneBypassEventArgsLocal = new GalaxyZoneBypassEventArgs(null, SelectedZonesDictionary);
                         ClientServerConnection.Instance.ServiceRequest(typeof(IClientInterfaceEngine).FullName, "Notify",
-                                                               new object[] { galaxyCCureZone, galaxyZoneBypassEventArgsLocal, true });
+                                                               new object[] { lastGroupZone, galaxyZoneBypassEventArgsLocal, true });
                     }
                 }
             }
