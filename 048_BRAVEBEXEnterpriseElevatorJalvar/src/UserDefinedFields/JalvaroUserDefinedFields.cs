@@ -39,7 +39,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.Objects.UserDefinedFields
                     ((CoreUdfFieldDef)portUdf).Description = "Jalvaro Primary Call Type Port";
                     ((CoreUdfFieldDef)portUdf).MinValue = "0";
                     ((CoreUdfFieldDef)portUdf).MaxValue = int.MaxValue.ToString();
-                    ((CoreUdfFieldDef)portUdf).Uniqueness = (UdfUniqueness)UdfUniqueness.AlwaysUnique;
+                    ((CoreUdfFieldDef)portUdf).Uniqueness = default(UdfUniqueness);
                     ((CoreUdfFieldDef)portUdf).UdfSupportedTypeID = ((CoreUdfSupportedType)supportedType).ObjectID;
                     // Serialized label in data contract XML form, with the base language en.
                     // LabelTag must match the field Name.
@@ -62,7 +62,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.Objects.UserDefinedFields
                     ((CoreUdfFieldDef)redundantPortUdf).Description = "Jalvaro Redundant Call Type Port";
                     ((CoreUdfFieldDef)redundantPortUdf).MinValue = "0";
                     ((CoreUdfFieldDef)redundantPortUdf).MaxValue = int.MaxValue.ToString();
-                    ((CoreUdfFieldDef)redundantPortUdf).Uniqueness = (UdfUniqueness)UdfUniqueness.AlwaysUnique;
+                    ((CoreUdfFieldDef)redundantPortUdf).Uniqueness = default(UdfUniqueness);
                     ((CoreUdfFieldDef)redundantPortUdf).UdfSupportedTypeID = ((CoreUdfSupportedType)supportedType).ObjectID;
                     redundantPortUdf.XmlEncodedLabels = @"<TranslateableLabel xmlns:i=""http://www.w3.org/2001/XMLSchema-instance"" xmlns=""http://schemas.datacontract.org/2004/07/LanneDex.CrossFire.Common.Shared""><BaseLanguage>en</BaseLanguage><LabelDictionary xmlns:d2p1=""http://schemas.microsoft.com/2003/10/Serialization/Arrays""><d2p1:KeyValueOfstringstring><d2p1:Key>en</d2p1:Key><d2p1:Value>Jalvaro Redundant Port</d2p1:Value></d2p1:KeyValueOfstringstring></LabelDictionary><LabelTag>JalvaroRedundantPort</LabelTag></TranslateableLabel>";
                     JalvaroUserDefinedFields.PersistUDF(redundantPortUdf);
@@ -93,7 +93,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.Objects.UserDefinedFields
                     ((CoreUdfFieldDef)udf).MinValue = "";
                     ((CoreUdfFieldDef)udf).MaxValue = "";
                     udf.XmlEncodedLabels = @"<TranslateableLabel xmlns:i=""http://www.w3.org/2001/XMLSchema-instance"" xmlns=""http://schemas.datacontract.org/2004/07/LanneDex.CrossFire.Common.Shared""><BaseLanguage>en</BaseLanguage><LabelDictionary xmlns:d2p1=""http://schemas.microsoft.com/2003/10/Serialization/Arrays""><d2p1:KeyValueOfstringstring><d2p1:Key>en</d2p1:Key><d2p1:Value>Jalvaro Call Type</d2p1:Value></d2p1:KeyValueOfstringstring></LabelDictionary><LabelTag>JalvaroCallType</LabelTag></TranslateableLabel>";
-                    ((CoreUdfFieldDef)udf).Uniqueness = (UdfUniqueness)UdfUniqueness.AlwaysUnique;
+                    ((CoreUdfFieldDef)udf).Uniqueness = default(UdfUniqueness);
                     // Each enum value is added to the field's container, so it is saved together
                     // with the field in one persist call.
                     UdfEnumValue enumValueRecord = ClientServerConnection.Instance.CreateObject(typeof(UdfEnumValue)) as UdfEnumValue;
