@@ -138,16 +138,16 @@ namespace GalaxyProtocolLibrary
         public int CheckHealthOfPacketAndSendAck(Byte[] receivedData, int numberOfBytes, out byte[] ackToSend, out bool sendAckIsNeeded, ref Object protocolLayerContext)
         {
             // The buffer is treated as ASCII hex text; the message type is the second byte,
-            // characters 2 and 3. A buffer shorter than four characters throws.
-            var data = Encoding.ASCII.GetString(receivedData);
-            data = data.Substring(2, 2);
+            // characters 2 and 3. Data shorter than four characters is treated as incomplete.
+            var data = Encoding.ASCII.GetString(receivedData, 0, numberOfBytes);
+            data = data.Length < 4 ? string.Empty : data.Substring(2, 2);
             ackToSend = null;
             sendAckIsNeeded = false;
-            // Only types 84, 85 and 86 count as a complete packet; the whole buffer length is
-            // returned, not numberOfBytes, and no ack is ever requested.
+            // Only types 84, 85 and 86 count as a complete packet; numberOfBytes is
+            // returned, and no ack is ever requested.
             if (data.Equals("84", StringComparison.InvariantCultureIgnoreCase) || data.Equals("85", StringComparison.InvariantCultureIgnoreCase) || data.Equals("86", StringComparison.InvariantCultureIgnoreCase))
             {
-                return receivedData.Length;
+                return numberOfBytes;
             }
             return 0;
         }
