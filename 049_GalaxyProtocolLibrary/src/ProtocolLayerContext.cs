@@ -99,6 +99,7 @@ namespace GalaxyProtocolLibrary
             {
                 LastSentMsg = LastSentMsg,
                 Syncbyte = Syncbyte,
+                PanelModelnumber = PanelModelnumber,
                 CommonMessages = CommonMessages,
                 OutputIndex = OutputIndex,
                 CommandOutputInfo = CommandOutputInfo,
