@@ -1022,7 +1022,7 @@ namespace GalaxyProtocolLibrary.RemoteProgrammingCommands
             }
             else if (message.Equals("VIDEO"))
             {
-                eventDescription = Properties.Resources.VideoExitZoneTested;
+                eventDescription = Properties.Resources.VideoZoneTested;
             }
             else if (message.Equals("VIDEO EXT"))
             {
@@ -1952,7 +1952,7 @@ namespace GalaxyProtocolLibrary.RemoteProgrammingCommands
             }
             else if (message.Equals("LOG"))
             {
-                eventDescription = Properties.Resources.LinkZoneOpened;
+                eventDescription = Properties.Resources.LogZoneOpened;
             }
             else if (message.Equals("LOG DELAY"))
             {
