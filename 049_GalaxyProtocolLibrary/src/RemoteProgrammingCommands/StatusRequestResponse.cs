@@ -764,10 +764,14 @@ namespace GalaxyProtocolLibrary.RemoteProgrammingCommands
                             {
                                 nZoneOfLine0 = System.Convert.ToInt32(ZoneNumberOfLine0[i], 16);
                             }
+                            else if (ZoneNumberOfLine0[i].Length == 4)
+                            {
+                                nZoneOfLine0 = System.Convert.ToInt32(ZoneNumberOfLine0[i], 16);
+                            }
                             else
                             {
-                                // Later line 0 entries add their second hex digit to the running
-                                // value.
+                                // Later line 0 delta entries add their second hex digit to the
+                                // running value.
                                 nZoneOfLine0 += System.Convert.ToInt32(ZoneNumberOfLine0[i].Substring(1, 1), 16);
                             }
 
@@ -865,6 +869,10 @@ namespace GalaxyProtocolLibrary.RemoteProgrammingCommands
                                     nOutput = 1024 - System.Convert.ToInt32(OutputNumber[i], RiosPerLine);
                                 }
                             }
+                            else if (OutputNumber[i].Length == 4)
+                            {
+                                nOutput = System.Convert.ToInt32(OutputNumber[i], RiosPerLine) - 1024;
+                            }
                             else
                             {
                                 nOutput += System.Convert.ToInt32(OutputNumber[i].Substring(1, 1), RiosPerLine);
@@ -910,6 +918,10 @@ namespace GalaxyProtocolLibrary.RemoteProgrammingCommands
                         if (OutputNumberOfLine0[i] != null)
                         {
                             if (i == 0)
+                            {
+                                nOutputOfLine0 = System.Convert.ToInt32(OutputNumberOfLine0[i], RiosPerLine);
+                            }
+                            else if (OutputNumberOfLine0[i].Length == 4)
                             {
                                 nOutputOfLine0 = System.Convert.ToInt32(OutputNumberOfLine0[i], RiosPerLine);
                             }
@@ -1063,8 +1075,7 @@ namespace GalaxyProtocolLibrary.RemoteProgrammingCommands
                             }
                             else
                             {
-                                nRIOOfLine0 = nRIO
-                                            + System.Convert.ToInt32(
+                                nRIOOfLine0 += System.Convert.ToInt32(
                                                 RIONumberOflLine0[i].Substring(1, 1),
                                                 RiosPerLine);
                             }
