@@ -63,7 +63,8 @@ namespace GalaxyProtocolLibrary.RemoteProgrammingCommands
 
                 // The name length byte sits right after the full PIN field, which includes the
                 // skipped trailing byte. That puts it at hex offset 16 + length * 2.
-                int userNameLength = Int32.Parse(userInformation.Substring(16 + userPINLength * 2, 2));
+                int userNameLength = Int32.Parse(userInformation.Substring(16 + userPINLength * 2, 2),
+                                                 System.Globalization.NumberStyles.HexNumber);
 
                 if (userNameLength > 0)
                 {
