@@ -61,6 +61,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxySecondaryDevi
         private DataSet _optionalArgs;
         private ObjectGroupControl _objectGroupControl;
         private IAppServices _appServices;
+        private EventHandler _dataObjectChangedHandler;
 
         public GalaxySecondaryDeviceAddinEdit()
         {
@@ -162,11 +163,11 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxySecondaryDevi
             {
                 _dataObjectLoaded = true;
 
-                DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(GalaxySecondaryDeviceAddinEdit)).
-                AddValueChanged(this, delegate
+                _dataObjectChangedHandler = delegate
                 {
-                }
-                    );
+                };
+                DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(GalaxySecondaryDeviceAddinEdit)).
+                AddValueChanged(this, _dataObjectChangedHandler);
 
                 
                 _nameDescriptionControl = new NameDescriptionControl(true) { ShowEnabled = true, IsEnabled = true };
@@ -213,7 +214,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxySecondaryDevi
 
         void EditDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
-            var galaxyPanel = (GalaxyPanelLite)DataObject;
+            var galaxyPanel = DataObject as GalaxySecondaryDeviceLite;
         }
 
         private bool ValidateCoreDso(object sender, EventArgs e)
@@ -328,7 +329,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxySecondaryDevi
         }
 
         /// <summary>
-        /// Only the editor container is released, and only when called with true.
+        /// Releases the editor container and removes the DataObject value-changed listener, only when called with true.
         /// </summary>
         protected virtual void Dispose(bool disposing)
         {
@@ -336,6 +337,12 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxySecondaryDevi
             {
                 if (_editorContainer != null)
                     _editorContainer.Dispose();
+                if (_dataObjectChangedHandler != null)
+                {
+                    DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(GalaxySecondaryDeviceAddinEdit)).
+                    RemoveValueChanged(this, _dataObjectChangedHandler);
+                    _dataObjectChangedHandler = null;
+                }
             }
         }
     }
