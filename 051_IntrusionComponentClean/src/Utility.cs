@@ -51,6 +51,12 @@ namespace IntrusionComponentClean
                     }
                     else
                     {
+                        if (sc.Status.Equals(ServiceControllerStatus.ContinuePending))
+                            sc.WaitForStatus(ServiceControllerStatus.Running);
+                        else if (sc.Status.Equals(ServiceControllerStatus.PausePending))
+                            sc.WaitForStatus(ServiceControllerStatus.Paused);
+                        if (sc.Status.Equals(ServiceControllerStatus.Running) || sc.Status.Equals(ServiceControllerStatus.Paused))
+                            sc.Stop();
                         sc.WaitForStatus(ServiceControllerStatus.Stopped);
                     }
                     sc.Close();
@@ -72,6 +78,12 @@ namespace IntrusionComponentClean
                     }
                     else
                     {
+                        if (scprov.Status.Equals(ServiceControllerStatus.ContinuePending))
+                            scprov.WaitForStatus(ServiceControllerStatus.Running);
+                        else if (scprov.Status.Equals(ServiceControllerStatus.PausePending))
+                            scprov.WaitForStatus(ServiceControllerStatus.Paused);
+                        if (scprov.Status.Equals(ServiceControllerStatus.Running) || scprov.Status.Equals(ServiceControllerStatus.Paused))
+                            scprov.Stop();
                         scprov.WaitForStatus(ServiceControllerStatus.Stopped);
                     }
                     scprov.Close();
