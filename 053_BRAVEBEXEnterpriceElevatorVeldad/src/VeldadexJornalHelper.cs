@@ -24,7 +24,7 @@ namespace BRAVEBEX.Enterprice.Elevator.Veldadex.Victor.JournalHelper
         public void JournalMessage(BRAVEBEX.Intrusion.Common.JournalMessageContract.IJournalHelper journalHelper)
         {
             // Any exception, such as a missing dictionary key, a failed cast or a bad time string,
-            // ends the method here, so no message is sent and nothing is rethrown to the caller.
+            // ends the method here and is logged, so no message is sent and nothing is rethrown to the caller.
             try
             {
                 JournalTransport journalTransport;
@@ -281,6 +281,7 @@ namespace BRAVEBEX.Enterprice.Elevator.Veldadex.Victor.JournalHelper
             catch (Exception ex)
             {
                 string s = ex.Message;
+                log_Error.WriteLogEntry(ex.ToString(), System.Diagnostics.EventLogEntryType.Error);
             }
         }
 
