@@ -256,11 +256,11 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.DirectElevatorAddin
 
         private void DeleteRow(object sender, RoutedEventArgs e)
         {
-            // -1 means no row is selected. The index is applied to DirectDoorMapList, which relies
-            // on the grid showing the rows in list order.
+            // -1 means no row is selected. The selected item itself is removed from
+            // DirectDoorMapList, so the grid's sort order does not matter.
             if (LandingMatrixGridView.SelectedIndex != -1)
             {
-                DirectDoorMapList.RemoveAt(LandingMatrixGridView.SelectedIndex);
+                DirectDoorMapList.Remove(LandingMatrixGridView.SelectedItem as ElevatorDirectDoorMapLite);
             }
         }
 
@@ -359,8 +359,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.DirectElevatorAddin
                                 var direct = LandingMatrixGridView.SelectedItem as ElevatorDirectDoorMapLite;
                                 if (direct != null)
                                 {
-                                    var selectedIndex = LandingMatrixGridView.SelectedIndex;
-                                    DirectDoorMapList[selectedIndex].DoorID = parseObjID;
+                                    direct.DoorID = parseObjID;
                                 }                                
                             }
                         }
@@ -426,7 +425,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.DirectElevatorAddin
             var currentIndex = e.Row.GetIndex();
 
             // Compares the edited row's DoorID with every other row, telling rows apart by
-            // container index. Example: door 12 on rows 0 and 2 while row 2 is edited finds row 0.
+            // row index in the grid. Example: door 12 on rows 0 and 2 while row 2 is edited finds row 0.
             // One message is shown for each other row holding the same door.
             foreach (var caseDoors in LandingMatrixGridView.ItemsSource.Cast<ElevatorDirectDoorMapLite>()
                 .Select(item => new
@@ -437,7 +436,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.DirectElevatorAddin
                 .Select(c => new
                 {
                     c,
-                    rowIndex = c.row.GetIndex()
+                    rowIndex = c.row != null ? c.row.GetIndex() : LandingMatrixGridView.Items.IndexOf(c.item)
                 }).Where(c => c.c.item.DoorID == csac.DoorID && c.rowIndex != currentIndex)
                 .Select(c => c.c.item))
             {
