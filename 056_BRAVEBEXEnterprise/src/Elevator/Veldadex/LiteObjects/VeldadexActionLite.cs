@@ -151,12 +151,11 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.LiteObjects
 				var dataTable = dataServiceCollection.DataTable;
 				if (dataTable != null && dataTable.Rows != null)
 				{
-					object obj = dataTable.Rows[0]["DeviceType"];
-					// The ActionID is converted before the null check, so the row must hold a
-					// convertible ActionID.
-					int value2 = Convert.ToInt32(dataTable.Rows[0]["ActionID"]);
-					if (obj != null)
+					object obj = dataTable.Rows[0]["ActionID"];
+					// The ActionID is converted only after it is checked for a stored value.
+					if (obj != null && obj != DBNull.Value)
 					{
+						int value2 = Convert.ToInt32(obj);
 						// The lookup key is the enum member name; an ActionID that matches no
 						// member gives its digits as the key.
 						result = ManagedResources.FindResourceString(((Definitions.FloorStatus)value2).ToString());
