@@ -19,7 +19,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.RegisterCallAddin
 
         public static bool GetIsDisabledProperty(Control control)
         {
-            return (bool)control.GetValue(AttachedProperty);
+            return bool.TryParse(control.GetValue(AttachedProperty) as string, out bool result) && result;
         }
 
         public static void SetIsDisabledProperty(Control control, string value)
