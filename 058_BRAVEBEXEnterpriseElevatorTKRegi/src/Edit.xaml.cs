@@ -37,6 +37,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.RegisterCallAddin
         private bool _isLoaded = false;
         private LoadingControl _loadingControl;
         private string _header;
+        private EventHandler _dataObjectChangedHandler;
 
         public static readonly DependencyProperty InitiallyExpandedProperty =
             DependencyProperty.Register("InitiallyExpanded", typeof(bool), typeof(Edit), new UIPropertyMetadata(false));
@@ -100,6 +101,11 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.RegisterCallAddin
         public override void Shutdown()
         {
             _loadingControl = null;
+            if (_dataObjectChangedHandler != null)
+            {
+                DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(Edit)).RemoveValueChanged(this, _dataObjectChangedHandler);
+                _dataObjectChangedHandler = null;
+            }
             base.Shutdown();
             Dispose();
         }
@@ -181,7 +187,8 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.RegisterCallAddin
                     }
                 }
 
-                DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(Edit)).AddValueChanged(this, (object c, EventArgs a) => { });
+                _dataObjectChangedHandler = (object c, EventArgs a) => { };
+                DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(Edit)).AddValueChanged(this, _dataObjectChangedHandler);
 
                 if (_objectGroupControl == null)
                 {
@@ -298,7 +305,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.RegisterCallAddin
             catch (Exception ex)
             {
                 // An exception falls through to the final return, so a failure while saving
-                // details still reports success.
+                // details vetoes the save.
                 Utilities.ExceptionTrace(ex);
             }
             finally
@@ -306,7 +313,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.RegisterCallAddin
                 // Restores the caller's cursor on every path, including the early returns.
                 Mouse.OverrideCursor = previous;
             }
-            return true;
+            return false;
         }
         public override IXPathNavigable Serialize(IXPathNavigable doc)
         {
