@@ -12,6 +12,7 @@ namespace NeoPanelMigrationTool
 {
     class Program
     {
+        private static bool reEncryptionFailed;
         /// <summary>
         /// Takes the database server name as the first argument; with none, nothing runs.
         /// Re-encryption must come first, since the second pass decrypts panel PINs in the new
@@ -25,7 +26,10 @@ namespace NeoPanelMigrationTool
 
                 DecryptAndEncryptITV2Users(DBServerName);
 
-                UpdateITV2UsersWithPersonnelRecords(DBServerName);
+                if (!reEncryptionFailed)
+                {
+                    UpdateITV2UsersWithPersonnelRecords(DBServerName);
+                }
             }
 
         }
@@ -115,11 +119,11 @@ namespace NeoPanelMigrationTool
                             }
                         }
 
-                        // Runs before SaveChanges, so if saving fails the table is already gone
-                        // and a rerun will not retry the re-encryption.
-                        context.Database.ExecuteSqlCommand("DROP TABLE ITV2PanelUserMap");
-
+                        // Saved before the table is dropped, so if saving fails the table remains
+                        // and a rerun retries the re-encryption.
                         context.SaveChanges();
+
+                        context.Database.ExecuteSqlCommand("DROP TABLE ITV2PanelUserMap");
 
                         context.Database.Connection.Close();
                     }
@@ -131,6 +135,7 @@ namespace NeoPanelMigrationTool
             catch (Exception e)
             {
                 Console.WriteLine("Error Occured in Migration Tool : DecryptAndEncryptITV2Users" + e.Message);
+                reEncryptionFailed = true;
                 return;
             }
             finally
@@ -234,7 +239,7 @@ namespace NeoPanelMigrationTool
                                                         string strPersonnelPin = string.Empty;
 
                                                         // get the current NEO panel Pin
-                                                        string panelPin = EncryptDecryptEngine.Decrypt(result.UserPin.ToString(), true);
+                                                        string panelPin = string.IsNullOrEmpty(result.UserPin) ? string.Empty : EncryptDecryptEngine.Decrypt(result.UserPin.ToString(), true);
 
                                                         int nPinLength = CCureSystemVariables.GetSystemVariableInt("Personnel", "PINLength", 4, false);
                                                         int decryptedPersonnelPin = SecurityObjectUtilities.decodePIN(0,
