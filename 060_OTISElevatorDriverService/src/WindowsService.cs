@@ -250,9 +250,9 @@ namespace OTISElevatorDriverService
         /// <param name="e"></param>
         private void ClientServerConnection_LostServerCommunication(object sender, EventArgs e)
         {
-            // Calls OnStop directly rather than Stop. This releases the driver and connection
-            // without changing the status reported to the Service Control Manager.
-            OnStop();
+            // Stops the service, which releases the driver and connection and reports the stop
+            // to the Service Control Manager.
+            Stop();
         }
 
         /// <summary>
@@ -321,6 +321,7 @@ namespace OTISElevatorDriverService
                 catch (Exception ex)
                 {
                     Trace.WriteLine("OTISElevatorDriverWindowsService.StartProcess got exception as " + ex.Message);
+                    Stop();
                 }
             }
         }
