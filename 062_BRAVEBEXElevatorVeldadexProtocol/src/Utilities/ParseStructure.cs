@@ -195,19 +195,18 @@ namespace BRAVEBEX.Elevator.Veldadex.ProtocolMessages.Utilities
                             values = binReader.ReadBytes(4);
                             arrLstValues.Add(ConvertFloat(values));
                             break;
-                        // ReadChars counts characters, not bytes. With the reader's encoding a
-                        // multi-byte character consumes more than 32 bytes. The same applies to
-                        // STRING8, 16 and 64.
+                        // Read as raw bytes, so each field consumes exactly its width in bytes.
+                        // The same applies to STRING8, 16 and 64.
                         case "STRING32":
-                            string strVar = new string(binReader.ReadChars(32));
+                            string strVar = System.Text.Encoding.UTF8.GetString(binReader.ReadBytes(32));
                             arrLstValues.Add(strVar);
                             break;
                         case "STRING8":
-                            string strVar8 = new string(binReader.ReadChars(8));
+                            string strVar8 = System.Text.Encoding.UTF8.GetString(binReader.ReadBytes(8));
                             arrLstValues.Add(strVar8);
                             break;
                         case "STRING64":
-                            string strVar64 = new string(binReader.ReadChars(64));
+                            string strVar64 = System.Text.Encoding.UTF8.GetString(binReader.ReadBytes(64));
                             arrLstValues.Add(strVar64);
                             break;
                         case "STRING60":
@@ -218,7 +217,7 @@ namespace BRAVEBEX.Elevator.Veldadex.ProtocolMessages.Utilities
                             arrLstValues.Add(strVarWithNull);
                             break;
                         case "STRING16":
-                            string strVar16 = new string(binReader.ReadChars(16));
+                            string strVar16 = System.Text.Encoding.UTF8.GetString(binReader.ReadBytes(16));
                             arrLstValues.Add(strVar16);
                             break;
                         case "INT32":
