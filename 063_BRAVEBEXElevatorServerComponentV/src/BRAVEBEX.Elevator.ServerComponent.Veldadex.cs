@@ -132,7 +132,20 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
 			// Initialize runs on its own thread, so Connect returns at once. Heartbeat already
 			// reports true while caches load and channels open, so true does not mean
 			// initialization has finished.
-			_initializeThread = new System.Threading.Thread(Initialize);
+			_initializeThread = new System.Threading.Thread(() =>
+			{
+				try
+				{
+					Initialize();
+				}
+				catch (Exception ex)
+				{
+					_heartBeat = false;
+					string s = string.Format(CultureInfo.InvariantCulture,
+						"Exception:  VeldadexServerComponent.Initialize().Exception Details: {0}", ex);
+					VeldadexServerComponent.ErrorHandler.WriteLogEntry(s, EventLogEntryType.Error);
+				}
+			});
 			_initializeThread.Start();
 		}
 
