@@ -97,14 +97,14 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                     if (copObject != null)
                     {
                         // The elevator system is looked up by the COP's GUID; if none is found the
-                        // call throws and the exception is not caught here.
+                        // call throws and the catch below logs it.
                         ElevatorSystem.GetESfromDictionaryOnElevatorGUID(copObject.ElevatorGUID)
                             .SendESCOPConfiguration(copObject.ObjectID, true, true,
                                 Enums.ElevatorChannelType.None, false);
                     }
                 }
             }
-            catch (DataServiceException dx)
+            catch (Exception dx)
             {
                 var errorMessage = string.Format(CultureInfo.InvariantCulture,
                     "Exception: COPObject.CopObjectCreated().  Exception Details: {0}", dx.Message);
