@@ -142,7 +142,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                         // Configuration is sent only when the floor bytes really differ, so a
                         // change event that carries identical LandingMatrixValues content causes
                         // no traffic to the panels.
-                        if (beforeLandingMatrixValues.SequenceEqual(afterLandingMatrixValues) == false)
+                        if (beforeLandingMatrixValues == null || beforeLandingMatrixValues.SequenceEqual(afterLandingMatrixValues) == false)
                         {
                             // try to find all kiosk from cache that is using this LandingMatrix
                             CoreDSO[] KioskObj = KioskObject.FindAllKisokForDLM(defaultLandingMatrixObject.ObjectID);
@@ -221,6 +221,10 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                                     if (kiosk != null)
                                     {
                                         ElevatorSystem ES = ElevatorSystem.GetESfromDictionaryOnElevatorGUID(kiosk.ElevatorGUID);
+                                        if (ES == null)
+                                        {
+                                            continue;
+                                        }
                                         if (defaultLandingMatrixObject.ObjectID == dopConnDisConnLandingMatrix.ConnectedLandingMatrixID)
                                         {
                                             // The flag pair true,false is used wherever this
@@ -253,6 +257,10 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                                     if (kiosk != null)
                                     {
                                         ElevatorSystem ES = ElevatorSystem.GetESfromDictionaryOnElevatorGUID(kiosk.ElevatorGUID);
+                                        if (ES == null)
+                                        {
+                                            continue;
+                                        }
 
                                         // A panel that uses this matrix as its disconnected matrix
                                         // gets a disconnected-side send here and is still sent the
@@ -276,6 +284,10 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                                     if (cop != null)
                                     {
                                         ElevatorSystem ES = ElevatorSystem.GetESfromDictionaryOnElevatorGUID(cop.ElevatorGUID);
+                                        if (ES == null)
+                                        {
+                                            continue;
+                                        }
 
                                         // As for DOPs, a COP using this matrix as its disconnected
                                         // matrix gets the disconnected-side send plus the
