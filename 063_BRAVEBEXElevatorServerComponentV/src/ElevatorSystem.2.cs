@@ -346,8 +346,12 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
             int landingIndexId = 0;
                 //X.XXX - COP LMI.1 FLOOR ID 
                 var kioskObject = KioskObject.FindKioskObjectByKioskID(kioskObjectID);
+                if (kioskObject == null)
+                    return;
                 //X.XXX - KROC System device request configuration support.
                 var elevatorSystemObject = ElevatorSystem.FindElevatorSystemByElevatorGUID(kioskObject.ElevatorGUID);
+                if (elevatorSystemObject == null)
+                    return;
             //X.XXX - Support for 255 floors.
             var floorIdValue = BitConverter.GetBytes(kioskObject.KioskIndex);
             // BitConverter uses the machine's byte order, which is little-endian on .NET Framework
