@@ -46,9 +46,9 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                 var elevator = ElevatorSystem.FindElevatorSystemObject(esObject.ObjectID);
 
                 if (elevator == null) return;
-                // If there is no primary manager, nothing is sent on any channel, even when the
-                // Backup or a ServerC/D/E channel was requested and that manager exists.
-                if (elevator._tcpClientCommManager_Primary == null) 
+                // If there is no primary manager and the Primary channel was requested, nothing is
+                // sent.
+                if (elevator._tcpClientCommManager_Primary == null && channel == ElevatorChannelType.Primary) 
                     return;
 
                 switch (channel)
@@ -84,8 +84,9 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                     // then to every other cluster manager that exists, always in the order
                     // Primary, Backup, C, D, E.
                     default:
-                        elevator._tcpClientCommManager_Primary.SendCOPDefaultMaskToKGC(elevator.GetSenderMessageID,
-                            bVal, (byte)elevatorId, (byte)groupId, defaultLm,(ushort)openEvents, cop,esObject);
+                        if (elevator._tcpClientCommManager_Primary != null)
+                            elevator._tcpClientCommManager_Primary.SendCOPDefaultMaskToKGC(elevator.GetSenderMessageID,
+                                bVal, (byte)elevatorId, (byte)groupId, defaultLm,(ushort)openEvents, cop,esObject);
                         // send Default Mask Info to All the Servers in the Cluster
                         if(elevator._tcpClientCommManager_Backup != null)
                         elevator._tcpClientCommManager_Backup.SendCOPDefaultMaskToKGC(elevator.GetSenderMessageID,
@@ -132,7 +133,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
             {
                 var elevator = ElevatorSystem.FindElevatorSystemObject(esObject.ObjectID);
                 if (elevator == null) return;
-                if (elevator._tcpClientCommManager_Primary == null) 
+                if (elevator._tcpClientCommManager_Primary == null && channel == ElevatorChannelType.Primary) 
                     return;
 
                 switch (channel)
@@ -163,7 +164,8 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                                 bVal, defaultLm, (ushort)openEvents);
                         break;
                     default:
-                        elevator._tcpClientCommManager_Primary.SendDOPGlobalMaskToKGC(elevator.GetSenderMessageID, bVal, defaultLm, (ushort)openEvents);
+                        if (elevator._tcpClientCommManager_Primary != null)
+                            elevator._tcpClientCommManager_Primary.SendDOPGlobalMaskToKGC(elevator.GetSenderMessageID, bVal, defaultLm, (ushort)openEvents);
                         // send Default Mask Info to All the Servers in the Cluster
                         if(elevator._tcpClientCommManager_Backup != null)
                         elevator._tcpClientCommManager_Backup.SendDOPGlobalMaskToKGC(elevator.GetSenderMessageID, bVal, defaultLm, (ushort)openEvents);
@@ -204,7 +206,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
             {
                 var elevator = ElevatorSystem.FindElevatorSystemObject(esObject.ObjectID);
                 if (elevator == null) return;
-                if (elevator._tcpClientCommManager_Primary == null) 
+                if (elevator._tcpClientCommManager_Primary == null && channel == ElevatorChannelType.Primary) 
                     return;
 
                 // A null esObject is not checked here. Dereferencing it throws inside the try, so
@@ -234,7 +236,8 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                                 bVal, defaultLm, (ushort)openEvents);
                         break;
                     default:
-                        elevator._tcpClientCommManager_Primary.SendCOPGlobalMaskToKGC(elevator.GetSenderMessageID, bVal, defaultLm, (ushort)openEvents);
+                        if (elevator._tcpClientCommManager_Primary != null)
+                            elevator._tcpClientCommManager_Primary.SendCOPGlobalMaskToKGC(elevator.GetSenderMessageID, bVal, defaultLm, (ushort)openEvents);
                         // send Default Mask Info to All the Servers in the Cluster
                         if(elevator._tcpClientCommManager_Backup != null)
                         elevator._tcpClientCommManager_Backup.SendCOPGlobalMaskToKGC(elevator.GetSenderMessageID, bVal, defaultLm, (ushort)openEvents);
