@@ -497,10 +497,9 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
             object[] parameters = new object[] { iPAddress, iPAddress };
 
             DataServiceCollection dsoCollection = ClientServerConnection.Instance.FindCollection(typeof(VeldadexES), query, parameters) as DataServiceCollection;
-            if (dsoCollection != null)
+            if (dsoCollection != null && dsoCollection.Count > 0)
             {
-                // A collection that is not null but empty makes the indexer fail. The caller gets
-                // the exception, because nothing here catches it.
+                // Only a collection with at least one entry is read.
                 return dsoCollection[0] as VeldadexES;
             }
             return null;
