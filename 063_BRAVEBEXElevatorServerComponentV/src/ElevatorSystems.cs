@@ -38,9 +38,10 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
             int floorID = 0;            
             VeldadexESDOP kiosk = null;         
             kiosk = KioskObject.FindKioskObjectByKioskID(kioskObjectID);
-            // The kiosk is read here before the null check further down, so a kiosk ID that
-            // matches no kiosk fails at this line rather than being skipped.
+            if (kiosk == null) return;
+            // A kiosk ID that matches no kiosk is skipped above, before the kiosk is read here.
             VeldadexES veldadexES = FindElevatorSystemByElevatorGUID(kiosk.ElevatorGUID);
+            if (veldadexES == null) return;
             // BitConverter returns the bytes in machine order, which is little-endian on .NET
             // Framework. Byte 0 is the floor and byte 1 is the kiosk number. For example, an index
             // of 0x0305 gives floorID 5 and kioskId 3. Any higher bytes are ignored.
@@ -134,8 +135,9 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                                 }
                             }
                             byte[] defaultLandingMatrix = null;
-                            // This relies on at least one linked record having been found in the
-                            // loop above. Otherwise the matrix is still null at this point.
+                            // When the loop above found no linked disconnected matrix, nothing is
+                            // sent.
+                            if (dopDisconnectedLandingMatrix == null) return;
                             defaultLandingMatrix = (byte[])dopDisconnectedLandingMatrix.LandingMatrixValues;
                             defaultLandingMatrix = ManualActionServerObject.GetActiveManualActionLandingMatrix(defaultLandingMatrix, veldadexES);
                             // Unlike the connected path, this matrix is always 255 entries long,
@@ -168,7 +170,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
             VeldadexESCOP copObj = null;
             VeldadexES veldadexES = null;
             copObj = COPObject.FindCopObjectByObjectID(copObjectID);
-            veldadexES = FindElevatorSystemByElevatorGUID(copObj.ElevatorGUID);
+            veldadexES = copObj != null ? FindElevatorSystemByElevatorGUID(copObj.ElevatorGUID) : null;
             if (copObj != null && veldadexES != null)
             {
                 if (isConnectedMask)
