@@ -253,13 +253,12 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
         }
 
         /// <summary>
-        /// The query runs against the floor type but the result is cast to VeldadexES, so the value
-        /// is null whenever the match is a floor.
+        /// The query runs against the elevator system type and the result is cast to VeldadexES.
         /// </summary>
         public static VeldadexES FindlevatorFloorObjectByGroupID(string primaryIPAddress)
         {
             var argsPropNames = new[] { "ServerIPAddress" };
-            var argsType = typeof(VeldadexESFloor);
+            var argsType = typeof(VeldadexES);
             var argsPropvalues = new object[] { primaryIPAddress };
             var objects = ElevatorSystem.FindAnyObjectFromCache(argsType, argsPropNames, argsPropvalues);
             if (objects != null && objects.Length > 0)
