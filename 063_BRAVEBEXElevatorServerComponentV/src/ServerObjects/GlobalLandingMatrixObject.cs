@@ -114,7 +114,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex.ServerObjects
                             var arrayNew = (byte[])propertyChanged.NewValue;
                             // Nothing is sent when the new bytes equal the old ones element by
                             // element.
-                            if (!arrayOld.SequenceEqual(arrayNew))
+                            if (arrayOld == null || !arrayOld.SequenceEqual(arrayNew))
                             {
                                 var dsoCollection =
                                     ElevatorSystem.FindAllGlobalLandingMatrixObjects(landingMatrix.ObjectID);
@@ -128,7 +128,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex.ServerObjects
                                                 dsoCollect.ToDataServiceObject() as VeldadexES;
                                             if (elevatorObject == null)
                                             {
-                                                return;
+                                                continue;
                                             }
 
                                             var elevatorSystem =
@@ -136,7 +136,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex.ServerObjects
                                                     elevatorObject.ObjectID);
                                             if (elevatorSystem == null)
                                             {
-                                                return;
+                                                continue;
                                             }
 
                                             // The flag passed to GlobalSendESConfiguration is true
