@@ -378,8 +378,12 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex.ServerObjects
                 var numChanges = 0;
                 var processingOrder = 0;
                 var deletedEventArgs = args1 as ObjectDeletedEventArgs;
-                processingOrder = (int)objectChanged["ProcessingOrder"];
-                numChanges = (int)objectChanged["NumberOfChangesThisTransaction"];
+                processingOrder = objectChanged["ProcessingOrder"] == null
+                    ? 0
+                    : (int)objectChanged["ProcessingOrder"];
+                numChanges = objectChanged["NumberOfChangesThisTransaction"] == null
+                    ? 1
+                    : (int)objectChanged["NumberOfChangesThisTransaction"];
                 if (deletedEventArgs == null)
                 {
                     return;
