@@ -156,9 +156,8 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex.ServerObjects
 
                         if (matchingDOP == null && matchingCOP == null)
                         {
-                            // This returns from the whole handler, not just the loop, so panels
-                            // gathered so far are not sent either.
-                            return;
+                            // This skips only this map; panels from other maps are still sent.
+                            continue;
                         }
                         // TryGetValue before Add prevents the duplicate key exception
                         // Dictionary.Add would throw.
@@ -288,9 +287,9 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex.ServerObjects
                         VeldadexESCOP matchingCOP = COPObject.FindCopObjectByObjectID(veldadexESLandingMatrixScheduleMap.KioskObjectID);
                         if (matchingDOP == null && matchingCOP == null)
                         {
-                            // As in ScheduleChanged, this returns from the whole handler, so later
-                            // maps are not processed.
-                            return;
+                            // As in ScheduleChanged, this skips only this map, so later maps are
+                            // still processed.
+                            continue;
                         }
                         if (matchingDOP != null)
                         {
