@@ -78,9 +78,9 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
                                 // lock, and any other value leaves the status at None.
                                 actionType = actiondetails.ActionID;
                                 var floorobject = FloorObject.FindFloorObjectByGuid(deviceguid);
-                                // Items with no device type are skipped entirely, so no floor
-                                // change is made for them.
-                                if (parentType != null)
+                                // Items with no device type, or whose device is not a floor, are
+                                // skipped entirely, so no floor change is made for them.
+                                if (parentType != null && floorobject != null)
                                 {
                                     FloorStatus fs = FloorStatus.None;
                                     if (actionType == 1)
@@ -303,6 +303,8 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
             catch (Exception ex)
             {
                 string errMessage = String.Format(CultureInfo.InvariantCulture, "Exception: DoAction4ScheduleOnController.  Exception Details: {0}\n Stack trace: {1}", ex.Message, ex.StackTrace);
+                ElleTia._errorHandler.WriteLogEntry(errMessage, EventLogEntryType.Error);
+                Trace.WriteLineIf(ElleTia.TRACEVERBOSE, errMessage);
             }
         }
 
@@ -376,6 +378,8 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
             catch (Exception ex)
             {
                 string errMessage = String.Format(CultureInfo.InvariantCulture, "Exception: DoDoorReScheduleAction.  Exception Details: {0}\n Stack trace: {1}", ex.Message, ex.StackTrace);
+                ElleTia._errorHandler.WriteLogEntry(errMessage, EventLogEntryType.Error);
+                Trace.WriteLineIf(ElleTia.TRACEVERBOSE, errMessage);
             }
         }
 
@@ -701,6 +705,8 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
             catch (Exception ex)
             {
                 string errMessage = String.Format(CultureInfo.InvariantCulture, "Exception: FillScheduleActionMappingCollection.  Exception Details: {0}\n Stack trace: {1}", ex.Message, ex.StackTrace);
+                ElleTia._errorHandler.WriteLogEntry(errMessage, EventLogEntryType.Error);
+                Trace.WriteLineIf(ElleTia.TRACEVERBOSE, errMessage);
             }
         } 
 
