@@ -229,7 +229,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
                     else if (communicationMode == CommunicationModeEnumClass.CommunicationModeEnum.Unicast)
                     {
                         //Status will be made online only if unicast comm mode and ES is part of the group Else set the status offline
-                        if (SetOnlineStatusWhenCommModeIsUnicast(IPAddress, GroupNumber, CommunicationStatus))
+                        if (SetOnlineStatusWhenCommModeIsUnicast(IPAddress, GroupNumber, CommunicationStateEnum.On))
                         {
                             CommunicationStatus = CommunicationStateEnum.On;
                         }
