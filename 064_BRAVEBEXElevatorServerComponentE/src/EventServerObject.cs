@@ -156,18 +156,25 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
                     return;
                 }
 
-                // The event object is taken from the deleted DSO, and its Container is walked as
-                // that event's action items.
+                // The event object is taken from the deleted DSO, and every floor record set by
+                // that event is removed and its floor restored to normal.
                 XFEvent xfEventObject = ((CoreDSO)sender).ToDataServiceObject() as XFEvent;
 
                 if (xfEventObject != null)
                 {
-                    foreach (IDataServiceObject dso in ((DataServiceObject)xfEventObject).Container)
+                    foreach (KeyValuePair<int, Utilities.FloorActionStructure> eventFloorAction in ManualActionServerObject.ExecutedFloorManualActions.ToList())
                     {
-                        // The direct cast throws if the container holds anything other than an
-                        // ActionItem. That exception stops the loop, and the remaining items are
-                        // skipped.
-                        EventServerObject.PerformAction((ActionItem)dso, xfEventObject);
+                        if (eventFloorAction.Value.EventActionObject != null &&
+                            eventFloorAction.Value.EventActionObject.ObjectID == xfEventObject.ObjectID)
+                        {
+                            ManualActionServerObject.RemoveExecutedManualAction(eventFloorAction.Key);
+
+                            BelreRenESFloor floorCoreObject = FloorObject.FindFloorObject(eventFloorAction.Key);
+                            if (floorCoreObject != null)
+                            {
+                                ManualActionServerObject.DoFloorAction(floorCoreObject, FloorStatus.Normal);
+                            }
+                        }
                     }
                                       
                 }
