@@ -50,7 +50,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
             }
             catch (Exception ex)
             {
-                String errorMessage = string.Format(CultureInfo.InvariantCulture, "Exception: GroupObject.Static.Initialize(). Exception Details: {0} ", ex.InnerException);
+                String errorMessage = string.Format(CultureInfo.InvariantCulture, "Exception: GroupObject.Static.Initialize(). Exception Details: {0} ", ex);
                 ElleTia._errorHandler.WriteLogEntry(errorMessage, EventLogEntryType.Error);
             }
         }
