@@ -419,7 +419,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
         /// <summary>
         /// Journals the landing a person chose. The person must already be in the cache from a
         /// granted swipe. An unknown UserID throws KeyNotFoundException, so it is only logged. This
-        /// read is not taken under the cache lock.
+        /// read is taken under the cache lock.
         /// </summary>
         public static void JornalLandingSelection(uint UserID, byte DestinationLanding, byte GroupID, byte FrontRearFlag)
         {
@@ -429,7 +429,11 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
                 // If no group matches, elevatorobject is null and this line throws, so nothing is
                 // journaled.
                 BelreRenESFloor floorobj = FloorObject.FindFloorObjectByLanding(DestinationLanding, elevatorobject.GUID);
-                var containerforpersonnelData = _dictPersonnelDSOMap[UserID];
+                ContainerforPersonnelData containerforpersonnelData;
+                lock (_dictPersonnelDSOMap)
+                {
+                    containerforpersonnelData = _dictPersonnelDSOMap[UserID];
+                }
                 // A landing without a configured floor object is still journaled, using just the
                 // landing number as text. FrontRearFlag 1 means Front, and any other value is
                 // journaled as Rear.
