@@ -172,7 +172,8 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
                                                     // action.
                                                     if (ExecutedFloorManualActions.ContainsKey(floor.ObjectID))
                                                     {
-                                                        CancelAction(mAction);
+                                                        if (!CheckActionExists(mAction, floor.ObjectID))
+                                                            CancelAction(mAction);
                                                         RemoveExecutedManualAction(floor.ObjectID);
                                                         DoFloorAction(floor, FloorStatus.Normal);
                                                     }
@@ -216,7 +217,8 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
                                                 {
                                                     if (ExecutedFloorManualActions.ContainsKey(floor.ObjectID))
                                                     {
-                                                        CancelAction(mAction);
+                                                        if (!CheckActionExists(mAction, floor.ObjectID))
+                                                            CancelAction(mAction);
                                                         RemoveExecutedManualAction(floor.ObjectID);
                                                         DoFloorAction(floor, FloorStatus.Normal);
                                                     }
@@ -793,8 +795,8 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
         {
             if (ExecutedFloorManualActions.Count > 0)
             {
-                // The incoming action's first item gives the target. Only recorded floor-targeted
-                // actions with the same TargetID are cancelled.
+                // The incoming action's first item gives the target. Only when it targets a floor
+                // are recorded floor-targeted actions with the same TargetID cancelled.
                 ActionItem actionItemChanged = manualAction.Container[0] as ActionItem;
 
                 foreach (FloorActionStructure entryValue in ExecutedFloorManualActions.Values)
@@ -802,7 +804,8 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
                     if (entryValue.ManualActionObject != null)
                     {
                         ActionItem actionItem = entryValue.ManualActionObject.Container[0] as ActionItem;
-                        if (actionItem != null && actionItem.TargetType.FullName == typeof(LanlaVelFloor).FullName && actionItem.TargetID == actionItemChanged.TargetID)
+                        if (actionItem != null && actionItem.TargetType.FullName == typeof(LanlaVelFloor).FullName && actionItemChanged != null &&
+                            actionItemChanged.TargetType.FullName == typeof(LanlaVelFloor).FullName && actionItem.TargetID == actionItemChanged.TargetID)
                         {
                             ManualAction mAction = entryValue.ManualActionObject;
                             // The entry is removed under the action item's TargetID, which for a
