@@ -32,8 +32,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia.ServerObjects
         /// </summary>
         public static void Initialize()
         {
-            // Errors are caught and the message is formatted but not logged, so a failed load is
-            // silent.
+            // Errors are caught and the formatted message is logged.
             try
             {
                 // Load & subscribe into cache
@@ -52,8 +51,8 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia.ServerObjects
             }
             catch (Exception exc)
             {
-                // The formatted message is not written anywhere.
                 var errorString = string.Format(CultureInfo.InvariantCulture, "Exception:  ScheduleOperationMode.Initialize()  Exception Details: {0}", exc.Message);
+                ElleTia._errorHandler.WriteLogEntry(errorString, System.Diagnostics.EventLogEntryType.Error);
                
             }
         }
