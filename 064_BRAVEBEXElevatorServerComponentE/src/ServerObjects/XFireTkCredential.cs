@@ -294,10 +294,9 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia.ServerObjects
                 int total = 0;
                 int processingOrder = 0;
 
-                // Both values are unboxed with no null fallback. If either is missing, the cast
-                // throws, the catch below logs it, and the deletion is dropped.
-                processingOrder = (int) objCredential["ProcessingOrder"];
-                total = (int) objCredential["NumberOfChangesThisTransaction"];
+                // Missing values fall back to the same defaults that OnCreated uses.
+                processingOrder = (int) (objCredential["ProcessingOrder"] ?? 0);
+                total = (int) (objCredential["NumberOfChangesThisTransaction"] ?? 1);
                 
                 // number of changes in transaction. if greater 1 then process using normal sequence, else only cache and forget
                 
