@@ -121,7 +121,11 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
                 sharedTimer.PacketID = packetID;
                 sharedTimer.RetryTime = 1;
                 sharedTimer.IpAddress = ipAddress;
-                while (_sharedTimerDictionary.TryAdd(packetID, tow.AddToTimeOutWatcher(sharedTimer,AppConfigReader.RetryTimeOutMilliseconds, new TimeOutWatcher.TimerFiredDelegate(TimeOutWatcher_Callback))) == false);
+                Guid timerGuid = tow.AddToTimeOutWatcher(sharedTimer,AppConfigReader.RetryTimeOutMilliseconds, new TimeOutWatcher.TimerFiredDelegate(TimeOutWatcher_Callback));
+                if (_sharedTimerDictionary.TryAdd(packetID, timerGuid) == false)
+                {
+                    tow.RemoveFromTimeOutWatcher(timerGuid);
+                }
 
             }
             catch (Exception ex)
@@ -143,9 +147,12 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
                     IpAddress = ipAddress, 
                     Messagetype = messageType, 
                     InitCallTime = initCallTime };
-                while (_sharedTimerDictionary.TryAdd(packetID, tow.AddToTimeOutWatcher(sharedTimer, 
-                    AppConfigReader.RetryTimeOutMilliseconds, new TimeOutWatcher.TimerFiredDelegate(TimeOutWatcher_Callback))) 
-                    == false) ;
+                Guid timerGuid = tow.AddToTimeOutWatcher(sharedTimer, 
+                    AppConfigReader.RetryTimeOutMilliseconds, new TimeOutWatcher.TimerFiredDelegate(TimeOutWatcher_Callback));
+                if (_sharedTimerDictionary.TryAdd(packetID, timerGuid) == false)
+                {
+                    tow.RemoveFromTimeOutWatcher(timerGuid);
+                }
             }
             catch (Exception ex)
             {
@@ -170,16 +177,19 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
                 if (sharedTimer.RetryTime <= AppConfigReader.NumberOfRetries)
                 {
                     // The old entry is removed before the new add, because the packet ID key must
-                    // be free for the TryAdd loop below.
+                    // be free for the TryAdd below.
                     RemoveFromSharedTimer(sharedTimer.PacketID);
                     sharedTimer.RetryTime = sharedTimer.RetryTime + 1;
                     // Data must be a byte[] for a resend. Any other type throws here, after the
                     // entry was removed, so the packet is never rearmed.
                     CommunicationManager.SendMessageToES(sharedTimer.IpAddress, (byte[])sharedTimer.Data);
                     #region Retry Counters
-                    while (_sharedTimerDictionary.TryAdd(sharedTimer.PacketID, tow.AddToTimeOutWatcher(sharedTimer, 
-                        AppConfigReader.RetryTimeOutMilliseconds, new TimeOutWatcher.TimerFiredDelegate(TimeOutWatcher_Callback))) 
-                        == false) ;
+                    Guid timerGuid = tow.AddToTimeOutWatcher(sharedTimer, 
+                        AppConfigReader.RetryTimeOutMilliseconds, new TimeOutWatcher.TimerFiredDelegate(TimeOutWatcher_Callback));
+                    if (_sharedTimerDictionary.TryAdd(sharedTimer.PacketID, timerGuid) == false)
+                    {
+                        tow.RemoveFromTimeOutWatcher(timerGuid);
+                    }
 
                     // RetryTime is already incremented at this point, so every resend counts once.
                     if (ESPerformanceCounters._RetryCounter != null 
