@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.Linq;
 using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
@@ -76,8 +77,11 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia.Utilities
                 }
                 Trace.WriteLineIf(ElleTia.TRACEVERBOSE, "Cache loading Finished on Driver Start");
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                string errMessage = string.Format(CultureInfo.InvariantCulture, "Exception: ManageCache.LoadAllCacheOnStart().  Exception Details: {0}\n Stack trace: {1}", ex.Message, ex.StackTrace);
+                ElleTia._errorHandler.WriteLogEntry(errMessage, EventLogEntryType.Error);
+                Trace.WriteLineIf(ElleTia.TRACEVERBOSE, errMessage);
             }
 
 
