@@ -9,10 +9,9 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia.Utilities
     internal class XfireEventsProcessing
     {
         /// <summary>
-        /// Created once per type load; Stop disposes it, so a Start after Stop hands StartNew a
-        /// disposed token source.
+        /// Created again on every Start; Stop cancels and disposes it.
         /// </summary>
-        private static readonly CancellationTokenSource CanceltokenSource = new CancellationTokenSource();
+        private static CancellationTokenSource CanceltokenSource = new CancellationTokenSource();
         internal static ConcurrentQueue<LocalXfireEvents> XfireLocalCallBackQueue;
         /// <summary>
         /// Wraps the concurrent queue, so items are consumed in FIFO order; it is unbounded, so
@@ -33,6 +32,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia.Utilities
 
                 XfireLocalCallBackQueue = new ConcurrentQueue<LocalXfireEvents>();
                 XfireEventsCollection = new BlockingCollection<LocalXfireEvents>(XfireLocalCallBackQueue);
+                CanceltokenSource = new CancellationTokenSource();
                 _uploadContinue = true;
 
                 // A single worker consumes the queue, which is what keeps the callbacks strictly
