@@ -172,8 +172,8 @@ namespace BRAVEBEX.Enterprise.Client.AlarmFWAddin
                         // alarm and device initialization again before the FillAlarmTypes call
                         // below.
                         CmbConfigDeviceType.SelectedItem = alarmType;
+                        FillAlarmTypes();
                     }
-                    FillAlarmTypes();
                 }
 
                 _filterLite.LoadContainer();
@@ -194,6 +194,8 @@ namespace BRAVEBEX.Enterprise.Client.AlarmFWAddin
             // The override applies to the whole application until it is set back to null.
             Mouse.OverrideCursor = Cursors.Wait;
             InitializeAlarmDetails();
+            _assignedDevices.Clear();
+            _assignedFilterMappings?.Clear();
             InitializeDeviceDetails();
             Mouse.OverrideCursor = null;
         }
