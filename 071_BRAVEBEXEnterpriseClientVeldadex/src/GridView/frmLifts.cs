@@ -87,11 +87,11 @@ namespace BRAVEBEX.Enterprise.Client.Veldadex.GridView
             if (ValidateCleanBlankRows())
             {
                 int count = dataGridViewLifts.Rows.Count;
+                // OK rebuilds the result from the grid rows alone, each marked Checked. A
+                // number entered twice ends up as a single key.
+                LiftsCollection = new Dictionary<int, CheckState>();
                 if (count > 0)
                 {
-                    // OK rebuilds the result from the grid rows alone, each marked Checked. A
-                    // number entered twice ends up as a single key.
-                    LiftsCollection = new Dictionary<int, CheckState>();
                     do
                     {
                         // Rows are walked from the last to the first, so removing a row does not
@@ -139,10 +139,11 @@ namespace BRAVEBEX.Enterprise.Client.Veldadex.GridView
             }
             if (dataGridViewLifts.CurrentCell.ColumnIndex == LIFT)
             {
-                // Range is 1 to 200. The null and blank tests come first so Convert.ToInt32 never
+                // Range is 1 to 200. The null and blank tests come first so the parse never
                 // sees an empty text. Cancelling keeps the operator in the cell until the value is
                 // fixed.
-                if (e.FormattedValue == null || string.IsNullOrWhiteSpace(e.FormattedValue.ToString()) || Convert.ToInt32(e.FormattedValue) > 200 || Convert.ToInt32(e.FormattedValue) <= 0)
+                int liftValue;
+                if (e.FormattedValue == null || string.IsNullOrWhiteSpace(e.FormattedValue.ToString()) || !int.TryParse(e.FormattedValue.ToString(), out liftValue) || liftValue > 200 || liftValue <= 0)
                 {
                     dataGridViewLifts.Rows[e.RowIndex].ErrorText = Properties.Resources.Veldadex_LiftsRange;
                     e.Cancel = true;
