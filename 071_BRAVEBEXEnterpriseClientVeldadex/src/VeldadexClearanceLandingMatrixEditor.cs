@@ -385,8 +385,17 @@ namespace BRAVEBEX.Enterprise.Client.Veldadex
 					String filter = String.Format(CultureInfo.InvariantCulture, "ObjectID = ?");
 					object[] parameters = new object[1] { ObjectID };
 					// The copy fetched by ObjectID is preferred. The data object's own bytes are
-					// used only when no match is found.
-					VeldadexCCUREClearanceLandingMatrix ccLandingmatrix = ClientServerConnection.Instance.FindObject(typeof(VeldadexCCUREClearanceLandingMatrix), filter, parameters) as VeldadexCCUREClearanceLandingMatrix;
+					// used only when no match is found or the lookup fails.
+					VeldadexCCUREClearanceLandingMatrix ccLandingmatrix = null;
+					try
+					{
+						ccLandingmatrix = ClientServerConnection.Instance.FindObject(typeof(VeldadexCCUREClearanceLandingMatrix), filter, parameters) as VeldadexCCUREClearanceLandingMatrix;
+					}
+					catch (DataServiceException lookupException)
+					{
+						string lookupMsg = string.Format(CultureInfo.InvariantCulture, "Exception: VeldadexClearanceLandingMatrixEditor.SetLandingMatrixValues().  Exception Details: {0}", lookupException.Message);
+						_errorHandler.WriteLogEntry(lookupMsg, System.Diagnostics.EventLogEntryType.Error);
+					}
 					if (ccLandingmatrix != null)
 						LandingMatrix = (byte[])ccLandingmatrix.LandingMatrixValues;
 					else
@@ -414,7 +423,10 @@ namespace BRAVEBEX.Enterprise.Client.Veldadex
 			}
 			catch (Exception ex)
 			{
-				string errorMsg = string.Format(CultureInfo.InvariantCulture, "Exception Details: {0}", ex.Message);
+				string errorMsg = string.Format(CultureInfo.InvariantCulture, "Exception: VeldadexClearanceLandingMatrixEditor.SetLandingMatrixValues().  Exception Details: {0}", ex.Message);
+				_errorHandler.WriteLogEntry(errorMsg, System.Diagnostics.EventLogEntryType.Error);
+				if (LandingMatrix == null)
+					LandingMatrix = new byte[255];
 			}
 		}
 
