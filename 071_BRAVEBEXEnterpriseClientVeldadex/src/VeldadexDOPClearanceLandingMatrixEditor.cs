@@ -626,6 +626,7 @@ namespace BRAVEBEX.Enterprise.Client.Veldadex
                                 if (selected != null)
                                 {
                                     var item = selected.Value as System.Windows.Forms.ListViewItem;
+                                    var key = item != null ? item.Tag as ObjectKey : selected.Value as ObjectKey;
 
                                     var cell2 = currentRow.Cells[PRIORITY];
                                     if (cell2 != null)
@@ -635,14 +636,14 @@ namespace BRAVEBEX.Enterprise.Client.Veldadex
                                         // A map is written only when all four cells have values.
                                         // Otherwise its row leaves the grid and the map leaves the
                                         // container, so it is not saved.
-                                        if (priority != null && (item != null) && (lifts != null) && calltype != null)
+                                        if (priority != null && (key != null) && (lifts != null) && calltype != null)
                                         {
                                             currentMap.CallType = Convert.ToInt32(calltype);
                                             currentMap.Priority = Convert.ToInt32(priority);
                                             currentMap.Lifts = GetByteArray(lifts);
                                             // The landing matrix ID is the first key value of the
-                                            // ObjectKey held in the selected item's Tag.
-                                            currentMap.LandingMatrixID = (int)((object[])((item.Tag as ObjectKey).Values))[0];
+                                            // ObjectKey held in the selected item's Tag or in the cell.
+                                            currentMap.LandingMatrixID = (int)((object[])(key.Values))[0];
                                         }
                                         else
                                         {
@@ -675,8 +676,10 @@ namespace BRAVEBEX.Enterprise.Client.Veldadex
                 VeldadexCcuredopClearanceLandingMatrix.FolderID = 0;
                 VeldadexCcuredopClearanceLandingMatrix.RCGIFCallType = Convert.ToInt32(numUDRCGIFCallType.Value);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                args.CancelArgs.Cancel = true;
+                MessageBox.Show(this, ex.Message);
             }
         }
 
