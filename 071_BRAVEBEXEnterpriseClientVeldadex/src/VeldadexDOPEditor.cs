@@ -622,6 +622,10 @@ namespace BRAVEBEX.Enterprise.Client.Veldadex
                         new ObjectKey(typeof(VeldadexESDefaultLandingMatrix), lmEntry.ConnectedLandingMatrixID);
                     ((DataGridViewSelectionCell)dataGridViewLandingMatrix.Rows[rowIndex].Cells[DISCONNECTEDLM]).Value =
                             new ObjectKey(typeof(VeldadexESDefaultLandingMatrix), lmEntry.DisconnectedLandingMatrixID);
+                    dataGridViewLandingMatrix.Rows[rowIndex].Cells[CONNECTEDLM].Tag =
+                        new ObjectKey(typeof(VeldadexESDefaultLandingMatrix), lmEntry.ConnectedLandingMatrixID);
+                    dataGridViewLandingMatrix.Rows[rowIndex].Cells[DISCONNECTEDLM].Tag =
+                        new ObjectKey(typeof(VeldadexESDefaultLandingMatrix), lmEntry.DisconnectedLandingMatrixID);
                 }
             }
         }
@@ -785,10 +789,11 @@ namespace BRAVEBEX.Enterprise.Client.Veldadex
             }
             catch (Exception ex)
             {
-                // Exceptions from the parsing and casting above end up here and are written to the
-                // event log.
+                // Exceptions from the parsing and casting above end up here, are written to the
+                // event log and cancel the save.
                 string errorMessage = string.Format(Globalization.CultureInfo.InvariantCulture, "Exception: VeldadexESEditor.Saving().  Exception Details: {0}", ex.Message);
                 _errorHandler.WriteLogEntry(errorMessage, EventLogEntryType.Error);
+                args.CancelArgs.Cancel = true;
             }
         }
 
