@@ -142,11 +142,10 @@ namespace BRAVEBEX.Enterprise.Client.Veldadex
                         // Device is offline, map to custom offline image.
                         return Enterprise.Client.Veldadex.Properties.Resources.ElevatorOffline;
                     }
-                    // The online common state also returns the offline image, so it looks the same
-                    // as an offline one.
+                    // The online common state maps to the online image.
                     if (commonStateImageType == CommonImageState.Online)
                     {
-                        return Enterprise.Client.Veldadex.Properties.Resources.ElevatorOffline;
+                        return Enterprise.Client.Veldadex.Properties.Resources.ElevatorOnline;
                     }
                 }
                 catch { }
