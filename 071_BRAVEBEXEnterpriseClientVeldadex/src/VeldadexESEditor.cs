@@ -48,10 +48,10 @@ namespace BRAVEBEX.Enterprise.Client.Veldadex
         private ActionControl _actioncontrolTriggers;
         List<string> _listTriggerProperty;
         /// <summary>
-        /// These are static, so one set is shared by every instance of this editor.
-        /// InitializeControlsValues overwrites them each time an editor loads.
+        /// Each instance of this editor holds its own set.
+        /// InitializeControlsValues fills them when this editor loads.
         /// </summary>
-        private static string DummyA_IPAddress, DummyB_IPAddress, DummyC_IPAddress, DummyD_IPAddress, DummyE_IPAddress;
+        private string DummyA_IPAddress, DummyB_IPAddress, DummyC_IPAddress, DummyD_IPAddress, DummyE_IPAddress;
 
 		#region CrossFire Form Handling
 
@@ -236,7 +236,8 @@ namespace BRAVEBEX.Enterprise.Client.Veldadex
 				// This value comes from the checkbox and matrix handlers, not from a bound
 				// control.
 				_VeldadexCCUREES.GlobalDisconnectedMaskID = disconnectGlobalID;
-                _VeldadexCCUREES.MaintenanceMode = maintenanceModeCheckBox.Checked;
+                // Without the host form's check box the stored maintenance mode is kept.
+                if (maintenanceModeCheckBox != null) _VeldadexCCUREES.MaintenanceMode = maintenanceModeCheckBox.Checked;
                 _VeldadexCCUREES.SendToCOP = chkSendToCOP.Checked;
                 _VeldadexCCUREES.SendToDOP = chkSendToDOP.Checked;
 			}
@@ -245,6 +246,7 @@ namespace BRAVEBEX.Enterprise.Client.Veldadex
 				String sErrMsg =String.Format(CultureInfo.InvariantCulture, "Exception: BelreRenESEditor.Saving().  Exception Details: {0}", ex.Message);
 				_errorHandler.WriteLogEntry(sErrMsg, EventLogEntryType.Error);
 				Trace.WriteLine(_VeldadexESClientTraceSwitch.TraceVerbose, sErrMsg);
+				args.CancelArgs.Cancel = true;
 			}
 		}
 
