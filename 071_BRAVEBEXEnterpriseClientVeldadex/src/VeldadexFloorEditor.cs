@@ -551,11 +551,24 @@ namespace BRAVEBEX.Enterprise.Client.Veldadex
                     return false;
                 }
 
-                object[] ks = { this.Name, this._veldadexCCUREFloor.ElevatorGUID };
+                object[] ks = { this._veldadexCCUREFloor.Name, this._veldadexCCUREFloor.ElevatorGUID };
                 IDataServiceCollection dupFloor = ClientServerConnection.Instance.FindCollection(typeof(VeldadexCCUREFloor), "Name = ? and ElevatorGUID = ?", ks) as IDataServiceCollection;
 
                 // A match found with this name under the same elevator rejects the save.
-                if (dupFloor != null && ((ICollection<DataServiceObject>)dupFloor).Count > 0)
+                int otherFloors = 0;
+                if (dupFloor != null)
+                {
+                    foreach (VeldadexCCUREFloor found in (ICollection<DataServiceObject>)dupFloor)
+                    {
+                        // The floor being edited matches its own stored copy and is not counted.
+                        if (found.ObjectID != this._veldadexCCUREFloor.ObjectID)
+                        {
+                            otherFloors++;
+                        }
+                    }
+                }
+
+                if (otherFloors > 0)
                 {
                     VeldadexFloorerrorProvider.SetError(this.txtFloorIndex, Properties.Resources.Veldadex_LandingNameNotUnique);
                     return false;
