@@ -345,8 +345,17 @@ namespace BRAVEBEX.Enterprise.Client.Veldadex
                     object[] pars = { objectGUID };
                     // When stored values exist, the object is read again by GUID from the server
                     // and its bytes are used. The in-memory object is used only when that lookup
-                    // returns nothing.
-                    VeldadexCcureGlobalLandingMatrix veldadexCcureObject = ClientServerConnection.Instance.FindObject(typeof (VeldadexCcureGlobalLandingMatrix), "GUID = ?", pars) as VeldadexCcureGlobalLandingMatrix;
+                    // returns nothing or fails.
+                    VeldadexCcureGlobalLandingMatrix veldadexCcureObject = null;
+                    try
+                    {
+                        veldadexCcureObject = ClientServerConnection.Instance.FindObject(typeof (VeldadexCcureGlobalLandingMatrix), "GUID = ?", pars) as VeldadexCcureGlobalLandingMatrix;
+                    }
+                    catch (DataServiceException lookupException)
+                    {
+                        string lookupMessage = string.Format(CultureInfo.InvariantCulture, "Exception: VeldadexGlobalLandingMatrixEditor.SetLandingMatrixValues().  Exception Details: {0}", lookupException.Message);
+                        ErrorHandler.WriteLogEntry(lookupMessage, EventLogEntryType.Error);
+                    }
                     if (veldadexCcureObject != null)
                     {
                         _landingMatrix = (byte[]) veldadexCcureObject.LandingMatrixValues;
