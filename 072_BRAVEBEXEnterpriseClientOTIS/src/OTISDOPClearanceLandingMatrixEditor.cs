@@ -372,9 +372,9 @@ namespace BRAVEBEX.Enterprise.Client.OTIS
                      if (cell != null)
                      {
 
-                         // Only a ListViewItem value supplies the chosen key. A cell holding any
-                         // other value, or null, has its row removed from the grid and its map
-                         // removed from the container.
+                         // Only a ListViewItem value supplies the chosen key. A cell still holding
+                         // the stored ObjectKey keeps its map as loaded. Any other value, or null,
+                         // has its row removed from the grid and its map removed from the container.
                          var lvi = cell.Value as ListViewItem;
                          if (lvi != null)
                          {
@@ -387,7 +387,7 @@ namespace BRAVEBEX.Enterprise.Client.OTIS
                                      (int) ((object[]) objectId.Values)[0];
                              }
                          }
-                         else
+                         else if (!(cell.Value is ObjectKey))
                          {
                              dataGridViewCallType.Rows.Remove(row);
                              DataObject.Container.Remove(ccuredopClearanceLandingMatrixMap);
@@ -413,7 +413,8 @@ namespace BRAVEBEX.Enterprise.Client.OTIS
 				}
 				 OTISCcuredopClearanceLandingMatrix.HomeFloorSide = homeFloorSide;
 
-				OTISCcuredopClearanceLandingMatrix.LandingMatrixValues = landingMatrix;
+				if (OTISCcuredopClearanceLandingMatrix.LandingMatrixValues == null)
+					OTISCcuredopClearanceLandingMatrix.LandingMatrixValues = landingMatrix;
 
                 if (numForFloors != null)
                 {
