@@ -53,6 +53,11 @@ namespace BRAVEBEX.Enterprise.Client.OTIS
         private readonly byte[] rearLandingMatrix = new byte[32];
 
         /// <summary>
+        /// True when the stored values could not be read into the arrays
+        /// </summary>
+        private bool landingMatrixLoadFailed;
+
+        /// <summary>
         /// Constructor.
         /// </summary>
         public OTISDefaultLandingMatrixEditor()
@@ -196,6 +201,9 @@ namespace BRAVEBEX.Enterprise.Client.OTIS
             // the object keeps whatever LandingMatrixValues it had before.
             try
             {
+                // If the stored values could not be read, the object keeps the values it has.
+                if (landingMatrixLoadFailed)
+                    return;
                 //Combining Front and Rear Arrays
                 completeLandingMatrix = Combine(frontLandingMatrix, rearLandingMatrix);
                 ((DefaultLandingMatrix)otisccureDefaultLandingMatrix).LandingMatrixValues = completeLandingMatrix;
@@ -468,8 +476,8 @@ namespace BRAVEBEX.Enterprise.Client.OTIS
         /// </summary>
         private void SetLandingMatrixValues()
         {
-            // Any failure here is swallowed, so the grids then show whatever the arrays held,
-            // which is all clear if nothing was copied.
+            // A failure here is logged, the grids are disabled, and saving keeps the object's
+            // existing values.
             try
             {
                 //To Change LandingMatrix for Edit Mode ( To Display Existing Ones)
@@ -484,8 +492,8 @@ namespace BRAVEBEX.Enterprise.Client.OTIS
                     {
                         completeLandingMatrix = (byte[])((DefaultLandingMatrix)DesiredDefaultLandingMatrix).LandingMatrixValues;
                         // The stored array must hold at least 64 bytes, with 0..31 front and
-                        // 32..63 rear. A shorter one makes Array.Copy throw, and the empty catches
-                        // below absorb that.
+                        // 32..63 rear. A shorter one makes Array.Copy throw, and the catches
+                        // below handle that.
                         Array.Copy(completeLandingMatrix, frontLandingMatrix, 32);
                         Array.Copy(completeLandingMatrix, 32, rearLandingMatrix, 0, rearLandingMatrix.Length);
                     }
@@ -501,12 +509,27 @@ namespace BRAVEBEX.Enterprise.Client.OTIS
                     }
                 }
             }
-            catch (DataServiceException)
+            catch (DataServiceException err)
             {
+                OnLandingMatrixLoadFailed(err);
             }
-            catch (Exception)
+            catch (Exception err)
             {
+                OnLandingMatrixLoadFailed(err);
             }
+        }
+
+        /// <summary>
+        /// Records that the stored values could not be read
+        /// </summary>
+        /// <param name="err">The exception raised while reading</param>
+        private void OnLandingMatrixLoadFailed(Exception err)
+        {
+            landingMatrixLoadFailed = true;
+            dataGridViewLandingMatrix.Enabled = false;
+            dataGridDLMRear.Enabled = false;
+            var ExceptionDetails = String.Format(CultureInfo.InvariantCulture, "Exception: OTISDefaultLandingMatrixEditor.SetLandingMatrixValues().  Exception Details: {0}", err.Message);
+            ErrorHandler.WriteLogEntry(ExceptionDetails, EventLogEntryType.Error);
         }
 
         /// <summary>
