@@ -96,7 +96,7 @@ namespace BRAVEBEX.Enterprise.Client.OTIS
         /// </summary>
         private void LayoutControl()
         {
-            selectionControlPersonal.ObjectType = typeof(System.Text.RegularExpressions.Group);
+            selectionControlPersonal.ObjectType = typeof(LanneDex.CrossFire.Common.Objects.Group);
             // Only groups whose GroupType is the full name of the Personnel type are offered.
             selectionControlPersonal.WhereClause = "GroupType = '" + typeof(LanneDex.NextGen.Common.SecurityObjects.Personnel).FullName + "'";
             selectionControlPersonal.GroupsEnabled = true;
