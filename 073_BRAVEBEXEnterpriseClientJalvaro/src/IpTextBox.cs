@@ -747,7 +747,10 @@ namespace BRAVEBEX.Enterprise.Client.Jalvaro
                 // arrows are marked handled here.
                 if (e.KeyCode == System.Windows.Forms.Keys.Delete)
                 {
-                    this.box1.Text = this.box1.Text.Remove(this.box1.SelectionStart, this.box1.SelectionLength);
+                    int selectionStart = this.box1.SelectionStart;
+                    e.Handled = this.box1.SelectionLength > 0;
+                    this.box1.Text = this.box1.Text.Remove(selectionStart, this.box1.SelectionLength);
+                    this.box1.SelectionStart = selectionStart;
                     return;
                 }
 
@@ -809,7 +812,10 @@ namespace BRAVEBEX.Enterprise.Client.Jalvaro
             {
                 if (e.KeyCode == System.Windows.Forms.Keys.Delete)
                 {
-                    this.box2.Text = this.box2.Text.Remove(this.box2.SelectionStart, this.box2.SelectionLength);
+                    int selectionStart = this.box2.SelectionStart;
+                    e.Handled = this.box2.SelectionLength > 0;
+                    this.box2.Text = this.box2.Text.Remove(selectionStart, this.box2.SelectionLength);
+                    this.box2.SelectionStart = selectionStart;
                     return;
                 }
 
@@ -868,7 +874,10 @@ namespace BRAVEBEX.Enterprise.Client.Jalvaro
             {
                 if (e.KeyCode == System.Windows.Forms.Keys.Delete)
                 {
-                    this.box3.Text = this.box3.Text.Remove(this.box3.SelectionStart, this.box3.SelectionLength);
+                    int selectionStart = this.box3.SelectionStart;
+                    e.Handled = this.box3.SelectionLength > 0;
+                    this.box3.Text = this.box3.Text.Remove(selectionStart, this.box3.SelectionLength);
+                    this.box3.SelectionStart = selectionStart;
                     return;
                 }
 
@@ -898,7 +907,10 @@ namespace BRAVEBEX.Enterprise.Client.Jalvaro
             {
                 if (e.KeyCode == System.Windows.Forms.Keys.Delete)
                 {
-                    this.box4.Text = this.box4.Text.Remove(this.box4.SelectionStart, this.box4.SelectionLength);
+                    int selectionStart = this.box4.SelectionStart;
+                    e.Handled = this.box4.SelectionLength > 0;
+                    this.box4.Text = this.box4.Text.Remove(selectionStart, this.box4.SelectionLength);
+                    this.box4.SelectionStart = selectionStart;
                     return;
                 }
 
