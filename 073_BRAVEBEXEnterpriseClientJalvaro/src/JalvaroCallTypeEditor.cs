@@ -420,11 +420,11 @@ namespace BRAVEBEX.Enterprise.Client.Jalvaro
                         }
                         if (callTypeCell != null)
                         {
-                            string CellTpye = callTypeCell.Value.ToString();
+                            string CellTpye = Convert.ToString(callTypeCell.Value, CultureInfo.CurrentCulture);
                             var nextCell = rowNext.Cells[1] as DataGridViewComboBoxCell;
                             if (nextCell != null)
                             {
-                                var nextCellType = nextCell.Value.ToString();
+                                var nextCellType = Convert.ToString(nextCell.Value, CultureInfo.CurrentCulture);
                                 if (string.IsNullOrWhiteSpace(CellTpye))
                                 {
                                     row.ErrorText = Resources.UnfinishedItems;
@@ -434,12 +434,6 @@ namespace BRAVEBEX.Enterprise.Client.Jalvaro
                                 {
                                     rowNext.ErrorText = Resources.UnfinishedItems;
                                     args.CancelArgs.Cancel = true;
-                                }
-                                if (nextCellType.Contains(CellTpye))
-                                {
-                                    rowNext.ErrorText = Resources.PersonnelGroupNotUnique;
-                                    args.CancelArgs.Cancel = true;
-                                    return;
                                 }
                             }
                         }
