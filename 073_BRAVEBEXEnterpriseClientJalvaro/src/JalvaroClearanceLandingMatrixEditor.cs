@@ -167,6 +167,7 @@ namespace BRAVEBEX.Enterprise.Client.Jalvaro
                 // Exceptions are logged and not rethrown.
                 string message = string.Format(CultureInfo.InvariantCulture, "Exception: JalvaroClearanceLandingMatrixEditor.Saving().  Exception Details: {0}", oe.Message);
                 _errorHandler.WriteLogEntry(message, EventLogEntryType.Error);
+                args.CancelArgs.Cancel = true;
             }
         }
 
