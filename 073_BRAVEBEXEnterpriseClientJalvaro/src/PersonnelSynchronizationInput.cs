@@ -81,7 +81,11 @@ namespace BRAVEBEX.Enterprise.Client.Jalvaro
             {
                 // The server's progress figures are passed through unchanged, for example (12,
                 // 500, 125) while a quarter of the 500 records are sent.
-                UpdateSyncProgress(synchronizeProgress.ObjectID,synchronizeProgress.TotalPersonnelCount, synchronizeProgress.CurrentSyncCount);                      
+                UpdateSyncProgressDelegate handler = UpdateSyncProgress;
+                if (handler != null)
+                {
+                    handler(synchronizeProgress.ObjectID, synchronizeProgress.TotalPersonnelCount, synchronizeProgress.CurrentSyncCount);
+                }
             }
         }
 
