@@ -35,6 +35,11 @@ namespace BRAVEBEX.Enterprise.Client.BelreRen
         /// </summary>
         byte[] LandingMatrix = new byte[32];
 
+        /// <summary>
+        /// True once LandingMatrix holds the record's values, so saving cannot write an unloaded array.
+        /// </summary>
+        bool _landingMatrixLoaded;
+
         private LanlaVelDefaultLandingMatrix _lanlaVelDefaultLandingMatrix;
         /// <summary>
         /// Gets or sets the BelreRenESDefaultLandingMatrix
@@ -128,9 +133,10 @@ namespace BRAVEBEX.Enterprise.Client.BelreRen
             try
             {
                 Trace.WriteLine(_drateNexDefLMClientTraceSwitch.TraceVerbose, string.Format(CultureInfo.InvariantCulture, "Enter: BelreRenESEditor.Saving()"));
-                // Assigns the edited array to the record before it is saved; an exception here is
-                // logged and not rethrown.
-                _lanlaVelDefaultLandingMatrix.LandingMatrixValues = LandingMatrix;
+                // Assigns the edited array to the record before it is saved, if it was loaded; an
+                // exception here is logged and not rethrown.
+                if (_landingMatrixLoaded)
+                    _lanlaVelDefaultLandingMatrix.LandingMatrixValues = LandingMatrix;
             }
             catch (Exception ex)
             {
@@ -173,6 +179,7 @@ namespace BRAVEBEX.Enterprise.Client.BelreRen
             }
             catch (Exception ex)
             {
+                dataGridViewLandingMatrix.Enabled = _landingMatrixLoaded;
                 string errorMsg = string.Format(CultureInfo.InvariantCulture, "Exception: BelreRenDefaultLandingMatrixEditor.InitializeControls().  Exception Details: {0}", ex.Message);
                 _errorHandler.WriteLogEntry(errorMsg, EventLogEntryType.Error);
                 Trace.WriteLine(_drateNexDefLMClientTraceSwitch.TraceVerbose, errorMsg);
@@ -362,6 +369,7 @@ namespace BRAVEBEX.Enterprise.Client.BelreRen
                     for (int i = 0; i < 32; i++)
                         LandingMatrix[i] = 255;
                 }
+                _landingMatrixLoaded = true;
             }
             catch (DataServiceException ex)
             {
@@ -371,6 +379,7 @@ namespace BRAVEBEX.Enterprise.Client.BelreRen
             catch (Exception ex)
             {
                 string.Format(CultureInfo.InvariantCulture, "Exception Details: {0}", ex.Message);
+                throw;
             }
         }
 
