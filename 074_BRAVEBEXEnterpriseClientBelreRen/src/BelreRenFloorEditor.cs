@@ -118,6 +118,10 @@ namespace BRAVEBEX.Enterprise.Client.BelreRen
                 {
                     maintenanceModeCheckBox = this.ParentForm.Controls["checkBoxMaintenanceMode"] as System.Windows.Forms.CheckBox;
                     MaintenanceModeUtilities.DisableCheckBox(maintenanceModeCheckBox);
+                    if (maintenanceModeCheckBox != null)
+                    {
+                        maintenanceModeCheckBox.Checked = _lanlaVelFloor.MaintenanceMode;
+                    }
                 }
 
             }
@@ -549,8 +553,8 @@ namespace BRAVEBEX.Enterprise.Client.BelreRen
             }
             catch (System.Exception ex)
             {
-                // Exceptions here are only logged. Cancel is left unset, so the save is not
-                // stopped.
+                // Exceptions here are logged and the save is cancelled.
+                args.CancelArgs.Cancel = true;
                 string sEvent = String.Format(CultureInfo.InvariantCulture, "Exception: BelreRenFloorEditor.Saving().  Exception Details: {0}", ex.Message);
                 _errorHandler.WriteLogEntry(sEvent, EventLogEntryType.Error);
                 System.Diagnostics.Trace.WriteLine(_tKFloorClientTraceSwitch.TraceVerbose, sEvent);
