@@ -187,7 +187,7 @@ namespace BRAVEBEX.Enterprise.Client.BelreRen
                             clearanceMapObject.ClearanceObjectID = (int)selectedClearanceKey.Values[0];
                         }
                     }
-                    else
+                    else if (!(selectionCell.Value is ObjectKey))
                     {
                         //Check for the user canceling the selection process.
                         this.dataGridViewClearances.Rows.Remove(clearanceMapRow);
@@ -206,7 +206,7 @@ namespace BRAVEBEX.Enterprise.Client.BelreRen
                             clearanceMapObject.ScheduleID = (int)selectedClearanceKey.Values[0];
                         }
                     }
-                    else
+                    else if (!(scheduleCell.Value is ObjectKey) && clearanceMapRow.DataGridView != null)
                     {
                         //Check for the user canceling the selection process.
                         this.dataGridViewClearances.Rows.Remove(clearanceMapRow);
@@ -404,6 +404,8 @@ namespace BRAVEBEX.Enterprise.Client.BelreRen
                 {
                     maintenanceModeCheckBox = this.ParentForm.Controls["checkBoxMaintenanceMode"] as System.Windows.Forms.CheckBox;
                     MaintenanceModeUtilities.DisableCheckBox(maintenanceModeCheckBox);
+                    if (maintenanceModeCheckBox != null)
+                        maintenanceModeCheckBox.Checked = this._lanlaVelKiosk.MaintenanceMode;
                 }
 
             }
@@ -456,7 +458,7 @@ namespace BRAVEBEX.Enterprise.Client.BelreRen
                     if (selectCell != null)
                     {
                         // Loaded rows hold an ObjectKey, while cells the user picks hold a
-                        // ListViewItem. The save code reads only ListViewItem values.
+                        // ListViewItem. The save loop reads only ListViewItem values.
                         selectCell.Value = new ObjectKey(typeof(TimeSpec), operationScheduleObject.ScheduleID);
                     }
                 }
@@ -1349,10 +1351,10 @@ namespace BRAVEBEX.Enterprise.Client.BelreRen
 
                     ListViewItem landingSelect = (row.Cells[0] as DataGridViewSelectionCell).Value as ListViewItem;
                     ListViewItem scheduleSelect = (row.Cells[1] as DataGridViewSelectionCell).Value as ListViewItem;
-                    int landingMatrix = (int)((landingSelect.Tag as ObjectKey).Values[0]);
-                    int scheduleMap = (int)((scheduleSelect.Tag as ObjectKey).Values[0]);
-                    landingMatrixScheduleMapTemp.LandingMatrixID = landingMatrix;
-                    landingMatrixScheduleMapTemp.ScheduleID = scheduleMap;
+                    if (landingSelect != null)
+                        landingMatrixScheduleMapTemp.LandingMatrixID = (int)((landingSelect.Tag as ObjectKey).Values[0]);
+                    if (scheduleSelect != null)
+                        landingMatrixScheduleMapTemp.ScheduleID = (int)((scheduleSelect.Tag as ObjectKey).Values[0]);
                 }
 
                 // maintenanceModeCheckBox is assigned in the Load handler from the parent form, so
@@ -1361,6 +1363,7 @@ namespace BRAVEBEX.Enterprise.Client.BelreRen
             }
             catch (Exception ex)
             {
+                args.CancelArgs.Cancel = true;
                 string error = String.Format(CultureInfo.InvariantCulture, "Exception: BelreRenKioskEditor.Saving().  Exception Details: {0}",
                                                              ex.Message);
                 _errorHandler.WriteLogEntry(error, System.Diagnostics.EventLogEntryType.Error);
@@ -1389,8 +1392,8 @@ namespace BRAVEBEX.Enterprise.Client.BelreRen
                     if (!(schedulerow1.Equals(schedulerow2)))
                     {
                         DataGridViewSelectionCell scheduleCell1 = schedulerow1.Cells[1] as DataGridViewSelectionCell;
-                        // Stays 0 when the cell holds no ListViewItem with an ObjectKey. So two
-                        // unselected rows also compare as equal below.
+                        // Stays 0 when the cell holds neither an ObjectKey nor a ListViewItem with
+                        // one. So two unselected rows also compare as equal below.
                         int scheduleID1 = 0;
                         if (scheduleCell1 != null)
                         {
@@ -1402,6 +1405,10 @@ namespace BRAVEBEX.Enterprise.Client.BelreRen
                                 {
                                     scheduleID1 = (int)scheduleKey.Values[0];
                                 }
+                            }
+                            else if (scheduleCell1.Value is ObjectKey loadedKey)
+                            {
+                                scheduleID1 = (int)loadedKey.Values[0];
                             }
                         }
                         DataGridViewSelectionCell scheduleCell2 = schedulerow2.Cells[1] as DataGridViewSelectionCell;
@@ -1416,6 +1423,10 @@ namespace BRAVEBEX.Enterprise.Client.BelreRen
                                 {
                                     scheduleID2 = (int)scheduleKey.Values[0];
                                 }
+                            }
+                            else if (scheduleCell2.Value is ObjectKey loadedKey)
+                            {
+                                scheduleID2 = (int)loadedKey.Values[0];
                             }
                         }
 
