@@ -5,10 +5,15 @@ namespace BRAVEBEX.Enterprise.Client.BelreRen
     
     class DataGridViewCheckBoxTextColumn : DataGridViewCheckBoxColumn
     {
+        public DataGridViewCheckBoxTextColumn()
+        {
+            base.CellTemplate = new DataGridViewCheckBoxTextCell();
+        }
+
         public override DataGridViewCell CellTemplate
         {
-            // Each read returns a fresh text-carrying checkbox cell for new rows.
-            get { return new DataGridViewCheckBoxTextCell(); }
+            // Returns the column's text-carrying checkbox cell used for new rows.
+            get { return base.CellTemplate; }
         }
     }
 }
