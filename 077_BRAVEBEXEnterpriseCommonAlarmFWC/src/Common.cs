@@ -35,9 +35,9 @@ namespace BRAVEBEX.Enterprise.Common.AlarmFWCommonUILibrary
                         ass = Assembly.LoadFile(file);
                         foreach (var type in ass.GetTypes())
                         {
-                            // Abstract classes pass this test, but creating one throws, which
-                            // drops the rest of that file.
-                            if (type != null && type.IsClass && !type.IsNotPublic)
+                            // Abstract classes are skipped, since creating one throws, which
+                            // would drop the rest of that file.
+                            if (type != null && type.IsClass && !type.IsAbstract && !type.IsNotPublic)
                             {
                                 types = type.GetInterfaces();
                                 if (types.Contains(typeof(IAlarmFilterSupported)))
