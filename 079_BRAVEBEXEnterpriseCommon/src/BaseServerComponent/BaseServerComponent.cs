@@ -105,8 +105,8 @@ namespace BRAVEBEX.Enterprise.Common.BaseServerComponent
         }
 
         /// <summary>
-        /// Disposes the collection but leaves the key in the cache, so a later LoadCache for the
-        /// same type is ignored and lookups still find the disposed collection. A type never loaded
+        /// Disposes the collection and removes its key from the cache, so a later LoadCache for the
+        /// same type loads it again. A type never loaded
         /// throws KeyNotFoundException.
         /// </summary>
         public static void UnLoadCache( Type type)
@@ -114,6 +114,7 @@ namespace BRAVEBEX.Enterprise.Common.BaseServerComponent
             try
             {
                 _dsoCache[type.FullName].Dispose();
+                _dsoCache.Remove(type.FullName);
             }
             catch (Exception)
             {
@@ -125,7 +126,7 @@ namespace BRAVEBEX.Enterprise.Common.BaseServerComponent
             try
             {
 
-                // Keys stay in the dictionary after disposal, the same as UnLoadCache.
+                // Keys stay in the dictionary after disposal.
                 foreach (string strType in _dsoCache.Keys)
                 {
                     _dsoCache[strType].Dispose();
