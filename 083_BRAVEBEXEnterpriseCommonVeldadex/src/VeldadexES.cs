@@ -258,12 +258,12 @@ namespace BRAVEBEX.Enterprise.Common.VeldadexObjects
 
 
 				// Runs only after all dependents are queued, so they are deleted together with the
-				// system record. Any exception anywhere in this block is swallowed, and the system
-				// may then remain undeleted with no error reported.
+				// system record. Any exception anywhere in this block is passed on to the caller.
 				base.Delete();
 			}
 			catch (Exception)
 			{
+				throw;
 			}
 		}
 
