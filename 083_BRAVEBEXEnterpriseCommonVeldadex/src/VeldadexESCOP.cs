@@ -74,7 +74,7 @@ namespace BRAVEBEX.Enterprise.Common.VeldadexObjects
 				DataServiceCollection dsgc = LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.FindCollection(typeof (LandingMatrixScheduleMap), whereClause, @params) as DataServiceCollection;
 
 				// Unlike the system delete, this has no null check. A null collection throws, the
-				// exception is swallowed, and base.Delete is then skipped.
+				// exception is passed to the caller, and base.Delete is then skipped.
 				dsgc.LoadContainerOnEnumeration = false;
 				foreach (IDataServiceObject dso in dsgc)
 				{
@@ -85,11 +85,12 @@ namespace BRAVEBEX.Enterprise.Common.VeldadexObjects
 				dsgc.Dispose();
 
 				// This is reached only if queueing the schedule maps succeeded. Otherwise the COP
-				// is not deleted, and nothing reports it.
+				// is not deleted, and the exception reaches the caller.
 				base.Delete();
 			}
 			catch (Exception)
 			{
+				throw;
 			}
 		}
 
