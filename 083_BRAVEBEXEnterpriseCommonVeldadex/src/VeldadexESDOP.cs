@@ -355,12 +355,12 @@ namespace BRAVEBEX.Enterprise.Common.VeldadexObjects
 				}
 
 				// Runs only after both child sets are marked. Any exception in this block is
-				// swallowed, so a failed lookup ends the delete without an error.
+				// passed on to the caller, so a failed lookup ends the delete with an error.
 				base.Delete();
 			}
 			catch (Exception)
 			{
-
+				throw;
 			}
 		}
 		#endregion
