@@ -198,8 +198,8 @@ namespace BRAVEBEX.Enterprise.Common.OTISObjects.Objects
         /// </summary>
         protected override void Delete()
         {
-            // Any exception in this block is swallowed, including one from base.Delete, so a
-            // failed cascade or delete gives the caller no signal.
+            // Any exception in this block, including one from base.Delete, is passed on to the
+            // caller so a failed cascade or delete is reported.
             try
             {
                 // Build query based on field name /field value specified
@@ -393,6 +393,7 @@ namespace BRAVEBEX.Enterprise.Common.OTISObjects.Objects
             }
             catch (Exception)
             {
+                throw;
             }
         }
         #endregion
