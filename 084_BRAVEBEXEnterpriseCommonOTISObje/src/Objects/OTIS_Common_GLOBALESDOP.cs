@@ -588,11 +588,12 @@ namespace BRAVEBEX.Enterprise.Common.OTISObjects.Objects
 					OTISDECCardLinkCollection.Dispose();
 				}
 				// The base delete runs only if every cleanup above worked. An exception skips it
-				// and is swallowed, so the panel is not marked for deletion.
+				// and is passed on to the caller, so the panel is not marked for deletion.
 				base.Delete();
 			}
 			catch (Exception)
 			{
+				throw;
 			}
 		}
 
