@@ -65,20 +65,19 @@ namespace BRAVEBEX.Enterprise.Common.IxteRex
                         dic.Dispose();
                     }
                 }
-                // The base initialization runs last, after the children are in the Container, and
-                // is skipped if the lookup throws.
+                // The base initialization runs last, after the children are in the Container.
                 base.Initialize(loadContainer);
             }
             catch (DataServiceException DSENotFoundException)
             {
-                // Any failure while loading children is caught here, so the action still comes up,
-                // only without its items.
+                // The action has no children: it still comes up, only without its items.
                 string message = String.Format(System.Globalization.CultureInfo.InvariantCulture, "Exception Details: {0}", DSENotFoundException.Message);
+                base.Initialize(loadContainer);
             }
             catch (Exception exception1)
             {
                 string message = String.Format(System.Globalization.CultureInfo.InvariantCulture, "Exception Details: {0}", exception1.Message);
-
+                throw;
             }
         }
 
