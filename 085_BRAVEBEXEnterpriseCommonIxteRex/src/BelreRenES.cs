@@ -269,7 +269,7 @@ namespace BRAVEBEX.Enterprise.Common.IxteRex
         {
             // Each dependent row tied to this elevator's GUID is marked for deletion and added to
             // the Container, so it is removed together with the elevator by base.Delete(). Any
-            // exception is swallowed, and then base.Delete() is not reached.
+            // exception is passed on to the caller, and then base.Delete() is not reached.
             try
             {
                 string filter = "ElevatorGUID = ?";
@@ -338,7 +338,7 @@ namespace BRAVEBEX.Enterprise.Common.IxteRex
             }
             catch (Exception)
             {
-
+                throw;
             }
         }
         #endregion
