@@ -345,12 +345,13 @@ namespace BRAVEBEX.Enterprise.Common.IxteRex
                     }
                     altCollection.Dispose();
                 }
-                // Any exception from the queries or from base.Delete is caught and discarded, so a
-                // failed delete gives the caller no error.
+                // Any exception from the queries or from base.Delete is passed on to the caller.
                 base.Delete();
             }
             catch (Exception)
-            { }
+            {
+                throw;
+            }
         }
 
         /// <summary>
