@@ -44,7 +44,8 @@ namespace BRAVEBEX.Enterprise.Elevator.Common
                 Configuration config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
                 AppSettingsSection appSettingSection = config.AppSettings;
                 // Settings.Add on a key that already exists appends the new value to the old one
-                // with a comma rather than replacing it.
+                // with a comma rather than replacing it, so the key is removed first.
+                appSettingSection.Settings.Remove(keyName);
                 appSettingSection.Settings.Add(keyName, value);
                 // Modified mode writes back only the changed settings.
                 config.Save(ConfigurationSaveMode.Modified);
@@ -54,6 +55,8 @@ namespace BRAVEBEX.Enterprise.Elevator.Common
             }
             catch (Exception e)
             {
+                if (e.InnerException == null)
+                    throw;
                 throw e.InnerException;
             }
         }
