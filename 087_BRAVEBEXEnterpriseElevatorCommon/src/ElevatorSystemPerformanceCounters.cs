@@ -47,6 +47,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Common
             }
             catch (Exception ex)
             {
+                if (ex.InnerException == null) throw;
                 throw ex.InnerException;
             }
         }
