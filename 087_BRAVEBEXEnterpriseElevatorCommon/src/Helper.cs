@@ -41,8 +41,13 @@ namespace BRAVEBEX.Enterprise.Elevator.Common
             }
             catch (Exception ex)
             {
-                // Only the inner exception is rethrown, and an exception without one leads to a
-                // failure with a null reference here.
+                // The inner exception is rethrown when there is one; otherwise the original
+                // exception is rethrown.
+                if (ex.InnerException == null)
+                {
+                    throw;
+                }
+
                 throw ex.InnerException;
             }
         }
@@ -75,6 +80,11 @@ namespace BRAVEBEX.Enterprise.Elevator.Common
             }
             catch (Exception ex)
             {
+                if (ex.InnerException == null)
+                {
+                    throw;
+                }
+
                 throw ex.InnerException;
             }
         }
@@ -97,6 +107,11 @@ namespace BRAVEBEX.Enterprise.Elevator.Common
             }
             catch (Exception ex)
             {
+                if (ex.InnerException == null)
+                {
+                    throw;
+                }
+
                 throw ex.InnerException;
             }
         }
