@@ -177,6 +177,14 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.DopClearanceAddin
                 }
             }
 
+            else if (chkAll.IsChecked != true)
+            {
+                foreach (Lift lift in this._liftList.Where(l => l.LiftId == "All"))
+                {
+                    lift.IsSelected = false;
+                }
+            }
+
             liftsCount += this._liftList.Count(s => s.IsSelected == true);
 
             // SetText rebuilds the text only when SelectedItems is non-null, which
@@ -195,8 +203,13 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.DopClearanceAddin
                 return;
             }
 
-            // Only ids found in the list are checked. Unknown ids are ignored, and entries that
-            // are already checked stay checked.
+            foreach (Lift lift in this._liftList)
+            {
+                lift.IsSelected = false;
+            }
+
+            // Every entry is cleared first, then only ids found in the list are checked. Unknown
+            // ids are ignored.
             foreach (string keyValue in this.SelectedItems)
             {
                 Lift lift = this._liftList.FirstOrDefault(
@@ -221,7 +234,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.DopClearanceAddin
             {
                 // Assigning a new collection raises OnSelectedItemsChanged, which runs SelectNodes
                 // and SetText before the list is cleared below.
-                this.SelectedItems = new ObservableCollection<string>();
+                this.SelectedItems = new ObservableCollection<string>(this._liftList.Where(l => l.IsSelected == true).Select(l => l.LiftId));
             }
 
             // The collection is cleared and refilled in place, so the same instance is kept and
@@ -243,17 +256,17 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.DopClearanceAddin
         /// </summary>
         private void DisplayInControl()
         {
-            // Rebuilding creates new Lift objects, so earlier check states are dropped and are not
-            // reapplied here.
+            // Rebuilding creates new Lift objects, so earlier check states are dropped; the
+            // current selection is reapplied at the end.
             this._liftList.Clear();
 
-            if (this.ItemsSource.Count > 0)
+            if (this.ItemsSource != null && this.ItemsSource.Count > 0)
             {
                 // "All" is added first, and only when there is at least one lift.
                 this._liftList.Add(new Lift("All"));
             }
 
-            foreach (string title in this.ItemsSource)
+            foreach (string title in this.ItemsSource ?? Enumerable.Empty<string>())
             {
                 Lift item = new Lift(title);
                 this._liftList.Add(item);
@@ -262,6 +275,8 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.DopClearanceAddin
             // The same collection instance is assigned each time, and the check boxes bind to its
             // Lift objects.
             CmbSelectLift.ItemsSource = this._liftList;
+            this.SelectNodes();
+            this.SetText();
         }
 
         /// <summary>
