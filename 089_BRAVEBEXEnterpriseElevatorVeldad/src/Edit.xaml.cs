@@ -150,6 +150,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.DopClearanceAddin
         LoadingControl _loadingControl;
         private string _header;
         ObjectGroupControl _objectGroupControl;
+        EventHandler _dataObjectChangedHandler;
 
         /// <summary>
         /// This method is the primary means of passing data into the add-in. Do not assume anything
@@ -227,10 +228,11 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.DopClearanceAddin
                         LanneDex.NextGen.AccessMisc.AccessMisc.UpdateLiteContainer(dsoBase, sourceAction, dsoBase.ObjectIdentifier.Guid);
                     }
                 }
-                DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(Edit))
-                .AddValueChanged(this, (s, a) =>
+                _dataObjectChangedHandler = (s, a) =>
                 {
-                });
+                };
+                DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(Edit))
+                .AddValueChanged(this, _dataObjectChangedHandler);
 
                 // Create the overview panel
                 if (_objectGroupControl == null)
@@ -321,7 +323,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.DopClearanceAddin
             catch (Exception exception)
             {
                 Utilities.ExceptionTrace(exception);
-                return true;
+                return false;
             }
         }
 
@@ -349,6 +351,12 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.DopClearanceAddin
                 if (_content != null)
                 {
                     _content.Dispose();
+                }
+                if (_dataObjectChangedHandler != null)
+                {
+                    DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(Edit))
+                    .RemoveValueChanged(this, _dataObjectChangedHandler);
+                    _dataObjectChangedHandler = null;
                 }
             }
         }
