@@ -31,6 +31,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.GlmAddin
         private GlobalLandingMatrix _globalLandingMatrix;
         private bool _dataObjectLoaded;
         private bool _isLoaded;
+        private EventHandler _dataObjectChangedHandler;
 
         public static readonly DependencyProperty InitiallyExpandedProperty = DependencyProperty.Register("InitiallyExpanded", typeof(bool), typeof(Edit), new UIPropertyMetadata(false));
         public static readonly DependencyProperty DisplayExpanderProperty = DependencyProperty.Register("DisplayExpander", typeof(bool), typeof(Edit), new UIPropertyMetadata(true));
@@ -218,10 +219,11 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.GlmAddin
                     if (lite.ObjectIdentifier != null)
                         LanneDex.NextGen.AccessMisc.AccessMisc.UpdateLiteContainer(lite, relationships, lite.ObjectIdentifier.Guid);
                 }
-                DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(Edit)).AddValueChanged(this, (c, d) =>
+                _dataObjectChangedHandler = (c, d) =>
                 {
 
-                });
+                };
+                DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(Edit)).AddValueChanged(this, _dataObjectChangedHandler);
 
                 if (_objectGroupControl == null)
                 {
@@ -364,11 +366,16 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.GlmAddin
         }
 
         /// <summary>
-        /// Only the editor container is disposed. The class has no finalizer, so a call with
+        /// The editor container is disposed and the DataObject change handler is removed. The class has no finalizer, so a call with
         /// disposing false does nothing.
         /// </summary>
         protected virtual void Dispose(bool disposing)
         {
+            if (disposing && (_dataObjectChangedHandler != null))
+            {
+                DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(Edit)).RemoveValueChanged(this, _dataObjectChangedHandler);
+                _dataObjectChangedHandler = null;
+            }
             if (disposing && (_content != null))
                 _content.Dispose();
         }
