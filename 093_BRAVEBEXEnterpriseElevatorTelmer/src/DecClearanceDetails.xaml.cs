@@ -212,8 +212,8 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ClmAddin
         /// <returns>Return the result</returns>
         public bool SaveReceiver(CoreDSO dso)
         {
-            // This is always 32 bytes, all zero, and it is what gets stored as
-            // LandingMatrixValues.
+            // This is always 32 bytes, all zero, and it is stored as LandingMatrixValues only
+            // when the record has none yet.
             byte[] tempByte = new byte[32];
 
             try
@@ -227,7 +227,10 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ClmAddin
                     // tempSide changes only through the radio buttons. It keeps the enum default
                     // if neither button was ever checked.
                     _dopClearanceLandingMatrixLite.HomeFloorSide = tempSide;
-                    _dopClearanceLandingMatrixLite.LandingMatrixValues = tempByte;
+                    if (_dopClearanceLandingMatrixLite.LandingMatrixValues == null)
+                    {
+                        _dopClearanceLandingMatrixLite.LandingMatrixValues = tempByte;
+                    }
                 }
 
                 return true;
