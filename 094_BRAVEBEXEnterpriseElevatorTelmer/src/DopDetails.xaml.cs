@@ -166,8 +166,8 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.DopAddin
             catch (Exception ex)
             {
 
-                string.Format(System.Globalization.CultureInfo.InvariantCulture,
-                          "Exception:  ValidateName().  Exception Details: {0}", ex.Message);
+                GuiStaticLibrary.DisplayMessageBox(string.Format(System.Globalization.CultureInfo.InvariantCulture,
+                          "Exception:  ValidateName().  Exception Details: {0}", ex.Message), ManagedResources.FindResourceString("OtisMessageBoxCaption"), MessageBoxButton.OK);
                 return false;
             }
         }
@@ -269,8 +269,8 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.DopAddin
             catch (Exception ex)
             {
 
-                string.Format(System.Globalization.CultureInfo.InvariantCulture,
-                          "Exception:  SaveReceiver().  Exception Details: {0}", ex.Message);
+                GuiStaticLibrary.DisplayMessageBox(string.Format(System.Globalization.CultureInfo.InvariantCulture,
+                          "Exception:  SaveReceiver().  Exception Details: {0}", ex.Message), ManagedResources.FindResourceString("OtisMessageBoxCaption"), MessageBoxButton.OK);
                 return false;
             }
         }
@@ -288,17 +288,17 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.DopAddin
                     return false;
                 }
                 octet = int.Parse(kiosk[1]);
-                if (octet <= 0 || octet > 255)
+                if (octet < 0 || octet > 255)
                 {
                     return false;
                 }
                 octet = int.Parse(kiosk[2]);
-                if (octet <= 0 || octet > 255)
+                if (octet < 0 || octet > 255)
                 {
                     return false;
                 }
                 octet = int.Parse(kiosk[3]);
-                if (octet <= 0 || octet > 255)
+                if (kiosk.Length != 4 || octet < 0 || octet > 255)
                 {
                     return false;
                 }
@@ -375,8 +375,10 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.DopAddin
                 }
                 return true;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                GuiStaticLibrary.DisplayMessageBox(string.Format(System.Globalization.CultureInfo.InvariantCulture,
+                          "Exception:  ValidateIpAddressForDuplicacy().  Exception Details: {0}", ex.Message), ManagedResources.FindResourceString("OtisMessageBoxCaption"), MessageBoxButton.OK);
                 return false;
             }
         }
