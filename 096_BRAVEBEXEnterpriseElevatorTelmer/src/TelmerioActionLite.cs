@@ -155,11 +155,11 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.LiteObjects
                 DataTable dt = dsoCol.DataTable;
                 if (null != dt && null != dt.Rows)
                 {
-                    object value1 = dt.Rows[0]["DeviceType"];
-                    // Convert.ToInt32 throws if ActionID is DBNull.
-                    int id = Convert.ToInt32(dt.Rows[0]["ActionID"]);
-                    if (null != value1)
+                    object value1 = dt.Rows[0]["ActionID"];
+                    // An ActionID with no stored value (DBNull) keeps NoneSelected.
+                    if (null != value1 && DBNull.Value != value1)
                     {
+                        int id = Convert.ToInt32(value1);
                         // An id outside 0 to 2 has no enum name, so its digits become the resource
                         // key.
                         __retVal = ManagedResources.FindResourceString(((Definitions.FloorStatus)id).ToString()); 
