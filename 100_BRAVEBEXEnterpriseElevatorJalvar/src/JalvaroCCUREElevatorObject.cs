@@ -199,8 +199,8 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.CCURE.Objects
                 return enabled != null && (bool)enabled;
             }
 
-            // The assigned value is ignored: any set stores true.
-            set => this["Enabled"] = true;
+            // The assigned value is stored as given.
+            set => this["Enabled"] = value;
         }
 
         [ToolTipText(typeof(JalvaroCCUREElevatorObject), "JalvaroIsCardNumberEnabledToolTipText")]
