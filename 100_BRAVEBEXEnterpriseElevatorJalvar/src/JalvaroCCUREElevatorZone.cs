@@ -45,9 +45,9 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.CCURE.Objects
         [NoAuditDetail(NoAuditDetailAttributeOptions.Event)]
         public override int ObjectID
         {
-            // Unlike the other getters, this has no null check, so the cast throws when ObjectID
+            // Like the other getters, this returns Int32.MinValue when ObjectID
             // has not been stored.
-            get { return (int)this["ObjectID"]; } 
+            get { object value = this["ObjectID"]; return value == null ? Int32.MinValue : (int)value; } 
         }
     }
 }
