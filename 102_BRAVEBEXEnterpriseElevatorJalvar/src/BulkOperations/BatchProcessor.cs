@@ -86,10 +86,13 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.BulkOperat
 		{
 			if (esObject != null)
 			{
-				if (this._inProgressElevatorSystems.Contains(esObject.ObjectID))
+				lock (_batchLock)
 				{
-					this._inProgressElevatorSystems.Remove(esObject.ObjectID);
-					Start();
+					if (this._inProgressElevatorSystems.Contains(esObject.ObjectID))
+					{
+						this._inProgressElevatorSystems.Remove(esObject.ObjectID);
+						Start();
+					}
 				}
 			}
 		}
@@ -103,8 +106,11 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.BulkOperat
 				this._ElevatorSystemsToBeProcessed.TryDequeue(out var _);
 			}
 			this._ElevatorSystemsToBeProcessed = null;
-			this._inProgressElevatorSystems.Clear();
-			this._inProgressElevatorSystems = null;
+			lock (_batchLock)
+			{
+				this._inProgressElevatorSystems.Clear();
+				this._inProgressElevatorSystems = null;
+			}
 		}
 		#endregion Public Methods
 
