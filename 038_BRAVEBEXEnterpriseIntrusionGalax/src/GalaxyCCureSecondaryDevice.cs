@@ -536,6 +536,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureObjects
         /// <param name="loadContainer">if set to <c>true</c> [load container].</param>
         protected override void Initialize(bool loadContainer)
         {
+            this.actionLoadException = null;
             try
             {
                 // A new device has no stored ObjectKey yet, so there are no action items to load.
@@ -583,8 +584,11 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureObjects
             {
                 string warningString = string.Format(CultureInfo.InvariantCulture, "Exception Details: {0}", ex.Message);
                 EventLog.WriteEntry("Galaxy CCure Secondary Device Object", warningString);
+                this.actionLoadException = ex;
             }
         }
+
+        private Exception actionLoadException;
 
         #endregion
         /// <summary>
@@ -598,6 +602,10 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureObjects
             // Forces the attached action items into Container first; for a new device Initialize
             // returns at once, so nothing is repartitioned.
             this.Initialize(true);
+            if (this.actionLoadException != null)
+            {
+                throw this.actionLoadException;
+            }
             // oldPartitionID is not compared, so every contained object that has a partition moves
             // to newPartitionID whatever its current value.
             foreach (IDataServiceObject dataObject in this.Container)
