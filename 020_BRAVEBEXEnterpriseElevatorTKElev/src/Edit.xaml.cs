@@ -64,6 +64,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.ElevatorActionAddin
         private string _uniqueInstance;
         private DataSet _optionalArgs;
         private ActionDevicePicker _actionDevicePicker = null;
+        private EventHandler _dataObjectChangedHandler;
 
         #endregion Private Variables
 
@@ -87,8 +88,8 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.ElevatorActionAddin
         /// </summary>
         public override void Shutdown()
         {
-            // Dispose follows the base shutdown and disposes _content, the only resource this
-            // control owns.
+            // Dispose follows the base shutdown; it disposes _content and removes the DataObject
+            // value-changed handler.
             _loadingControl = null;
             base.Shutdown();
             Dispose();
@@ -220,6 +221,11 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.ElevatorActionAddin
             {
                 _content.Dispose();
             }
+            if (disposing && _dataObjectChangedHandler != null)
+            {
+                DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(Edit)).RemoveValueChanged(this, _dataObjectChangedHandler);
+                _dataObjectChangedHandler = null;
+            }
         }
 
         #endregion Initialize
@@ -246,11 +252,12 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.ElevatorActionAddin
                 _actionDevicePicker = new ActionDevicePicker(_dataObject);
 
                 //Wait until the Data Object is initialized before subscribing to the PropertyChanged event.
+                _dataObjectChangedHandler = delegate
+                {
+                    (DataObject as DsoLiteBase).PropertyChanged += Edit_PropertyChanged;
+                };
                 DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(Edit)).
-                    AddValueChanged(this, delegate
-                    {
-                        (DataObject as DsoLiteBase).PropertyChanged += Edit_PropertyChanged;
-                    });//end AddValueChanged
+                    AddValueChanged(this, _dataObjectChangedHandler);//end AddValueChanged
 
 
                 // The editor limits names to 100 characters and descriptions to 255, and hides the

@@ -41,6 +41,7 @@ namespace IntrusionVirtualZoneAddin
 		private VirtualZoneExpander virtualZoneExpander;
 		private VirtualZoneStatusExpander virtualZoneStatusExpander;
 		private VirtualZoneConfiguration virtualZoneConfiguration;
+		private EventHandler dataObjectValueChanged = delegate { };
 		public static readonly DependencyProperty InitiallyExpandedProperty = DependencyProperty.Register("InitiallyExpanded", typeof(bool), typeof(VirtualZoneAddinEdit), new UIPropertyMetadata(false));
 		public static readonly DependencyProperty DisplayExpanderProperty = DependencyProperty.Register("DisplayExpander", typeof(bool), typeof(VirtualZoneAddinEdit), new UIPropertyMetadata(true));
 		public static readonly DependencyProperty TabDisplayNameProperty = DependencyProperty.Register("TabDisplayName",typeof(object),typeof(VirtualZoneAddinEdit),new UIPropertyMetadata(""));
@@ -73,6 +74,7 @@ namespace IntrusionVirtualZoneAddin
 				objectGroupControl = null;
 			}
 			loadingControl = null;
+			DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(VirtualZoneAddinEdit)).RemoveValueChanged(this, dataObjectValueChanged);
 			base.Shutdown();
 			Dispose();
 		}
@@ -128,8 +130,7 @@ namespace IntrusionVirtualZoneAddin
 			if (DataObject != null)
 			{
 				dataObjectLoaded = true;
-				DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(VirtualZoneAddinEdit)).AddValueChanged(this, delegate
-				{});
+				DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(VirtualZoneAddinEdit)).AddValueChanged(this, dataObjectValueChanged);
 				// Kept if one already exists. Shutdown and Dispose clear it, so a later load gets
 				// a fresh one.
 				if (objectGroupControl == null)
