@@ -195,7 +195,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.UserTypeAddin
         {
             Type _dataType = _liteObjectType;
             string addInInstance = "UserTypeAddin";
-            string dsoTypeName = Utilities.GetArgValue<Type>(methodArgs, "Datatype", _dataType).FullName;
+            string dsoTypeName = Utilities.GetArgValue<string>(methodArgs, "Datatype", _dataType.FullName);
             string verbContext = Utilities.GetArgValue<string>(methodArgs, "Context", VerbContext.ContextMenu.ToString());
             VerbContext context = (VerbContext)Enum.Parse(typeof(VerbContext), verbContext);
             object instance = null;

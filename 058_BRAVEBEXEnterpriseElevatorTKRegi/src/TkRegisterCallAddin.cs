@@ -110,7 +110,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.RegisterCallAddin
         public virtual DataSet GetVerbs(DataSet methodArgs)
         {
             string displayGroup = TKRegisterCallAddin;
-            string datatype = Utilities.GetArgValue(methodArgs, "Datatype", _liteObjectType).FullName;
+            string datatype = Utilities.GetArgValue(methodArgs, "Datatype", _liteObjectType.FullName);
             // Get the verb context saved in method arguments
             var contextStr = Utilities.GetArgValue(methodArgs, "Context", VerbContext.ContextMenu.ToString());
             var context = (VerbContext)Enum.Parse(typeof(VerbContext), contextStr);

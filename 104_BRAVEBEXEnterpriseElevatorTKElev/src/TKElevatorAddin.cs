@@ -347,7 +347,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.ElevatorAddin
             string addinName = TKAddin;
             // If no Datatype argument is given, the add-in's own lite type is assumed. Its full
             // name becomes the type name on every verb this add-in builds for itself.
-            string dsoTypeName = Utilities.GetArgValue(methodArgs, "Datatype", this._liteObjectType).FullName;
+            string dsoTypeName = Utilities.GetArgValue(methodArgs, "Datatype", this._liteObjectType.FullName);
             string context = Utilities.GetArgValue(methodArgs, "Context", VerbContext.Toolbox.ToString());
             // Enum.Parse is case-sensitive here and throws on a context name that VerbContext does
             // not define. A missing Context argument falls back to Toolbox.

@@ -316,7 +316,7 @@ namespace PartitionAddIn
 			#region Context Argument
 			string dataType = typeof(PartitionLite).FullName;
             // Datatype falls back to the add-in's own lite type when the argument is absent.
-            string dataTypefromObject = Utilities.GetArgValue(methodArgs, "Datatype", this._liteObjectType).FullName;
+            string dataTypefromObject = Utilities.GetArgValue(methodArgs, "Datatype", this._liteObjectType.FullName);
             string contextString = Utilities.GetArgValue(methodArgs, "Context", VerbContext.None.ToString());
             // Enum.Parse throws if the Context text is not a VerbContext name; it defaults to
             // "None" only when the argument is missing.
