@@ -13,7 +13,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.KioskAddin
 
         public static bool GetIsDisabledProperty(Control control)
         {
-            return (bool)control.GetValue(DisablePasteAttachedProperty.AttachedProperty);
+            return bool.TryParse(control.GetValue(DisablePasteAttachedProperty.AttachedProperty) as string, out bool result) && result;
         }
 
         public static void SetIsDisabledProperty(Control control, string value)

@@ -7,7 +7,7 @@ namespace IntrusionPanelAddin.AttachedProperties
     {
         public static bool GetIsDisabledProperty(Control control)
         {
-            return (bool)control.GetValue(AttachedProperty);
+            return bool.TryParse(control.GetValue(AttachedProperty) as string, out bool result) && result;
         }
 
         public static void SetIsDisabledProperty(Control control, string value)
