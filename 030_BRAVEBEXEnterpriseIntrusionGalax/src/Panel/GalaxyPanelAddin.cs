@@ -141,8 +141,8 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.Panel
                             TranslatedEnumValueNames = new[]
                             {
                                 ManagedResources.GetTranslatedEnumValue(typeof (PanelSynchronizeStatus), PanelSynchronizeStatus.SynchronizationFailed.ToString()),
-                                ManagedResources.GetTranslatedEnumValue(typeof (PanelSynchronizeStatus), PanelSynchronizeStatus.NotSynchronized.ToString()),
-                                ManagedResources.GetTranslatedEnumValue(typeof (PanelSynchronizeStatus), PanelSynchronizeStatus.Synchronized.ToString())
+                                ManagedResources.GetTranslatedEnumValue(typeof (PanelSynchronizeStatus), PanelSynchronizeStatus.Synchronized.ToString()),
+                                ManagedResources.GetTranslatedEnumValue(typeof (PanelSynchronizeStatus), PanelSynchronizeStatus.Synchronizing.ToString())
                             }
                         }
                     }
