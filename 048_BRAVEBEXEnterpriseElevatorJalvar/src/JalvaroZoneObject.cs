@@ -35,8 +35,9 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.Objects
         {
             get
             {
-                // Throws if ObjectID is unset, because the bag value is cast without a null check.
-                return (int)this["ObjectID"];
+                // An unset ObjectID reads as int.MinValue, like the index.
+                object obj = this["ObjectID"];
+                return obj == null ? int.MinValue : (int)obj;
             }
         }
         public override string ZoneName
