@@ -17,7 +17,7 @@ namespace BRAVEBEX.Intrusion.Common.ITV2VirtualKeyPad
     /// Lists the alarm areas and routes their clicks either to the page events or to a disarm
     /// request.
     /// </summary>
-    public class PartitionStatusViewModel
+    public class PartitionStatusViewModel : INotifyPropertyChanged
     {
 
         private readonly IVkPartitionActionHandler _partitionActionHandler;
