@@ -265,6 +265,10 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
                     this.maintenanceModeCheckBox =
                         this.ParentForm.Controls["checkBoxMaintenanceMode"] as CheckBox;
                     MaintenanceModeUtilities.DisableCheckBox(this.maintenanceModeCheckBox);
+                    if (this.maintenanceModeCheckBox != null)
+                    {
+                        this.maintenanceModeCheckBox.Checked = this.galaxyOutputObject.MaintenanceMode;
+                    }
                 }
             }
             catch (System.Exception ex)

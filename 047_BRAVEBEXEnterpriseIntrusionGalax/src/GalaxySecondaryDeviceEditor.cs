@@ -100,8 +100,8 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
 		public void Saving(object sender, SaveObjectEventArgs args)
         {
             // The field is assigned only in the load handler, in both the permitted and the
-            // disabled branch. When it is set, its Checked value is copied to the object, even
-            // when the checkbox was disabled for lack of permission.
+            // disabled branch, and both load the stored value, so a disabled checkbox copies
+            // back the same state.
             if (maintenanceModeCheckBox != null)
             {
                 galaxySecondaryDeviceObject.MaintenanceMode = maintenanceModeCheckBox.Checked;
@@ -358,6 +358,10 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
 				{
 					maintenanceModeCheckBox = this.ParentForm.Controls["checkBoxMaintenanceMode"] as System.Windows.Forms.CheckBox;
 					MaintenanceModeUtilities.DisableCheckBox(maintenanceModeCheckBox);
+					if (maintenanceModeCheckBox != null)
+					{
+						maintenanceModeCheckBox.Checked = galaxySecondaryDeviceObject.MaintenanceMode;
+					}
 				}
 			}
 			catch (Exception ex)
