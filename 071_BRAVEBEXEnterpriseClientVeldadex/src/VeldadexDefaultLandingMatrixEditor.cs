@@ -315,13 +315,22 @@ namespace BRAVEBEX.Enterprise.Client.Veldadex
 
                 // A null stored matrix leaves the 255-byte array this control already holds and
                 // zeroes it. A non-null one is replaced by the copy fetched from the server by
-                // GUID, and by the in-memory copy only when that lookup finds nothing.
+                // GUID, and by the in-memory copy only when that lookup finds nothing or fails.
                 if (_veldadexCCUREDefaultLandingMatrix.LandingMatrixValues != null)
                 {
                     Guid checkObjID  = _veldadexCCUREDefaultLandingMatrix.GUID;
                     string _filterStatement = "GUID = ?";
                     object[] _parameterValues = { checkObjID };
-                    var matrix = ClientServerConnection.Instance.FindObject(typeof(Objects.BelriBex.VeldadexCCUREDefaultLandingMatrix), _filterStatement, _parameterValues) as Objects.BelriBex.VeldadexCCUREDefaultLandingMatrix;
+                    Objects.BelriBex.VeldadexCCUREDefaultLandingMatrix matrix = null;
+                    try
+                    {
+                        matrix = ClientServerConnection.Instance.FindObject(typeof(Objects.BelriBex.VeldadexCCUREDefaultLandingMatrix), _filterStatement, _parameterValues) as Objects.BelriBex.VeldadexCCUREDefaultLandingMatrix;
+                    }
+                    catch (DataServiceException lookupException)
+                    {
+                        var lookupMessage = string.Format(CultureInfo.InvariantCulture, "Exception: VeldadexDefaultLandingMatrixEditor.SetLandingMatrixValues().  Exception Details: {0}", lookupException.Message);
+                        _errorHandler.WriteLogEntry(lookupMessage, EventLogEntryType.Error);
+                    }
 
                     if (matrix != null)
                     {
