@@ -52,5 +52,21 @@ namespace Integrations.Tests
             row.LandingMatrixID = 9999;
             Assert.Equal(string.Empty, row.LandingMatrixName);
         }
+
+        /// <summary>
+        /// The elevator action list (056) shows the action of an action's first item; a first item with no action
+        /// stored shows "NoneSelected" instead of failing the column.
+        /// </summary>
+        [Fact]
+        public void ActionListShowsNoneSelectedForAFirstItemWithNoActionStored()
+        {
+            var action = new BRAVEBEX.Enterprise.VeldadexDataServiceObjects.VeldadexElevatorAction { Name = "Lobby hours" };
+            Data.PersistObject(action);
+            var item = new BRAVEBEX.Enterprise.VeldadexDataServiceObjects.VeldadexElevatorActionItems { ParentObjectID = action.ObjectID, DeviceType = "Floor" };
+            item["ActionID"] = null; // the nullable column as the database gives it back with nothing stored
+            Data.PersistObject(item);
+
+            Assert.Equal("NoneSelected", new VeldadexActionLite(new CoreDSO(action)).ActionName);
+        }
     }
 }
