@@ -350,6 +350,27 @@ namespace Integrations.Tests
             Assert.Equal(17300, ((GalaxyCCurePanel)Data.FindObject(panel.ObjectKey)).AlarmPort);
         }
 
+        [Fact]
+        public void The_galaxy_panel_editor_refuses_a_port_that_is_not_a_number()
+        {
+            var panel = NewGalaxyPanel("Galaxy 1", "127.0.0.1", 17102);
+            var host = new ClientComponentHost(typeof(GalaxyPanelClientComponent).FullName);
+            host.Select(panel);
+
+            using (var form = (ClientComponentForm)host.Run())
+            {
+                Application.DoEvents();
+                Field<TextBox>(form, "txtPanelAccountNumber").Text = "5678";
+                Field<TextBox>(form, "txtAlarmPort").Text = "17300a";
+                Field<Button>(form, "saveButton").PerformClick();
+                Assert.False(form.Saved);
+            }
+
+            var stored = (GalaxyCCurePanel)Data.FindObject(panel.ObjectKey);
+            Assert.Equal("1234", stored.PanelAccountNumber);
+            Assert.Equal(17102, stored.AlarmPort);
+        }
+
         // Job (047): a new panel is named in the window's name box and saved disabled, with the address and account typed;
         // a name another panel holds is refused on that box.
         [Fact]
@@ -448,6 +469,52 @@ namespace Integrations.Tests
 
             Assert.Equal(1, result);
             Assert.DoesNotContain(SentArgs(), a => a is GalaxyZoneBypassEventArgs);
+        }
+
+        // Job (047): a group selected with a single object of the same panel, in either order, sends the single object's
+        // request and the group's batched request, also when the group's last member is no object of the component.
+        [Fact]
+        public void Galaxy_manual_actions_on_a_group_and_a_single_object_of_one_panel_send_both_requests()
+        {
+            var panel = NewGalaxyPanel("Galaxy 1", "127.0.0.1", 17102);
+            Func<DataServiceObject, DataServiceObject> groupOf = member =>
+            {
+                var group = Save(new LanneDex.CrossFire.Common.Objects.Group { Name = "Group of " + member.Name });
+                foreach (int target in new[] { member.ObjectID, 999 })
+                    Save(new LanneDex.CrossFire.Common.Objects.GroupMember { GroupID = group.ObjectID, TargetObjectID = target });
+                return group;
+            };
+            var areas = new DataServiceObject[] { Save(new GalaxyCCurePartition { Name = "Area 1", Enabled = true, DeviceID = panel.ObjectID, GroupNumber = 3 }),
+                Save(new GalaxyCCurePartition { Name = "Area 2", Enabled = true, DeviceID = panel.ObjectID, GroupNumber = 4 }) };
+            var zones = new DataServiceObject[] { Save(new GalaxyCCureZone { Name = "Zone 1001", Enabled = true, DeviceID = panel.ObjectID, ZoneIndex = 3 }),
+                Save(new GalaxyCCureZone { Name = "Zone 1002", Enabled = true, DeviceID = panel.ObjectID, ZoneIndex = 4 }) };
+            var outputs = new DataServiceObject[] { Save(new GalaxyCCureOutput { Name = "Output 1", Enabled = true, DeviceID = panel.ObjectID, OutputIndex = 3 }),
+                Save(new GalaxyCCureOutput { Name = "Output 2", Enabled = true, DeviceID = panel.ObjectID, OutputIndex = 4 }) };
+            var cases = new[]
+            {
+                Tuple.Create(typeof(GalaxyPartitionClientComponent), typeof(Galaxy.PartitionArmAction), areas, (Func<EventArgs, Dictionary<int, List<int>>>)(a => ((GalaxyPartitionArmEventArgs)a).AreaNumbers)),
+                Tuple.Create(typeof(GalaxyPartitionClientComponent), typeof(Galaxy.PartitionDisarmAction), areas, (Func<EventArgs, Dictionary<int, List<int>>>)(a => ((GalaxyPartitionDisarmEventArgs)a).AreaNumbers)),
+                Tuple.Create(typeof(GalaxyZoneClientComponent), typeof(Galaxy.ZoneBypassAction), zones, (Func<EventArgs, Dictionary<int, List<int>>>)(a => ((GalaxyZoneBypassEventArgs)a).ZoneNumbers)),
+                Tuple.Create(typeof(GalaxyZoneClientComponent), typeof(Galaxy.ZoneResetAction), zones, (Func<EventArgs, Dictionary<int, List<int>>>)(a => ((GalaxyZoneResetEventArgs)a).ZoneNumbers)),
+                Tuple.Create(typeof(GalaxyOutputClientComponent), typeof(Galaxy.OutputActiveAction), outputs, (Func<EventArgs, Dictionary<int, List<int>>>)(a => ((GalaxyOutputActivateEventArgs)a).OutputNumbers)),
+                Tuple.Create(typeof(GalaxyOutputClientComponent), typeof(Galaxy.OutputInactiveAction), outputs, (Func<EventArgs, Dictionary<int, List<int>>>)(a => ((GalaxyOutputDeactivateEventArgs)a).OutputNumbers)),
+            };
+
+            foreach (var c in cases)
+            {
+                var group = groupOf(c.Item3[0]);
+                foreach (var selection in new[] { new[] { group, c.Item3[1] }, new[] { c.Item3[1], group } })
+                {
+                    var host = new ClientComponentHost(c.Item1.FullName);
+                    host.Select(selection);
+                    int before = Data.Engine.Sent.Length;
+                    host.Run(c.Item2.FullName);
+
+                    var sent = Data.Engine.Sent.Skip(before).Select(kv => c.Item4(kv.Value)).ToArray();
+                    Assert.Equal(new[] { 3, 4 }, sent.Select(n => n[panel.ObjectID].Single()).OrderBy(n => n));
+                    Assert.All(sent, n => Assert.Single(n));
+                }
+            }
         }
 
         // ---------------------------------------------------------------- 052: ITV2 tab of a personnel record
