@@ -84,6 +84,7 @@ namespace Integrations.Tests
     /// <summary>Cached object type used only by the cache test (the cache is process-wide, per type).</summary>
     public class CoreTestCachedDevice : CoreDevice { }
     public class CoreTestNeverCachedDevice : CoreDevice { }
+    public class CoreTestReloadedDevice : CoreDevice { }
 
     /// <summary>Panel types of a driver: a PanelProcessor serves a type deriving directly from IntrusionPanel.</summary>
     public class CoreTestPanelSyncOk : IntrusionPanel { }
@@ -201,6 +202,20 @@ namespace Integrations.Tests
             // A live cache follows objects saved later.
             Save(new CoreTestCachedDevice { Name = "Basement", PartitionID = 3 });
             Assert.Single(BaseServerComponent.GetObjectFromCache(typeof(CoreTestCachedDevice), new[] { "Name" }, new object[] { "basement" }));
+        }
+
+        // Issue 56, 079: a type unloaded from the cache (a driver stopping) is loaded again when it starts again.
+        [Fact]
+        public void Cache_unloaded_and_loaded_again_holds_the_stored_objects()
+        {
+            Save(new CoreTestReloadedDevice { Name = "Lobby" });
+            var filter = new CacheFilter { TypeFullName = typeof(CoreTestReloadedDevice).FullName, KeepLive = true };
+
+            BaseServerComponent.LoadCache(filter);
+            BaseServerComponent.UnLoadCache(typeof(CoreTestReloadedDevice));
+            BaseServerComponent.LoadCache(filter);
+
+            Assert.Equal("Lobby", Assert.Single(BaseServerComponent.GetObjectFromCacheByType(typeof(CoreTestReloadedDevice)))["Name"]);
         }
 
         [Fact]

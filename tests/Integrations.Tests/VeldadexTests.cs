@@ -208,5 +208,33 @@ namespace Integrations.Tests
             new BRAVEBEX.Enterprise.Client.Veldadex.UnSecureInput { ClientComponent = component }.Execute(EventArgs.Empty);
             Assert.Equal(BRAVEBEX.Enterprise.Common.ElevatorObjects.FloorStatus.Unsecure, ((VeldadexCCUREFloor)Data.FindObject(floor.ObjectKey)).FloorStatus);
         }
+
+        // Issue 56, 071's VeldadexESEditor: each open editor checks the addresses against its own system's stored ones.
+        [Fact]
+        public void An_elevator_system_editor_saves_its_stored_address_while_another_systems_editor_is_open()
+        {
+            var forms = new List<LanneDex.CrossFire.Client.ClientComponentsFramework.ClientComponentForm>();
+            foreach (var address in new[] { "127.0.0.11", "127.0.0.21" })
+            {
+                var es = (VeldadexCCUREES)Data.CreateObject(typeof(VeldadexCCUREES));
+                es.Name = "VES-" + address;
+                es.GroupID = 1;
+                es.PollTime = 10;
+                es.ServerIPAddress = address;
+                Data.PersistObject(es);
+                var host = new Host.ClientComponentHost(typeof(BRAVEBEX.Enterprise.Client.Veldadex.VeldadexESClientComponent).FullName);
+                host.Select(es);
+                forms.Add((LanneDex.CrossFire.Client.ClientComponentsFramework.ClientComponentForm)host.Run());
+            }
+            try
+            {
+                ((System.Windows.Forms.Button)forms[0].Controls.Find("saveButton", true).Single()).PerformClick();
+                Assert.True(forms[0].Saved);
+            }
+            finally
+            {
+                forms.ForEach(f => f.Dispose());
+            }
+        }
     }
 }
