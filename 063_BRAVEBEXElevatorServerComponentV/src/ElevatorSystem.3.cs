@@ -70,9 +70,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
         internal void SendESCOPConfiguration(int copObjectID, int landingIndex, FloorStatus actionType, bool isConnectedMask, bool isDisconnectedMask, ElevatorChannelType channel)
         {
             VeldadexESCOP copObject = COPObject.FindCopObjectByObjectID(copObjectID);
-            VeldadexES elevatorSystemObject = FindElevatorSystemByElevatorGUID(copObject.ElevatorGUID);
-            // copObject is dereferenced on the line above this null check, so a missing COP ID
-            // surfaces there and not here.
+            VeldadexES elevatorSystemObject = copObject != null ? FindElevatorSystemByElevatorGUID(copObject.ElevatorGUID) : null;
             if (copObject != null && elevatorSystemObject != null)
             {
                 // Default Connected landing matrix process
@@ -130,7 +128,9 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
             int distmask = 0;
             int floorid = 0;
             VeldadexESDOP kiosk = KioskObject.FindKioskObjectByKioskID(kioskObjectID);
+            if (kiosk == null) return;
             VeldadexES elevatorSystemObject = FindElevatorSystemByElevatorGUID(kiosk.ElevatorGUID);
+            if (elevatorSystemObject == null) return;
             // KioskIndex packs two values. The low byte is the floor ID and the next byte is the
             // distribution mask, because BitConverter returns low byte first on little-endian
             // hosts. For example, 0x0305 gives floorid 5 and distmask 3.
@@ -350,7 +350,9 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
             int distmask = 0;
             int floorid = 0;
             VeldadexESDOP kiosk = KioskObject.FindKioskObjectByKioskID(kioskObjectID);
+            if (kiosk == null) return;
             VeldadexES elevatorSystemObject = FindElevatorSystemByElevatorGUID(kiosk.ElevatorGUID);
+            if (elevatorSystemObject == null) return;
             byte[] index = BitConverter.GetBytes(kiosk.KioskIndex);
             distmask = index[1];
             floorid = index[0];

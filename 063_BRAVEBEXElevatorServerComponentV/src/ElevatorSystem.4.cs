@@ -229,9 +229,8 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                 if (lESServerObject == null)
                     return;
 
-                // Without a primary link, nothing is sent on any channel, even when the caller
-                // asked only for backup or one of the extra servers.
-                if (lESServerObject._tcpClientCommManager_Primary == null)
+                // Without a primary link, nothing is sent when the caller asked for the primary.
+                if (lESServerObject._tcpClientCommManager_Primary == null && channel == ElevatorChannelType.Primary)
                     return;
 
                 switch (channel)
@@ -288,8 +287,11 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                     // fixed order: backup, C, D, E.
                     default:
                         {
-                            lESServerObject._tcpClientCommManager_Primary.SendDopCallTypeDefaultMaskToKgc(lESServerObject.GetSenderMessageID, bVal,
-                                (byte)kioskId, (ushort)floorIndex, (byte)openCalltypes, callTypeObj, kiosk, floorDetails, esObject.NumberOfFloors);
+                            if (lESServerObject._tcpClientCommManager_Primary != null)
+                            {
+                                lESServerObject._tcpClientCommManager_Primary.SendDopCallTypeDefaultMaskToKgc(lESServerObject.GetSenderMessageID, bVal,
+                                    (byte)kioskId, (ushort)floorIndex, (byte)openCalltypes, callTypeObj, kiosk, floorDetails, esObject.NumberOfFloors);
+                            }
 
                             if (lESServerObject._tcpClientCommManager_Backup != null)
                             {
@@ -347,7 +349,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                 if (lESServerObject == null)
                     return;
 
-                if (lESServerObject._tcpClientCommManager_Primary == null)
+                if (lESServerObject._tcpClientCommManager_Primary == null && channel == ElevatorChannelType.Primary)
                     return;
 
                 switch (channel)
@@ -398,8 +400,11 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                     // skipped without error.
                     default:
                         {
-                            lESServerObject._tcpClientCommManager_Primary.SendDOPDefaultMaskToKGC(lESServerObject.GetSenderMessageID, bVal,
-                            (byte)kioskId, (ushort)floorIndex, defaultLm, (ushort)openEvents, kiosk, floorDetails);
+                            if (lESServerObject._tcpClientCommManager_Primary != null)
+                            {
+                                lESServerObject._tcpClientCommManager_Primary.SendDOPDefaultMaskToKGC(lESServerObject.GetSenderMessageID, bVal,
+                                (byte)kioskId, (ushort)floorIndex, defaultLm, (ushort)openEvents, kiosk, floorDetails);
+                            }
 
                             if (lESServerObject._tcpClientCommManager_Backup != null)
                             {
@@ -451,7 +456,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                 if (lESServerObject == null)
                     return;
 
-                if (lESServerObject._tcpClientCommManager_Primary == null)
+                if (lESServerObject._tcpClientCommManager_Primary == null && channel == ElevatorChannelType.Primary)
                     return;
 
                 // Inside this block the narrowing casts wrap instead of throwing, even if the
@@ -507,8 +512,11 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                             }
                         default:
                             {
-                                lESServerObject._tcpClientCommManager_Primary.SendDOPDefaultMaskToKGC(lESServerObject.GetSenderMessageID, bVal,
-                                (byte)kioskId, (ushort)floorIndex, clearMask, clearDefaultMaskOtherEvents, kiosk, floorDetails);
+                                if (lESServerObject._tcpClientCommManager_Primary != null)
+                                {
+                                    lESServerObject._tcpClientCommManager_Primary.SendDOPDefaultMaskToKGC(lESServerObject.GetSenderMessageID, bVal,
+                                    (byte)kioskId, (ushort)floorIndex, clearMask, clearDefaultMaskOtherEvents, kiosk, floorDetails);
+                                }
 
                                 if (lESServerObject._tcpClientCommManager_Backup != null)
                                 {

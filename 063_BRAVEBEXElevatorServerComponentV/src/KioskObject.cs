@@ -109,14 +109,12 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                 {
 
                     // The cast to CoreDSO throws InvalidCastException for any other sender type,
-                    // and only DataServiceException is caught here, so that exception leaves the
-                    // handler.
+                    // and the catch below logs it.
                     VeldadexESDOP kiosk = ((CoreDSO)sender).ToDataServiceObject() as VeldadexESDOP;
                     if (kiosk != null)
                     {
                         // If no elevator server is registered for the kiosk's ElevatorGUID, the
-                        // next call throws a NullReferenceException, which this catch does not
-                        // handle.
+                        // next call throws a NullReferenceException, and the catch below logs it.
                         ElevatorSystem elevatorServer = ElevatorSystem.GetESfromDictionaryOnElevatorGUID(kiosk.ElevatorGUID);
                         // A new kiosk sends both configuration parts (both flags true), the same
                         // as a KioskIndex change.
@@ -124,7 +122,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                     }
                 }
             }
-            catch (DataServiceException dse)
+            catch (Exception dse)
             {
                 ///this method will set last error and find matched error level.
                 string lastError = string.Format(CultureInfo.InvariantCulture, "Exception: DefaultLandingMatrixObject.DefaultLandingMatrixObjectCreated().  Exception Details: {0}", dse.Message);
