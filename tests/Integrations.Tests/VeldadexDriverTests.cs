@@ -179,6 +179,31 @@ namespace Integrations.Tests
         }
 
         [Fact]
+        public void A_default_landing_matrix_change_reaches_a_DOP_listed_after_one_whose_elevator_system_is_gone()
+        {
+            f.WaitOnline();
+            var lm = (VeldadexCCUREDefaultLandingMatrix)VeldadexDriverFixture.Seed("BRAVEBEX.Enterprise.Objects.BelriBex.VeldadexCCUREDefaultLandingMatrix Name=Shared-{0} Template=false LandingMatrixValues=0x0100000000000000", f.Tag);
+            // A DOP left from an elevator system that no longer exists, then a DOP of this one (DOP 2 at landing 5), both using the matrix.
+            var oldFloor = f.Floor("Orphan", 6);
+            var orphan = VeldadexDriverFixture.Seed("BRAVEBEX.Enterprise.Objects.BelriBex.VeldadexCCUREDOP Name=OrphanDOP-{0} KioskIndex=1798 ElevatorGUID={1} LandingGUID={2} Template=false Enabled=true", f.Tag, Guid.NewGuid(), oldFloor.GUID);
+            orphan.Container.Add(new BRAVEBEX.Enterprise.Common.VeldadexObjects.VeldadexESDOPConnectedDisconnectedLandingMatrix { CallType = 0, ConnectedLandingMatrixID = lm.ObjectID });
+            ClientServerConnection.Instance.PersistObject(orphan);
+            var floor = f.Floor("Shared", 5);
+            var dop = VeldadexDriverFixture.Seed("BRAVEBEX.Enterprise.Objects.BelriBex.VeldadexCCUREDOP Name=SharedDOP-{0} KioskIndex=517 ElevatorGUID={1} LandingGUID={2} Template=false Enabled=true", f.Tag, f.ElevatorSystem.GUID, floor.GUID);
+            dop.Container.Add(new BRAVEBEX.Enterprise.Common.VeldadexObjects.VeldadexESDOPConnectedDisconnectedLandingMatrix { CallType = 0, ConnectedLandingMatrixID = lm.ObjectID });
+            ClientServerConnection.Instance.PersistObject(dop);
+            Thread.Sleep(300);
+            f.Controller.Clear();
+
+            ClientServerConnection.Instance.UpdateObject(lm.ObjectKey, new[] { "LandingMatrixValues" }, new object[] { new byte[] { 1, 1, 0, 0, 1, 0, 0, 0 } });
+
+            var frame = f.Controller.WaitFor(fr => fr.MessageType == (ushort)BRAVEBEX.Elevator.Veldadex.ProtocolMessages.Utilities.CommonUtilClass.ApplicationMsgType.DOP_DEFAULT_MASK && fr.Bytes[31] == 2, TimeSpan.FromSeconds(5));
+            Assert.True(frame != null, f.Diag());
+            Assert.Equal(5, BitConverter.ToUInt16(frame.Bytes, 32));
+            Assert.Equal(new uint[] { 1, 1, 0, 0, 1, 0, 0, 0 }, Enumerable.Range(0, 8).Select(i => BitConverter.ToUInt32(frame.Bytes, 36 + 4 * i)).ToArray());
+        }
+
+        [Fact]
         public void A_DOP_call_type_edit_sends_its_connected_and_disconnected_call_type_masks()
         {
             f.WaitOnline();
