@@ -81,6 +81,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.CLMAddin
         private string _header;
         private ObjectGroupControl _objectGroupControl;
         private ClearanceLandingMatrix landingMatrix;
+        private EventHandler _dataObjectChangedHandler;
         #endregion
 
         #region Constructor
@@ -157,9 +158,10 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.CLMAddin
                     if (dsoLiteBase.ObjectIdentifier != null)
                         AccessMisc.UpdateLiteContainer(dsoLiteBase, liteMemberTypeToLiteClauseMap, new object[] { dsoLiteBase.ObjectIdentifier.Guid });
                 }
-                DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(Edit)).AddValueChanged(this, (source, args) =>
+                _dataObjectChangedHandler = (source, args) =>
                 {
-                });
+                };
+                DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(Edit)).AddValueChanged(this, _dataObjectChangedHandler);
 
                 if (_objectGroupControl == null)
                 {
@@ -220,7 +222,8 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.CLMAddin
         }
 
         /// <summary>
-        /// Dispose runs after the base shutdown and also disposes the editor container.
+        /// Dispose runs after the base shutdown; it disposes the editor container and removes the
+        /// DataObject value-changed handler.
         /// </summary>
         public override void Shutdown()
         {
@@ -325,7 +328,8 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.CLMAddin
         }
 
         /// <summary>
-        /// Releases the editor container only on an explicit Dispose, not from a finalizer.
+        /// Releases the editor container and the value-changed handler only on an explicit Dispose,
+        /// not from a finalizer.
         /// </summary>
         protected virtual void Dispose(bool disposing)
         {
@@ -333,6 +337,11 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.CLMAddin
             if (disposing && _content != null)
             {
                 _content.Dispose();
+            }
+            if (disposing && _dataObjectChangedHandler != null)
+            {
+                DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(Edit)).RemoveValueChanged(this, _dataObjectChangedHandler);
+                _dataObjectChangedHandler = null;
             }
         }
 

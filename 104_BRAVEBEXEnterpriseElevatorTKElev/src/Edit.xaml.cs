@@ -86,6 +86,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.ElevatorAddin
         private EditorContainer _content = new EditorContainer();
         private string _header;
         private ObjectGroupControl _objectGroupControl;
+        private EventHandler _dataObjectChangedHandler;
 
         public Edit()
         {
@@ -136,8 +137,9 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.ElevatorAddin
         {
             _loadingControl = null;
             base.Shutdown();
-            // Disposes _content after the base shutdown. If no record was ever loaded, this is the
-            // initial container that was never shown.
+            // Disposes _content and removes the DataObject value-changed handler after the base
+            // shutdown. If no record was ever loaded, _content is the initial container that was
+            // never shown.
             Dispose();
         }
 
@@ -221,7 +223,8 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.ElevatorAddin
                 // Each later change of DataObject subscribes Edit_PropertyChanged on the new
                 // value. Earlier values are not unsubscribed, and the hook is added only after the
                 // first Loaded that had a record.
-                DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(Edit)).AddValueChanged(this, (s, ev) => { (DataObject as DsoLiteBase).PropertyChanged += Edit_PropertyChanged; });
+                _dataObjectChangedHandler = (s, ev) => { (DataObject as DsoLiteBase).PropertyChanged += Edit_PropertyChanged; };
+                DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(Edit)).AddValueChanged(this, _dataObjectChangedHandler);
 
                 if (_objectGroupControl == null)
                 {
@@ -359,6 +362,11 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.ElevatorAddin
             if (disposing && _content != null)
             {
                 _content.Dispose();
+            }
+            if (disposing && _dataObjectChangedHandler != null)
+            {
+                DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(Edit)).RemoveValueChanged(this, _dataObjectChangedHandler);
+                _dataObjectChangedHandler = null;
             }
         }
         #endregion CleanUp

@@ -44,6 +44,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.FloorAddin
         private LoadingControl _loadingControl;
         private string _header;
         private ObjectGroupControl _objectGroupControl;
+        private EventHandler _dataObjectChangedHandler;
         
 
         /// <summary>
@@ -286,10 +287,11 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.FloorAddin
                 //dependency property of this control that references the DataObject
                 var descriptor = DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(Edit));
 
-                descriptor.AddValueChanged(this, (s, ea) =>
+                _dataObjectChangedHandler = (s, ea) =>
                 {
                    
-                });
+                };
+                descriptor.AddValueChanged(this, _dataObjectChangedHandler);
 
                 // Reused if it already exists, so the group control is created at most once.
                 if (_objectGroupControl == null)
@@ -399,7 +401,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.FloorAddin
         }
 
         /// <summary>
-        /// Disposes the EditorContainer.
+        /// Disposes the EditorContainer and removes the DataObject value-changed handler.
         /// </summary>
         public void Dispose()
         {
@@ -417,12 +419,18 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.FloorAddin
         /// <param name="disposing"></param>
         protected virtual void Dispose(bool disposing)
         {
-            // Only the managed container is disposed; the finalizer path releases nothing.
+            // Only the managed container and handler are released; the finalizer path releases nothing.
             if (disposing)
             {
                 if (_content != null)
                 {
                     _content.Dispose();
+                }
+
+                if (_dataObjectChangedHandler != null)
+                {
+                    DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(Edit)).RemoveValueChanged(this, _dataObjectChangedHandler);
+                    _dataObjectChangedHandler = null;
                 }
             }
         }

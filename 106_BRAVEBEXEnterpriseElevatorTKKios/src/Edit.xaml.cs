@@ -61,6 +61,8 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.KioskAddin
 
         private ScheduleMatrix _sheduleMatrix;
 
+        private EventHandler _dataObjectChangedHandler;
+
 
 
         public bool InitiallyExpanded
@@ -173,7 +175,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.KioskAddin
 
         /// <summary>
         /// Drops the overlay reference before the base shutdown, then disposes the container and
-        /// the schedule matrix.
+        /// the schedule matrix and removes the DataObject value-changed handler.
         /// </summary>
         public override void Shutdown()
         {
@@ -239,13 +241,14 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.KioskAddin
                 UpdateLiteObject(DataObject as DsoLiteBase);
                 // Hooks PropertyChanged only on data objects assigned after this point. The object
                 // already present is not subscribed here.
-                DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(Edit)).AddValueChanged(this, delegate
+                _dataObjectChangedHandler = delegate
                 {
                     if (DataObject is DsoLiteBase dsoLiteBase)
                     {
                         dsoLiteBase.PropertyChanged += Edit_PropertyChanged;
                     }
-                });
+                };
+                DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(Edit)).AddValueChanged(this, _dataObjectChangedHandler);
                 if (_objectGroupControl == null)
                 {
                     _objectGroupControl = new ObjectGroupControl(true);
@@ -381,6 +384,11 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.KioskAddin
                 if (_content != null)
                 {
                     _content.Dispose();
+                }
+                if (_dataObjectChangedHandler != null)
+                {
+                    DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(Edit)).RemoveValueChanged(this, _dataObjectChangedHandler);
+                    _dataObjectChangedHandler = null;
                 }
             }
             if (_sheduleMatrix != null)

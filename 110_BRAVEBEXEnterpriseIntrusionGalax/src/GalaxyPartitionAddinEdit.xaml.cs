@@ -63,6 +63,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyPartitionAddi
 
         private LoadingControl _loadingControl = null;
         private string _header;
+        private EventHandler _dataObjectChangedHandler;
 
         /// <summary>
         /// The editor starts collapsed; the information pane registers its own default of true.
@@ -177,9 +178,10 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyPartitionAddi
                 // Dependency watcher is here monitor the data object.
                 //
                 DependencyPropertyDescriptor propertyWatcherDataObject = System.ComponentModel.DependencyPropertyDescriptor.FromProperty(GalaxyPartitionAddinEdit.DataObjectProperty, typeof(GalaxyPartitionAddinEdit));
-                propertyWatcherDataObject.AddValueChanged(this, (p, n) =>
+                _dataObjectChangedHandler = (p, n) =>
                 {
-                });
+                };
+                propertyWatcherDataObject.AddValueChanged(this, _dataObjectChangedHandler);
 
                 // An existing group control is reused.
                 _objectGroupControl = _objectGroupControl ?? new ObjectGroupControl(false) { IsEnabled = true };
@@ -354,6 +356,13 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyPartitionAddi
         {
             Dispose(true);
             GC.SuppressFinalize(this);
+
+            if (_dataObjectChangedHandler != null)
+            {
+                DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(GalaxyPartitionAddinEdit))
+                    .RemoveValueChanged(this, _dataObjectChangedHandler);
+                _dataObjectChangedHandler = null;
+            }
 
             if (_objectGroupControl != null)
             {

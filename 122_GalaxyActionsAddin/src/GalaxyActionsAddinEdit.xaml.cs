@@ -61,6 +61,7 @@ namespace GalaxyActionsAddin
 
         private ActionDevicePicker actionDevicePicker;
         private NameDescriptionControl nameDescriptionControl;
+        private EventHandler dataObjectChangedHandler;
 
         /// <summary>
         /// Constructor
@@ -84,9 +85,10 @@ namespace GalaxyActionsAddin
                 dataObjectLoaded = true;
 
                 // Register for data changes
-                DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(GalaxyActionsAddinEdit)).AddValueChanged(this, (s, ev) =>
+                dataObjectChangedHandler = (s, ev) =>
                 {
-                });
+                };
+                DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(GalaxyActionsAddinEdit)).AddValueChanged(this, dataObjectChangedHandler);
 
                 // Create ActionDevicePicker
                 actionDevicePicker = new ActionDevicePicker(dataObject, true);
@@ -138,7 +140,8 @@ namespace GalaxyActionsAddin
         {
             loadingControl = null;
             base.Shutdown();
-            // Dispose runs after base.Shutdown, so the content is disposed last.
+            // Dispose runs after base.Shutdown, so the content is disposed and the value-changed
+            // handler removed last.
             Dispose();
         }
 
@@ -328,14 +331,19 @@ namespace GalaxyActionsAddin
         }
 
         /// <summary>
-        /// Disposes the editor content
+        /// Disposes the editor content and removes the value-changed handler
         /// </summary>
         protected virtual void Dispose(Boolean disposing)
         {
-            // Only the managed content is disposed; with disposing false nothing is released.
+            // Only the managed content and handler are released; with disposing false nothing is released.
             if (disposing && content != null)
             {
                 content.Dispose();                
+            }
+            if (disposing && dataObjectChangedHandler != null)
+            {
+                DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(GalaxyActionsAddinEdit)).RemoveValueChanged(this, dataObjectChangedHandler);
+                dataObjectChangedHandler = null;
             }
         }
 

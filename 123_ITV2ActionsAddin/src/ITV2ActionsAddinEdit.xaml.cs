@@ -51,6 +51,8 @@ namespace ITV2ActionsAddin
 
         private NameDescriptionControl nameDescriptionControl;
 
+        private EventHandler dataObjectChangedHandler;
+
         #endregion Private Fields
 
         #region Properties
@@ -172,7 +174,7 @@ namespace ITV2ActionsAddin
 
         /// <summary>
         /// The reference to the loading control is dropped first, then base.Shutdown runs, and the
-        /// container is disposed last.
+        /// container is disposed and the value-changed handler removed last.
         /// </summary>
         public override void Shutdown()
         {
@@ -244,10 +246,11 @@ namespace ITV2ActionsAddin
             {
                 dataObjectLoaded = true;
 
-                DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(ITV2ActionsAddinEdit))
-                    .AddValueChanged(this, (q, i) =>
+                dataObjectChangedHandler = (q, i) =>
                     {
-                    });
+                    };
+                DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(ITV2ActionsAddinEdit))
+                    .AddValueChanged(this, dataObjectChangedHandler);
 
 
                 // The picker receives the dataObject field while the container receives the
@@ -381,6 +384,13 @@ namespace ITV2ActionsAddin
                 if (content != null)
                 {
                     content.Dispose();
+                }
+
+                if (dataObjectChangedHandler != null)
+                {
+                    DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(ITV2ActionsAddinEdit))
+                        .RemoveValueChanged(this, dataObjectChangedHandler);
+                    dataObjectChangedHandler = null;
                 }
             }
         }

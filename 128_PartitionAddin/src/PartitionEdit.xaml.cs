@@ -47,6 +47,7 @@ namespace PartitionAddin
         private PartitionZoneAssignment partitionZoneAssignment;
         private PartitionOutputAssignment partitionOutputAssignment;
         private PartitionUserAssignment _partitionUserAssignment;
+        private EventHandler dataObjectValueChanged = delegate { };
 
         #region properties
 
@@ -129,6 +130,7 @@ namespace PartitionAddin
                 objectGroupControl = null;
             }
             this.loadingControl = null;
+            DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(PartitionEdit)).RemoveValueChanged(this, dataObjectValueChanged);
 
 
             base.Shutdown();
@@ -195,9 +197,7 @@ namespace PartitionAddin
             if (DataObject != null)
             {
                 dataObjectLoaded = true;
-                DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(PartitionEdit)).AddValueChanged(this, delegate
-                {
-                });
+                DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(PartitionEdit)).AddValueChanged(this, dataObjectValueChanged);
 
                 // An existing object group control is reused, so Shutdown and Dispose only ever
                 // release one instance.

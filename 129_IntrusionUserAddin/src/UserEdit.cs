@@ -44,6 +44,7 @@ namespace IntrusionUserAddin
         private bool isLoaded;
         private LoadingControl loadingControl;
         private string header;
+        private EventHandler dataObjectValueChanged = delegate { };
         NameDescriptionControl nameDescriptionControl;
         /// <summary>
         /// Static, so the value is shared by every UserEdit instance. Each new instance clears it
@@ -113,6 +114,7 @@ namespace IntrusionUserAddin
         public override void Shutdown()
         {
             this.loadingControl = null;
+            DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(UserEdit)).RemoveValueChanged(this, this.dataObjectValueChanged);
             base.Shutdown();
             // Runs after base shutdown so the editor container is disposed last.
             this.Dispose();
@@ -198,9 +200,7 @@ namespace IntrusionUserAddin
                 this.dataObjectLoaded = true;
 
 
-                DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(UserEdit)).AddValueChanged(this, delegate
-                {
-                });
+                DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(UserEdit)).AddValueChanged(this, this.dataObjectValueChanged);
                 userDetails = new UserDetails(true);
                 nameDescriptionControl = new NameDescriptionControl(true) { ShowEnabled = true ,IsEnabled=true,ReadOnlyName=true};
 

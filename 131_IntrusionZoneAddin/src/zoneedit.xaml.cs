@@ -64,6 +64,7 @@ namespace IntrusionZoneAddin
         private LoadingControl loadingControl = null;
         private string header;
         private ObjectGroupControl objectGroupControl;
+        private EventHandler dataObjectValueChanged = delegate { };
 
         /// Constructor
         public ZoneEdit()
@@ -92,6 +93,7 @@ namespace IntrusionZoneAddin
                 objectGroupControl = null;
             }
             loadingControl = null;
+            DependencyPropertyDescriptor.FromProperty(ZoneEdit.DataObjectProperty, typeof(ZoneEdit)).RemoveValueChanged(this, dataObjectValueChanged);
             base.Shutdown();
             Dispose();
         }
@@ -156,9 +158,7 @@ namespace IntrusionZoneAddin
             {
                 this.dataObjectLoaded = true;
                 DependencyPropertyDescriptor.FromProperty(ZoneEdit.DataObjectProperty, typeof(ZoneEdit)).AddValueChanged(
-                    this, (i, p) =>
-                    {
-                    });
+                    this, dataObjectValueChanged);
 
 
                 if (objectGroupControl == null)

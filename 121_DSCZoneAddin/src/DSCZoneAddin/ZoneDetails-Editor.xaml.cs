@@ -115,6 +115,7 @@ namespace DSCZoneAddin
     /// </summary>
     private Queue<DependencyObject> _toBeSearchedObjects = new Queue<DependencyObject>();
     private ObjectGroupControl _objectGroupControl = null;
+    private EventHandler _dataObjectChangedHandler;
 
     #endregion //private - permanent data
 
@@ -217,7 +218,8 @@ namespace DSCZoneAddin
 
       _loadingControl = null;
       base.Shutdown();
-      // By now _objectGroupControl is already null, so Dispose only releases _content.
+      // By now _objectGroupControl is already null, so Dispose only releases _content and the
+      // DataObject value-changed handler.
       Dispose();
     }
 
@@ -324,6 +326,11 @@ namespace DSCZoneAddin
     {
       Dispose(true);
       GC.SuppressFinalize(this);
+      if (_dataObjectChangedHandler != null)
+      {
+        DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(Edit)).RemoveValueChanged(this, _dataObjectChangedHandler);
+        _dataObjectChangedHandler = null;
+      }
       if (_objectGroupControl != null)
       {
         _objectGroupControl.Shutdown();
@@ -361,10 +368,11 @@ namespace DSCZoneAddin
         // must be a DsoLiteBase.
         DependencyPropertyDescriptor dataChange = DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(Edit));
 
-        dataChange.AddValueChanged(this, delegate
+        _dataObjectChangedHandler = delegate
         {
           (DataObject as DsoLiteBase).PropertyChanged += new PropertyChangedEventHandler(Edit1_PropertyChanged);
-        });
+        };
+        dataChange.AddValueChanged(this, _dataObjectChangedHandler);
 
         // An existing group control is reused rather than replaced.
         if (_objectGroupControl == null)

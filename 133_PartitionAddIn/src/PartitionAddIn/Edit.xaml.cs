@@ -116,6 +116,11 @@ namespace PartitionAddIn
 		/// Storage for the parameters passed into this Add-In by the client
 		/// </summary>
 		private DataSet _optionalArgs;
+
+		/// <summary>
+		/// The DataObject value-changed handler added in Edit1_Loaded; Dispose removes it.
+		/// </summary>
+		private EventHandler _dataObjectChangedHandler;
 		#endregion
 		/// <summary>
 		/// Initializes a new instance of the <see cref="Edit" /> class.
@@ -379,6 +384,11 @@ namespace PartitionAddIn
 			{
 				if (_content != null)
 					_content.Dispose();
+				if (_dataObjectChangedHandler != null)
+				{
+					DependencyPropertyDescriptor.FromProperty(Edit.DataObjectProperty, typeof(Edit)).RemoveValueChanged(this, _dataObjectChangedHandler);
+					_dataObjectChangedHandler = null;
+				}
 			}
 		}
 		#endregion
@@ -407,10 +417,11 @@ namespace PartitionAddIn
 				// When DataObject is replaced later, the new object also gets the PropertyChanged
 				// handler.
 				DependencyPropertyDescriptor dependencyPropertyDescriptor = DependencyPropertyDescriptor.FromProperty(Edit.DataObjectProperty, typeof(Edit));
-				dependencyPropertyDescriptor.AddValueChanged(this, delegate
+				_dataObjectChangedHandler = delegate
 				{
 					(DataObject as DsoLiteBase).PropertyChanged += Edit1_PropertyChanged;
-				});
+				};
+				dependencyPropertyDescriptor.AddValueChanged(this, _dataObjectChangedHandler);
 
 
 
