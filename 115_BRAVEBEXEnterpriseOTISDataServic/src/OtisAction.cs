@@ -55,22 +55,17 @@ namespace BRAVEBEX.Enterprise.OTISDataServiceObjects
                         }
                     }
                 }
-
-                // The base initialization runs after the children are loaded and also runs for new
-                // objects.
-                base.Initialize(loadContainer);
             }
             catch (DataServiceException ex)
             {
-                // Exceptions are caught and formatted, but the text is not used, so a failed load
-                // leaves the object partly initialised with no error raised.
+                // The action has no child items: it still comes up, only without them. Any other
+                // exception is raised to the caller.
                 string exceptionDetails = String.Format(CultureInfo.InvariantCulture, "Exception Details: {0}", ex.Message);
             }
-            catch (Exception ex)
-            {
-                string exceptionDetails = String.Format(CultureInfo.InvariantCulture, "Exception Details: {0}", ex.Message);
 
-            }
+            // The base initialization runs after the children are loaded and also runs for new
+            // objects.
+            base.Initialize(loadContainer);
         }
     }
 }

@@ -57,15 +57,13 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
                         }
                     }
                 }
-
-                base.Initialize(loadContainer);
             }
             catch (DataServiceException)
             {
+                // No child items: the action still comes up, only without them.
             }
-            catch (Exception)
-            {
-            }
+
+            base.Initialize(loadContainer);
         }
         #endregion
     }
