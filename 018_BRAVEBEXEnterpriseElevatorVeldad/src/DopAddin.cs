@@ -351,7 +351,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.DopAddin
             string AddInName = "DopAddin";
             // When no Datatype argument is supplied, the verbs are built for DopLite; a supplied
             // value must be a Type, since FullName is read from it.
-            string typeName = Utilities.GetArgValue<Type>(methodArgs, "Datatype", _liteObjectType).FullName;
+            string typeName = Utilities.GetArgValue(methodArgs, "Datatype", _liteObjectType.FullName);
 
             // Get the context the verbs are needed in
             string contextString = Utilities.GetArgValue<string>(methodArgs, "Context", VerbContext.Unused.ToString());

@@ -147,7 +147,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.DLMAddin
          string addinName = "TKDefaultLandingMatrixAddin";
 
          // When no Datatype arg is given, the lite object type is used instead.
-         string dataType = Utilities.GetArgValue(methodArgs, "Datatype", _liteObjectType).FullName;
+         string dataType = Utilities.GetArgValue(methodArgs, "Datatype", _liteObjectType.FullName);
 
          string strContext = Utilities.GetArgValue(methodArgs, "Context", VerbContext.None.ToString());
          // A missing Context falls back to None. A value that is not a VerbContext name makes

@@ -120,7 +120,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.CopClearanceAddin
             string addinName = nameof(CopClearanceAddin);
             // If no Datatype is supplied, verbs are labelled with the lite object type's full
             // name.
-            string execName = Framework.Utilities.GetArgValue(methodArgs, "Datatype", _liteObjectType).FullName;
+            string execName = Framework.Utilities.GetArgValue(methodArgs, "Datatype", _liteObjectType.FullName);
             // Enum.Parse throws if the Context argument is not a VerbContext name; a missing
             // argument falls back to ContextMenu.
             VerbContext vc = (VerbContext)Enum.Parse(typeof(VerbContext), Framework.Utilities.GetArgValue(methodArgs, "Context", VerbContext.ContextMenu.ToString()));

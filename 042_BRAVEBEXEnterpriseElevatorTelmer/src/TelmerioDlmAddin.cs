@@ -110,7 +110,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.DlmAddin
             object nullObject = null;
 
             string strSqlServer = "TelmerioDlmAddin";
-            string strDatatype = Utilities.GetArgValue(methodArgs, "Datatype", _liteObjectType).FullName;
+            string strDatatype = Utilities.GetArgValue(methodArgs, "Datatype", _liteObjectType.FullName);
             string context = Utilities.GetArgValue(methodArgs, "Context", VerbContext.New.ToString());
             // Enum.Parse throws if the Context string does not name a VerbContext member. When no
             // Context argument is passed, the default is "New".

@@ -310,7 +310,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.FloorAddin
         public virtual DataSet GetVerbs(DataSet methodArgs)
         {
             string addinName = "TelmerioFloorAddin";
-            string typeName = Utilities.GetArgValue(methodArgs, "Datatype", _liteObjectType).FullName;
+            string typeName = Utilities.GetArgValue(methodArgs, "Datatype", _liteObjectType.FullName);
             // With no Context argument the context defaults to Find. Enum.Parse throws if an
             // unknown context string is passed.
             string context = Utilities.GetArgValue<string>(methodArgs, "Context", VerbContext.Find.ToString());

@@ -284,7 +284,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.FloorAddin
         /// Retrieve this addins list of supported verbs.
         /// </summary>
         /// <param name="methodArgs">
-        /// in: DataSet (string Context, (optional) Type Datatype, (optional) CoreDSO Instance (optional) array of instances, string ExecuteVerb (optional), out List of AddInVerb Verbs)
+        /// in: DataSet (string Context, (optional) string Datatype, (optional) CoreDSO Instance (optional) array of instances, string ExecuteVerb (optional), out List of AddInVerb Verbs)
         /// </param>
         public virtual DataSet GetVerbs(DataSet methodArgs)
         {
@@ -292,7 +292,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.FloorAddin
             // branch runs, and an unknown context string makes Enum.Parse throw.
             string addInName = "FloorAddin";
 
-            string datatype = Utilities.GetArgValue(methodArgs, "Datatype", _liteObjectType).FullName;
+            string datatype = Utilities.GetArgValue(methodArgs, "Datatype", _liteObjectType.FullName);
             string context = Utilities.GetArgValue(methodArgs, "Context", VerbContext.None.ToString());
             VerbContext verbContext = (VerbContext)Enum.Parse(typeof(VerbContext), context);
             object defaultObj = null;

@@ -74,7 +74,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.DopClearanceAddin
         public virtual DataSet GetVerbs(DataSet methodArgs)
         {
             string addinName = nameof(DopClearanceAddin);
-            string execName = Framework.Utilities.GetArgValue(methodArgs, "Datatype", _liteObjectType).FullName;
+            string execName = Framework.Utilities.GetArgValue(methodArgs, "Datatype", _liteObjectType.FullName);
             VerbContext vc = (VerbContext)Enum.Parse(typeof(VerbContext), Framework.Utilities.GetArgValue(methodArgs, "Context", VerbContext.ContextMenu.ToString()));
             CoreDSO[] coreDso = Framework.Utilities.GetArgValue(methodArgs, "Instance", (object)null) as CoreDSO[];
 

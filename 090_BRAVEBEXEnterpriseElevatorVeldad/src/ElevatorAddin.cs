@@ -650,7 +650,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.ElevatorAddin
         {
             string addInName = "ElevatorAddin";
             // With no Datatype argument, the verbs are built for ElevatorLite.
-            var verbObjectTypeFullName = Utilities.GetArgValue(methodArgs, "Datatype", _liteObjectType).FullName;
+            var verbObjectTypeFullName = Utilities.GetArgValue(methodArgs, "Datatype", _liteObjectType.FullName);
             var context = Utilities.GetArgValue(methodArgs, "Context", VerbContext._CoreVerbDenyNoContext.ToString());
             // Enum.Parse throws for a context string that is not a VerbContext name. A missing
             // Context argument defaults to the no-context value.

@@ -619,7 +619,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ElevatorAddin
             string callingAddin = "TelmerioElevatorAddin";
             // When Datatype is missing, it defaults to the lite type. Context defaults to
             // ConfigurationTreeView.
-            string datatype = Utilities.GetArgValue(methodArgs, "Datatype", _liteObjectType).FullName;
+            string datatype = Utilities.GetArgValue(methodArgs, "Datatype", _liteObjectType.FullName);
             String context = Utilities.GetArgValue(methodArgs, "Context", VerbContext.ConfigurationTreeView.ToString());
             // Enum.Parse throws on a Context string that is not a VerbContext name.
             VerbContext verbContext = (VerbContext)Enum.Parse(typeof(VerbContext), context);

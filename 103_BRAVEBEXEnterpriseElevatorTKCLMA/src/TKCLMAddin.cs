@@ -168,7 +168,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.CLMAddin
         {
             string addinFullName = @"TKClearanceLandingMatrixAddin";
             // If no Datatype is passed, the add-in's own record type is used.
-            string liteFullTypeName = Utilities.GetArgValue<Type>(methodArgs, @"Datatype", this._liteObjectType).FullName;
+            string liteFullTypeName = Utilities.GetArgValue(methodArgs, @"Datatype", this._liteObjectType.FullName);
             string contextString = Utilities.GetArgValue<string>(methodArgs, @"Context", VerbContext.Null.ToString());
             // Enum.Parse throws if the Context string is not a VerbContext name. It defaults to
             // Null when the argument is absent.

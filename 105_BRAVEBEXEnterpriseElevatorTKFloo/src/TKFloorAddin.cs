@@ -82,7 +82,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.FloorAddin
         public virtual DataSet GetVerbs(DataSet methodArgs)
         {
             string addinFullName = @"TKFloorAddin";
-            string liteFullTypeName = Utilities.GetArgValue<Type>(methodArgs, @"Datatype", this._liteObjectType).FullName;
+            string liteFullTypeName = Utilities.GetArgValue(methodArgs, @"Datatype", this._liteObjectType.FullName);
             VerbContext context = (VerbContext)Enum.Parse(typeof(VerbContext), Utilities.GetArgValue<string>(methodArgs, @"Context", VerbContext.Null.ToString()));
             CoreDSO[] dsos = Utilities.GetArgValue<object>(methodArgs, @"Instance", null) as CoreDSO[];
 

@@ -318,7 +318,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.KioskAddin
         public virtual DataSet GetVerbs(DataSet methodArgs)
         {
             string AddInName = DRATENEXKioskAddin;
-            string serverTypeName = Utilities.GetArgValue(methodArgs, "Datatype", this._liteObjectType).FullName;
+            string serverTypeName = Utilities.GetArgValue(methodArgs, "Datatype", this._liteObjectType.FullName);
             string context = Utilities.GetArgValue(methodArgs, "Context", VerbContext.None.ToString());
 
             // Enum.Parse throws if the Context argument is not a VerbContext name, and the default

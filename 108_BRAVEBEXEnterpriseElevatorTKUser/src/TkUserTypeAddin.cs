@@ -179,7 +179,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.UserTypeAddin
 
             // The default is the lite type, and only its FullName is kept. The datatype
             // comparisons below therefore work on full type names.
-            string datatype = Utilities.GetArgValue(methodArgs, "Datatype", _liteObjectType).FullName;
+            string datatype = Utilities.GetArgValue(methodArgs, "Datatype", _liteObjectType.FullName);
             string context = Utilities.GetArgValue(methodArgs, "Context", VerbContext.None.ToString());
             // Enum.Parse throws if Context is not a VerbContext name. A missing Context defaults
             // to "None", which yields the class-level verb list.

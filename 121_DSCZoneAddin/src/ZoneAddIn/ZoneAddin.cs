@@ -396,7 +396,7 @@ namespace ZoneAddIn
         {
             string verbDataType = typeof(ZoneLite).FullName;
             // Missing Datatype or Context arguments default to ZoneLite and ObjectBlock.
-            string requestedDataType = Utilities.GetArgValue(methodArgs, "Datatype", _liteObjectType).FullName;
+            string requestedDataType = Utilities.GetArgValue(methodArgs, "Datatype", _liteObjectType.FullName);
             string context = Utilities.GetArgValue(methodArgs, "Context", VerbContext.ObjectBlock.ToString());
             // Enum.Parse throws if the context text is not a VerbContext name.
             VerbContext contextEnum = (VerbContext)Enum.Parse(typeof(VerbContext), context);
