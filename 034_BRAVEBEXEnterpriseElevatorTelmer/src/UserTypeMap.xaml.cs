@@ -331,11 +331,11 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.UserTypeAddin
         /// <param name="e">The instance containing the event data.</param>
         private void DeleteRow(object sender, RoutedEventArgs e)
         {
-            // SelectedIndex is -1 when no row is selected. The grid is bound to DirectDoorMapList,
-            // so the index is used directly as the list position.
+            // SelectedIndex is -1 when no row is selected. The selected item itself is removed from
+            // DirectDoorMapList, so the grid's sort order does not matter.
             if (LandingMatrixGridView.SelectedIndex != -1)
             {
-                DirectDoorMapList.RemoveAt(LandingMatrixGridView.SelectedIndex);
+                DirectDoorMapList.Remove(LandingMatrixGridView.SelectedItem as TelmerioEsElevatorDirectDoorMapLite);
             }            
         }
 
@@ -485,9 +485,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.UserTypeAddin
                         int.TryParse(((groupObject)["ObjectID"]).ToString(), out serverId);
                         if (LandingMatrixGridView.SelectedItem is TelmerioEsElevatorDirectDoorMapLite)
                         {
-                            var rowindex = LandingMatrixGridView.SelectedIndex;
-                            
-                            DirectDoorMapList[rowindex].DoorID = serverId;
+                            ((TelmerioEsElevatorDirectDoorMapLite)LandingMatrixGridView.SelectedItem).DoorID = serverId;
                         }
 
                         
