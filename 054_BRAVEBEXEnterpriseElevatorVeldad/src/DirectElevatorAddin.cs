@@ -73,7 +73,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.DirectElevatorAddin
         public virtual DataSet GetVerbs(DataSet methodArgs)
         {
             string addinName = nameof(DirectElevatorAddin);
-            string execName = Framework.Utilities.GetArgValue(methodArgs, "Datatype", _liteObjectType).FullName;
+            string execName = Framework.Utilities.GetArgValue(methodArgs, "Datatype", _liteObjectType.FullName);
             VerbContext vc = (VerbContext)Enum.Parse(typeof(VerbContext), Framework.Utilities.GetArgValue(methodArgs, "Context", VerbContext.ContextMenu.ToString()));
             CoreDSO[] coreDso = Framework.Utilities.GetArgValue(methodArgs, "Instance", (object)null) as CoreDSO[];
 

@@ -67,7 +67,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ClmAddin
         public virtual DataSet GetVerbs(DataSet methodArgs)
         {
             string addinName = "TelmerioClearanceAddin";
-            string typeName = Utilities.GetArgValue(methodArgs, "Datatype", _liteObjectType).FullName;
+            string typeName = Utilities.GetArgValue(methodArgs, "Datatype", _liteObjectType.FullName);
             var context = (VerbContext)Enum.Parse(typeof(VerbContext), Utilities.GetArgValue(methodArgs, "Context", VerbContext.ContextMenu.ToString()));
             CoreDSO[] instances = Utilities.GetArgValue(methodArgs, "Instance", (object)null) as CoreDSO[];
 
