@@ -161,13 +161,11 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.LiteObjects
 
                 if (table != null && table.Rows != null)
                 {
-                    object obj = table.Rows[0]["DeviceType"];
-                    // Convert.ToInt32 throws if ActionID holds DBNull or text that is not a
-                    // number.
-                    Int32 Objectid = Convert.ToInt32(table.Rows[0]["ActionID"]);
-
-                    if (obj != null)
+                    object obj = table.Rows[0]["ActionID"];
+                    // The ActionID is converted only after it is checked for a stored value.
+                    if (obj != null && obj != DBNull.Value)
                     {
+                        Int32 Objectid = Convert.ToInt32(obj);
                         // The numeric action id is cast to FloorStatus and its enum name is used
                         // as the resource key; an id with no enum member turns into digits and
                         // finds no matching key.

@@ -423,13 +423,12 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.GalaxyLiteObjects
             if (collection != null && collection.Any())
             {
                 System.Data.DataTable dt = collection.DataTable;
-                if (dt != null && dt.Rows != null)
+                // An ActionID with no stored value (DBNull) keeps "NoneSelected".
+                if (dt != null && dt.Rows != null && dt.Rows[0]["ActionID"] != System.DBNull.Value)
                 {
                     // These locals hide the class members of the same names. They hold row 0
                     // values, not this object's properties.
                     var DeviceType = dt.Rows[0]["DeviceType"];
-                    // Convert.ToInt32 throws on DBNull, so a row with a null ActionID throws here
-                    // rather than falling back to "NoneSelected".
                     var ActionID = Convert.ToInt32(dt.Rows[0]["ActionID"]);
 
                     if (DeviceType != null && DeviceType.ToString() == Types.PanelTypeFullName)

@@ -322,11 +322,10 @@ namespace IntrusionLiteObjects
             if (collection != null && collection.Any())
             {
                 DataTable table = collection.DataTable;
-                if (table != null && table.Rows != null)
+                // An ActionID with no stored value (DBNull) keeps "NoneSelected".
+                if (table != null && table.Rows != null && table.Rows[0]["ActionID"] != DBNull.Value)
                 {
                     object deviceType = table.Rows[0]["DeviceType"];
-                    // Convert.ToInt32 throws on DBNull or non-numeric text. In that case the
-                    // property read fails instead of falling back to "NoneSelected".
                     int itemvalue = Convert.ToInt32(table.Rows[0]["ActionID"]);
                     //find the resource string for the action based on the DeviceType
                     if (deviceType != null && deviceType.ToString() == LiteObjectTypes.Itv2PanelTypeFullName)
