@@ -433,6 +433,10 @@ namespace BRAVEBEX.Enterprise.Client.Veldadex
 
                     maintenanceModeCheckBox = this.ParentForm.Controls["checkBoxMaintenanceMode"] as System.Windows.Forms.CheckBox;
                     MaintenanceModeUtilities.DisableCheckBox(maintenanceModeCheckBox);
+                    if (maintenanceModeCheckBox != null)
+                    {
+                        maintenanceModeCheckBox.Checked = _VeldadexCCUREES.MaintenanceMode;
+                    }
                 }
                 chkSendToCOP.Checked = _VeldadexCCUREES.SendToCOP;
                 chkSendToDOP.Checked = _VeldadexCCUREES.SendToDOP;

@@ -122,6 +122,10 @@ namespace BRAVEBEX.Enterprise.Client.Veldadex
                 {
                     this.maintenanceModeCheckBox = this.ParentForm.Controls["checkBoxMaintenanceMode"] as CheckBox;
                     MaintenanceModeUtilities.DisableCheckBox(maintenanceModeCheckBox);
+                    if (this.maintenanceModeCheckBox != null)
+                    {
+                        this.maintenanceModeCheckBox.Checked = _veldadexCCUREFloor.MaintenanceMode;
+                    }
                 }
             }
             catch (Exception ex)

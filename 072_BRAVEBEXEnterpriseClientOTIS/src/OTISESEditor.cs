@@ -494,6 +494,10 @@ namespace BRAVEBEX.Enterprise.Client.OTIS
                 {
                     maintenanceModeCheckBox = this.ParentForm.Controls["checkBoxMaintenanceMode"] as System.Windows.Forms.CheckBox;
                     MaintenanceModeUtilities.DisableCheckBox(maintenanceModeCheckBox);
+                    if (maintenanceModeCheckBox != null)
+                    {
+                        maintenanceModeCheckBox.Checked = _OTISCCUREES.MaintenanceMode;
+                    }
                 }
             }
             catch (Exception ex)

@@ -513,8 +513,8 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                 this.comboBoxOutputType.SelectedIndexChanged += new EventHandler(this.ComboBoxOutputTypeSelectedIndexChanged);
                 IClientComponent component = ClientComponentsManager.GetComponent(typeof(BRAVEBEX.Intrusion.Common.ITV2CCureObjects.Itv2CCureOutput));
                 // The checkbox is enabled only if the operator may switch maintenance mode both on
-                // and off. Otherwise it is shown disabled, and its Checked state is not loaded
-                // from the object.
+                // and off. Otherwise it is shown disabled, still showing the object's stored
+                // state.
                 if (ClientComponentsManager.TheCurrentOperator.CanDo(component.GetType().ToString(), MaintenanceModeOnExecutor.MenuID, this.itv2OutputObject.ObjectKey) && ClientComponentsManager.TheCurrentOperator.CanDo(component.GetType().ToString(), MaintenanceModeOffExecutor.MenuID, this.itv2OutputObject.ObjectKey))
                 {
                     this.maintenanceModeCheckBox = (this.ParentForm.Controls["checkBoxMaintenanceMode"] as CheckBox);
@@ -528,6 +528,10 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                 {
                     this.maintenanceModeCheckBox = (this.ParentForm.Controls["checkBoxMaintenanceMode"] as CheckBox);
                     LanneDex.CrossFire.Client.Core.MaintenanceModeUtilities.DisableCheckBox(this.maintenanceModeCheckBox);
+                    if (this.maintenanceModeCheckBox != null)
+                    {
+                        this.maintenanceModeCheckBox.Checked = this.itv2OutputObject.MaintenanceMode;
+                    }
                 }
             }
             catch (Exception ex)

@@ -504,6 +504,10 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                 {
                     this.maintenanceModeCheckBox = this.ParentForm.Controls["checkBoxMaintenanceMode"] as CheckBox;
                     MaintenanceModeUtilities.DisableCheckBox(this.maintenanceModeCheckBox);
+                    if (null != this.maintenanceModeCheckBox)
+                    {
+                        this.maintenanceModeCheckBox.Checked = this.itv2PanelObject.MaintenanceMode;
+                    }
                 }
             }
             catch (Exception exception)
