@@ -658,6 +658,7 @@ namespace BRAVEBEX.Enterprise.Objects.LanlaVel
             catch (Exception ex)
             {
                 string.Format(CultureInfo.InvariantCulture, "Exception Details: {0}", ex.Message);
+                throw;
             }
         }
 

@@ -740,11 +740,14 @@ namespace BRAVEBEX.Enterprise.Objects.LanlaVel
 			}
 			catch (DataServiceException exc)
 			{
+				// The kiosk has no children: it still comes up, only without its items.
 				string.Format(CultureInfo.InvariantCulture, "Exception Details: {0}", exc.Message);
+				base.Initialize(loadContainer);
 			}
 			catch (Exception exc)
 			{
 				string.Format(CultureInfo.InvariantCulture, "Exception Details: {0}", exc.Message);
+				throw;
 			}
 		}
 

@@ -158,6 +158,7 @@ namespace BRAVEBEX.Enterprise.Objects.LanlaVel
             {
                 string.Format(CultureInfo.InvariantCulture, "Exception Details: {0}", ex.Message);
                 Utilities.XFFormattedTrace(_tkElevatorTraceSwitchPanel, TraceLevel.Verbose, "In Exception TKECCUREGlobalSettings.Initialize().");
+                throw;
             }
         }
 
