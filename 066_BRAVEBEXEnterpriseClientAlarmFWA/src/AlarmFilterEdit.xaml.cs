@@ -67,6 +67,7 @@ namespace BRAVEBEX.Enterprise.Client.AlarmFWAddin
         /// instead of the loading control.
         /// </summary>
         private bool dataObjectLoaded;
+        private EventHandler dataObjectValueChanged = delegate { };
 
         private bool isLoaded;
 
@@ -106,9 +107,11 @@ namespace BRAVEBEX.Enterprise.Client.AlarmFWAddin
 
         public override void Shutdown()
         {
-            // Drops the loading control reference before the base shutdown. Dispose then disposes
+            // Drops the loading control reference and the value-changed handler before the base
+            // shutdown. Dispose then disposes
             // the current editor container.
             this.loadingControl = null;
+            DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(AlarmFilterEdit)).RemoveValueChanged(this, dataObjectValueChanged);
             base.Shutdown();
             this.Dispose();
         }
@@ -192,9 +195,7 @@ namespace BRAVEBEX.Enterprise.Client.AlarmFWAddin
                 this.dataObjectLoaded = true;
 
                 DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(AlarmFilterEdit))
-                    .AddValueChanged(this, (a, s) =>
-                     {
-                     });
+                    .AddValueChanged(this, dataObjectValueChanged);
 
                 this.nameDescriptionControl = new NameDescriptionControl(true)
                 {
