@@ -52,7 +52,8 @@ namespace BRAVEBEX.Enterprise.Elevator.Common
             catch (Exception ex)
             {
                 // A missing counter usually surfaces here as InvalidOperationException with no
-                // inner exception, so the rethrow may itself fail with a null reference.
+                // inner exception, which is then rethrown as it is.
+                if (ex.InnerException == null) throw;
                 throw ex.InnerException;
             }
         }
