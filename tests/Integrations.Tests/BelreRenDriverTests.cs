@@ -359,6 +359,93 @@ namespace Integrations.Tests
             Assert.Equal(0, admitted.Bytes[18]);
         }
 
+        [Fact]
+        public void Floor_secured_by_an_active_event_is_released_when_the_event_is_deleted()
+        {
+            f.WaitOnline(f.Main);
+            var floor = SeedKioskOnLowMatrix(6, 46);
+            var ev = ServerComponentHost.Seed(new StringReader(string.Format(System.Globalization.CultureInfo.InvariantCulture,
+                "LanneDex.CrossFire.Common.Objects.XFEvent Name=Lockdown6-{0} ActiveStatus=Inactive Priority=5\n" +
+                "+ LanneDex.CrossFire.Common.Objects.ActionItem TargetType=BRAVEBEX.Enterprise.Objects.LanlaVel.LanlaVelFloor TargetID={1} ActionType=BRAVEBEX.Enterprise.Common.IxteRex.BelreRenESSecureCommand",
+                f.Tag, floor.ObjectID))).First();
+            Thread.Sleep(300); // the kiosk reaches the driver's live cache
+            uint kioskIndex = 1u << 24 | 46;
+
+            // Landing 6 secured: bit 5 of the front (byte 0) and of the rear half (byte 16).
+            DateTime activated = DateTime.UtcNow;
+            ClientServerConnection.Instance.UpdateObject(ev.ObjectKey, new[] { "ActiveStatus" }, new object[] { LanneDex.CrossFire.Common.ObjectDefinitions.EventStateCode.Activate });
+            Assert.True(f.ES.WaitFor(r => r.At >= activated && r.Command == TKCommands.ESConfiguration && BitConverter.ToUInt32(r.Bytes, 10) == kioskIndex
+                && (r.Bytes[ESConfigurationMatrixOffset] & 0x20) == 0x20, Wait) != null, f.Diag());
+            Thread.Sleep(1000); // the secured configuration's retries are over
+
+            // the event deleted while still active: the floor it secured goes back to normal
+            DateTime deleted = DateTime.UtcNow;
+            ClientServerConnection.Instance.DeleteObject(ev.ObjectKey);
+            var released = f.ES.WaitFor(r => r.At >= deleted && r.Command == TKCommands.ESConfiguration && BitConverter.ToUInt32(r.Bytes, 10) == kioskIndex
+                && (r.Bytes[ESConfigurationMatrixOffset] & 0x20) == 0, Wait);
+            Assert.True(released != null, f.Diag());
+        }
+
+        [Fact]
+        public void Floor_manual_action_completed_stays_completed_and_releases_the_floor()
+        {
+            f.WaitOnline(f.Main);
+            var floor = SeedKioskOnLowMatrix(7, 47);
+            var action = new ManualAction { Name = "Lock7-" + f.Tag, Status = ManualActionStatus.Pending };
+            action.Container.Add(new ActionItem { TargetType = typeof(BRAVEBEX.Enterprise.Objects.LanlaVel.LanlaVelFloor), TargetID = floor.ObjectID, ActionType = typeof(BRAVEBEX.Enterprise.Common.IxteRex.BelreRenESSecureCommand).FullName });
+            ClientServerConnection.Instance.PersistObject(action);
+            Thread.Sleep(300); // the kiosk reaches the driver's live cache
+            uint kioskIndex = 1u << 24 | 47;
+
+            DateTime start = DateTime.UtcNow;
+            ClientServerConnection.Instance.UpdateObject(action.ObjectKey, new[] { "Status" }, new object[] { ManualActionStatus.Executing });
+            Assert.True(f.ES.WaitFor(r => r.At >= start && r.Command == TKCommands.ESConfiguration && BitConverter.ToUInt32(r.Bytes, 10) == kioskIndex
+                && (r.Bytes[ESConfigurationMatrixOffset] & 0x40) == 0x40, Wait) != null, f.Diag());
+            Thread.Sleep(1000); // the secured configuration's retries are over
+
+            DateTime completed = DateTime.UtcNow;
+            ClientServerConnection.Instance.UpdateObject(action.ObjectKey, new[] { "Status" }, new object[] { ManualActionStatus.Completed });
+            // Landing 7 (bit 6) is released ...
+            Assert.True(f.ES.WaitFor(r => r.At >= completed && r.Command == TKCommands.ESConfiguration && BitConverter.ToUInt32(r.Bytes, 10) == kioskIndex
+                && (r.Bytes[ESConfigurationMatrixOffset] & 0x40) == 0, Wait) != null, f.Diag());
+            Thread.Sleep(300);
+            // ... and the action keeps the status it was given.
+            Assert.Equal(ManualActionStatus.Completed, ((ManualAction)ClientServerConnection.Instance.FindObject(action.ObjectKey)).Status);
+        }
+
+        [Fact]
+        public void Packet_added_again_under_an_id_still_pending_keeps_one_timer_entry()
+        {
+            var timer = new SharedTimerLogic();
+            uint packet = 4000000001u;
+            var add = System.Threading.Tasks.Task.Run(() =>
+            {
+                timer.AddToSharedTimer("127.0.0.1", new byte[AckNak.Size], packet);
+                timer.AddToSharedTimer("127.0.0.1", new byte[AckNak.Size], packet);
+            });
+            bool done = add.Wait(TimeSpan.FromSeconds(2));
+            // one entry waits for the packet's acknowledgement (none is left behind to fire a resend of its own)
+            int entries = timer.TimerCallback.Count();
+            timer.RemoveFromSharedTimer(packet);
+            Assert.True(done);
+            Assert.Equal(1, entries);
+            Assert.Equal(0, timer.TimerCallback.Count());
+        }
+
+        /// <summary>A landing of the first ES and a kiosk on it whose default landing matrix opens landings 1 and 2 only
+        /// (bits 0-1 of bytes 0 and 16), so a landing the kiosk is sent secured shows as its own bit; returns the landing.</summary>
+        private DataServiceObject SeedKioskOnLowMatrix(int landing, int kiosk)
+        {
+            var matrix = BelreRenDriverFixture.Seed("BRAVEBEX.Enterprise.Objects.LanlaVel.LanlaVelDefaultLandingMatrix Name=DLM{0}-{1} Template=false LandingMatrixValues=0x0300000000000000000000000000000003000000000000000000000000000000", landing, f.Tag);
+            var floor = BelreRenDriverFixture.Seed("BRAVEBEX.Enterprise.Objects.LanlaVel.LanlaVelFloor Name=L{0}-{1} LandingIndex={0} ElevatorGUID={2} ElevatorObjectID={3} Template=false", landing, f.Tag, f.EsGuid(f.Main), f.Main.ObjectID);
+            BelreRenDriverFixture.Seed("BRAVEBEX.Enterprise.Objects.LanlaVel.LanlaVelKiosk Name=K{0}-{1} KioskIndex={2} ElevatorGUID={3} ElevatorObjectID={4} LandingGUID={5} LandingObjectID={6} DefaultLandingMatrixID={7} DoorID=0 Enabled=true Template=false CommunicationStatus=Connected",
+                kiosk, f.Tag, 1 << 24 | kiosk, f.EsGuid(f.Main), f.Main.ObjectID, ((BRAVEBEX.Enterprise.Common.IxteRex.BelreRenESFloor)floor).GUID, floor.ObjectID, matrix.ObjectID);
+            return floor;
+        }
+
+        /// <summary>Where an ESConfiguration frame carries its landing matrix (its front half's first byte).</summary>
+        private static readonly int ESConfigurationMatrixOffset = new ESConfiguration { LandingMatrix = new byte[32] }.Serialize().Length - 32;
+
         private static T Find<T>(string where, params object[] args) where T : DataServiceObject
         {
             var found = ClientServerConnection.Instance.FindCollection(typeof(T), where, args) as System.Collections.IEnumerable;
