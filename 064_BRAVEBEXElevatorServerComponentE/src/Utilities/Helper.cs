@@ -112,8 +112,13 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia.Utilities
             }
             catch (Exception ex)
             {
-                // Rethrows only the inner exception, which loses the outer stack trace. If
-                // InnerException is null, this throw raises a NullReferenceException instead.
+                // Rethrows the inner exception, which loses the outer stack trace; an exception
+                // without one is rethrown as it is.
+                if (ex.InnerException == null)
+                {
+                    throw;
+                }
+
                 throw ex.InnerException;
             }
         }
