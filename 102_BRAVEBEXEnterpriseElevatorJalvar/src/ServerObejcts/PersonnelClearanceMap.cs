@@ -378,8 +378,8 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObej
 
             var objectDeleted = args1 as ObjectDeletedEventArgs;
 
-            processingOrder = (int)source["ProcessingOrder"];
-            total = (int)source["NumberOfChangesThisTransaction"];
+            processingOrder = source["ProcessingOrder"] == null ? 0 : (int)source["ProcessingOrder"];
+            total = source["NumberOfChangesThisTransaction"] == null ? 1 : (int)source["NumberOfChangesThisTransaction"];
             // A deletion that is part of a larger transaction is buffered and only handled when
             // its whole transaction has arrived. A lone deletion is handled at once in the else
             // branch. Unlike the creation handler, both counters here are cast without a null

@@ -357,10 +357,9 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
 
                 int total = 0;
                 int order = 0;
-                // Direct casts here, unlike OnCreated, so a missing ProcessingOrder or step count
-                // throws and the catch below drops the deletion.
-                order = (int)(object)dso["ProcessingOrder"];
-                total = (int)(object)dso["NumberOfChangesThisTransaction"];
+                // Missing values fall back to the same defaults that OnCreated uses.
+                order = ((int?)(object)dso["ProcessingOrder"]).GetValueOrDefault();
+                total = ((int?)(object)dso["NumberOfChangesThisTransaction"]).GetValueOrDefault(1);
 
                 LanneDex.CrossFire.Common.Core.ObjectDeletedEventArgs castArgs = args as LanneDex.CrossFire.Common.Core.ObjectDeletedEventArgs;
                 // castArgs is dereferenced when the object carries no transaction id, so
