@@ -65,7 +65,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex.Utilities
 
         private static volatile bool _uploadContinue;
 
-        private static readonly CancellationTokenSource CanceltokenSource = new CancellationTokenSource();
+        private static CancellationTokenSource CanceltokenSource = new CancellationTokenSource();
 
         public static void Start()
         {
@@ -77,6 +77,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex.Utilities
                 // The queue must exist before the consumer task starts, because that task
                 // enumerates this collection.
                 XfireEventsCollection = new BlockingCollection<LocalXfireEvents>(XfireLocalCallBackQueue);
+                CanceltokenSource = new CancellationTokenSource();
 
                 _uploadContinue = true;
                 // The token is given only to StartNew. The consumer does not pass it into
@@ -101,8 +102,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex.Utilities
                 _uploadContinue = false;
 
                 CanceltokenSource.Cancel();
-                // The source is disposed here and never recreated, so calling Start after Stop
-                // reuses a disposed token.
+                // The source is disposed here; Start makes a new one.
                 CanceltokenSource.Dispose();
             }
             catch (Exception ex)
