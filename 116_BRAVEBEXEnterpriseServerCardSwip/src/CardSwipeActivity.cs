@@ -95,6 +95,11 @@ namespace BRAVEBEX.Enterprise.Server.CardSwipeActivity
             {
                 // Only the InnerException is rethrown, and with it the outer exception's details
                 // are dropped.
+                if (ex.InnerException == null)
+                {
+                    throw;
+                }
+
                 throw ex.InnerException;
             }
         }
@@ -111,6 +116,11 @@ namespace BRAVEBEX.Enterprise.Server.CardSwipeActivity
             }
             catch (Exception ex)
             {
+                if (ex.InnerException == null)
+                {
+                    throw;
+                }
+
                 throw ex.InnerException;
             }
         }
@@ -157,6 +167,11 @@ namespace BRAVEBEX.Enterprise.Server.CardSwipeActivity
             }
             catch (Exception ex)
             {
+                if (ex.InnerException == null)
+                {
+                    throw;
+                }
+
                 throw ex.InnerException;
             }
         }
@@ -332,6 +347,11 @@ namespace BRAVEBEX.Enterprise.Server.CardSwipeActivity
                     performanceCounters.ProcessQueueCounter.Decrement();
                     performanceCounters.ProcessQueueCounter.NextValue();
                 }
+                if (ex.InnerException == null)
+                {
+                    throw;
+                }
+
                 throw ex.InnerException;
             }
         }

@@ -748,6 +748,11 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
             {
                 // Rethrows the inner exception, so callers see the underlying failure and not the
                 // wrapper.
+                if (e.InnerException == null)
+                {
+                    throw;
+                }
+
                 throw e.InnerException;
             }
         }
