@@ -69,5 +69,29 @@ namespace Integrations.Tests
             Assert.Equal(new[] { "ask", "ask", "first", "second" }, log);
             Assert.Equal(0, processor.QueueCommandCount(queueId));
         }
+
+        [Fact]
+        public void QueueProcessor_ACommandEnqueuedAgainCompletesOnce_AndTheNextCommandStillRuns()
+        {
+            const int queueId = 8;
+            typeof(ThreadManager).GetField("_currentInstance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+            var processor = new QueueProcessor();
+            var log = new List<string>();
+            var done = new CountdownEvent(4);
+            var again = new LoggingCommand("again", false, log, done) { QueueIdentifier = queueId, Timeout = 5000, RetryCount = 1 };
+            var next = new LoggingCommand("next", false, log, done) { QueueIdentifier = queueId, Timeout = 5000, RetryCount = 1 };
+            var last = new LoggingCommand("last", false, log, done) { QueueIdentifier = queueId, Timeout = 5000, RetryCount = 1 };
+
+            processor.Enqueue(queueId, again);
+            Assert.True(SpinWait.SpinUntil(() => done.CurrentCount == 3, 5000));
+            // The same instance sent again: its one completion releases only itself.
+            processor.Enqueue(queueId, again);
+            processor.Enqueue(queueId, next);
+            processor.Enqueue(queueId, last);
+
+            Assert.True(done.Wait(5000), string.Join(",", log));
+            Assert.Equal(new[] { "again", "again", "next", "last" }, log);
+            Assert.Equal(0, processor.QueueCommandCount(queueId));
+        }
     }
 }

@@ -255,5 +255,44 @@ namespace Integrations.Tests
             layer.ParseData(new byte[0], ref context, out messages, out next);
             Assert.IsType<GalaxyProtocolLibrary.RemoteProgrammingCommands.ZoneInformationProgrammingResponse>(Assert.Single(messages));
         }
+
+        [Fact]
+        public void StatusResponse_LaterFullAddressesAndLine0ModulesKeepTheirOwnNumbers()
+        {
+            Func<string, Dictionary<string, object>> parse = entries =>
+            {
+                object context = new ProtocolLayerContext();
+                return new GalaxyProtocolLibrary.RemoteProgrammingCommands.StatusRequestResponse().ParseData(Hex("1185" + "0000" + entries + "00"), ref context);
+            };
+
+            // outputs 0x0405 and 0x0407, both as full addresses: outputs 5 and 7
+            var values = parse("0405" + "02" + "0407" + "02");
+            Assert.Equal(new[] { "1012", "1014" }, ((string[])values["OutputNumberList"]).Take(2));
+
+            // line 0 zones 0x0E01 and 0x0E05: the second reads as 0x0E05 does alone
+            values = parse("0E01" + "01" + "0E05" + "01");
+            string zone0E05 = ((string[])parse("0E05" + "01")["ZoneNumberListLine0"])[0];
+            Assert.Equal(zone0E05, ((string[])values["ZoneNumberListLine0"])[1]);
+
+            // line 0 modules: 0x0EC1, then the next one as a delta of 1 (81)
+            var modules = (string[])parse("0EC1" + "00" + "81" + "00")["RioNumberList0"];
+            Assert.Equal((int.Parse(modules[0]) + 1).ToString(), modules[1]);
+        }
+
+        [Fact]
+        public void UserInformationReply_ANameOfNineOrMoreCharactersIsRead()
+        {
+            // seven leading bytes, PIN length 05 (PIN 1234 and one skipped byte), name length 0B (10 characters)
+            byte[] userInfo = new byte[] { 0, 0, 0, 0, 0, 0, 0, 0x05 }
+                .Concat(System.Text.Encoding.ASCII.GetBytes("1234")).Concat(new byte[] { 0x00, 0x0B })
+                .Concat(System.Text.Encoding.ASCII.GetBytes("RECEPTION1")).ToArray();
+            var reply = new GalaxyProtocolLibrary.RemoteProgrammingCommands.UserInformationProgrammingResponse { Parameter = new Dictionary<string, object> { { "UserInfo", userInfo } } };
+            object context = null;
+            byte[] frame = reply.PrepareData(ref context).Concat(new byte[] { 0x00 }).ToArray();
+
+            Dictionary<string, object> values = reply.ParseData(frame, ref context);
+            Assert.Equal(new[] { "1234" }, values["UserPINCodeList"]);
+            Assert.Equal(new[] { "RECEPTION1" }, values["UserNameList"]);
+        }
     }
 }

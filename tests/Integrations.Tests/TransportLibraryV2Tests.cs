@@ -252,5 +252,46 @@ namespace Integrations.Tests
             Assert.Equal(0, client.SendData(new byte[] { 1 }));
             Assert.Equal("Failed to send data as TCP connection is closed.", error.Message);
         }
+
+        [Fact]
+        public void UdpServerStopAndBoundUdpClientDisconnectReleaseTheirPorts()
+        {
+            Func<int, bool> portIsFree = port =>
+            {
+                using (var s = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp) { ExclusiveAddressUse = true })
+                {
+                    try { s.Bind(new IPEndPoint(IPAddress.Loopback, port)); return true; }
+                    catch (SocketException) { return false; }
+                }
+            };
+
+            int serverPort = FreePort(SocketType.Dgram, ProtocolType.Udp);
+            var server = Server.GetServer(new Dictionary<string, object>
+            {
+                { ConnectionParamsNames.CONNECTION_TYPE, ConnectionType.UdpServer },
+                { ConnectionParamsNames.IP_ADDRESS, "127.0.0.1" },
+                { ConnectionParamsNames.PORT, serverPort }
+            });
+            server.ClientCreated = c => { };
+            server.DataReceived = (c, b, n) => { };
+            Assert.True(server.Start());
+            Assert.False(portIsFree(serverPort));
+            server.Stop();
+            Assert.True(portIsFree(serverPort));
+
+            // a client bound to a local port to send and listen on it, as the OTIS driver's DEC client is
+            int clientPort = FreePort(SocketType.Dgram, ProtocolType.Udp);
+            var client = ClientConnectionUdp.GetClientConnection(new Dictionary<string, object>
+            {
+                { ConnectionParamsNames.CONNECTION_TYPE, ConnectionType.UdpClient },
+                { ConnectionParamsNames.LOCALUDP_PORT_SEND_LISTEN, clientPort },
+                { ConnectionParamsNames.LOCALUDP_IPAddress, "127.0.0.1" }
+            });
+            client.DataReceived = (c, b, n) => { };
+            Assert.True(client.Connect());
+            Assert.False(portIsFree(clientPort));
+            client.Disconnect();
+            Assert.True(portIsFree(clientPort));
+        }
     }
 }
