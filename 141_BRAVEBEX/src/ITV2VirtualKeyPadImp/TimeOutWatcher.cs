@@ -125,9 +125,8 @@ namespace ITV2VirtualKeyPadImp
         {
             TimeOutObjectContainer timeOutObjectContainer = null;
             // Returns null both for an unknown id and for an item stored with null data.
-            if (_retryMessageDictionary.ContainsKey(tokenId))
+            if (_retryMessageDictionary.TryGetValue(tokenId, out timeOutObjectContainer))
             {
-                _retryMessageDictionary.TryGetValue(tokenId, out timeOutObjectContainer);
                 return timeOutObjectContainer.ObjectData;
             }
 
@@ -190,6 +189,11 @@ namespace ITV2VirtualKeyPadImp
                             }
                         });
                     }
+                    else
+                    {
+                        // Nothing was due yet, so recompute the wait from the remaining deadlines.
+                        SetWaitTimeOut(_token);
+                    }
                 }
             }
         }
@@ -206,35 +210,38 @@ namespace ITV2VirtualKeyPadImp
         /// <param name="cancellationToken">The cancellation token.</param>
         private void SetWaitTimeOut(CancellationToken cancellationToken)
         {
-            // Set new wait time out
-            var messageArray = _retryMessageDictionary.ToArray();
-            if (messageArray.Any())
+            lock (_waitTimeOutLock)
             {
-                var minItem = messageArray.OrderBy(timeOutObjectContainer => timeOutObjectContainer.Value.NextActionTime).FirstOrDefault();
-                if (minItem.Value != null)
+                // Set new wait time out
+                var messageArray = _retryMessageDictionary.ToArray();
+                if (messageArray.Any())
                 {
-                    // For a deadline 250 ms ahead this gives about 250, truncated to an int below.
-                    var milliseconds = minItem.Value.NextActionTime.Subtract(DateTime.UtcNow).TotalMilliseconds;
-                    if (milliseconds <= 0)
+                    var minItem = messageArray.OrderBy(timeOutObjectContainer => timeOutObjectContainer.Value.NextActionTime).FirstOrDefault();
+                    if (minItem.Value != null)
                     {
-                        // A deadline already in the past still waits 1 ms rather than 0, and the
-                        // worker loop then fires the item.
-                        _currentTimeOut = 1; //immediate wake up
-                    }
-                    else 
-                    {
-                        _currentTimeOut = (int)milliseconds;
+                        // For a deadline 250 ms ahead this gives about 250, rounded up to an int below.
+                        var milliseconds = minItem.Value.NextActionTime.Subtract(DateTime.UtcNow).TotalMilliseconds;
+                        if (milliseconds <= 0)
+                        {
+                            // A deadline already in the past still waits 1 ms rather than 0, and the
+                            // worker loop then fires the item.
+                            _currentTimeOut = 1; //immediate wake up
+                        }
+                        else 
+                        {
+                            _currentTimeOut = (int)Math.Ceiling(milliseconds);
+                        }
                     }
                 }
+                else
+                {
+                    // -1 makes WaitOne block until the next cancel, since nothing is pending.
+                    _currentTimeOut = -1;
+                }
+                // Cancelling wakes the worker so it re-waits with the new timeout instead of sleeping
+                // out the old one.
+                _tokenSource.Cancel();
             }
-            else
-            {
-                // -1 makes WaitOne block until the next cancel, since nothing is pending.
-                _currentTimeOut = -1;
-            }
-            // Cancelling wakes the worker so it re-waits with the new timeout instead of sleeping
-            // out the old one.
-            _tokenSource.Cancel();
         }
 
         public delegate void TimerFiredDelegate(object timeOutObjectContainer, Guid tokenId);
@@ -243,5 +250,6 @@ namespace ITV2VirtualKeyPadImp
         private CancellationToken _token;
         private int _currentTimeOut = -1;
         private bool _stopped = false;
+        private readonly object _waitTimeOutLock = new object();
     }
 }
