@@ -183,6 +183,8 @@ namespace TransportLibrary
                             // not null, so setup is not retried.
                             _sendSocket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
                             IPAddress multicastAddress = IPAddress.Parse(_ipAddress);
+                            // Bound to any local address and a free port before joining the group.
+                            _sendSocket.Bind(new IPEndPoint(IPAddress.Any, 0));
                             _sendSocket.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.AddMembership, new MulticastOption(multicastAddress));
                             // A TTL of 2 lets datagrams cross at most one router.
                             _sendSocket.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.MulticastTimeToLive, 2);
