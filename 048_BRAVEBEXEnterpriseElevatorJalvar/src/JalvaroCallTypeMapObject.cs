@@ -56,7 +56,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.Objects
             set { this[PersonalGroupIDProperty.PropertyName] = value; }
         }
 
-        public override int ObjectID { get => (int)this[DataServiceObjects.JalvaroCallTypeMap.ObjectIDProperty.PropertyName]; }
+        public override int ObjectID { get => (int)(this[DataServiceObjects.JalvaroCallTypeMap.ObjectIDProperty.PropertyName] ?? int.MinValue); }
 
 		#endregion
 

@@ -41,7 +41,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.Objects
             set { this[JalvaroCallTypePortMapObject.CallTypePortStatusProperty.PropertyName] = value; }
         }
 
-        public override int ObjectID { get => (int)this[JalvaroCallTypePortMap.ObjectIDProperty.PropertyName]; }
+        public override int ObjectID { get => (int)(this[JalvaroCallTypePortMap.ObjectIDProperty.PropertyName] ?? int.MinValue); }
 
 		#endregion
 

@@ -51,10 +51,9 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.Objects
         }
 
         /// <summary>
-        /// Casts the stored value directly; there is no null fallback here, unlike the other
-        /// properties.
+        /// Like the other properties, an unset value reads as int.MinValue.
         /// </summary>
-        public override int ObjectID => (int)this[JalvaroClearance.ObjectIDProperty.PropertyName];
+        public override int ObjectID => (int)(this[JalvaroClearance.ObjectIDProperty.PropertyName] ?? int.MinValue);
 
         public override int? CardFormatID
         {

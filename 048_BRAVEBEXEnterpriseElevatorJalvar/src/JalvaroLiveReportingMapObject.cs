@@ -39,7 +39,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.Objects
             set { this[LiveReportingPortStatusProperty.PropertyName] = value; }
         }
 
-        public override int ObjectID { get => (int)this[JalvaroLiveReportingMap.ObjectIDProperty.PropertyName]; }
+        public override int ObjectID { get => (int)(this[JalvaroLiveReportingMap.ObjectIDProperty.PropertyName] ?? int.MinValue); }
 
 		#endregion
 

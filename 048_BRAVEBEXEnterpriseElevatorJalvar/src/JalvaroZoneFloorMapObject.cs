@@ -165,12 +165,11 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.Objects
             }
         }
         /// <summary>
-        /// Unlike the other properties, this is a direct cast, so it throws if ObjectID has not
-        /// been set yet.
+        /// Like the other properties, an ObjectID not set yet reads as int.MinValue.
         /// </summary>
         public override int ObjectID
         {
-            get { return (int)this["ObjectID"]; }
+            get { return (int)(this["ObjectID"] ?? int.MinValue); }
         }
 
         /// <summary>
