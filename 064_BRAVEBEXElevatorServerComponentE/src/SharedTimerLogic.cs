@@ -121,11 +121,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
                 sharedTimer.PacketID = packetID;
                 sharedTimer.RetryTime = 1;
                 sharedTimer.IpAddress = ipAddress;
-                Guid timerGuid = tow.AddToTimeOutWatcher(sharedTimer,AppConfigReader.RetryTimeOutMilliseconds, new TimeOutWatcher.TimerFiredDelegate(TimeOutWatcher_Callback));
-                if (_sharedTimerDictionary.TryAdd(packetID, timerGuid) == false)
-                {
-                    tow.RemoveFromTimeOutWatcher(timerGuid);
-                }
+                ArmTimer(sharedTimer);
 
             }
             catch (Exception ex)
@@ -147,18 +143,26 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
                     IpAddress = ipAddress, 
                     Messagetype = messageType, 
                     InitCallTime = initCallTime };
-                Guid timerGuid = tow.AddToTimeOutWatcher(sharedTimer, 
-                    AppConfigReader.RetryTimeOutMilliseconds, new TimeOutWatcher.TimerFiredDelegate(TimeOutWatcher_Callback));
-                if (_sharedTimerDictionary.TryAdd(packetID, timerGuid) == false)
-                {
-                    tow.RemoveFromTimeOutWatcher(timerGuid);
-                }
+                ArmTimer(sharedTimer);
             }
             catch (Exception ex)
             {
                 string strMessage = string.Format(System.Globalization.CultureInfo.InvariantCulture, "Exception:  " +
                    "SharedTimerLogic.AddToSharedTimer().  Exception Details: {0}", ex.Message);
                 Trace.WriteLineIf(ElleTia.TRACEVERBOSE, strMessage);
+            }
+        }
+
+        /// <summary>
+        /// Starts the packet's retry timer; a packet ID already pending keeps its timer and the new one is removed.
+        /// </summary>
+        private void ArmTimer(SharedTimerMessage sharedTimer)
+        {
+            Guid timerGuid = tow.AddToTimeOutWatcher(sharedTimer, 
+                AppConfigReader.RetryTimeOutMilliseconds, new TimeOutWatcher.TimerFiredDelegate(TimeOutWatcher_Callback));
+            if (_sharedTimerDictionary.TryAdd(sharedTimer.PacketID, timerGuid) == false)
+            {
+                tow.RemoveFromTimeOutWatcher(timerGuid);
             }
         }
 
@@ -184,12 +188,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
                     // entry was removed, so the packet is never rearmed.
                     CommunicationManager.SendMessageToES(sharedTimer.IpAddress, (byte[])sharedTimer.Data);
                     #region Retry Counters
-                    Guid timerGuid = tow.AddToTimeOutWatcher(sharedTimer, 
-                        AppConfigReader.RetryTimeOutMilliseconds, new TimeOutWatcher.TimerFiredDelegate(TimeOutWatcher_Callback));
-                    if (_sharedTimerDictionary.TryAdd(sharedTimer.PacketID, timerGuid) == false)
-                    {
-                        tow.RemoveFromTimeOutWatcher(timerGuid);
-                    }
+                    ArmTimer(sharedTimer);
 
                     // RetryTime is already incremented at this point, so every resend counts once.
                     if (ESPerformanceCounters._RetryCounter != null 
