@@ -51,12 +51,7 @@ namespace IntrusionComponentClean
                     }
                     else
                     {
-                        if (sc.Status.Equals(ServiceControllerStatus.ContinuePending))
-                            sc.WaitForStatus(ServiceControllerStatus.Running);
-                        else if (sc.Status.Equals(ServiceControllerStatus.PausePending))
-                            sc.WaitForStatus(ServiceControllerStatus.Paused);
-                        if (sc.Status.Equals(ServiceControllerStatus.Running) || sc.Status.Equals(ServiceControllerStatus.Paused))
-                            sc.Stop();
+                        StopPausedOrPending(sc);
                         sc.WaitForStatus(ServiceControllerStatus.Stopped);
                     }
                     sc.Close();
@@ -78,12 +73,7 @@ namespace IntrusionComponentClean
                     }
                     else
                     {
-                        if (scprov.Status.Equals(ServiceControllerStatus.ContinuePending))
-                            scprov.WaitForStatus(ServiceControllerStatus.Running);
-                        else if (scprov.Status.Equals(ServiceControllerStatus.PausePending))
-                            scprov.WaitForStatus(ServiceControllerStatus.Paused);
-                        if (scprov.Status.Equals(ServiceControllerStatus.Running) || scprov.Status.Equals(ServiceControllerStatus.Paused))
-                            scprov.Stop();
+                        StopPausedOrPending(scprov);
                         scprov.WaitForStatus(ServiceControllerStatus.Stopped);
                     }
                     scprov.Close();
@@ -93,6 +83,19 @@ namespace IntrusionComponentClean
             {
             }
             return serverpath;
+        }
+
+        /// <summary>
+        /// Lets a service settle from ContinuePending or PausePending, then stops it if it is Running or Paused.
+        /// </summary>
+        private static void StopPausedOrPending(ServiceController service)
+        {
+            if (service.Status.Equals(ServiceControllerStatus.ContinuePending))
+                service.WaitForStatus(ServiceControllerStatus.Running);
+            else if (service.Status.Equals(ServiceControllerStatus.PausePending))
+                service.WaitForStatus(ServiceControllerStatus.Paused);
+            if (service.Status.Equals(ServiceControllerStatus.Running) || service.Status.Equals(ServiceControllerStatus.Paused))
+                service.Stop();
         }
 
         public string setvictorClientPath()
