@@ -324,10 +324,8 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
                         };
 
                         var myElevatorObj = ServerObejcts.JalvaroElevatorSystem.FindElevatorSystemObjectfromCache(EsObject.ObjectID);
-                        // The name lookup assumes the elevator system is still in the cache. A
-                        // null result throws NullReferenceException, which the catch blocks below
-                        // do not handle.
-                        Helper.WriteTraceLog(string.Format(CultureInfo.InvariantCulture, "Elevator: {0}; Call Type Data > CallByProfile: {1}", myElevatorObj.Name, Encoding.ASCII.GetString(messageCallByProfile.Serialize())));
+                        Helper.WriteTraceLog(string.Format(CultureInfo.InvariantCulture, "Elevator: {0}; Call Type Data > CallByProfile: {1}", myElevatorObj != null ? myElevatorObj.Name : string.Empty, Encoding.ASCII.GetString(messageCallByProfile.Serialize())));
+                        lastCallTypeMsg = CallTypeMsg.CallByProfile;
                         callTypeClient.SendData(messageCallByProfile.Serialize());
                     }
                     else
@@ -361,7 +359,8 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
                         };
 
                         var myElevatorObj = ServerObejcts.JalvaroElevatorSystem.FindElevatorSystemObjectfromCache(EsObject.ObjectID);
-                        Helper.WriteTraceLog(string.Format(CultureInfo.InvariantCulture, "Elevator: {0}; Call Type Data > CallByID: {1}", myElevatorObj.Name, Encoding.ASCII.GetString(messageCallbyID.Serialize())));
+                        Helper.WriteTraceLog(string.Format(CultureInfo.InvariantCulture, "Elevator: {0}; Call Type Data > CallByID: {1}", myElevatorObj != null ? myElevatorObj.Name : string.Empty, Encoding.ASCII.GetString(messageCallbyID.Serialize())));
+                        lastCallTypeMsg = CallTypeMsg.CallbyID;
                         callTypeClient.SendData(messageCallbyID.Serialize());
                     }
                     else
@@ -499,7 +498,17 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
             // send. Exceptions thrown inside the task are not seen by the caller.
             Task.Factory.StartNew(() =>
             {
-                ProcessUnRestrictedZoneData(UnrestrictedzoneAccessData);
+                try
+                {
+                    ProcessUnRestrictedZoneData(UnrestrictedzoneAccessData);
+                }
+                catch (System.Net.Sockets.SocketException exp)
+                {
+                    var msg = string.Format(CultureInfo.InvariantCulture, "Exception: CommunicationManager.DispatchUnrestructedZoneAccessData().Exception Details: Port > {1} : {0}", exp.Message, PortNumber);
+                    Helper.WriteErrorLog(msg);
+                    Helper.WriteTraceLog(msg);
+                    EsObject.QueueProcessor.ResumeNextInQueue(ElevatorDriver.ElevatorInterface.UnrestrictedZoneAccessQueueId);
+                }
             }, CancellationToken.None);
         }
 
@@ -521,7 +530,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
 
             // Set before sending, so a fast reply is already matched to the matrix request.
             lastCallTypeMsg = CallTypeMsg.UnrestrictedZoneMatrix;
-            Helper.WriteTraceLog(string.Format(CultureInfo.InvariantCulture, "Elevator: {0}; DispatchUnRestrictedZoneAccessData Queue :Unrestricted Landing Matrix - {1} > {2}: {3}", myElevatorObj.Name, (CallType)UnrestrictedzoneAccessData.JalvaroUnrestrictedCallType, PortNumber, Encoding.ASCII.GetString(messageData.Serialize())));
+            Helper.WriteTraceLog(string.Format(CultureInfo.InvariantCulture, "Elevator: {0}; DispatchUnRestrictedZoneAccessData Queue :Unrestricted Landing Matrix - {1} > {2}: {3}", myElevatorObj != null ? myElevatorObj.Name : string.Empty, (CallType)UnrestrictedzoneAccessData.JalvaroUnrestrictedCallType, PortNumber, Encoding.ASCII.GetString(messageData.Serialize())));
             callTypeClient.SendData(messageData.Serialize());
            // Stamped after the send. ResumeUnresrtictedZoneQueue measures the gap between packets
            // from this moment.
