@@ -93,10 +93,11 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
                                 foreach (var groupMemberObject in groupMemberCollection)
                                 {
                                     var jalvaroCallType = ServerObejcts.JalvaroCallTypeServerObject.FindCallTypeObject(jalvaroCallTypeMap.JalvaroCallTypeObjectID);
-                                    // jalvaroCallType is used without a null check. A map that
-                                    // points to a removed call-type object throws
-                                    // NullReferenceException, which the ArgumentException handler
-                                    // does not catch.
+                                    // A map that points to a removed call-type object is skipped.
+                                    if (jalvaroCallType == null)
+                                    {
+                                        continue;
+                                    }
                                     var jalvaroSystem = ElevatorSystem.GetEsbyObjectId(jalvaroCallType.ElevatorObjectID);
                                     var callTypeData = new CallTypeData
                                     {
