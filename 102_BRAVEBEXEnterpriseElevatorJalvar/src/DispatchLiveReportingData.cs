@@ -68,6 +68,8 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
                     foreach (XmlNode NodeData in xdoc.SelectNodes("//FailedAllocation"))
                     {
                         LiveReportingFailedCarAllocation FailedAllocate = new LiveReportingFailedCarAllocation();
+                        ZoneExists = null;
+                        FloorExists = null;
                         // The parent element's name is used as the bank name, so records are
                         // expected to sit directly inside an element named after their bank.
                         FailedAllocate.BankName = FindElevatorBankName(NodeData.ParentNode);
@@ -98,7 +100,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
 
                         // Matching is case-insensitive on the type text; a type outside these
                         // cases keeps only the common fields read above.
-                        switch (FailedAllocate.Type.ToLower())
+                        switch ((FailedAllocate.Type ?? string.Empty).ToLower())
                         {
                             case "no access":
                                 if (NodeData.SelectSingleNode("@floor") != null)
