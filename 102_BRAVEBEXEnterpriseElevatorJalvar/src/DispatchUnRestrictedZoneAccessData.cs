@@ -148,10 +148,12 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
             {
 
                 UnrestrictedZoneAccess UnRestrictedzoneAccess = null;
-                // With no elevator system the command returns without raising completion and
-                // without resuming the queue.
+                // With no elevator system nothing is sent and no reply will come, so completion is
+                // raised as needing no response and the queue moves on.
                 if (null == es)
                 {
+                    if (null != this.ProcessingCompleted)
+                        this.ProcessingCompleted(this, new CommandEventArguments(false, 0, 0, QueueIdentifier));
                     return;
                 }
                     // Both branches build the same packet, so IsScheduleActive currently does not
