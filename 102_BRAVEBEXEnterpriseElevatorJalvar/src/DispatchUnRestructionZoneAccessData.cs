@@ -75,10 +75,11 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
             {
                 ElevatorSystem elevatorSystem = ElevatorSystem.GetEsbyObjectId(elevatorObjectId);
                 
-                // With an unknown elevator system the method returns without raising
-                // ProcessingCompleted and without resuming the queue.
+                // With an unknown elevator system ProcessingCompleted is not raised, so the next
+                // queued command is resumed here instead.
                 if (elevatorSystem == null)
                 {
+                    ElevatorDriver.ElevatorInterface.QueueProcessor.ResumeNextInQueue(ElevatorDriver.ElevatorInterface.UnrestrictedZoneAccessQueueId);
                     return;
                 }
 
