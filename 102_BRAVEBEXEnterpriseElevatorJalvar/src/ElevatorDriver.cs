@@ -430,7 +430,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
                     if (dbLiveReportingPort != null)
                     {
                         //Removing uninitialized list from Collection
-                        esObject.CommunicationManagerLiveReportingCol.RemoveAll(lrManager => !dbLiveReportingPort.Contains(lrManager.PortNumber));
+                        esObject.CommunicationManagerLiveReportingCol?.RemoveAll(lrManager => !dbLiveReportingPort.Contains(lrManager.PortNumber));
 
                         //Adding new port to client
                         foreach (int port in dbLiveReportingPort)
@@ -438,7 +438,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
                             // This check keeps one manager per port. A port number that appears
                             // twice in the configured list finds the manager created for its first
                             // occurrence and is not added again.
-                            if (!esObject.CommunicationManagerLiveReportingCol.Exists(commManager => commManager.PortNumber == port))
+                            if (esObject.CommunicationManagerLiveReportingCol == null || !esObject.CommunicationManagerLiveReportingCol.Exists(commManager => commManager.PortNumber == port))
                             {
                                 CommunicationManagerLiveReporting liveReportManager = new CommunicationManagerLiveReporting();
                                 // The manager is initialized against this elevator system before
