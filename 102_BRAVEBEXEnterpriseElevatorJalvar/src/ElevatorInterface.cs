@@ -707,8 +707,9 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
                     var enumerable = personnelCol as CoreDSO[] ?? personnelCol.ToArray();
                     if (personnelCol == null || !enumerable.Any())
                     {
-                        // Returning here skips SyncComplete, so IsSyncInProgress and the
-                        // InProgress status stay as set above.
+                        // An empty result still queues the completion marker before returning,
+                        // so IsSyncInProgress and the InProgress status are cleared.
+                        SyncComplete(es);
                         return;
                     }
 
@@ -799,11 +800,12 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
 
                 if (personnelCol != null)
                 {
-                    // Same early-return rule as the full sync: an empty delta leaves the sync flag
-                    // and InProgress status set.
+                    // Same early-return rule as the full sync: an empty delta still queues the
+                    // completion marker before returning.
                     var enumerable = personnelCol as CoreDSO[] ?? personnelCol.ToArray();
                     if (personnelCol == null || !enumerable.Any())
                     {
+                        SyncComplete(es);
                         return;
                     }
 
