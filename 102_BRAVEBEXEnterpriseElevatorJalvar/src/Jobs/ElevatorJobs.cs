@@ -78,8 +78,11 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.Jobs
                     {
                         JalvaroElevatorObject obj =  JalvaroElevatorSystem.FindElevatorSystemObjectfromCache(elevatorSystem.ObjectID);
                         // The value is stored in UTC. A system missing from the cache makes obj
-                        // null and throws a NullReferenceException, which this handler does not
-                        // catch.
+                        // null and is skipped.
+                        if (obj == null)
+                        {
+                            continue;
+                        }
                         ClientServerConnection.Instance.UpdateObject(obj.ObjectKey, new[] { "LastPersonnelSyncDateTime" }, new object[] { elevatorSystem.LastSyncLocalTime.ToUniversalTime() });
 
                     }
