@@ -193,7 +193,8 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent {
 		/// </summary>
 		public static void UsePerformanceCounters() {
 			try {
-				using (CardSwipesPerSecond = new PerformanceCounter()) {
+				CardSwipesPerSecond = new PerformanceCounter();
+				{
 					// The category and counter names must match the CounterCreationData entries
 					// exactly, including spaces and symbols.
 					CardSwipesPerSecond.CategoryName = "Jalvaro Elevator System";
@@ -206,7 +207,8 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent {
 					CardSwipesPerSecond.ReadOnly = false;
 				}
 
-				using(NetworkPerformanceAggregateForCallType = new PerformanceCounter()) {
+				NetworkPerformanceAggregateForCallType = new PerformanceCounter();
+				{
 					NetworkPerformanceAggregateForCallType.CategoryName = "Jalvaro Elevator System";
 					NetworkPerformanceAggregateForCallType.CounterName = "Call Type - Network Performance Aggregate";
 					NetworkPerformanceAggregateForCallType.MachineName = ".";
@@ -215,35 +217,40 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent {
 
 				// This base belongs to the network aggregate configured just above. Each sample
 				// should update the timer and its base together, or the average skews.
-				using(AverageDurationBaseForGroupFetchForCallType = new PerformanceCounter()) {
+				AverageDurationBaseForGroupFetchForCallType = new PerformanceCounter();
+				{
 					AverageDurationBaseForGroupFetchForCallType.CategoryName = "Jalvaro Elevator System";
 					AverageDurationBaseForGroupFetchForCallType.CounterName = "Call Type - average time of dispatch";
 					AverageDurationBaseForGroupFetchForCallType.MachineName = ".";
 					AverageDurationBaseForGroupFetchForCallType.ReadOnly = false;
 				}
 
-				using (CpuDatabasePerformanceAggregateForCallType = new PerformanceCounter()) {
+				CpuDatabasePerformanceAggregateForCallType = new PerformanceCounter();
+				{
 					CpuDatabasePerformanceAggregateForCallType.CategoryName = "Jalvaro Elevator System";
 					CpuDatabasePerformanceAggregateForCallType.CounterName = "Call Type - CPU & Database Performance Aggregate";
 					CpuDatabasePerformanceAggregateForCallType.MachineName = ".";
 					CpuDatabasePerformanceAggregateForCallType.ReadOnly = false;
 				}
 
-				using (AverageDurationBaseForCpuDatabaseCallType = new PerformanceCounter()) {
+				AverageDurationBaseForCpuDatabaseCallType = new PerformanceCounter();
+				{
 					AverageDurationBaseForCpuDatabaseCallType.CategoryName = "Jalvaro Elevator System";
 					AverageDurationBaseForCpuDatabaseCallType.CounterName = "Call Type - average time for CPU DB base";
 					AverageDurationBaseForCpuDatabaseCallType.MachineName = ".";
 					AverageDurationBaseForCpuDatabaseCallType.ReadOnly = false;
 				}
 
-				using (TatPerformanceAggregateCallType = new PerformanceCounter()) {
+				TatPerformanceAggregateCallType = new PerformanceCounter();
+				{
 					TatPerformanceAggregateCallType.CategoryName = "Jalvaro Elevator System";
 					TatPerformanceAggregateCallType.CounterName = "Call Type - TAT Performance Aggregate";
 					TatPerformanceAggregateCallType.MachineName = ".";
 					TatPerformanceAggregateCallType.ReadOnly = false;
 				}
 
-				using (AverageDurationBaseForTatCallType = new PerformanceCounter()) {
+				AverageDurationBaseForTatCallType = new PerformanceCounter();
+				{
 					AverageDurationBaseForTatCallType.CategoryName = "Jalvaro Elevator System";
 					AverageDurationBaseForTatCallType.CounterName = "Call Type - average time for TAT base";
 					AverageDurationBaseForTatCallType.MachineName = ".";
@@ -252,7 +259,8 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent {
 
 				// The queue length is a plain number, so writers set or adjust its value directly
 				// without a paired base.
-				using (ProcessQueueCounter = new PerformanceCounter()) {
+				ProcessQueueCounter = new PerformanceCounter();
+				{
 					ProcessQueueCounter.CategoryName = "Jalvaro Elevator System";
 					ProcessQueueCounter.CounterName = "Process Queue Counter";
 					ProcessQueueCounter.MachineName = ".";
@@ -260,42 +268,48 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent {
 				}
 
 				//Sync
-				using (NetworkPerformanceAggregateForSync = new PerformanceCounter()) {
+				NetworkPerformanceAggregateForSync = new PerformanceCounter();
+				{
 					NetworkPerformanceAggregateForSync.CategoryName = "Jalvaro Elevator System";
 					NetworkPerformanceAggregateForSync.CounterName = "Synchronization - Network Performance Aggregate";
 					NetworkPerformanceAggregateForSync.MachineName = ".";
 					NetworkPerformanceAggregateForSync.ReadOnly = false;
 				}
 
-				using (AverageDurationBaseForPersonFetchForSync = new PerformanceCounter()) {
+				AverageDurationBaseForPersonFetchForSync = new PerformanceCounter();
+				{
 					AverageDurationBaseForPersonFetchForSync.CategoryName = "Jalvaro Elevator System";
 					AverageDurationBaseForPersonFetchForSync.CounterName = "Synchronization - average time of dispatch";
 					AverageDurationBaseForPersonFetchForSync.MachineName = ".";
 					AverageDurationBaseForPersonFetchForSync.ReadOnly = false;
 				}
 
-				using (CpuDatabasePerformanceAggregateForSync = new PerformanceCounter()) {
+				CpuDatabasePerformanceAggregateForSync = new PerformanceCounter();
+				{
 					CpuDatabasePerformanceAggregateForSync.CategoryName = "Jalvaro Elevator System";
 					CpuDatabasePerformanceAggregateForSync.CounterName = "Synchronization - CPU & Database Performance Aggregate";
 					CpuDatabasePerformanceAggregateForSync.MachineName = ".";
 					CpuDatabasePerformanceAggregateForSync.ReadOnly = false;
 				}
 
-				using (AverageDurationBaseForCpuDatabaseForSync = new PerformanceCounter()) {
+				AverageDurationBaseForCpuDatabaseForSync = new PerformanceCounter();
+				{
 					AverageDurationBaseForCpuDatabaseForSync.CategoryName = "Jalvaro Elevator System";
 					AverageDurationBaseForCpuDatabaseForSync.CounterName = "Synchronization - average time for CPU DB base";
 					AverageDurationBaseForCpuDatabaseForSync.MachineName = ".";
 					AverageDurationBaseForCpuDatabaseForSync.ReadOnly = false;
 				}
 
-				using (TatPerformanceAggregateForSync = new PerformanceCounter()) {
+				TatPerformanceAggregateForSync = new PerformanceCounter();
+				{
 					TatPerformanceAggregateForSync.CategoryName = "Jalvaro Elevator System";
 					TatPerformanceAggregateForSync.CounterName = "Synchronization - TAT Performance Aggregate";
 					TatPerformanceAggregateForSync.MachineName = ".";
 					TatPerformanceAggregateForSync.ReadOnly = false;
 				}
 
-				using (AverageDurationBaseForTatForSync = new PerformanceCounter()) {
+				AverageDurationBaseForTatForSync = new PerformanceCounter();
+				{
 					AverageDurationBaseForTatForSync.CategoryName = "Jalvaro Elevator System";
 					AverageDurationBaseForTatForSync.CounterName = "Synchronization - average time for TAT base";
 					AverageDurationBaseForTatForSync.MachineName = ".";
