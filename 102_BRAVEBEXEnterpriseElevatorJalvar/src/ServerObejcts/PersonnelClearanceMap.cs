@@ -726,6 +726,10 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObej
                                     // person. Later entries replace earlier ones.
                                     dicPerCrudEvent[personnelObject.ObjectID] = personnelCrudEventArgs;
                                 }
+                                if (personnelObject == null)
+                                {
+                                    break;
+                                }
                                 //Code added for supporting multiple credentials
                                 if (credentialObject.Lost || credentialObject.Stolen || credentialObject.Disabled
                                     || credentialObject.DisabledByInactivity)
@@ -824,6 +828,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObej
             {
                 Helper.WriteTraceLog(string.Format(CultureInfo.InvariantCulture, "Received Event: PersonnelClearanceMap.ObjectChangeHandler()"));
                 var serverCall = false;
+                var personDisabled = false;
                 if (personnelClearanceObject == null)
                 {
                     return;
@@ -865,6 +870,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObej
                                                 PersonnelRecord = person
                                             };
                                         OnPersonnelCrudEvent(personnelCrudEventArgs);
+                                        personDisabled = true;
                                     }
                                     else
                                     {   
@@ -1023,8 +1029,12 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObej
                     }
                 }
                 // Notices are raised after all changed properties have been examined. One person
-                // yields at most one queued notice, although the Disabled case may already have
-                // raised a remove notice directly.
+                // yields at most one queued notice. A person disabled in this event gets only the
+                // remove notice raised directly by the Disabled case.
+                if (personDisabled)
+                {
+                    dicPerCrudEvent.Remove(person.ObjectID);
+                }
                 if (dicPerCrudEvent.Any())
                 {
                     foreach (var item in dicPerCrudEvent)
