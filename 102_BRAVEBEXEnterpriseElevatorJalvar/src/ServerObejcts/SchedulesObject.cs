@@ -859,6 +859,10 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObej
 
                             for (int cl = 0; cl < iCLNumber.Count; cl++)
                             {
+                                if (string.IsNullOrWhiteSpace(iCLNumber[cl]))
+                                {
+                                    continue;
+                                }
                                 var commands = string.Empty;
                                 var zonelist = string.Empty;
 
