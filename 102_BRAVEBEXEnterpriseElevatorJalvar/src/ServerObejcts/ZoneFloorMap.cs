@@ -174,7 +174,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObej
 
             try
             {
-                cdsos = BaseServerComponent.GetObjectFromCache(typeof(JalvaroZoneFloorMapObject), new[] { "ElevatorObjectID", "FloorNumber", "Rise" }, new object[] { elevatorObjectID, TimePatternNumber });
+                cdsos = BaseServerComponent.GetObjectFromCache(typeof(JalvaroZoneFloorMapObject), new[] { "ElevatorObjectID", "TimePatternNumber" }, new object[] { elevatorObjectID, TimePatternNumber });
 
                 if (cdsos != null && cdsos.Length > 0)
                 {
