@@ -88,7 +88,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
                 {
                     // Wiegand formats take card numbers from the person's credentials rather than
                     // the row. The result may be a delete message, or null if a card number fails
-                    // to convert.
+                    // to convert or the credential lookup fails.
                     personnelMessage = GetWiegandPersonnelMessage();
                 }
             }
@@ -270,9 +270,20 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
                             personExitTime.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
                 }
             }
-            catch (Exception exception) { Console.WriteLine(exception.StackTrace); }
-            // This check is also reached after an exception in the credential lookup, so a failed
-            // lookup sends the person as a delete.
+            catch (Exception exception)
+            {
+                Console.WriteLine(exception.StackTrace);
+                string strMessage =
+                    String.Format(CultureInfo.InvariantCulture,
+                        "ElevatorSystem : {1}; SyncPersonnelData - Failed to sync Personnel - {0}: {2}",
+                        personnelMessage.PersonID, ObjectId, exception.Message);
+                Helper.WriteTraceLog(strMessage);
+                Helper.WriteErrorLog(strMessage);
+                // A failed lookup sends nothing, and the caller resumes the queue.
+                return null;
+            }
+            // This check is reached only when the credential lookup succeeds, so a person with no
+            // valid credential is sent as a delete.
             if (ValidWiegandsfound == 0)
             {
                 personnelMessage = new PersonnelMessage
