@@ -287,8 +287,8 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.Utilities
                         }
 
                         //determine the parity bit position is either 0 or 1
-                        if ((cardFormatField.FieldType == CardFormatFieldType.Odd && oneBitCounts%2 != 0) ||
-                            (cardFormatField.FieldType == CardFormatFieldType.Even && oneBitCounts%2 == 0))
+                        if ((cardFormatField.FieldType == CardFormatFieldType.Odd && oneBitCounts%2 == 0) ||
+                            (cardFormatField.FieldType == CardFormatFieldType.Even && oneBitCounts%2 != 0))
                         {
                             parityBit = '1';
                         }
