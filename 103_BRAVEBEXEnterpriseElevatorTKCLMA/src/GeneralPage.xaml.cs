@@ -116,6 +116,11 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.CLMAddin
         {
             // The clearance check runs first, so the name query never runs while no clearance is
             // chosen. On any false return nothing is copied to dso.
+            _belreRenClearanceLandingMatrix = DataObject as BelreRenESClearanceLandingMatrixLite;
+            if (_belreRenClearanceLandingMatrix == null)
+            {
+                return false;
+            }
             Boolean clearanceValid = ValidateClearance();
             if (!clearanceValid)
             {
@@ -130,13 +135,8 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.CLMAddin
                     return false;
                 }
             }
-            // DataObject is read again in case it was replaced after Loaded. The side the user
-            // picked only reaches the stored object here, just before the copy.
-            _belreRenClearanceLandingMatrix = DataObject as BelreRenESClearanceLandingMatrixLite;
-            if (_belreRenClearanceLandingMatrix != null)
-            {
-                _belreRenClearanceLandingMatrix.HomeFloorSide = _tempSide; 
-            }
+            // The side the user picked only reaches the stored object here, just before the copy.
+            _belreRenClearanceLandingMatrix.HomeFloorSide = _tempSide; 
             
             _belreRenClearanceLandingMatrix.CopyTo(dso);
             return true;
