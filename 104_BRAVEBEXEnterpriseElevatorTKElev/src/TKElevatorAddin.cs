@@ -159,7 +159,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.ElevatorAddin
             // The value names and translated names must stay in the same order, because each
             // position pairs a name with its translation.
             journalToAlertMap.Add(
-                " BRAVEBEX.Enterprise.Victor.JournalHelper.JournalElevatorMessage",
+                "BRAVEBEX.Enterprise.Victor.JournalHelper.JournalElevatorMessage",
                 new EnumInfo[]
                 {
                     new EnumInfo()
