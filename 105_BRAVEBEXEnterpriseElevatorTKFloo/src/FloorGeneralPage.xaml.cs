@@ -83,15 +83,11 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.FloorAddin
         }
         internal void SaveDone()
         {
-            using (BelreRenESFloorLite landing = new BelreRenESFloorLite())
-            {
-                //We can only change landingIndex at new creation mode
-                landingIndex.IsEnabled = landing.LandingIndex == 0;
-                // InvariantCulture keeps the text in the plain digit form that
-                // ValidateLandingIndex and int.Parse expect.
-                landingIndex.Text = landing.LandingIndex.ToString(System.Globalization.CultureInfo.InvariantCulture);
-                landing.ElevatorObjectID = floorLite.ElevatorObjectID;
-            }
+            //We can only change landingIndex at new creation mode
+            landingIndex.IsEnabled = floorLite.LandingIndex == 0;
+            // InvariantCulture keeps the text in the plain digit form that
+            // ValidateLandingIndex and int.Parse expect.
+            landingIndex.Text = floorLite.LandingIndex.ToString(System.Globalization.CultureInfo.InvariantCulture);
         }
         internal bool SaveDso(CoreDSO dso)
         {
@@ -110,7 +106,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.FloorAddin
                     return false;
                 }
             }
-            if (floorLite.LandingIndex != int.Parse(landingIndex.Text.Trim(), CultureInfo.InvariantCulture) )
+            if (floorLite.LandingIndex == int.Parse(landingIndex.Text.Trim(), CultureInfo.InvariantCulture) )
             {
                 floorLite.CopyTo(dso);
             }
@@ -139,12 +135,12 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.FloorAddin
                     if (floorLite.State == ObjectState.New)
                     {
                         // This queries the bound LandingIndex value, not the text just matched.
-                        // Unlike the LandingIndex check in ValidateName, the query has no
-                        // ElevatorGUID filter.
-                        object[] args = new object[] { floorLite.LandingIndex };
+                        // Like the LandingIndex check in ValidateName, the query is limited to
+                        // the floor's elevator.
+                        object[] args = new object[] { floorLite.LandingIndex, floorLite.ElevatorGUID };
                         CollectionCriteria criteria = new CollectionCriteria();
                         criteria.TypeFullName = GuiStaticLibrary.GetDsoTypeFromClientType(typeof(BelreRenESFloorLite));
-                        criteria.WhereClause = "LandingIndex = ?";
+                        criteria.WhereClause = "LandingIndex = ? and ElevatorGUID = ?";
                         criteria.Arguments = args;
                         // A single page of int.MaxValue rows returns every match, so Count is the
                         // full number of duplicates.
