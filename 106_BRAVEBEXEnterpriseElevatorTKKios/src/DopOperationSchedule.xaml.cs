@@ -178,7 +178,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.KioskAddin
         {
             if (ScheduleLandingMatrixGridView.SelectedIndex != -1)
             {
-                OperationScheduleList.RemoveAt(ScheduleLandingMatrixGridView.SelectedIndex);
+                OperationScheduleList.Remove(ScheduleLandingMatrixGridView.SelectedItem as BelreRenEsDecOperationModeScheduleMapLite);
             }
         }
 
@@ -304,12 +304,11 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.KioskAddin
                 // operation mode combo column
                 if (ScheduleLandingMatrixGridView.SelectedItem is BelreRenEsDecOperationModeScheduleMapLite)
                 {
-                    var ind = this.ScheduleLandingMatrixGridView.SelectedIndex;
                     // The combo's index is stored as the mode ID. With no selection this is -1,
                     // which the landing rule rejects. The binding is OneWay, so this is the only
-                    // place the grid value is written. The grid index is used on
-                    // OperationScheduleList because that list is the grid's ItemsSource.
-                    OperationScheduleList[ind].OperationModeID = comboBox.SelectedIndex;
+                    // place the grid value is written. The selected row object is updated
+                    // directly, so the grid's sort order does not matter.
+                    ((BelreRenEsDecOperationModeScheduleMapLite)ScheduleLandingMatrixGridView.SelectedItem).OperationModeID = comboBox.SelectedIndex;
                 }
 
             }
@@ -353,8 +352,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.KioskAddin
                             // in the grid
                             if (ScheduleLandingMatrixGridView.SelectedItem is BelreRenEsDecOperationModeScheduleMapLite)
                             {
-                                var ind = this.ScheduleLandingMatrixGridView.SelectedIndex;
-                                OperationScheduleList[ind].ScheduleID = objectid;
+                                ((BelreRenEsDecOperationModeScheduleMapLite)ScheduleLandingMatrixGridView.SelectedItem).ScheduleID = objectid;
 
                             }
 
