@@ -409,6 +409,11 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.KioskAddin
         /// </summary>
         private void SetKioskId()
         {
+            if (_belreRenKiosk == null)
+            {
+                return;
+            }
+
             // Fetches the stored copy by GUID, separate from the bound object, and disposes it in
             // the finally block.
             var _belreRenKioskLocal = GuiStaticLibrary.GetCoreDSO(
