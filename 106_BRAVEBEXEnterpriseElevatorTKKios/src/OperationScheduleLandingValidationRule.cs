@@ -67,6 +67,11 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.KioskAddin
 
                     foreach (BelreRenEsDecOperationModeScheduleMapLite match in lMatrix)
                     {
+                        // Every row, the edited one included, must have a schedule
+                        if (match.ScheduleID == 0)
+                        {
+                            return new ValidationResult(false, ManagedResources.FindResourceString("TkUserTypeScheduleError"));
+                        }
 
                         // Rows with the same hash code as the edited row are skipped, so the row
                         // is not compared with itself.
