@@ -376,7 +376,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
 
                              object[] param1 = { zone.GUID, panelObjectId };
                              var pzpairData = ClientServerConnection.Instance.FindCollection(typeof(PartitionZoneLink), "ZoneGUID = ? and DeviceID = ?", param1) as DataServiceCollection;
-                             if (pzpairData==null || pzpairData.Count<0)
+                             if (pzpairData==null || pzpairData.Count<=0)
                              {
                                    ClientServerConnection.Instance.DeleteObject(zone.ObjectKey);
                              }
