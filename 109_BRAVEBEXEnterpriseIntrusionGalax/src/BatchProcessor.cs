@@ -104,7 +104,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                         // Called while the lock is held, so synchronization start-up runs one
                         // panel at a time.
                         StartProcess(panelId);
-                        ++count;
+                        count = _inProgressPanels.Count;
                     }
                                  
                     if (_panelsToBeProcessed == null)
@@ -127,7 +127,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
             var panel = ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Panel.FindPanelByObjectId(identifier);
 
             GalaxyPanelController _galaxyPanelController;
-            // A panel with no registered controller is skipped but keeps its slot, as no
+            // A panel with no registered controller is skipped and its slot is freed, as no
             // completion event can free it.
             if (GalaxyServerComponent.PanelControllersCollection.TryGetValue(panel.ObjectKey,out _galaxyPanelController))
             {
@@ -143,6 +143,10 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                     var syncType = (SynchronizationTypeEnum)_parameters["SynchronizationType"];
                     _galaxyPanelController.SynchronizePanel(syncType, _journalHelper);
                 }
+            }
+            else
+            {
+                _inProgressPanels.Remove(identifier);
             }
         }
 
