@@ -183,9 +183,8 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
         /// <param name="RioSwitchStatus">The RIO switch status.</param>
         internal void CreateOutput(ObjectModel.Panel panel, List<string> outputNumberList, List<string> outputNameList, int outputFunction, int outputIndex, string RioSwitchStatus)
         {
-            // Any out-of-range number for the panel type returns from the whole method, so the
-            // entries after it in the list are never created. Keep the list sorted ascending if
-            // later entries must still be handled.
+            // Any out-of-range number for the panel type is skipped, and the entries after it in
+            // the list are still handled.
             for (int i = 0; i < outputNumberList.Count; i++)
             {
                 bool isPanelOutput = false;
@@ -198,48 +197,47 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
 
                     int deviceNumber;
                     // The first three characters are read as the module number, e.g. "1023" gives
-                    // 102. An entry shorter than three characters makes Substring throw, and this
-                    // method catches nothing.
-                    int.TryParse(outputNumberList[i].Trim().Substring(0, 3), out deviceNumber);
+                    // 102. An entry shorter than three characters is read whole.
+                    int.TryParse(outputNumberList[i].Trim().Substring(0, Math.Min(3, outputNumberList[i].Trim().Length)), out deviceNumber);
 
                     // Type 2 accepts nothing above 2054, type 3 nothing above 2154 and type 4
                     // nothing above 4154. The checks after this one also drop the unused gap in
                     // each thousand block, for example 1061 to 2000 on type 2.
                     if (panel.PanelType == 2 && outputNumber > 2054) // Combi
                     {
-                        return;
+                        continue;
                     }
 
                     if (panel.PanelType == 3 && outputNumber > 2154) // Compact
                     {
-                        return;
+                        continue;
                     }
 
                     if (panel.PanelType == 4 && outputNumber > 4154) // Premas
                     {
-                        return;
+                        continue;
                     }
                     if (panel.PanelType == 2 && (outputNumber >= 1061 && outputNumber < 2001)) // Combi
                     {
-                        return;
+                        continue;
                     }
 
                     if (panel.PanelType == 3 || panel.PanelType == 4) // Compact || Premas
                     {
                         if (outputNumber >= 1161 && outputNumber < 2001)
                         {
-                            return;
+                            continue;
                         }
                     }
 
                     if (panel.PanelType == 4 && (outputNumber >= 2161 && outputNumber < 3001)) // Premas
                     {
-                        return;
+                        continue;
                     }
 
                     if (panel.PanelType == 4 && (outputNumber >= 3161 && outputNumber < 4001)) // Premas
                     {
-                        return;
+                        continue;
                     }
 
                     // Outputs 1001-1004, 1011-1014 (types 1 to 4) and 11-14 (types 3 and 4) belong
