@@ -1914,7 +1914,17 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                     if (!GalaxyServerComponent.PanelControllersCollection.ContainsKey(panel.ObjectKey))
                     {
                         // TryAdd stores the controller only when the key is absent.
-                        GalaxyServerComponent.PanelControllersCollection.TryAdd(panel.ObjectKey, controller);
+                        if (!GalaxyServerComponent.PanelControllersCollection.TryAdd(panel.ObjectKey, controller))
+                        {
+                            controller.DisposeAlarmChannel();
+                            controller.Dispose();
+                        }
+                    }
+                    else
+                    {
+                        // A controller that is not stored is released.
+                        controller.DisposeAlarmChannel();
+                        controller.Dispose();
                     }
                 }
             }
