@@ -26,8 +26,8 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
     {
         #region Fields
         /// <summary>
-        /// Reported by Heartbeat(); set on Connect and cleared only at the end of a successful
-        /// Shutdown.
+        /// Reported by Heartbeat(); set on Connect and cleared when Startup fails or at the end
+        /// of a successful Shutdown.
         /// </summary>
         private bool heartbeat = false;
 
@@ -80,8 +80,8 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
             // journal.
             IntrusionFrameworkJournalHelper = JournalHelper;
             GalaxyJournalHelperObject = GalaxyJournalHelper;
-            // Startup runs off the calling thread so Connect returns at once; its errors are only
-            // logged.
+            // Startup runs off the calling thread so Connect returns at once; its errors are
+            // logged and clear the heartbeat.
             Task.Factory.StartNew(Startup, CancellationToken.None, TaskCreationOptions.None,ServerComponentKnownObjects.Instance.TaskSchedulerHighPriority);
             
         }
@@ -113,9 +113,12 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                     {
                         GalaxyPanelController panelController = new GalaxyPanelController(panel);
 
-                        // The first controller for a key wins; a duplicate key is ignored.
-                        if (!PanelControllersCollection.ContainsKey(panel.ObjectKey))
-                            PanelControllersCollection.TryAdd(panel.ObjectKey, panelController);
+                        // The first controller for a key wins; a duplicate is released.
+                        if (!PanelControllersCollection.TryAdd(panel.ObjectKey, panelController))
+                        {
+                            panelController.DisposeAlarmChannel();
+                            panelController.Dispose();
+                        }
                     }
                 }
 
@@ -130,6 +133,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
             }
             catch (Exception ex)
             {
+                heartbeat = false;
                 GalaxyServerHelper.WriteErrorLog(
                                                              string.Format(
                                                                  CultureInfo.InvariantCulture,
