@@ -29,8 +29,8 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
         {
             try
             {
-                // This flag is set once the first entry needs an expansion module and is never
-                // cleared later in the loop.
+                // This flag is cleared for each entry and set when that entry needs an expansion
+                // module.
                 bool createSecondaryZone = false;
 
                 List<string> zoneList = new List<string>(zoneNumber);
@@ -38,6 +38,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                 for (int i = 0; i < zoneList.Count; i++)
                 {
                     var number = zoneList[i];
+                    createSecondaryZone = false;
                     // A null slot is skipped rather than ending the loop, so the arrays may be
                     // sparse.
                     if (number != null)
@@ -49,43 +50,42 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                         int deviceNo;
                         // The first three characters of the zone number are taken as the module
                         // number, e.g. "1023" gives device 102. A string shorter than three
-                        // characters makes Substring throw, and the catch then ends the whole
-                        // call.
-                        Int32.TryParse(number.Trim().Substring(0, 3), out deviceNo);
+                        // characters is read whole.
+                        Int32.TryParse(number.Trim().Substring(0, Math.Min(3, number.Trim().Length)), out deviceNo);
                         //Handle zone number 1001 to 1008 to secondary device info
                         if (panel.PanelType == (int)PanelType.Integriti && zoneNo > 2058)
-                            return;
+                            continue;
 
                         if (panel.PanelType == (int)PanelType.Integriti_29v2 && zoneNo > 2158)
-                            return;
+                            continue;
 
                         if (panel.PanelType == (int)PanelType.Premis_747_rev4 && zoneNo > 4158)
-                            return;
+                            continue;
 
                         // The gaps between the zone banks differ per panel type: 1061-2000 for
                         // Integriti, 1161-2000 for the two larger types, plus 2161-3000 and
-                        // 3161-4000 for Premis_747_rev4. Any number inside a gap ends the call.
+                        // 3161-4000 for Premis_747_rev4. Any number inside a gap is skipped.
                         if (panel.PanelType == (int)PanelType.Integriti &&
                             zoneNo >= 1061 && zoneNo < 2001)
                         {
-                            return;// ignore the zone 1061 to 2000 because this zone use for PC-33
+                            continue;// ignore the zone 1061 to 2000 because this zone use for PC-33
                         }
                         if (panel.PanelType == (int)PanelType.Integriti_29v2 ||
                             panel.PanelType == (int)PanelType.Premis_747_rev4)
                         {
                             if (zoneNo >= 1161 && zoneNo < 2001)
                             {
-                                return;// ignore the zone 1161 to 2000 because this zone use for PC-33
+                                continue;// ignore the zone 1161 to 2000 because this zone use for PC-33
                             }
                         }
                         if (panel.PanelType == (int)PanelType.Premis_747_rev4 && zoneNo >= 2161 && zoneNo < 3001)
                         {
-                            return;// ignore the zone 2161 to 3000 because this zone use for PC-33
+                            continue;// ignore the zone 2161 to 3000 because this zone use for PC-33
                         }
 
                         if (panel.PanelType == (int)PanelType.Premis_747_rev4 && zoneNo >= 3161 && zoneNo < 4001)
                         {
-                            return;// ignore the zone 3161 to 4000 because this zone use for PC-33
+                            continue;// ignore the zone 3161 to 4000 because this zone use for PC-33
                         }
                         //We need to remove RIO device number format xxx, so not available in Zone name
                         List<string> areaInfo;
