@@ -1118,6 +1118,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyPartitionAddi
         /// </summary>
         private void RegisterObjectKeyClientCallback()
         {
+            UnRegisterObjectKeyClientCallback();
             ClientServerConnection.Instance.RegisterTypeClientCallback(typeof(PartitionArmEventArgs),
                                                            new[] { _dsoPoint.TypeFullName },
                                                            PartitionArmActionOccured,
@@ -1133,8 +1134,8 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyPartitionAddi
         /// </summary>
         private void UnRegisterObjectKeyClientCallback()
         {
-            ClientServerConnection.Instance.UnregisterClientCallback(typeof(GalaxyPartitionArmEventArgs), PartitionArmActionOccured);
-            ClientServerConnection.Instance.UnregisterClientCallback(typeof(GalaxyPartitionDisarmEventArgs), PartitionDisarmActionOccured);
+            ClientServerConnection.Instance.UnregisterClientCallback(typeof(PartitionArmEventArgs), PartitionArmActionOccured);
+            ClientServerConnection.Instance.UnregisterClientCallback(typeof(PartitionDisarmEventArgs), PartitionDisarmActionOccured);
         }
 
         #endregion
