@@ -9,9 +9,9 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Common.Objects
     [DataContract(Namespace = "BRAVEBEX.Enterprise.Intrusion.Galaxy.Common.Objects")]
     public enum InputStateStatusEnum
     {
-        Unknown = 0,
-        Active = 1,
-        Inactive = 2,
-        Disabled = 3
+        [EnumMember] Unknown = 0,
+        [EnumMember] Active = 1,
+        [EnumMember] Inactive = 2,
+        [EnumMember] Disabled = 3
     };
 }
