@@ -160,9 +160,9 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.GalaxyLiteObjects
 
         /// <summary>
         /// Returns a new StateInfo on every call, so the result is never null. Several reported
-        /// modes are folded into one shown value. Set, Unset, Armed, Setting, Suspend and Unsetting
-        /// are all reported as Armed, so callers reading Value cannot tell them apart. Disarmed
-        /// keeps its own value. Combined alarm or tamper modes keep their own value and are
+        /// modes are folded into one shown value. Set, Armed, Setting and Suspend are all reported
+        /// as Armed, and Disarmed, Unset and Unsetting are all reported as Disarmed, so callers
+        /// reading Value cannot tell them apart. Combined alarm or tamper modes keep their own value and are
         /// Warning. A value that matches no case leaves every field as the StateInfo constructor
         /// set it.
         /// </summary>
@@ -180,14 +180,11 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.GalaxyLiteObjects
                     break;
 
                 case GalaxyModeStatusLiteEnum.Set:
-                case GalaxyModeStatusLiteEnum.Unset:
                 case GalaxyModeStatusLiteEnum.Armed:
                 case GalaxyModeStatusLiteEnum.Setting:
                 case GalaxyModeStatusLiteEnum.Suspend:
-                case GalaxyModeStatusLiteEnum.Unsetting:
-                    // Value is always Armed here, not the incoming state, even for Unset and
-                    // Unsetting. The display name is therefore the translation of Armed for all
-                    // six of these modes.
+                    // Value is always Armed here, not the incoming state. The display name is
+                    // therefore the translation of Armed for all four of these modes.
                     stateInfo.Value = GalaxyModeStatusLiteEnum.Armed;
                     stateInfo.HealthState = HealthStates.Ok;
                     stateInfo.ResourceImageKey = @"Health_Green";
@@ -195,12 +192,14 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.GalaxyLiteObjects
                     break;
 
                 case GalaxyModeStatusLiteEnum.Disarmed:
-                    // Disarmed is healthy just like the armed group. Unlike that group, it is
-                    // shown under its own name.
-                    stateInfo.Value = partitionArmedState;
+                case GalaxyModeStatusLiteEnum.Unset:
+                case GalaxyModeStatusLiteEnum.Unsetting:
+                    // Disarmed, Unset and Unsetting are healthy just like the armed group. They
+                    // are all shown as Disarmed.
+                    stateInfo.Value = GalaxyModeStatusLiteEnum.Disarmed;
                     stateInfo.HealthState = HealthStates.Ok;
                     stateInfo.ResourceImageKey = @"Health_Green";
-                    stateInfo.DisplayName = ManagedResources.GetTranslatedEnumValue(typeof(GalaxyModeStatusLiteEnum), partitionArmedState.ToString());
+                    stateInfo.DisplayName = ManagedResources.GetTranslatedEnumValue(typeof(GalaxyModeStatusLiteEnum), GalaxyModeStatusLiteEnum.Disarmed.ToString());
                     break;
 
                 // Each of the following cases maps one mode to itself as Warning with the yellow
