@@ -12,14 +12,17 @@ namespace BRAVEBEX.Enterprise.Objects.BelriBex
         /// <summary>
         /// The communication state is unknown.
         /// </summary>
+        [EnumMember]
         Unknown,
         /// <summary>
         /// The communication state is offline.
         /// </summary>
+        [EnumMember]
         Offline,
         /// <summary>
         /// The communication state is online.
         /// </summary>
+        [EnumMember]
         Online
     }
 }
