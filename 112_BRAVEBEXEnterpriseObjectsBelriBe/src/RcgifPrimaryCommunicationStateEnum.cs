@@ -10,14 +10,17 @@ namespace BRAVEBEX.Enterprise.Objects.BelriBex
         /// <summary>
         ///   <para>Indicates an unknown connection state for the rcgif primary controller.</para>
         /// </summary>
+        [System.Runtime.Serialization.EnumMemberAttribute()]
         Unknown,
         /// <summary>
         ///   <para>Indicates a connection state offline for the rcgif primary controller.</para>
         /// </summary>
+        [System.Runtime.Serialization.EnumMemberAttribute()]
         Offline,
         /// <summary>
         ///   <para>Indicates a connection state online for the rcgif primary controller.</para>
         /// </summary>
+        [System.Runtime.Serialization.EnumMemberAttribute()]
         Online
     }
 }
