@@ -437,8 +437,8 @@ namespace BRAVEBEX.Enterprise.Objects.BelriBex
                         PropertyChangedEventArgs eventArgs = ChangedPropertyDictionary["Name"];
 
                         // The comparison ignores case, so a rename from "cop1" to "COP1" skips the
-                        // name query, while "cop1" to "cop2" runs it.
-                        if (eventArgs.OldValue.ToString().ToUpper() != eventArgs.NewValue.ToString().ToUpper())
+                        // name query, while "cop1" to "cop2" runs it. A null name reads as empty.
+                        if (Convert.ToString(eventArgs.OldValue, CultureInfo.InvariantCulture).ToUpper() != Convert.ToString(eventArgs.NewValue, CultureInfo.InvariantCulture).ToUpper())
                             ValidateCOPName();
                     }
                     if (ChangedPropertyDictionary.ContainsKey("ElevatorID"))
@@ -461,6 +461,7 @@ namespace BRAVEBEX.Enterprise.Objects.BelriBex
             {
                 string.Format(CultureInfo.InvariantCulture, "Exception Details: {0}", exception.Message);
                 Utilities.XFFormattedTrace(_veldadexCOPTraceSwitchPanel, TraceLevel.Verbose, "In VeldadexCCURECOP.Validate().");
+                throw;
             }
         }
 
