@@ -130,9 +130,10 @@ namespace BRAVEBEX.Enterprise.Objects.BelriBex
         {
             get
             {
-                // The key type used here is VeldadexESDOP, while the value comes from LandingObjectID.
+                // The key type used here is the floor type that ParentObjectType reports for the
+                // landing, and the value comes from LandingObjectID.
                 return new ObjectKey(
-                  typeof(VeldadexESDOP),
+                  typeof(VeldadexCCUREFloor),
                   this.LandingObjectID == Int32.MinValue ? 0 : this.LandingObjectID);
             }
             set
@@ -352,9 +353,8 @@ namespace BRAVEBEX.Enterprise.Objects.BelriBex
                     {
                         var oldName = (PropertyChangedEventArgs)ChangedPropertyDictionary["Name"];
                         // The comparison ignores case, so renaming "Kiosk1" to "KIOSK1" skips the
-                        // uniqueness check. OldValue and NewValue must both be non-null here, or
-                        // ToString throws and the general catch below swallows it.
-                        if (oldName.OldValue.ToString().ToUpper() != oldName.NewValue.ToString().ToUpper())
+                        // uniqueness check. A null OldValue or NewValue is read as the empty string.
+                        if (Convert.ToString(oldName.OldValue, CultureInfo.InvariantCulture).ToUpper() != Convert.ToString(oldName.NewValue, CultureInfo.InvariantCulture).ToUpper())
                         {
                             ValidateKioskName();
                         }
@@ -378,6 +378,7 @@ namespace BRAVEBEX.Enterprise.Objects.BelriBex
             {
                 string.Format(System.Globalization.CultureInfo.InvariantCulture, "Exception Details: {0}", exception.Message);
                 Utilities.XFFormattedTrace(_veldadexKioskTraceSwitchPanel, TraceLevel.Verbose, "In VeldadexESDOP.Validate().");
+                throw;
             }
         }
 
@@ -460,7 +461,7 @@ namespace BRAVEBEX.Enterprise.Objects.BelriBex
             // repeat on other landings.
             int ThisKioskIndex = this.KioskIndex;
             object[] parameters = new object[] { ThisKioskIndex, this.LandingObjectID };
-            IDataServiceCollection col = ClientServerConnection.Instance.FindCollection(typeof(VeldadexCCUREDOP), "KioskIndex = ?" +
+            IDataServiceCollection col = ClientServerConnection.Instance.FindCollection(typeof(VeldadexCCUREDOP), "KioskIndex = ? " +
                 "and LandingObjectID = ?", parameters) as IDataServiceCollection;
             if (col != null && col.Count > 0)
             {
