@@ -210,8 +210,8 @@ public VeldadexCCUREFloor()
                         PropertyChangedEventArgs prop = this.ChangedPropertyDictionary["Name"];
                         // The rename is compared without regard to case, so changing "lobby" to
                         // "LOBBY" skips the uniqueness check. Any other rename is checked against
-                        // every floor in the same elevator system.
-                        if (prop.OldValue.ToString().ToUpper() != prop.NewValue.ToString().ToUpper())
+                        // every floor in the same elevator system. A null name reads as empty.
+                        if (Convert.ToString(prop.OldValue, CultureInfo.InvariantCulture).ToUpper() != Convert.ToString(prop.NewValue, CultureInfo.InvariantCulture).ToUpper())
                         {
                             ValidateLandingName();
                         }
@@ -230,6 +230,7 @@ public VeldadexCCUREFloor()
             {
                 string.Format(CultureInfo.InvariantCulture, "Exception Details: {0}", e.Message);
                 Utilities.XFFormattedTrace(_veldadexLandingTraceSwitchPanel, TraceLevel.Verbose, "In VeldadexFloor.Validate().");
+                throw;
             }
         }
         #endregion
