@@ -165,8 +165,8 @@ namespace BRAVEBEX.Enterprise.Objects.BelriBex
                         PropertyChangedEventArgs propChange = ChangedPropertyDictionary["Name"];
                         // Names are compared ignoring case. A rename that only changes case, such
                         // as "Lobby" to "LOBBY", skips the uniqueness lookup, which would
-                        // otherwise find this same record.
-                        if (propChange.OldValue.ToString().ToUpper() != propChange.NewValue.ToString().ToUpper())
+                        // otherwise find this same record. A null name reads as empty.
+                        if (Convert.ToString(propChange.OldValue, CultureInfo.InvariantCulture).ToUpper() != Convert.ToString(propChange.NewValue, CultureInfo.InvariantCulture).ToUpper())
                         {
                             ValidateLmName();
                         }
@@ -176,7 +176,7 @@ namespace BRAVEBEX.Enterprise.Objects.BelriBex
                     {
                         // A folder move matters only when it crosses partitions, so both the old
                         // and the new folder are looked up to compare their partitions.
-                        int oldFolderId = (int)ChangedPropertyDictionary["FolderID"].OldValue;
+                        int oldFolderId = (ChangedPropertyDictionary["FolderID"].OldValue as int?) ?? int.MinValue;
                         int oldPartitionId = 0;
                         int newPartitionId = 0;
 
@@ -226,12 +226,13 @@ namespace BRAVEBEX.Enterprise.Objects.BelriBex
             catch (DataServiceException dse)
             {
                 // Validation failures propagate to the caller so the save is refused. Other
-                // exceptions are only traced at Verbose level.
+                // exceptions are traced at Verbose level and then propagate as well.
                 throw dse;
             }
             catch (Exception)
             {
                 Utilities.XFFormattedTrace(VeldadexGlmTraceSwitchPanel, TraceLevel.Verbose, "In VeldadexESGlobalLandingMatrix.Validate().");
+                throw;
             }
         }
 
