@@ -178,9 +178,9 @@ namespace BRAVEBEX.Enterprise.Objects.OTISCCUREESObjects
         {
             get
             {
-                // The key is typed as OTISESDOP while LandingObjectID holds the landing's ID, so
-                // lookups through this key use that type.
-                return new ObjectKey(typeof(OTISESDOP), (LandingObjectID == Int32.MinValue) ? 0 : LandingObjectID);
+                // The key is typed as the floor the panel is placed under, matching the landing ID
+                // held in LandingObjectID.
+                return new ObjectKey(typeof(OTISCCUREFloor), (LandingObjectID == Int32.MinValue) ? 0 : LandingObjectID);
             }
 
             set
@@ -467,8 +467,8 @@ namespace BRAVEBEX.Enterprise.Objects.OTISCCUREESObjects
 
                         property = this.ChangedPropertyDictionary["Name"];
                         // Renames that only change letter case skip the uniqueness check. A null
-                        // old or new name throws here and ends up in the general handler below.
-                        if (property.OldValue.ToString().ToUpper() != property.NewValue.ToString().ToUpper())
+                        // old or new name is compared as an empty string.
+                        if (Convert.ToString(property.OldValue, CultureInfo.InvariantCulture).ToUpper() != Convert.ToString(property.NewValue, CultureInfo.InvariantCulture).ToUpper())
                         {
                             ValidateKioskName();
                         }
@@ -490,6 +490,7 @@ namespace BRAVEBEX.Enterprise.Objects.OTISCCUREESObjects
             {
                 string.Format(CultureInfo.InvariantCulture, "Exception Details: {0}", exception.Message);
                 Utilities.XFFormattedTrace(_OTISKioskTraceSwitchPanel, TraceLevel.Verbose, "In OTISESDOP.Validate().");
+                throw;
             }
         }
 
@@ -536,7 +537,7 @@ namespace BRAVEBEX.Enterprise.Objects.OTISCCUREESObjects
             int Index = this.KioskIndex;
             object[] args = new object[] { Index, LandingObjectID };
             IDataServiceCollection col = ClientServerConnection.Instance.FindCollection(typeof(OTISCCUREDOP),
-                "KioskIndex = ?" + "and LandingObjectID = ?", args) as IDataServiceCollection;
+                "KioskIndex = ? " + "and LandingObjectID = ?", args) as IDataServiceCollection;
             if (col != null && col.Count > 0)
             {
                 DataServiceException duplicateOType = new DataServiceException("OTISKioskIndexNotUnique", typeof(OTISCCUREDOP));
@@ -768,18 +769,22 @@ namespace BRAVEBEX.Enterprise.Objects.OTISCCUREESObjects
                         }
                     }
                 }
-                // The base class is initialised after the panel's own children have been added to
-                // the container.
-                base.Initialize(loadContainer);
             }
             catch (LanneDex.CrossFire.Common.DataServiceLayer.DataServiceException dataServiceException)
             {
+                // A lookup's DataServiceException means no items: the panel still comes up. Any
+                // other exception is raised to the caller.
                 string.Format(CultureInfo.InvariantCulture, "Exception Details: {0}", dataServiceException.Message);
             }
             catch (Exception exception2)
             {
                 string.Format(CultureInfo.InvariantCulture, "Exception Details: {0}", exception2.Message);
+                throw;
             }
+
+            // The base class is initialised after the panel's own children have been added to
+            // the container.
+            base.Initialize(loadContainer);
         }
         protected override object[] ObjectAuditInfo(string messageType, LanneDex.CrossFire.Common.Core.PropertyChangedEventArgs[] args, Hashtable noAuditDetailList, Hashtable auditProperties, bool enableFieldAudit, bool enableNoDetailAudit, object reserved)
         {
