@@ -226,10 +226,10 @@ namespace BRAVEBEX.Enterprise.Objects.OTISCCUREESObjects
                     if (ChangedPropertyDictionary.ContainsKey("Name"))
                     {
                         PropertyChangedEventArgs nameArgs = ChangedPropertyDictionary["Name"];
-                        // OldValue and NewValue are turned into text with ToString before they are
-                        // compared.
-                        string oldName = (nameArgs.OldValue).ToString();
-                        string newName = (nameArgs.NewValue).ToString();
+                        // OldValue and NewValue are turned into text before they are compared, with
+                        // null read as an empty string.
+                        string oldName = Convert.ToString(nameArgs.OldValue, CultureInfo.InvariantCulture);
+                        string newName = Convert.ToString(nameArgs.NewValue, CultureInfo.InvariantCulture);
 
                         // The names are compared without regard to letter case. A rename that only
                         // changes case, such as "Lobby" to "LOBBY", skips the uniqueness lookup,
@@ -247,7 +247,7 @@ namespace BRAVEBEX.Enterprise.Objects.OTISCCUREESObjects
                         // partition is taken from the folder rather than kept on its own. Both the
                         // old and the new folder are looked up by ObjectID, and either one being
                         // absent stops the update with HardwareFolderNotFound.
-                        int oldFolderId = (int)ChangedPropertyDictionary["FolderID"].OldValue;
+                        int oldFolderId = (ChangedPropertyDictionary["FolderID"].OldValue as int?) ?? int.MinValue;
                         int oldPartitionId = 0;
                         int newPartitionId = 0;
 
@@ -309,6 +309,7 @@ namespace BRAVEBEX.Enterprise.Objects.OTISCCUREESObjects
                     "Exception Details: {0}", exception.Message);
                 Utilities.XFFormattedTrace(_OTISLMTraceSwitchPanel,
                    TraceLevel.Verbose, "In OTISESDefaultLandingMatrix.Validate().");
+                throw;
             }
         }
         #endregion
