@@ -248,8 +248,8 @@ namespace BRAVEBEX.Enterprise.Objects.OTISCCUREESObjects
                     if (ChangedPropertyDictionary.ContainsKey("Name"))
                     {
                         PropertyChangedEventArgs propertyChangedEventArg = ChangedPropertyDictionary["Name"];
-                        // This throws if either the old or the new name is null.
-                        if (propertyChangedEventArg.OldValue.ToString().ToUpper() != propertyChangedEventArg.NewValue.ToString().ToUpper())
+                        // A null old or new name compares as an empty string.
+                        if (Convert.ToString(propertyChangedEventArg.OldValue).ToUpper() != Convert.ToString(propertyChangedEventArg.NewValue).ToUpper())
                         {
                             ValidateLandingName();
                         }
@@ -260,13 +260,14 @@ namespace BRAVEBEX.Enterprise.Objects.OTISCCUREESObjects
             {
                 string str = string.Format(CultureInfo.InvariantCulture, "Exception Details: {0}", ex.Message);
                 // Validation failures such as LandingNotUnique are rethrown so the save is
-                // refused. Any other exception is traced and swallowed, so the save goes ahead.
+                // refused. Any other exception is traced and rethrown as well.
                 throw ex;
             }
             catch (Exception ex)
             {
                 string str = string.Format(CultureInfo.InvariantCulture, "Exception Details: {0}", ex.Message);
                 Utilities.XFFormattedTrace(_OTISLandingTraceSwitchPanel, TraceLevel.Verbose, "In OTISFloor.Validate().");
+                throw;
             }
         }
 
