@@ -326,7 +326,7 @@ namespace BRAVEBEX.Enterprise.Objects.LanlaVel
 
                         // Names are compared ignoring case, so a change of case alone ("lobby" to
                         // "Lobby") skips the uniqueness check.
-                        if (propertyArgs.OldValue.ToString().ToUpper() != propertyArgs.NewValue.ToString().ToUpper())
+                        if (Convert.ToString(propertyArgs.OldValue, CultureInfo.InvariantCulture).ToUpper() != Convert.ToString(propertyArgs.NewValue, CultureInfo.InvariantCulture).ToUpper())
                         {
                             ValidateLandingName();
                         }
@@ -347,6 +347,7 @@ namespace BRAVEBEX.Enterprise.Objects.LanlaVel
             {
                 string errorDesc = string.Format(CultureInfo.InvariantCulture, "Exception Details: {0}", exp.Message);
                 Utilities.XFFormattedTrace(_tkLandingTraceSwitchPanel, TraceLevel.Verbose, "In BelreRenFloor.Validate().", new object[0]);
+                throw;
             }
         }
         #endregion
