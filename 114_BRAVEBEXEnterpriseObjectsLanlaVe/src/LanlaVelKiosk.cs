@@ -420,7 +420,7 @@ namespace BRAVEBEX.Enterprise.Objects.LanlaVel
 						// The comparison ignores case, so renaming only the letter case skips the
 						// lookup. Because the lookup is not case-aware here, the stored record
 						// would otherwise match its own name.
-						if (args.OldValue.ToString().ToUpper() != args.NewValue.ToString().ToUpper())
+						if (Convert.ToString(args.OldValue, CultureInfo.InvariantCulture).ToUpper() != Convert.ToString(args.NewValue, CultureInfo.InvariantCulture).ToUpper())
 						{
 							ValidateKioskName();
 						}
@@ -453,6 +453,7 @@ namespace BRAVEBEX.Enterprise.Objects.LanlaVel
 			{
 				string.Format(CultureInfo.InvariantCulture, "Exception Details: {0}", exc.Message);
 				Utilities.XFFormattedTrace(_tkKioskTraceSwitchPanel, TraceLevel.Verbose, $"In BelreRenESKiosk.Validate().");
+				throw;
 			}
 		}
 
@@ -577,9 +578,9 @@ namespace BRAVEBEX.Enterprise.Objects.LanlaVel
         {
             get
             {
-                // A folder of -1 means there is no parent. Any other value, including int.MinValue
-                // for unset, reports a floor parent.
-                if (FolderID != -1)
+                // A folder of -1, or int.MinValue for unset, means there is no parent. Any other
+                // value reports a floor parent.
+                if (FolderID != -1 && FolderID != int.MinValue)
                 {
                     return typeof(LanlaVelFloor);
                 }
