@@ -757,15 +757,15 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.CommunicationMan
                                 if (!Encryption)
                                 {
                                     // DEC acks always go through the DEC send client. With
-                                    // encryption on they are sent to the rx port on the DEC's
-                                    // address instead of the DEC send port.
+                                    // encryption on they are sent to the local tunnel endpoint
+                                    // (SS address, rx port) instead of the DEC send port.
                                     EndPoint destinationIpEndPoint = new IPEndPoint(IPAddress.Parse(ipAddress), this._ssSendUnicastPortNumber2DEC);
                                     if (_clientDECSendData != null)
                                         _clientDECSendData.SendData(bresponse, destinationIpEndPoint);
                                 }
                                 else
                                 {
-                                    EndPoint destinationIpEndPoint = new IPEndPoint(IPAddress.Parse(ipAddress), (int)_udp_rxPortNumber);
+                                    EndPoint destinationIpEndPoint = new IPEndPoint(IPAddress.Parse(_ssIpAddress), (int)_udp_rxPortNumber);
                                     if (_clientDECSendData != null)
                                         _clientDECSendData.SendData(bresponse, destinationIpEndPoint);
                                 }
