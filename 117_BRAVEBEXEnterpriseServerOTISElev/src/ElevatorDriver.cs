@@ -1311,7 +1311,21 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver
             _heartBeat = true;
             // Initialize runs on its own thread so Connect returns quickly. Swipes or calls before
             // it finishes may meet null members.
-            _initializeThread = new Thread(Initialize);
+            _initializeThread = new Thread(() =>
+            {
+                try
+                {
+                    Initialize();
+                }
+                catch (Exception ex)
+                {
+                    _heartBeat = false;
+                    var exceptionDetails = string.Format(CultureInfo.InvariantCulture,
+                        "Exception:  ElevatorDriver.Initialize()  Exception Details: {0}", ex.Message);
+
+                    Trace.WriteLineIf(Diagnostics.Traceverbose, exceptionDetails);
+                }
+            });
             _initializeThread.Start();
         }
 
