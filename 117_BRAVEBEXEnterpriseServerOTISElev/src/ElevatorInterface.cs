@@ -392,6 +392,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver
                     var message = string.Format(CultureInfo.InvariantCulture,
                     "Exception:  sharedTimerOffline_Elapsed Exception Details: {0}", ex.Message);
                     Trace.WriteLineIf(Diagnostics.Traceverbose, message);
+                    Thread.Sleep(_configReader.EsHeartbeatIntervalinMiliseconds);
                 }
             }
         }
