@@ -714,7 +714,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.ElevatorOperatio
                                                     for (var i = 0; i < data.Length; i += 4)
                                                     {
                                                         var fieldData = default(uint);
-                                                        if (data.Length >= 4)
+                                                        if (data.Length - i >= 4)
                                                         {
                                                             fieldData = BitConverter.ToUInt32(data, i);
                                                         }
