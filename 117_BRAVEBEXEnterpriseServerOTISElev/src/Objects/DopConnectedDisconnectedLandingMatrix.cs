@@ -204,7 +204,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                     }
                 }
             }
-            catch (DataServiceException exception)
+            catch (Exception exception)
             {
                 var loggingMessage = string.Format(CultureInfo.InvariantCulture,
                                                    "Exception: ElevatorSystem.ElevatorSystemCreated().  Exception Details: {0}", exception.Message);
