@@ -200,11 +200,9 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                                     JournalEvents.JornalElevatorOffline(es);
                                     KioskObject.UpdateKioskStatus(es, CommunicationStateEnum.Offline);
 
-                                    // The dictionary indexer is used rather than a lookup test. If
-                                    // the system was never added, for example because it was
-                                    // disabled, this throws, the rest of the change is skipped and
-                                    // only a trace line records it.
-                                    ElevatorSystem esys = ElevatorDriver.ElevatorInterface._dictElevatorSystem[es.ObjectID];
+                                    // A system that was never added, for example because it was
+                                    // disabled, has no entry and no cached data to clear.
+                                    ElevatorSystem esys = ElevatorDriver.ElevatorInterface._dictElevatorSystem.ContainsKey(es.ObjectID) ? ElevatorDriver.ElevatorInterface._dictElevatorSystem[es.ObjectID] : null;
 
                                     if (esys != null)
                                     {
@@ -274,19 +272,19 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                         else if ((property.Property == "ServerIPAddress"))
                         {
                             // The connection to the old address is deleted before the new address
-                            // is applied. OldValue must be non-null here, or ToString throws and
-                            // the reconnection below never runs.
-                            string old = property.OldValue.ToString();
+                            // is applied. A null OldValue means there was no old address, so
+                            // nothing is deleted.
+                            string old = property.OldValue != null ? property.OldValue.ToString() : null;
                             // Both address changes only set a flag, so when primary and backup
                             // change together the connection is rebuilt once, after the loop.
                             updateConnection = true;
-                            ElevatorDriver.ElevatorInterface.CommunicationManager.DeleteUnicastConnection(old);
+                            if (old != null) ElevatorDriver.ElevatorInterface.CommunicationManager.DeleteUnicastConnection(old);
                         }
                         else if ((property.Property == "BackupIPAddress"))
                         {
-                            string old = property.OldValue.ToString();
+                            string old = property.OldValue != null ? property.OldValue.ToString() : null;
                             updateConnection = true;
-                            ElevatorDriver.ElevatorInterface.CommunicationManager.DeleteUnicastConnection(old);
+                            if (old != null) ElevatorDriver.ElevatorInterface.CommunicationManager.DeleteUnicastConnection(old);
                         }
                     }
                 }
@@ -296,7 +294,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                 // communication is restarted for this id.
                 if (updateConnection)
                 {
-                    ElevatorSystem esys = ElevatorDriver.ElevatorInterface._dictElevatorSystem[es.ObjectID];
+                    ElevatorSystem esys = ElevatorDriver.ElevatorInterface._dictElevatorSystem.ContainsKey(es.ObjectID) ? ElevatorDriver.ElevatorInterface._dictElevatorSystem[es.ObjectID] : null;
 
                     if (esys != null)
                     {
