@@ -60,12 +60,11 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                                 var deviceType = action.DeviceType;
                                 var deviceGUID = action.DeviceGUID;
                                 var actionId = action.ActionID;
-                                // floorObject is used further down without a null check. A device
-                                // GUID that matches no floor throws, and the outer catch logs the
-                                // error and stops the remaining items.
+                                // An item whose device GUID matches no floor is skipped, and the
+                                // remaining items are still applied.
                                 var floorObject = FloorObject.FindFloorObjectByGuid(deviceGUID);
 
-                                if (deviceType != null)
+                                if (deviceType != null && floorObject != null)
                                 {
                                     // An action ID of 1 maps to key lockdown, an ID of 2 maps to
                                     // no access, and any other ID falls back to normal access.
