@@ -110,12 +110,11 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                             var lmSchedule = landingMatrix.ToDataServiceObject() as Enterprise.Common.OTISObjects.Objects.OTISESLandingMatrixScheduleMap;
                             if (lmSchedule != null)
                             {
-                                var kiosk = helperObject.FindObjectByObjectId(lmSchedule.KioskObjectID, typeof(Enterprise.Common.OTISObjects.Objects.OTISESDOP)).ToDataServiceObject() as Enterprise.Common.OTISObjects.Objects.OTISESDOP;
-                                // A missing kiosk returns from the whole handler, not just this
-                                // loop. Later maps and the whole operation-mode pass below are
-                                // then skipped.
+                                var kiosk = helperObject.FindObjectByObjectId(lmSchedule.KioskObjectID, typeof(Enterprise.Common.OTISObjects.Objects.OTISESDOP))?.ToDataServiceObject() as Enterprise.Common.OTISObjects.Objects.OTISESDOP;
+                                // A missing kiosk skips only this map. Later maps and the
+                                // operation-mode pass below still run.
                                 if (kiosk == null)
-                                    return;
+                                    continue;
                                 if (kiosk.CommunicationStatus == CommunicationStateEnum.Online)
                                 {
                                     var kioskObject = new KioskObject();
@@ -154,9 +153,9 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                             var oModeSchedule = operationMode.ToDataServiceObject() as OTISESDECOperationModeScheduleMap;
                             if (oModeSchedule != null)
                             {
-                                var kiosk = helperObject.FindObjectByObjectId(oModeSchedule.KioskObjectID, typeof(Enterprise.Common.OTISObjects.Objects.OTISESDOP)).ToDataServiceObject() as Enterprise.Common.OTISObjects.Objects.OTISESDOP;
+                                var kiosk = helperObject.FindObjectByObjectId(oModeSchedule.KioskObjectID, typeof(Enterprise.Common.OTISObjects.Objects.OTISESDOP))?.ToDataServiceObject() as Enterprise.Common.OTISObjects.Objects.OTISESDOP;
                                 if (kiosk == null)
-                                    return;
+                                    continue;
                                 if (kiosk.CommunicationStatus == CommunicationStateEnum.Online)
                                 {
                                     var decObject = OtisdecObject.FindDecObject(kiosk.ObjectID);
