@@ -46,7 +46,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Utilities
 
 		/// <summary>
 		/// Result sets are read by position: 0 personnel-clearance pairs, 1 personnel, 2
-		/// credentials. Any exception leaves the caches partly filled and is swallowed.
+		/// credentials. Any exception leaves the caches partly filled and is logged.
 		/// </summary>
 		public static void LoadAllCacheOnStart()
 		{
@@ -87,8 +87,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Utilities
 								foreach (CoreDSO otisPersonnelInfo in personnelcollection)
 								{
 									var decryptedPin = 0;
-									// Personnel rows with a null PIN are skipped entirely, not
-									// cached with PIN 0.
+									// Personnel rows with a null PIN are cached with PIN 0.
 									if (otisPersonnelInfo["PIN"] != null)
 									{
 										// Zero means no PIN and is kept as zero rather than
@@ -98,15 +97,16 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Utilities
 											? 0
 											: OtisHelper.DecryptedPin((int)otisPersonnelInfo["PIN"],
 												(int)otisPersonnelInfo["ObjectID"]);
-										var cfServerObject = new ObjectKey(typeof(Personnel),
-											(int)otisPersonnelInfo["ObjectID"]);
-										AddorUpdatePersonnelCache(new OtisPersonnelObject(
-											(int)otisPersonnelInfo["ObjectID"],
-											(string)otisPersonnelInfo["Name"], (int)otisPersonnelInfo["PIN"],
-											decryptedPin, (bool)otisPersonnelInfo["Disabled"],
-											(bool)otisPersonnelInfo["Noticed"],
-											(bool)otisPersonnelInfo["AlternateShunt"],cfServerObject));
 									}
+									var cfServerObject = new ObjectKey(typeof(Personnel),
+										(int)otisPersonnelInfo["ObjectID"]);
+									AddorUpdatePersonnelCache(new OtisPersonnelObject(
+										(int)otisPersonnelInfo["ObjectID"],
+										(string)otisPersonnelInfo["Name"],
+										otisPersonnelInfo["PIN"] == null ? 0 : (int)otisPersonnelInfo["PIN"],
+										decryptedPin, (bool)otisPersonnelInfo["Disabled"],
+										(bool)otisPersonnelInfo["Noticed"],
+										(bool)otisPersonnelInfo["AlternateShunt"],cfServerObject));
 								}
 							}
 
@@ -117,9 +117,8 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Utilities
 								foreach (CoreDSO otisCredentialInfo in credentialcollection)
 								{
 #pragma warning disable 612, 618
-									// Credential PIN is cast without a null check, so a null PIN
-									// here throws and stops the load.
-									var decryptedPin = (int)otisCredentialInfo["PIN"] == 0
+									// A null credential PIN is treated as zero, meaning no PIN.
+									var decryptedPin = otisCredentialInfo["PIN"] == null || (int)otisCredentialInfo["PIN"] == 0
 										? 0
 										: OtisHelper.DecryptedPin((int)otisCredentialInfo["PIN"],
 											(int) otisCredentialInfo["ObjectID"]);
@@ -146,8 +145,9 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Utilities
 				}
 				Trace.WriteLineIf(Utilities.Diagnostics.Traceverbose, "Cache loading Finished on Driver Start");
             }
-			catch (Exception)
+			catch (Exception ex)
 			{
+				Trace.TraceError("Cache loading failed on Driver Start: " + ex);
 			}
 		}
 
