@@ -163,8 +163,8 @@ namespace TransportLibrary
         {
             lock (_lockObject)
             {
-                // Concatenating a byte array writes its type name, not its contents.
-                _streamWriter.Write(DateTime.Now.ToString() + ":" + buffer);
+                // The byte array is written as hex pairs separated by dashes.
+                _streamWriter.Write(DateTime.Now.ToString() + ":" + BitConverter.ToString(buffer));
                 _streamWriter.Write(Environment.NewLine);
                 _streamWriter.Flush();
             }
@@ -242,42 +242,45 @@ namespace TransportLibrary
         {
             try
             {
-                // This path runs without holding _lockObject around the checks, so concurrent
-                // callers from different threads can race on the stream fields.
-                if (string.IsNullOrEmpty(_pathOfFile))
+                // The checks run while holding _lockObject, so concurrent callers from
+                // different threads do not race on the stream fields.
+                lock (_lockObject)
                 {
-                    _pathOfFile = GetFileName(threadName);
-                }
+                    if (string.IsNullOrEmpty(_pathOfFile))
+                    {
+                        _pathOfFile = GetFileName(threadName);
+                    }
 
-                if (_stream == null && _streamWriter == null)
-                {
-                    _stream = new FileStream(_pathOfFile, FileMode.Append);
-                    _streamWriter = new StreamWriter(_stream);
-                }
-
-                if (!File.Exists(_pathOfFile))
-                {
-                    lock (_lockObject)
+                    if (_stream == null && _streamWriter == null)
                     {
                         _stream = new FileStream(_pathOfFile, FileMode.Append);
                         _streamWriter = new StreamWriter(_stream);
                     }
-                    WriteLog(message);
-                }
-                else
-                {
-                    if (CheckFileSize(_pathOfFile) >= 512)
+
+                    if (!File.Exists(_pathOfFile))
                     {
-                        _fileNameCounter++;
-                        _pathOfFile = GetNewFileName(threadName, _fileNameCounter);
-                        this.DestroyWriters();
                         lock (_lockObject)
                         {
                             _stream = new FileStream(_pathOfFile, FileMode.Append);
                             _streamWriter = new StreamWriter(_stream);
                         }
+                        WriteLog(message);
                     }
-                    WriteLog(message);
+                    else
+                    {
+                        if (CheckFileSize(_pathOfFile) >= 512)
+                        {
+                            _fileNameCounter++;
+                            _pathOfFile = GetNewFileName(threadName, _fileNameCounter);
+                            this.DestroyWriters();
+                            lock (_lockObject)
+                            {
+                                _stream = new FileStream(_pathOfFile, FileMode.Append);
+                                _streamWriter = new StreamWriter(_stream);
+                            }
+                        }
+                        WriteLog(message);
+                    }
                 }
             }
             catch (System.Exception exception)
