@@ -39,7 +39,8 @@ namespace TransportLibrary
             _maxRetries = maxRetries;
 
             //Create the serial port with these settings
-            _serialPort = new SerialPort(portName, 115200, Parity.None, 8, stopBits);
+            _serialPort = new SerialPort(portName, _serialHelper.BaudRate, parityBits, _serialHelper.DataBit, stopBits);
+            _serialPort.Handshake = handShake;
         }
 
         #region Methods
@@ -256,14 +257,17 @@ namespace TransportLibrary
                             }
                             catch (Exception exception)
                             {
-                                // A failure after data was seen drops back to UnknownState to
-                                // reopen; before that, the state stays Connected and reading
-                                // continues on a closed port.
+                                // A failure drops back to UnknownState to reopen, unless Stop
+                                // has already requested exit.
+                                lock (_lockObject)
+                                {
+                                    if (_connectionState != ConnectionState.ExitState)
+                                        _connectionState = ConnectionState.UnknownState;
+                                }
                                 if (_deviceStatus == DeviceStatus.IsConnected)
                                 {
                                     lock (_lockObject)
                                     {
-                                        _connectionState = ConnectionState.UnknownState;
                                         _deviceStatus = DeviceStatus.IsNotConnected;
                                     }
                                     FireConnectionStatusChangedEvent(DeviceStatus.IsNotConnected);
