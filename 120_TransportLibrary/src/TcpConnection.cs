@@ -167,6 +167,7 @@ namespace TransportLibrary
                 {
                     _connectionState = ConnectionState.ConnectedState;
                 }
+                _deviceStatus = DeviceStatus.IsConnected;
             }
         }
 
@@ -276,9 +277,10 @@ namespace TransportLibrary
             try
             {
                 byte[] buffer = new byte[aLength];
-                // The received count is discarded, so the returned array is aLength bytes with
-                // zeros past whatever arrived.
-                _socket.Receive(buffer);
+                // The returned array is trimmed to the received count; an empty array means the
+                // remote end closed.
+                int bytesReceived = _socket.Receive(buffer);
+                Array.Resize(ref buffer, bytesReceived);
                 return buffer;
             }
             catch (SocketException)
