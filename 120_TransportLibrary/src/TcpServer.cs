@@ -96,21 +96,21 @@ namespace TransportLibrary
         {
             try
             {
-                // close sockets first
-                if (_listeningSocket != null)
-                {
-                    // Done before setting ExitState so a blocked Accept is pushed to fail; the
-                    // loop then rechecks the state and ends.
-                    _listeningSocket.Shutdown(SocketShutdown.Both);
-                }
                 lock (_lockObject)
                 {
                     _serverConnectionState = ConnectionState.ExitState;
                 }
+                // then close sockets
+                if (_listeningSocket != null)
+                {
+                    // Done after setting ExitState so a blocked Accept is pushed to fail; the
+                    // loop then rechecks the state and ends.
+                    _listeningSocket.Close();
+                }
 
                 if (_tcpLocalConnectionThread != null)
                 {
-                    // Join can only return once Accept fails or returns, so the shutdown above
+                    // Join can only return once Accept fails or returns, so the close above
                     // must come first.
                     _tcpLocalConnectionThread.Join();
                     _tcpLocalConnectionThread = null;
