@@ -139,6 +139,12 @@ namespace TransportLibrary
             }
             catch (Exception exception)
             {
+                if (_socket != null)
+                {
+                    _socket.Close();
+                    _socket = null;
+                }
+                _creator = false;
                 throw new TransportLibraryException("Unable to bind start the UDP connection", exception);
             }
         }
@@ -161,7 +167,14 @@ namespace TransportLibrary
             {
                 if (_creator && _socket != null)
                 {
-                    _socket.Shutdown(SocketShutdown.Both);
+                    try
+                    {
+                        _socket.Shutdown(SocketShutdown.Both);
+                    }
+                    catch (SocketException)
+                    {
+                        // An unconnected datagram socket cannot be shut down; Close still follows.
+                    }
                 }
                 lock (_lockObject)
                 {
@@ -181,6 +194,8 @@ namespace TransportLibrary
                 {
                     // close the socket
                     _socket.Close();
+                    _socket = null;
+                    _creator = false;
                 }
 
                 // Fires every time, so a server can drop this object even when no socket was
