@@ -200,7 +200,7 @@ namespace DSCZoneAddin
          **/
         private void AlertPicker(string propertyName, string propertyValue, Label label)
         {
-            // Lets the operator pick exactly one ActionItemLite. An ActionSource already on this
+            // Lets the operator pick exactly one ActionItemLite. A live ActionSource already on this
             // zone with the same PropertyName and PropertyValue is reused so the alert keeps one
             // link; otherwise a new one is added to the zone's Container. Cancelling or choosing
             // nothing changes nothing.
@@ -225,9 +225,9 @@ namespace DSCZoneAddin
                         // other alerts too.
                         if ((string)coreDSO["PropertyName"] == propertyName && (string)coreDSO["PropertyValue"] == propertyValue)
                         {
-                            if ((Guid)coreDSO["SourceGUID"] == (Guid)zoneCoreDSO["GUID"])
+                            if ((Guid)coreDSO["SourceGUID"] == (Guid)zoneCoreDSO["GUID"] &&
+                                coreDSO.State != ObjectState.FakeDeleted && coreDSO.State != ObjectState.Deleted)
                             {
-                            if (coreDSO.State != ObjectState.Add && coreDSO.State != ObjectState.AddModified)
                                 selectedActionSource = coreDSO;
                                 break;
                             }
@@ -281,7 +281,7 @@ namespace DSCZoneAddin
          **/
         private void RemoveAlert(string propertyName, string propertyValue, Label label)
         {
-            // Marks the first ActionSource on this zone with the given name and value for deletion
+            // Marks the first live ActionSource on this zone with the given name and value for deletion
             // and flags the zone as modified. Later matches are left as they are, and when none
             // match nothing changes.
             var zoneCoreDSO = (DataObject as DsoLiteBase).GetDso();
@@ -294,7 +294,8 @@ namespace DSCZoneAddin
 
                 if ((string)coreDSO["PropertyName"] == propertyName && (string)coreDSO["PropertyValue"] == propertyValue)
                 {
-                    if ((Guid)coreDSO["SourceGUID"] == (Guid)zoneCoreDSO["GUID"])
+                    if ((Guid)coreDSO["SourceGUID"] == (Guid)zoneCoreDSO["GUID"] &&
+                        coreDSO.State != ObjectState.FakeDeleted && coreDSO.State != ObjectState.Deleted)
                     {
                         childobj.MarkForDeletion(true,true);
                         (DataObject as DsoLiteBase).ObjectModified = true;
