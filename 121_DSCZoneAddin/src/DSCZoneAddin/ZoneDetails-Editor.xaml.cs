@@ -422,7 +422,7 @@ namespace DSCZoneAddin
 
     void Edit_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
     {
-      EventLite devicelite = (EventLite)DataObject;
+      EventLite devicelite = DataObject as EventLite;
     }
 
     private void Edit1_PropertyChanged(object sender, PropertyChangedEventArgs e)
@@ -505,7 +505,7 @@ namespace DSCZoneAddin
     {
       XPathNavigator nav = doc.CreateNavigator();
       nav = nav.SelectSingleNode("*/Args");
-      if (nav != null)
+      if (nav != null && _dataObject != null)
       {
         // Stored under the name DataObject, which Initialize reads back through its string branch
         // when the stored text contains a comma.
