@@ -184,7 +184,7 @@ namespace ITV2ActionsAddin
                                 actionId = lit.ActionID;
                             }
 
-                            var dsoVal = p.GetDataObject();
+                            var dsoVal = lit.GetDataObject();
                             if (dsoVal != null)
                             {
                                 // Resolves the saved device from its stored type name and GUID.
