@@ -36,28 +36,33 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                     string str = string.Empty;
                     var args = new System.Collections.Generic.List<object>();
                     int num = 0;
+                    bool groupOk = false;
                     foreach (ObjectKey dataObjectKey in this.ClientComponent.DataObjectKeys)
                     {
                         // Builds "ObjectID = ? OR ObjectID = ? ..." with one argument per zone, so
                         // the query fetches all selected zones in one call.
                         if (dataObjectKey.ClassType == typeof(Itv2CCureZone))
                         {
-                            str += "ObjectID = ?";
-                            // The separator test counts every selected key, not only zones, so a
-                            // mixed selection can leave a trailing " OR " in the filter.
-                            if (num + 1 < this.ClientComponent.DataObjectKeys.Count)
+                            // The separator is added before every zone after the first, so the
+                            // filter never ends with " OR ".
+                            if (num > 0)
                                 str += " OR ";
+                            str += "ObjectID = ?";
                             args.Add(dataObjectKey.ObjectIdentifier.Values[0]);
                             ++num;
                         }
                         else if (dataObjectKey.ClassType == typeof(Group))
                         {
-                            // The first group in the selection decides the result alone; zones
-                            // that were gathered before it are not checked.
-                            return ClientUtility.CanShowInContextMenuForZoneGroup(dataObjectKey);
+                            // Every selected group must pass; the selected zones are still
+                            // checked below.
+                            if (!ClientUtility.CanShowInContextMenuForZoneGroup(dataObjectKey))
+                                return false;
+                            groupOk = true;
                         }                        
                     }
-                    // An empty filter means no zones were selected, and the entry is hidden.
+                    // An empty filter means no zones were selected; the entry then rests on the groups.
+                    if (string.IsNullOrEmpty(str))
+                        return groupOk;
                     if (!string.IsNullOrEmpty(str) && ClientServerConnection.Instance.FindCollection(typeof(Itv2CCureZone), str, args.ToArray()) is DataServiceCollection collection)
                     {
                         // A single disabled zone hides the entry for the whole selection.
