@@ -212,8 +212,8 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
 					else
 					{
 						this.ClearError();
-						// Empty or non-digit text throws here. The catch below logs it, and the
-						// fields after this line are not copied.
+						// Empty or non-digit text throws here. The catch below logs it and
+						// cancels the save.
 						this.itv2OutputObject.OutputNumber = Convert.ToInt32(this.txtOutputNumber.Text);
 						if (this.comboBoxOutputType.SelectedItem != null)
 						{
@@ -269,8 +269,9 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
 			}
 			catch (Exception ex)
 			{
-				// The exception is logged and not rethrown; Cancel is set only by SetError.
+				// The exception is logged and not rethrown, and the save is cancelled.
 				EventLog.WriteEntry("ITV2 Client: Itv2OutputEditor.Saving() ", ex.Message);
+				args.CancelArgs.Cancel = true;
 			}
 		}
 
@@ -777,8 +778,11 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
 				this.labelZoneFollower.Enabled = true;
 				List<string> list = Enumerable.ToList<string>(Enumerable.Select<CoreDSO, string>(this.FetchZonesList(), (CoreDSO item) => item["Name"].ToString()));
 				this.comboBoxZoneFollower.DataSource = list;
-				// If no zone exists on this device, the list is empty and setting index 0 throws.
-				this.comboBoxZoneFollower.SelectedIndex = 0;
+				// If no zone exists on this device, the list is empty and nothing is selected.
+				if (list.Count > 0)
+				{
+					this.comboBoxZoneFollower.SelectedIndex = 0;
+				}
 				return;
 			}
 			// DataSource must be cleared first, because Items cannot be changed while a data
@@ -790,14 +794,18 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
 		}
 
 		/// <summary>
-		/// Enables the option boxes for the type stored on the output object, which Saving updates
-		/// from the combo. The mapping file is read again on every call, and only XPathException is
-		/// ignored.
+		/// Enables the option boxes for the type selected in the combo, or for the type stored on
+		/// the output object when nothing is selected. The mapping file is read again on every call,
+		/// and only XPathException is ignored.
 		/// </summary>
 		private void SetAttributes()
 		{
 			this.DisableAllAttributeControls();
 			int outputTypeData = (int)this.itv2OutputObject.ITV2OutputType;
+			if (this.comboBoxOutputType.SelectedItem != null)
+			{
+				outputTypeData = (int)(ITV2OutputTypeEnum)Enum.Parse(typeof(ITV2OutputTypeEnum), ((KeyValuePair<string, string>)this.comboBoxOutputType.SelectedItem).Key);
+			}
 			try
 			{
 				List<OutputTypeAttributeMapping> list = new Itv2XmlSerializer().DeserializeFromFile<List<OutputTypeAttributeMapping>>("OutputAttributeConfiguration.xml", null);
