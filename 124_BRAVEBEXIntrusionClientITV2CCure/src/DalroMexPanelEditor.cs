@@ -21,8 +21,8 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
 
         /// <summary>
         /// Save handler for the panel editor. Each failed check calls SetError with the save args
-        /// and returns at once, so only the first error found is reported. Any exception is caught
-        /// and written to the event log, so an exception does not by itself cancel the save.
+        /// and returns at once, so only the first error found is reported. Any exception is caught,
+        /// written to the event log, and cancels the save.
         /// </summary>
         public void Saving(object sender, SaveObjectEventArgs args)
         {
@@ -359,6 +359,11 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                 // args.
                 ValidateTimeZone(args);
 
+                if (args.CancelArgs.Cancel)
+                {
+                    return;
+                }
+
                 //disabled status will update the panel disaled                                               
                 if (itv2PanelObject.Enabled && itv2PanelObject.Enabled && 
                     itv2PanelObject.OnlineStatus != OnlineStatusEnum.Disabled && ObjectState.New != itv2PanelObject.State)
@@ -405,6 +410,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
             {
 
                 EventLog.WriteEntry("ITV2 Client: DalroMexPanelEditor.Saving() ", ex.Message);
+                args.CancelArgs.Cancel = true;
             }
            
         }
