@@ -492,9 +492,9 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
             }
             catch (Exception exception)
             {
-                // Exceptions are logged and not rethrown. Cancel keeps whatever value it had when
-                // the exception occurred.
+                // Exceptions are logged and not rethrown. The save is cancelled.
                 EventLog.WriteEntry("ITV2 Client: DalroMexUserEditor.Saving() ", exception.Message);
+                args.CancelArgs.Cancel = true;
             }
         }
 
