@@ -46,10 +46,10 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient.DalroMexUserImportConfigurat
             {
                 if (dgvPersonnelFields.Rows[i].Selected)
                 {
-                    // Both fields take the shown cell text, which may be a custom label rather
-                    // than the resource name.
+                    // The display name takes the shown cell text, which may be a custom label;
+                    // the field name takes the resource name kept in the row's Tag when relabelled.
                     this.displayName = dgvPersonnelFields.Rows[i].Cells[0].Value.ToString();
-                    this.dbFieldName = dgvPersonnelFields.Rows[i].Cells[0].Value.ToString();
+                    this.dbFieldName = (dgvPersonnelFields.Rows[i].Tag ?? dgvPersonnelFields.Rows[i].Cells[0].Value).ToString();
                     this.DialogResult = DialogResult.OK;
                     break;
                 }
@@ -131,6 +131,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient.DalroMexUserImportConfigurat
                     // the early stop.
                     if (!string.IsNullOrWhiteSpace(strTranslatedLabel))
                     {
+                        row.Tag = row.Cells[0].Value;
                         row.Cells[0].Value = strTranslatedLabel;
                         intCount++;
                         // Once every returned label has been applied, the remaining rows cannot
@@ -143,14 +144,13 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient.DalroMexUserImportConfigurat
                 }
             }
 
-            // This runs after relabelling and compares against the shown text. Entries in
-            // customField1 must therefore use the custom label where one exists, or the field
-            // stays visible.
+            // This runs after relabelling, so a relabelled row is matched by the field name its
+            // Tag keeps, as dbFieldName gives it to the caller.
             foreach (string row in customField1)
             {
                 for (int rowNumber = 0; rowNumber < dgvPersonnelFields.Rows.Count; rowNumber++)
                 {
-                    if (dgvPersonnelFields.Rows[rowNumber].Cells[0].Value.ToString() == row)
+                    if ((dgvPersonnelFields.Rows[rowNumber].Tag ?? dgvPersonnelFields.Rows[rowNumber].Cells[0].Value).ToString() == row)
                     {
                         dgvPersonnelFields.Rows[rowNumber].Visible = false;
                     }
