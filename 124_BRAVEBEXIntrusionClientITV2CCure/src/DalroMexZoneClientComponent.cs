@@ -133,12 +133,11 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                 // let Members of LanneDex.CrossFire.Client.Core.CommonImageState decorate themselves.
                 try
                 {
-                    // The same int is then read as a common image state. Unknown and Indeterminate
-                    // both show the offline panel image.
+                    // The same int is then read as a common image state. Offline shows the
+                    // offline panel image.
                     switch ((CommonImageState)stateEnumValue)
                     {
-                        case CommonImageState.Unknown:
-                        case CommonImageState.Indeterminate:
+                        case CommonImageState.Offline:
                             return Properties.Resources.Itv2PanelOffline;
                     }
                 }
