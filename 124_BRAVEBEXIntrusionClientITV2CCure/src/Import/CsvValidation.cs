@@ -112,11 +112,12 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient.Import
                     parser.SetDelimiters(",");
                     bool isHeaderPresent = false;
                     int rowCounter = 0;
-                    // Column positions default to 0 until the header sets them, but data rows are
-                    // only read after both required positions have been found.
+                    // Required column positions default to 0 until the header sets them, but data
+                    // rows are only read after both required positions have been found. The
+                    // optional system contact position stays -1 when its column is absent.
                     int posRegId = 0;
                     int posPan = 0;
-                    int posSystemContact = 0;
+                    int posSystemContact = -1;
 
 
                     while (!parser.EndOfData)
@@ -216,6 +217,10 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient.Import
                                     });
                                 }
 
+                                // Index of the first SCN entry that belongs to this row's panels.
+                                int scnRowStart = ImportHelper.Itv2UsersToBeCreatedForPanels.ContainsKey(registerID)
+                                    ? ImportHelper.Itv2UsersToBeCreatedForPanels[registerID].SCN.Count : 0;
+
                                 if (!string.IsNullOrWhiteSpace(registerID)
                                     && posPan >= 0 && posPan < fields.Length)
                                 {
@@ -256,7 +261,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient.Import
 
                                     // System contact flags must follow the panel column on the
                                     // same row: they overwrite SCN entries by position, counted
-                                    // from the start of the user's whole list.
+                                    // from the first panel added on that row.
                                     if (!string.IsNullOrWhiteSpace(systemContact)
                                         && ImportHelper.Itv2UsersToBeCreatedForPanels.ContainsKey(registerID))
                                     {
@@ -264,8 +269,8 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient.Import
                                         {
                                             // Example: a user with PANs 101 and 102 from an
                                             // earlier row and a new row "103|104" with "Yes|No"
-                                            // marks index 0 (panel 101), not 103.
-                                            int counter = 0;
+                                            // marks index 2 (panel 103).
+                                            int counter = scnRowStart;
                                             string[] SystemContact_csvList = systemContact.Split('|');
 
                                             // Flags beyond the current SCN count are dropped, so
@@ -284,11 +289,11 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient.Import
                                             }
                                         }
                                         else if ((systemContact.Contains(systemContactEnabled1) || systemContact.Contains(systemContactEnabled2))
-                                            && ImportHelper.Itv2UsersToBeCreatedForPanels[registerID].SCN.Count > 0)
+                                            && ImportHelper.Itv2UsersToBeCreatedForPanels[registerID].SCN.Count > scnRowStart)
                                         {
-                                            // A single flag without '|' always sets index 0, that
-                                            // is the user's first panel.
-                                            ImportHelper.Itv2UsersToBeCreatedForPanels[registerID].SCN[0] = systemContactEnabled1;
+                                            // A single flag without '|' sets the first panel
+                                            // added on this row.
+                                            ImportHelper.Itv2UsersToBeCreatedForPanels[registerID].SCN[scnRowStart] = systemContactEnabled1;
                                         }
                                     }
                                 }
