@@ -511,6 +511,8 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient.Import.ImportUserViewModel
                             else
                             {
                                 Monitor.Enter(locks);
+                                try
+                                {
                                 // A personnel record that is already linked to a user on this
                                 // device is rejected. This check and the model build happen under
                                 // the shared lock.
@@ -529,7 +531,11 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient.Import.ImportUserViewModel
                                         IsSystemContact = syscontact
                                     };
                                 }
-                                Monitor.Exit(locks);                                
+                                }
+                                finally
+                                {
+                                    Monitor.Exit(locks);
+                                }
 
                                 string cmUserIndex;
                                 if (personnelObject != null && !drderlyLinkingStatus && validPin)
