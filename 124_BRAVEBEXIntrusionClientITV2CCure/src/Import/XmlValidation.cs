@@ -181,7 +181,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient.Import
                             // Each panelid that is not blank adds a PAN entry and a matching SCN
                             // entry set to "No", which keeps PAN and SCN the same length.
                             case panelaccountnumber:
-                                while (reader.ReadToFollowing(panelid))
+                                while ((reader.NodeType == XmlNodeType.Element && reader.Name.Equals(panelid)) || reader.ReadToFollowing(panelid))
                                 {
                                     var value_PanelAccountNumber = reader.ReadElementContentAsString();
                                     if (!string.IsNullOrWhiteSpace(value_PanelAccountNumber))
@@ -199,7 +199,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient.Import
                                 // the Nth contactid marks the Nth panel; a contactid beyond the
                                 // SCN count throws ArgumentOutOfRangeException.
                                 int index = 0;
-                                while (reader.ReadToFollowing(contactid))
+                                while ((reader.NodeType == XmlNodeType.Element && reader.Name.Equals(contactid)) || reader.ReadToFollowing(contactid))
                                 {
                                     var value_SystemContact = reader.ReadElementContentAsString();
                                     if (userdetails.ContainsKey(userid))
