@@ -168,7 +168,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                             // Joins each term to the next. With three selected outputs and nothing
                             // else, the clause is "ObjectID = ? OR ObjectID = ? OR ObjectID = ?"
                             // with three parameters.
-                            if (i + 1 < this.ClientComponent.DataObjectKeys.Count)
+                            if (i + 1 < this.ClientComponent.DataObjectKeys.Cast<ObjectKey>().Count(k => k.ClassType == typeof(Itv2CCureOutput)))
                             {
                                 whereClause += " OR ";
                             }
