@@ -60,9 +60,9 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
             this._active = value;
 
             // Only the first partition with group number 1 is used; its GroupNumber tags every
-            // request and its ObjectKey keys the callbacks. If the lookup returns no collection,
-            // the partition stays unset.
-            if (ClientServerConnection.Instance.FindCollection(typeof(Itv2CCurePartition), "GroupNumber = ?", 1) is IDataServiceCollection collection)
+            // request and its ObjectKey keys the callbacks. If the lookup returns no collection or
+            // an empty one, the partition stays unset.
+            if (ClientServerConnection.Instance.FindCollection(typeof(Itv2CCurePartition), "GroupNumber = ?", 1) is IDataServiceCollection collection && collection.Count > 0)
             {
                 this._partition = collection[0] as Itv2CCurePartition;
             }
@@ -86,7 +86,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                 this.outputIds.Add(i);
             }
 
-            if (ClientServerConnection.Instance.FindCollection(typeof(Itv2CCurePartition), "GroupNumber = ?", 1) is IDataServiceCollection collection)
+            if (ClientServerConnection.Instance.FindCollection(typeof(Itv2CCurePartition), "GroupNumber = ?", 1) is IDataServiceCollection collection && collection.Count > 0)
             {
                 this._partition = collection[0] as Itv2CCurePartition;
             }
