@@ -132,14 +132,13 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                         if (key.ClassType == typeof(Itv2CCurePartition))
                         {
                             // Builds a "ObjectID = ? OR ObjectID = ?" filter with one parameter
-                            // per partition key. The " OR " depends on the total key count, so a
-                            // mixed selection ending in a non-partition key could leave a trailing
-                            // OR.
-                            str = str + "ObjectID = ?";
-                            if ((num + 1) < this.ClientComponent.DataObjectKeys.Count)
+                            // per partition key. The " OR " is placed before every term after the
+                            // first.
+                            if (num > 0)
                             {
                                 str = str + " OR ";
                             }
+                            str = str + "ObjectID = ?";
                             // Uses the first value of the object identifier as the partition
                             // ObjectID.
                             list.Add(((object[])key.ObjectIdentifier.Values)[0]);
