@@ -178,20 +178,23 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                         this.radioButtonInstantStayArm.Checked || this.radioButtonStayArm.Checked ||
                         this.radioButtonUserArm.Checked || this.radioButtonInstantStayArm.Checked || this.radioButtonStayArmWithNoEntryDelay.Checked)
                     {
-                        // Readiness is checked one partition at a time, inside the loop that
-                        // sends. Example: for IDs [1, 2, 3] where 2 is not ready, partition 1 has
-                        // already been sent its arm request when the error shows. Partitions 2 and
-                        // 3 are not sent, and the dialog stays open.
+                        // Readiness of every partition is checked before any request is sent.
+                        // Example: for IDs [1, 2, 3] where 2 is not ready, the error shows, no
+                        // partition is sent an arm request, and the dialog stays open.
                         foreach (int partitionId in this.partitionIds)
                         {
                             Itv2CCurePartition partition = ClientServerConnection.Instance.FindObject(typeof(Itv2CCurePartition), partitionId) as Itv2CCurePartition;
-                            // IDs that the server cannot resolve are skipped without any message.
                             if (partition != null && partition.ReadyState != PartitionReadyStateEnum.Ready)
                             {
                                 MessageBox.Show(Resources.PartitionNotReadyErrorText, Resources.MessageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
                                 return;
                             }
+                        }
 
+                        foreach (int partitionId in this.partitionIds)
+                        {
+                            Itv2CCurePartition partition = ClientServerConnection.Instance.FindObject(typeof(Itv2CCurePartition), partitionId) as Itv2CCurePartition;
+                            // IDs that the server cannot resolve are skipped without any message.
                             if (partition != null)
                             {
                                 // This gives the same value on every pass, because the selection
