@@ -40,6 +40,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                     var whereClause = string.Empty;
                     var lstParams = new List<object>();
                     var iCounter = 0;
+                    var groupOk = false;
 
                     foreach (ObjectKey objKey in this.ClientComponent.DataObjectKeys)
                     {
@@ -47,25 +48,29 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                         {
                             // Builds one "ObjectID = ?" term per zone, joined by OR, with the zone
                             // IDs as positional parameters in the same order.
-                            whereClause += "ObjectID = ?";
-                            // The separator test counts all selected keys, not only zones, so a
-                            // trailing " OR " is left when a non-zone key follows the last zone.
-                            if ((iCounter + 1) < this.ClientComponent.DataObjectKeys.Count)
+                            // The separator goes before every zone term after the first, so only
+                            // zone keys are counted.
+                            if (iCounter > 0)
                                 whereClause += " OR ";
+                            whereClause += "ObjectID = ?";
 
                             lstParams.Add(((object[])objKey.ObjectIdentifier.Values)[0]);
                             iCounter++;
                         }
                         else if (objKey.ClassType == typeof(Group))
                         {
-                            // The first group key decides the whole answer, ignoring any keys that
-                            // follow it.
-                            return ClientUtility.CanShowInContextMenuForZoneGroup(objKey);
+                            // Every selected group must pass; the selected zones are still
+                            // checked below.
+                            if (!ClientUtility.CanShowInContextMenuForZoneGroup(objKey))
+                                return false;
+                            groupOk = true;
                         }
 
                     }
 
-                    // An empty clause means no zones were selected, which gives false.
+                    // An empty clause means no zones were selected; the entry then rests on the groups.
+                    if (string.IsNullOrEmpty(whereClause))
+                        return groupOk;
                     if (!string.IsNullOrEmpty(whereClause))
                     {
                         var dataServiceCollection = ClientServerConnection.Instance.FindCollection(typeof(Itv2CCureZone), whereClause, lstParams.ToArray()) as DataServiceCollection;
