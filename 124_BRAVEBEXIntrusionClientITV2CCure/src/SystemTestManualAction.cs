@@ -25,8 +25,8 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
             this.partition = partition;
             this.accessCode = accessCode;
             RegisterObjectKeyClientCallback();
-            // The access code goes in as the sender and is forwarded as a string, so a null code
-            // throws when ToString is called.
+            // The access code goes in as the sender; the stored access code is forwarded with
+            // each request.
             this.SystemTestActionOccured(accessCode, null);
         }
 
@@ -59,7 +59,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
             // The single-partition form takes priority; partitionIds is null in that case.
             if (this.partition != null)
             {
-                PartitionSystemTestEventArgs partitionSystemTestEventArgs = new PartitionSystemTestEventArgs(null, this.partition.ObjectID, this.partition.GroupNumber, sender.ToString());
+                PartitionSystemTestEventArgs partitionSystemTestEventArgs = new PartitionSystemTestEventArgs(null, this.partition.ObjectID, this.partition.GroupNumber, this.accessCode);
                 ClientServerConnection.Instance.ServiceRequest(typeof(IClientInterfaceEngine).FullName, "Notify", new object[]
                 {
                     this.partition,
@@ -81,7 +81,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                         Itv2CCurePartition itv2CCurePartition2 = ClientServerConnection.Instance.FindObject(typeof(Itv2CCurePartition), partitionId) as Itv2CCurePartition;
                         if (itv2CCurePartition2 != null)
                         {
-                            PartitionSystemTestEventArgs partitionSystemTestEventArgs = new PartitionSystemTestEventArgs(null, itv2CCurePartition2.ObjectID, itv2CCurePartition2.GroupNumber, sender.ToString());
+                            PartitionSystemTestEventArgs partitionSystemTestEventArgs = new PartitionSystemTestEventArgs(null, itv2CCurePartition2.ObjectID, itv2CCurePartition2.GroupNumber, this.accessCode);
                             ClientServerConnection.Instance.ServiceRequest(typeof(IClientInterfaceEngine).FullName, "Notify", new object[]
                             {
                                 itv2CCurePartition2,
