@@ -324,7 +324,7 @@ namespace IntrusionLiteObjects
             [EnumMember]
             RFDeviceNotNetworked,
             [EnumMember]
-            Normal,
+            Normal = 8,
             // named by the panel add-in (127) in its health maps; the panel reports none of them, so they take values outside its range
             FireSensor = 1000,
             BellTrouble = 1001
@@ -428,7 +428,7 @@ namespace IntrusionLiteObjects
             [EnumMember]
             ModuleAuxTrouble,
             [EnumMember]
-            Normal,
+            Normal = 16,
             // named by the panel add-in (127) in its health maps; the panel reports none of them, so they take values outside its range
             PrinterOffline = 1000,
             RfJamTrouble = 1001,
@@ -494,7 +494,7 @@ namespace IntrusionLiteObjects
             [EnumMember]
             BatteryTestFailure,
             [EnumMember]
-            Normal = 17,
+            Normal = 24,
             // named by the panel add-in (127) in its health maps; the panel reports none of them, so they take values outside its range
             IpRemoteServer = 1000,
             AllReceiverNotAvailableStatus = 1001,
