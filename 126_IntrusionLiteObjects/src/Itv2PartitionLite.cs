@@ -274,9 +274,10 @@ namespace IntrusionLiteObjects
             {
                 //account number corresponds to the panel the partition is in
                 object cdmd = ClientInterfaceLayer.Instance.FindCoreDSO(LiteObjectTypes.Itv2PanelTypeFullName, "ObjectID = ?", new object[] { DeviceID }, false);
-                // If no panel matches, the cast yields null and the indexer throws
-                // NullReferenceException; Convert.ToInt32 turns a null field into 0.
-                return Convert.ToInt32((cdmd as CoreDSO)["PanelAccountNumber"]);
+                // If no panel matches, the account number reads as 0; Convert.ToInt32 also
+                // turns a null field into 0.
+                CoreDSO panel = cdmd as CoreDSO;
+                return panel == null ? 0 : Convert.ToInt32(panel["PanelAccountNumber"]);
             }
             // The setter stores into this partition's own field, which the getter never reads, so
             // a value set here is not returned by the getter.
