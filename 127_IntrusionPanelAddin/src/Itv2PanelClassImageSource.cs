@@ -19,11 +19,9 @@ namespace IntrusionPanelAddin
         {
             get
             {
-                // This list has eleven entries, including DownloadingFirmware at index 6. The key
-                // enum, the description keys and Itv2PanelClassImage have no such entry, so from
-                // index 6 on the key values select a different image than their names:
-                // BatteryTrouble (6) shows DownloadingFirmware.
-                return new string[] { "_4233_IntrusionPanel", "_4233_IntrusionPanel_Unknown", "_4233_IntrusionPanel_Offline", "_4233_IntrusionPanel_Online", "_4233_IntrusionPanel_Disabled", "_4233_IntrusionPanel_Synchronizing", "_4233_IntrusionPanel_DownloadingFirmware", "_4233_IntrusionPanel_BatteryTrouble", "_4233_IntrusionPanel_PowerFailure", "_4233_IntrusionPanel_Trouble", "_4233_IntrusionPanel_Tamper" };
+                // This list has ten entries, in the same order as the key enum, the description
+                // keys and Itv2PanelClassImage, so each key value selects the image of its name.
+                return new string[] { "_4233_IntrusionPanel", "_4233_IntrusionPanel_Unknown", "_4233_IntrusionPanel_Offline", "_4233_IntrusionPanel_Online", "_4233_IntrusionPanel_Disabled", "_4233_IntrusionPanel_Synchronizing", "_4233_IntrusionPanel_BatteryTrouble", "_4233_IntrusionPanel_PowerFailure", "_4233_IntrusionPanel_Trouble", "_4233_IntrusionPanel_Tamper" };
             }
         }
 
