@@ -205,7 +205,7 @@ namespace IntrusionPanelAddin
         public void SaveCompleted()
          {
             
-             Itv2PanelLite itv2PanelLite = new Itv2PanelLite();
+             Itv2PanelLite itv2PanelLite = panelLite ?? new Itv2PanelLite();
          
              // Setting IsChecked raises Checked or Unchecked when the value changes, and that also
              // enables or disables the day boxes.
@@ -270,16 +270,15 @@ namespace IntrusionPanelAddin
         
         private bool ValidateHour()
         {
-            // All seven boxes are parsed before any range check. Convert.ToInt32 throws
-            // FormatException on an empty box and OverflowException above int.MaxValue, for
-            // example on 2147483648, so such input never gets a message box.
-            int vHour1 = Convert.ToInt32(txtSundayHour.Text);
-            int vHour2 = Convert.ToInt32(txtMondayHour.Text);
-            int vHour3 = Convert.ToInt32(txtTuesdayHour.Text);
-            int vHour4 = Convert.ToInt32(txtWednesdayHour.Text);
-            int vHour5 = Convert.ToInt32(txtThursdayHour.Text);
-            int vHour6 = Convert.ToInt32(txtFridayHour.Text);
-            int vHour7 = Convert.ToInt32(txtSaturdayHour.Text);
+            // All seven boxes are parsed before any range check. An empty box or a value above
+            // int.MaxValue, for example 2147483648, parses as -1 and so fails the range check.
+            int vHour1 = ParseOrInvalid(txtSundayHour.Text);
+            int vHour2 = ParseOrInvalid(txtMondayHour.Text);
+            int vHour3 = ParseOrInvalid(txtTuesdayHour.Text);
+            int vHour4 = ParseOrInvalid(txtWednesdayHour.Text);
+            int vHour5 = ParseOrInvalid(txtThursdayHour.Text);
+            int vHour6 = ParseOrInvalid(txtFridayHour.Text);
+            int vHour7 = ParseOrInvalid(txtSaturdayHour.Text);
             // Valid hours are 0 to 23, so 24 fails. Days are checked Sunday to Saturday and the
             // check stops at the first failure, so one message appears however many days are
             // wrong.
@@ -328,14 +327,14 @@ namespace IntrusionPanelAddin
         private bool ValidateMinute()
         {
             // The same parsing rules apply as in ValidateHour: an empty box or an overflowing
-            // digit string throws before any range check.
-            int vMinute1 = Convert.ToInt32(txtSundayMinute.Text);
-            int vMinute2 = Convert.ToInt32(txtMondayMinute.Text);
-            int vMinute3 = Convert.ToInt32(txtTuesdayMinute.Text);
-            int vMinute4 = Convert.ToInt32(txtWednesdayMinute.Text);
-            int vMinute5 = Convert.ToInt32(txtThursdayMinute.Text);
-            int vMinute6 = Convert.ToInt32(txtFridayMinute.Text);
-            int vMinute7 = Convert.ToInt32(txtSaturdayMinute.Text);
+            // digit string parses as -1 and fails the range check.
+            int vMinute1 = ParseOrInvalid(txtSundayMinute.Text);
+            int vMinute2 = ParseOrInvalid(txtMondayMinute.Text);
+            int vMinute3 = ParseOrInvalid(txtTuesdayMinute.Text);
+            int vMinute4 = ParseOrInvalid(txtWednesdayMinute.Text);
+            int vMinute5 = ParseOrInvalid(txtThursdayMinute.Text);
+            int vMinute6 = ParseOrInvalid(txtFridayMinute.Text);
+            int vMinute7 = ParseOrInvalid(txtSaturdayMinute.Text);
             // Valid minutes are 0 to 59, so 60 fails. As with hours, the first bad day ends the
             // check.
             if (!(vMinute1 >= 0 && vMinute1 <= 59))
@@ -374,6 +373,12 @@ namespace IntrusionPanelAddin
                 return false;
             }
             return true;
+        }
+
+        private static int ParseOrInvalid(string text)
+        {
+            int value;
+            return int.TryParse(text, out value) ? value : -1;
         }
 
         public override void PublishEventsAndMethods()
