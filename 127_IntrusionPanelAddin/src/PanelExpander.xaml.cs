@@ -157,10 +157,11 @@ namespace IntrusionPanelAddin
                     }
 
 
-                    // The preview filter only lets digits be typed, but a digit string above
-                    // Int32.MaxValue, such as "99999999999", still makes Convert.ToInt32 throw
-                    // OverflowException.
-                    if (Convert.ToInt32(txtAlarmPort.Text).IsWithin(1025, 65536))
+                    // The preview filter only lets digits be typed; a digit string above
+                    // Int32.MaxValue, such as "99999999999", does not parse and is reported as
+                    // out of range.
+                    int alarmPortValue;
+                    if (!int.TryParse(txtAlarmPort.Text, out alarmPortValue) || alarmPortValue.IsWithin(1025, 65536))
                     {
                         GuiStaticLibrary.DisplayMessageBox(ManagedResources.FindResourceString("Itv2_AlarmPortNotInRangeError"), ManagedResources.FindResourceString("DalroMexPanelMessageBoxCaption"));
                         return false;
@@ -185,7 +186,9 @@ namespace IntrusionPanelAddin
 
                 // These assignments happen before the encryption checks. If a key check then
                 // returns false, panelLite already holds the new port, account number and codes.
-                panelLite.AlarmPort = (Convert.ToInt32(txtAlarmPort.Text));
+                int parsedAlarmPort;
+                if (int.TryParse(txtAlarmPort.Text, out parsedAlarmPort))
+                    panelLite.AlarmPort = parsedAlarmPort;
                 panelLite.PanelAccountNumber = txtPanelAccountNumber.Text;
                 panelLite.InstallerCode = (txtInstallerCode.Password);
                 panelLite.AccessCode = (txtAccessCode.Password);
