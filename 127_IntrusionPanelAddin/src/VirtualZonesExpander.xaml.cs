@@ -137,12 +137,12 @@ namespace IntrusionPanelAddin
                     if (virtualZone != null)
                     {
                         // The key is the virtual index and the value is the zone number. Deleting
-                        // the same index again keeps only the latest zone number.
+                        // the same index again keeps an earlier assigned zone number.
                         if (!virtualZonesTobeRemoved.ContainsKey(virtualZone.Index))
                         {
                             virtualZonesTobeRemoved.Add(virtualZone.Index, virtualZone.ZoneNumber);
                         }
-                        else
+                        else if (virtualZonesTobeRemoved[virtualZone.Index] <= 0)
                         {
                             virtualZonesTobeRemoved[virtualZone.Index] = virtualZone.ZoneNumber;
                         }
