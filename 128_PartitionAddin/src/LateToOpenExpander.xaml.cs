@@ -176,20 +176,25 @@ namespace PartitionAddin
                 MessageBoxButton.OK, MessageBoxImage.Hand);
         }
 
+        private static int ToIntOrInvalid(string text)
+        {
+            int value;
+            return int.TryParse(text, out value) ? value : -1;
+        }
+
         /// <summary>
-        /// All seven boxes are converted before any range check. Convert.ToInt32 throws
-        /// FormatException on empty or non-numeric text and OverflowException beyond int range.
-        /// Neither is caught here, so such a box throws rather than showing the hour message.
+        /// All seven boxes are converted before any range check. Text that is empty, non-numeric
+        /// or beyond int range converts to -1, so such a box shows the hour message.
         /// </summary>
         private bool ValidateHour()
         {
-            var sunHourValue = Convert.ToInt32(txtSundayHour.Text);
-            var monHourValue = Convert.ToInt32(txtMondayHour.Text);
-            var tueHourValue = Convert.ToInt32(txtTuesdayHour.Text);
-            var wedHourValue = Convert.ToInt32(txtWednesdayHour.Text);
-            var thuHourValue = Convert.ToInt32(txtThursdayHour.Text);
-            var friHourValue = Convert.ToInt32(txtFridayHour.Text);
-            var satHourValue = Convert.ToInt32(txtSaturdayHour.Text);
+            var sunHourValue = ToIntOrInvalid(txtSundayHour.Text);
+            var monHourValue = ToIntOrInvalid(txtMondayHour.Text);
+            var tueHourValue = ToIntOrInvalid(txtTuesdayHour.Text);
+            var wedHourValue = ToIntOrInvalid(txtWednesdayHour.Text);
+            var thuHourValue = ToIntOrInvalid(txtThursdayHour.Text);
+            var friHourValue = ToIntOrInvalid(txtFridayHour.Text);
+            var satHourValue = ToIntOrInvalid(txtSaturdayHour.Text);
 
             // Valid hours are 0-23. The days are checked Sunday to Saturday, and the first one out
             // of range shows the message and returns false.
@@ -239,17 +244,17 @@ namespace PartitionAddin
 
         /// <summary>
         /// Conversion works as in ValidateHour: all seven boxes are converted first, and empty or
-        /// non-numeric text throws.
+        /// non-numeric text fails the range check.
         /// </summary>
         private bool ValidateMinute()
         {
-            var sunMinValue = Convert.ToInt32(txtSundayMinute.Text);
-            var monMinValue = Convert.ToInt32(txtMondayMinute.Text);
-            var tueMinValue = Convert.ToInt32(txtTuesdayMinute.Text);
-            var wedMinValue = Convert.ToInt32(txtWednesdayMinute.Text);
-            var thuMinValue = Convert.ToInt32(txtThursdayMinute.Text);
-            var friMinValue = Convert.ToInt32(txtFridayMinute.Text);
-            var satMinValue = Convert.ToInt32(txtSaturdayMinute.Text);
+            var sunMinValue = ToIntOrInvalid(txtSundayMinute.Text);
+            var monMinValue = ToIntOrInvalid(txtMondayMinute.Text);
+            var tueMinValue = ToIntOrInvalid(txtTuesdayMinute.Text);
+            var wedMinValue = ToIntOrInvalid(txtWednesdayMinute.Text);
+            var thuMinValue = ToIntOrInvalid(txtThursdayMinute.Text);
+            var friMinValue = ToIntOrInvalid(txtFridayMinute.Text);
+            var satMinValue = ToIntOrInvalid(txtSaturdayMinute.Text);
 
             // Valid minutes are 0-59. The first day out of range, Sunday first, shows the message
             // and stops the check.
