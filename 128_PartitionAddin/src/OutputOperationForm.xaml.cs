@@ -134,7 +134,8 @@ namespace PartitionAddin
 
             // The access code is checked before the selection. Either failure shows a message and
             // leaves the window open.
-            if (string.IsNullOrEmpty(passwordBoxAccessCode.Password))
+            int accessCode;
+            if (string.IsNullOrEmpty(passwordBoxAccessCode.Password) || !int.TryParse(passwordBoxAccessCode.Password.Trim(), out accessCode))
             {
                 GuiStaticLibrary.DisplayMessageBox(ManagedResources.FindResourceString("DalroMexOutputAccessCodeRequired"),
                     ManagedResources.FindResourceString("DalroMexPartitionMessageBoxCaption"),
@@ -174,8 +175,8 @@ namespace PartitionAddin
                             if (this.active)
                             {
                                 // The trimmed code goes through Convert.ToInt32, so leading zeros
-                                // are dropped: "0123" becomes 123. Non-numeric text throws
-                                // FormatException.
+                                // are dropped: "0123" becomes 123. Non-numeric text is
+                                // rejected before this point.
                                 var olaea = new OutputActivateEventArgs(null, Convert.ToInt32(output["ObjectID"]),
                                     Convert.ToInt32(output["OutputNumber"]), Convert.ToInt32(this.dscPartition["GroupNumber"]), Convert.ToInt32(this.passwordBoxAccessCode.Password.Trim()));
 
