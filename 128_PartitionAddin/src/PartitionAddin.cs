@@ -256,12 +256,12 @@ namespace PartitionAddin
                         TranslatedEnumValueNames = 
                             new[] 
                             { 
-                                ManagedResources.GetTranslatedEnumValue(typeof(PartitionArmedStateEnum), PartitionArmedStateEnum.Disarm.ToString()), 
+                                ManagedResources.GetTranslatedEnumValue(typeof(PartitionArmedStateEnum), PartitionArmedStateEnum.ArmWithNoEntryDelay.ToString()), 
                                 ManagedResources.GetTranslatedEnumValue(typeof(PartitionArmedStateEnum), PartitionArmedStateEnum.AwayArm.ToString()),
+                                ManagedResources.GetTranslatedEnumValue(typeof(PartitionArmedStateEnum), PartitionArmedStateEnum.AwayArmWithNoEntryDelay.ToString()),
+                                ManagedResources.GetTranslatedEnumValue(typeof(PartitionArmedStateEnum), PartitionArmedStateEnum.Disarm.ToString()), 
                                 ManagedResources.GetTranslatedEnumValue(typeof(PartitionArmedStateEnum), PartitionArmedStateEnum.NightArm.ToString()),
-                                ManagedResources.GetTranslatedEnumValue(typeof(PartitionArmedStateEnum), PartitionArmedStateEnum.AwayArmWithNoEntryDelay.ToString()), 
                                 ManagedResources.GetTranslatedEnumValue(typeof(PartitionArmedStateEnum), PartitionArmedStateEnum.NightArmWithNoEntryDelay.ToString()),
-                                ManagedResources.GetTranslatedEnumValue(typeof(PartitionArmedStateEnum), PartitionArmedStateEnum.ArmWithNoEntryDelay.ToString()),
                                 ManagedResources.GetTranslatedEnumValue(typeof(PartitionArmedStateEnum), PartitionArmedStateEnum.QuickArm.ToString()),
                                 ManagedResources.GetTranslatedEnumValue(typeof(PartitionArmedStateEnum), PartitionArmedStateEnum.StayArm.ToString()),
                                 ManagedResources.GetTranslatedEnumValue(typeof(PartitionArmedStateEnum), PartitionArmedStateEnum.StayArmWithNoEntryDelay.ToString()),
@@ -286,8 +286,8 @@ namespace PartitionAddin
                         TranslatedEnumValueNames = 
                             new[] 
                             { 
-                                ManagedResources.GetTranslatedEnumValue(typeof(PartitionAlarmInMemoryStatusEnum), PartitionAlarmInMemoryStatusEnum.AlarmsInMemory.ToString()), 
-                                ManagedResources.GetTranslatedEnumValue(typeof(PartitionAlarmInMemoryStatusEnum), PartitionAlarmInMemoryStatusEnum.NoAlarmsInMemory.ToString()),
+                                ManagedResources.GetTranslatedEnumValue(typeof(PartitionAlarmInMemoryStatusEnum), PartitionAlarmInMemoryStatusEnum.NoAlarmsInMemory.ToString()), 
+                                ManagedResources.GetTranslatedEnumValue(typeof(PartitionAlarmInMemoryStatusEnum), PartitionAlarmInMemoryStatusEnum.AlarmsInMemory.ToString()),
                             }                               
                     }
                 });
@@ -552,9 +552,8 @@ namespace PartitionAddin
                 if (dsoList != null)
                 {
                     // Only the first selected object is kept in dsoPoint, so the enabled, panel
-                    // and arm checks in the Update branch, and the group number used by the system
-                    // test, reflect that one object even when several are selected. An empty array
-                    // passes the null check and throws here.
+                    // and arm checks in the Update branch reflect that one object even when several
+                    // are selected. An empty array passes the null check and throws here.
                     this.dsoPoint = dsoList[0].ToDataServiceObject();
                     // Re-reads the partition by its object id so the checks below use the stored
                     // record. When the lookup finds nothing, dsoPoint keeps the copy made from the
@@ -605,11 +604,9 @@ namespace PartitionAddin
                         ImageSource imageUpdate = ManagedResources.FindResourceImageSource("_4230_Partition_Edit", GuiStaticLibrary.SmallIconSize);
                         verbs.Add(
                             new AddInCommand(this.InstanceId, type, dsoList, ClientConstants.DenyCompleteUpdateAccessOperationName, ManagedResources.FindResourceString(ClientNames.EditName), imageUpdate, 0, true, this.ExecuteVerbEdit));
-                        // Reads dsoPoint, which is set only when Instance held an array. An Update
-                        // call without instances fails here, and the catch turns that into a null
-                        // result. A field left by an earlier call is used if this call did not set
-                        // one.
-                        if (Convert.ToBoolean(this.dsoPoint[ObjectConstants.EnabledFieldName]) && this.CheckPanelAndSyncStatus(this.dsoPoint))
+                        // Reads dsoPoint, which is set only when Instance held an array, so an Update
+                        // call without instances offers only the commands below.
+                        if (dsoList != null && Convert.ToBoolean(this.dsoPoint[ObjectConstants.EnabledFieldName]) && this.CheckPanelAndSyncStatus(this.dsoPoint))
                         {
                             verbs.Add(new AddInVerb(this.InstanceId, type, dsoList, DenyPartitionArmDisarm, ManagedResources.FindResourceString("DalroMexPartitionArm_Disarm"), null, 0, true, this.ExecuteVerbArmDisarmAction));
                             
@@ -720,15 +717,14 @@ namespace PartitionAddin
                     AddInVerb addInVerb = sender as AddInVerb;
                     if (addInVerb != null)
                     {
-                        // Only the first object in the verb's list is tested. The group number,
-                        // however, comes from dsoPoint, set in the last GetVerbs call, not from
-                        // this object.
+                        // Only the first object in the verb's list is tested. The group number
+                        // also comes from this object.
                         CoreDSO coreDSO = addInVerb.DsoList[0];
                         if (coreDSO != null)
                         {
                             PartitionSystemTestEventArgs eventArgs =
                                 new PartitionSystemTestEventArgs(null, int.Parse(coreDSO["ObjectID"].ToString(), CultureInfo.InvariantCulture), 
-                                                                 Convert.ToInt32(this.dsoPoint["GroupNumber"]),   
+                                                                 Convert.ToInt32(coreDSO.ToDataServiceObject()["GroupNumber"]),   
                                                                  accForm.password.Trim());
 
                             // The test is not run here. It is sent as a Notify through the client
