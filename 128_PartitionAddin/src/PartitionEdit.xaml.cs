@@ -260,7 +260,7 @@ namespace PartitionAddin
 
             // The panel is found by the partition's DeviceGUID. If it is not found, every section
             // stays editable.
-            CoreDSO panelCoreDSO = ClientServerConnection.Instance.FindCoreDSO(LiteObjectTypes.Itv2PanelTypeFullName, "GUID = ?", new object[] { dataObject.DeviceGUID }, false) as CoreDSO;
+            CoreDSO panelCoreDSO = dataObject == null ? null : ClientServerConnection.Instance.FindCoreDSO(LiteObjectTypes.Itv2PanelTypeFullName, "GUID = ?", new object[] { dataObject.DeviceGUID }, false) as CoreDSO;
             if (panelCoreDSO != null)
             {
 
