@@ -222,6 +222,7 @@ namespace IntrusionUserAddin
                 // View stays hidden until a panel is chosen, because permission is checked per
                 // panel.
                 BtnViewUserCode.Visibility = Visibility.Hidden;
+                Loaded -= UserDetailsLoaded;
             }
             else if (userLite != null)
             {
@@ -263,9 +264,8 @@ namespace IntrusionUserAddin
                     }
                 }
 
-                // Only existing users unsubscribe. For a new user the handler stays attached, so
-                // every later Loaded runs the new-user branch again and resets zone bypass and
-                // remote access to true.
+                // Once a user has been loaded the handler is removed, so a later Loaded does not
+                // run this setup again.
                 Loaded -= UserDetailsLoaded;
             }
         }
