@@ -254,7 +254,7 @@ namespace IntrusionUserAddin
             this.content.SaveNewButton.Visibility = Visibility.Collapsed;
 
             //Lock editing while the panel is online or synchronizing.
-            CoreDSO p2000DSO = ClientServerConnection.Instance.FindCoreDSO(IntrusionLiteObjects.LiteObjectTypes.Itv2PanelTypeFullName, "GUID = ?", new object[] { this.dataObject.DeviceGUID.ToString() }, false) as CoreDSO;
+            CoreDSO p2000DSO = this.dataObject == null ? null : ClientServerConnection.Instance.FindCoreDSO(IntrusionLiteObjects.LiteObjectTypes.Itv2PanelTypeFullName, "GUID = ?", new object[] { this.dataObject.DeviceGUID.ToString() }, false) as CoreDSO;
             // If the panel is not found, editing stays unlocked.
             if (p2000DSO != null)
             {
