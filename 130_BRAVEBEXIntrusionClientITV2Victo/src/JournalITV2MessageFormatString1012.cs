@@ -29,7 +29,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2VictorResourceObjects
             // Values are paired with tags by position.
             BuildJournalMessage(
                         new List<CoreDSO> { objectThatChanged },
-                        new List<object> { message, objectName });
+                        new List<object> { objectName, message });
         }
 
         /// <summary>
