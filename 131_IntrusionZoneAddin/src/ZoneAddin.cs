@@ -553,18 +553,17 @@ namespace IntrusionZoneAddin
 						break;
 
 					case VerbContext.Host:
-						// The callbacks register against dsoPoint.TypeFullName, so this needs
-						// dsoPoint set by an earlier GetVerbs call with instances. Each Host
-						// request registers again, and Dispose is the only place that unregisters.
-						RegisterObjectKeyClientCallback();
+						// The callbacks register against dsoPoint.TypeFullName, so they are
+						// registered only when this call passed instances. Each such Host request
+						// registers again, and Dispose is the only place that unregisters.
+						if (instances != null) RegisterObjectKeyClientCallback();
 						var edit = ManagedResources.FindResourceImage("_4232_Zone_Edit", GuiStaticLibrary.SmallIconSize);
 						verbs.Add(new AddInVerb("ITV2ZoneAddin", datatype, instances, "LanneDex.CrossFire.Common.Core.DenyUpdate",
 							ManagedResources.FindResourceString("Edit"), edit, 0, true, ExecuteVerbEdit));
 						// The Enabled, IsBypassable, BypassStatus and NotifyOpenClose fields are
-						// read from dsoPoint, which may belong to an earlier call when no
-						// instances were passed. When Enabled is false, only Edit and the find
-						// commands are offered.
-						if (Convert.ToBoolean(dsoPoint["Enabled"]))
+						// read from dsoPoint, the zone of this call; without instances, or when
+						// Enabled is false, only Edit and the find commands are offered.
+						if (instances != null && Convert.ToBoolean(dsoPoint["Enabled"]))
 						{
 							// This costs one panel lookup by the zone's DeviceGUID per Host
 							// request. All bypass, reset and open/close commands depend on the
@@ -758,9 +757,9 @@ namespace IntrusionZoneAddin
 				var verb = sender as AddInVerb;
 				if (verb != null)
 				{
-					// Only the first selected zone is sent. The request maps its parent DeviceID
+					// Each selected zone is sent. The request maps its parent DeviceID
 					// to a list holding just this zone's ObjectID.
-					CoreDSO zonesDso = verb.DsoList[0];
+					foreach (CoreDSO zonesDso in verb.DsoList)
 					if (zonesDso != null)
 					{
 						var parentPanelId = int.Parse((zonesDso["DeviceID"]).ToString());
@@ -791,9 +790,9 @@ namespace IntrusionZoneAddin
 				var verb = sender as AddInVerb;
 				if (verb != null)
 				{
-					// Same as the enable handler but sends false. An empty DsoList throws, and the
-					// exception is only traced.
-					CoreDSO zonesDso = verb.DsoList[0];
+					// Same as the enable handler but sends false. Any exception is only
+					// traced.
+					foreach (CoreDSO zonesDso in verb.DsoList)
 					if (zonesDso != null)
 					{
 						var parentPanelId = int.Parse((zonesDso["DeviceID"]).ToString());
