@@ -66,13 +66,14 @@ namespace LanneDex.NextGen.PaneAddin
         {
             if (_dataObject != null)
             {
-                // The cast yields null if the object is not a panel, and the next line would then
-                // fail.
+                // The cast yields null if the object is not a panel; the standard image is then
+                // shown.
                 PanelLite panel = GuiStaticLibrary.GetLiteDsoFromCoreDso(_dataObject) as PanelLite;
                 // Checks run in priority order: a communication fault wins over online state, and
                 // trouble or tamper are shown only when the online state matches none of the
                 // earlier values.
-                if (panel.CommnicationStatus == ConnectedPro.Common.DSC.Objects.DSCPanelCommunicationStatus.Trouble) _currentKey = (int)key.panelCommFail1;
+                if (panel == null) _currentKey = 0;
+                else if (panel.CommnicationStatus == ConnectedPro.Common.DSC.Objects.DSCPanelCommunicationStatus.Trouble) _currentKey = (int)key.panelCommFail1;
                 else if (panel.OnlineStatus == ConnectedPro.Common.DSC.Objects.DSCPanelOnlineStatus.Disabled) _currentKey = (int)key.panelDisabled;
                 else if (panel.OnlineStatus == ConnectedPro.Common.DSC.Objects.DSCPanelOnlineStatus.Online) _currentKey = (int)key.panelOnline1;
                 else if (panel.OnlineStatus == ConnectedPro.Common.DSC.Objects.DSCPanelOnlineStatus.Offline) _currentKey = (int)key.panelOffline;
@@ -135,7 +136,8 @@ namespace LanneDex.NextGen.PaneAddin
             if (DataObject != null)
             {
                 PanelLite panel = GuiStaticLibrary.GetLiteDsoFromCoreDso(DataObject) as PanelLite;
-                if (panel.CommnicationStatus == ConnectedPro.Common.DSC.Objects.DSCPanelCommunicationStatus.Trouble) CurrentKey = (int)key.panelCommFail1;
+                if (panel == null) CurrentKey = 0;
+                else if (panel.CommnicationStatus == ConnectedPro.Common.DSC.Objects.DSCPanelCommunicationStatus.Trouble) CurrentKey = (int)key.panelCommFail1;
                 else if (panel.OnlineStatus == ConnectedPro.Common.DSC.Objects.DSCPanelOnlineStatus.Disabled) CurrentKey = (int)key.panelDisabled;
                 else if (panel.OnlineStatus == ConnectedPro.Common.DSC.Objects.DSCPanelOnlineStatus.Online) CurrentKey = (int)key.panelOnline1;
                 else if (panel.OnlineStatus == ConnectedPro.Common.DSC.Objects.DSCPanelOnlineStatus.Offline) CurrentKey = (int)key.panelOffline;
