@@ -317,9 +317,9 @@ namespace LanneDex.NextGen.PaneAddin
                     {
 						new EnumInfo
                         {
-                            // The enum type is DSCPanelStatus, while the value names come from
+                            // The enum type and the value names both come from
                             // DSCPanelOnlineStatus.
-                            EnumType = typeof(DSCPanelStatus),
+                            EnumType = typeof(DSCPanelOnlineStatus),
                             EnumValueNames = new[] {DSCPanelOnlineStatus.Offline.ToString(), DSCPanelOnlineStatus.Disabled.ToString()},
                             TranslatedEnumValueNames = new[] { JALBERIO.Unified.Client.Framework.ManagedResources.GetTranslatedEnumValue(typeof(DSCPanelOnlineStatus), DSCPanelOnlineStatus.Offline.ToString()), JALBERIO.Unified.Client.Framework.ManagedResources.GetTranslatedEnumValue(typeof(DSCPanelOnlineStatus), DSCPanelOnlineStatus.Disabled.ToString()) },
                             DenyScheduleEnumValueNames = new[] {DSCPanelOnlineStatus.Offline.ToString()}
