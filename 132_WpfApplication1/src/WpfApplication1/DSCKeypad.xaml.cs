@@ -154,9 +154,18 @@ namespace WpfApplication1
             }
             System.Windows.Forms.Keys wkey = (System.Windows.Forms.Keys)keyValue;
             string strkey = "";
-            // Enum.ToString() gives names such as "D5" or "NumPad5", not "5". Those strings fall
-            // to the default case in PressDown and PressUp.
-            strkey = wkey.ToString();
+            // Digit, star and pound keys are turned into the strings used by PressDown and
+            // PressUp. Any other key keeps its enum name and falls to the default case there.
+            if (wkey >= System.Windows.Forms.Keys.D0 && wkey <= System.Windows.Forms.Keys.D9)
+                strkey = (wkey - System.Windows.Forms.Keys.D0).ToString();
+            else if (wkey >= System.Windows.Forms.Keys.NumPad0 && wkey <= System.Windows.Forms.Keys.NumPad9)
+                strkey = (wkey - System.Windows.Forms.Keys.NumPad0).ToString();
+            else if (wkey == System.Windows.Forms.Keys.Multiply || wkey == (System.Windows.Forms.Keys.D8 | System.Windows.Forms.Keys.Shift))
+                strkey = "*";
+            else if (wkey == (System.Windows.Forms.Keys.D3 | System.Windows.Forms.Keys.Shift))
+                strkey = "#";
+            else
+                strkey = wkey.ToString();
             return strkey;
         }
         /// <summary>
@@ -174,7 +183,7 @@ namespace WpfApplication1
                 // up to Window_MouseLeftButtonDown and cannot start a window drag.
                 e.Handled = true;
                 //if panel is offline, then this keypad should be NOT working.
-                if (this._panel["CommnicationStatus"] == null || ((ConnectedPro.Common.DSC.Objects.DSCPanelCommunicationStatus)this._panel["CommnicationStatus"] != ConnectedPro.Common.DSC.Objects.DSCPanelCommunicationStatus.Online))
+                if (this._panel == null || this._panel["CommnicationStatus"] == null || ((ConnectedPro.Common.DSC.Objects.DSCPanelCommunicationStatus)this._panel["CommnicationStatus"] != ConnectedPro.Common.DSC.Objects.DSCPanelCommunicationStatus.Online))
                 {
                     JALBERIO.Unified.Client.Core.Misc.GuiStaticLibrary.DisplayMessageBox(JALBERIO.Unified.Client.Framework.ManagedResources.FindResourceString("DSC_Keypad_offline_Warning"), JALBERIO.Unified.Client.Framework.ManagedResources.FindResourceString("DSCMessageBoxCaption"), MessageBoxButton.OK, MessageBoxImage.Hand);
                 }
@@ -394,7 +403,7 @@ namespace WpfApplication1
                 e.Handled = true;
                 // If the panel went offline between press and release, the key-up is not sent and
                 // the button keeps its gray image.
-                if (this._panel["CommnicationStatus"] != null && ((ConnectedPro.Common.DSC.Objects.DSCPanelCommunicationStatus)this._panel["CommnicationStatus"] == ConnectedPro.Common.DSC.Objects.DSCPanelCommunicationStatus.Online))
+                if (this._panel != null && this._panel["CommnicationStatus"] != null && ((ConnectedPro.Common.DSC.Objects.DSCPanelCommunicationStatus)this._panel["CommnicationStatus"] == ConnectedPro.Common.DSC.Objects.DSCPanelCommunicationStatus.Online))
                 {
                     string strKey = button.Tag.ToString();
                     PressUp(strKey);
