@@ -226,7 +226,8 @@ namespace PartitionAddIn
                 form.panelCDSO = panelCDSO;
                 form.partitionNumber = partitionNumber;
                 form.ShowDialog();
-                Close();
+                CloseDialogDelegate closeForm = new CloseDialogDelegate(CloseDialogForm);
+                Dispatcher.BeginInvoke(closeForm, new object[] { });
 
             }
             catch (Exception ex)
