@@ -186,7 +186,7 @@ namespace PartitionAddIn
                 // ShowDialog returns only when the operator closes the code form. Only then is
                 // this window closed.
                 form.ShowDialog();
-                this.Close();
+                this.Dispatcher.Invoke(new CloseDialogDelegate(CloseDialogForm));
                 
             }
             catch (Exception)
