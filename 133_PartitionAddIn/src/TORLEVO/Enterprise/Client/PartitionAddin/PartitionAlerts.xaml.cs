@@ -367,17 +367,19 @@ namespace TORLEVO.Enterprise.Client.PartitionAddin
                         {
                             // A record is identified by three fields: PropertyName, the numeric
                             // PropertyValue and SourceGUID equal to this partition's GUID. Only
-                            // the first match is considered.
+                            // the first live match is used.
                             if (((string)actionSourceDsoEachItem["PropertyName"] == propertyName) && ((string)actionSourceDsoEachItem["PropertyValue"] == propertyValue) &&
                                 ((Guid)actionSourceDsoEachItem["SourceGUID"] == (Guid)dso["GUID"]))
                             {
 
                                 // A matching record that is already deleted is not reused: the
-                                // loop stops with actionSourceDSo still null, so a fresh record is
-                                // created below.
+                                // loop skips it, so a fresh record is created below when no live
+                                // record matches.
                                 if ((actionSourceDsoEachItem.State != ObjectState.FakeDeleted) && (actionSourceDsoEachItem.State != ObjectState.Deleted))
+                                {
                                     actionSourceDSo = actionSourceDsoEachItem;
-                                break;
+                                    break;
+                                }
                             }
                         }
                     }
@@ -445,10 +447,11 @@ namespace TORLEVO.Enterprise.Client.PartitionAddin
                 if (actionSourceDsoEachItem.TypeFullName == typeof(TORLEVO.Enterprise.Common.EventManagement.ActionSource).FullName)
                 {
                     if (((string)actionSourceDsoEachItem["PropertyName"] == propertyName) && ((string)actionSourceDsoEachItem["PropertyValue"] == propertyValue) &&
-                                  ((System.Guid)actionSourceDsoEachItem["SourceGUID"] == (System.Guid)dso["GUID"]))
+                                  ((System.Guid)actionSourceDsoEachItem["SourceGUID"] == (System.Guid)dso["GUID"]) &&
+                                  (actionSourceDsoEachItem.State != ObjectState.FakeDeleted) && (actionSourceDsoEachItem.State != ObjectState.Deleted))
                     {
 
-                        // Only the first matching record is marked and ObjectModified is set only
+                        // Only the first live matching record is marked and ObjectModified is set only
                         // then. With no match, nothing changes on the partition, but the caller
                         // still resets the label.
                         actionSource.MarkForDeletion(true, true);
