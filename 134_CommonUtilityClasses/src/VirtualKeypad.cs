@@ -142,7 +142,7 @@ namespace Integrations.Helpers.VirtualKeypads
                     ITV2OutputTypeEnum.CommandOutput1, ITV2OutputTypeEnum.CommandOutput2,
                     ITV2OutputTypeEnum.CommandOutput3 ,ITV2OutputTypeEnum.CommandOutput4
                 };
-            var Itv2lst = outputcorelst.Select(item => item as Itv2IntrusionOutput).ToList();
+            var Itv2lst = outputcorelst != null ? outputcorelst.Select(item => item as Itv2IntrusionOutput).ToList() : null;
 
             foreach (var supportedtype in supportedtypelst)
             {
@@ -164,11 +164,14 @@ namespace Integrations.Helpers.VirtualKeypads
             // person therefore leaves the flag false.
             IsKyepadCreationSuccessfull = false;
             var assignedPartitions = CheckIfInvokedFromCCure() ? ProcessCcureInvocation() : ProcessVictorInvocation();
-            // When nothing is assigned or creation failed, Partitions keeps its previous value. On
-            // first construction that value is null.
+            // When nothing is assigned or creation failed, Partitions is set to an empty array.
             if (IsKyepadCreationSuccessfull && assignedPartitions.Count > 0)
             {
                 GetAllPartitions(assignedPartitions);
+            }
+            else
+            {
+                Partitions = new Interfaces.IPartition[0];
             }
         }
 
