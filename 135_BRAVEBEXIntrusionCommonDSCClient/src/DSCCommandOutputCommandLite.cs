@@ -11,7 +11,7 @@ namespace BRAVEBEX.Intrusion.Common.DSC.ClientObjectsLite
 	/// <summary>
 	/// Represents the DSCOutputCommand object at the client
 	/// </summary>
-	public class DSCCommandOutputCommandLite : ActionItemLite
+	public class DSCCommandOutputCommandLite : ActionItemLite, IClientAction
 	{
 		#region Constructors
 
