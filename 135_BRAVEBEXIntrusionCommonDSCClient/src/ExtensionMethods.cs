@@ -144,9 +144,9 @@ namespace BRAVEBEX.Intrusion.Common.DSC.ClientObjectsLite
                     info.DisplayName = ManagedResources.GetTranslatedEnumValue(typeof(DSCPanelTroubleStatus), DSCPanelTroubleStatus.Trouble.ToString());
                     break;
                 case DSCPanelTroubleStatus.Normal:           //Green
-                    // Value is set from the tamper enum here, not the trouble enum. Consumers that
-                    // compare Value by type see a DSCPanelTamperStatus for this case.
-                    info.Value = DSCPanelTamperStatus.Normal;
+                    // Value is set from the trouble enum here. Consumers that
+                    // compare Value by type see a DSCPanelTroubleStatus for this case.
+                    info.Value = DSCPanelTroubleStatus.Normal;
                     info.HealthState = HealthStates.Normal;
                     info.ResourceImageKey = "Health_Green";
                     info.DisplayName = ManagedResources.GetTranslatedEnumValue(typeof(DSCPanelTroubleStatus), DSCPanelTroubleStatus.Normal.ToString());
@@ -204,8 +204,8 @@ namespace BRAVEBEX.Intrusion.Common.DSC.ClientObjectsLite
                     info.DisplayName = ManagedResources.GetTranslatedEnumValue(typeof(DSCZoneStatus), DSCZoneStatus.Tamper.ToString());
                     break;
                 case DSCZoneStatus.Normal:                  //Green
-                    // Value holds a DSCPanelTamperStatus rather than the zone enum for this case.
-                    info.Value = DSCPanelTamperStatus.Normal;
+                    // Value holds the zone enum for this case.
+                    info.Value = DSCZoneStatus.Normal;
                     info.HealthState = HealthStates.Normal;
                     info.ResourceImageKey = "Health_Green";
                     info.DisplayName = ManagedResources.GetTranslatedEnumValue(typeof(DSCZoneStatus), DSCZoneStatus.Normal.ToString());
@@ -217,8 +217,8 @@ namespace BRAVEBEX.Intrusion.Common.DSC.ClientObjectsLite
                     info.DisplayName = ManagedResources.GetTranslatedEnumValue(typeof(DSCZoneStatus), DSCZoneStatus.Open.ToString());
                     break;
                 case DSCZoneStatus.Unknown:                 //Unknown
-                    // Value holds a DSCPanelTroubleStatus rather than the zone enum for this case.
-                    info.Value = DSCPanelTroubleStatus.Unknown;
+                    // Value holds the zone enum for this case.
+                    info.Value = DSCZoneStatus.Unknown;
                     info.HealthState = HealthStates.Unknown;
                     info.ResourceImageKey = "Health_Gray";
                     info.DisplayName = ManagedResources.GetTranslatedEnumValue(typeof(DSCZoneStatus), DSCZoneStatus.Unknown.ToString());
@@ -304,8 +304,8 @@ namespace BRAVEBEX.Intrusion.Common.DSC.ClientObjectsLite
                 // A disabled partition reports Unknown health, not Normal as a disabled panel or
                 // zone does.
                 case DSCPartitionStatus.Disabled:               //Gray
-                    // Value holds a DSCZoneStatus rather than the partition enum for this case.
-                    info.Value = DSCZoneStatus.Disabled;
+                    // Value holds the partition enum for this case.
+                    info.Value = DSCPartitionStatus.Disabled;
                     info.HealthState = HealthStates.Unknown;
                     info.ResourceImageKey = "Health_Gray";
                     info.DisplayName = ManagedResources.GetTranslatedEnumValue(typeof(DSCPartitionStatus), DSCPartitionStatus.Disabled.ToString());
