@@ -1189,18 +1189,22 @@ namespace BRAVEBEX.Intrusion.Common.ITV2CCureObjects
             }
             catch (Exception exception)
             {
-                // Only data-validation failures are rethrown, so they reach the caller and can
-                // block the save. Any other exception is written to the event log and swallowed,
-                // and the save goes ahead with whatever changes were made before the failure.
+                // Data-validation failures are rethrown at once, so they reach the caller and can
+                // block the save. Any other exception is written to the event log. It is also
+                // rethrown when the panel's folder changed, so a partly moved panel is not saved.
                 DataServiceException dataServiceException = exception as DataServiceException;
                 if (dataServiceException != null && dataServiceException.ReasonCode == DataServiceLayerExceptionCode.DataValidationException)
                 {
                     throw;
                 }
                 string message = String.Format(CultureInfo.InvariantCulture, "Exception Details: {0}", exception.Message);
-                // A non-validation failure is logged under this source name. Validation then
-                // returns normally, with no error shown to the caller.
+                // A non-validation failure is logged under this source name. Unless the folder
+                // changed, validation then returns normally, with no error shown to the caller.
                 EventLog.WriteEntry("ITV2 CCure Panel Object", message);
+                if (State == ObjectState.Changed && ChangedPropertyDictionary.ContainsKey("FolderID"))
+                {
+                    throw;
+                }
             }
         }
 
