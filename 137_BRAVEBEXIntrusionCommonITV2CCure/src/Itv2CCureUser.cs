@@ -691,10 +691,10 @@ namespace BRAVEBEX.Intrusion.Common.ITV2CCureObjects
         /// <returns>True if such an association already exists.</returns>
         internal bool IsDuplicatePersonnelAssociationForDevice()
         {
-            object[] param = new object[] { this.PersonnelGUID, this.DeviceID };
-            // Every user type stored as Itv2IntrusionUsers on this device is searched, so this
-            // record itself also counts once it has been saved.
-            if (ClientServerConnection.Instance.FindObject(typeof(Itv2IntrusionUsers), "PersonnelGUID = ? and DeviceID = ?", param) is Itv2IntrusionUsers)
+            object[] param = new object[] { this.PersonnelGUID, this.DeviceID, this.ObjectID };
+            // Every user type stored as Itv2IntrusionUsers on this device is searched, except
+            // this record itself.
+            if (ClientServerConnection.Instance.FindObject(typeof(Itv2IntrusionUsers), "PersonnelGUID = ? and DeviceID = ? and ObjectID <> ?", param) is Itv2IntrusionUsers)
             {
                 return true;
             }
@@ -708,10 +708,10 @@ namespace BRAVEBEX.Intrusion.Common.ITV2CCureObjects
         /// <returns>IsDuplicate status.</returns>
         internal bool IsDuplicateUserForDevice()
         {
-            object[] param = new object[] { this.UserIndex, this.DeviceID };
-            // A match may be this record itself, so re-saving an existing import row with the same
-            // index is reported as a duplicate.
-            if (ClientServerConnection.Instance.FindObject(typeof(Itv2IntrusionUsers), "UserIndex = ? and DeviceID = ?", param) is Itv2IntrusionUsers)
+            object[] param = new object[] { this.UserIndex, this.DeviceID, this.ObjectID };
+            // This record itself is excluded, so re-saving an existing import row with the same
+            // index is not reported as a duplicate.
+            if (ClientServerConnection.Instance.FindObject(typeof(Itv2IntrusionUsers), "UserIndex = ? and DeviceID = ? and ObjectID <> ?", param) is Itv2IntrusionUsers)
             {
                 return true;
             }
@@ -799,8 +799,8 @@ namespace BRAVEBEX.Intrusion.Common.ITV2CCureObjects
                 this.DeviceID = ((Itv2CCurePanel)this.Aggregate).ObjectID;
             }
 
-            // The parent panel is checked only for records in the Unchanged state.
-            if (this.State == ObjectState.Unchanged)
+            // The parent panel is checked for records being written that are not saved as part of a panel.
+            if (this.State != ObjectState.Unchanged && !(this.Aggregate is Itv2CCurePanel))
             {
                 this.ParentExistanceCheck();
             }
