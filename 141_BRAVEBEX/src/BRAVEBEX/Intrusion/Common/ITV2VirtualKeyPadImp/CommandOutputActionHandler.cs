@@ -50,10 +50,9 @@ namespace BRAVEBEX.Intrusion.Common.ITV2VirtualKeyPadImp
                     };
 
                     var oc = ClientServerConnection.Instance.FindObservableCollection(criteria, false, CultureInfo.CurrentCulture) as ObservableDSOCollection;
-                    if (oc != null)
+                    if (oc != null && oc.Count > 0)
                     {
-                        // Assumes at least one cached area. An empty collection makes this index
-                        // fail.
+                        // Uses the first cached area. With no cached area the output is skipped.
                         var part = oc[0];
                         if (mode == Interfaces.ActivateDeactivate.Activate)
                         {
