@@ -647,7 +647,7 @@ namespace CommunicationManager
         }
 
         /// <summary>
-        /// Throws if the command queue is empty. It keeps the 50 most recent finished commands and
+        /// Does nothing if the command queue is empty. It keeps the 50 most recent finished commands and
         /// raises the state event after leaving the lock.
         /// </summary>
         private void DequeueWaitingCommand(CommandProcessingState newState)
@@ -655,6 +655,10 @@ namespace CommunicationManager
             CommandInstance instance;
             lock (CommandQueue)
             {
+              if (CommandQueue.Count == 0)
+              {
+                  return;
+              }
               instance = CommandQueue.Dequeue();
               instance.State = newState;
               if (ProcessedCommandQueue.Count == 50)
@@ -882,8 +886,8 @@ namespace CommunicationManager
 
         /// <summary>
         /// Checks the buffered bytes for a complete packet. Validated bytes are cut from the front
-        /// of the buffer, and the packet is queued for ReceiverWorker. Any leftover bytes wait for
-        /// more data.
+        /// of the buffer, and the packet is queued for ReceiverWorker. Any leftover bytes are checked
+        /// again, and an incomplete remainder waits for more data.
         /// </summary>
         private void ProcessPendingData()
         {
@@ -944,10 +948,10 @@ namespace CommunicationManager
                                 if (ackPacket != null && sendAck && ackPacket.Length > 0)
                                 {
                                     SendAck(ackPacket);
-
-                                    dataToProcess = new byte[numberOfBytesValidated];
-                                    Array.Copy(responseData, 0, dataToProcess, 0, numberOfBytesValidated);
                                 }
+
+                                dataToProcess = new byte[numberOfBytesValidated];
+                                Array.Copy(responseData, 0, dataToProcess, 0, numberOfBytesValidated);
 
                                 //clear data
                                 var remainingLength = _lastPendingData.Length - numberOfBytesValidated;
@@ -969,6 +973,15 @@ namespace CommunicationManager
                                                            TaskCreationOptions.None,
                                                            CommunicationManager.TaskSchedulerHighPriority);
                                 }
+                            }
+
+                            // The remaining bytes may already hold another complete packet.
+                            if (numberOfBytesValidated > 0 && numberOfBytesValidated <= newDataLength && _lastPendingData != null && _lastPendingData.Length != 0)
+                            {
+                                Task.Factory.StartNew(ProcessPendingData,
+                                                       CancellationToken.None,
+                                                       TaskCreationOptions.None,
+                                                       CommunicationManager.TaskSchedulerHighPriority);
                             }
                         }
                         else
