@@ -79,13 +79,14 @@ namespace CommunicationManager
             {
                 var device = new DeviceManager(panelSettings);
                 // Initializing the same DeviceId again replaces its DeviceManager. The old
-                // manager's channels are not dropped.
+                // manager's channels are dropped first.
                 if (!_deviceManagerCollection.ContainsKey(panelSettings.DeviceId))
                 {
                     _deviceManagerCollection.Add(panelSettings.DeviceId, device);
                 }
                 else //When panel is initialised continuously , by mistake of user
                 {
+                    _deviceManagerCollection[panelSettings.DeviceId].DropAllChannels();
                     _deviceManagerCollection[panelSettings.DeviceId] = device;
                 }
 
