@@ -188,7 +188,7 @@ namespace ITV2ProtocolLibrary.Helper
             {
 
                 int addLeng = isAppSeqence ? 5 : 4;
-                var bytesToFollow = BitConverter.GetBytes(commandData.Length + command.Length + addLeng).Where(bs => bs != 0x00).ToArray();
+                var bytesToFollow = BitConverter.GetBytes(commandData.Length + command.Length + addLeng).Reverse().SkipWhile(bs => bs == 0x00).Reverse().ToArray();
                 bytesToFollow = CalculateBytesToFollow(bytesToFollow);
 
                 addLeng = isAppSeqence ? 3 : 2;
@@ -398,7 +398,7 @@ namespace ITV2ProtocolLibrary.Helper
             }
             var result = new byte[2];
             result[0] = 0x80;
-            if (bytesToFollow.Length > 1)
+            if (bytesToFollow.Length > 0)
             {
                 result[1] = bytesToFollow[0];
             }
@@ -474,11 +474,11 @@ namespace ITV2ProtocolLibrary.Helper
                     if ((frmStrt == 0x7e) && (frmEnd == 0x7F))
                     {
                         int hdrSize = 1;
-                        int dataLen = data.Length - 2 - 2 - hdrSize; // data.Length - framestart - CRC1 - CRC2 - hdrSize
                         if ((data.Length > 2) && ((data[1] & 0x80) == 0x80))
                         {
                             hdrSize = hdrSize + 1;
                         }
+                        int dataLen = data.Length - 2 - 2 - hdrSize; // data.Length - framestart - CRC1 - CRC2 - hdrSize
 
                         if (dataLen > 0)
                         {
