@@ -396,6 +396,14 @@ namespace ITV2ProtocolLibrary
                 return 0;
             }
 
+            // A buffer that ends in 0x7f is one frame, as a decoded frame may hold 0x7f inside it.
+            // Otherwise the bytes after the first 0x7f are the start of the next frame: only the
+            // first frame is checked and consumed, and the rest is left for the next call.
+            if (receivedData[receivedData.Length - 1] != 0x7f)
+            {
+                Array.Resize(ref receivedData, endFrameIndex + 1);
+            }
+
             byte[] data1 = MessageHelper.StripSimpleAckFromMessage(receivedData);
             byte[] extractedData = MessageHelper.ExtractTransportData(data1);
 
@@ -485,8 +493,7 @@ namespace ITV2ProtocolLibrary
                 .PrepareData(ref protocolLayerContext);
             sendAckIsNeeded = true;
 
-            // The whole buffer length is reported as consumed, even when bytes follow the 0x7f end
-            // marker, so any such trailing bytes are discarded.
+            // Only the checked frame is reported as consumed.
             return receivedData.Length;
         }
 
