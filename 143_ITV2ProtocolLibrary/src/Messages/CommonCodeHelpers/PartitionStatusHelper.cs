@@ -35,33 +35,19 @@ namespace ITV2ProtocolLibrary.Messages.CommonCodeHelpers
                 // get partition numbers
                 var part = -1;
                 var bitArray = new BitArray(partitionBytes);
-                long convert;
-                // A 4-byte mask is widened to 8 bytes for ToInt64, since BitConverter needs 8
-                // bytes. Any other length uses only the first byte, so bits above 7 never match.
-                if (num == 0x04)
-                {
-                    Array.Resize(ref partitionBytes, 8);
-                    convert = BitConverter.ToInt64(partitionBytes, 0);
-                }
-                else
-                {
-                    convert = Convert.ToInt32(partitionBytes[0]);
-                }
 
                 for (var i = 0; i < bitArray.Length; i++)
                 {
                     part = i + 1;
                     // Example: with mask byte 0x05, i = 0 and i = 2 match, giving partitions 1 and
-                    // 3.
-                    var longi = (long)(1UL << i);
-
-                    if ((longi & convert) != longi)
+                    // 3; bit 0 of a second mask byte gives partition 9.
+                    if (!bitArray[i])
                         continue;
 
                     var enumIndex = 0;
                     // 24 slots hold 8 statuses each for bytes 1 to 3. Byte 4 is consumed but
-                    // writes nothing. A fifth byte or later would write past the 24 slots and
-                    // throw.
+                    // writes nothing. A fifth byte or later is consumed and writes only into
+                    // slots that remain free.
                     var partitionStatusEnumArray = new Itv2ProtocolPartitionStatus[24];
 
                     for (var j = 0; j < readcount; j++)
@@ -86,7 +72,7 @@ namespace ITV2ProtocolLibrary.Messages.CommonCodeHelpers
                                 case 3:
                                     break;
                                 default:
-                                    for (var k = 0; k < 8; k++)
+                                    for (var k = 0; k < 8 && enumIndex < partitionStatusEnumArray.Length; k++)
                                     {
                                         partitionStatusEnumArray[enumIndex++] = Itv2ProtocolPartitionStatus.Unknown;
                                     }
