@@ -672,9 +672,9 @@ namespace ITV2ProtocolLibrary.Messages.CommonCodeHelpers
             } 
             else
             {
-                subsectionEquivalent = 202;//Assumed sectionNumber-> subsection-> zonenum translation.
+                subsectionEquivalent = 201;//Assumed sectionNumber-> subsection-> zonenum translation.
                 // Without subsections the start zone comes from the section. For example, section
-                // 203 starts at zone 9.
+                // 202 starts at zone 9.
                 zonenumber = (sectionNumber - subsectionEquivalent) * 8 + 1;
             }
             Dictionary<string, object> dict = new Dictionary<string, object>();
