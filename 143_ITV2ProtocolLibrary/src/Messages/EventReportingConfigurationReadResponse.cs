@@ -53,11 +53,10 @@ namespace ITV2ProtocolLibrary.Messages
 
                 // Byte 0 of Command Data - Notification and logging enable
                 bool[] eventReportType = MessageHelper.ConvertByteToBitMask(messageData[messageIndex++]);
-                // Only one flag is reported. When notification is set, the log-events bit is not
-                // checked.
+                // Each flag that is set is reported.
                 if (eventReportType[0])
                     dict.Add("ReportingTypeNotification", true);
-                else if (eventReportType[1])
+                if (eventReportType[1])
                     dict.Add("ReportingTypeLogEvents", true);
 
                 // Byte 1 of Command Data - The ELS type;
