@@ -159,9 +159,8 @@ namespace ITV2ProtocolLibrary.Messages.V129
         }
 
         /// <summary>
-        /// All user masks are assumed to be as long as the mask built from the combined list, which
-        /// sizes the buffer. A shorter group mask leaves trailing zero bytes, and a longer one
-        /// overflows the buffer.
+        /// Each user's mask takes a slot as long as the mask built from the combined list, which
+        /// sizes the buffer; a shorter user mask is padded with zero bytes inside its own slot.
         /// </summary>
         private void PopulateCommandForGroupPartition(Dictionary<string, object> dictionary, Dictionary<int, List<int>> userPartitionmap, List<int> grouppartitions)
         {
@@ -197,7 +196,7 @@ namespace ITV2ProtocolLibrary.Messages.V129
                     // for each user populate group  wise partitions
                     var userPartitionMask = MessageHelper.BitMaskArrayFromIntegerArray(check_partitions.ToArray());
                     Array.ConstrainedCopy(userPartitionMask, 0, CommandData, index, userPartitionMask.Length);
-                    index = index + userPartitionMask.Length;
+                    index = index + partitionbytes.Length;
                     tempUserStartIndex = tempUserStartIndex + 1;
                 }
             }
