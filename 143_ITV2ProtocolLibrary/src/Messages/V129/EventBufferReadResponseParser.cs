@@ -186,9 +186,9 @@ namespace ITV2ProtocolLibrary.Messages.V129
                     // Get length.
                     if (eventBufferEventFlags.IsLengthFieldUsed)
                     {
-                        // The index is not advanced past the length byte, so extended data that is
-                        // copied next starts at the length byte itself.
-                        eventBufferReadResponse.Length = this.MessageData[this._trackIndex];
+                        // The index is advanced past the length byte, so extended data that is
+                        // copied next starts after the length byte.
+                        eventBufferReadResponse.Length = this.MessageData[this._trackIndex++];
                     }
 
                     // Get extend data.
