@@ -130,14 +130,13 @@ namespace ITV2ProtocolLibrary.Messages.V129
                 byte maskValue = (byte)(flags & 0x70);
                 maskValue = (byte)(maskValue >> 4);
                 int n = 1 + maskValue;
-                byte[] sectiondata = new byte[n];
+                int[] sectiondata = new int[n];
 
                 int k = dataIndex;
                 for (int itr = 0; itr < sectiondata.Length; itr++)
                 {
-                    // A two-byte value is stored in a byte, so only its low byte, the second byte
-                    // read, is kept.
-                    sectiondata[itr] = (byte)((responseData[k] << 8) + (k + 1 >= responseData.Length ? 0 : responseData[k + 1]));
+                    // Each section number is two bytes, big-endian.
+                    sectiondata[itr] = (responseData[k] << 8) + responseData[k + 1];
                     k += 2;
                 }
 
