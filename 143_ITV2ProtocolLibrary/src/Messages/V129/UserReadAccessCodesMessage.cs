@@ -42,8 +42,8 @@ namespace ITV2ProtocolLibrary.Messages.V129
                 var accessCodeByteLengthBytes = new byte[1] { (byte)accessCodeByteLength };
 
                 var accessCodeList = (byte[])parameters["AccessCodeList"];
-                // The buffer is sized for accessCodeByteLength bytes per code, but a zero code
-                // writes only one byte, so trailing bytes stay zero.
+                // The buffer is sized for accessCodeByteLength bytes per code; a zero code leaves
+                // its slot zero, and shorter codes leave trailing bytes zero.
                 byte[] accessCodeListByte = new byte[accessCodeList.Length * accessCodeByteLength];
 
                 int index = 0;
@@ -51,16 +51,18 @@ namespace ITV2ProtocolLibrary.Messages.V129
                 {
                     if (accessCodeByte == 0)
                     {
-                        accessCodeListByte[index++] = 0x00;
+                        index += accessCodeByteLength;
                         continue;
                     }
                     // The number of bytes this returns must not exceed accessCodeByteLength per
                     // code, or the index runs past the buffer.
                     var bytes = MessageHelper.BcdVariableBytesFromNumericAccessCode(accessCodeByte, false);
+                    var slotStart = index;
                     foreach (var bits in bytes)
                     {
                         accessCodeListByte[index++] = bits;
                     }
+                    index = slotStart + accessCodeByteLength;
                 }
 
 
