@@ -47,9 +47,9 @@ namespace ITV2ProtocolLibrary.Messages.V129
                     // reverses the BCD digit bytes.
                     virtualBcdBytesOfZoneNumber.Reverse();
                     returnList.AddRange(virtualBcdBytesOfZoneNumber);
-                    // The total zone quantity is written after each zone number, not a per-zone
-                    // value.
-                    returnList.Add((byte)quantity);
+                    // The length of the per-zone status that follows is written after each zone
+                    // number.
+                    returnList.Add((byte)1);
 
                     // A status value n sets only bit n-1. For example, 3 gives 0x04; 1 gives 0x01.
                     byte virtualStatusPerVirtualZone = (byte)Math.Pow(2, (virtualZoneStatusByte - 1));
