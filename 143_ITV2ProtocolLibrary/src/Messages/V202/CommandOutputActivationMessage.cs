@@ -112,19 +112,16 @@ namespace ITV2ProtocolLibrary.Messages.V202
 
                 intindex = intindex + partitionBitLength;
 
-                // Each mask byte contributes at most one partition number, one-based, taken from
-                // the bit position returned by OnBitPosition; a zero result of -1 adds nothing.
-                foreach (byte bitmask in partitionBitMask)
+                // Each set bit in the mask contributes one partition number, one-based, counted
+                // across all mask bytes with eight partitions per byte.
+                for (int byteIndex = 0; byteIndex < partitionBitMask.Length; byteIndex++)
                 {
-                    var position = MessageHelper.OnBitPosition(bitmask);
-                    if (position != -1)
+                    for (int bit = 0; bit < 8; bit++)
                     {
-                        position = position + 1;
-                        partitionList.Add(position);
-                    }
-                    else
-                    {
-                        continue;
+                        if ((partitionBitMask[byteIndex] & (1 << bit)) != 0)
+                        {
+                            partitionList.Add((byteIndex * 8) + bit + 1);
+                        }
                     }
                 }
 
