@@ -163,7 +163,16 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.BulkOperations
                                             {
                                                 NotifyForEachPanel(panelTouserListTemp, panel);
                                             });
-                                task?.Wait();
+                                try
+                                {
+                                    task?.Wait();
+                                }
+                                catch (AggregateException ex)
+                                {
+                                    string message = string.Format(CultureInfo.InvariantCulture, "Exception: UpdateEventActionBatchProcessor.ProcessBatchAsync() for panel {0}.  Exception Details: {1}", panel, ex.InnerException?.Message ?? ex.Message);
+                                    ITV2ServerHelper.WriteErrorLog(message);
+                                    ITV2ServerHelper.WriteTraceLog(message);
+                                }
                                 ITV2ServerHelper.WriteTraceLog($"UpdateEventActionBatchProcessor  ProcessBatchAsync :  ---- UPDATEEVENT-1A Task added to enque for panel controller : Panel-{panel} with Panellist count {panelList.Count} UPDATEEVENT_TASK_COMPLETED");
                             }
                         }
@@ -187,7 +196,8 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.BulkOperations
             // The lock is held across every panel write and every Thread.Sleep below, so a drain
             // waits for the whole panel to finish.
             Monitor.Enter(locks);
-
+            try
+            {
             if (panelTouserList.TryGetValue(panel, out var userList))
             {
                 if (userList.Count > 0)
@@ -217,7 +227,11 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.BulkOperations
                 }
             }
             
-            Monitor.Exit(locks);
+            }
+            finally
+            {
+                Monitor.Exit(locks);
+            }
             ITV2ServerHelper.WriteTraceLog($"UpdateEventActionBatchProcessor.NotifyForEachPanel  Exit");
         }
 
