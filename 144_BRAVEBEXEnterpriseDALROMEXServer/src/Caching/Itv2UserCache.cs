@@ -288,7 +288,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Caching
                         Name = user["Name"].ToString(),
                         PanelId = Convert.ToInt32(user["DeviceID"]),
                         IsEnabled = Convert.ToBoolean(user["Enabled"]),
-                        IsSupervisor = Convert.ToInt32(user["IsSupervisor_"]),
+                        IsSupervisor = Convert.ToInt32(user["IsSupervisor"]),
                         IsDuressCode = Convert.ToInt32(user["IsDuressCode"]),
                         IsZoneBypass = Convert.ToInt32(user["IsZoneBypass"]),
                         IsRemoteAccess = Convert.ToInt32(user["IsRemoteAccess"]),
