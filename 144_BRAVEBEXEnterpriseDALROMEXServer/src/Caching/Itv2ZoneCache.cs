@@ -88,6 +88,11 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Caching
             {
                 _zoneLock.EnterWriteLock();
                 Itv2Zone itv2Zone;
+                foreach (var staleKey in _zoneCache.Where(p => p.Key != key && p.Value.GUID == newItv2Zone.GUID).Select(p => p.Key).ToList())
+                {
+                    _zoneCache.TryRemove(staleKey, out itv2Zone);
+                }
+
                 if (_zoneCache.ContainsKey(key))
                 {
                     while (!_zoneCache.TryGetValue(key, out itv2Zone))
@@ -246,8 +251,8 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Caching
             _zoneLock.EnterWriteLock();
             try
             {
-                // Removal uses the panel position, not ObjectID, so a zone whose DeviceID or
-                // ZoneNumber changed is looked up under its new key.
+                // Removal uses the panel position and then GUID, so an entry left under an
+                // old key after a DeviceID or ZoneNumber change is removed too.
                 string key = string.Format("{0}_{1}", zone.DeviceID, zone.ZoneNumber);
                 Itv2Zone result = null;
                 while (!_zoneCache.TryRemove(key, out result))
@@ -256,6 +261,11 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Caching
                     {
                         break;
                     }
+                }
+
+                foreach (var staleKey in _zoneCache.Where(p => p.Value.GUID == zone.GUID).Select(p => p.Key).ToList())
+                {
+                    _zoneCache.TryRemove(staleKey, out result);
                 }
             }
             finally
