@@ -227,7 +227,8 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
             GetObjectIdsFromAction(action, ref panelObjectIds, ref partitionObjectIds, ref zoneObjectIds,
                 ref virtualZoneObjectIds, ref outputObjectIds);
             //Perform Partition Opposite Actions
-            if (partitionObjectIds != null && partitionObjectIds.Count > 0)
+            if (partitionObjectIds != null && partitionObjectIds.Count > 0 &&
+                (zoneObjectIds == null || zoneObjectIds.Count == 0))
             {
                 var controlOperations = new ControlOperations();
                 for (var i = 0; i < partitionObjectIds.Count; i++)
@@ -252,12 +253,13 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
                     }
 
                 }
-                // Leaves before the output, zone and virtual-zone branches even if the group also
+                // Leaves before the output and virtual-zone branches even if the group also
                 // contained those targets.
                 return;
             }
             //Perform Output Opposite Actions
-            if (outputObjectIds != null && outputObjectIds.Count > 0)
+            if (outputObjectIds != null && outputObjectIds.Count > 0 &&
+                (zoneObjectIds == null || zoneObjectIds.Count == 0))
             {
                 var controlOperations = new ControlOperations();
                 for (var i = 0; i < outputObjectIds.Count; i++)
