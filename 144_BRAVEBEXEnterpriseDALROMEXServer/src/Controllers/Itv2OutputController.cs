@@ -249,6 +249,8 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
             // Configuration mode is entered with the panel's installer code before any section
             // write; the matching exit is sent at the end.
             writing.PrepareAndSendEnterConfig(panel.InstallerCode);
+            try
+            {
             
             foreach (var cwtype in e.Parameters.Keys)
             {
@@ -342,9 +344,13 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
                 controller.SendItv2Command("OUTPUTATTRIBUTE", parametersCmd, false, 10000);
             }
 
-            // The exit is always sent last, after the attribute request, so the panel leaves
-            // configuration mode only when every write has been issued.
-            writing.PrepareAndSendExitConfigWithResponse();
+            }
+            finally
+            {
+                // The exit is always sent last, after the attribute request, and also when a
+                // write throws, so the panel does not stay in configuration mode.
+                writing.PrepareAndSendExitConfigWithResponse();
+            }
         }
 
         public void Dispose()
