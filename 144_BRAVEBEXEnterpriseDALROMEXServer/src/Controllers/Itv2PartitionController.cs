@@ -746,6 +746,8 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
         private static void SetZoneAssignments(object sender, EventArgs eventArgs)
         {
             Itv2IntrusionPanel itv2PanelObject = null;
+            bool isSynchronizationStatusPending = false;
+            PanelSynchronizeStatus previousSynchronizationStatus = default(PanelSynchronizeStatus);
             try
             {
                 Itv2IntrusionPartition itv2IntrusionPartition =
@@ -767,8 +769,10 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
                     return;
 
                 // The panel is marked Synchronizing before writing, and Synchronized is sent at
-                // the end. If the write throws in between, the catch only logs and the panel stays
-                // Synchronizing.
+                // the end. If the write throws in between, the catch logs and restores the
+                // previous synchronization status.
+                previousSynchronizationStatus = itv2PanelObject.SynchronizationStatus;
+                isSynchronizationStatusPending = true;
                 ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Panel.SetSynchronizationStatus(
                     itv2PanelObject.ObjectKey, PanelSynchronizeStatus.Synchronizing);
 
@@ -806,6 +810,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
                 var propertyValue = new object[] { PanelSynchronizeStatus.Synchronized };
 
                 itv2PanelController.SendStatusCommand(itv2PanelObject, propertyName, propertyValue);
+                isSynchronizationStatusPending = false;
 
                 itv2PanelController.SendJournalCommand(itv2PanelObject);
             }
@@ -813,6 +818,11 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
             {
                 Utility.LogException(exception, $"Itv2PartitionController.{nameof(SetZoneAssignments)}().",
                     itv2PanelObject != null ? itv2PanelObject.Name : string.Empty);
+                if (isSynchronizationStatusPending && itv2PanelObject != null)
+                {
+                    ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Panel.SetSynchronizationStatus(
+                        itv2PanelObject.ObjectKey, previousSynchronizationStatus);
+                }
             }
         }
 
@@ -824,6 +834,8 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
         private static void SetOutputAssignments(object sender, EventArgs eventArgs)
         {
             Itv2IntrusionPanel itv2PanelObject = null;
+            bool isSynchronizationStatusPending = false;
+            PanelSynchronizeStatus previousSynchronizationStatus = default(PanelSynchronizeStatus);
             try
             {
                 Itv2IntrusionPartition itv2IntrusionPartition =
@@ -845,6 +857,8 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
                 if (outputAssignmentSetEventArgs == null)
                     return;
 
+                previousSynchronizationStatus = itv2PanelObject.SynchronizationStatus;
+                isSynchronizationStatusPending = true;
                 ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Panel.SetSynchronizationStatus(
                     itv2PanelObject.ObjectKey, PanelSynchronizeStatus.Synchronizing);
 
@@ -879,12 +893,18 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
                 var propertyValue = new object[] { PanelSynchronizeStatus.Synchronized };
 
                 itv2PanelController.SendStatusCommand(itv2PanelObject, propertyName, propertyValue);
+                isSynchronizationStatusPending = false;
                     itv2PanelController.SendJournalCommand(itv2PanelObject);
             }
             catch (Exception exception)
             {
                 Utility.LogException(exception, $"Itv2PartitionController.{nameof(SetOutputAssignments)}().",
                     itv2PanelObject != null ? itv2PanelObject.Name : string.Empty);
+                if (isSynchronizationStatusPending && itv2PanelObject != null)
+                {
+                    ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Panel.SetSynchronizationStatus(
+                        itv2PanelObject.ObjectKey, previousSynchronizationStatus);
+                }
             }
         }
 
