@@ -731,14 +731,12 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
                                         continue;
                                     }
                                     // Only partition items whose GUID is one of the given
-                                    // partitions are collected. Each candidate is disposed after
-                                    // the comparison.
+                                    // partitions are collected. The candidates belong to the
+                                    // caller and are left undisposed.
                                     if (actiondetails.DeviceType != null && actiondetails.DeviceType == Constants.Itv2PartitionActionTargetType && partitions.Where(i =>
                                     {
-                                        using (var partition = i as Itv2IntrusionPartition)
-                                        {
-                                            return partition != null && partition.GUID == actiondetails.DeviceGUID;
-                                        }
+                                        var partition = i as Itv2IntrusionPartition;
+                                        return partition != null && partition.GUID == actiondetails.DeviceGUID;
                                     }).Any())
                                     {
                                         // Areas found in schedule
@@ -860,10 +858,8 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
                                     // Only zone items that match one of the given zones are kept.
                                     if (actiondetails.DeviceType != null && actiondetails.DeviceType == Constants.Itv2ZoneActionTargetType && zonesCoreDsos.Where(i =>
                                     {
-                                        using (var zone = i as Itv2IntrusionZone)
-                                        {
-                                            return zone != null && zone.GUID == actiondetails.DeviceGUID;
-                                        }
+                                        var zone = i as Itv2IntrusionZone;
+                                        return zone != null && zone.GUID == actiondetails.DeviceGUID;
                                     }).Any())
                                     {
                                         // Zones found in schedule
@@ -983,10 +979,8 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
                                     // kept.
                                     if (actiondetails.DeviceType != null && actiondetails.DeviceType == Constants.Itv2OutputActionTargetType && outputsDsos.Where(i =>
                                     {
-                                        using (var output = i as Itv2IntrusionOutput)
-                                        {
-                                            return output != null && output.GUID == actiondetails.DeviceGUID;
-                                        }
+                                        var output = i as Itv2IntrusionOutput;
+                                        return output != null && output.GUID == actiondetails.DeviceGUID;
                                     }).Any())
                                     {
                                         // Outputs found in schedule
@@ -1098,10 +1092,8 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
                                         }
                                         if (actiondetails.DeviceType != null && actiondetails.DeviceType == Constants.Itv2PartitionActionTargetType && floorCollection.Where(i =>
                                             {
-                                                using (var partition = i as Itv2IntrusionPartition)
-                                                {
-                                                    return partition != null && partition.GUID == actiondetails.DeviceGUID;
-                                                }
+                                                var partition = i as Itv2IntrusionPartition;
+                                                return partition != null && partition.GUID == actiondetails.DeviceGUID;
                                             }).Any())
                                         {
                                             // Areas found in schedule
@@ -1154,10 +1146,8 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
                                         }
                                         if (actiondetails.DeviceType != null && actiondetails.DeviceType == Constants.Itv2ZoneActionTargetType && floorCollection.Where(i =>
                                         {
-                                            using (var zone = i as Itv2IntrusionZone)
-                                            {
-                                                return zone != null && zone.GUID == actiondetails.DeviceGUID;
-                                            }
+                                            var zone = i as Itv2IntrusionZone;
+                                            return zone != null && zone.GUID == actiondetails.DeviceGUID;
                                         }).Any())
                                         {
                                             // Zones found in schedule
@@ -1264,10 +1254,8 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
                                         }
                                         if (actiondetails.DeviceType != null && actiondetails.DeviceType == Constants.Itv2OutputActionTargetType && floorCollection.Where(i =>
                                         {
-                                            using (var output = i as Itv2IntrusionOutput)
-                                            {
-                                                return output != null && output.GUID == actiondetails.DeviceGUID;
-                                            }
+                                            var output = i as Itv2IntrusionOutput;
+                                            return output != null && output.GUID == actiondetails.DeviceGUID;
                                         }).Any())
                                         {
                                             //Outputs found in schedule
