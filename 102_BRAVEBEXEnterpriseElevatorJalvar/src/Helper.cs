@@ -610,13 +610,13 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
                             }
                         }
 
-                        //Odd parity is to check whether is it ODD and 
-                        // set parity only if odd to ensure the Odd Parity.
-                        if ((cardFormat.FieldType == CardFormatFieldType.Parity && (numberOfOnes % 2 != 0))
+                        //Odd parity sets the bit only if the count is even,
+                        // so the ones including the parity bit are odd.
+                        if ((cardFormat.FieldType == CardFormatFieldType.Parity && (numberOfOnes % 2 == 0))
 
-                            //Even parity is to check whether is it EVEN and
-                            //set parity only if even to ensure the Even Parity
-                            || (cardFormat.FieldType == CardFormatFieldType.ParityEven && (numberOfOnes % 2 == 0)))
+                            //Even parity sets the bit only if the count is odd,
+                            //so the ones including the parity bit are even.
+                            || (cardFormat.FieldType == CardFormatFieldType.ParityEven && (numberOfOnes % 2 != 0)))
                         {
                             parityBit = '1';
                         }
