@@ -80,6 +80,36 @@ namespace Integrations.Tests
             Assert.Equal("01208100|", Encoding.ASCII.GetString(msg.Serialize()));
         }
 
+        private class Wiegand26 : LanneDex.NextGen.Common.SecurityObjectDefinitions.ICardFormat
+        {
+            public string Name { get { return "H10301"; } }
+            public int Length { get { return 26; } }
+            public LanneDex.NextGen.Common.SecurityObjectDefinitions.ReverseReadType ReversibleRead { get { return LanneDex.NextGen.Common.SecurityObjectDefinitions.ReverseReadType.None; } }
+            public LanneDex.NextGen.Common.SecurityObjectDefinitions.ICardFormatField[] CardFormatFields { get; set; }
+        }
+
+        [Fact]
+        public void Wiegand_26_card_number_gets_even_leading_and_odd_trailing_parity()
+        {
+            // facility 1 in bits 2-9, card 1 in bits 10-25: one 1 in each half, so the even bit is 1 and the odd bit 0
+            var format = new Wiegand26
+            {
+                CardFormatFields = new LanneDex.NextGen.Common.SecurityObjectDefinitions.ICardFormatField[]
+                {
+                    new LanneDex.NextGen.Common.SecurityObjects.CardFormatField { FieldType = LanneDex.NextGen.Common.SecurityObjectDefinitions.CardFormatFieldType.Even, ParityStart = 1, StartPosition = 1, FieldLength = 1, FieldData = new byte[] { 0xFF, 0x1F, 0x00, 0x00 } },
+                    new LanneDex.NextGen.Common.SecurityObjects.CardFormatField { FieldType = LanneDex.NextGen.Common.SecurityObjectDefinitions.CardFormatFieldType.FacilityCode, CredentialFieldType = LanneDex.NextGen.Common.SecurityObjectDefinitions.CredentialFieldId.FacilityCode, StartPosition = 2, FieldLength = 8 },
+                    new LanneDex.NextGen.Common.SecurityObjects.CardFormatField { FieldType = LanneDex.NextGen.Common.SecurityObjectDefinitions.CardFormatFieldType.Checksum, CredentialFieldType = LanneDex.NextGen.Common.SecurityObjectDefinitions.CredentialFieldId.CardNumber, StartPosition = 10, FieldLength = 16 },
+                    new LanneDex.NextGen.Common.SecurityObjects.CardFormatField { FieldType = LanneDex.NextGen.Common.SecurityObjectDefinitions.CardFormatFieldType.Odd, ParityStart = 26, StartPosition = 26, FieldLength = 1, FieldData = new byte[] { 0x00, 0xE0, 0xFF, 0x03 } },
+                }
+            };
+            var card = new LanneDex.NextGen.Common.SecurityObjects.Credential { FacilityCode = 1, CardNumber = 1 };
+            string hex;
+
+            Assert.True(new BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.Utilities.WeigandCardFormat().GetWeigandCardNumber(CardFormatTypeEnum.FixedWieg64, card, format, out hex));
+            // 1 00000001 0000000000000001 0, right-aligned in 64 bits
+            Assert.Equal("0000000002020002", hex);
+        }
+
         [Fact]
         public void Clearance_landing_matrix_cannot_be_deleted_while_its_schedule_is_active()
         {
@@ -270,6 +300,23 @@ namespace Integrations.Tests
 
                 var record = c.WaitFor(fr => fr.Port == ControllerPort.DataExchange && fr.Code == (int)FunctionTypes.InsertChangePersonNack && fr.Text.Substring(5).StartsWith(id + 1 + "|Event|Eve|"), Wait);
                 Assert.True(record != null, f.Diag());
+                ClientServerConnection.Instance.DeleteObject(elevator.ObjectKey);
+            }
+        }
+
+        [Fact]
+        public void Synchronization_of_an_elevator_with_no_personnel_records_completes()
+        {
+            f.WaitOnline(f.MainElevator);
+            using (var c = new JalvaroController(0, new[] { 0 }, null))
+            {
+                int id = new Random().Next(100000, 900000);
+                var elevator = SeedOwnElevator(c, id);
+                Assert.True(SpinWait.SpinUntil(() => ((JalvaroElevatorObject)Find(typeof(JalvaroElevatorObject), id)).CommunicationStatus == CommunicationStateEnum.Online, Wait), f.Diag());
+
+                ClientServerConnection.Instance.Engine.Notify(elevator, new BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.EventArgs.SynchronizeEventArgs(new[] { id }, PersonnelSyncState.SynchronizingFull), true);
+
+                Assert.True(SpinWait.SpinUntil(() => ((JalvaroElevatorObject)Find(typeof(JalvaroElevatorObject), id)).SynchronizingStatus == PersonnelSyncState.SyncCompleted, Wait), f.Diag());
                 ClientServerConnection.Instance.DeleteObject(elevator.ObjectKey);
             }
         }
