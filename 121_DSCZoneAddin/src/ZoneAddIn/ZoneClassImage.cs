@@ -39,8 +39,10 @@ namespace ZoneAddIn
                 // A status other than the seven below leaves _currentKey at its previous value.
                 BRAVEBEX.Intrusion.Common.DSC.ClientObjectsLite.ZoneLite zl = JALBERIO.Unified.Client.Core.Misc.GuiStaticLibrary.GetLiteDsoFromCoreDso(_dataObject) as BRAVEBEX.Intrusion.Common.DSC.ClientObjectsLite.ZoneLite;
 
-                // Choose image to display
-                if (zl.ZoneStatus == ConnectedPro.Common.DSC.Objects.DSCZoneStatus.NORMAL)
+                // Choose image to display; an object that is not a ZoneLite shows the standard image
+                if (zl == null)
+                    _currentKey = 0;
+                else if (zl.ZoneStatus == ConnectedPro.Common.DSC.Objects.DSCZoneStatus.NORMAL)
                     _currentKey = (int)key.ZoneNormal;
                 else if (zl.ZoneStatus == ConnectedPro.Common.DSC.Objects.DSCZoneStatus.UNKNOWN)
                     _currentKey = (int)key.ZoneUnknown;

@@ -42,9 +42,11 @@ namespace ZoneAddIn
       {
         ZoneLite dscZone = GuiStaticLibrary.GetLiteDsoFromCoreDso(DataObject) as ZoneLite;               
 
-        // Expects the lite object to be a ZoneLite. A status not listed here leaves CurrentKey
-        // unchanged, and Trouble shows the disabled image.
-        if (dscZone.ZoneStatus == ConnectedPro.Common.DSC.Objects.DSCZoneStatus.Fault)
+        // An object that is not a ZoneLite shows the standard image. A status not listed here
+        // leaves CurrentKey unchanged, and Trouble shows the disabled image.
+        if (dscZone == null)
+          CurrentKey = 0;
+        else if (dscZone.ZoneStatus == ConnectedPro.Common.DSC.Objects.DSCZoneStatus.Fault)
           CurrentKey = (int)key.ZoneFault;
         else if (dscZone.ZoneStatus == ConnectedPro.Common.DSC.Objects.DSCZoneStatus.Unknown)
           CurrentKey = (int)key.ZoneUnknown;

@@ -77,14 +77,16 @@ namespace PartitionAddIn
             if (null != this._dataObject)
             {
 
-                // The "as" cast gives null if the lite object is not a PartitionLite, and the
-                // status check just below would then throw.
+                // The "as" cast gives null if the lite object is not a PartitionLite; the
+                // standard image is then shown.
                 PartitionLite _partition = GuiStaticLibrary.GetLiteDsoFromCoreDso(this._dataObject) as PartitionLite;
 
                 // Each status maps to the enum value whose number is its index into
                 // StateImageKeys. For example, Armed_Away is 5 and gives "_4230_Partition_Armed".
                 // A status not listed here leaves _currentKey as it was.
-                if (_partition.PartitionStatus == ConnectedPro.Common.DSC.Objects.DSCPartitionStatus.Unknown) //DSCPartitionStatus
+                if (_partition == null)
+                    this._currentKey = 0;
+                else if (_partition.PartitionStatus == ConnectedPro.Common.DSC.Objects.DSCPartitionStatus.Unknown) //DSCPartitionStatus
                     this._currentKey = (int)key.PartitionUnknown;
                 else if (_partition.PartitionStatus == ConnectedPro.Common.DSC.Objects.DSCPartitionStatus.Disabled)
                     this._currentKey = (int)key.PartitionDisabled;

@@ -66,14 +66,16 @@ namespace PartitionAddIn
 		{
 			if (null != base.DataObject)
 			{
-				// The "as" cast gives null if the lite object is not a PartitionLite, and the
-				// status check just below would then throw.
+				// The "as" cast gives null if the lite object is not a PartitionLite; the
+				// standard image is then shown.
 				PartitionLite _partition = GuiStaticLibrary.GetLiteDsoFromCoreDso(base.DataObject) as PartitionLite;
 				
 					// Same mapping as PartitionClassImage. Armed_Stay gives 6, which is also
 					// "_4230_Partition_Armed". A status not listed here leaves CurrentKey as it
 					// was.
-					if (_partition.PartitionStatus == ConnectedPro.Common.DSC.Objects.DSCPartitionStatus.Unknown) //DSCPartitionStatus
+					if (_partition == null)
+						base.CurrentKey = 0;
+					else if (_partition.PartitionStatus == ConnectedPro.Common.DSC.Objects.DSCPartitionStatus.Unknown) //DSCPartitionStatus
 						base.CurrentKey = (int)key.PartitionUnknown;
 					else if (_partition.PartitionStatus == ConnectedPro.Common.DSC.Objects.DSCPartitionStatus.Disabled)
 						base.CurrentKey = (int)key.PartitionDisabled;
