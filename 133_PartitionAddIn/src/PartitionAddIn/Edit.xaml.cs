@@ -316,8 +316,8 @@ namespace PartitionAddIn
 			}
 			if (coredso != null)
 			{
-				// _dataObject is static, so the value set here is shared by every Edit instance,
-				// and Serializing reads it.
+				// _dataObject is static, so the value set here is shared by every Edit instance;
+				// Serializing reads this tab's DataObject instead.
 				_dataObject = GuiStaticLibrary.GetLiteDsoFromCoreDso(coredso) as PartitionLite;
 
 				//Get the tab Image from the addin added in configuration file
@@ -389,6 +389,9 @@ namespace PartitionAddIn
 					DependencyPropertyDescriptor.FromProperty(Edit.DataObjectProperty, typeof(Edit)).RemoveValueChanged(this, _dataObjectChangedHandler);
 					_dataObjectChangedHandler = null;
 				}
+				DsoLiteBase currentDataObject = DataObject as DsoLiteBase;
+				if (currentDataObject != null)
+					currentDataObject.PropertyChanged -= Edit1_PropertyChanged;
 			}
 		}
 		#endregion
@@ -467,7 +470,7 @@ namespace PartitionAddIn
 		}
         void Edit_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
-            EventLite eventLite = (EventLite)DataObject;
+            EventLite eventLite = DataObject as EventLite;
         }
 		/// <summary>
 		/// Occurs when one of it't dependency properties changes.
@@ -614,9 +617,10 @@ namespace PartitionAddIn
         {
             XPathNavigator xpathNavigator = doc.CreateNavigator();
             xpathNavigator = xpathNavigator.SelectSingleNode("*/Args");
-            if (xpathNavigator != null)
+            DsoLiteBase dataObject = DataObject as DsoLiteBase;
+            if (xpathNavigator != null && dataObject != null)
             {
-                GuiStaticLibrary.XmlSerializeObjectIdentifier(xpathNavigator, "DataObject", (_dataObject as DsoLiteBase).GetDso().ObjectIdentifier);
+                GuiStaticLibrary.XmlSerializeObjectIdentifier(xpathNavigator, "DataObject", dataObject.GetDso().ObjectIdentifier);
             }
             return xpathNavigator;
         }
