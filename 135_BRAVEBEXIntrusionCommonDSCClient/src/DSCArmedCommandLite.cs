@@ -11,7 +11,7 @@ namespace BRAVEBEX.Intrusion.Common.DSC.ClientObjectsLite
 	/// <summary>
 	/// Represents the DSCPartitionArmedCommand object at the client
 	/// </summary>
-	public class DSCArmedCommandLite : ActionItemLite
+	public class DSCArmedCommandLite : ActionItemLite, IClientAction
 	{
 		#region Constructors
 
