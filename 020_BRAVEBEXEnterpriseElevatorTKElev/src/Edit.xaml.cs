@@ -444,7 +444,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.ElevatorActionAddin
         {
             var navigator = doc.CreateNavigator();
             navigator = navigator.SelectSingleNode("*/Args");
-            if (navigator != null)
+            if (navigator != null && _dataObject != null)
             {
                 GuiStaticLibrary.XmlSerializeObjectIdentifier(navigator, "DataObject", _dataObject.GetDso().ObjectIdentifier);
             }
