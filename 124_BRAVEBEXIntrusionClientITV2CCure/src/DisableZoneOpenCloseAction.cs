@@ -138,10 +138,11 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                         else
                         {
                             // Trying to disable open close notification for the zone with selected ObjectKey.
-                            renbelixZone = ClientServerConnection.Instance.FindObject(objectKey, false) as Itv2CCureZone;
+                            var selectedZone = ClientServerConnection.Instance.FindObject(objectKey, false) as Itv2CCureZone;
                             // Keys that are neither groups nor zones give null here and add
                             // nothing.
-                            SetZoneIds(renbelixZone, zoneIds);
+                            SetZoneIds(selectedZone, zoneIds);
+                            renbelixZone = selectedZone ?? renbelixZone;
                         }
                     }
 
