@@ -229,6 +229,43 @@ namespace Integrations.Tests
         }
 
         [Fact]
+        public void Arming_several_partitions_sends_no_arm_request_when_a_later_one_is_not_ready()
+        {
+            var panel = NewItv2Panel("ITV2 1", "0000000A1234", 34500);
+            var ready = Save(new Itv2CCurePartition { Name = "Partition 1", Enabled = true, GroupNumber = 1, DeviceID = panel.ObjectID, ReadyState = PartitionReadyStateEnum.Ready });
+            var notReady = Save(new Itv2CCurePartition { Name = "Partition 2", Enabled = true, GroupNumber = 2, DeviceID = panel.ObjectID, ReadyState = PartitionReadyStateEnum.NotReady });
+            var form = new PartitionOperationForm(new List<int> { ready.ObjectID, notReady.ObjectID });
+            form.Show();
+            Field<RadioButton>(form, "radioButtonAwayArm").Checked = true;
+            Field<TextBox>(form, "textBoxAccessCode").Text = "4321";
+
+            var boxes = DismissingMessageBoxes(() => Field<Button>(form, "buttonOK").PerformClick());
+
+            Assert.Single(boxes);
+            Assert.Empty(SentArgs());
+        }
+
+        [Fact]
+        public void The_bypass_entry_is_hidden_for_a_disabled_zone_selected_before_a_ready_zone_group()
+        {
+            var panel = NewItv2Panel("ITV2 1", "0000000A1234", 34500);
+            panel.OnlineStatus = OnlineStatusEnum.Online;
+            Save(panel);
+            var ready = Save(new Itv2CCureZone { Name = "Zone 1", Enabled = true, IsBypassable = true, DeviceID = panel.ObjectID });
+            var disabled = Save(new Itv2CCureZone { Name = "Zone 2", Enabled = false, IsBypassable = true, DeviceID = panel.ObjectID });
+            var group = Save(new LanneDex.CrossFire.Common.Objects.Group { Name = "Zones" });
+            Save(new LanneDex.CrossFire.Common.Objects.GroupMember { GroupID = group.ObjectID, TargetObjectID = ready.ObjectID });
+            var host = new ClientComponentHost(typeof(DalroMexZoneClientComponent).FullName);
+            var bypass = (Itv2.ZoneBypassAction)host.Component.Executors[typeof(Itv2.ZoneBypassAction).FullName];
+            bypass.ClientComponent = host.Component;
+
+            host.Select(ready, group);
+            Assert.True(bypass.ShowOnContextMenu);
+            host.Select(disabled, group);
+            Assert.False(bypass.ShowOnContextMenu);
+        }
+
+        [Fact]
         public void A_user_import_csv_is_read_into_users_with_their_panel_accounts_and_a_malformed_row_is_reported()
         {
             string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "itv2-import-" + Guid.NewGuid().ToString("N"));
@@ -250,6 +287,24 @@ namespace Integrations.Tests
             var error = Assert.Throws<AggregateException>(() => import.Validate(System.Threading.CancellationToken.None).Result);
             Assert.IsType<BRAVEBEX.Intrusion.Client.ITV2CCureClient.Import.ImportUserException>(error.InnerException);
             Assert.Equal(0, import.GetUsersCountFromImportingFile());
+        }
+
+        [Fact]
+        public void A_user_import_csv_row_repeating_a_user_flags_the_system_contact_on_its_own_panel()
+        {
+            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "itv2-import-" + Guid.NewGuid().ToString("N") + ".csv");
+            System.IO.File.WriteAllText(file, "CardNumber,PANELACCOUNTNUMBER,SYSTEMCONTACT\n1001,0000000A1234,\n1001,0000000B5678,Yes\n");
+            var import = BRAVEBEX.Intrusion.Client.ITV2CCureClient.Import.ImportFileInstanceFactory.Create(Itv2Text("ImportCSV"));
+            import.FileType = Itv2Text("ImportCSV");
+            import.UserSelectedField = "CardNumber";
+            import.FileName = file;
+
+            Assert.True(import.Validate(System.Threading.CancellationToken.None).Result);
+
+            var csv = (BRAVEBEX.Intrusion.Client.ITV2CCureClient.Import.CsvValidation)((BRAVEBEX.Intrusion.Client.ITV2CCureClient.Import.ImportUserViewModel.ImportFileBase)import).validation;
+            var user = csv.ImportHelper.Itv2UsersToBeCreatedForPanels["1001"];
+            Assert.Equal(new[] { "0000000A1234", "0000000B5678" }, user.PAN);
+            Assert.Equal(new[] { "No", "Yes" }, user.SCN);
         }
 
         private static void PumpUntil(Func<bool> done)
@@ -536,6 +591,23 @@ namespace Integrations.Tests
         private static Personnel NewPersonnel(int pin)
         {
             return Save(new Personnel { Name = "Doe, Jane", FirstName = "Jane", LastName = "Doe", PIN = pin });
+        }
+
+        [Fact]
+        public void A_panel_user_saved_again_by_the_import_is_not_refused_as_a_duplicate_of_itself()
+        {
+            var panel = NewOnlineItv2PanelForUsers();
+            var personnel = NewPersonnel(5678);
+            var user = Save(new Itv2CCureUser { Name = "Imported", DeviceID = panel.ObjectID, UserIndex = 4, UserPin = "5678", Enabled = true, PersonnelGUID = personnel.GUID });
+
+            user.ContextId = LanneDex.CrossFire.Common.DataServiceLayer.Import.ImportProcessor.Context;
+            user.SystemContact = true;
+            Data.PersistObject(user);
+
+            var stored = (Itv2CCureUser)Data.FindObject(user.ObjectKey);
+            Assert.True(stored.SystemContact);
+            Assert.Equal(4, stored.UserIndex);
+            Assert.Single(PanelUsers(panel));
         }
 
         private static ITV2PersonnelExtensionClient OpenTab(Personnel personnel)
