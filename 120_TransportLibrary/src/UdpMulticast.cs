@@ -84,7 +84,8 @@ namespace TransportLibrary
 
                 if (_receiveSocket != null)
                 {
-                    _receiveSocket.Shutdown(SocketShutdown.Both);
+                    // The receive socket is not connected, so closing it is what unblocks Receive.
+                    _receiveSocket.Close();
                 }
 
                 lock (_lockObject)
@@ -179,17 +180,26 @@ namespace TransportLibrary
                         // Setup the Sending Socket based on the socket type and protocol
                         if (_sendSocket == null)
                         {
-                            // Set before any option is applied; if an option throws, the socket is
-                            // not null, so setup is not retried.
-                            _sendSocket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
-                            IPAddress multicastAddress = IPAddress.Parse(_ipAddress);
-                            // Bound to any local address and a free port before joining the group.
-                            _sendSocket.Bind(new IPEndPoint(IPAddress.Any, 0));
-                            _sendSocket.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.AddMembership, new MulticastOption(multicastAddress));
-                            // A TTL of 2 lets datagrams cross at most one router.
-                            _sendSocket.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.MulticastTimeToLive, 2);
-                            _endPoint = new IPEndPoint(multicastAddress, _port);
-                            _sendSocket.Connect(_endPoint);
+                            // Assigned only after every option is applied; if an option throws, the
+                            // socket stays null, so setup is retried.
+                            Socket sendSocket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
+                            try
+                            {
+                                IPAddress multicastAddress = IPAddress.Parse(_ipAddress);
+                                // Bound to any local address and a free port before joining the group.
+                                sendSocket.Bind(new IPEndPoint(IPAddress.Any, 0));
+                                sendSocket.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.AddMembership, new MulticastOption(multicastAddress));
+                                // A TTL of 2 lets datagrams cross at most one router.
+                                sendSocket.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.MulticastTimeToLive, 2);
+                                _endPoint = new IPEndPoint(multicastAddress, _port);
+                                sendSocket.Connect(_endPoint);
+                            }
+                            catch
+                            {
+                                sendSocket.Close();
+                                throw;
+                            }
+                            _sendSocket = sendSocket;
                             // now we start the receive thread, which will run until the class is destroyed
                             _receiveThread = new Thread(ReceiveThread) { Name = "UDP Multicast Receive Thread" };
                             _receiveThread.Start();
@@ -223,13 +233,22 @@ namespace TransportLibrary
                         // Setup the Listening Socket based on the socket type and protocol
                         if (_receiveSocket == null)
                         {
-                            _receiveSocket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
-                            IPEndPoint ipEndPoint = new IPEndPoint(IPAddress.Any, Convert.ToInt32(_port));
-                            // Bound to any local address on the group's port so group traffic
-                            // arriving on any interface is received.
-                            _receiveSocket.Bind(ipEndPoint);
-                            IPAddress multicastAddress = IPAddress.Parse(_ipAddress);
-                            _receiveSocket.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.AddMembership, new MulticastOption(multicastAddress, IPAddress.Any));
+                            Socket receiveSocket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
+                            try
+                            {
+                                IPEndPoint ipEndPoint = new IPEndPoint(IPAddress.Any, Convert.ToInt32(_port));
+                                // Bound to any local address on the group's port so group traffic
+                                // arriving on any interface is received.
+                                receiveSocket.Bind(ipEndPoint);
+                                IPAddress multicastAddress = IPAddress.Parse(_ipAddress);
+                                receiveSocket.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.AddMembership, new MulticastOption(multicastAddress, IPAddress.Any));
+                            }
+                            catch
+                            {
+                                receiveSocket.Close();
+                                throw;
+                            }
+                            _receiveSocket = receiveSocket;
                         }
                         int intRx = _receiveSocket.Receive(receiveBytes);
                         if (intRx > 0)
