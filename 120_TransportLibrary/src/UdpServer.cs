@@ -83,7 +83,14 @@ namespace TransportLibrary
             {
                 if (_socket != null)
                 {
-                    _socket.Shutdown(SocketShutdown.Both);
+                    try
+                    {
+                        _socket.Shutdown(SocketShutdown.Both);
+                    }
+                    catch (SocketException)
+                    {
+                        // An unconnected datagram socket cannot be shut down; Close still follows.
+                    }
                 }
 
                 lock (_lockObject)

@@ -38,9 +38,7 @@ namespace Integrations.Tests
             }
         }
 
-        // Under Mono, Socket.Shutdown on a socket that is not connected (the TCP listener, a bound
-        // UDP socket) throws ENOTCONN, so TcpServer/UdpServer/UdpConnection.Stop throw before they
-        // set ExitState. Cleanup only: their threads are left to end with the test process.
+        // Cleanup only: a transport that cannot stop is left to end with the test process.
         static void StopQuietly(TransportLayerBase transport)
         {
             try { transport.Stop(); } catch (TransportLibraryException) { }
@@ -299,6 +297,34 @@ namespace Integrations.Tests
                 var inner = ex.InnerException is TransportLibraryException ? ex.InnerException.InnerException : ex.InnerException;
                 Assert.Equal(SocketError.AddressAlreadyInUse, Assert.IsType<SocketException>(inner).SocketErrorCode);
             }
+        }
+
+        [Fact]
+        public void Servers_AndUdpConnection_StopCleanly_AndGiveTheirPortsBack()
+        {
+            int tcpPort = FreeTcpPort();
+            var tcp = TransportFactory.GetTcpServerTransportObject("127.0.0.1", tcpPort);
+            tcp.Start(); // bind happens on the listener thread
+            var until = DateTime.UtcNow.AddMilliseconds(Wait);
+            while (true)
+            {
+                try { using (var probe = new TcpClient()) probe.Connect(IPAddress.Loopback, tcpPort); break; }
+                catch (SocketException) when (DateTime.UtcNow < until) { Thread.Sleep(50); }
+            }
+            tcp.Stop();
+            var again = new TcpListener(IPAddress.Loopback, tcpPort);
+            again.Start();
+            again.Stop();
+
+            var udpServer = TransportFactory.GetUdpServerTransportObject("127.0.0.1", FreeUdpPort(), 200);
+            udpServer.Start();
+            udpServer.Stop();
+
+            var udp = TransportFactory.GetUdpClientTransportObject("127.0.0.1", FreeUdpPort(), "127.0.0.1", FreeUdpPort(), true, 200);
+            udp.Start();
+            udp.Stop();
+            udp.Start();
+            udp.Stop();
         }
 
         [Fact]
