@@ -139,6 +139,22 @@ namespace Integrations.Tests
         }
 
         [Fact]
+        public void TwoFramesInOneReadAreBothAcknowledgedAndHandled()
+        {
+            using (var channel = new Channel())
+            {
+                channel.DeviceSide.Send(new byte[] { 0x7E, 0x01, 0x66, 0x7F, 0x7E, 0x01, 0x77, 0x7F });
+
+                Assert.Equal(new byte[] { 0x06, 0x66 }, channel.ReadAck());
+                Assert.Equal(new byte[] { 0x06, 0x77 }, channel.ReadAck());
+                Assert.True(channel.ReceivedSignal.Wait(10000));
+                Assert.True(channel.ReceivedSignal.Wait(10000));
+                lock (channel.Received)
+                    Assert.Equal(new byte[] { 0x66, 0x77 }, channel.Received.Select(v => ((byte[])v["Payload"])[0]).OrderBy(b => b).ToArray());
+            }
+        }
+
+        [Fact]
         public void SerialChannelBuildsFromThePortNameAloneAndReportsAPortThatWillNotOpen()
         {
             var deviceId = Guid.NewGuid();

@@ -136,5 +136,52 @@ namespace Integrations.Tests
             Assert.IsType<ITV2ProtocolLibrary.Messages.V129.SimpleAckMessage>(Assert.Single(messages));
             Assert.NotNull(messages[0].ParseData(ack, ref host));
         }
+
+        [Fact]
+        public void HealthCheck_ConsumesOneFrame_AndLeavesTheStartOfTheNextForLater()
+        {
+            object panel = new Itv2ProtocolLayerContext();
+            byte[] first = BuildCommandResponse(ref panel, 0x00);   // sequence 1
+            byte[] second = BuildCommandResponse(ref panel, 0x00);  // sequence 2
+            // One read: the first frame and the start of the second.
+            var read = new byte[first.Length + 3];
+            Array.Copy(first, read, first.Length);
+            Array.Copy(second, 0, read, first.Length, 3);
+
+            var layer = new Itv2ProtocolLayer(Itv2ProtocolVersion.V129);
+            object host = new Itv2ProtocolLayerContext { ProtocolVersion = Itv2ProtocolVersion.V129 };
+            Assert.Equal(first.Length, layer.CheckHealthOfPacketAndSendAck(read, read.Length, out _, out bool ackNeeded, ref host));
+            Assert.True(ackNeeded);
+            Assert.Equal(1u, ((Itv2ProtocolLayerContext)host).RemoteSequenceNumber);
+            Assert.Equal(second.Length, layer.CheckHealthOfPacketAndSendAck(second, second.Length, out _, out ackNeeded, ref host));
+            Assert.Equal(2u, ((Itv2ProtocolLayerContext)host).RemoteSequenceNumber);
+
+            // A frame as 144 hands it over, its escapes undone: a 0x7f inside it is data, not its end.
+            object other = new Itv2ProtocolLayerContext();
+            byte[] decoded = MessageHelper.DecodeBytes(BuildCommandResponse(ref other, 0x7f));
+            Assert.Contains((byte)0x7f, WithoutFrame(decoded));
+            object otherHost = new Itv2ProtocolLayerContext { ProtocolVersion = Itv2ProtocolVersion.V129 };
+            Assert.Equal(decoded.Length, layer.CheckHealthOfPacketAndSendAck(decoded, decoded.Length, out _, out _, ref otherHost));
+        }
+
+        [Fact]
+        public void LongFrame_HeaderCountsItsBytes_AndItsTransportDataEndsBeforeTheCrc()
+        {
+            // 194 data bytes, the command word, two sequence bytes and the CRC: 200 (0xC8), told in two length bytes.
+            var payload = new byte[194];
+            for (int i = 0; i < payload.Length; i++)
+                payload[i] = (byte)(i % 0x70 + 1);
+            byte[] frame = MessageHelper.DecodeBytes(MessageHelper.CreateMessageData(new byte[] { 0x05, 0x02 }, payload, false, false, new Itv2ProtocolLayerContext()));
+            Assert.Equal(new byte[] { 0x80, 0xC8 }, new[] { frame[1], frame[2] });
+            Assert.True(CrcHelper.IsValidCrc1(WithoutFrame(frame)));
+
+            byte[] transport = MessageHelper.ExtractTransportData(frame);
+            Assert.Equal(2 + 2 + payload.Length, transport.Length);
+            Assert.Equal(payload[payload.Length - 1], transport[transport.Length - 1]);
+
+            // 250 data bytes make 256 (0x0100).
+            frame = MessageHelper.DecodeBytes(MessageHelper.CreateMessageData(new byte[] { 0x05, 0x02 }, new byte[250], false, false, new Itv2ProtocolLayerContext()));
+            Assert.Equal(new byte[] { 0x81, 0x00 }, new[] { frame[1], frame[2] });
+        }
     }
 }
