@@ -87,6 +87,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.ElevatorAddin
         private string _header;
         private ObjectGroupControl _objectGroupControl;
         private EventHandler _dataObjectChangedHandler;
+        private DsoLiteBase _subscribedDataObject;
 
         public Edit()
         {
@@ -221,9 +222,15 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.ElevatorAddin
                 }
 
                 // Each later change of DataObject subscribes Edit_PropertyChanged on the new
-                // value. Earlier values are not unsubscribed, and the hook is added only after the
+                // value. The previous value is unsubscribed, and the hook is added only after the
                 // first Loaded that had a record.
-                _dataObjectChangedHandler = (s, ev) => { (DataObject as DsoLiteBase).PropertyChanged += Edit_PropertyChanged; };
+                _dataObjectChangedHandler = (s, ev) =>
+                {
+                    if (_subscribedDataObject != null)
+                        _subscribedDataObject.PropertyChanged -= Edit_PropertyChanged;
+                    _subscribedDataObject = DataObject as DsoLiteBase;
+                    _subscribedDataObject.PropertyChanged += Edit_PropertyChanged;
+                };
                 DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(Edit)).AddValueChanged(this, _dataObjectChangedHandler);
 
                 if (_objectGroupControl == null)
@@ -367,6 +374,11 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.ElevatorAddin
             {
                 DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(Edit)).RemoveValueChanged(this, _dataObjectChangedHandler);
                 _dataObjectChangedHandler = null;
+            }
+            if (disposing && _subscribedDataObject != null)
+            {
+                _subscribedDataObject.PropertyChanged -= Edit_PropertyChanged;
+                _subscribedDataObject = null;
             }
         }
         #endregion CleanUp
