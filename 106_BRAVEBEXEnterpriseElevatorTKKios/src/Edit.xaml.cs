@@ -62,6 +62,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.KioskAddin
         private ScheduleMatrix _sheduleMatrix;
 
         private EventHandler _dataObjectChangedHandler;
+        private DsoLiteBase _subscribedDataObject;
 
 
 
@@ -240,9 +241,14 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.KioskAddin
                 // GUID.
                 UpdateLiteObject(DataObject as DsoLiteBase);
                 // Hooks PropertyChanged only on data objects assigned after this point. The object
-                // already present is not subscribed here.
+                // already present is not subscribed here. The previous one is unsubscribed.
                 _dataObjectChangedHandler = delegate
                 {
+                    if (_subscribedDataObject != null)
+                    {
+                        _subscribedDataObject.PropertyChanged -= Edit_PropertyChanged;
+                    }
+                    _subscribedDataObject = DataObject as DsoLiteBase;
                     if (DataObject is DsoLiteBase dsoLiteBase)
                     {
                         dsoLiteBase.PropertyChanged += Edit_PropertyChanged;
@@ -389,6 +395,11 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.KioskAddin
                 {
                     DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(Edit)).RemoveValueChanged(this, _dataObjectChangedHandler);
                     _dataObjectChangedHandler = null;
+                }
+                if (_subscribedDataObject != null)
+                {
+                    _subscribedDataObject.PropertyChanged -= Edit_PropertyChanged;
+                    _subscribedDataObject = null;
                 }
             }
             if (_sheduleMatrix != null)
