@@ -462,7 +462,7 @@ namespace BRAVEBEX.Enterprise.Objects.LanlaVel
         {
             get
             {
-                if ((FolderID != -1))
+                if ((FolderID != -1) && (FolderID != int.MinValue))
                 {
                     return typeof(ClusterObjects.HardwareFolder);
                 }
