@@ -44,5 +44,19 @@ namespace Integrations.Tests
             Assert.Equal(3, args.PartitionNumber);
             Assert.Equal("1234", args.AccessCode);
         }
+
+        [Fact]
+        public void TimeOutWatcherFiresAnItemAddedRightAfterItIsMade()
+        {
+            for (int i = 0; i < 50; i++)
+            {
+                var watcher = new ITV2VirtualKeyPadImp.TimeOutWatcher();
+                var fired = new System.Threading.ManualResetEventSlim();
+                watcher.AddToTimeOutWatcher("due", 20, (data, id) => fired.Set());
+
+                Assert.True(fired.Wait(2000), "watcher " + i + " never fired");
+                watcher.StopTimeOutManager();
+            }
+        }
     }
 }

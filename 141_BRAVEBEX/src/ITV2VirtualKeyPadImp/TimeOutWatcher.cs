@@ -57,7 +57,7 @@ namespace ITV2VirtualKeyPadImp
             _retryMessageDictionary = new ConcurrentDictionary<Guid, TimeOutObjectContainer>();
 
             // start a task
-            Task.Factory.StartNew(() => RetryComputationLogic(_token), _token, TaskCreationOptions.LongRunning, TaskScheduler.Default);
+            Task.Factory.StartNew(() => RetryComputationLogic(_token), CancellationToken.None, TaskCreationOptions.LongRunning, TaskScheduler.Default);
         }
 
         /// <summary>
