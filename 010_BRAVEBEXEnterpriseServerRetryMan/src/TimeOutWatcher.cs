@@ -32,7 +32,7 @@ namespace BRAVEBEX.Enterprise.Server.RetryManagerLibrary
             _retryMessageDictionary = new ConcurrentDictionary<Guid, TimeOutObjectContainer>();
             // The watcher loop starts in the constructor, so items can be added at once without a
             // separate start call.
-            Task.Factory.StartNew(() => RetryComputationLogic(_token), _token,
+            Task.Factory.StartNew(() => RetryComputationLogic(_token), CancellationToken.None,
                 TaskCreationOptions.LongRunning, TaskScheduler.Default);
 
         }
