@@ -366,7 +366,7 @@ namespace BRAVEBEX.Enterprise.Objects.LanlaVel
             get
             {
                 // No folder type for beginning of the chain in CCURE
-                if( FolderID == -1 )
+                if( FolderID == -1 || FolderID == int.MinValue )
                 {
                     return null;
                 }

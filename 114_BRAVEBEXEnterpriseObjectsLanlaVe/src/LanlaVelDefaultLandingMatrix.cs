@@ -226,9 +226,8 @@ namespace BRAVEBEX.Enterprise.Objects.LanlaVel
         {
             get
             {
-                // Only a FolderID of exactly -1 yields no parent type. An unset FolderID reads as
-                // int.MinValue and still reports HardwareFolder.
-                if (FolderID != -1)
+                // A FolderID of -1, or an unset FolderID (int.MinValue), yields no parent type.
+                if (FolderID != -1 && FolderID != int.MinValue)
                     return typeof(LanneDex.NextGen.Common.SecurityObjects.HardwareFolder);
                 else
                     return null;

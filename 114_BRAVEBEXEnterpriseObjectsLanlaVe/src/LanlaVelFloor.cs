@@ -408,9 +408,9 @@ namespace BRAVEBEX.Enterprise.Objects.LanlaVel
         {
             get
             {
-                // Only -1 yields no parent type. Any other FolderID, including the unset
-                // int.MinValue, reports the elevator system type as parent.
-                if (FolderID != -1)
+                // -1 and the unset int.MinValue yield no parent type. Any other FolderID reports
+                // the elevator system type as parent.
+                if (FolderID != -1 && FolderID != int.MinValue)
                 {
                     return typeof(LanlaVelES);
                 }

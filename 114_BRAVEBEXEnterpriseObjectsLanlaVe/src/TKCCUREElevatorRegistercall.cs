@@ -125,9 +125,9 @@ namespace BRAVEBEX.Enterprise.Objects.LanlaVel
         {
             get
             {
-                // Only -1 means no parent; an unset folder (int.MinValue) or 0 still reports the
+                // -1 and an unset folder (int.MinValue) mean no parent; 0 still reports the
                 // elevator system type.
-                return FolderID != -1 ? typeof(LanlaVelES) : null;
+                return FolderID != -1 && FolderID != int.MinValue ? typeof(LanlaVelES) : null;
             }
             // The parent type follows from FolderID, so assigning it is ignored.
             set

@@ -69,8 +69,8 @@ namespace BRAVEBEX.Enterprise.Objects.LanlaVel
         {
             get
             {
-                // An unset folder reads as int.MinValue; since that is not -1, ParentObjectType
-                // still reports a hardware folder.
+                // An unset folder reads as int.MinValue, for which ParentObjectType reports no
+                // parent.
                 object n = this["FolderID"];
                 return n == null ? int.MinValue : (int)n;
             }
@@ -88,7 +88,7 @@ namespace BRAVEBEX.Enterprise.Objects.LanlaVel
             {
                 // Global settings sit under a hardware folder, unlike the call entries which sit
                 // under an elevator system.
-                return FolderID != -1 ? typeof(HardwareFolder) : null;
+                return FolderID != -1 && FolderID != int.MinValue ? typeof(HardwareFolder) : null;
             }
             // The parent type follows from FolderID, so assigning it is ignored.
             set { }
