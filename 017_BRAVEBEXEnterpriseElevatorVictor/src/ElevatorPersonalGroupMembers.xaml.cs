@@ -310,7 +310,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Victor.GroupAddin
             {
                 // The row is removed from the grid list only. Save rebuilds the container from
                 // this list.
-                GroupMemberList.RemoveAt(PersonalMemberGridView.SelectedIndex);
+                GroupMemberList.Remove(PersonalMemberGridView.SelectedItem as GroupMemberLite);
             }
         }
 
@@ -385,21 +385,14 @@ namespace BRAVEBEX.Enterprise.Elevator.Victor.GroupAddin
                         var member = PersonalMemberGridView.SelectedItem as GroupMemberLite;
                         if (member != null)
                         {
-                            // you need to set this index because each row could have a 
-                            // different index then the one the mouse click grabs now.
-
-                            int selectedIndex = PersonalMemberGridView.SelectedIndex;
-                            // The same index is used for GroupMemberList and for the grid's row
-                            // containers. This holds only while the grid shows the list's items in
-                            // list order.
-                            GroupMemberList[selectedIndex].TargetObjectID = objId;
+                            member.TargetObjectID = objId;
                             var gridRow =
                                 (DataGridRow)(PersonalMemberGridView.ItemContainerGenerator.ContainerFromIndex(PersonalMemberGridView.SelectedIndex));
                             var txtBoxName = FindChild<TextBox>(gridRow, "TxtLandingMatrix");
                             // The shown name is looked up from the target ID and written straight
                             // into the cell's TextBox. It does not come from a binding.
                             txtBoxName.Text = GuiStaticLibrary.GetNameOfObject("LanneDex.NextGen.Common.SecurityObjects.Personnel",
-                                                        GroupMemberList[selectedIndex].TargetObjectID);
+                                                        member.TargetObjectID);
                         }
                     }
                 }

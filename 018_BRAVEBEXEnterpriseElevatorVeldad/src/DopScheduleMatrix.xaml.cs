@@ -208,8 +208,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.DopAddin
 
                         if (ScheduleLandingMatrixGridView.SelectedItem is LandingMatrixScheduleMapLite)
                         {
-                            var scheduleLandingMatrixSelectedData = ScheduleLandingMatrixGridView.SelectedIndex;
-                            ScheduleMatrixList[scheduleLandingMatrixSelectedData].ScheduleID = scheduleId;
+                            ((LandingMatrixScheduleMapLite)ScheduleLandingMatrixGridView.SelectedItem).ScheduleID = scheduleId;
                         }
                     }
                 }
@@ -245,8 +244,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.DopAddin
 
                         if (ScheduleLandingMatrixGridView.SelectedItem is LandingMatrixScheduleMapLite)
                         {
-                            var scheduleLandingMatrixSelectedData = ScheduleLandingMatrixGridView.SelectedIndex;
-                            ScheduleMatrixList[scheduleLandingMatrixSelectedData].LandingMatrixID = landingMatrixId;
+                            ((LandingMatrixScheduleMapLite)ScheduleLandingMatrixGridView.SelectedItem).LandingMatrixID = landingMatrixId;
                         }
                     }
                 }
@@ -282,7 +280,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.DopAddin
         {
             if (ScheduleLandingMatrixGridView.SelectedIndex != -1)
             {
-                ScheduleMatrixList.RemoveAt(ScheduleLandingMatrixGridView.SelectedIndex);
+                ScheduleMatrixList.Remove(ScheduleLandingMatrixGridView.SelectedItem as LandingMatrixScheduleMapLite);
             }
         }
 

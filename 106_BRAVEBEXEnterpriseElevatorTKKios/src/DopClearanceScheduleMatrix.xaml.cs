@@ -214,11 +214,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.KioskAddin
                         var value = Int32.TryParse(coreDso["ObjectID"].ToString(), out scheduleID);
                         if (ScheduleLandingMatrixGridView.SelectedItem is BelreRenDecClearanceMapLite)
                         {
-                            // SelectedIndex indexes DecClearanceMapList directly. This holds only
-                            // while the grid shows that list unsorted and unfiltered.
-                            var selectedIndex = ScheduleLandingMatrixGridView.SelectedIndex;
-
-                            DecClearanceMapList[selectedIndex].ScheduleID = scheduleID;
+                            ((BelreRenDecClearanceMapLite)ScheduleLandingMatrixGridView.SelectedItem).ScheduleID = scheduleID;
                         }
 
                     }
@@ -249,9 +245,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.KioskAddin
                         var value = Int32.TryParse(coreDso["ObjectID"].ToString(), out landObjectId);
                         if (ScheduleLandingMatrixGridView.SelectedItem is BelreRenDecClearanceMapLite)
                         {
-                            var selectedIndex = ScheduleLandingMatrixGridView.SelectedIndex;
-
-                            DecClearanceMapList[selectedIndex].ClearanceObjectID = landObjectId;
+                            ((BelreRenDecClearanceMapLite)ScheduleLandingMatrixGridView.SelectedItem).ClearanceObjectID = landObjectId;
                         }
                     }
                 }
@@ -281,7 +275,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.KioskAddin
         {
             if (ScheduleLandingMatrixGridView.SelectedIndex != -1)
             {
-                DecClearanceMapList.RemoveAt(ScheduleLandingMatrixGridView.SelectedIndex);
+                DecClearanceMapList.Remove(ScheduleLandingMatrixGridView.SelectedItem as BelreRenDecClearanceMapLite);
             }
         }
 

@@ -216,13 +216,11 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.KioskAddin
                     {
                         int scheduleId;
                         var isValidId = int.TryParse(dso["ObjectID"].ToString(), out scheduleId);
-                        // The selected index is used as an index into ScheduleMatrixList, which
-                        // holds only while the grid shows the list in its own order. A non-numeric
-                        // ObjectID leaves the row unchanged.
+                        // The selected row object is updated, whatever the grid's sort order. A
+                        // non-numeric ObjectID leaves the row unchanged.
                         if (isValidId && ScheduleLandingMatrixGridView.SelectedItem is BelreRenESLandingMatrixScheduleMapLite)
                         {
-                            var row = ScheduleLandingMatrixGridView.SelectedIndex;
-                            ScheduleMatrixList[row].ScheduleID = scheduleId;
+                            ((BelreRenESLandingMatrixScheduleMapLite)ScheduleLandingMatrixGridView.SelectedItem).ScheduleID = scheduleId;
                         }
                     }
                 }
@@ -254,8 +252,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.KioskAddin
                 var isValidId = int.TryParse(dso["ObjectID"].ToString(), out landingMatrixId);
                 if (isValidId && ScheduleLandingMatrixGridView.SelectedItem is BelreRenESLandingMatrixScheduleMapLite)
                 {
-                    var row = ScheduleLandingMatrixGridView.SelectedIndex;
-                    ScheduleMatrixList[row].LandingMatrixID = landingMatrixId;
+                    ((BelreRenESLandingMatrixScheduleMapLite)ScheduleLandingMatrixGridView.SelectedItem).LandingMatrixID = landingMatrixId;
                 }
             }
             finally
@@ -292,7 +289,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.KioskAddin
         {
             if (ScheduleLandingMatrixGridView.SelectedIndex != -1)
             {
-                ScheduleMatrixList.RemoveAt(ScheduleLandingMatrixGridView.SelectedIndex);
+                ScheduleMatrixList.Remove(ScheduleLandingMatrixGridView.SelectedItem as BelreRenESLandingMatrixScheduleMapLite);
             }
         }
 
