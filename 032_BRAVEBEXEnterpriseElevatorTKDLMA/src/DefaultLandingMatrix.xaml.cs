@@ -273,16 +273,17 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.DLMAddin
             return true;
         }
         /// <summary>
-        /// Returns false only when ValidateName rejects the name. The matrix is copied onto the
+        /// Returns false when DataObject is no matrix or ValidateName rejects the name. The matrix is copied onto the
         /// data object before CopyTo, so that dso receives the current checkbox state.
         /// </summary>
         public bool SaveReceiver(CoreDSO dso)
         {
             _defaultLandingMatrixLite = this.DataObject as BelreRenESDefaultLandingMatrixLite;
-            if (_defaultLandingMatrixLite != null)
+            if (_defaultLandingMatrixLite == null)
             {
-                _defaultLandingMatrixLite.LandingMatrixValues = _landingMatrix;
+                return false;
             }
+            _defaultLandingMatrixLite.LandingMatrixValues = _landingMatrix;
 
             _defaultLandingMatrixLite.CopyTo(dso);
 

@@ -294,10 +294,11 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.CLMAddin
         public bool SaveReceiver(CoreDSO dso)
         {
             _defaultLandingMatrixLite = DataObject as BelreRenESClearanceLandingMatrixLite;
-            if (_defaultLandingMatrixLite != null)
+            if (_defaultLandingMatrixLite == null)
             {
-                _defaultLandingMatrixLite.LandingMatrixValues = _landingMatrix;
+                return false;
             }
+            _defaultLandingMatrixLite.LandingMatrixValues = _landingMatrix;
             _defaultLandingMatrixLite.CopyTo(dso);
             if (dso != null && !ValidateName(dso, dso.ChangedProperties))
                 return false;
