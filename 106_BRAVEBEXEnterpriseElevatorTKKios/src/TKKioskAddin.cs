@@ -191,9 +191,8 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.KioskAddin
 
             Dictionary<string, EnumInfo[]> mapDictionary = new Dictionary<string, EnumInfo[]>();
 
-            // The key keeps its leading space exactly as written; the map is looked up by this
-            // string.
-            mapDictionary.Add(" BRAVEBEX.Enterprise.Victor.JournalHelper.JournalElevatorMessage",
+            // The map is looked up by the journal message type name, so the key is that name.
+            mapDictionary.Add("BRAVEBEX.Enterprise.Victor.JournalHelper.JournalElevatorMessage",
                               new EnumInfo[] {new EnumInfo()
                                              {
                                                 // The three name arrays are parallel: index 0 is
