@@ -65,6 +65,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.ElevatorActionAddin
         private DataSet _optionalArgs;
         private ActionDevicePicker _actionDevicePicker = null;
         private EventHandler _dataObjectChangedHandler;
+        private DsoLiteBase _subscribedDataObject;
 
         #endregion Private Variables
 
@@ -226,6 +227,11 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.ElevatorActionAddin
                 DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(Edit)).RemoveValueChanged(this, _dataObjectChangedHandler);
                 _dataObjectChangedHandler = null;
             }
+            if (disposing && _subscribedDataObject != null)
+            {
+                _subscribedDataObject.PropertyChanged -= Edit_PropertyChanged;
+                _subscribedDataObject = null;
+            }
         }
 
         #endregion Initialize
@@ -254,7 +260,10 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.ElevatorActionAddin
                 //Wait until the Data Object is initialized before subscribing to the PropertyChanged event.
                 _dataObjectChangedHandler = delegate
                 {
-                    (DataObject as DsoLiteBase).PropertyChanged += Edit_PropertyChanged;
+                    if (_subscribedDataObject != null)
+                        _subscribedDataObject.PropertyChanged -= Edit_PropertyChanged;
+                    _subscribedDataObject = DataObject as DsoLiteBase;
+                    _subscribedDataObject.PropertyChanged += Edit_PropertyChanged;
                 };
                 DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(Edit)).
                     AddValueChanged(this, _dataObjectChangedHandler);//end AddValueChanged
@@ -286,6 +295,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.ElevatorActionAddin
                 if (dsoLite != null)
                 {
                     dsoLite.PropertyChanged += Edit_PropertyChanged;
+                    _subscribedDataObject = dsoLite;
                 }
 
                 //Wire up the DataContextChanged event so that the UI can be updated when
