@@ -116,6 +116,7 @@ namespace DSCZoneAddin
     private Queue<DependencyObject> _toBeSearchedObjects = new Queue<DependencyObject>();
     private ObjectGroupControl _objectGroupControl = null;
     private EventHandler _dataObjectChangedHandler;
+    private DsoLiteBase _subscribedDataObject;
 
     #endregion //private - permanent data
 
@@ -331,6 +332,8 @@ namespace DSCZoneAddin
         DependencyPropertyDescriptor.FromProperty(DataObjectProperty, typeof(Edit)).RemoveValueChanged(this, _dataObjectChangedHandler);
         _dataObjectChangedHandler = null;
       }
+      if (_subscribedDataObject != null)
+        _subscribedDataObject.PropertyChanged -= Edit1_PropertyChanged;
       if (_objectGroupControl != null)
       {
         _objectGroupControl.Shutdown();
@@ -370,7 +373,10 @@ namespace DSCZoneAddin
 
         _dataObjectChangedHandler = delegate
         {
-          (DataObject as DsoLiteBase).PropertyChanged += new PropertyChangedEventHandler(Edit1_PropertyChanged);
+          if (_subscribedDataObject != null)
+            _subscribedDataObject.PropertyChanged -= Edit1_PropertyChanged;
+          _subscribedDataObject = DataObject as DsoLiteBase;
+          _subscribedDataObject.PropertyChanged += new PropertyChangedEventHandler(Edit1_PropertyChanged);
         };
         dataChange.AddValueChanged(this, _dataObjectChangedHandler);
 
@@ -403,7 +409,8 @@ namespace DSCZoneAddin
         //  Need to set up an event handler to update the TabDisplayName
         //  if the Name property changes (i.e. they click save and apply)
         //
-        (DataObject as DsoLiteBase).PropertyChanged += new PropertyChangedEventHandler(Edit1_PropertyChanged);
+        _subscribedDataObject = DataObject as DsoLiteBase;
+        _subscribedDataObject.PropertyChanged += new PropertyChangedEventHandler(Edit1_PropertyChanged);
 
         _content.DataContextChanged += new DependencyPropertyChangedEventHandler(Edit_DataContextChanged);
       }

@@ -121,6 +121,7 @@ namespace PartitionAddIn
 		/// The DataObject value-changed handler added in Edit1_Loaded; Dispose removes it.
 		/// </summary>
 		private EventHandler _dataObjectChangedHandler;
+		private DsoLiteBase _subscribedDataObject;
 		#endregion
 		/// <summary>
 		/// Initializes a new instance of the <see cref="Edit" /> class.
@@ -389,9 +390,8 @@ namespace PartitionAddIn
 					DependencyPropertyDescriptor.FromProperty(Edit.DataObjectProperty, typeof(Edit)).RemoveValueChanged(this, _dataObjectChangedHandler);
 					_dataObjectChangedHandler = null;
 				}
-				DsoLiteBase currentDataObject = DataObject as DsoLiteBase;
-				if (currentDataObject != null)
-					currentDataObject.PropertyChanged -= Edit1_PropertyChanged;
+				if (_subscribedDataObject != null)
+					_subscribedDataObject.PropertyChanged -= Edit1_PropertyChanged;
 			}
 		}
 		#endregion
@@ -422,7 +422,10 @@ namespace PartitionAddIn
 				DependencyPropertyDescriptor dependencyPropertyDescriptor = DependencyPropertyDescriptor.FromProperty(Edit.DataObjectProperty, typeof(Edit));
 				_dataObjectChangedHandler = delegate
 				{
-					(DataObject as DsoLiteBase).PropertyChanged += Edit1_PropertyChanged;
+					if (_subscribedDataObject != null)
+						_subscribedDataObject.PropertyChanged -= Edit1_PropertyChanged;
+					_subscribedDataObject = DataObject as DsoLiteBase;
+					_subscribedDataObject.PropertyChanged += Edit1_PropertyChanged;
 				};
 				dependencyPropertyDescriptor.AddValueChanged(this, _dataObjectChangedHandler);
 
@@ -452,7 +455,8 @@ namespace PartitionAddIn
 
 				_grid.Children.Add(_content);
 
-				(DataObject as DsoLiteBase).PropertyChanged += Edit1_PropertyChanged;
+				_subscribedDataObject = DataObject as DsoLiteBase;
+				_subscribedDataObject.PropertyChanged += Edit1_PropertyChanged;
 
 				_content.DataContextChanged += new DependencyPropertyChangedEventHandler(Edit_DataContextChanged);
 
