@@ -304,13 +304,15 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
             // section write; without it the writes below would be sent outside a configuration
             // session.
             itv2Configuration.PrepareAndSendEnterConfig(panel.InstallerCode);
+            try
+            {
 
             foreach (ConfigurationWriteType configurationWriteType in e.Parameters.Keys)
             {
                 Dictionary<string, object> parameterDictionary = e.Parameters[configurationWriteType];
                 // Every parameter dictionary must hold an int under "ZoneNumber"; a missing key or
-                // a boxed non-int value throws here and stops the remaining writes, including exit
-                // config.
+                // a boxed non-int value throws here and stops the remaining writes; exit config is
+                // still sent below.
                 int zoneNumber = (int)parameterDictionary["ZoneNumber"];
                 if (configurationWriteType == ConfigurationWriteType.ZoneDefinition)
                 {
@@ -350,9 +352,14 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
                 controller.SendItv2Command("ZONEATTRIBUTE", parameters, false, 10000);
             }
 
-            // Exit config runs only after every queued section write, so all writes of one change
-            // share a single installer session opened by the enter config above.
-            itv2Configuration.PrepareAndSendExitConfigWithResponse();
+            }
+            finally
+            {
+                // Exit config runs only after every queued section write, so all writes of one change
+                // share a single installer session opened by the enter config above. It is also sent
+                // when a write throws, so the panel does not stay in configuration mode.
+                itv2Configuration.PrepareAndSendExitConfigWithResponse();
+            }
         }
 
         /// <summary>
