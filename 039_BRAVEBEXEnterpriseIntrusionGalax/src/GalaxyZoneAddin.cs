@@ -522,7 +522,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyZoneAddin
                     case VerbContext.Pivot:
                         // The callbacks are registered for the type of _dsoPoint, so this depends
                         // on the instance list having set _dsoPoint earlier in this call. Each
-                        // pivot request registers them again. UnRegisterObjectKeyClientCallback
+                        // pivot request replaces the earlier registration. UnRegisterObjectKeyClientCallback
                         // removes them when the add-in is disposed.
                         RegisterObjectKeyClientCallback();
 
@@ -684,6 +684,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyZoneAddin
 
         private void RegisterObjectKeyClientCallback()
         {
+            UnRegisterObjectKeyClientCallback();
             ClientServerConnection.Instance.RegisterTypeClientCallback(typeof(ZoneBypassEventArgs),
                     new string[] { _dsoPoint.TypeFullName }, ZoneBypassActionOccured, LanneDex.CrossFire.Common.Core.NotificationReturn.None);
             ClientServerConnection.Instance.RegisterTypeClientCallback(typeof(ZoneResetEventArgs),

@@ -289,8 +289,8 @@ using Utilities = JALBERIO.Unified.Client.Framework.Utilities;
 
                     case VerbContext.Edit:
                         // Registration depends on _dsoPoint.TypeFullName, so it needs the
-                        // assignment above. Each Edit request registers again, and Dispose
-                        // unregisters both handlers.
+                        // assignment above. Each Edit request replaces the earlier registration,
+                        // and Dispose unregisters both handlers.
                         this.RegisterObjectKeyClientCallback();
                         System.Windows.Media.ImageSource editIcon = ManagedResources.FindResourceImageSource("_4216_Output_Edit", GuiStaticLibrary.SmallIconSize);
                         verbsList.Add(new AddInCommand(Constants.GALAXY_OUTPUT_ADDIN, dataType, dsoInputs, "LanneDex.CrossFire.Common.Core.DenyUpdate", ManagedResources.FindResourceString("Edit"), editIcon, 0, true, this.ExecuteVerbEdit));
@@ -422,6 +422,7 @@ using Utilities = JALBERIO.Unified.Client.Framework.Utilities;
             // Arm events are routed to the activate handler and disarm events to the deactivate
             // handler, filtered to this output's type. Those handlers act only when the sender is
             // an AddInVerb.
+            this.UnRegisterObjectKeyClientCallback();
             ClientServerConnection.Instance.RegisterTypeClientCallback(typeof(PartitionArmEventArgs), new string[] { this._dsoPoint.TypeFullName }, new EventHandler(this.OutputActiveActionOccured), NotificationReturn.AssociatedDataSetOnly);
             ClientServerConnection.Instance.RegisterTypeClientCallback(typeof(PartitionDisarmEventArgs), new string[] { this._dsoPoint.TypeFullName }, new EventHandler(this.OutputInactiveActionOccured), NotificationReturn.AssociatedDataSetOnly);
         }

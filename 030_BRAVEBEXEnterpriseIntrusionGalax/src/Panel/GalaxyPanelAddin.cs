@@ -294,6 +294,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.Panel
 
         private void RegisterObjectKeyClientCallback()
         {
+            UnRegisterObjectKeyClientCallback();
             ClientServerConnection.Instance.RegisterTypeClientCallback(typeof(SynchronizeEventArgs), new string[] { dsoPoint.TypeFullName }, SynchronizeActionOccured, NotificationReturn.None);
         }
 
@@ -416,8 +417,8 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.Panel
                         verbList.Add(addinCommandShowAll);
                         break;
                     case VerbContext.RightClick:
-                        // The synchronize callback is registered on every right-click for
-                        // dsoPoint's type. Dispose removes it once, by handler.
+                        // The synchronize callback is registered again on every right-click for
+                        // dsoPoint's type, replacing the earlier one. Dispose removes it, by handler.
                         RegisterObjectKeyClientCallback();
 
                         var editImg = ManagedResources.FindResourceImageSource("_4233_IntrusionPanel_Edit", GuiStaticLibrary.SmallIconSize);
