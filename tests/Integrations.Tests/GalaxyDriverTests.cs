@@ -409,6 +409,43 @@ namespace Integrations.Tests
         }
 
         [Fact]
+        public void Synchronize_requested_for_panels_without_a_controller_does_not_hold_back_a_later_synchronize()
+        {
+            // Three disabled panels (no controller), as many as the synchronizations run at once.
+            var disabled = Enumerable.Range(0, 3).Select(i => ServerComponentHost.Seed(new StringReader(string.Format(
+                "{0} Name={1} Enabled=False Template=False IPAddress=127.0.0.1 PanelType=1", typeof(Panel).FullName, Unique("galaxy-disabled")))).Single()).ToList();
+            Data.Engine.Notify(disabled[0], new SynchronizeEventArgs(typeof(Panel), disabled.Select(p => p.ObjectID).ToList(), (int)SynchronizationTypeEnum.Standard), true);
+
+            var s = new GalaxyDriverFixture.Seeded("late");
+            using (s.Device)
+            {
+                s.Device.ZoneCount = 1;
+                Assert.True(WaitFor(() => { try { s.Device.ConnectAlarm(s.AlarmPort); return true; } catch (SocketException) { return false; } }));
+                Assert.True(WaitFor(() => Stored(s.Panel).CommandChannelStatus == ChannelStatusEnum.Online));
+                Data.Engine.Notify(s.Panel, new SynchronizeEventArgs(typeof(Panel), new List<int> { s.Panel.ObjectID }, (int)SynchronizationTypeEnum.Standard), true);
+                Assert.True(WaitFor(() => Stored(s.Panel).SynchronizationStatus == PanelSynchronizeStatus.Synchronized, 30000));
+            }
+        }
+
+        [Fact]
+        public void Zones_reported_after_a_short_number_a_gap_number_and_a_module_zone_are_all_created()
+        {
+            var panel = (Panel)ServerComponentHost.Seed(new StringReader(string.Format(
+                "{0} Name={1} Enabled=False Template=False IPAddress=127.0.0.1 PanelType={2}",
+                typeof(Panel).FullName, Unique("galaxy-zones"), (int)PanelType.Premis_747_rev4))).Single();
+
+            // Board zone 11, 1161 in the PC-33 gap, module zone 2001, then board zone 1001.
+            new GalaxyZone().CreateGalaxyZoneObjects(panel, new[] { "11", "1161", "2001", "1001" }, new[] { "Hall", "Gap", "Store", "Door" },
+                new[] { "Intruder", "Intruder", "Intruder", "Intruder" }, new[] { "01", "01", "01", "01" }, 0, string.Empty, string.Empty);
+
+            var numbers = ((DataServiceCollection)Data.FindCollection(typeof(Zone), "DeviceGUID = ?", new object[] { panel.GUID })).Cast<Zone>().Select(z => z.ZoneNumber).ToArray();
+            Assert.Contains(11, numbers);
+            Assert.Contains(2001, numbers);
+            Assert.Contains(1001, numbers);
+            Assert.DoesNotContain(1161, numbers);
+        }
+
+        [Fact]
         public void Galaxy_panel_object_refuses_a_second_panel_with_the_same_IP_address()
         {
             string ip = "127.0.0." + new Random().Next(2, 250) + ":" + Guid.NewGuid().ToString("N").Substring(0, 4);
