@@ -6,8 +6,8 @@ using JALBERIO.Unified.Client.Core.MiscControls;
 namespace IntrusionPanelAddin
 {
     /// <summary>
-    /// Panel state icon. The key order and the precedence match Itv2PanelClassImageSource, except
-    /// that this image list has no DownloadingFirmware entry.
+    /// Panel state icon. The key order, the image list and the precedence match
+    /// Itv2PanelClassImageSource.
     /// </summary>
     public class Itv2PanelClassImage : StateImageBase
     {
