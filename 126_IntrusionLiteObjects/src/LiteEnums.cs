@@ -105,12 +105,8 @@ namespace IntrusionLiteObjects
         [EnumMember]
         AllReceiverSupervisionTrouble = 10,
 
-        /// <summary>
-        /// Normal shares the value 11 with LossOfCentralPolling, so a stored 11 cannot tell the two
-        /// apart and converts back as whichever name the runtime picks.
-        /// </summary>
         [EnumMember]
-        Normal = 11,
+        Normal = 16,
         // named by the panel add-in (127) in its health maps; the panel reports none of them, so they take values outside its range
         MissingArcReceiver1 = 1000,
         MissingArcReceiver2 = 1001,
