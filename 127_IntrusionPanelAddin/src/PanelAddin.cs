@@ -367,9 +367,9 @@ namespace IntrusionPanelAddin
                                         },
                                         TranslatedEnumValueNames = new[] 
                                         { 
-                                            ManagedResources.GetTranslatedEnumValue(typeof(OnlineStatusEnum), OnlineStatusEnum.Disabled.ToString()),
+                                            ManagedResources.GetTranslatedEnumValue(typeof(OnlineStatusEnum), OnlineStatusEnum.Online.ToString()),
                                             ManagedResources.GetTranslatedEnumValue(typeof(OnlineStatusEnum), OnlineStatusEnum.Offline.ToString()),
-                                            ManagedResources.GetTranslatedEnumValue(typeof(OnlineStatusEnum), OnlineStatusEnum.Online.ToString())
+                                            ManagedResources.GetTranslatedEnumValue(typeof(OnlineStatusEnum), OnlineStatusEnum.Disabled.ToString())
                                         }
                                     },
                                     new EnumInfo
@@ -653,10 +653,9 @@ namespace IntrusionPanelAddin
                         break;
 
                     case VerbContext.Context: //edit, delete
-                        // Callbacks are registered each time a context menu is built. They are
-                        // keyed on dsoPoint.TypeFullName, so dsoPoint must already be set, or this
-                        // throws and the whole verb request returns null.
-                        RegisterObjectKeyClientCallback();
+                        // Callbacks are registered each time a context menu is built for instances.
+                        // They are keyed on dsoPoint.TypeFullName.
+                        if (instances != null) RegisterObjectKeyClientCallback();
 
                         ImageSource iconEdit = ManagedResources.FindResourceImageSource("_4233_IntrusionPanel_Edit", GuiStaticLibrary.SmallIconSize);
                         verbs.Add(new AddInCommand("ITV2PanelAddin", datatype, instances, "LanneDex.CrossFire.Common.Core.DenyUpdate",
@@ -665,11 +664,10 @@ namespace IntrusionPanelAddin
                         verbs.Add(new AddInCommand("ITV2PanelAddin", datatype, instances, "LanneDex.CrossFire.Common.Core.DenyDelete",
                             ManagedResources.FindResourceString("Delete"), iconDelete, 0, true, ExecuteVerb_Delete));
 
-                        // The lookup runs on dsoPoint's GUID, not on the instances of this call.
-                        // dsoPoint is assigned only when an Instance array is passed, so a call
-                        // without instances reuses the panel from an earlier call. dsoPoint must
+                        // The lookup runs on dsoPoint's GUID, which this call set from its first
+                        // instance; a call without instances gets no panel commands. dsoPoint must
                         // also be castable to CoreDevice here.
-                        CoreDSO dso = ClientServerConnection.Instance.FindCoreDSO(IntrusionLiteObjects.LiteObjectTypes.Itv2PanelTypeFullName,
+                        CoreDSO dso = instances == null ? null : ClientServerConnection.Instance.FindCoreDSO(IntrusionLiteObjects.LiteObjectTypes.Itv2PanelTypeFullName,
                                                     "GUID = ?", new object[] { ((CoreDevice)dsoPoint).GUID }, false) as CoreDSO;
                         if (dso != null)
                         {
