@@ -67,6 +67,26 @@ namespace Integrations.Tests
             Assert.Equal(Itv2OutputTypeLiteEnum.NullPGM, lite.ITV2OutputType);
         }
 
+        // A partition's account number is its panel's; a partition with no panel reads 0.
+        [Fact]
+        public void PartitionAccountNumberIsItsPanelsAndZeroWithoutAPanel()
+        {
+            var panel = (Itv2CCurePanel)Data.CreateObject(typeof(Itv2CCurePanel));
+            panel.Name = "ITV2 panel " + Guid.NewGuid();
+            panel.HostIPAddress = "127.0.0.1";
+            panel.PanelAccountNumber = "000000004321";
+            Data.PersistObject(panel);
+            var partition = (Itv2CCurePartition)Data.CreateObject(typeof(Itv2CCurePartition));
+            partition.Name = "ITV2 partition " + Guid.NewGuid();
+            partition.DeviceID = panel.ObjectID;
+            Data.PersistObject(partition);
+
+            var stored = ((DataServiceCollection)Data.FindCollection(typeof(Itv2CCurePartition), "ObjectID = ?", new object[] { partition.ObjectID }))
+                .Cast<Itv2CCurePartition>().Single();
+            Assert.Equal(4321, new Itv2PartitionLite(new CoreDSO(stored)).AccountNumber);
+            Assert.Equal(0, new Itv2PartitionLite(new CoreDSO(new Itv2CCurePartition())).AccountNumber);
+        }
+
         // The ITV2 edit screens (023 040 127 128 129 131) refuse a save, and the panel screen locks its
         // sections, while the panel's SynchronizationStatus, read as the lite enum, is Synchronizing or
         // StartSynchronization; the server (144) writes that field as PanelSynchronizeStatus.

@@ -145,6 +145,21 @@ namespace Integrations.Tests
         }
 
         [Fact]
+        public void ITV2_helper_journals_a_rejected_access_code_assignment_with_panel_then_user()
+        {
+            var component = new TorlevoJournalComponent();
+            var panel = Save(new IntrusionPanel { Name = Unique("itv2-panel") });
+
+            // As 144's JournalAccessCodeOperationFailed fills it (format 1012): the panel's name and the user text.
+            component.JournalMessage(Helper("JournalITV2Message", "JournalITV2MessageFormatString1012", panel, new Dictionary<string, object>
+                { { "PrimaryDsoObjectName", panel.Name }, { "ITV2CommandName", "User 7" }, { "MessageTime", DateTime.Now }, { "PersistOption", PersistMessage.Write } }));
+
+            var sent = Assert.Single(SentFor(typeof(JournalITV2Message), panel.Name));
+            Assert.IsType<JournalITV2MessageFormatString1012>(sent.MessageFormat);
+            Assert.Equal("Invalid access code assignment restricted on Panel '" + panel.Name + "' for user 'User 7'", sent.Text);
+        }
+
+        [Fact]
         public void Elevator_helper_journals_pin_rejected_for_schedule_and_elevator_online_from_the_elevator_component()
         {
             var component = new TorlevoJournalElevatorComponent();
