@@ -9,8 +9,11 @@ namespace BRAVEBEX.Enterprise.Objects.BelriBex
 	[DataContract(Namespace = "BRAVEBEX.Enterprise.Objects.BelriBex")]
 	public enum EliBackupCommunicationStateEnum
 	{
+		[EnumMember]
 		Unknown,
+		[EnumMember]
 		Offline,
+		[EnumMember]
 		Online
 	}
 }

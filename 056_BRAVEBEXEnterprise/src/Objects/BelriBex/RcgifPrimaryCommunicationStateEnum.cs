@@ -8,8 +8,11 @@ namespace BRAVEBEX.Enterprise.Objects.BelriBex
 	[DataContract(Namespace = "BRAVEBEX.Enterprise.Objects.BelriBex")]
 	public enum RcgifPrimaryCommunicationStateEnum
 	{
+		[EnumMember]
 		Unknown,
+		[EnumMember]
 		Offline,
+		[EnumMember]
 		Online
 	}
 }
