@@ -393,8 +393,8 @@ namespace BRAVEBEX.Enterprise.Objects.BelriBex
 
                     // Case-only renames such as "Lobby" to "LOBBY" skip the uniqueness query,
                     // because both values are upper-cased before comparing. Any other name change
-                    // re-checks the new name.
-                    if (args.OldValue.ToString().ToUpper() != args.NewValue.ToString().ToUpper())
+                    // re-checks the new name. A null name reads as empty.
+                    if (Convert.ToString(args.OldValue).ToUpper() != Convert.ToString(args.NewValue).ToUpper())
                     {
                         ValidateLMName();
                     }
@@ -403,13 +403,13 @@ namespace BRAVEBEX.Enterprise.Objects.BelriBex
             catch (DataServiceException)
             {
                 // DataServiceException, including the duplicate-name rejection, is rethrown so the
-                // save fails. Any other exception is only traced at Verbose level and validation
-                // returns normally.
+                // save fails. Any other exception is traced at Verbose level and rethrown too.
                 throw;
             }
             catch (Exception)
             {
                 Utilities.XFFormattedTrace(VeldadexDopclmTraceSwitchPanel, TraceLevel.Verbose, "In VeldadexESClearanceLandingMatrix.Validate().");
+                throw;
             }
         }
 

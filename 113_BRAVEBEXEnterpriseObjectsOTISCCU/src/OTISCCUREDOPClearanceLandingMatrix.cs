@@ -223,8 +223,8 @@ namespace BRAVEBEX.Enterprise.Objects.OTISCCUREESObjects
                         // A change of letter case only, such as "Lobby" to "LOBBY", is not treated
                         // as a rename and skips the lookup. If it were checked, the query would
                         // find this same stored object and reject it. A null old or new value
-                        // throws here and ends up in the general catch.
-                        if (propertyChanged.OldValue.ToString().ToUpper() != propertyChanged.NewValue.ToString().ToUpper())
+                        // compares as an empty string.
+                        if (Convert.ToString(propertyChanged.OldValue).ToUpper() != Convert.ToString(propertyChanged.NewValue).ToUpper())
                         {
                             string lookupName = Name;
                             object[] values = new object[] { lookupName, this.ElevatorObjectID };
@@ -251,9 +251,9 @@ namespace BRAVEBEX.Enterprise.Objects.OTISCCUREESObjects
             }
             catch (Exception)
             {
-                // Any other failure is only traced at Verbose level and the save goes on, so query
-                // errors do not block the save.
+                // Any other failure is traced at Verbose level and rethrown, so the save is refused.
                 Utilities.XFFormattedTrace(OTISDopclmTraceSwitchPanel, TraceLevel.Verbose, "In OTISESClearanceLandingMatrix.Validate().");
+                throw;
             }
         }
 
