@@ -89,9 +89,8 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
         /// <summary>
         /// Rebuilds and resends the landing matrix of the kiosk that the changed map points at. A
         /// null sender, a sender that is not a schedule map, an unknown kiosk, a null matrix or a
-        /// kiosk with no DEC object ends the call quietly and sends nothing. Only
-        /// DataServiceException is caught, so any other exception escapes to the cache's event
-        /// raiser.
+        /// kiosk with no DEC object ends the call quietly and sends nothing. Any exception is
+        /// caught and traced here, so none escapes to the cache's event raiser.
         /// </summary>
         private static void ProcessCallback(object sender)
         {
@@ -111,7 +110,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                 {
                     // The full matrix holds the up half in bytes 0 to 31 and the down half in
                     // bytes 32 to 63. The copies need at least 64 bytes, and a shorter array
-                    // throws ArgumentException, which the catch below does not handle.
+                    // throws ArgumentException, which the catch below traces.
                     var upLMatrix = new byte[32];
                     var downLMatrix = new byte[32];
                     Array.Copy(getLMatrix, upLMatrix, 32);
@@ -131,7 +130,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                     }
                 }
             }
-            catch (DataServiceException dex)
+            catch (Exception dex)
             {
                 string traceMessage = String.Format(CultureInfo.InvariantCulture, "Exception:  SchedulesLandingMatrix.ProcessCallback()  Exception Details: {0}", dex.Message);
                 Trace.WriteLineIf(Diagnostics.Traceverbose, traceMessage);
