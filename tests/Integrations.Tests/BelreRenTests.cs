@@ -37,6 +37,24 @@ namespace Integrations.Tests
         }
 
         [Fact]
+        public void EliAndRcgifLinkStatesSerializeUnderTheirDataContract()
+        {
+            // built in 056 (112's copies are left out of its build)
+            foreach (string name in new[] { "EliPrimary", "EliBackup", "RcgifPrimary", "RcgifBackup" })
+            {
+                Type type = Type.GetType("BRAVEBEX.Enterprise.Objects.BelriBex." + name + "CommunicationStateEnum, BRAVEBEX.Enterprise", true);
+                object online = Enum.Parse(type, "Online");
+                var serializer = new System.Runtime.Serialization.DataContractSerializer(type);
+                using (var stream = new System.IO.MemoryStream())
+                {
+                    serializer.WriteObject(stream, online);
+                    stream.Position = 0;
+                    Assert.Equal(online, serializer.ReadObject(stream));
+                }
+            }
+        }
+
+        [Fact]
         public void FloorSaveRefusesAnIndexOutside1To128AndANameTakenInTheSameSystem()
         {
             Guid es = Guid.NewGuid(), otherEs = Guid.NewGuid();

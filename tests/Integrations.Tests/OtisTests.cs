@@ -106,6 +106,20 @@ namespace Integrations.Tests
         }
 
         [Fact]
+        public void Naming_an_unnamed_OTIS_floor_after_another_floor_of_its_system_is_refused()
+        {
+            var elevator = Guid.NewGuid();
+            Save(new OTISCCUREFloor { Name = "otis-taken-floor", ElevatorGUID = elevator, LandingIndex = 1 });
+            var unnamed = Save(new OTISCCUREFloor { ElevatorGUID = elevator, LandingIndex = 2 });
+
+            var floor = (OTISCCUREFloor)Data.FindObject(unnamed.ObjectKey);
+            floor.Name = "otis-taken-floor";
+            floor.State = ObjectState.Modified;
+            var ex = Assert.Throws<DataServiceException>(() => Save(floor));
+            Assert.Equal("LandingNotUnique", ex.Message);
+        }
+
+        [Fact]
         public void An_OTIS_action_with_a_blank_name_is_refused_as_a_validation_failure()
         {
             var ex = Assert.Throws<DataServiceException>(() => Save(new OtisAction { Name = "   " }));
