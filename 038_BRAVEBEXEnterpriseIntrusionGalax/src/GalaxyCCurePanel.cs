@@ -387,9 +387,9 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureObjects
         {
             get
             {
-                // Only -1 means no parent; any other value, including int.MinValue when no folder
-                // is stored, reports HardwareFolder as the parent type.
-                if (this.FolderID == -1)
+                // -1 and int.MinValue (no folder stored) mean no parent; any other value reports
+                // HardwareFolder as the parent type.
+                if (this.FolderID == -1 || this.FolderID == int.MinValue)
                 {
                     return null;
                 }

@@ -39,9 +39,9 @@ namespace BRAVEBEX.Enterprise.Common.AlarmFWCCureObjects
         {
             get
             {
-                // Only FolderID of -1 reports no parent type; zero, int.MinValue and other values
-                // still report HardwareFolder.
-                return (FolderID == -1) ? null : typeof(HardwareFolder);
+                // A FolderID of -1 or the unset int.MinValue reports no parent type; zero and other
+                // values still report HardwareFolder.
+                return (FolderID == -1 || FolderID == int.MinValue) ? null : typeof(HardwareFolder);
             }
             // Ignored on purpose: the parent type is fixed to HardwareFolder and cannot be changed
             // through this setter.

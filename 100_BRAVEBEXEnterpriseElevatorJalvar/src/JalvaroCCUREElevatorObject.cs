@@ -394,7 +394,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.CCURE.Objects
 
         [PropertyCacheEnabled("FolderID")]
         [NoAuditDetail(NoAuditDetailAttributeOptions.Add | NoAuditDetailAttributeOptions.Delete)]
-        public Type ParentObjectType { get => FolderID != -1 ? typeof(HardwareFolder) : null; set { } }
+        public Type ParentObjectType { get => FolderID != -1 && FolderID != int.MinValue ? typeof(HardwareFolder) : null; set { } }
 
         [PropertyCacheEnabled("PartitionID")]
         [ToolTipText(typeof(JalvaroCCUREElevatorObject), "PartitionKey")]

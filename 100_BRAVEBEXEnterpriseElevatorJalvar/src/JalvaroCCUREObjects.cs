@@ -212,8 +212,8 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.CCURE.Objects
         [UserSelectable(UserSelectableParams.InsertAndUpdate)]
         public override int FolderID
         {
-            // Int32.MinValue marks an unset folder. It is not -1, so ParentObjectType treats an
-            // unset folder as set.
+            // Int32.MinValue marks an unset folder. ParentObjectType treats it like -1, so an
+            // unset folder reports no parent.
             get { return (int?)this["FolderID"] ?? int.MinValue; }
             set { this["FolderID"] = value; }
         }
@@ -264,9 +264,9 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.CCURE.Objects
         {
             get
             {
-                // A FolderID of -1 means no parent, and null is returned. Any other value,
-                // Int32.MinValue included, names the elevator object as the parent type.
-                if (this.FolderID != -1)
+                // A FolderID of -1 or Int32.MinValue (unset) means no parent, and null is
+                // returned. Any other value names the elevator object as the parent type.
+                if (this.FolderID != -1 && this.FolderID != Int32.MinValue)
                     return typeof(JalvaroCCUREElevatorObject);
                 else return null;
             }
@@ -615,9 +615,9 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.CCURE.Objects
         {
             get
             {
-                // A FolderID of -1 gives no parent. Any other value yields the elevator object
-                // type.
-                if (this.FolderID != -1)
+                // A FolderID of -1 or Int32.MinValue (unset) gives no parent. Any other value
+                // yields the elevator object type.
+                if (this.FolderID != -1 && this.FolderID != Int32.MinValue)
                     return typeof(JalvaroCCUREElevatorObject);
                 else return null;
             }

@@ -262,9 +262,9 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.CCURE.Objects
         [NoAuditDetail(NoAuditDetailAttributeOptions.Event | NoAuditDetailAttributeOptions.DataChange)]
         public Type ParentObjectType
         {
-            // A FolderID of -1 means no parent, and the type is then null. Any other value reports
-            // an elevator object as the parent.
-            get { if (this.FolderID != -1)
+            // A FolderID of -1 or Int32.MinValue (unset) means no parent, and the type is then
+            // null. Any other value reports an elevator object as the parent.
+            get { if (this.FolderID != -1 && this.FolderID != Int32.MinValue)
                     return (typeof(JalvaroCCUREElevatorObject));
                 else
                     return null; }

@@ -686,9 +686,9 @@ namespace BRAVEBEX.Enterprise.Objects.BelriBex
             }
             get
             {
-                // Only -1 reports no parent. Any other FolderID, including 0 and the int.MinValue
-                // sentinel, reports the elevator system type as parent.
-                return this.FolderID != -1 ? typeof(VeldadexCCUREES) : null;
+                // -1 and the int.MinValue sentinel report no parent. Any other FolderID, including
+                // 0, reports the elevator system type as parent.
+                return this.FolderID != -1 && this.FolderID != int.MinValue ? typeof(VeldadexCCUREES) : null;
             }
         }
 

@@ -491,9 +491,9 @@ namespace BRAVEBEX.Enterprise.Objects.BelriBex
         {
             get
             {
-                // Any FolderID other than -1 reports a floor parent, including the Int32.MinValue
-                // default.
-                if (this.FolderID != -1)
+                // Any FolderID other than -1 and the Int32.MinValue default reports a floor
+                // parent.
+                if (this.FolderID != -1 && this.FolderID != Int32.MinValue)
                 {
                     return typeof(VeldadexCCUREFloor);
                 }

@@ -508,9 +508,9 @@ namespace BRAVEBEX.Enterprise.Objects.BelriBex
         {
             get 
             {
-                // Only exactly -1 yields no parent type. An unset FolderID (Int32.MinValue) still
-                // reports VeldadexCCUREES as the parent type.
-                if (this.FolderID != -1)
+                // -1 and an unset FolderID (Int32.MinValue) yield no parent type. Any other
+                // FolderID reports VeldadexCCUREES as the parent type.
+                if (this.FolderID != -1 && this.FolderID != Int32.MinValue)
                 {
                     return typeof(VeldadexCCUREES);
                 }

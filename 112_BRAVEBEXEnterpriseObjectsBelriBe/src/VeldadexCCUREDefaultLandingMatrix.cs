@@ -218,9 +218,9 @@ namespace BRAVEBEX.Enterprise.Objects.BelriBex
         [PropertyCacheEnabled("FolderID")]
         public Type ParentObjectType
         {
-            // Only -1 is treated as "no folder"; an unset FolderID reads as int.MinValue, which
-            // still reports HardwareFolder as the parent type.
-            get { return FolderID != -1 ? typeof(HardwareFolder) : null; }
+            // -1 and an unset FolderID (read as int.MinValue) are treated as "no folder"; any
+            // other value reports HardwareFolder as the parent type.
+            get { return FolderID != -1 && FolderID != int.MinValue ? typeof(HardwareFolder) : null; }
             // The parent type follows from FolderID alone, so assignments here are ignored.
             set { }
         }

@@ -750,7 +750,7 @@ namespace BRAVEBEX.Enterprise.Objects.BelriBex
 			get
 			{
 				// 'not in a branch' is a special case - with a type of null
-				if (FolderID != -1) 
+				if (FolderID != -1 && FolderID != int.MinValue) 
 					return typeof(HardwareFolder);
 				return null;
 			}

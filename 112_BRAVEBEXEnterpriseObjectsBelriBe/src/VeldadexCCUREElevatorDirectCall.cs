@@ -184,9 +184,9 @@ namespace BRAVEBEX.Enterprise.Objects.BelriBex
 		{
 			get
 			{
-				// The parent is the elevator system whenever a folder value other than -1 is set,
-				// which includes the int.MinValue unset value.
-				if (this.FolderID != -1)
+				// The parent is the elevator system whenever a folder value other than -1 is set;
+				// the int.MinValue unset value reports no parent.
+				if (this.FolderID != -1 && this.FolderID != int.MinValue)
 				{
 					return typeof(VeldadexCCUREES);
 				}

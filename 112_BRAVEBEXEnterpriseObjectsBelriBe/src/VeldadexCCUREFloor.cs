@@ -269,9 +269,9 @@ public VeldadexCCUREFloor()
         {
             get
             {
-                // Any FolderID other than -1 reports the elevator system as the parent type, and
-                // that includes the int.MinValue returned when the folder is unset.
-                if (this.FolderID != -1)
+                // Any FolderID other than -1 reports the elevator system as the parent type, except
+                // the int.MinValue returned when the folder is unset, which reports none.
+                if (this.FolderID != -1 && this.FolderID != int.MinValue)
                 {
                     return typeof(VeldadexCCUREES);
                 }

@@ -287,7 +287,7 @@ namespace BRAVEBEX.Enterprise.Objects.BelriBex
         {
             get
             {
-                if (FolderID != -1)
+                if (FolderID != -1 && FolderID != System.Int32.MinValue)
                     return typeof(LanneDex.NextGen.Common.SecurityObjects.HardwareFolder);
                 return null;
             }

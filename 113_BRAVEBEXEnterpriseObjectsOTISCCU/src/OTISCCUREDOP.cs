@@ -564,9 +564,9 @@ namespace BRAVEBEX.Enterprise.Objects.OTISCCUREESObjects
             get
             {
                 
-                // Only -1 means "no parent"; an unset FolderID (Int32.MinValue) or 0 still reports
+                // -1 and an unset FolderID (Int32.MinValue) mean "no parent"; 0 still reports
                 // a floor as the parent type.
-                if (FolderID != -1)
+                if (FolderID != -1 && FolderID != Int32.MinValue)
                 {
                     return typeof(OTISCCUREFloor);
                 }

@@ -313,9 +313,9 @@ namespace BRAVEBEX.Enterprise.Objects.OTISCCUREESObjects
         {
             get
             {
-                // Only -1 counts as having no parent. int.MinValue and 0 still report OTISCCUREES
+                // -1 and int.MinValue count as having no parent. 0 still reports OTISCCUREES
                 // as the parent type.
-                return (FolderID != -1) ? typeof(OTISCCUREES) : null;
+                return (FolderID != -1 && FolderID != int.MinValue) ? typeof(OTISCCUREES) : null;
             }
             // The parent type is derived from FolderID, so assignments are ignored.
             set { ; }

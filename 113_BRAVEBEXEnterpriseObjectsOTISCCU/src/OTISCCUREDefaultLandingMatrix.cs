@@ -398,8 +398,8 @@ namespace BRAVEBEX.Enterprise.Objects.OTISCCUREESObjects
         {
             get
             {
-                // The parent type is HardwareFolder for every FolderID except -1.
-                return (FolderID != -1) ?
+                // The parent type is HardwareFolder for every FolderID except -1 and int.MinValue.
+                return (FolderID != -1 && FolderID != int.MinValue) ?
                 typeof(HardwareFolder) : null;
             }
             set

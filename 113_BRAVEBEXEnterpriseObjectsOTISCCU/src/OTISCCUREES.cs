@@ -82,7 +82,7 @@ namespace BRAVEBEX.Enterprise.Objects.OTISCCUREESObjects
         [PropertyCacheEnabled("FolderID")]
         public Type ParentObjectType
         {
-            get { return FolderID != -1 ? typeof(HardwareFolder) : null; }
+            get { return FolderID != -1 && FolderID != int.MinValue ? typeof(HardwareFolder) : null; }
             set { }
         }
     }

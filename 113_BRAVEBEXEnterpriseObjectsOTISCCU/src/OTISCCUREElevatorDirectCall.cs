@@ -158,9 +158,9 @@ namespace BRAVEBEX.Enterprise.Objects.OTISCCUREESObjects
         {
             get
             {
-                // Only -1 means no parent. The int.MinValue read for a missing folder still yields
-                // OTISCCUREES.
-                return (FolderID != -1) ? typeof(OTISCCUREES) : null;
+                // -1 means no parent, and so does the int.MinValue read for a missing folder.
+                // Any other value yields OTISCCUREES.
+                return (FolderID != -1 && FolderID != int.MinValue) ? typeof(OTISCCUREES) : null;
             }
             // The parent type is derived from FolderID, so assignments are ignored.
             set { ; }

@@ -305,9 +305,9 @@ namespace BRAVEBEX.Enterprise.Objects.OTISCCUREESObjects
         {
             get
             {
-                // Only -1 counts as having no parent. An unset FolderID reads as Int32.MinValue,
-                // so it still reports the elevator system type.
-                if (FolderID != -1)
+                // -1 counts as having no parent, and so does an unset FolderID, which reads as
+                // Int32.MinValue. Any other value reports the elevator system type.
+                if (FolderID != -1 && FolderID != Int32.MinValue)
                 {
                     return typeof(OTISCCUREES);
                 }

@@ -198,9 +198,9 @@ namespace BRAVEBEX.Enterprise.Objects.OTISCCUREESObjects
 		{
 			get
 			{
-				// Only -1 counts as having no parent. An unset FolderID, read as Int32.MinValue,
-				// still reports HardwareFolder.
-				if (this.FolderID != -1)
+				// -1 counts as having no parent, and so does an unset FolderID, read as
+				// Int32.MinValue. Any other value reports HardwareFolder.
+				if (this.FolderID != -1 && this.FolderID != Int32.MinValue)
 				{
 					return typeof(HardwareFolder);
 				}

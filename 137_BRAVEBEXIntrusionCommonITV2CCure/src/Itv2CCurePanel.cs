@@ -470,9 +470,9 @@ namespace BRAVEBEX.Intrusion.Common.ITV2CCureObjects
         [NoAuditDetail(NoAuditDetailAttributeOptions.DisableAuditingOfNewObjects | NoAuditDetailAttributeOptions.SuppressReadAndObjectCreatedObjectChanged)]
         public Type ParentObjectType
         {
-            // The parent type is null only when FolderID is exactly -1. An unset FolderID of
-            // Int32.MinValue still reports HardwareFolder.
-            get { return FolderID == -1 ? null : typeof(HardwareFolder); }
+            // The parent type is null when FolderID is -1 or unset (Int32.MinValue). Any other
+            // value reports HardwareFolder.
+            get { return FolderID == -1 || FolderID == Int32.MinValue ? null : typeof(HardwareFolder); }
             // Setting the type is ignored, because the parent type always follows from FolderID.
             set { /* Do Nothing  */}
         }

@@ -113,9 +113,9 @@ namespace BRAVEBEX.Intrusion.Common.ITV2CCureObjects
         {
             get
             {
-                // Only -1 means no parent. An unset FolderID reads as int.MinValue, so it still
-                // reports HardwareFolder as the parent type.
-                if (FolderID == -1)
+                // -1 means no parent, and so does an unset FolderID, which reads as int.MinValue.
+                // Any other value reports HardwareFolder as the parent type.
+                if (FolderID == -1 || FolderID == int.MinValue)
                 {
                     return null;
                 }
