@@ -103,7 +103,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
 
                     var utility = new NotificationUtility();
                     // The journalType filled in by the alarm filter is passed to every journal
-                    // call below, except the ones that hard-code PersistMessage.None.
+                    // call below.
                     utility.CheckAlarmFilter(panel.ObjectId, SupportedAlarms.PartitionArmDisarm, out var journalType);
                     // The disarm branch hands this to ReadZoneBypassStatusOnDisarm. A null result
                     // there would fail on the cast inside that method.
@@ -128,8 +128,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                     {
                         personnelDSO = new CoreDSO((ObjectIdentifier)personnel.ObjectKey) { ["Name"] = personnel.Name }.ToDataServiceObject();
                     }
-                    // The stored ArmStatus and the state passed to the journal are written
-                    // separately in each branch, so they do not always agree.
+                    // Each branch stores the ArmStatus and journals that same state.
                     if (status == Itv2ProtocolArmTypes.FORCED_AWAY.ToString())
                     {
                         ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Partition.UpdatePartition(itv2Partition.ObjectKey, new[] { "ArmStatus" }, new object[] { (int)PartitionArmedStateEnum.ForceArmedAway });
@@ -151,7 +150,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                         }
                         else
                         {
-                            Itv2ServerComponent.Itv2JournalHelperObject.JournalPartitionArmDisarmActivity(itv2Partition, panel, PartitionArmedStateEnum.ForceArmedAway, journalType);
+                            Itv2ServerComponent.Itv2JournalHelperObject.JournalPartitionArmDisarmActivity(partitionObject, itv2PanelObject, PartitionArmedStateEnum.Away, journalType);
                         }
                     }
                     else if (status == Itv2ProtocolArmTypes.STAY.ToString())
@@ -163,7 +162,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                         }
                         else
                         {
-                            Itv2ServerComponent.Itv2JournalHelperObject.JournalPartitionArmDisarmActivity(partitionObject, itv2PanelObject, PartitionArmedStateEnum.ForceArmedAway, PersistMessage.None);
+                            Itv2ServerComponent.Itv2JournalHelperObject.JournalPartitionArmDisarmActivity(partitionObject, itv2PanelObject, PartitionArmedStateEnum.Stay, journalType);
                         }
                     }
                     else if (status == Itv2ProtocolArmTypes.FORCED_STAY.ToString())
@@ -175,7 +174,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                         }
                         else
                         {
-                            Itv2ServerComponent.Itv2JournalHelperObject.JournalPartitionArmDisarmActivity(partitionObject, itv2PanelObject, PartitionArmedStateEnum.ForceArmedAway, journalType);
+                            Itv2ServerComponent.Itv2JournalHelperObject.JournalPartitionArmDisarmActivity(partitionObject, itv2PanelObject, PartitionArmedStateEnum.ForceArmedStay, journalType);
                         }
                     }
                     else if (status == Itv2ProtocolArmTypes.UNKNOWN1.ToString())
@@ -187,7 +186,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                         }
                         else
                         {
-                            Itv2ServerComponent.Itv2JournalHelperObject.JournalPartitionArmDisarmActivity(partitionObject, itv2PanelObject, PartitionArmedStateEnum.ForceArmedAway, journalType);
+                            Itv2ServerComponent.Itv2JournalHelperObject.JournalPartitionArmDisarmActivity(partitionObject, itv2PanelObject, PartitionArmedStateEnum.UnknownArmMode1, journalType);
                         }
                     }
                     else if (status == Itv2ProtocolArmTypes.UNKNOWN2.ToString())
@@ -199,7 +198,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                         }
                         else
                         {
-                            Itv2ServerComponent.Itv2JournalHelperObject.JournalPartitionArmDisarmActivity(partitionObject, itv2PanelObject, PartitionArmedStateEnum.ForceArmedAway, journalType);
+                            Itv2ServerComponent.Itv2JournalHelperObject.JournalPartitionArmDisarmActivity(partitionObject, itv2PanelObject, PartitionArmedStateEnum.UnknownArmMode2, journalType);
                         }
                     }
                     else if (status == Itv2ProtocolArmTypes.ANY_STAY.ToString())
@@ -207,11 +206,11 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                         ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Partition.UpdatePartition(itv2Partition.ObjectKey, new[] { "ArmStatus" }, new object[] { (int)PartitionArmedStateEnum.AnyArmed });
                         if (!string.IsNullOrEmpty(userName))
                         {
-                            Itv2ServerComponent.Itv2JournalHelperObject.JournalPartitionArmDisarmActivityByUser(partitionObject, itv2PanelObject, userDSO, personnelDSO, PartitionArmedStateEnum.AnyArmed, userName, PersistMessage.None);
+                            Itv2ServerComponent.Itv2JournalHelperObject.JournalPartitionArmDisarmActivityByUser(partitionObject, itv2PanelObject, userDSO, personnelDSO, PartitionArmedStateEnum.AnyArmed, userName, journalType);
                         }
                         else
                         {
-                            Itv2ServerComponent.Itv2JournalHelperObject.JournalPartitionArmDisarmActivity(partitionObject, itv2PanelObject, PartitionArmedStateEnum.ForceArmedAway, journalType);
+                            Itv2ServerComponent.Itv2JournalHelperObject.JournalPartitionArmDisarmActivity(partitionObject, itv2PanelObject, PartitionArmedStateEnum.AnyArmed, journalType);
                         }
                     }
                     else if (status == Itv2ProtocolArmTypes.ARM_AND_SPECIAL_1.ToString())
@@ -219,11 +218,11 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                         ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Partition.UpdatePartition(itv2Partition.ObjectKey, new[] { "ArmStatus" }, new object[] { (int)PartitionArmedStateEnum.ArmedPlusSpecialStatus1 });
                         if (!string.IsNullOrEmpty(userName))
                         {
-                            Itv2ServerComponent.Itv2JournalHelperObject.JournalPartitionArmDisarmActivityByUser(partitionObject, itv2PanelObject, userDSO, personnelDSO, PartitionArmedStateEnum.Stay, userName, journalType);
+                            Itv2ServerComponent.Itv2JournalHelperObject.JournalPartitionArmDisarmActivityByUser(partitionObject, itv2PanelObject, userDSO, personnelDSO, PartitionArmedStateEnum.ArmedPlusSpecialStatus1, userName, journalType);
                         }
                         else
                         {
-                            Itv2ServerComponent.Itv2JournalHelperObject.JournalPartitionArmDisarmActivity(itv2Partition, panel, PartitionArmedStateEnum.ForceArmedAway, journalType);
+                            Itv2ServerComponent.Itv2JournalHelperObject.JournalPartitionArmDisarmActivity(partitionObject, itv2PanelObject, PartitionArmedStateEnum.ArmedPlusSpecialStatus1, journalType);
                         }
                     }
                     else if (status == Itv2ProtocolArmTypes.ARM_AND_SPECIAL_2.ToString())
@@ -235,7 +234,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                         }
                         else
                         {
-                            Itv2ServerComponent.Itv2JournalHelperObject.JournalPartitionArmDisarmActivity(partitionObject, itv2PanelObject, PartitionArmedStateEnum.ForceArmedAway, journalType);
+                            Itv2ServerComponent.Itv2JournalHelperObject.JournalPartitionArmDisarmActivity(partitionObject, itv2PanelObject, PartitionArmedStateEnum.ArmedPlusSpecialStatus2, journalType);
                         }
                     }
                     else if (status == Itv2ProtocolArmTypes.DISARM.ToString())
