@@ -116,11 +116,11 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                 //22:52:0F User Test Initiated Acknowledgment
                 else if (eventCode == int.Parse("22:52:0F".Replace(":", ""), System.Globalization.NumberStyles.HexNumber))
                 {
-                    // Journalled only for partition 0. This branch passes default(PersistMessage)
-                    // instead of the filter result, unlike its sibling branches.
+                    // Journalled only for partition 0. This branch passes the filter result,
+                    // like its sibling branches.
                     if ((Int32)values["Partition"] == 0)
                     {
-                        Itv2ServerComponent.Itv2JournalHelperObject.JournalLogOnlyEventRestoreNotificationActivity(tempPanel, LogOnlyEventRestoreJournalEnum.User_Test_Initiated_Acknowledgment, default(PersistMessage));
+                        Itv2ServerComponent.Itv2JournalHelperObject.JournalLogOnlyEventRestoreNotificationActivity(tempPanel, LogOnlyEventRestoreJournalEnum.User_Test_Initiated_Acknowledgment, tempPersistMessage);
                     }
                 }
                 //22:52:10 User Auto Test Initiated Acknowledgment
