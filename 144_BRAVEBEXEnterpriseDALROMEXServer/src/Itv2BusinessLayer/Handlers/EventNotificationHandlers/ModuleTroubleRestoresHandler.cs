@@ -85,8 +85,8 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                 }
                 else if (code == int.Parse("174C5D", System.Globalization.NumberStyles.HexNumber))
                 {
-                    // This code only journals. Unlike its neighbours, it leaves every trouble
-                    // property as it is.
+                    // Like its neighbours, this code clears CommunicationTrouble and journals.
+                    ClientServerConnection.Instance.UpdateObject(itv2Panel.ObjectKey, new string[] { "CommunicationTrouble" }, new object[] { TroubleTypesEnum.None });//clear trouble
                     Itv2ServerComponent.Itv2JournalHelperObject.JournalModuleTroublesRestoreEventNotificationActivity(itv2Panel,
                                                       ModuleTroublesRestoreJournalEnum.TAMPER_2_USB_RESTORE, persistObj);
                 }
