@@ -209,10 +209,10 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                                 case TroubleTypesEnum.TW_PanelTroubles_FOB2:
                                     Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroublesEventNotificationActivity(existingPanel, PanelTroublesJournalEnum.RxFOB2Trouble);
                                     break;
-                                // 3GDisabled is journaled as IsolatorsInAlarmTrouble, the same
-                                // event used for TW_IsolatorStatus_Single.
+                                // 3GDisabled has no specific journal event and is recorded as
+                                // UnspecifiedTrouble.
                                 case TroubleTypesEnum.TW_PanelTroubles_3GDisabled:
-                                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroublesEventNotificationActivity(existingPanel, PanelTroublesJournalEnum.IsolatorsInAlarmTrouble);
+                                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroublesEventNotificationActivity(existingPanel, PanelTroublesJournalEnum.UnspecifiedTrouble);
                                     break;
                                 case TroubleTypesEnum.TW_PanelTroubles_PMA3GToWiFi:
                                     Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroublesEventNotificationActivity(existingPanel, PanelTroublesJournalEnum.PanelPath3GToWiFi);
