@@ -351,7 +351,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2Commands
 
                 // Users are numbered from 2, so MaxUsers - 1 codes are read. Ceiling division
                 // gives the batch count, for example 95 codes with batches of 10 is 10 batches.
-                int numberOfIterations = (panel.MaxUsers - 1) / Itv2ServerComponent.numberOfUsersToHandle + 1;
+                int numberOfIterations = (panel.MaxUsers - 1 + Itv2ServerComponent.numberOfUsersToHandle - 1) / Itv2ServerComponent.numberOfUsersToHandle;
                 for (int i = 0; i < numberOfIterations; i++)
                 {
                     int startIndex = i * interval + 2;
