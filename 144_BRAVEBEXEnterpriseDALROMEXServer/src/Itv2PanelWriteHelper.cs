@@ -319,8 +319,8 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
 
                 ITV2ServerHelper.WriteTraceLog("Itv2PanelWriteHelper.PrepareAccessCodesForSyncAndSendToPanel USERENABLED -7A ");
                 int accessCode = 0;
-                // A PIN that does not parse adds no entry. Every later code then lands one slot
-                // earlier than its user, and the list ends up shorter than NumberOfUsers.
+                // A PIN that does not parse gets the panel's own access code in its slot, as for
+                // disabled users, so every code stays in its user's slot.
                 if (Int32.TryParse(user.UserPin, out accessCode))
                 {
 
@@ -329,10 +329,11 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
                 else
                 {
                     ITV2ServerHelper.WriteTraceLog("Itv2PanelWriteHelper.PrepareAccessCodesForSyncAndSendToPanel ACCESSCODEFAILED -1A ");
+                    access.Add(Convert.ToInt32(panel.AccessCode));
                 }
             }
 
-            // With no parsable codes at all, the write is still sent, just without an
+            // With an empty list, the write is still sent, just without an
             // AccessCodeList key.
             if (access.Any())
             {
@@ -345,7 +346,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
 
         /// <summary>
         /// Import variant: sends each user's PIN as stored, with no enabled or personnel check.
-        /// Unparsable PINs are dropped in the same way as in the sync variant.
+        /// An unparsable PIN gets the panel's own access code in its slot, as in the sync variant.
         /// </summary>
         private void PrepareAccessCodesAndSendToPanel(List<Itv2IntrusionUsers> users, Itv2IntrusionPanel panel,Itv2PanelController controller, int accessCodeLength)
         {
@@ -366,6 +367,10 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
                 {
 
                     access.Add(accessCode);
+                }
+                else
+                {
+                    access.Add(Convert.ToInt32(panel.AccessCode));
                 }
             }
 
@@ -487,8 +492,8 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
                     ///////////////////////////////////////////Preparing the bit mask for attributes at userIndex
                     List<byte> listOfAttributesUser = GetAttributesforUserBatch(users);
 
-                    // GetAttributesforUserBatch skips users whose panel or cache profile is
-                    // missing. The list can therefore be shorter than NumberOfUsers, and an empty
+                    // GetAttributesforUserBatch gives a cleared byte to users whose panel or cache
+                    // profile is missing, so the list matches NumberOfUsers. An empty
                     // list sends nothing.
                     if (listOfAttributesUser.Count > 0)
                     {
@@ -527,14 +532,15 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
         }
 
         /// <summary>
-        /// Builds one attribute byte per user that has a stored panel and a cache profile, looked
-        /// up by UserIndex and panel ObjectID.
+        /// Builds one attribute byte per user, looked up by UserIndex and panel ObjectID. A user
+        /// without a stored panel or cache profile gets a cleared byte.
         /// </summary>
         private static List<byte> GetAttributesforUserBatch(List<Itv2IntrusionUsers> users)
         {
             List<byte> listOfAttributesUser = new List<byte>();
             foreach (var user in users)
             {
+                int countBefore = listOfAttributesUser.Count;
                 //Changed Needs to check each user
                 //Added platform independent mapping
                 Itv2IntrusionPanel panel = ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Panel.FindPanelByObjectId(user.DeviceID);
@@ -564,6 +570,10 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
                         bitArrayOfAtttributes.CopyTo(convertFromBitArray, 0);
                         listOfAttributesUser.Add(convertFromBitArray[0]);
                     }
+                }
+                if (listOfAttributesUser.Count == countBefore)
+                {
+                    listOfAttributesUser.Add(0);
                 }
             }
             return listOfAttributesUser;
@@ -1064,9 +1074,8 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
                         }
                     }
                     // A personnel PIN equal to the panel's own access code is refused and
-                    // journaled. Reaching this check means the earlier branch was skipped, so this
-                    // also catches disabled personnel whose PIN matches.
-                    if (userDevice != null && itv2Personnel.DecodedPIN.ToString() == userDevice.AccessCode)
+                    // journaled. Disabled personnel skip this check so their state is persisted below.
+                    if (!isPersonnelDisabled && userDevice != null && itv2Personnel.DecodedPIN.ToString() == userDevice.AccessCode)
                     {
                         ITV2ServerHelper.WriteTraceLog("PersonnelObject.UpdateUsersForAssociatedPersonnel Panel access code is same as Personnel pin | User pin update restricted");
                         string journalMessage = string.Format(CultureInfo.InvariantCulture, "Personnel: {0} and ITV2 User: {1}", itv2Personnel.Name, userDso.Name);
