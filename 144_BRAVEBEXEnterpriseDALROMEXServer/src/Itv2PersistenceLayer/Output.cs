@@ -317,13 +317,17 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2PersistenceLayer
                             }
                         }
 
+                        if (partition == null)
+                        {
+                            continue;
+                        }
+
                         //Find the links between the partition and the output
                         CollectionCriteria partitionOutputCriteria = new CollectionCriteria();
                         partitionOutputCriteria.TypeFullName = typeof(PartitionOutputLink).FullName;
                         partitionOutputCriteria.WhereClause = "PartitionGUID = ? and OutputGUID = ?";
-                        // The partition may be null here (the check above only guards the marking
-                        // step), so a missing partition makes this throw. The catch below then
-                        // logs the error and skips the cleanup of stale links.
+                        // A missing partition was skipped above, so the partition is not null
+                        // here.
                         partitionOutputCriteria.Arguments = new object[] { partition.GUID, output.GUID };
                         partitionOutputCriteria.PageSize = int.MaxValue;
                         partitionOutputCriteria.PageNumber = 1;
@@ -407,9 +411,8 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2PersistenceLayer
 
                    // An output with no remaining links is deleted only when it is an event-type
                    // output; any other type keeps its row even with zero links. When the
-                   // collection lookup returns null, the output is deleted whatever its type, so a
-                   // failed or non-matching query removes the output too.
-                   if (partitionOutputLinkCollection == null || (partitionOutputLinkCollection.Count <= 0 && output.ITV2OutputType == ITV2OutputTypeEnum.Event))
+                   // collection lookup returns null, the output is kept.
+                   if (partitionOutputLinkCollection != null && partitionOutputLinkCollection.Count <= 0 && output.ITV2OutputType == ITV2OutputTypeEnum.Event)
                     {
                         ClientServerConnection.Instance.DeleteObject(output.ObjectKey);
                     }
