@@ -119,7 +119,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2PersistenceLayer
                     ClientServerConnection.Instance.CreateObject(typeof(Itv2IntrusionPartition)) as
                         Itv2IntrusionPartition;
 
-                if (itv2IntrusionPartition != null)
+                if (itv2IntrusionPartition != null && panelObject != null)
                 {
                     itv2IntrusionPartition.Enabled = true;
                     // The description and name embed the panel name and the number. For panel
@@ -128,8 +128,8 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2PersistenceLayer
                     itv2IntrusionPartition.Description = "Partition Description_" + panel.Name + "_" +
                                                        partitionNumber.ToString();
                     itv2IntrusionPartition.GroupNumber = partitionNumber;
-                    // panelObject is dereferenced here and on the next lines, before the null
-                    // check further down.
+                    // panelObject is dereferenced here and on the next lines; it was checked
+                    // for null above.
                     itv2IntrusionPartition.DeviceGUID = panelObject.GUID;
                     itv2IntrusionPartition.DeviceID = panelObject.ObjectID;
                     // A new partition starts disarmed, not ready and in normal alarm and trouble
@@ -145,11 +145,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2PersistenceLayer
                     itv2IntrusionPartition.AccountCode = Convert.ToInt32(panelObject.AccessCode);
                     itv2IntrusionPartition.Name = "Partition_" + panel.Name + "_" +
                                                   itv2IntrusionPartition.GroupNumber.ToString();
-
-                    if (panelObject != null)
-                    {
-                        itv2IntrusionPartition.PartitionID = panelObject.PartitionID;
-                    }
+                    itv2IntrusionPartition.PartitionID = panelObject.PartitionID;
 
                     // A second check by GroupNumber and DeviceGUID runs directly against the
                     // database, bypassing the cache.
