@@ -431,9 +431,8 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2PersistenceLayer
         /// <returns>newly created virtual zone object. If virtual zone already exits then return existing virtual zone object</returns>
         internal Itv2VirtualZone CreateVirtualZoneFromNormalZone(Guid panelGuid, Itv2IntrusionZone zone)
         {
-            // The normal zone is deleted before anything else. It is gone even when an existing
-            // virtual zone is returned or creation fails and null is returned.
-            ClientServerConnection.Instance.DeleteObject(zone.ObjectKey);
+            // The normal zone is deleted only once an existing virtual zone is found or a new
+            // virtual zone object has been created. If creation fails, it is kept and null is returned.
             // This lookup uses the panelGuid argument. Only the copy below reuses the zone's own
             // DeviceGUID.
             var virtualZone = ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Zone.FindVirtualZoneByZoneNumberAndPanelGuid(zone.ZoneNumber, panelGuid);
@@ -442,6 +441,8 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2PersistenceLayer
                 var createdVirtualZone = ClientServerConnection.Instance.CreateObject(typeof(Itv2VirtualZone)) as Itv2VirtualZone;
                 if (createdVirtualZone == null)
                     return null;
+
+                ClientServerConnection.Instance.DeleteObject(zone.ObjectKey);
 
                 createdVirtualZone.AlarmStatus = zone.AlarmStatus;
                 createdVirtualZone.Altitude = zone.Altitude;
@@ -504,6 +505,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2PersistenceLayer
                 ClientServerConnection.Instance.PersistObject(createdVirtualZone);
                 return createdVirtualZone;
             }
+            ClientServerConnection.Instance.DeleteObject(zone.ObjectKey);
             return virtualZone;
         }
 
