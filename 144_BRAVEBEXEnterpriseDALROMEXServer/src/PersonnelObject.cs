@@ -326,10 +326,16 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
                 // panel and user-index list comes from those rows.
                 WriteUserAccessCodeToPanels(personnelObject, panelsForPersonnel, true);
                 IDataServiceCollection panelConfigs = GetPanelPersonnelMapping(personnelObject);
+                Dictionary<int, int> panelUserObjectIds = new Dictionary<int, int>();
                 if (panelConfigs != null)
                 {
                     foreach (DataServiceObject panelTimeModeConfig in panelConfigs)
                     {
+                        Itv2IntrusionUsers mappedUser = panelTimeModeConfig as Itv2IntrusionUsers;
+                        if (mappedUser != null)
+                        {
+                            panelUserObjectIds[mappedUser.ObjectID] = Convert.ToInt32(panelTimeModeConfig["DeviceID"]);
+                        }
                         ClientServerConnection.Instance.DeleteObject(panelTimeModeConfig.ObjectKey);
                     }
                 }
@@ -337,14 +343,17 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
                 // Partition mappings are deleted only for panels found in the mapping read above.
                 foreach (int panelObjectID in panelsForPersonnel.Keys)
                 {
-                    string whereClause = "UserObjectID = ? and DeviceID = ?";
-                    object[] clauseArguments = { personnelObject.ObjectID, panelObjectID };
-                    IDataServiceCollection partitionRelations = ClientServerConnection.Instance.FindCollection(typeof(PartitionUserMapping), whereClause, clauseArguments) as IDataServiceCollection;
-                    if (partitionRelations != null)
+                    foreach (int userObjectID in panelUserObjectIds.Where(u => u.Value == panelObjectID).Select(u => u.Key))
                     {
-                        foreach (DataServiceObject partition in partitionRelations)
+                        string whereClause = "UserObjectID = ? and DeviceID = ?";
+                        object[] clauseArguments = { userObjectID, panelObjectID };
+                        IDataServiceCollection partitionRelations = ClientServerConnection.Instance.FindCollection(typeof(PartitionUserMapping), whereClause, clauseArguments) as IDataServiceCollection;
+                        if (partitionRelations != null)
                         {
-                            ClientServerConnection.Instance.DeleteObject(partition.ObjectKey);
+                            foreach (DataServiceObject partition in partitionRelations)
+                            {
+                                ClientServerConnection.Instance.DeleteObject(partition.ObjectKey);
+                            }
                         }
                     }
                 }
