@@ -42,6 +42,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Personnel_Module
 
         #region Private Variables
         private UdfFieldDef _fieldDef;
+        private bool _built;
 
         private string name = String.Empty, desc = String.Empty;
         private _type _selectedType = _type.Character;
@@ -77,8 +78,8 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Personnel_Module
         private DateTime _dateTimeMinDateTime = DateTime.MinValue, _dateTimeMaxDateTime = DateTime.MinValue;
 
         /// <summary>
-        /// Set only when the server returns a result. It stays unchanged when PersistObject returns
-        /// null.
+        /// False when the definition fails its checks and is not saved. Otherwise set only when the
+        /// server returns a result; it stays unchanged when PersistObject returns null.
         /// </summary>
         public bool Result { get; set; }
         #endregion
@@ -110,9 +111,16 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Personnel_Module
             _supportSpaces = true;
 
            // Saving must come first so that the persisted object carries the name, type, limits
-           // and labels. Persist runs even when Saving returns early from a failed range check.
+           // and labels. Persist is skipped when Saving returns early from a failed range check.
            Saving();
-           Persist();
+           if (_built)
+           {
+               Persist();
+           }
+           else
+           {
+               Result = false;
+           }
             
         }
         #endregion
@@ -143,6 +151,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Personnel_Module
         {
             
             //Validations
+            _built = false;
             _fieldDef.Name = name;
             _fieldDef.Description = desc;
 
@@ -154,7 +163,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Personnel_Module
             _fieldDef.FieldType = (UdfFieldType)_selectedType;
 
             // Each early return below leaves the rest of the definition unset, including the
-            // translated labels, and the object is still persisted afterwards.
+            // translated labels, and the object is then not persisted.
             switch (this._fieldDef.FieldType)
             {
                 case UdfFieldType.Character:
@@ -323,6 +332,8 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Personnel_Module
                     udfEnumValue.XmlEncodedLabels = TranslateableLabel.XmlEncode(udfEnumValue.TransLateableLabels);
                 }
             }
+
+            _built = true;
         }
 
         private void SaveTimes()
