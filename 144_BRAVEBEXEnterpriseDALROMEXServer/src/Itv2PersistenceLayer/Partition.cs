@@ -432,10 +432,10 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2PersistenceLayer
                                 (typeof(PartitionZoneLink), "ZoneGUID = ?", zoneArgs) as DataServiceCollection;
 
                             // A zone is deleted when it has no remaining links and its definition
-                            // is unknown. It is also deleted when the query returns no collection.
-                            if (foundZone == null || (foundZone.Count <= 0 &&
+                            // is unknown. When the query returns no collection, the zone is kept.
+                            if (foundZone != null && foundZone.Count <= 0 &&
                                                       zone.Itv2ZoneDefinition ==
-                                                      ZoneDefinitionEnum.ZONE_IS_UNKNOWN))
+                                                      ZoneDefinitionEnum.ZONE_IS_UNKNOWN)
                             {
                                 ClientServerConnection.Instance.DeleteObject(zone.ObjectKey);
                             }
