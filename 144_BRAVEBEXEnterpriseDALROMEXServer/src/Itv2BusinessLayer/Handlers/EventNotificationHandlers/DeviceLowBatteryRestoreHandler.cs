@@ -52,7 +52,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                 else if (eventCode >= int.Parse("105144", NumberStyles.HexNumber) && eventCode <= int.Parse("105163", NumberStyles.HexNumber))
                 {
                     var deviceNumber = (eventCode - int.Parse("105144", NumberStyles.HexNumber)) + 1;
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalDeviceLowBatteryRestoreEventNotificationActivity(object_, DeviceLowBatteryRestoreJournalEnum.LicenceNumber, deviceNumber, PersistMessage.None);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalDeviceLowBatteryRestoreEventNotificationActivity(object_, DeviceLowBatteryRestoreJournalEnum.LicenceNumber, deviceNumber, persistMessage);
                 }
 
             }
