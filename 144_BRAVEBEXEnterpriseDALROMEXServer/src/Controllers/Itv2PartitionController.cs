@@ -381,10 +381,10 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
                 
                 int numberOfUsersToHandle = Itv2ServerComponent.numberOfUsersToHandle;
                 // User 1 is left out: numbering starts at 2 and the count is MaxUsers - 1. Example
-                // with MaxUsers 95 and 10 users per query: 94 users, 94 / 10 + 1 = 10 queries,
+                // with MaxUsers 95 and 10 users per query: 94 users, ceiling of 94 / 10 = 10 queries,
                 // starting at 2, 12, …, 92. The last query asks for 94 - 90 = 4 users.
                 int numberOfUsers = itv2PanelObject.MaxUsers - 1;
-                int NOOfQueries = (numberOfUsers / Itv2ServerComponent.numberOfUsersToHandle) + 1;// If last query has less users, it is handled with an additional query
+                int NOOfQueries = (numberOfUsers + numberOfUsersToHandle - 1) / numberOfUsersToHandle;// A last query with fewer users is counted by rounding up
                
                 for (int i = 0; i < NOOfQueries; i++)
                 {
