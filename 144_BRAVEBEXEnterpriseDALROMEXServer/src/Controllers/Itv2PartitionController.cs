@@ -966,6 +966,8 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
                         };
                     itv2PanelController.EnqueueReceiveResponse(StatusResponse.ENTERCONFIGRESPONSE);
                     itv2PanelController.SendItv2Command(Itv2Commands.Itv2Commands.ENTERCONFIG.ToString(), parameterCollection);
+                    try
+                    {
 
                     foreach (var userPartitionMap in partitionUserMaps)
                     {
@@ -1041,8 +1043,14 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
                         }
                     }
 
-                    // The exit reuses the enter parameters and does not wait for a response.
-                    itv2PanelController.SendItv2Command(Itv2Commands.Itv2Commands.EXITCONFIG.ToString(), parameterCollection, isWaitForResponse:false);
+                    }
+                    finally
+                    {
+                        // The exit reuses the enter parameters and does not wait for a response. It is
+                        // also sent when a user's write throws, so the panel does not stay in
+                        // configuration mode.
+                        itv2PanelController.SendItv2Command(Itv2Commands.Itv2Commands.EXITCONFIG.ToString(), parameterCollection, isWaitForResponse:false);
+                    }
 
                     var propertyName = new String[] { "SynchronizationStatus" };
                     var propertyValue = new object[] { PanelSynchronizeStatus.Synchronized };
