@@ -192,12 +192,13 @@ namespace Integrations.Helpers.VirtualKeypads
                     // A person who is disabled or has no user record on this panel gets no keypad.
                     // The out parameter still writes the pin field, which is empty when there is
                     // no match.
-                    if (person != null && !person.Disabled && IsUserMappedToPanel(_panel.ObjectID, person.GUID, out pin))
+                    int userObjectId;
+                    if (person != null && !person.Disabled && IsUserMappedToPanel(_panel.ObjectID, person.GUID, out pin, out userObjectId))
                     {
 
-                         // Partition mappings are keyed by the person's ObjectID, while the panel
-                         // user mapping is keyed by GUID.
-                         partitionlst = GetAssignedPartitions(person.ObjectID);
+                         // Partition mappings are keyed by the panel user's ObjectID, and the panel
+                         // user is found by the person's GUID.
+                         partitionlst = GetAssignedPartitions(userObjectId);
                         IsKyepadCreationSuccessfull = true;
                     }
 
@@ -248,12 +249,13 @@ namespace Integrations.Helpers.VirtualKeypads
                 {
                 }
 
-                // objj is dynamic, so Disabled, GUID and ObjectIDIndex are resolved at run time.
+                // objj is dynamic, so Disabled and GUID are resolved at run time.
                 // If a member is missing, the binder throws, the outer catch shows the message,
                 // and creation fails.
-                if (objj != null && !objj.Disabled && IsUserMappedToPanel(_panel.ObjectID, objj.GUID, out pin))
+                int userObjectId = int.MinValue;
+                if (objj != null && !objj.Disabled && IsUserMappedToPanel(_panel.ObjectID, objj.GUID, out pin, out userObjectId))
                     {
-                        partitionlst = GetAssignedPartitions(objj.ObjectIDIndex);
+                        partitionlst = GetAssignedPartitions(userObjectId);
                         IsKyepadCreationSuccessfull = true;
                     
                 }
@@ -301,12 +303,13 @@ namespace Integrations.Helpers.VirtualKeypads
         }
 
         /// <summary>
-        /// Only the first matching row supplies the pin. If that row is not an Itv2IntrusionUsers,
-        /// the method still returns true with an empty pin.
+        /// Only the first matching row supplies the pin and the user's ObjectID. If that row is not
+        /// an Itv2IntrusionUsers, the method still returns true with an empty pin.
         /// </summary>
-        private bool IsUserMappedToPanel(int panelId, Guid personnelGuid, out string pin)
+        private bool IsUserMappedToPanel(int panelId, Guid personnelGuid, out string pin, out int userObjectId)
         {
             pin = string.Empty;
+            userObjectId = int.MinValue;
             var arguments = new object[] { panelId, personnelGuid };
             const string whereClause = "DeviceID = ? and PersonnelGUID = ?";
             var collection =
@@ -318,6 +321,7 @@ namespace Integrations.Helpers.VirtualKeypads
                 if (itvUser != null)
                 {
                     pin = itvUser.UserPin;
+                    userObjectId = itvUser.ObjectID;
                 }
                 return true;
             }
