@@ -272,14 +272,14 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
                     // Check if any partition output links exist for this output
                     // If not and the output is unused, then delete the output
                     var itv2output = ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Output.FindOutputByOutputNumberAndPanelId(outputNumber, panel.ObjectID);
-                    // After a type write, an output is deleted when its link lookup returns no
-                    // collection, or when it has no partition links and its type is Unused.
+                    // After a type write, an output is deleted when it has no partition links and
+                    // its type is Unused. When the link lookup returns no collection, it is kept.
                     if (itv2output != null)
                     {
                         var o = new object[] { itv2output.GUID };
                         var partitionLinks = ClientServerConnection.Instance.FindCollection(typeof(PartitionOutputLink), "OutputGUID = ?", o) as DataServiceCollection;
 
-                        if (partitionLinks == null || (partitionLinks.Count <= 0 && itv2output.ITV2OutputType == ITV2OutputTypeEnum.Unused))
+                        if (partitionLinks != null && partitionLinks.Count <= 0 && itv2output.ITV2OutputType == ITV2OutputTypeEnum.Unused)
                         {
                             ClientServerConnection.Instance.DeleteObject(itv2output.ObjectKey);
                         }
