@@ -556,6 +556,8 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
                     // its own response.
                     panelController.EnqueueReceiveResponse(ITV2ProtocolLibrary.Itv2ProtocolCommonDefinition.STATUS_CODE_RESPONSE_COMMAND_SUCCESSFUL_AND_CONTINUE);
                     panelController.SendItv2Command("ENTERCONFIG", dataToPrepare, true, 10000);
+                    try
+                    {
 
                     Itv2User itv2User = ServerComponentKnownObjects.Instance.Itv2Cache.UserProfile.Get(panelPair.Value, panelPair.Key);
                     if (itv2User != null)
@@ -582,9 +584,13 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
                             panelController.SendItv2Command("USERWRITEACCESSCODESASSIGNMENT", userDataToPrepare, true, 10000);
                         }
                     }
-                    // EXITCONFIG is sent even when no user or mappings were found, so every
-                    // ENTERCONFIG gets closed.
-                    panelController.SendItv2Command("EXITCONFIG", dataToPrepare, false, 10000);
+                    }
+                    finally
+                    {
+                        // EXITCONFIG is sent even when no user or mappings were found, or when a mapping's
+                        // partition lookup throws, so every ENTERCONFIG gets closed.
+                        panelController.SendItv2Command("EXITCONFIG", dataToPrepare, false, 10000);
+                    }
                 }
             }
         }
