@@ -86,8 +86,7 @@ namespace GalaxyProtocolLibrary.RemoteProgrammingCommands
     }
 
     /// <summary>
-    /// Reply handler for area commands. ParseData returns a new, empty dictionary, and input
-    /// shorter than six characters leaves the trimmed text empty.
+    /// Reply handler for area commands. ParseData returns a new, empty dictionary.
     /// </summary>
     public class AreaCommandResponse : ProtocolMessageBase
     {
@@ -112,7 +111,6 @@ namespace GalaxyProtocolLibrary.RemoteProgrammingCommands
         {
             dictionaryParameter = new Dictionary<string, Object>();
             string dataFromPanel = System.Text.Encoding.ASCII.GetString(data);
-            string remDataString = dataFromPanel.Length >= 6 ? dataFromPanel.Substring(4, dataFromPanel.Length - 6) : string.Empty;
             if (!string.IsNullOrWhiteSpace(dataFromPanel))
             {
                 dataFromPanel.ProcessResponseMessageString();

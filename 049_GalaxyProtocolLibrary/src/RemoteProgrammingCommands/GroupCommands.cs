@@ -7,8 +7,7 @@ using System.Text;
 namespace GalaxyProtocolLibrary.RemoteProgrammingCommands
 {
     /// <summary>
-    /// Reply handler for group commands. ParseData returns a new, empty dictionary, and input
-    /// shorter than six characters leaves the trimmed text empty.
+    /// Reply handler for group commands. ParseData returns a new, empty dictionary.
     /// </summary>
     public class GroupCommandResponse : ProtocolMessageBase
     {
@@ -33,7 +32,6 @@ namespace GalaxyProtocolLibrary.RemoteProgrammingCommands
         {
             dictionaryParameter = new Dictionary<string, Object>();
             string dataFromPanel = System.Text.Encoding.ASCII.GetString(data);
-            string remDataString = dataFromPanel.Length >= 6 ? dataFromPanel.Substring(4, dataFromPanel.Length - 6) : string.Empty;
             if (!string.IsNullOrWhiteSpace(dataFromPanel))
             {
                 dataFromPanel.ProcessResponseMessageString();

@@ -8,8 +8,7 @@ using System.Text;
 namespace GalaxyProtocolLibrary.RemoteProgrammingCommands
 {
     /// <summary>
-    /// Reply handler for zone commands. ParseData returns a new, empty dictionary, and input
-    /// shorter than six characters leaves the trimmed text empty.
+    /// Reply handler for zone commands. ParseData returns a new, empty dictionary.
     /// </summary>
     public class ZoneCommandResponse : ProtocolMessageBase
     {
@@ -34,7 +33,6 @@ namespace GalaxyProtocolLibrary.RemoteProgrammingCommands
         {
             dictionaryParameter = new Dictionary<string, Object>();
             string dataFromPanel = System.Text.Encoding.ASCII.GetString(data);
-            string remDataString = dataFromPanel.Length >= 6 ? dataFromPanel.Substring(4, dataFromPanel.Length - 6) : string.Empty;
             if (!string.IsNullOrWhiteSpace(dataFromPanel))
             {
                 dataFromPanel.ProcessResponseMessageString();
