@@ -760,11 +760,7 @@ namespace GalaxyProtocolLibrary.RemoteProgrammingCommands
                         string strZoneOfLine0 = string.Empty;
                         if (ZoneNumberOfLine0[i] != null)
                         {
-                            if (i == 0)
-                            {
-                                nZoneOfLine0 = System.Convert.ToInt32(ZoneNumberOfLine0[i], 16);
-                            }
-                            else if (ZoneNumberOfLine0[i].Length == 4)
+                            if (i == 0 || ZoneNumberOfLine0[i].Length == 4)
                             {
                                 nZoneOfLine0 = System.Convert.ToInt32(ZoneNumberOfLine0[i], 16);
                             }
@@ -917,11 +913,7 @@ namespace GalaxyProtocolLibrary.RemoteProgrammingCommands
                         string strOutputOfLine0 = string.Empty;
                         if (OutputNumberOfLine0[i] != null)
                         {
-                            if (i == 0)
-                            {
-                                nOutputOfLine0 = System.Convert.ToInt32(OutputNumberOfLine0[i], RiosPerLine);
-                            }
-                            else if (OutputNumberOfLine0[i].Length == 4)
+                            if (i == 0 || OutputNumberOfLine0[i].Length == 4)
                             {
                                 nOutputOfLine0 = System.Convert.ToInt32(OutputNumberOfLine0[i], RiosPerLine);
                             }
