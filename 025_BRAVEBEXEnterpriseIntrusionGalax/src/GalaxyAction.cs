@@ -47,7 +47,6 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Common.Objects
 		{
 			// Only a DataServiceException from loading children is swallowed; the base is still
 			// initialized then, and any other exception is raised to the caller.
-			bool baseInitializing = false;
 			try
 			{
 				// Only call initialize if the object is in existing state.
@@ -80,24 +79,14 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Common.Objects
 						}
 					}
 				}
-				// Call Initialize on the base class.
-
-				baseInitializing = true;
-				base.Initialize( loadContainer );
 			}
 			catch( DataServiceException )
 			{
 				// Occurs if there are no children.
-				if( baseInitializing )
-				{
-					throw;
-				}
-				base.Initialize( loadContainer );
 			}
-			catch( Exception )
-			{
-				throw;
-			}
+			// Call Initialize on the base class.
+
+			base.Initialize( loadContainer );
 		}
 	}
 }
