@@ -52,25 +52,17 @@ namespace BRAVEBEX.Enterprise.VeldadexDataServiceObjects
                         }
                     }
                 }
-
-                // Runs after the container is filled, so base initialization sees the loaded
-                // items.
-                base.Initialize(loadContainer);
             }
             catch (LanneDex.CrossFire.Common.DataServiceLayer.DataServiceException exException)
             {              
                 
                 string.Format(System.Globalization.CultureInfo.InvariantCulture, "Exception Details: {0}", exException.Message);
                 // No items were found: the action still comes up, only without them.
-                base.Initialize(loadContainer);
-            }
-            catch (Exception exException)
-            {                          
-    
-                string.Format(System.Globalization.CultureInfo.InvariantCulture, "Exception Details: {0}", exException.Message);
-                throw;
             }
 
+            // Runs after the container is filled, so base initialization sees the loaded
+            // items.
+            base.Initialize(loadContainer);
         }
 
 
