@@ -419,6 +419,9 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.CopClearanceAddin
 
         private void SetLandingMatrixValues()
         {
+            // Without a data object the matrix is left as it was.
+            if (_clearanceLandingMatrixLite == null) return;
+
             try
             {
 
@@ -453,15 +456,8 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.CopClearanceAddin
             {
                 string.Format(CultureInfo.InvariantCulture, "Exception Details: {0}",
                     dae.Message);
-                // Data service errors propagate to the caller. Any other error also propagates
-                // while a data object is present; without one it leaves the matrix as it was.
+                // Data service errors propagate to the caller.
                 throw dae;
-            }
-            catch (Exception ex)
-            {
-                string.Format(CultureInfo.InvariantCulture, "Exception Details: {0}",
-                    ex.Message);
-                if (_clearanceLandingMatrixLite != null) throw;
             }
         }
 
