@@ -259,11 +259,8 @@ namespace TransportLibrary
 
                     if (!File.Exists(_pathOfFile))
                     {
-                        lock (_lockObject)
-                        {
-                            _stream = new FileStream(_pathOfFile, FileMode.Append);
-                            _streamWriter = new StreamWriter(_stream);
-                        }
+                        _stream = new FileStream(_pathOfFile, FileMode.Append);
+                        _streamWriter = new StreamWriter(_stream);
                         WriteLog(message);
                     }
                     else
@@ -273,11 +270,8 @@ namespace TransportLibrary
                             _fileNameCounter++;
                             _pathOfFile = GetNewFileName(threadName, _fileNameCounter);
                             this.DestroyWriters();
-                            lock (_lockObject)
-                            {
-                                _stream = new FileStream(_pathOfFile, FileMode.Append);
-                                _streamWriter = new StreamWriter(_stream);
-                            }
+                            _stream = new FileStream(_pathOfFile, FileMode.Append);
+                            _streamWriter = new StreamWriter(_stream);
                         }
                         WriteLog(message);
                     }
