@@ -202,7 +202,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
 
                                     // A system that was never added, for example because it was
                                     // disabled, has no entry and no cached data to clear.
-                                    ElevatorSystem esys = ElevatorDriver.ElevatorInterface._dictElevatorSystem.ContainsKey(es.ObjectID) ? ElevatorDriver.ElevatorInterface._dictElevatorSystem[es.ObjectID] : null;
+                                    ElevatorDriver.ElevatorInterface._dictElevatorSystem.TryGetValue(es.ObjectID, out ElevatorSystem esys);
 
                                     if (esys != null)
                                     {
@@ -294,7 +294,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                 // communication is restarted for this id.
                 if (updateConnection)
                 {
-                    ElevatorSystem esys = ElevatorDriver.ElevatorInterface._dictElevatorSystem.ContainsKey(es.ObjectID) ? ElevatorDriver.ElevatorInterface._dictElevatorSystem[es.ObjectID] : null;
+                    ElevatorDriver.ElevatorInterface._dictElevatorSystem.TryGetValue(es.ObjectID, out ElevatorSystem esys);
 
                     if (esys != null)
                     {
