@@ -1911,18 +1911,9 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                 if (panel != null && panel.Enabled)
                 {
                     var controller = new GalaxyPanelController(panel);
-                    if (!GalaxyServerComponent.PanelControllersCollection.ContainsKey(panel.ObjectKey))
+                    // TryAdd stores the controller only when the key is absent; a controller that is not stored is released.
+                    if (!GalaxyServerComponent.PanelControllersCollection.TryAdd(panel.ObjectKey, controller))
                     {
-                        // TryAdd stores the controller only when the key is absent.
-                        if (!GalaxyServerComponent.PanelControllersCollection.TryAdd(panel.ObjectKey, controller))
-                        {
-                            controller.DisposeAlarmChannel();
-                            controller.Dispose();
-                        }
-                    }
-                    else
-                    {
-                        // A controller that is not stored is released.
                         controller.DisposeAlarmChannel();
                         controller.Dispose();
                     }
