@@ -29,16 +29,12 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
         {
             try
             {
-                // This flag is cleared for each entry and set when that entry needs an expansion
-                // module.
-                bool createSecondaryZone = false;
-
                 List<string> zoneList = new List<string>(zoneNumber);
                 List<string> areaNoList = new List<string>(areaNumberList);
                 for (int i = 0; i < zoneList.Count; i++)
                 {
                     var number = zoneList[i];
-                    createSecondaryZone = false;
+                    bool createSecondaryZone = false;
                     // A null slot is skipped rather than ending the loop, so the arrays may be
                     // sparse.
                     if (number != null)
