@@ -376,11 +376,6 @@ namespace BRAVEBEX.Enterprise.Client.BelreRen
                 string.Format(CultureInfo.InvariantCulture, "Exception Details: {0}", ex.Message);
                 throw ex;
             }
-            catch (Exception ex)
-            {
-                string.Format(CultureInfo.InvariantCulture, "Exception Details: {0}", ex.Message);
-                throw;
-            }
         }
 
         private void SetLandingMatrix(int floor_number, bool isRear)

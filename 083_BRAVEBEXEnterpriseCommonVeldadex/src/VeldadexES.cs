@@ -161,110 +161,103 @@ namespace BRAVEBEX.Enterprise.Common.VeldadexObjects
 		/// </summary>
 		protected override void Delete()
 		{
-			try
+			// The same filter and parameter are reused for every dependent type below, so each
+			// type must expose an ElevatorGUID column.
+			string whereClause = "ElevatorGUID = ?";
+			object[] @params = {base.GUID};
+
+			DataServiceCollection ccc = LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.FindCollection(typeof (ClearanceLandingMatrix), whereClause, @params) as DataServiceCollection;
+
+			if (ccc != null)
 			{
-				// The same filter and parameter are reused for every dependent type below, so each
-				// type must expose an ElevatorGUID column.
-				string whereClause = "ElevatorGUID = ?";
-				object[] @params = {base.GUID};
-
-				DataServiceCollection ccc = LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.FindCollection(typeof (ClearanceLandingMatrix), whereClause, @params) as DataServiceCollection;
-
-				if (ccc != null)
+				// Enumeration must not pull items into the collection's own container, because
+				// each item is added to this object's container instead.
+				ccc.LoadContainerOnEnumeration = false;
+				foreach (IDataServiceObject dso in ccc)
 				{
-					// Enumeration must not pull items into the collection's own container, because
-					// each item is added to this object's container instead.
-					ccc.LoadContainerOnEnumeration = false;
-					foreach (IDataServiceObject dso in ccc)
-					{
-						// Items are only marked and queued here; the actual removal happens when
-						// this object's container is saved along with base.Delete.
-						dso.MarkForDeletion = true;
-						this.Container.Add(dso);
-					}
-
-					ccc.Dispose();
+					// Items are only marked and queued here; the actual removal happens when
+					// this object's container is saved along with base.Delete.
+					dso.MarkForDeletion = true;
+					this.Container.Add(dso);
 				}
 
-				DataServiceCollection dclmc = LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.FindCollection(typeof (DOPClearanceLandingMatrix), whereClause, @params) as DataServiceCollection;
-
-				if (dclmc != null)
-				{
-					dclmc.LoadContainerOnEnumeration = false;
-					foreach (IDataServiceObject dso in dclmc)
-					{
-						dso.MarkForDeletion = true;
-						this.Container.Add(dso);
-					}
-
-					dclmc.Dispose();
-				}
-
-				DataServiceCollection kc = LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.FindCollection(typeof (Kiosk), whereClause, @params) as DataServiceCollection;
-
-				if (kc != null)
-				{
-					kc.LoadContainerOnEnumeration = false;
-					foreach (IDataServiceObject dso in kc)
-					{
-						dso.MarkForDeletion = true;
-						this.Container.Add(dso);
-					}
-
-					kc.Dispose();
-				}
-
-				DataServiceCollection lc = LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.FindCollection(typeof (Landing), whereClause, @params) as DataServiceCollection;
-
-				if (lc != null)
-				{
-					lc.LoadContainerOnEnumeration = false;
-					foreach (IDataServiceObject dso in lc)
-					{
-						dso.MarkForDeletion = true;
-						this.Container.Add(dso);
-					}
-
-					lc.Dispose();
-				}
-
-				DataServiceCollection copc = LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.FindCollection(typeof (COP), whereClause, @params) as DataServiceCollection;
-
-				if (copc != null)
-				{
-					copc.LoadContainerOnEnumeration = false;
-					foreach (IDataServiceObject dso in copc)
-					{
-						dso.MarkForDeletion = true;
-						this.Container.Add(dso);
-					}
-
-					copc.Dispose();
-				}
-
-				DataServiceCollection edc = LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.FindCollection(typeof (ElevatorDirectCall), whereClause, @params) as DataServiceCollection;
-
-				if (edc != null)
-				{
-					edc.LoadContainerOnEnumeration = false;
-					foreach (IDataServiceObject dso in edc)
-					{
-						dso.MarkForDeletion = true;
-						this.Container.Add(dso);
-					}
-
-					edc.Dispose();
-				}
-
-
-				// Runs only after all dependents are queued, so they are deleted together with the
-				// system record. Any exception anywhere in this block is passed on to the caller.
-				base.Delete();
+				ccc.Dispose();
 			}
-			catch (Exception)
+
+			DataServiceCollection dclmc = LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.FindCollection(typeof (DOPClearanceLandingMatrix), whereClause, @params) as DataServiceCollection;
+
+			if (dclmc != null)
 			{
-				throw;
+				dclmc.LoadContainerOnEnumeration = false;
+				foreach (IDataServiceObject dso in dclmc)
+				{
+					dso.MarkForDeletion = true;
+					this.Container.Add(dso);
+				}
+
+				dclmc.Dispose();
 			}
+
+			DataServiceCollection kc = LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.FindCollection(typeof (Kiosk), whereClause, @params) as DataServiceCollection;
+
+			if (kc != null)
+			{
+				kc.LoadContainerOnEnumeration = false;
+				foreach (IDataServiceObject dso in kc)
+				{
+					dso.MarkForDeletion = true;
+					this.Container.Add(dso);
+				}
+
+				kc.Dispose();
+			}
+
+			DataServiceCollection lc = LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.FindCollection(typeof (Landing), whereClause, @params) as DataServiceCollection;
+
+			if (lc != null)
+			{
+				lc.LoadContainerOnEnumeration = false;
+				foreach (IDataServiceObject dso in lc)
+				{
+					dso.MarkForDeletion = true;
+					this.Container.Add(dso);
+				}
+
+				lc.Dispose();
+			}
+
+			DataServiceCollection copc = LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.FindCollection(typeof (COP), whereClause, @params) as DataServiceCollection;
+
+			if (copc != null)
+			{
+				copc.LoadContainerOnEnumeration = false;
+				foreach (IDataServiceObject dso in copc)
+				{
+					dso.MarkForDeletion = true;
+					this.Container.Add(dso);
+				}
+
+				copc.Dispose();
+			}
+
+			DataServiceCollection edc = LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.FindCollection(typeof (ElevatorDirectCall), whereClause, @params) as DataServiceCollection;
+
+			if (edc != null)
+			{
+				edc.LoadContainerOnEnumeration = false;
+				foreach (IDataServiceObject dso in edc)
+				{
+					dso.MarkForDeletion = true;
+					this.Container.Add(dso);
+				}
+
+				edc.Dispose();
+			}
+
+
+			// Runs only after all dependents are queued, so they are deleted together with the
+			// system record. Any exception anywhere in this block is passed on to the caller.
+			base.Delete();
 		}
 
 		#region Overrides

@@ -63,35 +63,28 @@ namespace BRAVEBEX.Enterprise.Common.VeldadexObjects
 		/// </summary>
 		protected override void Delete()
 		{
-			try
+			// Scheduled Group Deletion
+			string whereClause = "KioskObjectID = ?";
+			// ObjectID identifies the schedule maps that belong to this COP, in the same way
+			// as in Initialize.
+			object[] @params = {this.ObjectID};
+
+			DataServiceCollection dsgc = LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.FindCollection(typeof (LandingMatrixScheduleMap), whereClause, @params) as DataServiceCollection;
+
+			// Unlike the system delete, this has no null check. A null collection throws, the
+			// exception is passed to the caller, and base.Delete is then skipped.
+			dsgc.LoadContainerOnEnumeration = false;
+			foreach (IDataServiceObject dso in dsgc)
 			{
-				// Scheduled Group Deletion
-				string whereClause = "KioskObjectID = ?";
-				// ObjectID identifies the schedule maps that belong to this COP, in the same way
-				// as in Initialize.
-				object[] @params = {this.ObjectID};
-
-				DataServiceCollection dsgc = LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.FindCollection(typeof (LandingMatrixScheduleMap), whereClause, @params) as DataServiceCollection;
-
-				// Unlike the system delete, this has no null check. A null collection throws, the
-				// exception is passed to the caller, and base.Delete is then skipped.
-				dsgc.LoadContainerOnEnumeration = false;
-				foreach (IDataServiceObject dso in dsgc)
-				{
-					dso.MarkForDeletion = true;
-					this.Container.Add(dso);
-				}
-
-				dsgc.Dispose();
-
-				// This is reached only if queueing the schedule maps succeeded. Otherwise the COP
-				// is not deleted, and the exception reaches the caller.
-				base.Delete();
+				dso.MarkForDeletion = true;
+				this.Container.Add(dso);
 			}
-			catch (Exception)
-			{
-				throw;
-			}
+
+			dsgc.Dispose();
+
+			// This is reached only if queueing the schedule maps succeeded. Otherwise the COP
+			// is not deleted, and the exception reaches the caller.
+			base.Delete();
 		}
 
 		#region IElevatorCOP Revised

@@ -321,47 +321,40 @@ namespace BRAVEBEX.Enterprise.Common.VeldadexObjects
 		/// </summary>
 		protected override void Delete()
 		{
-			try
+			string strWhere = "KioskObjectID = ?";
+			DataServiceCollection LandingMatrixScheduleMapChildren = LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.FindCollection(typeof(LandingMatrixScheduleMap), strWhere, new object[] { this.ObjectID }) as DataServiceCollection;
+			if (null != LandingMatrixScheduleMapChildren)
 			{
-				string strWhere = "KioskObjectID = ?";
-				DataServiceCollection LandingMatrixScheduleMapChildren = LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.FindCollection(typeof(LandingMatrixScheduleMap), strWhere, new object[] { this.ObjectID }) as DataServiceCollection;
-				if (null != LandingMatrixScheduleMapChildren)
+				// Turned off so that walking the collection does not pull the rows into a
+				// container as well. Each row is added to this panel's Container explicitly
+				// just below.
+				LandingMatrixScheduleMapChildren.LoadContainerOnEnumeration = false;
+				foreach (DataServiceObject item in LandingMatrixScheduleMapChildren)
 				{
-					// Turned off so that walking the collection does not pull the rows into a
-					// container as well. Each row is added to this panel's Container explicitly
-					// just below.
-					LandingMatrixScheduleMapChildren.LoadContainerOnEnumeration = false;
-					foreach (DataServiceObject item in LandingMatrixScheduleMapChildren)
-					{
-						item.MarkForDeletion = true;
-						this.Container.Add(item);
-					}
-					// The query collection is disposed once its items are in the Container. The
-					// marked items themselves stay in use.
-					LandingMatrixScheduleMapChildren.Dispose();
+					item.MarkForDeletion = true;
+					this.Container.Add(item);
 				}
-
-				strWhere = "DOPObjectID = ?";
-				DataServiceCollection VeldadexESDOPConnectedDisconnectedLandingMatrixChildren = LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.FindCollection(typeof(DOPConnectedDisconnectedLandingMatrix), strWhere, new object[] { this.ObjectID }) as DataServiceCollection;
-				if (null != VeldadexESDOPConnectedDisconnectedLandingMatrixChildren)
-				{
-					VeldadexESDOPConnectedDisconnectedLandingMatrixChildren.LoadContainerOnEnumeration = false;
-					foreach (DataServiceObject item in VeldadexESDOPConnectedDisconnectedLandingMatrixChildren)
-					{
-						item.MarkForDeletion = true;
-						this.Container.Add(item);
-					}
-					VeldadexESDOPConnectedDisconnectedLandingMatrixChildren.Dispose();
-				}
-
-				// Runs only after both child sets are marked. Any exception in this block is
-				// passed on to the caller, so a failed lookup ends the delete with an error.
-				base.Delete();
+				// The query collection is disposed once its items are in the Container. The
+				// marked items themselves stay in use.
+				LandingMatrixScheduleMapChildren.Dispose();
 			}
-			catch (Exception)
+
+			strWhere = "DOPObjectID = ?";
+			DataServiceCollection VeldadexESDOPConnectedDisconnectedLandingMatrixChildren = LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.FindCollection(typeof(DOPConnectedDisconnectedLandingMatrix), strWhere, new object[] { this.ObjectID }) as DataServiceCollection;
+			if (null != VeldadexESDOPConnectedDisconnectedLandingMatrixChildren)
 			{
-				throw;
+				VeldadexESDOPConnectedDisconnectedLandingMatrixChildren.LoadContainerOnEnumeration = false;
+				foreach (DataServiceObject item in VeldadexESDOPConnectedDisconnectedLandingMatrixChildren)
+				{
+					item.MarkForDeletion = true;
+					this.Container.Add(item);
+				}
+				VeldadexESDOPConnectedDisconnectedLandingMatrixChildren.Dispose();
 			}
+
+			// Runs only after both child sets are marked. Any exception in this block is
+			// passed on to the caller, so a failed lookup ends the delete with an error.
+			base.Delete();
 		}
 		#endregion
 		#region Object auditing

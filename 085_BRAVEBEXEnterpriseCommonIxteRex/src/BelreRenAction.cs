@@ -74,11 +74,6 @@ namespace BRAVEBEX.Enterprise.Common.IxteRex
                 string message = String.Format(System.Globalization.CultureInfo.InvariantCulture, "Exception Details: {0}", DSENotFoundException.Message);
                 base.Initialize(loadContainer);
             }
-            catch (Exception exception1)
-            {
-                string message = String.Format(System.Globalization.CultureInfo.InvariantCulture, "Exception Details: {0}", exception1.Message);
-                throw;
-            }
         }
 
     }

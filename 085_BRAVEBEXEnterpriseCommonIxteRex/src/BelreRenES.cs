@@ -270,76 +270,69 @@ namespace BRAVEBEX.Enterprise.Common.IxteRex
             // Each dependent row tied to this elevator's GUID is marked for deletion and added to
             // the Container, so it is removed together with the elevator by base.Delete(). Any
             // exception is passed on to the caller, and then base.Delete() is not reached.
-            try
+            string filter = "ElevatorGUID = ?";
+            object[] paramList = { base.GUID };
+
+            DataServiceCollection daclist = LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.FindCollection(
+                typeof(ClearanceLandingMatrix), filter, paramList) as DataServiceCollection;
+            // Children of the found rows are not loaded, so enumerating does not pull extra
+            // data just to delete.
+            daclist.LoadContainerOnEnumeration = false;
+            foreach (IDataServiceObject dso in daclist)
             {
-                string filter = "ElevatorGUID = ?";
-                object[] paramList = { base.GUID };
-
-                DataServiceCollection daclist = LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.FindCollection(
-                    typeof(ClearanceLandingMatrix), filter, paramList) as DataServiceCollection;
-                // Children of the found rows are not loaded, so enumerating does not pull extra
-                // data just to delete.
-                daclist.LoadContainerOnEnumeration = false;
-                foreach (IDataServiceObject dso in daclist)
-                {
-                    dso.MarkForDeletion = true;
-                    this.Container.Add(dso);
-                }
-                daclist.Dispose();
-
-                // The matrix, kiosk and landing lookups are used without a null check, unlike the
-                // direct-call and register-call lookups below.
-                DataServiceCollection kioskList = LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.FindCollection(typeof(Kiosk), filter, paramList) as DataServiceCollection;
-                kioskList.LoadContainerOnEnumeration = false;
-                foreach (IDataServiceObject kiosk in kioskList)
-                {
-                    kiosk.MarkForDeletion = true;
-                    this.Container.Add(kiosk);
-                }
-                kioskList.Dispose();
-
-                DataServiceCollection landingList = LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.FindCollection(
-                     typeof(Landing), filter, paramList) as DataServiceCollection;
-                landingList.LoadContainerOnEnumeration = false;
-                foreach (IDataServiceObject landing in landingList)
-                {
-                    landing.MarkForDeletion = true;
-                    this.Container.Add(landing);
-                }
-                landingList.Dispose();
-
-                DataServiceCollection dirCallList = LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.FindCollection(
-                    typeof(ElevatorDirectCall), filter, paramList) as DataServiceCollection;
-                if (dirCallList != null)
-                {
-                    dirCallList.LoadContainerOnEnumeration = false;
-                    foreach (IDataServiceObject dirCall in dirCallList)
-                    {
-                        dirCall.MarkForDeletion = true;
-                        this.Container.Add(dirCall);
-                    }
-                    dirCallList.Dispose();
-                }
-
-                DataServiceCollection registerCallList = LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.FindCollection(typeof(IxteRex.Objects.DRATENEXRegisterCallObject), filter, paramList) as DataServiceCollection;
-                if (registerCallList != null)
-                {
-                    registerCallList.LoadContainerOnEnumeration = false;
-                    foreach (IDataServiceObject registerCall in registerCallList)
-                    {
-                        registerCall.MarkForDeletion = true;
-                        this.Container.Add(registerCall);
-                    }
-                    registerCallList.Dispose();
-                }
-                // The base deletion runs only after every dependent has been queued in the
-                // Container.
-                base.Delete();
+                dso.MarkForDeletion = true;
+                this.Container.Add(dso);
             }
-            catch (Exception)
+            daclist.Dispose();
+
+            // The matrix, kiosk and landing lookups are used without a null check, unlike the
+            // direct-call and register-call lookups below.
+            DataServiceCollection kioskList = LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.FindCollection(typeof(Kiosk), filter, paramList) as DataServiceCollection;
+            kioskList.LoadContainerOnEnumeration = false;
+            foreach (IDataServiceObject kiosk in kioskList)
             {
-                throw;
+                kiosk.MarkForDeletion = true;
+                this.Container.Add(kiosk);
             }
+            kioskList.Dispose();
+
+            DataServiceCollection landingList = LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.FindCollection(
+                 typeof(Landing), filter, paramList) as DataServiceCollection;
+            landingList.LoadContainerOnEnumeration = false;
+            foreach (IDataServiceObject landing in landingList)
+            {
+                landing.MarkForDeletion = true;
+                this.Container.Add(landing);
+            }
+            landingList.Dispose();
+
+            DataServiceCollection dirCallList = LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.FindCollection(
+                typeof(ElevatorDirectCall), filter, paramList) as DataServiceCollection;
+            if (dirCallList != null)
+            {
+                dirCallList.LoadContainerOnEnumeration = false;
+                foreach (IDataServiceObject dirCall in dirCallList)
+                {
+                    dirCall.MarkForDeletion = true;
+                    this.Container.Add(dirCall);
+                }
+                dirCallList.Dispose();
+            }
+
+            DataServiceCollection registerCallList = LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.FindCollection(typeof(IxteRex.Objects.DRATENEXRegisterCallObject), filter, paramList) as DataServiceCollection;
+            if (registerCallList != null)
+            {
+                registerCallList.LoadContainerOnEnumeration = false;
+                foreach (IDataServiceObject registerCall in registerCallList)
+                {
+                    registerCall.MarkForDeletion = true;
+                    this.Container.Add(registerCall);
+                }
+                registerCallList.Dispose();
+            }
+            // The base deletion runs only after every dependent has been queued in the
+            // Container.
+            base.Delete();
         }
         #endregion
 

@@ -296,62 +296,55 @@ namespace BRAVEBEX.Enterprise.Common.IxteRex
             // Child maps are marked and added to this kiosk's container before base.Delete runs,
             // so they are deleted together with the kiosk rather than left pointing at a removed
             // KioskObjectID.
-            try
+            // Deleting LandingMatrixScheduleMap objects.
+            String queryString = "KioskObjectID = ?";
+            // All three child queries match on this kiosk's ObjectID, so the kiosk must
+            // already be persisted for any children to be found.
+            Object[] parameterValues = { this.ObjectID };
+            DataServiceCollection myQueryCollection = ClientServerConnection.Instance.FindCollection(typeof(LandingMatrixScheduleMap),
+                queryString, parameterValues) as DataServiceCollection;
+            // The collection is not loaded into a container while enumerating, so each object
+            // is added only to this kiosk's container.
+            myQueryCollection.LoadContainerOnEnumeration = false;
+            foreach (IDataServiceObject dso in myQueryCollection)
             {
-                // Deleting LandingMatrixScheduleMap objects.
-                String queryString = "KioskObjectID = ?";
-                // All three child queries match on this kiosk's ObjectID, so the kiosk must
-                // already be persisted for any children to be found.
-                Object[] parameterValues = { this.ObjectID };
-                DataServiceCollection myQueryCollection = ClientServerConnection.Instance.FindCollection(typeof(LandingMatrixScheduleMap),
-                    queryString, parameterValues) as DataServiceCollection;
-                // The collection is not loaded into a container while enumerating, so each object
-                // is added only to this kiosk's container.
-                myQueryCollection.LoadContainerOnEnumeration = false;
-                foreach (IDataServiceObject dso in myQueryCollection)
+                dso.MarkForDeletion = true;
+                Container.Add(dso);
+            }
+            myQueryCollection.Dispose();
+
+            // Deleting DECOperationModeScheduleMapObject objects.
+            DataServiceCollection myDecMapCollection = ClientServerConnection.Instance.FindCollection(
+                typeof(BRAVEBEX.Enterprise.Common.IxteRex.Objects.DecOperationModeScheduleMap), queryString, parameterValues) as DataServiceCollection;
+            // Unlike the first query, this result is checked for null, and nothing is deleted
+            // when the cast fails.
+            if (myDecMapCollection != null)
+            {
+                myDecMapCollection.LoadContainerOnEnumeration = false;
+                foreach (IDataServiceObject dso in myDecMapCollection)
                 {
                     dso.MarkForDeletion = true;
                     Container.Add(dso);
                 }
-                myQueryCollection.Dispose();
-
-                // Deleting DECOperationModeScheduleMapObject objects.
-                DataServiceCollection myDecMapCollection = ClientServerConnection.Instance.FindCollection(
-                    typeof(BRAVEBEX.Enterprise.Common.IxteRex.Objects.DecOperationModeScheduleMap), queryString, parameterValues) as DataServiceCollection;
-                // Unlike the first query, this result is checked for null, and nothing is deleted
-                // when the cast fails.
-                if (myDecMapCollection != null)
-                {
-                    myDecMapCollection.LoadContainerOnEnumeration = false;
-                    foreach (IDataServiceObject dso in myDecMapCollection)
-                    {
-                        dso.MarkForDeletion = true;
-                        Container.Add(dso);
-                    }
-                    myDecMapCollection.Dispose();
-                }
-
-
-                DataServiceCollection altCollection = ClientServerConnection.Instance.FindCollection(
-                    typeof(BRAVEBEX.Enterprise.Common.IxteRex.Objects.TKDecClearanceMapObject), queryString,
-                    new Object[] { this.ObjectID }) as DataServiceCollection;
-                // An empty collection is skipped.
-                if ((null != altCollection) && (altCollection.Count > 0))
-                {
-                    foreach (DataServiceObject alt in altCollection)
-                    {
-                        alt.MarkForDeletion = true;
-                        this.Container.Add(alt);
-                    }
-                    altCollection.Dispose();
-                }
-                // Any exception from the queries or from base.Delete is passed on to the caller.
-                base.Delete();
+                myDecMapCollection.Dispose();
             }
-            catch (Exception)
+
+
+            DataServiceCollection altCollection = ClientServerConnection.Instance.FindCollection(
+                typeof(BRAVEBEX.Enterprise.Common.IxteRex.Objects.TKDecClearanceMapObject), queryString,
+                new Object[] { this.ObjectID }) as DataServiceCollection;
+            // An empty collection is skipped.
+            if ((null != altCollection) && (altCollection.Count > 0))
             {
-                throw;
+                foreach (DataServiceObject alt in altCollection)
+                {
+                    alt.MarkForDeletion = true;
+                    this.Container.Add(alt);
+                }
+                altCollection.Dispose();
             }
+            // Any exception from the queries or from base.Delete is passed on to the caller.
+            base.Delete();
         }
 
         /// <summary>

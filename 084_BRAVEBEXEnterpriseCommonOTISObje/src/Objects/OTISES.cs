@@ -200,201 +200,194 @@ namespace BRAVEBEX.Enterprise.Common.OTISObjects.Objects
         {
             // Any exception in this block, including one from base.Delete, is passed on to the
             // caller so a failed cascade or delete is reported.
-            try
+            // Build query based on field name /field value specified
+            string strQuery = "ElevatorGUID = ?";
+            // assign ? with field value
+            object[] arrParams = new object[] { this.GUID };
+
+            // Find all Landing Matrixes under this elevator
+            DataServiceCollection SubLandingMatrixList = ClientServerConnection.Instance.FindCollection(typeof(ClearanceLandingMatrix),
+                                                                                                        strQuery, arrParams) as DataServiceCollection;
+
+            // Every dependent found is marked for deletion and added to Container, so they go
+            // out with the elevator's own delete issued by base.Delete.
+            if (null != SubLandingMatrixList)
             {
-                // Build query based on field name /field value specified
-                string strQuery = "ElevatorGUID = ?";
-                // assign ? with field value
-                object[] arrParams = new object[] { this.GUID };
-
-                // Find all Landing Matrixes under this elevator
-                DataServiceCollection SubLandingMatrixList = ClientServerConnection.Instance.FindCollection(typeof(ClearanceLandingMatrix),
-                                                                                                            strQuery, arrParams) as DataServiceCollection;
-
-                // Every dependent found is marked for deletion and added to Container, so they go
-                // out with the elevator's own delete issued by base.Delete.
-                if (null != SubLandingMatrixList)
+                // Change load attribute to El because of possible inconsistent
+                // copy in home peer -- Only delete this case exist.
+                SubLandingMatrixList.LoadContainerOnEnumeration = false;
+                // LoadContainerOnEnumeration is turned off before enumerating so the found
+                // objects are not loaded into a container while being queued here.
+                foreach (IDataServiceObject doObject in SubLandingMatrixList)
                 {
-                    // Change load attribute to El because of possible inconsistent
-                    // copy in home peer -- Only delete this case exist.
-                    SubLandingMatrixList.LoadContainerOnEnumeration = false;
-                    // LoadContainerOnEnumeration is turned off before enumerating so the found
-                    // objects are not loaded into a container while being queued here.
-                    foreach (IDataServiceObject doObject in SubLandingMatrixList)
-                    {
-                        ((IDataServiceObject)doObject).MarkForDeletion = true;
-                        Container.Add(doObject);
-                    }
-                    SubLandingMatrixList.Dispose();
+                    ((IDataServiceObject)doObject).MarkForDeletion = true;
+                    Container.Add(doObject);
                 }
+                SubLandingMatrixList.Dispose();
+            }
 
-                // Find all kiosks connected to this Elevator
-                DataServiceCollection SubOTISDECList = ClientServerConnection.Instance.FindCollection(typeof(Kiosk),
-                                                                                                      strQuery, arrParams) as DataServiceCollection;
+            // Find all kiosks connected to this Elevator
+            DataServiceCollection SubOTISDECList = ClientServerConnection.Instance.FindCollection(typeof(Kiosk),
+                                                                                                  strQuery, arrParams) as DataServiceCollection;
 
-                if (null != SubOTISDECList)
+            if (null != SubOTISDECList)
+            {
+                // Change load attribute to El because of possible inconsistent
+                // copy in home peer -- Only delete this case exist.
+                SubOTISDECList.LoadContainerOnEnumeration = false;
+                foreach (IDataServiceObject doObject in SubOTISDECList)
                 {
-                    // Change load attribute to El because of possible inconsistent
-                    // copy in home peer -- Only delete this case exist.
-                    SubOTISDECList.LoadContainerOnEnumeration = false;
-                    foreach (IDataServiceObject doObject in SubOTISDECList)
+                    // Entries that are not Kiosk objects skip the per-kiosk cascade below but
+                    // are still marked for deletion.
+                    Kiosk ESObject = doObject as Kiosk;
+                    if (ESObject != null)
                     {
-                        // Entries that are not Kiosk objects skip the per-kiosk cascade below but
-                        // are still marked for deletion.
-                        Kiosk ESObject = doObject as Kiosk;
-                        if (ESObject != null)
+                        // Find all Group Landing Matrix Map under this OTIS ES
+                        string strESQuery = "KioskObjectID = ?";
+                        // Kiosk-owned records are keyed by the kiosk ObjectID, while
+                        // elevator-owned records use ElevatorGUID.
+                        object[] arrESParams = new object[] { ESObject.ObjectID };
+
+                        DataServiceCollection SubOTISESLandingMatrixMapList = ClientServerConnection.Instance.FindCollection(typeof(LandingMatrixScheduleMap),
+                                                                                                                              strESQuery, arrESParams) as DataServiceCollection;
+                        if (null != SubOTISESLandingMatrixMapList)
                         {
-                            // Find all Group Landing Matrix Map under this OTIS ES
-                            string strESQuery = "KioskObjectID = ?";
-                            // Kiosk-owned records are keyed by the kiosk ObjectID, while
-                            // elevator-owned records use ElevatorGUID.
-                            object[] arrESParams = new object[] { ESObject.ObjectID };
-
-                            DataServiceCollection SubOTISESLandingMatrixMapList = ClientServerConnection.Instance.FindCollection(typeof(LandingMatrixScheduleMap),
-                                                                                                                                  strESQuery, arrESParams) as DataServiceCollection;
-                            if (null != SubOTISESLandingMatrixMapList)
-                            {
-                                // Change load attribute to El because of possible inconsistent
-                                // copy in home peer -- Only delete this case exist.
-                                SubOTISESLandingMatrixMapList.LoadContainerOnEnumeration = false;
-                                foreach (IDataServiceObject doObject1 in SubOTISESLandingMatrixMapList)
-                                {                                    
-                                    ((IDataServiceObject)doObject1).MarkForDeletion = true;
-                                    Container.Add(doObject1);
-                                }
-                                SubOTISESLandingMatrixMapList.Dispose();
+                            // Change load attribute to El because of possible inconsistent
+                            // copy in home peer -- Only delete this case exist.
+                            SubOTISESLandingMatrixMapList.LoadContainerOnEnumeration = false;
+                            foreach (IDataServiceObject doObject1 in SubOTISESLandingMatrixMapList)
+                            {                                    
+                                ((IDataServiceObject)doObject1).MarkForDeletion = true;
+                                Container.Add(doObject1);
                             }
-
-                            //Find all DEC Operation Mode Schedule under this OTIS ES
-                            DataServiceCollection SubOTISESDecOperationModeScheduleMapList = ClientServerConnection.Instance.FindCollection(typeof(DecOperationModeScheduleMap),
-                                                                                                                                             strESQuery, arrESParams) as DataServiceCollection;
-                            if (null != SubOTISESDecOperationModeScheduleMapList)
-                            {
-                                // Change load attribute to El because of possible inconsistent
-                                // copy in home peer -- Only delete this case exist.
-                                SubOTISESDecOperationModeScheduleMapList.LoadContainerOnEnumeration = false;
-                                foreach (IDataServiceObject doObject1 in SubOTISESDecOperationModeScheduleMapList)
-                                {
-                                    ((IDataServiceObject)doObject1).MarkForDeletion = true;
-                                    Container.Add(doObject1);
-                                }
-                                SubOTISESDecOperationModeScheduleMapList.Dispose();
-                            }                            
-
-                            //Find All Connected/Disconnected Landing Matrix under this OTIS ES
-                            DataServiceCollection SubConnectedDisconnectedLandingMatrixList = ClientServerConnection.Instance.FindCollection(typeof(ConnectedDisconnectedLandingMatrix),
-                                                                                                                                              strESQuery, arrESParams) as DataServiceCollection;
-
-                            if (null != SubConnectedDisconnectedLandingMatrixList)
-                            {
-                                // Change load attribute to El because of possible inconsistent
-                                // copy in home peer -- Only delete this case exist.
-                                SubConnectedDisconnectedLandingMatrixList.LoadContainerOnEnumeration = false;
-                                foreach (IDataServiceObject doObject1 in SubConnectedDisconnectedLandingMatrixList)
-                                {
-                                    ((IDataServiceObject)doObject1).MarkForDeletion = true;
-                                    Container.Add(doObject1);
-                                }
-                                SubConnectedDisconnectedLandingMatrixList.Dispose();
-                            }
-
-                            //Find All OTIS DEC under this OTIS ES
-                            DataServiceCollection SubOTISDecList = ClientServerConnection.Instance.FindCollection(typeof(OTISDECObject), strESQuery, arrESParams)
-                                                                                                                     as DataServiceCollection;
-
-                            // Unlike the lists above, these three also require Count > 0 and leave
-                            // LoadContainerOnEnumeration at its default.
-                            if (null != SubOTISDecList && 0 < SubOTISDecList.Count)
-                            {
-                                foreach (DataServiceObject doObject1 in SubOTISDecList)
-                                {
-                                    doObject1.MarkForDeletion = true;
-                                    Container.Add(doObject1);
-                                }
-
-                                SubOTISDecList.Dispose();
-                            }
-
-                            // Find all OTIS DEC Clearance Map frm this OTIS ES
-                            DataServiceCollection SubOTISDecClearanceMapList = ClientServerConnection.Instance.FindCollection(typeof(OtisDecClearanceMapObject), strESQuery, arrESParams)
-                                                                                                                               as DataServiceCollection;
-
-                            if (null != SubOTISDecClearanceMapList && 0 < SubOTISDecClearanceMapList.Count)
-                            {
-                                foreach (DataServiceObject doObject1 in SubOTISDecClearanceMapList)
-                                {
-                                    doObject1.MarkForDeletion = true;
-                                    Container.Add(doObject1);
-                                }
-
-                                SubOTISDecClearanceMapList.Dispose();
-                            }
-
-                            // Find all OTIS DEC Door Map frm this OTIS ES
-                            DataServiceCollection SubOTISDecDoorMapList = ClientServerConnection.Instance.FindCollection(typeof(OtisDecDoorMapObject), strESQuery, arrESParams)
-                                                                                                                         as DataServiceCollection;
-
-                            if (null != SubOTISDecDoorMapList && 0 < SubOTISDecDoorMapList.Count)
-                            {
-                                foreach (DataServiceObject doObject1 in SubOTISDecDoorMapList)
-                                {
-                                    doObject1.MarkForDeletion = true;
-                                    Container.Add(doObject1);
-                                }
-
-                                SubOTISDecDoorMapList.Dispose();
-                            }
+                            SubOTISESLandingMatrixMapList.Dispose();
                         }
 
-                        ((IDataServiceObject)doObject).MarkForDeletion = true;
-                        // The kiosk is queued only after its landing matrix maps, operation mode
-                        // schedules, matrices, DECs and clearance and door maps have been queued.
-                        Container.Add(doObject);
+                        //Find all DEC Operation Mode Schedule under this OTIS ES
+                        DataServiceCollection SubOTISESDecOperationModeScheduleMapList = ClientServerConnection.Instance.FindCollection(typeof(DecOperationModeScheduleMap),
+                                                                                                                                         strESQuery, arrESParams) as DataServiceCollection;
+                        if (null != SubOTISESDecOperationModeScheduleMapList)
+                        {
+                            // Change load attribute to El because of possible inconsistent
+                            // copy in home peer -- Only delete this case exist.
+                            SubOTISESDecOperationModeScheduleMapList.LoadContainerOnEnumeration = false;
+                            foreach (IDataServiceObject doObject1 in SubOTISESDecOperationModeScheduleMapList)
+                            {
+                                ((IDataServiceObject)doObject1).MarkForDeletion = true;
+                                Container.Add(doObject1);
+                            }
+                            SubOTISESDecOperationModeScheduleMapList.Dispose();
+                        }                            
+
+                        //Find All Connected/Disconnected Landing Matrix under this OTIS ES
+                        DataServiceCollection SubConnectedDisconnectedLandingMatrixList = ClientServerConnection.Instance.FindCollection(typeof(ConnectedDisconnectedLandingMatrix),
+                                                                                                                                          strESQuery, arrESParams) as DataServiceCollection;
+
+                        if (null != SubConnectedDisconnectedLandingMatrixList)
+                        {
+                            // Change load attribute to El because of possible inconsistent
+                            // copy in home peer -- Only delete this case exist.
+                            SubConnectedDisconnectedLandingMatrixList.LoadContainerOnEnumeration = false;
+                            foreach (IDataServiceObject doObject1 in SubConnectedDisconnectedLandingMatrixList)
+                            {
+                                ((IDataServiceObject)doObject1).MarkForDeletion = true;
+                                Container.Add(doObject1);
+                            }
+                            SubConnectedDisconnectedLandingMatrixList.Dispose();
+                        }
+
+                        //Find All OTIS DEC under this OTIS ES
+                        DataServiceCollection SubOTISDecList = ClientServerConnection.Instance.FindCollection(typeof(OTISDECObject), strESQuery, arrESParams)
+                                                                                                                 as DataServiceCollection;
+
+                        // Unlike the lists above, these three also require Count > 0 and leave
+                        // LoadContainerOnEnumeration at its default.
+                        if (null != SubOTISDecList && 0 < SubOTISDecList.Count)
+                        {
+                            foreach (DataServiceObject doObject1 in SubOTISDecList)
+                            {
+                                doObject1.MarkForDeletion = true;
+                                Container.Add(doObject1);
+                            }
+
+                            SubOTISDecList.Dispose();
+                        }
+
+                        // Find all OTIS DEC Clearance Map frm this OTIS ES
+                        DataServiceCollection SubOTISDecClearanceMapList = ClientServerConnection.Instance.FindCollection(typeof(OtisDecClearanceMapObject), strESQuery, arrESParams)
+                                                                                                                           as DataServiceCollection;
+
+                        if (null != SubOTISDecClearanceMapList && 0 < SubOTISDecClearanceMapList.Count)
+                        {
+                            foreach (DataServiceObject doObject1 in SubOTISDecClearanceMapList)
+                            {
+                                doObject1.MarkForDeletion = true;
+                                Container.Add(doObject1);
+                            }
+
+                            SubOTISDecClearanceMapList.Dispose();
+                        }
+
+                        // Find all OTIS DEC Door Map frm this OTIS ES
+                        DataServiceCollection SubOTISDecDoorMapList = ClientServerConnection.Instance.FindCollection(typeof(OtisDecDoorMapObject), strESQuery, arrESParams)
+                                                                                                                     as DataServiceCollection;
+
+                        if (null != SubOTISDecDoorMapList && 0 < SubOTISDecDoorMapList.Count)
+                        {
+                            foreach (DataServiceObject doObject1 in SubOTISDecDoorMapList)
+                            {
+                                doObject1.MarkForDeletion = true;
+                                Container.Add(doObject1);
+                            }
+
+                            SubOTISDecDoorMapList.Dispose();
+                        }
                     }
-                    SubOTISDECList.Dispose();
+
+                    ((IDataServiceObject)doObject).MarkForDeletion = true;
+                    // The kiosk is queued only after its landing matrix maps, operation mode
+                    // schedules, matrices, DECs and clearance and door maps have been queued.
+                    Container.Add(doObject);
                 }
-
-                // Find all Landings under this Elevator
-                DataServiceCollection SubLandingList = ClientServerConnection.Instance.FindCollection(typeof(Landing),
-                                                                                                       strQuery, arrParams) as DataServiceCollection;
-
-                if (null != SubLandingList)
-                {
-                    // Change load attribute to El because of possible inconsistent
-                    // copy in home peer -- Only delete this case exist.
-                    SubLandingList.LoadContainerOnEnumeration = false;
-                    foreach (IDataServiceObject doObject in SubLandingList)
-                    {                        
-                        ((IDataServiceObject)doObject).MarkForDeletion = true;
-                        Container.Add(doObject);
-                    }
-                    SubLandingList.Dispose();
-                }
-
-                // Find all OTIS ES Direct calls under the given ES
-                DataServiceCollection subDCList = ClientServerConnection.Instance.FindCollection(typeof(ElevatorDirectCall),
-                                                                                                       strQuery, arrParams) as DataServiceCollection;
-
-                if (null != subDCList)
-                {
-                    // Change load attribute to El because of possible inconsistent
-                    // copy in home peer -- Only delete this case exist.
-                    subDCList.LoadContainerOnEnumeration = false;
-                    foreach (IDataServiceObject doObject in subDCList)
-                    {
-                        ((IDataServiceObject)doObject).MarkForDeletion = true;
-                        Container.Add(doObject);
-                    }
-                    subDCList.Dispose();
-                }
-
-                // base.Delete runs last, after every dependent has been added to Container.
-                base.Delete();
+                SubOTISDECList.Dispose();
             }
-            catch (Exception)
+
+            // Find all Landings under this Elevator
+            DataServiceCollection SubLandingList = ClientServerConnection.Instance.FindCollection(typeof(Landing),
+                                                                                                   strQuery, arrParams) as DataServiceCollection;
+
+            if (null != SubLandingList)
             {
-                throw;
+                // Change load attribute to El because of possible inconsistent
+                // copy in home peer -- Only delete this case exist.
+                SubLandingList.LoadContainerOnEnumeration = false;
+                foreach (IDataServiceObject doObject in SubLandingList)
+                {                        
+                    ((IDataServiceObject)doObject).MarkForDeletion = true;
+                    Container.Add(doObject);
+                }
+                SubLandingList.Dispose();
             }
+
+            // Find all OTIS ES Direct calls under the given ES
+            DataServiceCollection subDCList = ClientServerConnection.Instance.FindCollection(typeof(ElevatorDirectCall),
+                                                                                                   strQuery, arrParams) as DataServiceCollection;
+
+            if (null != subDCList)
+            {
+                // Change load attribute to El because of possible inconsistent
+                // copy in home peer -- Only delete this case exist.
+                subDCList.LoadContainerOnEnumeration = false;
+                foreach (IDataServiceObject doObject in subDCList)
+                {
+                    ((IDataServiceObject)doObject).MarkForDeletion = true;
+                    Container.Add(doObject);
+                }
+                subDCList.Dispose();
+            }
+
+            // base.Delete runs last, after every dependent has been added to Container.
+            base.Delete();
         }
         #endregion
     }

@@ -496,105 +496,98 @@ namespace BRAVEBEX.Enterprise.Common.OTISObjects.Objects
 
 		protected override void Delete()
 		{
-			try
+			// Every linked record is found by this panel's ObjectID, except card links, which
+			// are matched on its GUID.
+			object[] keys = new object[] {((CoreEdgeDevice) this).ObjectID};
+			// Clean up Landing Matrix Schedule Mapping
+			DataServiceCollection LandingMatrixScheduleMapCollection = ((DataServiceCollection) ClientServerConnection.Instance.FindCollection(typeof (LandingMatrixScheduleMap), "KioskObjectID = ?", keys));
+
+			if (LandingMatrixScheduleMapCollection != null)
 			{
-				// Every linked record is found by this panel's ObjectID, except card links, which
-				// are matched on its GUID.
-				object[] keys = new object[] {((CoreEdgeDevice) this).ObjectID};
-				// Clean up Landing Matrix Schedule Mapping
-				DataServiceCollection LandingMatrixScheduleMapCollection = ((DataServiceCollection) ClientServerConnection.Instance.FindCollection(typeof (LandingMatrixScheduleMap), "KioskObjectID = ?", keys));
-
-				if (LandingMatrixScheduleMapCollection != null)
+				// As in the landing matrix, the records go into this panel's container so they
+				// are deleted when the panel is saved.
+				LandingMatrixScheduleMapCollection.LoadContainerOnEnumeration = false;
+				foreach(IDataServiceObject obj in LandingMatrixScheduleMapCollection)
 				{
-					// As in the landing matrix, the records go into this panel's container so they
-					// are deleted when the panel is saved.
-					LandingMatrixScheduleMapCollection.LoadContainerOnEnumeration = false;
-					foreach(IDataServiceObject obj in LandingMatrixScheduleMapCollection)
-					{
-						obj.MarkForDeletion = true;
-						Container.Add(obj);
-					}
-					LandingMatrixScheduleMapCollection.Dispose();
+					obj.MarkForDeletion = true;
+					Container.Add(obj);
 				}
-
-				// Clean up decoperationmode Schedule Mapping
-				DataServiceCollection OperationModeScheduleMapCollection = ((DataServiceCollection) ClientServerConnection.Instance.FindCollection(typeof (DecOperationModeScheduleMap), "KioskObjectID = ?", keys));
-
-				if (OperationModeScheduleMapCollection != null)
-				{
-					OperationModeScheduleMapCollection.LoadContainerOnEnumeration = false;
-					foreach(IDataServiceObject obj in OperationModeScheduleMapCollection)
-					{
-						obj.MarkForDeletion = true;
-						Container.Add(obj);
-					}
-					OperationModeScheduleMapCollection.Dispose();
-				}
-
-				// Clean up ConnectedDisconnectedLandingMatrix
-				DataServiceCollection ConnectedDisconnectedLandingMatrixCollection = ((DataServiceCollection) ClientServerConnection.Instance.FindCollection(typeof (ConnectedDisconnectedLandingMatrix), "KioskObjectID = ?", keys));
-
-				if (ConnectedDisconnectedLandingMatrixCollection != null)
-				{
-					ConnectedDisconnectedLandingMatrixCollection.LoadContainerOnEnumeration = false;
-					foreach(IDataServiceObject obj in ConnectedDisconnectedLandingMatrixCollection)
-					{
-						obj.MarkForDeletion = true;
-						Container.Add(obj);
-					}
-					ConnectedDisconnectedLandingMatrixCollection.Dispose();
-				}
-
-				//Clean up OTISDECObject
-				keys = new object[] {((CoreEdgeDevice) this).ObjectID};
-				// This collection and the two after it leave LoadContainerOnEnumeration as it is
-				// and skip Dispose when they are empty.
-				DataServiceCollection OTISDECObjectCollection = ((DataServiceCollection) ClientServerConnection.Instance.FindCollection(typeof (OTISDECObject), "KioskObjectID = ?", keys));
-
-				if (OTISDECObjectCollection != null && OTISDECObjectCollection.Count > 0)
-				{
-					// delete and remove the segments from the collection
-					foreach(DataServiceObject obj in OTISDECObjectCollection)
-					{
-						obj.MarkForDeletion = true;
-						Container.Add(obj);
-					}
-					OTISDECObjectCollection.Dispose();
-				}
-
-				// Clean up ClearanceMapObject
-				DataServiceCollection OTISClerancCollection = ((DataServiceCollection) ClientServerConnection.Instance.FindCollection(typeof (OtisDecClearanceMapObject), "KioskObjectID = ?", new object[] {((CoreEdgeDevice) this).ObjectID}));
-
-				if (OTISClerancCollection != null && OTISClerancCollection.Count > 0)
-				{
-					foreach(DataServiceObject obj in OTISClerancCollection)
-					{
-						obj.MarkForDeletion = true;
-						Container.Add(obj);
-					}
-					OTISClerancCollection.Dispose();
-				}
-
-				// Clean up OTISDECCardLink
-				DataServiceCollection OTISDECCardLinkCollection = ((DataServiceCollection) ClientServerConnection.Instance.FindCollection(typeof (OTISDECCardLink), "DecGuid = ?", new object[] {((CoreEdgeDevice) this).GUID}));
-
-				if (OTISDECCardLinkCollection != null && OTISDECCardLinkCollection.Count > 0)
-				{
-					foreach(DataServiceObject obj in OTISDECCardLinkCollection)
-					{
-						obj.MarkForDeletion = true;
-						Container.Add(obj);
-					}
-					OTISDECCardLinkCollection.Dispose();
-				}
-				// The base delete runs only if every cleanup above worked. An exception skips it
-				// and is passed on to the caller, so the panel is not marked for deletion.
-				base.Delete();
+				LandingMatrixScheduleMapCollection.Dispose();
 			}
-			catch (Exception)
+
+			// Clean up decoperationmode Schedule Mapping
+			DataServiceCollection OperationModeScheduleMapCollection = ((DataServiceCollection) ClientServerConnection.Instance.FindCollection(typeof (DecOperationModeScheduleMap), "KioskObjectID = ?", keys));
+
+			if (OperationModeScheduleMapCollection != null)
 			{
-				throw;
+				OperationModeScheduleMapCollection.LoadContainerOnEnumeration = false;
+				foreach(IDataServiceObject obj in OperationModeScheduleMapCollection)
+				{
+					obj.MarkForDeletion = true;
+					Container.Add(obj);
+				}
+				OperationModeScheduleMapCollection.Dispose();
 			}
+
+			// Clean up ConnectedDisconnectedLandingMatrix
+			DataServiceCollection ConnectedDisconnectedLandingMatrixCollection = ((DataServiceCollection) ClientServerConnection.Instance.FindCollection(typeof (ConnectedDisconnectedLandingMatrix), "KioskObjectID = ?", keys));
+
+			if (ConnectedDisconnectedLandingMatrixCollection != null)
+			{
+				ConnectedDisconnectedLandingMatrixCollection.LoadContainerOnEnumeration = false;
+				foreach(IDataServiceObject obj in ConnectedDisconnectedLandingMatrixCollection)
+				{
+					obj.MarkForDeletion = true;
+					Container.Add(obj);
+				}
+				ConnectedDisconnectedLandingMatrixCollection.Dispose();
+			}
+
+			//Clean up OTISDECObject
+			keys = new object[] {((CoreEdgeDevice) this).ObjectID};
+			// This collection and the two after it leave LoadContainerOnEnumeration as it is
+			// and skip Dispose when they are empty.
+			DataServiceCollection OTISDECObjectCollection = ((DataServiceCollection) ClientServerConnection.Instance.FindCollection(typeof (OTISDECObject), "KioskObjectID = ?", keys));
+
+			if (OTISDECObjectCollection != null && OTISDECObjectCollection.Count > 0)
+			{
+				// delete and remove the segments from the collection
+				foreach(DataServiceObject obj in OTISDECObjectCollection)
+				{
+					obj.MarkForDeletion = true;
+					Container.Add(obj);
+				}
+				OTISDECObjectCollection.Dispose();
+			}
+
+			// Clean up ClearanceMapObject
+			DataServiceCollection OTISClerancCollection = ((DataServiceCollection) ClientServerConnection.Instance.FindCollection(typeof (OtisDecClearanceMapObject), "KioskObjectID = ?", new object[] {((CoreEdgeDevice) this).ObjectID}));
+
+			if (OTISClerancCollection != null && OTISClerancCollection.Count > 0)
+			{
+				foreach(DataServiceObject obj in OTISClerancCollection)
+				{
+					obj.MarkForDeletion = true;
+					Container.Add(obj);
+				}
+				OTISClerancCollection.Dispose();
+			}
+
+			// Clean up OTISDECCardLink
+			DataServiceCollection OTISDECCardLinkCollection = ((DataServiceCollection) ClientServerConnection.Instance.FindCollection(typeof (OTISDECCardLink), "DecGuid = ?", new object[] {((CoreEdgeDevice) this).GUID}));
+
+			if (OTISDECCardLinkCollection != null && OTISDECCardLinkCollection.Count > 0)
+			{
+				foreach(DataServiceObject obj in OTISDECCardLinkCollection)
+				{
+					obj.MarkForDeletion = true;
+					Container.Add(obj);
+				}
+				OTISDECCardLinkCollection.Dispose();
+			}
+			// The base delete runs only if every cleanup above worked. An exception skips it
+			// and is passed on to the caller, so the panel is not marked for deletion.
+			base.Delete();
 		}
 
 		protected override object[] ObjectAuditInfo(string messageType, 
