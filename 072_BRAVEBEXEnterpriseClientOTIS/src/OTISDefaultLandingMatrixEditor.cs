@@ -492,8 +492,8 @@ namespace BRAVEBEX.Enterprise.Client.OTIS
                     {
                         completeLandingMatrix = (byte[])((DefaultLandingMatrix)DesiredDefaultLandingMatrix).LandingMatrixValues;
                         // The stored array must hold at least 64 bytes, with 0..31 front and
-                        // 32..63 rear. A shorter one makes Array.Copy throw, and the catches
-                        // below handle that.
+                        // 32..63 rear. A shorter one makes Array.Copy throw, and the catch
+                        // below handles that.
                         Array.Copy(completeLandingMatrix, frontLandingMatrix, 32);
                         Array.Copy(completeLandingMatrix, 32, rearLandingMatrix, 0, rearLandingMatrix.Length);
                     }
@@ -508,10 +508,6 @@ namespace BRAVEBEX.Enterprise.Client.OTIS
                         rearLandingMatrix[i] = 0x00;
                     }
                 }
-            }
-            catch (DataServiceException err)
-            {
-                OnLandingMatrixLoadFailed(err);
             }
             catch (Exception err)
             {
