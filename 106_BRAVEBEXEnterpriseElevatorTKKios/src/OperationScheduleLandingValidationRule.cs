@@ -79,7 +79,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.KioskAddin
                         {
 
                             // Schedule Validation
-                            if (scheduleMatrix.ScheduleID == 0 || match.ScheduleID == 0)
+                            if (scheduleMatrix.ScheduleID == 0)
                             {
                                 return new ValidationResult(false, ManagedResources.FindResourceString("TkUserTypeScheduleError"));
                             }
