@@ -713,23 +713,19 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObej
                             if (credentialObject != null)
                             {
                                 var personnelObject = credentialObject.Personnel as Personnel;
-                                PersonnelCrudEventArgs personnelCrudEventArgs;
-                                if (personnelObject != null)
-                                {
-                                    personnelCrudEventArgs = new PersonnelCrudEventArgs
-                                        {
-                                            IsDelete = false,
-                                            PersonnelRecord = personnelObject
-                                        };
-                                    // The dictionary is keyed by person id, so several changed
-                                    // properties on one credential produce a single notice per
-                                    // person. Later entries replace earlier ones.
-                                    dicPerCrudEvent[personnelObject.ObjectID] = personnelCrudEventArgs;
-                                }
                                 if (personnelObject == null)
                                 {
                                     break;
                                 }
+                                var personnelCrudEventArgs = new PersonnelCrudEventArgs
+                                    {
+                                        IsDelete = false,
+                                        PersonnelRecord = personnelObject
+                                    };
+                                // The dictionary is keyed by person id, so several changed
+                                // properties on one credential produce a single notice per
+                                // person. Later entries replace earlier ones.
+                                dicPerCrudEvent[personnelObject.ObjectID] = personnelCrudEventArgs;
                                 //Code added for supporting multiple credentials
                                 if (credentialObject.Lost || credentialObject.Stolen || credentialObject.Disabled
                                     || credentialObject.DisabledByInactivity)
