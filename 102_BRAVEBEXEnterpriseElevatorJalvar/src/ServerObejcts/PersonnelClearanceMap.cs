@@ -382,8 +382,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObej
             total = source["NumberOfChangesThisTransaction"] == null ? 1 : (int)source["NumberOfChangesThisTransaction"];
             // A deletion that is part of a larger transaction is buffered and only handled when
             // its whole transaction has arrived. A lone deletion is handled at once in the else
-            // branch. Unlike the creation handler, both counters here are cast without a null
-            // default.
+            // branch.
             if (total > 1)
             {
                 var personnelClearanceSequenceObject = new PersonnelClearanceSequence();
