@@ -7,13 +7,7 @@ namespace BRAVEBEX.Enterprise.Client.BelreRen
     {
         public DataGridViewCheckBoxTextColumn()
         {
-            base.CellTemplate = new DataGridViewCheckBoxTextCell();
-        }
-
-        public override DataGridViewCell CellTemplate
-        {
-            // Returns the column's text-carrying checkbox cell used for new rows.
-            get { return base.CellTemplate; }
+            CellTemplate = new DataGridViewCheckBoxTextCell();
         }
     }
 }
