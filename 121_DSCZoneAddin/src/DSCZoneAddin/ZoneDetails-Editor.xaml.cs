@@ -411,8 +411,6 @@ namespace DSCZoneAddin
         //
         _subscribedDataObject = DataObject as DsoLiteBase;
         _subscribedDataObject.PropertyChanged += new PropertyChangedEventHandler(Edit1_PropertyChanged);
-
-        _content.DataContextChanged += new DependencyPropertyChangedEventHandler(Edit_DataContextChanged);
       }
       else
       {
@@ -425,11 +423,6 @@ namespace DSCZoneAddin
 
       // NOW we can load the contents because we know the Editor is fully loaded. 
       LoadContents();
-    }
-
-    void Edit_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
-    {
-      EventLite devicelite = DataObject as EventLite;
     }
 
     private void Edit1_PropertyChanged(object sender, PropertyChangedEventArgs e)

@@ -458,8 +458,6 @@ namespace PartitionAddIn
 				_subscribedDataObject = DataObject as DsoLiteBase;
 				_subscribedDataObject.PropertyChanged += Edit1_PropertyChanged;
 
-				_content.DataContextChanged += new DependencyPropertyChangedEventHandler(Edit_DataContextChanged);
-
 			}
 			else
 			{
@@ -472,10 +470,6 @@ namespace PartitionAddIn
 			// the content and the loading control.
 			LoadContents(); //Call the method to display the appropriate GUI.
 		}
-        void Edit_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
-        {
-            EventLite eventLite = DataObject as EventLite;
-        }
 		/// <summary>
 		/// Occurs when one of it't dependency properties changes.
 		/// </summary>
