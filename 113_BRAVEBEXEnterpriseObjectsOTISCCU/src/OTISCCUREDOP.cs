@@ -776,11 +776,6 @@ namespace BRAVEBEX.Enterprise.Objects.OTISCCUREESObjects
                 // other exception is raised to the caller.
                 string.Format(CultureInfo.InvariantCulture, "Exception Details: {0}", dataServiceException.Message);
             }
-            catch (Exception exception2)
-            {
-                string.Format(CultureInfo.InvariantCulture, "Exception Details: {0}", exception2.Message);
-                throw;
-            }
 
             // The base class is initialised after the panel's own children have been added to
             // the container.

@@ -655,11 +655,6 @@ namespace BRAVEBEX.Enterprise.Objects.LanlaVel
             {
                 string.Format(CultureInfo.InvariantCulture, "Exception Details: {0}", ex.Message);
             }
-            catch (Exception ex)
-            {
-                string.Format(CultureInfo.InvariantCulture, "Exception Details: {0}", ex.Message);
-                throw;
-            }
         }
 
         /// <summary>

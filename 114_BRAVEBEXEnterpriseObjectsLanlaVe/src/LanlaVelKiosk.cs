@@ -745,11 +745,6 @@ namespace BRAVEBEX.Enterprise.Objects.LanlaVel
 				string.Format(CultureInfo.InvariantCulture, "Exception Details: {0}", exc.Message);
 				base.Initialize(loadContainer);
 			}
-			catch (Exception exc)
-			{
-				string.Format(CultureInfo.InvariantCulture, "Exception Details: {0}", exc.Message);
-				throw;
-			}
 		}
 
 		#endregion
