@@ -735,16 +735,16 @@ namespace BRAVEBEX.Enterprise.Objects.LanlaVel
 						}
 					}
 				}
-				// The base class initializes after the kiosk's own children are added to the
-				// container.
-				base.Initialize(loadContainer);
 			}
 			catch (DataServiceException exc)
 			{
 				// The kiosk has no children: it still comes up, only without its items.
 				string.Format(CultureInfo.InvariantCulture, "Exception Details: {0}", exc.Message);
-				base.Initialize(loadContainer);
 			}
+
+			// The base class initializes after the kiosk's own children are added to the
+			// container.
+			base.Initialize(loadContainer);
 		}
 
 		#endregion
