@@ -164,14 +164,14 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                     {
                         if (key.ClassType == typeof(Itv2CCureOutput))
                         {
-                            whereClause += "ObjectID = ?";
-                            // Joins each term to the next. With three selected outputs and nothing
-                            // else, the clause is "ObjectID = ? OR ObjectID = ? OR ObjectID = ?"
-                            // with three parameters.
-                            if (i + 1 < this.ClientComponent.DataObjectKeys.Cast<ObjectKey>().Count(k => k.ClassType == typeof(Itv2CCureOutput)))
+                            // Joins each term after the first to the one before it. With three
+                            // selected outputs and nothing else, the clause is
+                            // "ObjectID = ? OR ObjectID = ? OR ObjectID = ?" with three parameters.
+                            if (i > 0)
                             {
                                 whereClause += " OR ";
                             }
+                            whereClause += "ObjectID = ?";
                             // The first identifier value is taken as the output's ObjectID for the
                             // matching placeholder.
                             parameters.Add(((object[])key.ObjectIdentifier.Values)[0]);
