@@ -63,7 +63,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                     // An empty filter means no zones were selected; the entry then rests on the groups.
                     if (string.IsNullOrEmpty(str))
                         return groupOk;
-                    if (!string.IsNullOrEmpty(str) && ClientServerConnection.Instance.FindCollection(typeof(Itv2CCureZone), str, args.ToArray()) is DataServiceCollection collection)
+                    if (ClientServerConnection.Instance.FindCollection(typeof(Itv2CCureZone), str, args.ToArray()) is DataServiceCollection collection)
                     {
                         // A single disabled zone hides the entry for the whole selection.
                         if (collection.Any(p => !(bool)p["Enabled"]))

@@ -71,41 +71,38 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                     // An empty clause means no zones were selected; the entry then rests on the groups.
                     if (string.IsNullOrEmpty(whereClause))
                         return groupOk;
-                    if (!string.IsNullOrEmpty(whereClause))
+                    var dataServiceCollection = ClientServerConnection.Instance.FindCollection(typeof(Itv2CCureZone), whereClause, lstParams.ToArray()) as DataServiceCollection;
+                    if (dataServiceCollection != null)
                     {
-                        var dataServiceCollection = ClientServerConnection.Instance.FindCollection(typeof(Itv2CCureZone), whereClause, lstParams.ToArray()) as DataServiceCollection;
-                        if (dataServiceCollection != null)
-                        {
 
-                            // Checked over the whole set first, so one disabled zone hides the
-                            // command before any panel lookup.
-                            if (((IEnumerable<DataServiceObject>)dataServiceCollection).Any(p => (bool)p["Enabled"] == false))
+                        // Checked over the whole set first, so one disabled zone hides the
+                        // command before any panel lookup.
+                        if (((IEnumerable<DataServiceObject>)dataServiceCollection).Any(p => (bool)p["Enabled"] == false))
+                            return false;
+
+
+                        foreach (DataServiceObject zone in dataServiceCollection)
+                        {
+                            if ((ZoneBypassStatusEnum)zone["BypassStatus"] == ZoneBypassStatusEnum.NotBypassed)
                                 return false;
 
+                            if ((bool)zone["IsBypassable"] == false)
+                                return false;
 
-                            foreach (DataServiceObject zone in dataServiceCollection)
-                            {
-                                if ((ZoneBypassStatusEnum)zone["BypassStatus"] == ZoneBypassStatusEnum.NotBypassed)
-                                    return false;
+                            // One panel lookup per zone, so a large selection costs one round
+                            // trip per zone.
+                            var panelObject = ClientServerConnection.Instance.FindObject(new ObjectKey(typeof(Itv2CCurePanel),
+                                new object[] { zone["DeviceID"] }), false) as Itv2CCurePanel;
 
-                                if ((bool)zone["IsBypassable"] == false)
-                                    return false;
-
-                                // One panel lookup per zone, so a large selection costs one round
-                                // trip per zone.
-                                var panelObject = ClientServerConnection.Instance.FindObject(new ObjectKey(typeof(Itv2CCurePanel),
-                                    new object[] { zone["DeviceID"] }), false) as Itv2CCurePanel;
-
-                                if (panelObject == null || panelObject.Enabled == false ||
-                                    panelObject.OnlineStatus != BRAVEBEX.Intrusion.Common.ITV2Objects.OnlineStatusEnum.Online ||
-                                    panelObject.SynchronizationStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelSynchronizeStatus.Synchronizing ||
-                                    panelObject.SynchronizationStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelSynchronizeStatus.StartSynchronization ||
-                                    panelObject.FirmwareDownloadStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelFirmwareDownloadStatus.Download)
-                                    return false;
-                            }
-
-                            return true;
+                            if (panelObject == null || panelObject.Enabled == false ||
+                                panelObject.OnlineStatus != BRAVEBEX.Intrusion.Common.ITV2Objects.OnlineStatusEnum.Online ||
+                                panelObject.SynchronizationStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelSynchronizeStatus.Synchronizing ||
+                                panelObject.SynchronizationStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelSynchronizeStatus.StartSynchronization ||
+                                panelObject.FirmwareDownloadStatus == BRAVEBEX.Enterprise.Common.IntrusionObjects.PanelFirmwareDownloadStatus.Download)
+                                return false;
                         }
+
+                        return true;
                     }
                     result = false;
                 }
