@@ -181,29 +181,30 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                         // Readiness of every partition is checked before any request is sent.
                         // Example: for IDs [1, 2, 3] where 2 is not ready, the error shows, no
                         // partition is sent an arm request, and the dialog stays open.
-                        foreach (int partitionId in this.partitionIds)
-                        {
-                            Itv2CCurePartition partition = ClientServerConnection.Instance.FindObject(typeof(Itv2CCurePartition), partitionId) as Itv2CCurePartition;
-                            if (partition != null && partition.ReadyState != PartitionReadyStateEnum.Ready)
-                            {
-                                MessageBox.Show(Resources.PartitionNotReadyErrorText, Resources.MessageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
-                                return;
-                            }
-                        }
-
+                        List<Itv2CCurePartition> partitions = new List<Itv2CCurePartition>();
                         foreach (int partitionId in this.partitionIds)
                         {
                             Itv2CCurePartition partition = ClientServerConnection.Instance.FindObject(typeof(Itv2CCurePartition), partitionId) as Itv2CCurePartition;
                             // IDs that the server cannot resolve are skipped without any message.
                             if (partition != null)
                             {
-                                // This gives the same value on every pass, because the selection
-                                // cannot change while the loop runs.
-                                PartitionArmedStateEnum partitionArmState = this.GetSelectedAreaArmedState();
-                                PartitionArmEventArgs armEventArgs = new PartitionArmEventArgs(null, partition.ObjectID, partition.GroupNumber,
-                                    this.textBoxAccessCode.Text, partitionArmState);
-                                ClientServerConnection.Instance.ServiceRequest(typeof(IClientInterfaceEngine).FullName, "Notify", partition, armEventArgs, true);
+                                if (partition.ReadyState != PartitionReadyStateEnum.Ready)
+                                {
+                                    MessageBox.Show(Resources.PartitionNotReadyErrorText, Resources.MessageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                                    return;
+                                }
+                                partitions.Add(partition);
                             }
+                        }
+
+                        foreach (Itv2CCurePartition partition in partitions)
+                        {
+                            // This gives the same value on every pass, because the selection
+                            // cannot change while the loop runs.
+                            PartitionArmedStateEnum partitionArmState = this.GetSelectedAreaArmedState();
+                            PartitionArmEventArgs armEventArgs = new PartitionArmEventArgs(null, partition.ObjectID, partition.GroupNumber,
+                                this.textBoxAccessCode.Text, partitionArmState);
+                            ClientServerConnection.Instance.ServiceRequest(typeof(IClientInterfaceEngine).FullName, "Notify", partition, armEventArgs, true);
                         }
                     }
                     else if (this.radioButtonDisarm.Checked)
