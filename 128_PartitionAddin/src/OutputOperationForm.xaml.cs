@@ -174,11 +174,10 @@ namespace PartitionAddin
                         {
                             if (this.active)
                             {
-                                // The trimmed code goes through Convert.ToInt32, so leading zeros
-                                // are dropped: "0123" becomes 123. Non-numeric text is
-                                // rejected before this point.
+                                // The trimmed code parsed above is sent as a number, so leading
+                                // zeros are dropped: "0123" becomes 123.
                                 var olaea = new OutputActivateEventArgs(null, Convert.ToInt32(output["ObjectID"]),
-                                    Convert.ToInt32(output["OutputNumber"]), Convert.ToInt32(this.dscPartition["GroupNumber"]), Convert.ToInt32(this.passwordBoxAccessCode.Password.Trim()));
+                                    Convert.ToInt32(output["OutputNumber"]), Convert.ToInt32(this.dscPartition["GroupNumber"]), accessCode);
 
                                 ClientServerConnection.Instance.ServiceRequest(typeof(IClientInterfaceEngine).FullName,
                                         "Notify", new object[] { itv2OutputObject, olaea, true });
@@ -186,7 +185,7 @@ namespace PartitionAddin
                             else
                             {
                                 var odaea = new OutputDeactivateEventArgs(null, Convert.ToInt32(output["ObjectID"]),
-                                    Convert.ToInt32(output["OutputNumber"]), Convert.ToInt32(this.dscPartition["GroupNumber"]), Convert.ToInt32(this.passwordBoxAccessCode.Password.Trim()));
+                                    Convert.ToInt32(output["OutputNumber"]), Convert.ToInt32(this.dscPartition["GroupNumber"]), accessCode);
 
                                 ClientServerConnection.Instance.ServiceRequest(typeof(IClientInterfaceEngine).FullName,
                                    "Notify", new object[] { itv2OutputObject, odaea, true });
