@@ -510,31 +510,26 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient.Import.ImportUserViewModel
                             }
                             else
                             {
-                                Monitor.Enter(locks);
-                                try
+                                lock (locks)
                                 {
-                                // A personnel record that is already linked to a user on this
-                                // device is rejected. This check and the model build happen under
-                                // the shared lock.
-                                drderlyLinkingStatus = ImportUserActionHelper.FindPersonnelUserMapping(personnelObject.GUID,Convert.ToInt32(ItV2UserExistWithExternalID));                                
-                                if (validPin && !drderlyLinkingStatus)
-                                {
-                                    PersonnelUserMapForCraetion = new Itv2UserModel
+                                    // A personnel record that is already linked to a user on this
+                                    // device is rejected. This check and the model build happen
+                                    // under the shared lock.
+                                    drderlyLinkingStatus = ImportUserActionHelper.FindPersonnelUserMapping(personnelObject.GUID,Convert.ToInt32(ItV2UserExistWithExternalID));                                
+                                    if (validPin && !drderlyLinkingStatus)
                                     {
-                                        FirstName = personnelObject.FirstName,
-                                        LastName = personnelObject.LastName,
-                                        Userpin = personnelpin,
-                                        ExternalObjectID = itv2userid,
-                                        UserObjectID = Convert.ToInt32(ItV2UserExistWithExternalID),
-                                        guid = personnelObject.GUID,
-                                        PanelName = panelname,
-                                        IsSystemContact = syscontact
-                                    };
-                                }
-                                }
-                                finally
-                                {
-                                    Monitor.Exit(locks);
+                                        PersonnelUserMapForCraetion = new Itv2UserModel
+                                        {
+                                            FirstName = personnelObject.FirstName,
+                                            LastName = personnelObject.LastName,
+                                            Userpin = personnelpin,
+                                            ExternalObjectID = itv2userid,
+                                            UserObjectID = Convert.ToInt32(ItV2UserExistWithExternalID),
+                                            guid = personnelObject.GUID,
+                                            PanelName = panelname,
+                                            IsSystemContact = syscontact
+                                        };
+                                    }
                                 }
 
                                 string cmUserIndex;
