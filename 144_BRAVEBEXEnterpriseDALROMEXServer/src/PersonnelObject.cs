@@ -326,7 +326,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
                 // panel and user-index list comes from those rows.
                 WriteUserAccessCodeToPanels(personnelObject, panelsForPersonnel, true);
                 IDataServiceCollection panelConfigs = GetPanelPersonnelMapping(personnelObject);
-                Dictionary<int, int> panelUserObjectIds = new Dictionary<int, int>();
+                List<Itv2IntrusionUsers> mappedUsers = new List<Itv2IntrusionUsers>();
                 if (panelConfigs != null)
                 {
                     foreach (DataServiceObject panelTimeModeConfig in panelConfigs)
@@ -334,28 +334,17 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
                         Itv2IntrusionUsers mappedUser = panelTimeModeConfig as Itv2IntrusionUsers;
                         if (mappedUser != null)
                         {
-                            panelUserObjectIds[mappedUser.ObjectID] = Convert.ToInt32(panelTimeModeConfig["DeviceID"]);
+                            mappedUsers.Add(mappedUser);
                         }
                         ClientServerConnection.Instance.DeleteObject(panelTimeModeConfig.ObjectKey);
                     }
                 }
 
-                // Partition mappings are deleted only for panels found in the mapping read above.
-                foreach (int panelObjectID in panelsForPersonnel.Keys)
+                // Partition mappings are deleted only for the panel users found in the mapping read above.
+                Itv2PanelWriteHelper panelWriter = new Itv2PanelWriteHelper();
+                foreach (Itv2IntrusionUsers mappedUser in mappedUsers)
                 {
-                    foreach (int userObjectID in panelUserObjectIds.Where(u => u.Value == panelObjectID).Select(u => u.Key))
-                    {
-                        string whereClause = "UserObjectID = ? and DeviceID = ?";
-                        object[] clauseArguments = { userObjectID, panelObjectID };
-                        IDataServiceCollection partitionRelations = ClientServerConnection.Instance.FindCollection(typeof(PartitionUserMapping), whereClause, clauseArguments) as IDataServiceCollection;
-                        if (partitionRelations != null)
-                        {
-                            foreach (DataServiceObject partition in partitionRelations)
-                            {
-                                ClientServerConnection.Instance.DeleteObject(partition.ObjectKey);
-                            }
-                        }
-                    }
+                    panelWriter.DeletePartitionUserMappingForDeletedUser(mappedUser);
                 }
             }
             catch (Exception e)
