@@ -195,42 +195,36 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.BulkOperations
             ITV2ServerHelper.WriteTraceLog($"UpdateEventActionBatchProcessor.NotifyForEachPanel Enter");
             // The lock is held across every panel write and every Thread.Sleep below, so a drain
             // waits for the whole panel to finish.
-            Monitor.Enter(locks);
-            try
+            lock (locks)
             {
-            if (panelTouserList.TryGetValue(panel, out var userList))
-            {
-                if (userList.Count > 0)
+                if (panelTouserList.TryGetValue(panel, out var userList))
                 {
-                    List<Itv2IntrusionUsers> items = userList.OfType<Itv2IntrusionUsers>().ToList();
-                    if (items.Count > 0)
+                    if (userList.Count > 0)
                     {
-                        ITV2ServerHelper.WriteTraceLog($"UpdateEventActionBatchProcessor NotifyForEachPanel  - count  count userlist ={items.Count}");
-                    }
-                    List<int> userIndexCollector = new List<int>();
-                    List<Itv2IntrusionUsers> userCollector = new List<Itv2IntrusionUsers>();
-                    foreach (Itv2IntrusionUsers obj in items)
-                    {
-                        int userIndex = obj.UserIndex;
-                        userIndexCollector.Add(userIndex);
-                        userCollector.Add(obj);
+                        List<Itv2IntrusionUsers> items = userList.OfType<Itv2IntrusionUsers>().ToList();
+                        if (items.Count > 0)
+                        {
+                            ITV2ServerHelper.WriteTraceLog($"UpdateEventActionBatchProcessor NotifyForEachPanel  - count  count userlist ={items.Count}");
+                        }
+                        List<int> userIndexCollector = new List<int>();
+                        List<Itv2IntrusionUsers> userCollector = new List<Itv2IntrusionUsers>();
+                        foreach (Itv2IntrusionUsers obj in items)
+                        {
+                            int userIndex = obj.UserIndex;
+                            userIndexCollector.Add(userIndex);
+                            userCollector.Add(obj);
                         
+                        }
+                        if (userIndexCollector.Count > 0)
+                        {
+                            NotificationProcessToEnqueToPanelController(panel, userIndexCollector, userCollector);
+                        }
                     }
-                    if (userIndexCollector.Count > 0)
+                    else
                     {
-                        NotificationProcessToEnqueToPanelController(panel, userIndexCollector, userCollector);
+                        ITV2ServerHelper.WriteTraceLog($"UpdateEventActionBatchProcessor.NotifyForEachPanel  USERCOUNTZERO-1A");
                     }
                 }
-                else
-                {
-                    ITV2ServerHelper.WriteTraceLog($"UpdateEventActionBatchProcessor.NotifyForEachPanel  USERCOUNTZERO-1A");
-                }
-            }
-            
-            }
-            finally
-            {
-                Monitor.Exit(locks);
             }
             ITV2ServerHelper.WriteTraceLog($"UpdateEventActionBatchProcessor.NotifyForEachPanel  Exit");
         }
