@@ -42,7 +42,6 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Personnel_Module
 
         #region Private Variables
         private UdfFieldDef _fieldDef;
-        private bool _built;
 
         private string name = String.Empty, desc = String.Empty;
         private _type _selectedType = _type.Character;
@@ -112,8 +111,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Personnel_Module
 
            // Saving must come first so that the persisted object carries the name, type, limits
            // and labels. Persist is skipped when Saving returns early from a failed range check.
-           Saving();
-           if (_built)
+           if (Saving())
            {
                Persist();
            }
@@ -147,11 +145,10 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Personnel_Module
             }
         }
 
-        private void Saving()
+        private bool Saving()
         {
             
             //Validations
-            _built = false;
             _fieldDef.Name = name;
             _fieldDef.Description = desc;
 
@@ -179,7 +176,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Personnel_Module
                         {
                             if ((this._fieldDef.DefaultValue.Length > this._fieldDef.MaxLength) || (this._fieldDef.DefaultValue.Length < this._fieldDef.MinLength))
                             {
-                                return;
+                                return false;
                             }
                         }
 
@@ -226,12 +223,12 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Personnel_Module
                                 // MaxLength is 50.
                                 if ((this._fieldDef.DisplayMask.Length > this._fieldDef.MaxLength + 4) || (this._fieldDef.DisplayMask.Length < this._fieldDef.MinLength))
                                 {
-                                    return;
+                                    return false;
                                 }
                             }
                             else if ((this._fieldDef.DisplayMask.Length > this._fieldDef.MaxLength) || (this._fieldDef.DisplayMask.Length < this._fieldDef.MinLength))
                             {
-                                return;
+                                return false;
                             }
                         }
 
@@ -262,14 +259,14 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Personnel_Module
                         //verify that min value and max value are correct for this precision
                         if (RoundedMaxValue > udfMaxDecimalValue)
                         {
-                            return;
+                            return false;
                         }
 
                         // Equal minimum and maximum are rejected, so the range must span at least
                         // one step after rounding.
                         if (RoundedMaxValue <= RoundedMinValue)
                         {
-                            return;
+                            return false;
                         }
                     }
                     break;
@@ -286,7 +283,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Personnel_Module
                         //verify that min value and max value are correct
                         if (iMinValue >= iMaxValue)
                         {
-                            return;
+                            return false;
                         }
                     }
                     break;
@@ -333,7 +330,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Personnel_Module
                 }
             }
 
-            _built = true;
+            return true;
         }
 
         private void SaveTimes()
