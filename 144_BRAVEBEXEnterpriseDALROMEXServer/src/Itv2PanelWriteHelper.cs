@@ -333,13 +333,8 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
                 }
             }
 
-            // With an empty list, the write is still sent, just without an
-            // AccessCodeList key.
-            if (access.Any())
-            {
-                dataToPrepare.Add("AccessCodeList", access.ToArray());
-                ITV2ServerHelper.WriteTraceLog("Itv2PanelWriteHelper  PrepareAccessCodesForSyncAndSendToPanel:ProcessBatchAsync  Access Code for user Added");
-            }
+            dataToPrepare.Add("AccessCodeList", access.ToArray());
+            ITV2ServerHelper.WriteTraceLog("Itv2PanelWriteHelper  PrepareAccessCodesForSyncAndSendToPanel:ProcessBatchAsync  Access Code for user Added");
 
             SendAccessCodeWriteCommands(controller, dataToPrepare);
         }
@@ -374,11 +369,8 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
                 }
             }
 
-            if (access.Any())
-            {
-                dataToPrepare.Add("AccessCodeList", access.ToArray());
-                ITV2ServerHelper.WriteTraceLog("Itv2PanelWriteHelper  WriteUserAccessCodesBatchToSpecificPanel:ProcessBatchAsync  Access Code for user Added");
-            }
+            dataToPrepare.Add("AccessCodeList", access.ToArray());
+            ITV2ServerHelper.WriteTraceLog("Itv2PanelWriteHelper  WriteUserAccessCodesBatchToSpecificPanel:ProcessBatchAsync  Access Code for user Added");
 
             SendAccessCodeWriteCommands(controller, dataToPrepare);
         }
@@ -493,33 +485,29 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
                     List<byte> listOfAttributesUser = GetAttributesforUserBatch(users);
 
                     // GetAttributesforUserBatch gives a cleared byte to users whose panel or cache
-                    // profile is missing, so the list matches NumberOfUsers. An empty
-                    // list sends nothing.
-                    if (listOfAttributesUser.Count > 0)
-                    {
-                        #region PreparingDictionary
+                    // profile is missing, so the list matches NumberOfUsers.
+                    #region PreparingDictionary
 
-                        Dictionary<string, object> dataToPrepare = new Dictionary<string, object>();
+                    Dictionary<string, object> dataToPrepare = new Dictionary<string, object>();
 
-                        dataToPrepare.Add("Partition", 1);
-                        dataToPrepare.Add("ProgrammingType", ServerComponentHelpers.ProgrammingTypeEnum.AccessCodeProgramming);
-                        dataToPrepare.Add("ProgrammingAccessCode", accessCode);
-                        dataToPrepare.Add("ReadWriteAccess", ServerComponentHelpers.ReadWriteAccessEnum.ReadWriteModeOnly);
-                        dataToPrepare.Add("UserNumberStart", users[0].UserIndex);
-                        dataToPrepare.Add("NumberOfUsers", users.Count);
-                        // There is one attribute byte per user, matching the one byte each user
-                        // gets in GetAttributesforUserBatch.
-                        dataToPrepare.Add("AttributeLength", 1);
-                        dataToPrepare.Add("UserAttributes", listOfAttributesUser);
-                        ///////////////////////////////////////         sending user attributes to panel
-                        controller.EnqueueReceiveResponse(ITV2ProtocolLibrary.Itv2ProtocolCommonDefinition.COMMANDSUCCESS);
-                        controller.SendItv2Command("ENTERCONFIG", dataToPrepare, true, 10000);
-                        controller.EnqueueReceiveResponse(ITV2ProtocolLibrary.Itv2ProtocolCommonDefinition.COMMANDSUCCESS);
-                        controller.SendItv2Command("USERWRITEUSERATTRIBUTE", dataToPrepare, false, 10000);
-                        controller.EnqueueReceiveResponse(ITV2ProtocolLibrary.Itv2ProtocolCommonDefinition.COMMANDSUCCESS);
-                        controller.SendItv2Command("EXITCONFIG", dataToPrepare, false, 10000);
-                        #endregion
-                    }
+                    dataToPrepare.Add("Partition", 1);
+                    dataToPrepare.Add("ProgrammingType", ServerComponentHelpers.ProgrammingTypeEnum.AccessCodeProgramming);
+                    dataToPrepare.Add("ProgrammingAccessCode", accessCode);
+                    dataToPrepare.Add("ReadWriteAccess", ServerComponentHelpers.ReadWriteAccessEnum.ReadWriteModeOnly);
+                    dataToPrepare.Add("UserNumberStart", users[0].UserIndex);
+                    dataToPrepare.Add("NumberOfUsers", users.Count);
+                    // There is one attribute byte per user, matching the one byte each user
+                    // gets in GetAttributesforUserBatch.
+                    dataToPrepare.Add("AttributeLength", 1);
+                    dataToPrepare.Add("UserAttributes", listOfAttributesUser);
+                    ///////////////////////////////////////         sending user attributes to panel
+                    controller.EnqueueReceiveResponse(ITV2ProtocolLibrary.Itv2ProtocolCommonDefinition.COMMANDSUCCESS);
+                    controller.SendItv2Command("ENTERCONFIG", dataToPrepare, true, 10000);
+                    controller.EnqueueReceiveResponse(ITV2ProtocolLibrary.Itv2ProtocolCommonDefinition.COMMANDSUCCESS);
+                    controller.SendItv2Command("USERWRITEUSERATTRIBUTE", dataToPrepare, false, 10000);
+                    controller.EnqueueReceiveResponse(ITV2ProtocolLibrary.Itv2ProtocolCommonDefinition.COMMANDSUCCESS);
+                    controller.SendItv2Command("EXITCONFIG", dataToPrepare, false, 10000);
+                    #endregion
                 }
             }
             catch (Exception ex)
@@ -540,7 +528,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
             List<byte> listOfAttributesUser = new List<byte>();
             foreach (var user in users)
             {
-                int countBefore = listOfAttributesUser.Count;
+                byte attributes = 0;
                 //Changed Needs to check each user
                 //Added platform independent mapping
                 Itv2IntrusionPanel panel = ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Panel.FindPanelByObjectId(user.DeviceID);
@@ -568,13 +556,10 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
                         // BitArray.CopyTo puts index 0 in the least significant bit. For example,
                         // supervisor plus bell squawk gives 0b01000001, which is 65.
                         bitArrayOfAtttributes.CopyTo(convertFromBitArray, 0);
-                        listOfAttributesUser.Add(convertFromBitArray[0]);
+                        attributes = convertFromBitArray[0];
                     }
                 }
-                if (listOfAttributesUser.Count == countBefore)
-                {
-                    listOfAttributesUser.Add(0);
-                }
+                listOfAttributesUser.Add(attributes);
             }
             return listOfAttributesUser;
         }
