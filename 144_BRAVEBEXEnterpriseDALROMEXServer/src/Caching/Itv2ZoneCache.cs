@@ -88,9 +88,14 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Caching
             {
                 _zoneLock.EnterWriteLock();
                 Itv2Zone itv2Zone;
-                foreach (var staleKey in _zoneCache.Where(p => p.Key != key && p.Value.GUID == newItv2Zone.GUID).Select(p => p.Key).ToList())
+                // This scan and Load (whose rows have unique GUIDs) keep at most one key per GUID,
+                // so when the entry under this key already has this GUID there is nothing to remove.
+                if (!_zoneCache.TryGetValue(key, out itv2Zone) || itv2Zone.GUID != newItv2Zone.GUID)
                 {
-                    _zoneCache.TryRemove(staleKey, out itv2Zone);
+                    foreach (var staleKey in _zoneCache.Where(p => p.Key != key && p.Value.GUID == newItv2Zone.GUID).Select(p => p.Key).ToList())
+                    {
+                        _zoneCache.TryRemove(staleKey, out itv2Zone);
+                    }
                 }
 
                 if (_zoneCache.ContainsKey(key))
