@@ -305,7 +305,12 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2PersistenceLayer
                         //Find the partition object from the panel id and partition number
                         Itv2Partition partition = ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Partition.FindPartitionByPartitionNumberAndPanelId(partitionAssignment.Key, panelId);
 
-                        if(partition != null && existingPartitionAssignments != null)
+                        if (partition == null)
+                        {
+                            continue;
+                        }
+
+                        if(existingPartitionAssignments != null)
                         {
                             // Marking the partition GUID true here is what keeps the link from
                             // being deleted by RemoveUnassignedOutputPartitionLinks. Links to
@@ -315,11 +320,6 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2PersistenceLayer
                                 //Assigns all existing links to true
                                 existingPartitionAssignments[partition.GUID.ToString()] = true;
                             }
-                        }
-
-                        if (partition == null)
-                        {
-                            continue;
                         }
 
                         //Find the links between the partition and the output
