@@ -118,12 +118,14 @@ namespace Integrations.Tests
             Assert.True(WaitForJournal(j => j.PrimaryObjectName == es.Name && (j.Text ?? "").EndsWith("is Online"), TimeSpan.FromSeconds(10)) != null, Diag());
         }
 
-        /// <summary>A landing of the ES and a kiosk on it (connected, behind door doorId): (floor, kiosk).</summary>
-        public Tuple<DataServiceObject, DataServiceObject> SeedKiosk(DataServiceObject es, int group, int landing, int kiosk, int doorId)
+        /// <summary>A landing of the ES and a kiosk on it (connected, behind door doorId, with this default landing matrix if
+        /// given): (floor, kiosk).</summary>
+        public Tuple<DataServiceObject, DataServiceObject> SeedKiosk(DataServiceObject es, int group, int landing, int kiosk, int doorId, int? defaultLandingMatrixId = null)
         {
             var floor = Seed("BRAVEBEX.Enterprise.Objects.LanlaVel.LanlaVelFloor Name=L{0}-{1} LandingIndex={0} ElevatorGUID={2} ElevatorObjectID={3} Template=false", landing, Tag, EsGuid(es), es.ObjectID);
-            var k = Seed("BRAVEBEX.Enterprise.Objects.LanlaVel.LanlaVelKiosk Name=K{0}-{1} KioskIndex={2} ElevatorGUID={3} ElevatorObjectID={4} LandingGUID={5} LandingObjectID={6} DoorID={7} Enabled=true Template=false CommunicationStatus=Connected",
-                kiosk, Tag, group << 24 | kiosk, EsGuid(es), es.ObjectID, ((BRAVEBEX.Enterprise.Common.IxteRex.BelreRenESFloor)floor).GUID, floor.ObjectID, doorId);
+            var k = Seed("BRAVEBEX.Enterprise.Objects.LanlaVel.LanlaVelKiosk Name=K{0}-{1} KioskIndex={2} ElevatorGUID={3} ElevatorObjectID={4} LandingGUID={5} LandingObjectID={6} DoorID={7} Enabled=true Template=false CommunicationStatus=Connected"
+                + (defaultLandingMatrixId != null ? " DefaultLandingMatrixID={8}" : ""),
+                kiosk, Tag, group << 24 | kiosk, EsGuid(es), es.ObjectID, ((BRAVEBEX.Enterprise.Common.IxteRex.BelreRenESFloor)floor).GUID, floor.ObjectID, doorId, defaultLandingMatrixId);
             return Tuple.Create(floor, k);
         }
     }
@@ -437,10 +439,7 @@ namespace Integrations.Tests
         private DataServiceObject SeedKioskOnLowMatrix(int landing, int kiosk)
         {
             var matrix = BelreRenDriverFixture.Seed("BRAVEBEX.Enterprise.Objects.LanlaVel.LanlaVelDefaultLandingMatrix Name=DLM{0}-{1} Template=false LandingMatrixValues=0x0300000000000000000000000000000003000000000000000000000000000000", landing, f.Tag);
-            var floor = BelreRenDriverFixture.Seed("BRAVEBEX.Enterprise.Objects.LanlaVel.LanlaVelFloor Name=L{0}-{1} LandingIndex={0} ElevatorGUID={2} ElevatorObjectID={3} Template=false", landing, f.Tag, f.EsGuid(f.Main), f.Main.ObjectID);
-            BelreRenDriverFixture.Seed("BRAVEBEX.Enterprise.Objects.LanlaVel.LanlaVelKiosk Name=K{0}-{1} KioskIndex={2} ElevatorGUID={3} ElevatorObjectID={4} LandingGUID={5} LandingObjectID={6} DefaultLandingMatrixID={7} DoorID=0 Enabled=true Template=false CommunicationStatus=Connected",
-                kiosk, f.Tag, 1 << 24 | kiosk, f.EsGuid(f.Main), f.Main.ObjectID, ((BRAVEBEX.Enterprise.Common.IxteRex.BelreRenESFloor)floor).GUID, floor.ObjectID, matrix.ObjectID);
-            return floor;
+            return f.SeedKiosk(f.Main, 1, landing, kiosk, 0, matrix.ObjectID).Item1;
         }
 
         /// <summary>Where an ESConfiguration frame carries its landing matrix (its front half's first byte).</summary>
