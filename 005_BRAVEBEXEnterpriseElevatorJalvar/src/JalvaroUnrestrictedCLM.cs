@@ -165,7 +165,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.DataServiceObjects
 				object value = this["UnrestrictedLandingMatrixValues"];
 				if (value == null)
 					return null;
-				return (object) value;
+				return value;
 			}
 
 			set { this["UnrestrictedLandingMatrixValues"] = value; }

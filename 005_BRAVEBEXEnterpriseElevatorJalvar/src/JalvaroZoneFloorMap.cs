@@ -130,7 +130,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.DataServiceObjects
 			get {
 				object value = this["PersonnelGroupID"];
 				if (value == null)
-					return (System.Nullable<int>) null;
+					return null;
 				// The stored object is unboxed as int first; a boxed value of any other type would
 				// throw.
 				return (System.Nullable<int>) ((int) value);
