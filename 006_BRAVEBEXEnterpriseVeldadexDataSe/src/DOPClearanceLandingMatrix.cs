@@ -75,14 +75,14 @@ namespace BRAVEBEX.Enterprise.VeldadexDataServiceObjects
         /// The getter's fallback of 0 matches the declared DefaultValue. Keep the two in step so
         /// new and loaded objects agree.
         /// </summary>
-        [PersistentProperty("HomeFloor", System.Data.DbType.Int32, Nullable=true, IsIndex=false, DefaultValue=((int)(0)))]
+        [PersistentProperty("HomeFloor", System.Data.DbType.Int32, Nullable=true, IsIndex=false, DefaultValue= 0)]
 		public virtual int HomeFloor
 		{
 			get
 			{
 				object tempObject = this["HomeFloor"];
 				if (tempObject == null) {
-					return ((int)(0));
+					return 0;
 				}
 				return ((int)(tempObject));
 			}
@@ -191,7 +191,7 @@ namespace BRAVEBEX.Enterprise.VeldadexDataServiceObjects
         /// <summary>
         /// An unset flag reads as false, matching the declared default.
         /// </summary>
-        [PersistentProperty("Template", System.Data.DbType.Boolean, Nullable = true, IsIndex = false, DefaultValue = ((bool)(false)))]
+        [PersistentProperty("Template", System.Data.DbType.Boolean, Nullable = true, IsIndex = false, DefaultValue = false)]
         public override bool Template
         {
             get

@@ -40,7 +40,7 @@ namespace BRAVEBEX.Enterprise.VeldadexDataServiceObjects
         /// The declared default of 0 applies to stored rows. An in-memory unset value still reads
         /// as int.MinValue.
         /// </summary>
-        [PersistentProperty("CallType", System.Data.DbType.Int32, Nullable=false, IsIndex=false, DefaultValue=((int)(0)))]
+        [PersistentProperty("CallType", System.Data.DbType.Int32, Nullable=false, IsIndex=false, DefaultValue= 0)]
 		public virtual int CallType
 		{
 			get

@@ -19,7 +19,7 @@ namespace BRAVEBEX.Enterprise.VeldadexDataServiceObjects
         /// <summary>
         /// An unset flag reads as false, matching the declared default.
         /// </summary>
-        [PersistentProperty("Template", System.Data.DbType.Boolean, Nullable = true, IsIndex = false, DefaultValue = ((bool)(false)))]
+        [PersistentProperty("Template", System.Data.DbType.Boolean, Nullable = true, IsIndex = false, DefaultValue = false)]
         public virtual bool Template
         {
             get
@@ -42,7 +42,7 @@ namespace BRAVEBEX.Enterprise.VeldadexDataServiceObjects
         /// Device kind as free text, up to 255 characters. Unset reads as empty, matching the
         /// default.
         /// </summary>
-        [PersistentProperty("DeviceType", System.Data.DbType.String, Size = 255, Nullable = true, IsIndex = false, DefaultValue = ((string)("")))]
+        [PersistentProperty("DeviceType", System.Data.DbType.String, Size = 255, Nullable = true, IsIndex = false, DefaultValue = "")]
         public virtual string DeviceType
         {
             get
@@ -132,7 +132,7 @@ namespace BRAVEBEX.Enterprise.VeldadexDataServiceObjects
         /// <summary>
         /// Action kind as free text, up to 255 characters. Unset reads as empty.
         /// </summary>
-        [PersistentProperty("ActionType", System.Data.DbType.String, Size = 255, Nullable = true, IsIndex = false, DefaultValue = ((string)("")))]
+        [PersistentProperty("ActionType", System.Data.DbType.String, Size = 255, Nullable = true, IsIndex = false, DefaultValue = "")]
         public virtual string ActionType
         {
             get
