@@ -107,7 +107,7 @@ namespace BRAVEBEX.Intrusion.Galaxy.Common.VictorJournalHelper
                                 newStateChange = msgFormatParamList["NewStateChange"];
                             }
                             JournalGalaxyMessageFormatString9001 journalGalaxyMessageFormatString9001 = new JournalGalaxyMessageFormatString9001(primaryDso, msgFormatParamList["PrimaryDsoObjectName"], newStateChange, msgFormatParamList["SecondaryDsoObjectName"]);
-                            jt = JournalTransport.CreateJournalTransport(typeof(JournalGalaxyMessage), (CoreMessageFormatBase)journalGalaxyMessageFormatString9001);
+                            jt = JournalTransport.CreateJournalTransport(typeof(JournalGalaxyMessage), journalGalaxyMessageFormatString9001);
                         }
                         break;
                     case "JournalGalaxyMessageFormatString9002":
@@ -117,7 +117,7 @@ namespace BRAVEBEX.Intrusion.Galaxy.Common.VictorJournalHelper
                                 newStateChange = msgFormatParamList["NewStateChange"];
                             }
                             JournalGalaxyMessageFormatString9002 journalGalaxyMessageFormatString9002 = new JournalGalaxyMessageFormatString9002(primaryDso, newStateChange, msgFormatParamList["PrimaryDsoObjectName"]);
-                            jt = JournalTransport.CreateJournalTransport(typeof(JournalGalaxyMessage), (CoreMessageFormatBase)journalGalaxyMessageFormatString9002);
+                            jt = JournalTransport.CreateJournalTransport(typeof(JournalGalaxyMessage), journalGalaxyMessageFormatString9002);
                         }
                         break;
 
@@ -130,14 +130,14 @@ namespace BRAVEBEX.Intrusion.Galaxy.Common.VictorJournalHelper
                             // "ObjectType" and "PrimaryDsoObjectName" are converted with ToString,
                             // so a missing key or null value throws and the entry is lost.
                             JournalGalaxyMessageFormatString9003 journalGalaxyMessageFormatString9003 = new JournalGalaxyMessageFormatString9003(primaryDso, msgFormatParamList["ObjectType"].ToString(), msgFormatParamList["PrimaryDsoObjectName"].ToString(), newStateChange);
-                            jt = JournalTransport.CreateJournalTransport(typeof(JournalGalaxyMessage), (CoreMessageFormatBase)journalGalaxyMessageFormatString9003);
+                            jt = JournalTransport.CreateJournalTransport(typeof(JournalGalaxyMessage), journalGalaxyMessageFormatString9003);
                         }
                         break;
 
                     case "JournalGalaxyMessageFormatString9004":
                         {
                             JournalGalaxyMessageFormatString9004 journalGalaxyMessageFormatString9004 = new JournalGalaxyMessageFormatString9004(primaryDso, msgFormatParamList["ObjectType"].ToString(), msgFormatParamList["PrimaryDsoObjectName"].ToString(), msgFormatParamList["Message"].ToString());
-                            jt = JournalTransport.CreateJournalTransport(typeof(JournalGalaxyMessage), (CoreMessageFormatBase)journalGalaxyMessageFormatString9004);
+                            jt = JournalTransport.CreateJournalTransport(typeof(JournalGalaxyMessage), journalGalaxyMessageFormatString9004);
                         }
                         break;
                     default:
