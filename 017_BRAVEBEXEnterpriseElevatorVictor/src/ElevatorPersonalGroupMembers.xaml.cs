@@ -240,7 +240,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Victor.GroupAddin
         /// <value>The header title.</value>
         public object HeaderTitle
         {
-            get { return (object)GetValue(HeaderTitleProperty); }
+            get { return GetValue(HeaderTitleProperty); }
             set
             {
                 SetValue(HeaderTitleProperty, value);
@@ -253,7 +253,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Victor.GroupAddin
         /// <value>The data object.</value>
         public object DataObject
         {
-            get { return (object)GetValue(DataObjectProperty); }
+            get { return GetValue(DataObjectProperty); }
             set
             {
                 SetValue(DataObjectProperty, value);
