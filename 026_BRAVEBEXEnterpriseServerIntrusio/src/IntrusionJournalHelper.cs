@@ -77,7 +77,7 @@ namespace BRAVEBEX.Enterprise.Server.IntrusionServerComponent
                 // JournalMessage throws, the clear is skipped and the exception goes to the catch
                 // below.
                 this.JournalMessage(helper);
-                ((Dictionary<string, object>)helper.MsgFormatParameterDictionary).Clear();
+                helper.MsgFormatParameterDictionary.Clear();
             }
             catch (Exception ex)
             {
@@ -108,7 +108,7 @@ namespace BRAVEBEX.Enterprise.Server.IntrusionServerComponent
                     MsgFormatParameterDictionary = new Dictionary<string, object> { { "PrimaryDsoObjectName", sourceObject["Name"] }, {"PrimaryObject", sourceObject}, {"MessageTime", DateTime.Now}, {"MessageUtc", DateTime.UtcNow }}
                 };
                 this.JournalMessage(helper);
-                ((Dictionary<string, object>)helper.MsgFormatParameterDictionary).Clear();
+                helper.MsgFormatParameterDictionary.Clear();
             }
             catch (Exception ex)
             {
@@ -138,7 +138,7 @@ namespace BRAVEBEX.Enterprise.Server.IntrusionServerComponent
                     MsgFormatParameterDictionary = new Dictionary<string, object> { { "PrimaryDsoObjectName", sourceObject["Name"] }, { "PrimaryObject", sourceObject }, { "NewStateChange", state }, { "MessageTime", DateTime.Now }, { "MessageUtc", DateTime.UtcNow } }
                 };
                 this.JournalMessage(helper);
-                ((Dictionary<string, object>)helper.MsgFormatParameterDictionary).Clear();
+                helper.MsgFormatParameterDictionary.Clear();
             }
             catch (Exception ex)
             {
@@ -167,7 +167,7 @@ namespace BRAVEBEX.Enterprise.Server.IntrusionServerComponent
                     MsgFormatParameterDictionary = new Dictionary<string, object> { { "PrimaryDsoObjectName", sourceObject["Name"] }, { "PrimaryObject", sourceObject }, { "NewStateChange", state }, { "MessageTime", DateTime.Now }, { "MessageUtc", DateTime.UtcNow } }
                 };
                 this.JournalMessage(helper);
-                ((Dictionary<string, object>)helper.MsgFormatParameterDictionary).Clear();
+                helper.MsgFormatParameterDictionary.Clear();
             }
             catch (Exception ex)
             {
@@ -195,7 +195,7 @@ namespace BRAVEBEX.Enterprise.Server.IntrusionServerComponent
                     MsgFormatParameterDictionary = new Dictionary<string, object> { { "PrimaryDsoObjectName", sourceObject["Name"] }, { "PrimaryObject", sourceObject }, { "NewStateChange", state }, { "MessageTime", DateTime.Now }, { "MessageUtc", DateTime.UtcNow } }
                 };
                 this.JournalMessage(helper);
-                ((Dictionary<string, object>)helper.MsgFormatParameterDictionary).Clear();
+                helper.MsgFormatParameterDictionary.Clear();
             }
             catch (Exception ex)
             {
@@ -224,7 +224,7 @@ namespace BRAVEBEX.Enterprise.Server.IntrusionServerComponent
                     MsgFormatParameterDictionary = new Dictionary<string, object> { { "PrimaryDsoObjectName", sourceObject["Name"] }, { "PrimaryObject", sourceObject }, { "NewStateChange", state }, { "MessageTime", DateTime.Now }, { "MessageUtc", DateTime.UtcNow } }
                 };
                 this.JournalMessage(helper);
-                ((Dictionary<string, object>)helper.MsgFormatParameterDictionary).Clear();
+                helper.MsgFormatParameterDictionary.Clear();
             }
             catch (Exception ex)
             {
@@ -260,7 +260,7 @@ namespace BRAVEBEX.Enterprise.Server.IntrusionServerComponent
                     MsgFormatParameterDictionary = new Dictionary<string, object> {  { "PrimaryDsoObjectName", sourceObjectPrimary[ "Name" ] }, { "SecondaryDsoObjectName", sourceObjectSecondary[ "Name" ] }, { "PrimaryObject", sourceObjectPrimary }, {"SecondaryObject", sourceObjectSecondary }, {"NewStateChange", state }, { "MessageTime", DateTime.Now }, {"MessageUtc", DateTime.UtcNow }, {"PersistOption", journalOptions }}
                 };
                 this.JournalMessage(helper);
-                ((Dictionary<string, object>)helper.MsgFormatParameterDictionary).Clear();
+                helper.MsgFormatParameterDictionary.Clear();
             }
             catch (Exception ex)
             {
@@ -290,7 +290,7 @@ namespace BRAVEBEX.Enterprise.Server.IntrusionServerComponent
                     MsgFormatParameterDictionary = new Dictionary<string, object> {  { "PrimaryDsoObjectName", sourceObjectPrimary[ "Name" ] }, { "SecondaryDsoObjectName", sourceObjectSecondary[ "Name" ] }, { "PrimaryObject", sourceObjectPrimary }, {"SecondaryObject", sourceObjectSecondary }, {"NewStateChange", state }, { "MessageTime", DateTime.Now }, {"MessageUtc", DateTime.UtcNow }, {"PersistOption", journalOptions }}
                 };
                 this.JournalMessage(helper);
-                ((Dictionary<string, object>)helper.MsgFormatParameterDictionary).Clear();
+                helper.MsgFormatParameterDictionary.Clear();
             }
             catch (Exception ex)
             {
@@ -320,7 +320,7 @@ namespace BRAVEBEX.Enterprise.Server.IntrusionServerComponent
                     MsgFormatParameterDictionary = new Dictionary<string, object> {  { "PrimaryDsoObjectName", sourceObjectPrimary[ "Name" ] }, { "SecondaryDsoObjectName", sourceObjectSecondary[ "Name" ] }, { "PrimaryObject", sourceObjectPrimary }, {"SecondaryObject", sourceObjectSecondary }, {"NewStateChange", state }, { "MessageTime", DateTime.Now }, {"MessageUtc", DateTime.UtcNow }, {"PersistOption", journalOptions }}
                 };
                 this.JournalMessage(helper);
-                ((Dictionary<string, object>)helper.MsgFormatParameterDictionary).Clear();
+                helper.MsgFormatParameterDictionary.Clear();
             }
             catch (Exception ex)
             {
@@ -349,7 +349,7 @@ namespace BRAVEBEX.Enterprise.Server.IntrusionServerComponent
                         MsgFormatParameterDictionary = new Dictionary<string, object> {  { "PrimaryDsoObjectName", sourceObjectPrimary[ "Name" ] }, { "SecondaryDsoObjectName", sourceObjectSecondary[ "Name" ] }, { "PrimaryObject", sourceObjectPrimary }, {"SecondaryObject", sourceObjectSecondary }, {"NewStateChange", state }, { "MessageTime", DateTime.Now }, {"MessageUtc", DateTime.UtcNow }, {"PersistOption", journalOptions }}
                     };
                 this.JournalMessage(helper);
-                ((Dictionary<string, object>)helper.MsgFormatParameterDictionary).Clear();
+                helper.MsgFormatParameterDictionary.Clear();
             }
             catch (Exception ex)
             {
@@ -378,7 +378,7 @@ namespace BRAVEBEX.Enterprise.Server.IntrusionServerComponent
                     MsgFormatParameterDictionary = new Dictionary<string, object> {  { "PrimaryDsoObjectName", sourceObjectPrimary[ "Name" ] }, { "SecondaryDsoObjectName", sourceObjectSecondary[ "Name" ] }, { "PrimaryObject", sourceObjectPrimary }, {"SecondaryObject", sourceObjectSecondary }, {"NewStateChange", state }, { "MessageTime", DateTime.Now }, {"MessageUtc", DateTime.UtcNow } }
                 };
                 this.JournalMessage(helper);
-                ((Dictionary<string, object>)helper.MsgFormatParameterDictionary).Clear();
+                helper.MsgFormatParameterDictionary.Clear();
             }
             catch (Exception ex)
             {
@@ -407,7 +407,7 @@ namespace BRAVEBEX.Enterprise.Server.IntrusionServerComponent
                     MsgFormatParameterDictionary = new Dictionary<string, object> {  { "PrimaryDsoObjectName", sourceObjectPrimary[ "Name" ] }, { "SecondaryDsoObjectName", sourceObjectSecondary[ "Name" ] }, { "PrimaryObject", sourceObjectPrimary }, {"SecondaryObject", sourceObjectSecondary }, { "MessageTime", DateTime.Now }, {"MessageUtc", DateTime.UtcNow }, {"PersistOption", journalOptions }}
                 };
                 this.JournalMessage(helper);
-                ((Dictionary<string, object>)helper.MsgFormatParameterDictionary).Clear();
+                helper.MsgFormatParameterDictionary.Clear();
             }
             catch (Exception ex)
             {
@@ -436,7 +436,7 @@ namespace BRAVEBEX.Enterprise.Server.IntrusionServerComponent
                     MsgFormatParameterDictionary = new Dictionary<string, object> {  { "PrimaryDsoObjectName", sourceObjectPrimary[ "Name" ] }, { "SecondaryDsoObjectName", sourceObjectSecondary[ "Name" ] }, { "PrimaryObject", sourceObjectPrimary }, {"SecondaryObject", sourceObjectSecondary }, { "MessageTime", DateTime.Now }, {"MessageUtc", DateTime.UtcNow } }
                 };
                 this.JournalMessage(helper);
-                ((Dictionary<string, object>)helper.MsgFormatParameterDictionary).Clear();
+                helper.MsgFormatParameterDictionary.Clear();
                 
             }
             catch (Exception ex)
@@ -472,7 +472,7 @@ namespace BRAVEBEX.Enterprise.Server.IntrusionServerComponent
                     MsgFormatParameterDictionary = new Dictionary<string, object> {  { "PrimaryDsoObjectName", sourceObjectPrimary[ "Name" ] }, { "SecondaryDsoObjectName", sourceObjectSecondary[ "Name" ] }, { "PrimaryObject", sourceObjectPrimary }, {"SecondaryObject", sourceObjectSecondary }, {"NewStateChange", state }, { "MessageTime", DateTime.Now }, {"MessageUtc", DateTime.UtcNow }, {"PersistOption", journalOptions }}
                 };
                 this.JournalMessage(helper);
-                ((Dictionary<string, object>)helper.MsgFormatParameterDictionary).Clear();
+                helper.MsgFormatParameterDictionary.Clear();
             }
             catch (Exception ex)
             {
@@ -502,7 +502,7 @@ namespace BRAVEBEX.Enterprise.Server.IntrusionServerComponent
                     MsgFormatParameterDictionary = new Dictionary<string, object> {  { "PrimaryDsoObjectName", sourceObjectPrimary[ "Name" ] }, { "SecondaryDsoObjectName", sourceObjectSecondary[ "Name" ] }, { "PrimaryObject", sourceObjectPrimary }, {"SecondaryObject", sourceObjectSecondary }, {"NewStateChange", state }, { "MessageTime", DateTime.Now }, {"MessageUtc", DateTime.UtcNow }, {"PersistOption", journalOptions }}
                 };
                 this.JournalMessage(helper);
-                ((Dictionary<string,object>)helper.MsgFormatParameterDictionary).Clear();
+                helper.MsgFormatParameterDictionary.Clear();
             }
             catch (Exception ex)
             {
@@ -530,7 +530,7 @@ namespace BRAVEBEX.Enterprise.Server.IntrusionServerComponent
                     MsgFormatParameterDictionary = new Dictionary<string, object> {  { "PrimaryDsoObjectName", sourceObjectPrimary[ "Name" ] }, { "SecondaryDsoObjectName", sourceObjectSecondary[ "Name" ] }, { "PrimaryObject", sourceObjectPrimary }, {"SecondaryObject", sourceObjectSecondary }, {"NewStateChange", state }, { "MessageTime", DateTime.Now }, {"MessageUtc", DateTime.UtcNow }, {"PersistOption", journalOptions }}
                 };
                 this.JournalMessage(helper);
-                ((Dictionary<string, object>)helper.MsgFormatParameterDictionary).Clear();
+                helper.MsgFormatParameterDictionary.Clear();
            }
             catch (Exception ex)
             {
@@ -560,7 +560,7 @@ namespace BRAVEBEX.Enterprise.Server.IntrusionServerComponent
                     MsgFormatParameterDictionary = new Dictionary<string, object> {  { "PrimaryDsoObjectName", sourceObjectPrimary[ "Name" ] }, { "SecondaryDsoObjectName", sourceObjectSecondary[ "Name" ] }, { "PrimaryObject", sourceObjectPrimary }, {"SecondaryObject", sourceObjectSecondary }, {"NewStateChange", state }, { "MessageTime", DateTime.Now }, {"MessageUtc", DateTime.UtcNow }, {"PersistOption", journalOptions }}
                 };
                 this.JournalMessage(helper);
-                ((Dictionary<string, object>)helper.MsgFormatParameterDictionary).Clear();
+                helper.MsgFormatParameterDictionary.Clear();
             }
             catch (Exception ex)
             {
@@ -590,7 +590,7 @@ namespace BRAVEBEX.Enterprise.Server.IntrusionServerComponent
                     MsgFormatParameterDictionary = new Dictionary<string, object> {  { "PrimaryDsoObjectName", sourceObjectPrimary[ "Name" ] }, { "SecondaryDsoObjectName", sourceObjectSecondary[ "Name" ] }, { "PrimaryObject", sourceObjectPrimary }, {"SecondaryObject", sourceObjectSecondary }, {"NewStateChange", state }, { "MessageTime", DateTime.Now }, {"MessageUtc", DateTime.UtcNow }, {"PersistOption", journalOptions }}
                 };
                 this.JournalMessage(helper);
-                ((Dictionary<string, object>)helper.MsgFormatParameterDictionary).Clear();
+                helper.MsgFormatParameterDictionary.Clear();
             }
             catch (Exception ex)
             {
@@ -626,7 +626,7 @@ namespace BRAVEBEX.Enterprise.Server.IntrusionServerComponent
                     MsgFormatParameterDictionary = new Dictionary<string, object> {  { "PrimaryDsoObjectName", sourceObjectPrimary[ "Name" ] }, { "SecondaryDsoObjectName", sourceObjectSecondary[ "Name" ] }, { "PrimaryObject", sourceObjectPrimary }, {"SecondaryObject", sourceObjectSecondary }, {"NewStateChange", state }, { "MessageTime", DateTime.Now }, {"MessageUtc", DateTime.UtcNow }, {"PersistOption", journalOptions }}
                 };
                 this.JournalMessage(helper);
-                ((Dictionary<string, object>)helper.MsgFormatParameterDictionary).Clear();
+                helper.MsgFormatParameterDictionary.Clear();
             }
             catch (Exception ex)
             {

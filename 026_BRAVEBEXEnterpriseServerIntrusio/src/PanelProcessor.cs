@@ -83,13 +83,13 @@ namespace BRAVEBEX.Enterprise.Server.IntrusionServerComponent
                     bool success = DoSyncPanel(panel);
                     if (success)
                     {
-                        ClientServerConnection.Instance.UpdateObject(((DataServiceObject)panel).ObjectKey,
+                        ClientServerConnection.Instance.UpdateObject(panel.ObjectKey,
                                              new[] { "SynchronizationStatus", "LastSynchronizeTime" },
                                              new object[] { PanelSynchronizeStatus.Synchronizing, DateTime.Now });
                     }
                     else
                     {
-                        ClientServerConnection.Instance.UpdateObject(((DataServiceObject)panel).ObjectKey,
+                        ClientServerConnection.Instance.UpdateObject(panel.ObjectKey,
                                             new[] { "SynchronizationStatus" },
                                             new object[] { PanelSynchronizeStatus.SynchronizationFailed });
 
