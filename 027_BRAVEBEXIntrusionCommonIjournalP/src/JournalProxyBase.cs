@@ -51,7 +51,7 @@ namespace BRAVEBEX.Intrusion.Common.IjournalProxy
                 // A null helper or an empty type name routes nothing and raises no error.
                 if (helper != null && (!String.IsNullOrEmpty(helper.MessageTypeProperty)))
                 {
-                    if (msgtype_Map.ContainsKey((object)helper.MessageTypeProperty))
+                    if (msgtype_Map.ContainsKey(helper.MessageTypeProperty))
                     {
                         retrunlst = (List<object>)msgtype_Map[helper.MessageTypeProperty];
                         if (retrunlst.Count > 0)
@@ -120,20 +120,20 @@ namespace BRAVEBEX.Intrusion.Common.IjournalProxy
                     List<object> JMClist = new List<object>();
                     // Types sharing a MessageType are collected into one list in discovery order,
                     // and they run in that order.
-                    if (msgtype_Map.ContainsKey((object)JMC.MessageType()))
+                    if (msgtype_Map.ContainsKey(JMC.MessageType()))
                     {
-                        JMClist = (List<object>)msgtype_Map[((JournalMessageContract.IJournalMessageContract)JMC).MessageType()];
+                        JMClist = (List<object>)msgtype_Map[JMC.MessageType()];
                         JMClist.Add(JMC);
                         // Remove then Add leaves the same list reference under the key, so this
                         // pair changes nothing beyond the Add above.
-                        msgtype_Map.Remove((object)(JMC).MessageType());
-                        msgtype_Map.Add((object)(JMC).MessageType(), (object)JMClist);
+                        msgtype_Map.Remove((JMC).MessageType());
+                        msgtype_Map.Add((JMC).MessageType(), JMClist);
 
                     }
                     else
                     {
                         JMClist.Add(JMC);
-                        msgtype_Map.Add((object)(JMC).MessageType(), (object)JMClist);
+                        msgtype_Map.Add((JMC).MessageType(), JMClist);
                     }
 
                 }
