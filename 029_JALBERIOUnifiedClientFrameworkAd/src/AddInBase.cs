@@ -1417,7 +1417,7 @@ namespace JALBERIO.Unified.Client.Framework.AddIn
             // any properties are applied.
             if (theUI.Implements(typeof(ISystemClient)))
             {
-                (theUI as ISystemClient)?.Initialize(this as IAppServices, myText, guiArgs);
+                (theUI as ISystemClient)?.Initialize(this, myText, guiArgs);
             }
             if (null != guiArgs)
             {
