@@ -74,7 +74,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyPanelAddin
                     //if panel is disabled, set CCS to disconnected
                     if (!panelLite.Enabled)
                     {
-                        if ((dso.ToDataServiceObject() != null) && (ObjectKey)null != dso.ToDataServiceObject().ObjectKey)
+                        if ((dso.ToDataServiceObject() != null) && null != dso.ToDataServiceObject().ObjectKey)
                         {
                             // Sent through the server connection before any check below, so the
                             // status change stands even when a later check returns false.
@@ -86,7 +86,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyPanelAddin
                     {
                         if (panelLite.Enabled && panelLite.CommandChannelStatus != ChannelStatusEnum.Online)
                         {
-                            if ((dso.ToDataServiceObject() != null) && (ObjectKey)null != dso.ToDataServiceObject().ObjectKey)
+                            if ((dso.ToDataServiceObject() != null) && null != dso.ToDataServiceObject().ObjectKey)
                             {
                                 ClientServerConnection.Instance.UpdateObject(dso.ToDataServiceObject().ObjectKey, new string[] { "CommandChannelStatus" }, new object[] { ChannelStatusEnum.Idle });
                             }

@@ -553,7 +553,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.Panel
                         List<int> objectIds = new List<int>() { (int.Parse(dsoPanel["ObjectID"].ToString())) };
                         // The event carries only this panel's ObjectID with the Synchronize
                         // action; the type argument is left null.
-                        SynchronizeEventArgs synchronizeEventArgs = new SynchronizeEventArgs((Type)null, objectIds, (int)BRAVEBEX.Enterprise.Intrusion.Galaxy.Common.Objects.GalaxyPanelActions.Synchronize);
+                        SynchronizeEventArgs synchronizeEventArgs = new SynchronizeEventArgs(null, objectIds, (int)BRAVEBEX.Enterprise.Intrusion.Galaxy.Common.Objects.GalaxyPanelActions.Synchronize);
                         ClientServerConnection.Instance.ServiceRequest(typeof(IClientInterfaceEngine).FullName, "Notify", dsoPanel, synchronizeEventArgs, true);
                     }
                 }
