@@ -149,7 +149,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.DLMAddin
             // shows as a checked box. Front floors use bits 0–127 and rear floors bits 128–255.
             // Example: front floor 10 is bit 9, which is byte 1 with mask 0x02; rear floor 10 is
             // bit 137, which is byte 17 with the same mask.
-            return !Convert.ToBoolean(_landingMatrix[((floorNumber - 1) + (isRear ? 128 : 0)) / 8] & (Byte)((Byte)1 << ((floorNumber - 1) % 8)));
+            return !Convert.ToBoolean(_landingMatrix[((floorNumber - 1) + (isRear ? 128 : 0)) / 8] & (Byte)(1 << ((floorNumber - 1) % 8)));
         }
 
         /// <summary>
@@ -162,7 +162,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.DLMAddin
             // Sets the floor's bit, which marks it as not allowed. The bit position uses
             // (floorNumber - 1) % 8 without the rear offset, which works only because 128 is a
             // multiple of 8. Floors outside 1–128 land in the wrong bank or throw.
-            _landingMatrix[((floorNumber - 1) + (isRear ? 128 : 0)) / 8] |= (Byte)((Byte)1 << ((floorNumber - 1) % 8));
+            _landingMatrix[((floorNumber - 1) + (isRear ? 128 : 0)) / 8] |= (Byte)(1 << ((floorNumber - 1) % 8));
         }
 
         /// <summary>
@@ -174,7 +174,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.DLMAddin
         {
             // Clears the floor's bit, which marks it as allowed. The mask is complemented before
             // the byte cast so that only this one bit is cleared.
-            _landingMatrix[((floorNumber - 1) + (isRear ? 128 : 0)) / 8] &= (Byte)~((Byte)1 << ((floorNumber - 1) % 8));
+            _landingMatrix[((floorNumber - 1) + (isRear ? 128 : 0)) / 8] &= (Byte)~(1 << ((floorNumber - 1) % 8));
         }
 
         /// <summary>
