@@ -90,8 +90,8 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.UserTypeAddin
 		}
         #region DependencyProperties
 
-        public static readonly DependencyProperty InitiallyExpandedProperty = DependencyProperty.Register("InitiallyExpanded", typeof(bool), typeof(Edit), new UIPropertyMetadata((bool)false));
-        public static readonly DependencyProperty DisplayExpanderProperty = DependencyProperty.Register("DisplayExpander", typeof(bool), typeof(Edit), new UIPropertyMetadata((bool)true));
+        public static readonly DependencyProperty InitiallyExpandedProperty = DependencyProperty.Register("InitiallyExpanded", typeof(bool), typeof(Edit), new UIPropertyMetadata(false));
+        public static readonly DependencyProperty DisplayExpanderProperty = DependencyProperty.Register("DisplayExpander", typeof(bool), typeof(Edit), new UIPropertyMetadata(true));
         /// <summary>
         /// The empty-string default matches the empty-name check in Initialize.
         /// </summary>
@@ -362,7 +362,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.UserTypeAddin
         {
             // Compares only this tab's data object against args. A data object of any other type
             // is passed as null.
-            bool ret = GuiStaticLibrary.EditorCompare((DsoLiteBase)(DataObject as TelmerioEsElevatorDirectCallLite), args);
+            bool ret = GuiStaticLibrary.EditorCompare(DataObject as TelmerioEsElevatorDirectCallLite, args);
             return ret;
         }
         #region Public Properties
@@ -381,7 +381,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.UserTypeAddin
 
         public object TabDisplayName
         {
-            get { return (object)GetValue(TabDisplayNameProperty); }
+            get { return GetValue(TabDisplayNameProperty); }
             set { SetValue(TabDisplayNameProperty, value); }
         }
 
@@ -393,7 +393,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.UserTypeAddin
 
         public object DataObject
         {
-            get { return (object)GetValue(DataObjectProperty); }
+            get { return GetValue(DataObjectProperty); }
             set
             {
                 // Raises PropertyChanged as well as the dependency property change. Setting

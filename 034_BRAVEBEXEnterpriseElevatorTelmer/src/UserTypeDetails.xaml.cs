@@ -66,7 +66,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.UserTypeAddin
                 // the same Name rejects it.
                 if (dso.State == ObjectState.New)
                 {
-                    object[] arguments = new object[1] { ((CoreEdgeDeviceLite)_elevatorDirectCallLite).Name };
+                    object[] arguments = new object[1] { _elevatorDirectCallLite.Name };
                     var criteria = new CollectionCriteria();
 
                     criteria.TypeFullName = GuiStaticLibrary.GetDsoTypeFromClientType(typeof(TelmerioEsElevatorDirectCallLite));
@@ -92,7 +92,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.UserTypeAddin
                     {
                         if (prop == "Name")
                         {
-                            object[] arguments = new object[1] { ((CoreEdgeDeviceLite)_elevatorDirectCallLite).Name };
+                            object[] arguments = new object[1] { _elevatorDirectCallLite.Name };
                             var criteria = new CollectionCriteria();
 
                             criteria.TypeFullName = GuiStaticLibrary.GetDsoTypeFromClientType(typeof(TelmerioEsElevatorDirectCallLite));
@@ -214,7 +214,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.UserTypeAddin
         {
             get
             {
-                return (object)GetValue(HeaderTitleProperty);
+                return GetValue(HeaderTitleProperty);
             }
             set
             {
@@ -229,7 +229,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.UserTypeAddin
         {
             get
             {
-                return (object)GetValue(DataObjectProperty);
+                return GetValue(DataObjectProperty);
             }
             set
             {

@@ -251,7 +251,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.UserTypeAddin
         ///</summary>
         public object HeaderTitle
         {
-            get { return (object)GetValue(HeaderTitleProperty); }
+            get { return GetValue(HeaderTitleProperty); }
             set { SetValue(HeaderTitleProperty, value); }
         }
 
