@@ -448,7 +448,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.CopClearanceAddin
                     // With no stored values every floor starts unchecked for both doors.
                     for (var i = 0; i < 255; ++i)
                     {
-                        _landingMatrix[i] = (byte)0;
+                        _landingMatrix[i] = 0;
                     }
                 }
             }
