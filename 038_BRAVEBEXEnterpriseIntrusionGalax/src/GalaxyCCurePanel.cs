@@ -215,7 +215,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureObjects
                 object value = this["PanelType"];
                 // The value is stored under "PanelType", the same name used by the integer
                 // PanelType property.
-                return value == null ? (PanelType)0 : (PanelType)value;
+                return value == null ? 0 : (PanelType)value;
             }
             set
             {

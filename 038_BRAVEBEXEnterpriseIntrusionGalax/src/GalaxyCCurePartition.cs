@@ -94,7 +94,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureObjects
             {
                 // An unassigned DeviceID, held as int.MinValue, is shown as a panel key of 0 so
                 // that no out-of-range number reaches the lookup.
-                return new ObjectKey(typeof(GalaxyCCurePanel), new object[] { int.MinValue == this.DeviceID ? (object)0 : (object)DeviceID });
+                return new ObjectKey(typeof(GalaxyCCurePanel), new object[] { int.MinValue == this.DeviceID ? 0 : DeviceID });
             }
             set
             {

@@ -49,7 +49,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureObjects
             {
                 // A null key, a key with no values, or a null first value all fall back to
                 // partition 1, so clearing the selection never leaves PartitionID unset.
-                if (value == null || ((ObjectIdentifier)value).Values == null || ((object[])((ObjectIdentifier)value).Values)[0] == null)
+                if (value == null || value.Values == null || value.Values[0] == null)
                 {
                     this.PartitionID = 1;
                 }
@@ -57,7 +57,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureObjects
                 {
                     // Only the first value of the key is used, and it must be boxed as int or the
                     // cast throws InvalidCastException.
-                    this.PartitionID = (int)((object[])((ObjectIdentifier)value).Values)[0];
+                    this.PartitionID = (int)value.Values[0];
                 }
             }
         }
@@ -249,7 +249,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureObjects
             {
                 // No null check here, unlike PartitionKey; the key must carry a first value boxed
                 // as int.
-                this.ParentId = (int)((object[])((LanneDex.CrossFire.Common.Core.ObjectIdentifier)value).Values)[0];
+                this.ParentId = (int)value.Values[0];
             }
         }
 
