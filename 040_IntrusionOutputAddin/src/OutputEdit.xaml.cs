@@ -84,7 +84,7 @@ namespace IntrusionOutputAddin
 		/// </summary>
 		public object TabDisplayName
 		{
-			get { return (object)GetValue(TabDisplayNameProperty); }
+			get { return GetValue(TabDisplayNameProperty); }
 			set { SetValue(TabDisplayNameProperty, value); }
 		}
 
@@ -102,7 +102,7 @@ namespace IntrusionOutputAddin
 		/// </summary>
 		public object DataObject
 		{
-			get { return (object)GetValue(DataObjectProperty); }
+			get { return GetValue(DataObjectProperty); }
 			set { SetValue(DataObjectProperty, value); }
 		}
 		#endregion public members
