@@ -115,7 +115,7 @@ using Utilities = JALBERIO.Unified.Client.Framework.Utilities;
                 {
                     PropertyName = "Name",
                     DisplayName = ManagedResources.FindResourceString("JALBERIO.Unified.Client.Core.Misc.DsoLiteBase_Name"),
-                    PropertyValue = ((CoreEdgeDeviceLite)outputLite).Name
+                    PropertyValue = outputLite.Name
                 }
             };
         }
