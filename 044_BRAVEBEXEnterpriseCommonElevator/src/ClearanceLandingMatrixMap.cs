@@ -62,7 +62,7 @@ namespace BRAVEBEX.Enterprise.Common.ElevatorObjects
         {
             // No null check: reading this before the row is saved throws when the stored value is
             // absent.
-            get { return (Int32)(Object)this["ObjectID"]; }
+            get { return (Int32)this["ObjectID"]; }
         }
     }
 

@@ -75,7 +75,7 @@ namespace BRAVEBEX.Enterprise.Common.ElevatorObjects
         {
             // Read-only key assigned by the data layer; the cast throws if the row has no ObjectID
             // yet.
-            get { return (Int32)(Object)this["ObjectID"]; }
+            get { return (Int32)this["ObjectID"]; }
         }
     }
 
