@@ -175,7 +175,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.FloorAddin
 				null) as System.Windows.Controls.Image;
 				if (iconImage != null)
 					TabImage = iconImage.Source;
-				TabDisplayName = ((TORLEVO.Enterprise.Client.Core.Objects.CoreEdgeDeviceLite)_dataObject).Name;
+				TabDisplayName = _dataObject.Name;
                 // A new landing has an empty name, so the tab gets a default title instead of a
                 // blank one.
                 if (TabDisplayName.Equals ("")) {
