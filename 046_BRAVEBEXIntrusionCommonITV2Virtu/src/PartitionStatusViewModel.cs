@@ -77,7 +77,7 @@ namespace BRAVEBEX.Intrusion.Common.ITV2VirtualKeyPad
                             // black otherwise.
                             PartitionStatusRowViewModel profile = new PartitionStatusRowViewModel(_partitionActionHandler)
                             {
-                                CurrentStatus = (Dictionary<object, ImageSource>)partition.ListCurrentStatusEnum,
+                                CurrentStatus = partition.ListCurrentStatusEnum,
                                 PartitionStatusColor = new SolidColorBrush(partition.StatusColor),
                                 PartitionName = partition.Name,
                                 StatusImage = partition.StatusImage,
@@ -130,7 +130,7 @@ namespace BRAVEBEX.Intrusion.Common.ITV2VirtualKeyPad
                 var partition = _partitionUiHandler.GetPartitions()[i];
                 PartitionStatusRowViewModel profile = new PartitionStatusRowViewModel(_partitionActionHandler)
                 {
-                    CurrentStatus = (Dictionary<object, ImageSource>)partition.ListCurrentStatusEnum,
+                    CurrentStatus = partition.ListCurrentStatusEnum,
                     PartitionStatusColor = new SolidColorBrush(partition.StatusColor),
                     PartitionName = partition.Name,
                     StatusImage = partition.StatusImage,
