@@ -40,7 +40,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
             GalaxyCCureObjects.ArmPartitionCommand galaxyArmPartitionCommand = new GalaxyCCureObjects.ArmPartitionCommand();
             galaxyArmPartitionCommand.TargetType = typeof(GalaxyCCureObjects.GalaxyCCurePartition).FullName;
             galaxyArmPartitionCommand.ConfigurationType = typeof(ArmPartitionAction).FullName;
-            this.ActionObject = galaxyArmPartitionCommand as IActionExecutor;            
+            this.ActionObject = galaxyArmPartitionCommand;            
         }
 
         #endregion

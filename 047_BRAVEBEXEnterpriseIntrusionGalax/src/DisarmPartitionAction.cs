@@ -40,7 +40,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
             GalaxyCCureObjects.DisarmPartitionCommand galaxyDisarmPartitionCommand = new GalaxyCCureObjects.DisarmPartitionCommand();
             galaxyDisarmPartitionCommand.TargetType = typeof(GalaxyCCureObjects.GalaxyCCurePartition).FullName;
             galaxyDisarmPartitionCommand.ConfigurationType = typeof(DisarmPartitionAction).FullName;
-            this.ActionObject = galaxyDisarmPartitionCommand as IActionExecutor;            
+            this.ActionObject = galaxyDisarmPartitionCommand;            
         }
         #endregion
     }

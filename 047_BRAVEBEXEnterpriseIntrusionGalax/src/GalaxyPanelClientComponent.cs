@@ -27,7 +27,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
     public class GalaxyPanelClientComponent: PlatformClientComponent
     {
         [ClientComponentEditUI]
-        public System.Windows.Forms.Control ClientComponentEditUI => (System.Windows.Forms.Control) new GalaxyPanelEditor();
+        public System.Windows.Forms.Control ClientComponentEditUI => new GalaxyPanelEditor();
 
         public override void RegisterExecutors()
         {

@@ -373,7 +373,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
                     foreach (DataServiceObject element in dataServiceCollection)
                     {
                         PartitionZonePair pair = (PartitionZonePair)element;
-                        object[] linkParameters = { (pair as PartitionZoneLink).ZoneGUID };
+                        object[] linkParameters = { pair.ZoneGUID };
                         GalaxyCCureZone zone = ClientServerConnection.Instance.FindObject(typeof(GalaxyCCureZone), "GUID = ?", linkParameters, false) as GalaxyCCureZone;
 
                         if (null != zone)
