@@ -35,7 +35,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.Objects
 				object returnValue = this[JalvaroClearanceObject.HomeFloorProperty.PropertyName];
                 // Home floor is nullable, so an unset value stays null instead of taking a
                 // sentinel.
-                return returnValue == null ? (int?)null : (int)returnValue;
+                return returnValue == null ? null : (int)returnValue;
             }
             set { this[JalvaroClearanceObject.HomeFloorProperty.PropertyName] = value; }
         }
@@ -61,7 +61,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.Objects
             {
                 object returnValue = this[JalvaroClearanceObject.CardFormatIDProperty.PropertyName];
                 // An unset card format reads as null.
-                return returnValue == null ? (int?)null : (int)returnValue;
+                return returnValue == null ? null : (int)returnValue;
             }
             set { this[JalvaroClearanceObject.CardFormatIDProperty.PropertyName] = value; }
         }
