@@ -154,7 +154,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxySecondaryDevi
             {
                 PropertyName = "Name",
                 DisplayName = ManagedResources.FindResourceString("JALBERIO.Unified.Client.Core.Misc.DsoLiteBase_Name"),
-                PropertyValue = ((CoreEdgeDeviceLite)zoneLite).Name
+                PropertyValue = zoneLite.Name
             };
             list.Add(prop);
 
