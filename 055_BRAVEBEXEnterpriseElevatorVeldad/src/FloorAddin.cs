@@ -546,7 +546,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.FloorAddin
             {
                 var element = liteDSO["ElevatorObjectID"];
                 CoreDSO SarElevator;
-                SarElevator = ClientServerConnection.Instance.FindCoreDSO("BRAVEBEX.Enterprise.Common.VeldadexObjects.VeldadexES", "ObjectID=?", new object[] { (object)element }, true) as CoreDSO;
+                SarElevator = ClientServerConnection.Instance.FindCoreDSO("BRAVEBEX.Enterprise.Common.VeldadexObjects.VeldadexES", "ObjectID=?", new object[] { element }, true) as CoreDSO;
 
                 if (SarElevator != null)
                 {
