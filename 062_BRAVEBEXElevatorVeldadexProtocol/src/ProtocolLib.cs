@@ -88,7 +88,7 @@ namespace BRAVEBEX.Elevator.Veldadex.ProtocolMessages
                  * ReceiverProtocolCodes=0x8003
                  * DopCommand Code=0x0009
                  */
-                VeldadexSubHeader1Entity subHeader1 = new VeldadexSubHeader1Entity((ushort)0x0009, majorVersion, minorVersion,
+                VeldadexSubHeader1Entity subHeader1 = new VeldadexSubHeader1Entity(0x0009, majorVersion, minorVersion,
                     senderMessageID, senderResponseID, CommonUtilClass.NowTimeStamp());
                 byte[] bSubHeader1 = subHeader1.Serialize();
 
@@ -124,7 +124,7 @@ namespace BRAVEBEX.Elevator.Veldadex.ProtocolMessages
                 * ReceiverProtocolCodes=0x8003
                 * DopMask Command Code=0x0003
                 */
-                VeldadexSubHeader1Entity subHeader1 = new VeldadexSubHeader1Entity((ushort)0x0003, majorVersion, minorVersion,
+                VeldadexSubHeader1Entity subHeader1 = new VeldadexSubHeader1Entity(0x0003, majorVersion, minorVersion,
                     senderMessageID, senderResponseID, CommonUtilClass.NowTimeStamp());
                 byte[] bSubHeader1 = subHeader1.Serialize();
 
@@ -161,7 +161,7 @@ namespace BRAVEBEX.Elevator.Veldadex.ProtocolMessages
                 * ReceiverProtocolCodes = 0x8003            
                 * DopMaskWithCommandType = 0x000A
                 */
-                VeldadexSubHeader1Entity subHeader1 = new VeldadexSubHeader1Entity((ushort)0x000A, majorVersion, minorVersion,
+                VeldadexSubHeader1Entity subHeader1 = new VeldadexSubHeader1Entity(0x000A, majorVersion, minorVersion,
                     senderMessageId, senderResponseId, CommonUtilClass.NowTimeStamp());
                 byte[] bSubHeader1 = subHeader1.Serialize();
 
@@ -225,7 +225,7 @@ namespace BRAVEBEX.Elevator.Veldadex.ProtocolMessages
                 * ReceiverProtocolCodes=0x8003
                 * CopMask Command Code=0x0005
                 */
-                VeldadexSubHeader1Entity subHeader1 = new VeldadexSubHeader1Entity((ushort)0x0005, majorVersion, minorVersion,
+                VeldadexSubHeader1Entity subHeader1 = new VeldadexSubHeader1Entity(0x0005, majorVersion, minorVersion,
                     senderMessageID, senderResponseID, CommonUtilClass.NowTimeStamp());
                 byte[] bSubHeader1 = subHeader1.Serialize();
 
@@ -256,7 +256,7 @@ namespace BRAVEBEX.Elevator.Veldadex.ProtocolMessages
                 * ReceiverProtocolCodes=0x8003
                 * Dop Global Mask Command Code=0x0001
                 */
-                VeldadexSubHeader1Entity subHeader1 = new VeldadexSubHeader1Entity((ushort)0x0001, majorVersion, minorVersion,
+                VeldadexSubHeader1Entity subHeader1 = new VeldadexSubHeader1Entity(0x0001, majorVersion, minorVersion,
                     senderMessageID, senderResponseID, CommonUtilClass.NowTimeStamp());
                 byte[] bSubHeader1 = subHeader1.Serialize();
 
@@ -293,7 +293,7 @@ namespace BRAVEBEX.Elevator.Veldadex.ProtocolMessages
                 * ReceiverProtocolCodes=0x8003
                 * Cop Global Mask Command Code=0x0002
                 */
-                VeldadexSubHeader1Entity subHeader1 = new VeldadexSubHeader1Entity((ushort)0x0002, majorVersion, minorVersion,
+                VeldadexSubHeader1Entity subHeader1 = new VeldadexSubHeader1Entity(0x0002, majorVersion, minorVersion,
                     senderMessageID, senderResponseID, CommonUtilClass.NowTimeStamp());
                 byte[] bSubHeader1 = subHeader1.Serialize();
 
@@ -329,7 +329,7 @@ namespace BRAVEBEX.Elevator.Veldadex.ProtocolMessages
                  * ReceiverProtocolCodes = 0x8003
                  * Dop Open Command Code = 0x0004
                  */
-                VeldadexSubHeader1Entity subHeader1 = new VeldadexSubHeader1Entity((ushort)0x0004, majorVersion, minorVersion,
+                VeldadexSubHeader1Entity subHeader1 = new VeldadexSubHeader1Entity(0x0004, majorVersion, minorVersion,
                     senderMessageID, senderResponseID, CommonUtilClass.NowTimeStamp());
                 byte[] bSubHeader1 = subHeader1.Serialize();
 
@@ -365,7 +365,7 @@ namespace BRAVEBEX.Elevator.Veldadex.ProtocolMessages
                 * ReceiverProtocolCodes=0x8003
                 * Dop Open Call type Code=0x000B
                 */
-                VeldadexSubHeader1Entity subHeader1 = new VeldadexSubHeader1Entity((ushort)0x000B, majorVersion, minorVersion,
+                VeldadexSubHeader1Entity subHeader1 = new VeldadexSubHeader1Entity(0x000B, majorVersion, minorVersion,
                     senderMessageID, senderResponseID, CommonUtilClass.NowTimeStamp());
                 byte[] bSubHeader1 = subHeader1.Serialize();
 
@@ -444,7 +444,7 @@ namespace BRAVEBEX.Elevator.Veldadex.ProtocolMessages
                 * ReceiverProtocolCodes=0x8003
                 * Cop Open Command Code = 0x0006
                 */
-                VeldadexSubHeader1Entity subHeader1 = new VeldadexSubHeader1Entity((ushort)0x0006, majorVersion, minorVersion,
+                VeldadexSubHeader1Entity subHeader1 = new VeldadexSubHeader1Entity(0x0006, majorVersion, minorVersion,
                     senderMessageID, senderResponseID, CommonUtilClass.NowTimeStamp());
                 byte[] bSubHeader1 = subHeader1.Serialize();
 
@@ -480,7 +480,7 @@ namespace BRAVEBEX.Elevator.Veldadex.ProtocolMessages
                  * ReceiverProtocolCodes=0x8003
                  * DisConnect Notification Command Code=102
                  */
-                VeldadexSubHeader1Entity subHeader1 = new VeldadexSubHeader1Entity((ushort)102, majorVersion, minorVersion,
+                VeldadexSubHeader1Entity subHeader1 = new VeldadexSubHeader1Entity(102, majorVersion, minorVersion,
                     senderMessageID, senderResponseID, CommonUtilClass.NowTimeStamp());
                 byte[] bSubHeader1 = subHeader1.Serialize();
 
@@ -513,7 +513,7 @@ namespace BRAVEBEX.Elevator.Veldadex.ProtocolMessages
                  * ReceiverProtocolCodes=0x8000                 
                  * DisConnect Notification Command Code=102
                  */
-                VeldadexRCGIFSubHeader1Entity subHeader1 = new VeldadexRCGIFSubHeader1Entity((ushort)102, protocolVersion, senderMessageID, senderResponseID,
+                VeldadexRCGIFSubHeader1Entity subHeader1 = new VeldadexRCGIFSubHeader1Entity(102, protocolVersion, senderMessageID, senderResponseID,
 
                     CommonUtilClass.NowTimeStamp());
                 byte[] bSubHeader1 = subHeader1.Serialize();
@@ -572,7 +572,7 @@ namespace BRAVEBEX.Elevator.Veldadex.ProtocolMessages
                  * ReceiverProtocolCodes=0x8000                 
                  * Destination Call Command Code=0x0001
                  */
-                VeldadexRCGIFSubHeader1Entity subHeader1 = new VeldadexRCGIFSubHeader1Entity((ushort)0x0001, (ushort)protocolVersion,
+                VeldadexRCGIFSubHeader1Entity subHeader1 = new VeldadexRCGIFSubHeader1Entity(0x0001, protocolVersion,
                     senderMessageID, senderResponseID, CommonUtilClass.NowTimeStamp());
                 byte[] bSubHeader1 = subHeader1.Serialize();
 
@@ -605,7 +605,7 @@ namespace BRAVEBEX.Elevator.Veldadex.ProtocolMessages
                  * ReceiverProtocolCodes=0x8003
                  * DisConnect Notification Command Code=102
                  */
-                VeldadexRCGIFSubHeader1Entity subHeader1 = new VeldadexRCGIFSubHeader1Entity((ushort)102, protocolVersion, senderMessageID, senderResponseID,
+                VeldadexRCGIFSubHeader1Entity subHeader1 = new VeldadexRCGIFSubHeader1Entity(102, protocolVersion, senderMessageID, senderResponseID,
                     CommonUtilClass.NowTimeStamp());
                 byte[] bSubHeader1 = subHeader1.Serialize();
 
