@@ -354,7 +354,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                 // match. Example: clearances {3, 7} against matrices with indexes 3, 5 and 7 give
                 // the matrices for 3 and 7. A clearance listed twice gives its matrix twice.
                 return clearanceIDs
-                    .Join(clearanceLandingMatrixObjects, q => (object)q, c => c["ClearanceIndex"], (q, c) => c).ToArray();
+                    .Join(clearanceLandingMatrixObjects, q => q, c => c["ClearanceIndex"], (q, c) => c).ToArray();
             }
             catch (Exception ex)
             {

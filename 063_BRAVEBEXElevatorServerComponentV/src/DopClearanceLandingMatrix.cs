@@ -329,7 +329,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
 
                 // inner Join the two arrays to fetch the matching objects
                 var listOfObjects = personnelClearancePairing.Join(clearanceLandingMatrixObjects,
-                                                                            q => (object)q,
+                                                                            q => q,
                                                                             c => c["ClearanceIndex"],
                                                                             (q, c) => c);
 

@@ -70,7 +70,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                             // The person counts as exempt if any member of the exemption group has
                             // a TargetObjectID equal to the personnel ID. More than one match
                             // gives the same result.
-                            foreach (var mem in member.Where(groupSel => (long)personalID == groupSel.TargetObjectID))
+                            foreach (var mem in member.Where(groupSel => personalID == groupSel.TargetObjectID))
                             {
                                 isExempted = true;
                             }
@@ -227,7 +227,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                         {
                             // The person is exempt if any member of the exemption group has a
                             // TargetObjectID equal to the personnel ID.
-                            foreach (var mem in member.Where(groupSel => (long)personalID == groupSel.TargetObjectID))
+                            foreach (var mem in member.Where(groupSel => personalID == groupSel.TargetObjectID))
                             {
                                 isExempted = true;
                             }
@@ -250,7 +250,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                         {
                             // VIP status is set when the person's ID appears as a member of the
                             // panel's personal option group.
-                            foreach (var per in personal.Where(groupSel => (long)personalID == (groupSel.ToDataServiceObject() as GroupMember).TargetObjectID))
+                            foreach (var per in personal.Where(groupSel => personalID == (groupSel.ToDataServiceObject() as GroupMember).TargetObjectID))
                             {
                                 isVIP = true;
                             }

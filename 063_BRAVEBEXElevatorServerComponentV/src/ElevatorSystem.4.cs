@@ -465,7 +465,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                 {
                     // A clear mask goes out with no other events set. Only the supplied mask array
                     // carries content.
-                    ushort clearDefaultMaskOtherEvents = (ushort)0;
+                    ushort clearDefaultMaskOtherEvents = 0;
                     switch (channel)
                     {
                         case ElevatorChannelType.Primary:

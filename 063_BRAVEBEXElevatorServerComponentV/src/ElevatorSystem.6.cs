@@ -76,21 +76,21 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                                     // The heartbeat timers are stopped and then started again, so
                                     // the new poll time takes effect right away.
                                     case "PollTime":
-                                        elevatorSystem.PollTimeLocal = (int)keES.PollTime;
+                                        elevatorSystem.PollTimeLocal = keES.PollTime;
 
                                         elevatorSystem.TerminateHeartBeatTimer();
                                         elevatorSystem.StartHeartBeatTimers();
                                         break;
 
                                     case "ExemptionGroup":
-                                        elevatorSystem.ExemptionGroup = (int)keES.ExemptionGroup;
+                                        elevatorSystem.ExemptionGroup = keES.ExemptionGroup;
                                         break;
 
                                     // A different floor count changes the size of both the global
                                     // and the DL landing matrices, so both are sent again on every
                                     // channel.
                                     case "NumberOfFloors": //Ticket 19635
-                                        elevatorSystem.NumberOfFloors = (int)keES.NumberOfFloors;
+                                        elevatorSystem.NumberOfFloors = keES.NumberOfFloors;
                                         ProcessGlobalLM(keES, true, true,
                                             ElevatorChannelType.None, false);
                                         ProcessDLLandingMatrix(keES, true, true, ElevatorChannelType.None);
@@ -477,7 +477,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
         {
             try
             {
-                return ((ElevatorSystem)_ESCollection[objectID]);
+                return _ESCollection[objectID];
             }
             catch (Exception exception)
             {
@@ -704,7 +704,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                 // The {3} placeholder shows the changed field name, which is empty on the
                 // all-server path.
                 string strERR = string.Format(CultureInfo.CurrentCulture, "ElevatorSystem.SetELIServerCommunicationStatus Elevator {3} = {0} \nexception = {1}\n{2}",
-                    new object[] { (object)status.ToString(), (object)ex.Message, (object)ex.StackTrace, (object)parameterChanged });
+                    new object[] { status.ToString(), ex.Message, ex.StackTrace, parameterChanged });
                 Trace.WriteLineIf(VeldadexServerComponent.Traceverbose, strERR);
             }
         }

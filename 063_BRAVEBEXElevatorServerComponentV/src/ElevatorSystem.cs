@@ -284,7 +284,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
         /// <param name="IPAdd">The IP add.</param>
         public static void ProcessCOPDispatchEvent(COPClosed copClosedEntity, string IPAdd)
         {
-            JournalEvents.JornalCopLandingSelection((uint)copClosedEntity.UserId, (int)copClosedEntity.ElevatorId, (byte)copClosedEntity.DestinationFloor, IPAdd, copClosedEntity.Sides, copClosedEntity.IsTimeoutExceeded);
+            JournalEvents.JornalCopLandingSelection((uint)copClosedEntity.UserId, copClosedEntity.ElevatorId, (byte)copClosedEntity.DestinationFloor, IPAdd, copClosedEntity.Sides, copClosedEntity.IsTimeoutExceeded);
         }
         /// <summary>
         /// Processes the transportation dispatch event.
@@ -296,7 +296,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
         {
             // Only the user id and serving elevator id are cast. The destination floor is passed
             // through unchanged.
-            JournalEvents.JornalTransportationMessage((uint)transportationMessageEntity.UserId, (byte)transportationMessageEntity.ServingElevatorId, strPersonType, transportationMessageEntity.DestinationFloor, IPAdd, transportationMessageEntity.DestinationSide);
+            JournalEvents.JornalTransportationMessage((uint)transportationMessageEntity.UserId, transportationMessageEntity.ServingElevatorId, strPersonType, transportationMessageEntity.DestinationFloor, IPAdd, transportationMessageEntity.DestinationSide);
         }
         /// <summary>
         /// Starts the heart beat timers.

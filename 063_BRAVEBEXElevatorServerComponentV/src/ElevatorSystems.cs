@@ -354,7 +354,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                             // The loop only marks the person as exempt if any member of the
                             // exemption group targets this personnel ID. Its body never uses the
                             // member.
-                            foreach (GroupMember groupMemberID in groups.Where(groupSel => (long)personalID == groupSel.TargetObjectID))
+                            foreach (GroupMember groupMemberID in groups.Where(groupSel => personalID == groupSel.TargetObjectID))
                             {
                                 bExempted = true;
                                 continue;
@@ -490,7 +490,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                         GroupMember[] groups = EDAObject.FindGroupByGroupID(ExemptionGroup);
                         if (groups != null && groups.Count() >= 1)
                         {
-                            foreach (GroupMember groupMemberID in groups.Where(groupSel => (long)personalID == groupSel.TargetObjectID))
+                            foreach (GroupMember groupMemberID in groups.Where(groupSel => personalID == groupSel.TargetObjectID))
                             {
                                 bExempted = true;
                                 continue;

@@ -252,7 +252,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                     }
 
                     // get kiosk
-                    kioskObject = KioskObject.FindKioskObjectByDoorID((int)doorID);
+                    kioskObject = KioskObject.FindKioskObjectByDoorID(doorID);
 
                     copObject = COPObject.FindCopObjectByDoorIdFromCache(doorID);
                     edaDoorMapObject = EDADoorMap.FindEdaObjectByDoorID(doorID);

@@ -767,7 +767,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                         // 27 is 0x10 | 0x08 | 0x02 | 0x01, the same four bits that the GLM lock
                         // clears and the GLM unlock sets. Every landing therefore starts fully
                         // set, and only stored lock overrides clear bits.
-                        landingMatrix[i] = (byte)27;    //DISK Light off, Open Door Confirm on, Open Door Block on, Door Close off
+                        landingMatrix[i] = 27;    //DISK Light off, Open Door Confirm on, Open Door Block on, Door Close off
                     }
                     landingMatrix = GetActiveManualActionGLM(landingMatrix, veldadexESObject);
                     elevatorSystem.GlobalSendESConfiguration(veldadexESObject, actionType, GetOverrideStatusforGLM(landingMatrix, floor.LandingIndex, actionType), false, ElevatorChannelType.None);
@@ -779,7 +779,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                     {
                         // Every landing starts with all bits clear, and only stored unlock
                         // overrides set bits.
-                        landingMatrix[i] = (byte)0;     //DISK Light off, Open Door Confirm off, Open Door Block off, Door Close off
+                        landingMatrix[i] = 0;     //DISK Light off, Open Door Confirm off, Open Door Block off, Door Close off
                     }
                     landingMatrix = GetActiveManualActionGLM(landingMatrix, veldadexESObject);
                     elevatorSystem.GlobalSendESConfiguration(veldadexESObject, actionType, GetOverrideStatusforGLM(landingMatrix, floor.LandingIndex, actionType), false, ElevatorChannelType.None);

@@ -1855,7 +1855,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                 else if(tcpCommManager == TCPCommunicationManagerType.EDA)
                 {
                     var commandData =
-                        _protocolLibrary.CreateEDADisConnectCommand((ushort)AppConfigReader.RCGIFHeaderMajorVersion, senderMsgId,ESObject.SenderResponseID ,reason);
+                        _protocolLibrary.CreateEDADisConnectCommand(AppConfigReader.RCGIFHeaderMajorVersion, senderMsgId,ESObject.SenderResponseID ,reason);
 
                     SendDisconnectDataToKGC(commandData, Enums.MessageType.Disconnect);
                 }
@@ -1887,7 +1887,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
         {
             try
             {
-                var commandData = _protocolLibrary.CreateDestinationCallCommand((byte)AppConfigReader.RCGIFHeaderMajorVersion, senderMsgId, ESObject.SenderResponseID,
+                var commandData = _protocolLibrary.CreateDestinationCallCommand(AppConfigReader.RCGIFHeaderMajorVersion, senderMsgId, ESObject.SenderResponseID,
                 terminalid, destinationCallType, callState, userId, sourceFloor, sourceSide, destinationFloor, destinationSide, numberOfPassengers, lifts);
 
                 // Destination calls always go through the EDA send path, whichever channel type

@@ -460,7 +460,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
             
 
             //TimeSpan to ignore old transactions
-            IgnoreTransactionsInterval = new TimeSpan(0, 0, (int)OldTransactions);
+            IgnoreTransactionsInterval = new TimeSpan(0, 0, OldTransactions);
 
         }
 
