@@ -158,7 +158,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
                 // Join keys are compared as objects with default equality, so a matrix entry
                 // matches only when its ClearanceIndex boxes to an int equal to the clearance ID.
                 // A clearance listed twice yields its matching entries twice.
-                return clearances.Join(clearanceLandingObjects, q => (object)q, c => c["ClearanceIndex"], (q, c) => c).ToArray();
+                return clearances.Join(clearanceLandingObjects, q => q, c => c["ClearanceIndex"], (q, c) => c).ToArray();
             }
             catch
             {

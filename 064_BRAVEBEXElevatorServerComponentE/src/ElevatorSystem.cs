@@ -372,7 +372,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
                 SendESConfiguration(objESStatus.TkMessageHeader.ObjectID);
 
                 // Landing Number of 255 means that this is an invalid status update Ignore it.
-                if (!(objESStatus.TkMessageHeader.LandingNumber.Equals((byte)ELEVATOR_LANDING_NUM)))
+                if (!(objESStatus.TkMessageHeader.LandingNumber.Equals(ELEVATOR_LANDING_NUM)))
                 {
                     AutoDiscover(objESStatus);
                 }
@@ -1011,7 +1011,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
                             // The loop body only sets a flag. Any member whose TargetObjectID
                             // equals the personnel ID marks the user as exempt. The comparison
                             // widens the int to long, so IDs above int.MaxValue never match.
-                            foreach (var groups in grp.Where(groupSel => (long)personalID == (int)groupSel["TargetObjectID"]))
+                            foreach (var groups in grp.Where(groupSel => personalID == (int)groupSel["TargetObjectID"]))
                             {
                                 IsException = true;
                             }
@@ -1117,7 +1117,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
                             CoreDSO[] grp = GroupObject.FindGroupMembers(elevator.ExemptionGroup);
                             if (grp != null && grp.Count()>=1)
                             {
-                                foreach (var groups in grp.Where(groupSel => (long)personalID == (int)groupSel["TargetObjectID"]))
+                                foreach (var groups in grp.Where(groupSel => personalID == (int)groupSel["TargetObjectID"]))
                                 {
                                     IsException = true;
                                 }

@@ -36,7 +36,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
             }
             catch (Exception ex)
             {
-                string message = string.Format(CultureInfo.InvariantCulture, "Exception: JournalEvents.Initialize().  Exception Details: {0}", (object)ex.Message);
+                string message = string.Format(CultureInfo.InvariantCulture, "Exception: JournalEvents.Initialize().  Exception Details: {0}", ex.Message);
                 ElleTia._errorHandler.WriteLogEntry(message, EventLogEntryType.Error);
                 Trace.WriteLineIf(ElleTia.TRACEVERBOSE, message);
             }
@@ -51,7 +51,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
             }
             catch (Exception ex)
             {
-                string message = string.Format(CultureInfo.InvariantCulture, "Exception: JournalEvents.UnInitialize().  Exception Details: {0}", (object)ex.Message);
+                string message = string.Format(CultureInfo.InvariantCulture, "Exception: JournalEvents.UnInitialize().  Exception Details: {0}", ex.Message);
                 ElleTia._errorHandler.WriteLogEntry(message, EventLogEntryType.Error);
                 Trace.WriteLineIf(ElleTia.TRACEVERBOSE, message);
             }
@@ -444,7 +444,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
             }
             catch (Exception ex)
             {
-                string message = string.Format(CultureInfo.InvariantCulture, "Exception: JournalEvents.JornalLandingSelection().  Exception Details: {0}", (object)ex.Message);
+                string message = string.Format(CultureInfo.InvariantCulture, "Exception: JournalEvents.JornalLandingSelection().  Exception Details: {0}", ex.Message);
                 ElleTia._errorHandler.WriteLogEntry(message, EventLogEntryType.Error);
                 Trace.WriteLineIf(ElleTia.TRACEVERBOSE, message);
             }
@@ -458,7 +458,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
             }
             catch (Exception ex)
             {
-                string message = string.Format(CultureInfo.InvariantCulture, "Exception: JournalEvents.JornalElevatorOnline().  Exception Details: {0}", (object)ex.Message);
+                string message = string.Format(CultureInfo.InvariantCulture, "Exception: JournalEvents.JornalElevatorOnline().  Exception Details: {0}", ex.Message);
                 ElleTia._errorHandler.WriteLogEntry(message, EventLogEntryType.Error);
                 Trace.WriteLineIf(ElleTia.TRACEVERBOSE, message);
             }
@@ -472,7 +472,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
             }
             catch (Exception ex)
             {
-                string message = string.Format(CultureInfo.InvariantCulture, "Exception: JournalEvents.JornalElevatorOffline().  Exception Details: {0}", (object)ex.Message);
+                string message = string.Format(CultureInfo.InvariantCulture, "Exception: JournalEvents.JornalElevatorOffline().  Exception Details: {0}", ex.Message);
                 ElleTia._errorHandler.WriteLogEntry(message, EventLogEntryType.Error);
                 Trace.WriteLineIf(ElleTia.TRACEVERBOSE, message);
             }
@@ -486,7 +486,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
             }
             catch (Exception ex)
             {
-                string message = string.Format(CultureInfo.InvariantCulture, "Exception: JournalEvents.JornalKioskOnline().  Exception Details: {0}", (object)ex.Message);
+                string message = string.Format(CultureInfo.InvariantCulture, "Exception: JournalEvents.JornalKioskOnline().  Exception Details: {0}", ex.Message);
                 ElleTia._errorHandler.WriteLogEntry(message, EventLogEntryType.Error);
                 Trace.WriteLineIf(ElleTia.TRACEVERBOSE, message);
             }
@@ -500,7 +500,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
             }
             catch (Exception ex)
             {
-                string message = string.Format(CultureInfo.InvariantCulture, "Exception: JournalEvents.JornalKioskOffline().  Exception Details: {0}", (object)ex.Message);
+                string message = string.Format(CultureInfo.InvariantCulture, "Exception: JournalEvents.JornalKioskOffline().  Exception Details: {0}", ex.Message);
                 ElleTia._errorHandler.WriteLogEntry(message, EventLogEntryType.Error);
                 Trace.WriteLineIf(ElleTia.TRACEVERBOSE, message);
             }
@@ -518,7 +518,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
             }
             catch (Exception ex)
             {
-                string message = string.Format(CultureInfo.InvariantCulture, "Exception: JournalEvents.ManualAction().Exception Details: {0}", (object)ex.Message);
+                string message = string.Format(CultureInfo.InvariantCulture, "Exception: JournalEvents.ManualAction().Exception Details: {0}", ex.Message);
                 ElleTia._errorHandler.WriteLogEntry(message, EventLogEntryType.Error);
             }
         }
@@ -531,7 +531,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
             }
             catch (Exception ex)
             {
-                string message = string.Format(CultureInfo.InvariantCulture, "Exception: JournalEvents.JornalFloorLock().Exception Details: {0}", (object)ex.Message);
+                string message = string.Format(CultureInfo.InvariantCulture, "Exception: JournalEvents.JornalFloorLock().Exception Details: {0}", ex.Message);
                 ElleTia._errorHandler.WriteLogEntry(message, EventLogEntryType.Error);
             }
         }
@@ -544,7 +544,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
             }
             catch (Exception ex)
             {
-                string message = string.Format(CultureInfo.InvariantCulture, "Exception: JournalEvents.JornalFloorUnlock().Exception Details: {0}", (object)ex.Message);
+                string message = string.Format(CultureInfo.InvariantCulture, "Exception: JournalEvents.JornalFloorUnlock().Exception Details: {0}", ex.Message);
                 ElleTia._errorHandler.WriteLogEntry(message, EventLogEntryType.Error);
             }
         }
@@ -557,7 +557,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
             }
             catch (Exception ex)
             {
-                string message = string.Format(CultureInfo.InvariantCulture, "Exception: JournalEvents.JornalFloorNormal().Exception Details: {0}", (object)ex.Message);
+                string message = string.Format(CultureInfo.InvariantCulture, "Exception: JournalEvents.JornalFloorNormal().Exception Details: {0}", ex.Message);
                 ElleTia._errorHandler.WriteLogEntry(message, EventLogEntryType.Error);
             }
         }

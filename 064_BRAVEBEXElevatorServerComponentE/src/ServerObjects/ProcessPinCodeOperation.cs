@@ -71,7 +71,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia.ServerObjects
                             if (CredentialDSO != null)
                             {
                                 Trace.WriteIf(ElleTia._elevatorTraceSwitchPinEntry.TraceInfo,"Found the Credential");
-                                TkCredentialObject credentialObject = CredentialDSO as TkCredentialObject;
+                                TkCredentialObject credentialObject = CredentialDSO;
                                 if (credentialObject != null )
                                 {
                                     if (ManageCache.PersonnelCacheDictionary.ContainsKey(credentialObject.PersonnelID))

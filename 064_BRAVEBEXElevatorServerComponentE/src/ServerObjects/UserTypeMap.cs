@@ -138,7 +138,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia.ServerObjects
               if (cachedPersonnel != null)
               {
                 value = new TkPersonnelObject(cachedPersonnel.ObjectID, cachedPersonnel.Name, cachedPersonnel.PIN, cachedPersonnel.DecodedPIN, cachedPersonnel.Disabled,
-                                            cachedPersonnel.Noticed, cachedPersonnel.AlternateShunt, ((LanneDex.CrossFire.Common.DataServiceLayer.DataServiceObject)cachedPersonnel).ObjectKey);
+                                            cachedPersonnel.Noticed, cachedPersonnel.AlternateShunt, cachedPersonnel.ObjectKey);
                 ManageCache.AddorUpdatePersonnelCache(value);   
                  return value.AlternateShunt;
               }

@@ -160,7 +160,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia.Utilities
                         var Lmobj = DefaultLandingMatrixObject.FindDefaultLandingMatrixObject(scheduleMap.LandingMatrixID);
                         // The cast to object forces a reference null check, which avoids any
                         // overloaded equality operator on the matrix type.
-                        if ((object)Lmobj != null && Lmobj.LandingMatrixValues != null)
+                        if (Lmobj != null && Lmobj.LandingMatrixValues != null)
                         {
                             floorDataByteArr = (byte[])Lmobj.LandingMatrixValues;
                             for (int j = 0; j < 32; j++)
@@ -197,7 +197,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia.Utilities
                     {
                         //AND each of floor data from the DB
                         var Lmobj = DefaultLandingMatrixObject.FindDefaultLandingMatrixObject(scheduleMap.LandingMatrixID);
-                        if ((object)Lmobj != null && Lmobj.LandingMatrixValues != null)
+                        if (Lmobj != null && Lmobj.LandingMatrixValues != null)
                         {
                             floorDataByteArr = (byte[])Lmobj.LandingMatrixValues;
                             for (int j = 0; j < 32; j++)
