@@ -483,7 +483,7 @@ namespace BRAVEBEX.Enterprise.Client.CCUREVeldadexElevatorJournalMessageType
                 List<FormatTagData> tags = new List<FormatTagData>();
                 // The only tag, so it fills {0} in "'{0}' Destination Dispatch(ELI) Server A is
                 // Online".
-                tags.Add(new FormatTagData(TAG_Object, (LogFormatTranslationOptions)(LogFormatTranslationOptions.Station)));
+                tags.Add(new FormatTagData(TAG_Object, LogFormatTranslationOptions.Station));
 
                 return tags.ToArray();
             }
@@ -510,7 +510,7 @@ namespace BRAVEBEX.Enterprise.Client.CCUREVeldadexElevatorJournalMessageType
                 List<FormatTagData> tags = new List<FormatTagData>();
                 // Fills {0}, the quoted name in front of "Elevator Direct Access(RCGIF) Server A
                 // is Online".
-                tags.Add(new FormatTagData(JournalVeldadexElevatorMessageFormat.TAG_Object, (LogFormatTranslationOptions)(LogFormatTranslationOptions.Station)));
+                tags.Add(new FormatTagData(JournalVeldadexElevatorMessageFormat.TAG_Object, LogFormatTranslationOptions.Station));
 
                 return tags.ToArray();
             }
@@ -533,7 +533,7 @@ namespace BRAVEBEX.Enterprise.Client.CCUREVeldadexElevatorJournalMessageType
                 List<FormatTagData> tags = new List<FormatTagData>();
                 // Fills {0} in the offline text. A second placeholder added to the default text
                 // would need a second tag here.
-                tags.Add(new FormatTagData(JournalVeldadexElevatorMessageFormat.TAG_Object, (LogFormatTranslationOptions)(LogFormatTranslationOptions.Station)));
+                tags.Add(new FormatTagData(JournalVeldadexElevatorMessageFormat.TAG_Object, LogFormatTranslationOptions.Station));
 
                 return tags.ToArray();
             }
@@ -556,7 +556,7 @@ namespace BRAVEBEX.Enterprise.Client.CCUREVeldadexElevatorJournalMessageType
             {
                 List<FormatTagData> tags = new List<FormatTagData>();
                 // Fills {0}, the quoted name in the server B online text.
-                tags.Add(new FormatTagData(JournalVeldadexElevatorMessageFormat.TAG_Object, (LogFormatTranslationOptions)(LogFormatTranslationOptions.Station)));
+                tags.Add(new FormatTagData(JournalVeldadexElevatorMessageFormat.TAG_Object, LogFormatTranslationOptions.Station));
 
                 return tags.ToArray();
             }
@@ -579,7 +579,7 @@ namespace BRAVEBEX.Enterprise.Client.CCUREVeldadexElevatorJournalMessageType
             {
                 List<FormatTagData> tags = new List<FormatTagData>();
                 // Fills {0}, the quoted name in the server B offline text.
-                tags.Add(new FormatTagData(JournalVeldadexElevatorMessageFormat.TAG_Object, (LogFormatTranslationOptions)(LogFormatTranslationOptions.Station)));
+                tags.Add(new FormatTagData(JournalVeldadexElevatorMessageFormat.TAG_Object, LogFormatTranslationOptions.Station));
 
                 return tags.ToArray();
             }
@@ -601,7 +601,7 @@ namespace BRAVEBEX.Enterprise.Client.CCUREVeldadexElevatorJournalMessageType
             {
                 List<FormatTagData> tags = new List<FormatTagData>();
                 // Fills {0} in "'{0}' Destination Dispatch(ELI) Server B is Online".
-                tags.Add(new FormatTagData(TAG_Object, (LogFormatTranslationOptions)(LogFormatTranslationOptions.Station)));
+                tags.Add(new FormatTagData(TAG_Object, LogFormatTranslationOptions.Station));
 
                 return tags.ToArray();
             }
@@ -623,7 +623,7 @@ namespace BRAVEBEX.Enterprise.Client.CCUREVeldadexElevatorJournalMessageType
             {
                 List<FormatTagData> tags = new List<FormatTagData>();
                 // Fills {0} in the server A offline text.
-                tags.Add(new FormatTagData(TAG_Object, (LogFormatTranslationOptions)(LogFormatTranslationOptions.Station)));
+                tags.Add(new FormatTagData(TAG_Object, LogFormatTranslationOptions.Station));
 
                 return tags.ToArray();
             }
@@ -645,7 +645,7 @@ namespace BRAVEBEX.Enterprise.Client.CCUREVeldadexElevatorJournalMessageType
             {
                 List<FormatTagData> tags = new List<FormatTagData>();
                 // Fills {0} in the server B offline text.
-                tags.Add(new FormatTagData(TAG_Object, (LogFormatTranslationOptions)(LogFormatTranslationOptions.Station)));
+                tags.Add(new FormatTagData(TAG_Object, LogFormatTranslationOptions.Station));
 
                 return tags.ToArray();
             }
@@ -673,13 +673,13 @@ namespace BRAVEBEX.Enterprise.Client.CCUREVeldadexElevatorJournalMessageType
             {
                 List<FormatTagData> tags = new List<FormatTagData>();
                 // Position 0: the user name quoted in the text.
-                tags.Add(new FormatTagData(TAG_User, (LogFormatTranslationOptions)(LogFormatTranslationOptions.Station)));
+                tags.Add(new FormatTagData(TAG_User, LogFormatTranslationOptions.Station));
                 // Position 1: printed after "from Floor", at the end of the text.
-                tags.Add(new FormatTagData(TAG_SourceFloor, (LogFormatTranslationOptions)(LogFormatTranslationOptions.Station)));
+                tags.Add(new FormatTagData(TAG_SourceFloor, LogFormatTranslationOptions.Station));
                 // Position 2: printed after "Floor #".
-                tags.Add(new FormatTagData(TAG_DestinationFloor, (LogFormatTranslationOptions)(LogFormatTranslationOptions.Station)));
+                tags.Add(new FormatTagData(TAG_DestinationFloor, LogFormatTranslationOptions.Station));
                 // Position 3: printed right after the destination floor.
-                tags.Add(new FormatTagData(TAG_FloorSide, (LogFormatTranslationOptions)(LogFormatTranslationOptions.Station)));
+                tags.Add(new FormatTagData(TAG_FloorSide, LogFormatTranslationOptions.Station));
                 return tags.ToArray();
             }
         }
@@ -705,13 +705,13 @@ namespace BRAVEBEX.Enterprise.Client.CCUREVeldadexElevatorJournalMessageType
             get
             {
                 List<FormatTagData> tags = new List<FormatTagData>();
-                tags.Add(new FormatTagData(TAG_User, (LogFormatTranslationOptions)(LogFormatTranslationOptions.Station)));
+                tags.Add(new FormatTagData(TAG_User, LogFormatTranslationOptions.Station));
                 // Position 1: the elevator named first in the text.
-                tags.Add(new FormatTagData(TAG_Elevator, (LogFormatTranslationOptions)(LogFormatTranslationOptions.Station)));
+                tags.Add(new FormatTagData(TAG_Elevator, LogFormatTranslationOptions.Station));
                 // Position 2: shown as the call type in parentheses.
-                tags.Add(new FormatTagData(TAG_UserType, (LogFormatTranslationOptions)(LogFormatTranslationOptions.Station)));
-                tags.Add(new FormatTagData(TAG_DestinationFloor, (LogFormatTranslationOptions)(LogFormatTranslationOptions.Station)));
-                tags.Add(new FormatTagData(TAG_FloorSide, (LogFormatTranslationOptions)(LogFormatTranslationOptions.Station)));
+                tags.Add(new FormatTagData(TAG_UserType, LogFormatTranslationOptions.Station));
+                tags.Add(new FormatTagData(TAG_DestinationFloor, LogFormatTranslationOptions.Station));
+                tags.Add(new FormatTagData(TAG_FloorSide, LogFormatTranslationOptions.Station));
                 return tags.ToArray();
             }
         }
@@ -736,8 +736,8 @@ namespace BRAVEBEX.Enterprise.Client.CCUREVeldadexElevatorJournalMessageType
                 List<FormatTagData> tags = new List<FormatTagData>();
                 // Position 0: the panel id. It comes ahead of Object here, unlike the single-tag
                 // messages where Object is {0}.
-                tags.Add(new FormatTagData(TAG_DopName, (LogFormatTranslationOptions)(LogFormatTranslationOptions.Station)));
-                tags.Add(new FormatTagData(TAG_Object, (LogFormatTranslationOptions)(LogFormatTranslationOptions.Station)));
+                tags.Add(new FormatTagData(TAG_DopName, LogFormatTranslationOptions.Station));
+                tags.Add(new FormatTagData(TAG_Object, LogFormatTranslationOptions.Station));
 
                 return tags.ToArray();
             }
@@ -761,8 +761,8 @@ namespace BRAVEBEX.Enterprise.Client.CCUREVeldadexElevatorJournalMessageType
             get
             {
                 List<FormatTagData> tags = new List<FormatTagData>();
-                tags.Add(new FormatTagData(TAG_FloorName, (LogFormatTranslationOptions)(LogFormatTranslationOptions.Station)));
-                tags.Add(new FormatTagData(TAG_Object, (LogFormatTranslationOptions)(LogFormatTranslationOptions.Station)));
+                tags.Add(new FormatTagData(TAG_FloorName, LogFormatTranslationOptions.Station));
+                tags.Add(new FormatTagData(TAG_Object, LogFormatTranslationOptions.Station));
                 return tags.ToArray();
             }
         }
@@ -785,8 +785,8 @@ namespace BRAVEBEX.Enterprise.Client.CCUREVeldadexElevatorJournalMessageType
             get
             {
                 List<FormatTagData> tags = new List<FormatTagData>();
-                tags.Add(new FormatTagData(TAG_User, (LogFormatTranslationOptions)(LogFormatTranslationOptions.Station)));
-                tags.Add(new FormatTagData(TAG_FloorName, (LogFormatTranslationOptions)(LogFormatTranslationOptions.Station)));
+                tags.Add(new FormatTagData(TAG_User, LogFormatTranslationOptions.Station));
+                tags.Add(new FormatTagData(TAG_FloorName, LogFormatTranslationOptions.Station));
 
                 return tags.ToArray();
             }
@@ -812,11 +812,11 @@ namespace BRAVEBEX.Enterprise.Client.CCUREVeldadexElevatorJournalMessageType
             get
             {
                 List<FormatTagData> tags = new List<FormatTagData>();
-                tags.Add(new FormatTagData(TAG_User, (LogFormatTranslationOptions)(LogFormatTranslationOptions.Station)));
+                tags.Add(new FormatTagData(TAG_User, LogFormatTranslationOptions.Station));
                 // Position 1: the value printed after "from Elevator" in this message's text.
-                tags.Add(new FormatTagData(TAG_SourceFloor, (LogFormatTranslationOptions)(LogFormatTranslationOptions.Station)));
-                tags.Add(new FormatTagData(TAG_DestinationFloor, (LogFormatTranslationOptions)(LogFormatTranslationOptions.Station)));
-                tags.Add(new FormatTagData(TAG_FloorSide, (LogFormatTranslationOptions)(LogFormatTranslationOptions.Station)));
+                tags.Add(new FormatTagData(TAG_SourceFloor, LogFormatTranslationOptions.Station));
+                tags.Add(new FormatTagData(TAG_DestinationFloor, LogFormatTranslationOptions.Station));
+                tags.Add(new FormatTagData(TAG_FloorSide, LogFormatTranslationOptions.Station));
                 return tags.ToArray();
             }
         }
