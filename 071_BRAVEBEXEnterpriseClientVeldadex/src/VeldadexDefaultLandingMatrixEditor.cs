@@ -230,10 +230,10 @@ namespace BRAVEBEX.Enterprise.Client.Veldadex
             dataGridViewLandingMatrix.Rows.Add(255);
             for (int rowindex = 0; rowindex < 255; rowindex++)
             {
-                dataGridViewLandingMatrix.Rows[rowindex].Cells[0].Value = (Int32)rowindex + 1;
-                bool _checked_value = GetLandingMatrix((Int32)rowindex + 1, false);
+                dataGridViewLandingMatrix.Rows[rowindex].Cells[0].Value = rowindex + 1;
+                bool _checked_value = GetLandingMatrix(rowindex + 1, false);
                 dataGridViewLandingMatrix.Rows[rowindex].Cells[1].Value = _checked_value;
-                _checked_value = GetLandingMatrix((Int32)rowindex + 1, true);
+                _checked_value = GetLandingMatrix(rowindex + 1, true);
                 dataGridViewLandingMatrix.Rows[rowindex].Cells[2].Value = _checked_value;
             }
         }

@@ -417,8 +417,8 @@ namespace BRAVEBEX.Enterprise.Client.Veldadex
                 // The checkbox is enabled only if the operator may turn maintenance mode both on
                 // and off. It is the host form's control, found by name, so ParentForm must
                 // already be set when Load runs.
-                if (LanneDex.CrossFire.Client.Core.ClientComponentsManager.TheCurrentOperator.CanDo(((object)clientComponent).GetType().ToString(), LanneDex.CrossFire.Client.ClientComponentsFramework.MaintenanceModeOnExecutor.MenuID, _VeldadexCCUREES.ObjectKey)
-                    && LanneDex.CrossFire.Client.Core.ClientComponentsManager.TheCurrentOperator.CanDo(((object)clientComponent).GetType().ToString(), LanneDex.CrossFire.Client.ClientComponentsFramework.MaintenanceModeOffExecutor.MenuID, _VeldadexCCUREES.ObjectKey))
+                if (LanneDex.CrossFire.Client.Core.ClientComponentsManager.TheCurrentOperator.CanDo(clientComponent.GetType().ToString(), LanneDex.CrossFire.Client.ClientComponentsFramework.MaintenanceModeOnExecutor.MenuID, _VeldadexCCUREES.ObjectKey)
+                    && LanneDex.CrossFire.Client.Core.ClientComponentsManager.TheCurrentOperator.CanDo(clientComponent.GetType().ToString(), LanneDex.CrossFire.Client.ClientComponentsFramework.MaintenanceModeOffExecutor.MenuID, _VeldadexCCUREES.ObjectKey))
                 {
                     maintenanceModeCheckBox = this.ParentForm.Controls["checkBoxMaintenanceMode"] as System.Windows.Forms.CheckBox;
 

@@ -88,7 +88,7 @@ namespace BRAVEBEX.Enterprise.Client.Veldadex
             {
                 // Template landings cannot be edited. The controls are cleared and the hosting
                 // form is closed before anything is loaded.
-                if (((Landing)_veldadexCCUREFloor).Template)
+                if (_veldadexCCUREFloor.Template)
                 {
                     MessageBox.Show(Properties.Resources.Veldadex_NoTemplate, Properties.Resources.Veldadex_Landing, MessageBoxButtons.OK);
 
@@ -162,7 +162,7 @@ namespace BRAVEBEX.Enterprise.Client.Veldadex
                 this.SetKioskMap();
                 this.SetOverrideStatus();
                 // The landing index can only be typed while the floor is new.
-                if (((VeldadexCCUREFloor)_veldadexCCUREFloor).State != ObjectState.New)
+                if (_veldadexCCUREFloor.State != ObjectState.New)
                 {
                     this.txtFloorIndex.Enabled = false;
                 }
@@ -462,7 +462,7 @@ namespace BRAVEBEX.Enterprise.Client.Veldadex
                 }
 
                 // We need to set the KioskIndex for the DOPs.
-                if (((DataServiceObject)_veldadexCCUREFloor).State == ObjectState.Modified)
+                if (_veldadexCCUREFloor.State == ObjectState.Modified)
                 {
                     Guid landingGuid = this.VeldadexCCUREFloor.GUID;
                     string filterDOP = "LandingGUID = ?";
