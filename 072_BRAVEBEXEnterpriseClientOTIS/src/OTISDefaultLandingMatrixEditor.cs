@@ -206,7 +206,7 @@ namespace BRAVEBEX.Enterprise.Client.OTIS
                     return;
                 //Combining Front and Rear Arrays
                 completeLandingMatrix = Combine(frontLandingMatrix, rearLandingMatrix);
-                ((DefaultLandingMatrix)otisccureDefaultLandingMatrix).LandingMatrixValues = completeLandingMatrix;
+                otisccureDefaultLandingMatrix.LandingMatrixValues = completeLandingMatrix;
             }
             catch (Exception err)
             {
@@ -481,7 +481,7 @@ namespace BRAVEBEX.Enterprise.Client.OTIS
             try
             {
                 //To Change LandingMatrix for Edit Mode ( To Display Existing Ones)
-                if (((DefaultLandingMatrix)otisccureDefaultLandingMatrix).LandingMatrixValues != null)
+                if (otisccureDefaultLandingMatrix.LandingMatrixValues != null)
                 {
                     // The bytes are read from a copy of the object fetched by GUID, not from the
                     // bound instance. If no object is found, the arrays stay as they were.
@@ -490,7 +490,7 @@ namespace BRAVEBEX.Enterprise.Client.OTIS
                     var DesiredDefaultLandingMatrix = (ClientServerConnection.Instance.FindObject(typeof(OTISCCUREDefaultLandingMatrix), "GUID = ?", keyvaluepair)) as OTISCCUREDefaultLandingMatrix;
                     if (DesiredDefaultLandingMatrix != null)
                     {
-                        completeLandingMatrix = (byte[])((DefaultLandingMatrix)DesiredDefaultLandingMatrix).LandingMatrixValues;
+                        completeLandingMatrix = (byte[])DesiredDefaultLandingMatrix.LandingMatrixValues;
                         // The stored array must hold at least 64 bytes, with 0..31 front and
                         // 32..63 rear. A shorter one makes Array.Copy throw, and the catch
                         // below handles that.
