@@ -824,7 +824,7 @@ namespace BRAVEBEX.Enterprise.Client.Jalvaro
                     JalvaroCCUREUnrestrictedCLM element = ClientServerConnection.Instance.FindObject(typeof(JalvaroCCUREUnrestrictedCLM), punchCardDataWhereClause, ajunctionBoxId) as JalvaroCCUREUnrestrictedCLM;
                     if (element != null)
                     {
-                        ZoneMatrixNumber = ((object)element.UnrestrictedLandingMatrixValues).ToString();
+                        ZoneMatrixNumber = element.UnrestrictedLandingMatrixValues.ToString();
                     }
                     this.txtTerminalID.Text = Convert.ToString(element.TerminalID);
                 }
