@@ -759,7 +759,7 @@ namespace BRAVEBEX.Enterprise.Client.BelreRen
             // gbLandingMatrix
             // 
             this.gbLandingMatrix.Controls.Add(this.dataGridViewLandingMatrix);
-            this.gbLandingMatrix.ExtValue = ((long)(0));
+            this.gbLandingMatrix.ExtValue = 0;
             resources.ApplyResources(this.gbLandingMatrix, "gbLandingMatrix");
             this.gbLandingMatrix.Name = "gbLandingMatrix";
             this.TKClearanceLMhelpProvider.SetShowHelp(this.gbLandingMatrix, ((bool)(resources.GetObject("gbLandingMatrix.ShowHelp"))));

@@ -93,7 +93,7 @@ namespace BRAVEBEX.Enterprise.Client.BelreRen
         {
             get
             {
-                return _lanlaVelDefaultLandingMatrix as LanneDex.CrossFire.Common.DataServiceLayer.IDataServiceObject;
+                return _lanlaVelDefaultLandingMatrix;
             }
             set
             {

@@ -831,7 +831,7 @@ namespace BRAVEBEX.Enterprise.Client.BelreRen
             // groupBoxTKFloorKioskMap
             // 
             this.groupBoxTKFloorKioskMap.Controls.Add(this.dataGridViewKioskMapping);
-            this.groupBoxTKFloorKioskMap.ExtValue = ((long)(0));
+            this.groupBoxTKFloorKioskMap.ExtValue = 0;
             resources.ApplyResources(this.groupBoxTKFloorKioskMap, "groupBoxTKFloorKioskMap");
             this.groupBoxTKFloorKioskMap.Name = "groupBoxTKFloorKioskMap";
             this.groupBoxTKFloorKioskMap.TabStop = false;
