@@ -284,7 +284,7 @@ namespace BRAVEBEX.Enterprise.Common.BaseServerComponent
                      }
 
                      var audit = JournalProxyBase.GetJournalProxy;
-                     audit.JournalMessage((IJournalHelper)journalHelper);
+                     audit.JournalMessage(journalHelper);
                  }
              }
              catch (Exception)
