@@ -183,7 +183,7 @@ namespace BRAVEBEX.Enterprise.Common.IntrusionObjects
             {
                 object v = this["Template"];
                 if (v == null)
-                    return (System.Boolean)false;
+                    return false;
 
                 return (System.Boolean)v;
             }
@@ -205,7 +205,7 @@ namespace BRAVEBEX.Enterprise.Common.IntrusionObjects
                 // BoardID alone among the integer fields reads as 0 rather than int.MinValue when
                 // missing, so an unset board cannot be told apart from board 0.
                 if (v == null)
-                    return (System.Int32)0;
+                    return 0;
 
                 return (System.Int32)v;
             }
@@ -225,7 +225,7 @@ namespace BRAVEBEX.Enterprise.Common.IntrusionObjects
             {
                 object v = this["MaintenanceMode"];
                 if (v == null)
-                    return (System.Boolean)false;
+                    return false;
 
                 return (System.Boolean)v;
             }

@@ -327,7 +327,7 @@ namespace BRAVEBEX.Enterprise.Common.IntrusionObjects
             {
                 object v = this["IsSyncTimeEnabled"];
                 if (v == null)
-                    return (System.Boolean)false;
+                    return false;
 
                 return (System.Boolean)v;
             }
@@ -410,7 +410,7 @@ namespace BRAVEBEX.Enterprise.Common.IntrusionObjects
             {
                 object v = this["IsEncryptionEnabled"];
                 if (v == null)
-                    return (System.Boolean)false;
+                    return false;
 
                 return (System.Boolean)v;
             }
@@ -433,7 +433,7 @@ namespace BRAVEBEX.Enterprise.Common.IntrusionObjects
                 // BaudRate and HeartbeatInterval read as 0 when missing, not int.MinValue, so 0 is
                 // the "unset" value for these two.
                 if (v == null)
-                    return (System.Int32)0;
+                    return 0;
 
                 return (System.Int32)v;
             }
@@ -454,7 +454,7 @@ namespace BRAVEBEX.Enterprise.Common.IntrusionObjects
             {
                 object v = this["HeartbeatInterval"];
                 if (v == null)
-                    return (System.Int32)0;
+                    return 0;
 
                 return (System.Int32)v;
             }
@@ -660,7 +660,7 @@ namespace BRAVEBEX.Enterprise.Common.IntrusionObjects
             {
                 object v = this["MaintenanceMode"];
                 if (v == null)
-                    return (System.Boolean)false;
+                    return false;
 
                 return (System.Boolean)v;
             }
