@@ -85,7 +85,7 @@ namespace BRAVEBEX.Enterprise.Common.VeldadexObjects
 			}
 			set
 			{
-				this["KioskIndex"] = (object)value;
+				this["KioskIndex"] = value;
 			}
 		}
 		/// <summary>Gets/Sets the ElevatorGUID.</summary>
@@ -102,7 +102,7 @@ namespace BRAVEBEX.Enterprise.Common.VeldadexObjects
 			}
 			set
 			{
-				this["ElevatorGUID"] = (object)value;
+				this["ElevatorGUID"] = value;
 			}
 		}
 		/// <summary>Gets/Sets the LandingGUID.</summary>
@@ -119,7 +119,7 @@ namespace BRAVEBEX.Enterprise.Common.VeldadexObjects
 			}
 			set
 			{
-				this["LandingGUID"] = (object)value;
+				this["LandingGUID"] = value;
 			}
 		}
 		/// <summary>Gets/Sets the DefaultLandingMatrixID.</summary>
@@ -136,7 +136,7 @@ namespace BRAVEBEX.Enterprise.Common.VeldadexObjects
 			}
 			set
 			{
-				this["DefaultLandingMatrixID"] = (object)value;
+				this["DefaultLandingMatrixID"] = value;
 			}
 		}
 		/// <summary>Gets/Sets the DefaultDisconnectedLandingMatrixID.</summary>
@@ -153,7 +153,7 @@ namespace BRAVEBEX.Enterprise.Common.VeldadexObjects
 			}
 			set
 			{
-				this["DefaultDisconnectedLandingMatrixID"] = (object)value;
+				this["DefaultDisconnectedLandingMatrixID"] = value;
 			}
 		}
 		/// <summary>Gets/Sets the LandingObjectID.</summary>
@@ -170,7 +170,7 @@ namespace BRAVEBEX.Enterprise.Common.VeldadexObjects
 			}
 			set
 			{
-				this["LandingObjectID"] = (object)value;
+				this["LandingObjectID"] = value;
 			}
 		}
 		/// <summary>Gets/Sets the DisconnectedMaskID.</summary>
@@ -199,7 +199,7 @@ namespace BRAVEBEX.Enterprise.Common.VeldadexObjects
 			}
 			set
 			{
-				this["DoorID"] = (object)value;
+				this["DoorID"] = value;
 			}
 		}
 		#endregion
@@ -220,7 +220,7 @@ namespace BRAVEBEX.Enterprise.Common.VeldadexObjects
 			}
 			set
 			{
-				this["FolderID"] = (object)value;
+				this["FolderID"] = value;
 			}
 		}
 
@@ -260,7 +260,7 @@ namespace BRAVEBEX.Enterprise.Common.VeldadexObjects
 			}
 			set
 			{
-				this["Name"] = (object)value;
+				this["Name"] = value;
 			}
 		}
 
@@ -278,7 +278,7 @@ namespace BRAVEBEX.Enterprise.Common.VeldadexObjects
 			}
 			set
 			{
-				this["Description"] = (object)value;
+				this["Description"] = value;
 			}
 		}
 
@@ -309,7 +309,7 @@ namespace BRAVEBEX.Enterprise.Common.VeldadexObjects
 			}
 			set
 			{
-				this["DeviceGUID"] = (object)value;
+				this["DeviceGUID"] = value;
 			}
 		}
 		#endregion

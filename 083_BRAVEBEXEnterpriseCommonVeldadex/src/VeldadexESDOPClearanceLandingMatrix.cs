@@ -36,7 +36,7 @@ namespace BRAVEBEX.Enterprise.Common.VeldadexObjects
 			}
 			set
 			{
-				this["ClearanceIndex"] = (object)value;
+				this["ClearanceIndex"] = value;
 			}
 		}
 		/// <summary>Gets/Sets the ElevatorGUID.</summary>
@@ -53,7 +53,7 @@ namespace BRAVEBEX.Enterprise.Common.VeldadexObjects
 			}
 			set
 			{
-				this["ElevatorGUID"] = (object)value;
+				this["ElevatorGUID"] = value;
 			}
 		}
 		/// <summary>Gets/Sets the HomeFloor.</summary>
@@ -68,11 +68,11 @@ namespace BRAVEBEX.Enterprise.Common.VeldadexObjects
 				}
 				// HomeFloor falls back to 0, unlike the ID properties, which fall back to
 				// int.MinValue. An unset floor cannot be told apart from floor 0.
-				return (int)0;
+				return 0;
 			}
 			set
 			{
-				this["HomeFloor"] = (object)value;
+				this["HomeFloor"] = value;
 			}
 		}
 		/// <summary>Gets/Sets the ElevatorObjectID.</summary>
@@ -89,7 +89,7 @@ namespace BRAVEBEX.Enterprise.Common.VeldadexObjects
 			}
 			set
 			{
-				this["ElevatorObjectID"] = (object)value;
+				this["ElevatorObjectID"] = value;
 			}
 		}
 		/// <summary>Gets/Sets the HomeFloorSide.</summary>
@@ -107,7 +107,7 @@ namespace BRAVEBEX.Enterprise.Common.VeldadexObjects
 			}
 			set
 			{
-				this["HomeFloorSide"] = (object)value;
+				this["HomeFloorSide"] = value;
 			}
 		}
 		/// <summary>Gets/Sets the FolderID.</summary>
@@ -124,7 +124,7 @@ namespace BRAVEBEX.Enterprise.Common.VeldadexObjects
 			}
 			set
 			{
-				this["FolderID"] = (object)value;
+				this["FolderID"] = value;
 			}
 		}
 		/// <summary>Gets/Sets the GUID.</summary>
@@ -143,7 +143,7 @@ namespace BRAVEBEX.Enterprise.Common.VeldadexObjects
 			}
 			set
 			{
-				this["GUID"] = (object)value;
+				this["GUID"] = value;
 			}
 		}
 		/// <summary>Gets/Sets the Name.</summary>
@@ -160,7 +160,7 @@ namespace BRAVEBEX.Enterprise.Common.VeldadexObjects
 			}
 			set
 			{
-				this["Name"] = (object)value;
+				this["Name"] = value;
 			}
 		}
 		/// <summary>Gets/Sets the Description.</summary>
@@ -177,7 +177,7 @@ namespace BRAVEBEX.Enterprise.Common.VeldadexObjects
 			}
 			set
 			{
-				this["Description"] = (object)value;
+				this["Description"] = value;
 			}
 		}
 		/// <summary>Gets/Sets the Template.</summary>
@@ -190,11 +190,11 @@ namespace BRAVEBEX.Enterprise.Common.VeldadexObjects
 				{
 					return (bool)db;
 				}
-				return (bool)false;
+				return false;
 			}
 			set
 			{
-				this["Template"] = (object)value;
+				this["Template"] = value;
 			}
 		}
 		#endregion

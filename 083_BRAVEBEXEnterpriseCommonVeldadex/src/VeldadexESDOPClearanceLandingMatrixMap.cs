@@ -35,7 +35,7 @@ namespace BRAVEBEX.Enterprise.Common.VeldadexObjects
 			}
 			set
 			{
-				this["DOPClearanceLandingMatrixObjectID"] = (object)value;
+				this["DOPClearanceLandingMatrixObjectID"] = value;
 			}
 		}
 		/// <summary>Gets/Sets the CallType.</summary>
@@ -52,7 +52,7 @@ namespace BRAVEBEX.Enterprise.Common.VeldadexObjects
 			}
 			set
 			{
-				this["CallType"] = (object)value;
+				this["CallType"] = value;
 			}
 		}
 		/// <summary>Gets/Sets the Lifts.</summary>
@@ -65,13 +65,13 @@ namespace BRAVEBEX.Enterprise.Common.VeldadexObjects
 				object db = this["Lifts"];
 				if (db != null)
 				{
-					return (object)db;
+					return db;
 				}
 				return null;
 			}
 			set
 			{
-				this["Lifts"] = (object)value;
+				this["Lifts"] = value;
 			}
 		}
 		/// <summary>Gets/Sets the LandingMatrixID.</summary>
@@ -88,7 +88,7 @@ namespace BRAVEBEX.Enterprise.Common.VeldadexObjects
 			}
 			set
 			{
-				this["LandingMatrixID"] = (object)value;
+				this["LandingMatrixID"] = value;
 			}
 		}
 		/// <summary>Gets/Sets the Priority.</summary>
@@ -105,7 +105,7 @@ namespace BRAVEBEX.Enterprise.Common.VeldadexObjects
 			}
 			set
 			{
-				this["Priority"] = (object)value;
+				this["Priority"] = value;
 			}
 		}
 		/// <summary>Gets/Sets the LandingMatrixName.</summary>
@@ -144,7 +144,7 @@ namespace BRAVEBEX.Enterprise.Common.VeldadexObjects
 			}
 			set
 			{
-				this["GUID"] = (object)value;
+				this["GUID"] = value;
 			}
 		}
 		/// <summary>Gets the ObjectID.</summary>

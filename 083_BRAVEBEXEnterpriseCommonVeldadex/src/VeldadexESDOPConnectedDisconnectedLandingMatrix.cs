@@ -36,7 +36,7 @@ namespace BRAVEBEX.Enterprise.Common.VeldadexObjects
 			}
 			set
 			{
-				this["DOPObjectID"] = (object)value;
+				this["DOPObjectID"] = value;
 			}
 		}
 		/// <summary>Gets/Sets the CallType.</summary>
@@ -53,7 +53,7 @@ namespace BRAVEBEX.Enterprise.Common.VeldadexObjects
 			}
 			set
 			{
-				this["CallType"] = (object)value;
+				this["CallType"] = value;
 			}
 		}
 		/// <summary>Gets/Sets the ConnectedLandingMatrixID.</summary>
@@ -70,7 +70,7 @@ namespace BRAVEBEX.Enterprise.Common.VeldadexObjects
 			}
 			set
 			{
-				this["ConnectedLandingMatrixID"] = (object)value;
+				this["ConnectedLandingMatrixID"] = value;
 			}
 		}
 		/// <summary>Gets/Sets the DisconnectedLandingMatrixID.</summary>
@@ -87,7 +87,7 @@ namespace BRAVEBEX.Enterprise.Common.VeldadexObjects
 			}
 			set
 			{
-				this["DisconnectedLandingMatrixID"] = (object)value;
+				this["DisconnectedLandingMatrixID"] = value;
 			}
 		}
 		/// <summary>Gets/Sets the GUID.</summary>
@@ -104,7 +104,7 @@ namespace BRAVEBEX.Enterprise.Common.VeldadexObjects
 			}
 			set
 			{
-				this["GUID"] = (object)value;
+				this["GUID"] = value;
 			}
 		}
 		/// <summary>Gets/Sets the ConnectedLandingMatrixName.</summary>

@@ -24,13 +24,13 @@ namespace BRAVEBEX.Enterprise.Common.VeldadexObjects
 				object db = this["LandingMatrixValues"];
 				if (db != null)
 				{
-					return (object)db;
+					return db;
 				}
 				return null;
 			}
 			set
 			{
-				this["LandingMatrixValues"] = (object)value;
+				this["LandingMatrixValues"] = value;
 			}
 		}
 		/// <summary>Gets/Sets the FolderID.</summary>
@@ -48,7 +48,7 @@ namespace BRAVEBEX.Enterprise.Common.VeldadexObjects
 			}
 			set
 			{
-				this["FolderID"] = (object)value;
+				this["FolderID"] = value;
 			}
 		}
 		/// <summary>Gets/Sets the Template.</summary>
@@ -61,11 +61,11 @@ namespace BRAVEBEX.Enterprise.Common.VeldadexObjects
 				{
 					return (bool)db;
 				}
-				return (bool)false;
+				return false;
 			}
 			set
 			{
-				this["Template"] = (object)value;
+				this["Template"] = value;
 			}
 		}
 		#endregion
@@ -107,7 +107,7 @@ namespace BRAVEBEX.Enterprise.Common.VeldadexObjects
 			}
 			set
 			{
-				this["Name"] = (object)value;
+				this["Name"] = value;
 			}
 		}
 
@@ -125,7 +125,7 @@ namespace BRAVEBEX.Enterprise.Common.VeldadexObjects
 			}
 			set
 			{
-				this["Description"] = (object)value;
+				this["Description"] = value;
 			}
 		}
 
