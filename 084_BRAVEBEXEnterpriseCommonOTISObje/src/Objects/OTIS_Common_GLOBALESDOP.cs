@@ -109,7 +109,7 @@ namespace BRAVEBEX.Enterprise.Common.OTISObjects.Objects
 		{
 			if ( loadAggregateCollection )
 			{
-				DataServiceCollection mapObjects = ClientServerConnection.Instance.FindCollection(typeof(ClearanceLandingMatrixMap), "ClearanceLandingMatrixObjectID = ?", new object[] {((CoreDevice)this).ObjectID}) as DataServiceCollection;
+				DataServiceCollection mapObjects = ClientServerConnection.Instance.FindCollection(typeof(ClearanceLandingMatrixMap), "ClearanceLandingMatrixObjectID = ?", new object[] { this.ObjectID}) as DataServiceCollection;
 
 				if (mapObjects != null && mapObjects.Count > 0)
 				{
@@ -130,7 +130,7 @@ namespace BRAVEBEX.Enterprise.Common.OTISObjects.Objects
 			{
 				// Any exception while finding or marking the linked maps is swallowed, so deletion
 				// goes on and some maps may be left behind.
-				object[] keys = new object[] {((CoreDevice) this).ObjectID};
+				object[] keys = new object[] { this.ObjectID};
 				// Clean up Clearance Landing Matrix Mapping
 				DataServiceCollection mapCollection = ClientServerConnection.Instance.FindCollection(typeof (ClearanceLandingMatrixMap), "ClearanceLandingMatrixObjectID = ?", keys) as DataServiceCollection;
 
@@ -411,7 +411,7 @@ namespace BRAVEBEX.Enterprise.Common.OTISObjects.Objects
 		{
 			// The stored mask is exposed through the DOPDisconnectLock type; the value itself
 			// stays in the base class.
-			get{return ((DOPDisconnectLock)(base.DisconnectedMaskID));}
+			get{return base.DisconnectedMaskID; }
 			set{base.DisconnectedMaskID = value;}
 		}
 
@@ -498,7 +498,7 @@ namespace BRAVEBEX.Enterprise.Common.OTISObjects.Objects
 		{
 			// Every linked record is found by this panel's ObjectID, except card links, which
 			// are matched on its GUID.
-			object[] keys = new object[] {((CoreEdgeDevice) this).ObjectID};
+			object[] keys = new object[] { this.ObjectID};
 			// Clean up Landing Matrix Schedule Mapping
 			DataServiceCollection LandingMatrixScheduleMapCollection = ((DataServiceCollection) ClientServerConnection.Instance.FindCollection(typeof (LandingMatrixScheduleMap), "KioskObjectID = ?", keys));
 
@@ -544,7 +544,7 @@ namespace BRAVEBEX.Enterprise.Common.OTISObjects.Objects
 			}
 
 			//Clean up OTISDECObject
-			keys = new object[] {((CoreEdgeDevice) this).ObjectID};
+			keys = new object[] { this.ObjectID};
 			// This collection and the two after it leave LoadContainerOnEnumeration as it is
 			// and skip Dispose when they are empty.
 			DataServiceCollection OTISDECObjectCollection = ((DataServiceCollection) ClientServerConnection.Instance.FindCollection(typeof (OTISDECObject), "KioskObjectID = ?", keys));
@@ -561,7 +561,7 @@ namespace BRAVEBEX.Enterprise.Common.OTISObjects.Objects
 			}
 
 			// Clean up ClearanceMapObject
-			DataServiceCollection OTISClerancCollection = ((DataServiceCollection) ClientServerConnection.Instance.FindCollection(typeof (OtisDecClearanceMapObject), "KioskObjectID = ?", new object[] {((CoreEdgeDevice) this).ObjectID}));
+			DataServiceCollection OTISClerancCollection = ((DataServiceCollection) ClientServerConnection.Instance.FindCollection(typeof (OtisDecClearanceMapObject), "KioskObjectID = ?", new object[] { this.ObjectID}));
 
 			if (OTISClerancCollection != null && OTISClerancCollection.Count > 0)
 			{
@@ -574,7 +574,7 @@ namespace BRAVEBEX.Enterprise.Common.OTISObjects.Objects
 			}
 
 			// Clean up OTISDECCardLink
-			DataServiceCollection OTISDECCardLinkCollection = ((DataServiceCollection) ClientServerConnection.Instance.FindCollection(typeof (OTISDECCardLink), "DecGuid = ?", new object[] {((CoreEdgeDevice) this).GUID}));
+			DataServiceCollection OTISDECCardLinkCollection = ((DataServiceCollection) ClientServerConnection.Instance.FindCollection(typeof (OTISDECCardLink), "DecGuid = ?", new object[] { this.GUID}));
 
 			if (OTISDECCardLinkCollection != null && OTISDECCardLinkCollection.Count > 0)
 			{
@@ -654,7 +654,7 @@ namespace BRAVEBEX.Enterprise.Common.OTISObjects.Objects
 		
 		public override BRAVEBEX.Enterprise.Common.ElevatorObjects.FloorStatus FloorStatus
 		{
-			get{return ((BRAVEBEX.Enterprise.Common.ElevatorObjects.FloorStatus)(base.FloorStatus));}
+			get{return base.FloorStatus; }
 			set{base.FloorStatus = value;}
 		}
 		
@@ -722,7 +722,7 @@ namespace BRAVEBEX.Enterprise.Common.OTISObjects.Objects
 			string strFolderFilter = "LandingGUID = ?";
 			// Panels point to a floor by LandingGUID, so they are found by this floor's GUID, not
 			// its ObjectID.
-			object[] var = {((CoreFolder) this).GUID};
+			object[] var = { this.GUID};
 
 			DataServiceCollection collection = (DataServiceCollection) ClientServerConnection.Instance.FindCollection(typeof(Kiosk), strFolderFilter, var);
 
@@ -738,7 +738,7 @@ namespace BRAVEBEX.Enterprise.Common.OTISObjects.Objects
 			collection.Dispose();
 
 			// Delete card formats
-			OTISDOPHelper.DeleteLandingCardProperties((BRAVEBEX.Enterprise.Common.ElevatorObjects.Landing) this);
+			OTISDOPHelper.DeleteLandingCardProperties(this);
 
 
 			base.Delete();
@@ -859,7 +859,7 @@ namespace BRAVEBEX.Enterprise.Common.OTISObjects.Objects
 
 				// This loads all ElevatorDirectDoorMap records; Delete looks only for
 				// OTISESElevatorDirectDoorMap ones.
-				DataServiceCollection ODMobjects = (DataServiceCollection) ClientServerConnection.Instance.FindCollection(typeof(ElevatorDirectDoorMap), strFilter, new object[] {((CoreFolder)this).ObjectID});
+				DataServiceCollection ODMobjects = (DataServiceCollection) ClientServerConnection.Instance.FindCollection(typeof(ElevatorDirectDoorMap), strFilter, new object[] { this.ObjectID});
 
 				if (ODMobjects != null &&  ODMobjects.Count > 0)
 				{
@@ -954,7 +954,7 @@ namespace BRAVEBEX.Enterprise.Common.OTISObjects.Objects
 			string strFolderFilter = "ElevatorDirectCallObjectID = ?";
 			// Door maps point to their direct call by ObjectID, the same key the Initialize filter
 			// uses.
-			object[] keys = {((CoreFolder)this).ObjectID};
+			object[] keys = { this.ObjectID};
 
 			DataServiceCollection ODMobjects = (DataServiceCollection) ClientServerConnection.Instance.FindCollection(typeof(OTISESElevatorDirectDoorMap), strFolderFilter, keys);
 
