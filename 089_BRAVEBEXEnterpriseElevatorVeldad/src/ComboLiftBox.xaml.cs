@@ -25,7 +25,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.DopClearanceAddin
             DependencyProperty.Register(
             "ItemsSource",
             typeof(ObservableCollection<string>),
-            typeof(ComboLiftBox), new FrameworkPropertyMetadata((ObservableCollection<string>)null, OnItemsSourceChanged));
+            typeof(ComboLiftBox), new FrameworkPropertyMetadata(null, OnItemsSourceChanged));
 
         /// <summary>
         /// Contains the selected elevator zones.
@@ -35,7 +35,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.DopClearanceAddin
             "SelectedItems",
             typeof(ObservableCollection<string>),
             typeof(ComboLiftBox),
-            new FrameworkPropertyMetadata((ObservableCollection<string>)null, OnSelectedItemsChanged));
+            new FrameworkPropertyMetadata(null, OnSelectedItemsChanged));
 
         /// <summary>
         /// Contains the selected elevator zones as a comma separated string.

@@ -99,7 +99,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.DopClearanceAddin
                 // blocks the save.
                 if (dso.State == ObjectState.Added)
                 {
-                    object[] args = { ((CoreDeviceLite)_dopClearanceLandingMatrixLite).Name };
+                    object[] args = { _dopClearanceLandingMatrixLite.Name };
                     var collectionCriteria = new CollectionCriteria { TypeFullName = GuiStaticLibrary.GetDsoTypeFromClientType(typeof(DopClearanceLandingMatrixLite)),
                         WhereClause = "Name = ?",
                         Arguments = args,
@@ -126,7 +126,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.DopClearanceAddin
                 {
                     if (changedProp == "Name")
                     {
-                        object[] args = { ((CoreDeviceLite)_dopClearanceLandingMatrixLite).Name };
+                        object[] args = { _dopClearanceLandingMatrixLite.Name };
                         var collectionCriteria = new CollectionCriteria { TypeFullName = GuiStaticLibrary.GetDsoTypeFromClientType(typeof(DopClearanceLandingMatrixLite)),
                             WhereClause = "Name = ?",
                             Arguments = args,
