@@ -47,7 +47,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ClmAddin
             "HeaderTitle",
             typeof(object),
             typeof(DecClearanceDetails),
-            new UIPropertyMetadata((object)ManagedResources.FindResourceString("OtisClmAddinDetails")));
+            new UIPropertyMetadata(ManagedResources.FindResourceString("OtisClmAddinDetails")));
 
         /// <summary>
         /// Registered without metadata, so the default value is null.
@@ -100,7 +100,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ClmAddin
                 {
                     // The name is read from the field, not from dso, so the field must already
                     // hold the record being saved.
-                    var args = new object[] { ((CoreDeviceLite)_dopClearanceLandingMatrixLite).Name };
+                    var args = new object[] { _dopClearanceLandingMatrixLite.Name };
 
                     // One page of int.MaxValue rows returns every record with this name. For a new
                     // record, any match is a duplicate.
@@ -137,7 +137,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ClmAddin
                     // match is another record.
                     if (propertyName == "Name")
                     {
-                        var args = new object[] { ((CoreDeviceLite)_dopClearanceLandingMatrixLite).Name };
+                        var args = new object[] { _dopClearanceLandingMatrixLite.Name };
 
                         nameCriteria = new CollectionCriteria
                         {
@@ -369,7 +369,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ClmAddin
         {
             get
             {
-                return (object)this.GetValue(HeaderTitleProperty);
+                return this.GetValue(HeaderTitleProperty);
             }
 
             set
