@@ -81,7 +81,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ElevatorAddin
         {
             get
             {
-                return (object)GetValue(HeaderTitleProperty);
+                return GetValue(HeaderTitleProperty);
             }
 
             set
@@ -95,7 +95,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ElevatorAddin
         {
             get
             {
-                return (object)GetValue(DataObjectProperty);
+                return GetValue(DataObjectProperty);
             }
 
             set

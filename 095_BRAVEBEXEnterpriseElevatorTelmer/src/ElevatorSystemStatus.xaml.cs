@@ -111,7 +111,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ElevatorAddin
         {
             get
             {
-                return (object)GetValue(HeaderTitleProperty);
+                return GetValue(HeaderTitleProperty);
             }
 
             set
@@ -125,7 +125,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ElevatorAddin
         {
             get
             {
-                return (object)GetValue(DataObjectProperty);
+                return GetValue(DataObjectProperty);
             }
 
             set
