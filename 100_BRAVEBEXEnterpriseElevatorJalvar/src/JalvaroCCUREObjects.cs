@@ -145,9 +145,9 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.CCURE.Objects
             {
                 // A null key, or a key without a first value, leaves DoorID unchanged, so clearing
                 // the selection does not erase the stored door.
-                if (value != null && ((ObjectIdentifier)value).Values[0] != null)
+                if (value != null && value.Values[0] != null)
                 {
-                    this.DoorID = (int)((ObjectIdentifier)value).Values[0];
+                    this.DoorID = (int)value.Values[0];
                 }
             }
         }
@@ -424,7 +424,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.CCURE.Objects
             set
             {
                 // The first value of the selected key is stored as the clearance index.
-                this.ClearanceIndex = (int)((ObjectIdentifier)value).Values[0];
+                this.ClearanceIndex = (int)value.Values[0];
             }
         }
 
@@ -468,7 +468,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.CCURE.Objects
             set
             {
                 // The first value of the selected key is stored as the schedule index.
-                this.ScheduleIndex = (int)((ObjectIdentifier)value).Values[0];
+                this.ScheduleIndex = (int)value.Values[0];
             }
         }
 

@@ -46,7 +46,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.CCURE.Objects
         {
             // An unset call type reads back as enum value 0. It is stored as an int, so the
             // underlying data holds the numeric value, not the enum.
-            get { object value = this["CallTypeID"]; return value == null ? (CallType)0 : (CallType)value; }
+            get { object value = this["CallTypeID"]; return value == null ? 0 : (CallType)value; }
             set { this["CallTypeID"] = (int)value; }
         }
 
@@ -186,7 +186,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.CCURE.Objects
         {
             // An unset name reads as an empty string. The uniqueness query then matches other
             // unnamed matrices on the same elevator.
-            get { object value = this["Name"]; return value == null ? (string)"" : (string)value; }
+            get { object value = this["Name"]; return value == null ? "" : (string)value; }
             set { this["Name"] = value; }
         }
 
@@ -195,7 +195,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.CCURE.Objects
         [UserInterfaceProperty(QuickSearch = true, ControlType = "LanneDex.CrossFire.Client.ClientComponentsFramework.ControlLibrary.TextBox")]
         public override string Description
         {
-            get { object value = this["Description"]; return value == null ? (string)"" : (string)value; }
+            get { object value = this["Description"]; return value == null ? "" : (string)value; }
             set { this["Description"] = value; }
         }
 
