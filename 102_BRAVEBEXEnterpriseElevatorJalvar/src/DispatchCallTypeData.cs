@@ -76,7 +76,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
                 // TerminalID is cast both to CoreFolder here and to JalvaroCallType further
                 // down, so the object assigned must satisfy both casts or an InvalidCastException
                 // escapes, because only ArgumentException is caught below.
-                var jalvaroCallTypeMapCollection = ServerObejcts.JalvaroCallTypeMap.FindAllCallTypeObject(((CoreFolder)TerminalID).ObjectID);
+                var jalvaroCallTypeMapCollection = ServerObejcts.JalvaroCallTypeMap.FindAllCallTypeObject(TerminalID.ObjectID);
                 if (jalvaroCallTypeMapCollection != null)
                 {
                     foreach (var jalvaroCallTypeMapCollectionObject in jalvaroCallTypeMapCollection)
@@ -104,7 +104,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
                                         CallType = jalvaroCallTypeMap.CallTypeID,
                                         PersonID = PersonalID.ToString(CultureInfo.InvariantCulture),
                                         UserNumber = PersonalID.ToString(CultureInfo.InvariantCulture),
-                                        TerminalID = ((CoreFolder)TerminalID).Name
+                                        TerminalID = TerminalID.Name
                                     };
 
                                     var pcpColl = FindAllClearanceForPersonnel(PersonalID);
@@ -147,7 +147,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
                                         PerformanceCounters.CpuDatabasePerformanceAggregateForCallType.NextValue();
                                     }
 
-                                    var callTypePortNo = ((JalvaroCallType)TerminalID).CallTypePort;
+                                    var callTypePortNo = TerminalID.CallTypePort;
                                     // A call is sent only when the terminal's port has a
                                     // communication manager that is currently connected. Otherwise
                                     // the call is dropped and no log entry is written.

@@ -693,7 +693,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
                         MessageFormatProperty = "EmergencyCmd",
                         MessageTypeProperty = "JournalJalvaroMessageType",
                         MsgPersistOption = BRAVEBEX.Intrusion.Common.JournalMessageContract.PersistMessage.DontPersist,
-                        DSO = (DataServiceObject)es,
+                        DSO = es,
                         MessageObjects = new List<INotifier> { es }
                     };
 
@@ -703,12 +703,12 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
                     {
                         // The ON and OFF texts are read from the stored elevator object, not from
                         // the event that sent the command.
-                        emergencyCmdStatus = ((JalvaroElevator)es).EmergencyONText;
+                        emergencyCmdStatus = es.EmergencyONText;
                     }
 
                     if (state == EmergencyReCallStateEnum.Off)
                     {
-                        emergencyCmdStatus = ((JalvaroElevator)es).EmergencyOFFText;
+                        emergencyCmdStatus = es.EmergencyOFFText;
                     }
 
                     if (state == EmergencyReCallStateEnum.Failed)
@@ -755,7 +755,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
                         MessageFormatProperty = "UnrestrictedZoneCommand",
                         MessageTypeProperty = "JournalJalvaroMessageType",
                         MsgPersistOption = BRAVEBEX.Intrusion.Common.JournalMessageContract.PersistMessage.DontPersist,
-                        DSO = (DataServiceObject)es,
+                        DSO = es,
                         MessageObjects = new List<INotifier> { es }
                     };
 

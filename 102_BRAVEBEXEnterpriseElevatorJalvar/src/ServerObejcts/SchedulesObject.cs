@@ -233,7 +233,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObej
                         // ScheduleIndex is looked up as the ObjectID of a ScheduleTimeZonePair.
                         // Only matrices whose schedule is active count toward the zones still
                         // granted.
-                        var timeSpec = FindScheduleObject(((JalvaroClearanceLandingMatrix) clm).ScheduleIndex);
+                        var timeSpec = FindScheduleObject(clm.ScheduleIndex);
                         if (timeSpec != null && timeSpec.Active)
                         {
                             activeSchedules.Add(clm);
@@ -273,7 +273,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObej
                 }
 
                 whereClause = @"JalvaroElevatorObjectID = ?";
-                parameters = new object[] { ((JalvaroElevator)elevatorObject).ObjectID };
+                parameters = new object[] { elevatorObject.ObjectID };
                 mySQLColumnNames = new string[] { "ClearanceID" };
 
                 DataServiceCollection sClearanceCollection = ClientServerConnection.
@@ -320,8 +320,8 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObej
                                 // people are re-evaluated.
                                 var clearanceLandingMatrixObjectsMatched = (from clm in activeSchedules
                                                                             from clr in perClrCollection
-                                                                            where (((JalvaroClearanceLandingMatrix)clm).ClearanceIndex == ((PersonnelClearancePair)clr).ClearanceID)
-                                                                            select ((JalvaroClearanceLandingMatrix)clm).LandingMatrixValues.ToString());
+                                                                            where (clm.ClearanceIndex == ((PersonnelClearancePair)clr).ClearanceID)
+                                                                            select clm.LandingMatrixValues.ToString());
 
                                 string zoneNumbers;
 
@@ -387,20 +387,20 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObej
                                                 as JalvaroZoneFloorMapObject;
                                             if (item3 != null)
                                             {
-                                                if (zoneNumberList.Contains(((JalvaroZoneFloorMap)item3).
+                                                if (zoneNumberList.Contains(item3.
                                                     ZoneNumber.ToString(CultureInfo.InvariantCulture)))
                                                 {
-                                                    authorizedZoneNumbers += ((JalvaroZoneFloorMap)item3).
+                                                    authorizedZoneNumbers += item3.
                                                         ZoneNumber.
                                                         ToString(CultureInfo.InvariantCulture) + ",";
                                                 }
                                                 else
                                                 {
-                                                    unAuthorizedZoneNumbers += ((JalvaroZoneFloorMap)item3).
+                                                    unAuthorizedZoneNumbers += item3.
                                                         ZoneNumber.
                                                         ToString(CultureInfo.InvariantCulture) + ",";
                                                 }
-                                                accessForAllZones += ((JalvaroZoneFloorMap)item3).
+                                                accessForAllZones += item3.
                                                     ZoneNumber.
                                                     ToString(CultureInfo.InvariantCulture) + ",";
                                             }
@@ -409,7 +409,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObej
                                 }
                                 // The trailing comma that every append leaves behind is trimmed
                                 // before dispatch. An empty list goes out as an empty string.
-                                ElevatorDriver.ElevatorInterface.DispatchZoneAccessData(((JalvaroElevator)elevatorObject).ObjectID,
+                                ElevatorDriver.ElevatorInterface.DispatchZoneAccessData(elevatorObject.ObjectID,
                                     commaSeparatedPersonnelID, authorizedZoneNumbers =
                                     authorizedZoneNumbers.TrimEnd(','),
                                     unAuthorizedZoneNumbers = unAuthorizedZoneNumbers.TrimEnd(
@@ -1158,13 +1158,13 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObej
                     var unauthorizedZoneNumbers = "";
                     var allZoneNumbers = "";
 
-                    if (((JalvaroElevator)elevatorObject).ProtocolVersion == ProtocolVersionEnum.XML)
+                    if (elevatorObject.ProtocolVersion == ProtocolVersionEnum.XML)
                     {
                         // The range is inclusive, as in
                         // RemoveZoneAccessForPreviousClearancePersonnel. Every zone lands in
                         // exactly one of the authorized and unauthorized lists, and always in
                         // allZoneNumbers.
-                        for (int zN = ((JalvaroElevator)elevatorObject).ZoneStartRange; zN <= ((JalvaroElevator)elevatorObject).NumberOfZones; zN++)
+                        for (int zN = elevatorObject.ZoneStartRange; zN <= elevatorObject.NumberOfZones; zN++)
                         {
                             if (activeScheduleList.Contains(zN.ToString(CultureInfo.InvariantCulture)))
                             {
@@ -1177,7 +1177,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObej
                             allZoneNumbers += zN.ToString(CultureInfo.InvariantCulture) + ",";
                         }
                     }
-                    else if (((JalvaroElevator)elevatorObject).ProtocolVersion == ProtocolVersionEnum.SAE && dsZoneMapCollection != null && dsZoneMapCollection.Count > 0)
+                    else if (elevatorObject.ProtocolVersion == ProtocolVersionEnum.SAE && dsZoneMapCollection != null && dsZoneMapCollection.Count > 0)
                     {
                         foreach (var item in dsZoneMapCollection)
                         {
@@ -1198,7 +1198,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObej
                     }
                     // The trailing commas are trimmed before dispatch, so a list with no zones is
                     // sent as an empty string.
-                    ElevatorDriver.ElevatorInterface.DispatchZoneAccessData(((JalvaroElevator)elevatorObject).ObjectID,
+                    ElevatorDriver.ElevatorInterface.DispatchZoneAccessData(elevatorObject.ObjectID,
                                     commaSeparatedPersonnelID.ToString(), authorizedZoneNumbers = authorizedZoneNumbers.TrimEnd(','), unauthorizedZoneNumbers = unauthorizedZoneNumbers.TrimEnd(','), allZoneNumbers.TrimEnd(','));
                 }
             }
