@@ -223,7 +223,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.CLMAddin
                 // With no stored values every bit is set, so every box starts unchecked.
                 for (int i = 0; i < 32; i++)
                 {
-                    _landingMatrix[i] = (byte)(255);
+                    _landingMatrix[i] = 255;
                 }
             }
         }
