@@ -62,7 +62,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.ElevatorAddin
                 return;
             }
 
-            HealthStates healthState = ((TORLEVO.Enterprise.Client.Core.Objects.CoreDeviceLite)(esl)).HealthStatus;
+            HealthStates healthState = esl.HealthStatus;
             // Any other health state leaves the previous key in place.
             switch (healthState)
             {
