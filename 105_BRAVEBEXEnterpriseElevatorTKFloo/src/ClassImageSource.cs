@@ -20,7 +20,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.FloorAddin
    {
           #region Constructors
 
-          public ClassImageSource():this((CoreDSO)null) { }
+          public ClassImageSource():this(null) { }
 
 
           public ClassImageSource(CoreDSO dataObject) : base(dataObject)

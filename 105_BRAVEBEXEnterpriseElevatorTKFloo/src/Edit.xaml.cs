@@ -192,7 +192,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.FloorAddin
                 // Header
                 if(_floorLite != null)
                 {
-                    TabDisplayName = ((TORLEVO.Enterprise.Client.Core.Objects.CoreEdgeDeviceLite)_floorLite).Name;
+                    TabDisplayName = _floorLite.Name;
                 }
                 // TabDisplayName defaults to the empty string, so a missing lite or an empty name
                 // falls back to the localized new-landing header.
