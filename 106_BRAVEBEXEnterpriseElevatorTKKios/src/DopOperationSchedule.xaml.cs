@@ -243,7 +243,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.KioskAddin
 
             foreach (var opScheduleMap in _operationScheduleList)
             {
-                object obj = opScheduleMap as object;
+                object obj = opScheduleMap;
                 var opScheduleMapLite = obj as BelreRenEsDecOperationModeScheduleMapLite;
                 if (opScheduleMapLite == null)
                     continue;

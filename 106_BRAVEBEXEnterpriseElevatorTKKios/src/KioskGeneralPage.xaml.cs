@@ -105,7 +105,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.KioskAddin
         {
             get
             {
-                return (object)this.GetValue(DataObjectProperty);
+                return this.GetValue(DataObjectProperty);
             }
             set
             {

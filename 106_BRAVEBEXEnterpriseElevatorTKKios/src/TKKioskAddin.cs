@@ -130,7 +130,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.KioskAddin
             List<DeviceInfoProperty> deviceInfoProperties = new List<DeviceInfoProperty>();
 
             // Add Name
-            deviceInfoProperties.Add(new DeviceInfoProperty { PropertyName = "Name", DisplayName = ManagedResources.FindResourceString("JALBERIO.Unified.Client.Core.Misc.DsoLiteBase_Name"), PropertyValue = ((CoreEdgeDeviceLite)serverLite).Name });
+            deviceInfoProperties.Add(new DeviceInfoProperty { PropertyName = "Name", DisplayName = ManagedResources.FindResourceString("JALBERIO.Unified.Client.Core.Misc.DsoLiteBase_Name"), PropertyValue = serverLite.Name });
 
             return deviceInfoProperties;
         }
