@@ -245,13 +245,13 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.UserTypeAddin
         [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Usage", "CA2214:DoNotCallOverridableMethodsInConstructors"), System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "0")]
         public Object HeaderTitle
         {
-            get { return (Object)GetValue(HeaderTitleProperty); }
+            get { return GetValue(HeaderTitleProperty); }
             set { SetValue(HeaderTitleProperty, value); }
         }
         [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Usage", "CA2214:DoNotCallOverridableMethodsInConstructors"), System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "0")]
         public Object DataObject
         {
-            get { return (Object)GetValue(DataObjectProperty); }
+            get { return GetValue(DataObjectProperty); }
             // PropertyChanged is raised only on assignment through this property. Values set by a
             // binding or SetValue go straight to the dependency property and raise nothing here.
             set { SetValue(DataObjectProperty, value); OnPropertyChanged("DataObject"); }
