@@ -294,12 +294,12 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                         zone = ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Zone.FindZoneByObjectId(zoneObjectId);
                         // The zone is cast straight to CoreEdgeDevice to read its panel GUID. A
                         // zone that cannot be found throws here, and the handler catches it.
-                        panel = ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Panel.FindPanelByGuid(((CoreEdgeDevice)zone).DeviceGUID);
+                        panel = ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Panel.FindPanelByGuid(zone.DeviceGUID);
 
                         GalaxyPanelController _galaxyPanelController;
                         // Commands only go to panels that have a live controller in
                         // PanelControllersCollection. Other targets are skipped without logging.
-                        if (GalaxyServerComponent.PanelControllersCollection.TryGetValue(((DataServiceObject)panel).ObjectKey, out _galaxyPanelController))
+                        if (GalaxyServerComponent.PanelControllersCollection.TryGetValue(panel.ObjectKey, out _galaxyPanelController))
                         {
                             if (action.ActionType == ConstantDefinition.GalaxyBypassZoneAction)
                             {
@@ -321,10 +321,10 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                         Panel panel;
 
                         partition = ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Area.FindPartitionByObjectId(partitionObjectId);
-                        panel = ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Panel.FindPanelByGuid(((IntrusionGroup)partition).DeviceGUID);
+                        panel = ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Panel.FindPanelByGuid(partition.DeviceGUID);
 
                         GalaxyPanelController _galaxyPanelController;
-                        if (GalaxyServerComponent.PanelControllersCollection.TryGetValue(((DataServiceObject)panel).ObjectKey, out _galaxyPanelController))
+                        if (GalaxyServerComponent.PanelControllersCollection.TryGetValue(panel.ObjectKey, out _galaxyPanelController))
                         {
                             if (action.ActionType == ConstantDefinition.GalaxyArmAction)
                             {
@@ -346,10 +346,10 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                         Panel panel;
 
                         output = ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Output.FindOutputByObjectId(outputObjectId);
-                        panel = ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Panel.FindPanelByGuid(((CoreEdgeDevice)output).DeviceGUID);
+                        panel = ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Panel.FindPanelByGuid(output.DeviceGUID);
 
                         GalaxyPanelController _galaxyPanelController;
-                        if (GalaxyServerComponent.PanelControllersCollection.TryGetValue(((DataServiceObject)panel).ObjectKey, out _galaxyPanelController))
+                        if (GalaxyServerComponent.PanelControllersCollection.TryGetValue(panel.ObjectKey, out _galaxyPanelController))
                         {
                             if (action.ActionType == ConstantDefinition.GalaxyOutputActiveAction)
                             {
@@ -630,7 +630,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                 // The controller is looked up by the panel's ObjectKey. If no controller is
                 // registered, galaxyPanelController stays null, no command is queued, and the
                 // failure branch logs the panel IP address instead.
-                if (GalaxyServerComponent.PanelControllersCollection.TryGetValue(((DataServiceObject)panel).ObjectKey, out galaxyPanelController))
+                if (GalaxyServerComponent.PanelControllersCollection.TryGetValue(panel.ObjectKey, out galaxyPanelController))
                 {
                     // Communication is started before the online check. A panel that only becomes
                     // online after this call can still receive the commands.
@@ -827,14 +827,14 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                     Panel panel;
 
                     zone = ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Zone.FindZoneByObjectId(zoneObjectId.Key);
-                    panel = ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Panel.FindPanelByGuid(((CoreEdgeDevice)zone).DeviceGUID);
+                    panel = ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Panel.FindPanelByGuid(zone.DeviceGUID);
 
                     // Targets belonging to other panels are ignored. This lets a single panel
                     // reconnect replay only its own share of the schedule state.
                     if (panel != null && panelObjectId == panel.ObjectID)
                     {
                         GalaxyPanelController _galaxyPanelController;
-                        if (GalaxyServerComponent.PanelControllersCollection.TryGetValue(((DataServiceObject)panel).ObjectKey, out _galaxyPanelController))
+                        if (GalaxyServerComponent.PanelControllersCollection.TryGetValue(panel.ObjectKey, out _galaxyPanelController))
                         {
                             if (zoneObjectId.Value == ConstantDefinition.GalaxyBypassZoneAction)
                             {
@@ -857,12 +857,12 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                     Panel panel;
 
                     partition = ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Area.FindPartitionByObjectId(partitionObjectId.Key);
-                    panel = ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Panel.FindPanelByGuid(((IntrusionGroup)partition).DeviceGUID);
+                    panel = ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Panel.FindPanelByGuid(partition.DeviceGUID);
                     if (panel != null && panelObjectId == panel.ObjectID)
                     {
                         GalaxyPanelController _galaxyPanelController;
 
-                        if (GalaxyServerComponent.PanelControllersCollection.TryGetValue(((DataServiceObject)panel).ObjectKey, out _galaxyPanelController))
+                        if (GalaxyServerComponent.PanelControllersCollection.TryGetValue(panel.ObjectKey, out _galaxyPanelController))
                         {
                             if (partitionObjectId.Value == ConstantDefinition.GalaxyArmAction)
                             {
@@ -886,12 +886,12 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                     Panel panel;
 
                     output = ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Output.FindOutputByObjectId(outputObjectId.Key);
-                    panel = ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Panel.FindPanelByGuid(((CoreEdgeDevice)output).DeviceGUID);
+                    panel = ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Panel.FindPanelByGuid(output.DeviceGUID);
 
                     if (panel != null && panelObjectId == panel.ObjectID)
                     {
                         GalaxyPanelController _galaxyPanelController;
-                        if (GalaxyServerComponent.PanelControllersCollection.TryGetValue(((DataServiceObject)panel).ObjectKey, out _galaxyPanelController))
+                        if (GalaxyServerComponent.PanelControllersCollection.TryGetValue(panel.ObjectKey, out _galaxyPanelController))
                         {
                             if (outputObjectId.Value == ConstantDefinition.GalaxyOutputActiveAction)
                             {
@@ -1004,9 +1004,9 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                         Panel panel;
 
                         partition = ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Area.FindPartitionByObjectId(partitionObjectId);
-                        panel = ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Panel.FindPanelByGuid(((IntrusionGroup)partition).DeviceGUID);
+                        panel = ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Panel.FindPanelByGuid(partition.DeviceGUID);
                         GalaxyPanelController _galaxyPanelController;
-                        if (GalaxyServerComponent.PanelControllersCollection.TryGetValue(((DataServiceObject)panel).ObjectKey, out _galaxyPanelController))
+                        if (GalaxyServerComponent.PanelControllersCollection.TryGetValue(panel.ObjectKey, out _galaxyPanelController))
                         {
                             if (action.ActionType == ConstantDefinition.GalaxyArmAction)
                             {
@@ -1028,10 +1028,10 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                         Panel panel;
 
                         output = ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Output.FindOutputByObjectId(outputObjectId);
-                        panel = ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Panel.FindPanelByGuid(((CoreEdgeDevice)output).DeviceGUID);
+                        panel = ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Panel.FindPanelByGuid(output.DeviceGUID);
 
                         GalaxyPanelController _galaxyPanelController;
-                        if (GalaxyServerComponent.PanelControllersCollection.TryGetValue(((DataServiceObject)panel).ObjectKey, out _galaxyPanelController))
+                        if (GalaxyServerComponent.PanelControllersCollection.TryGetValue(panel.ObjectKey, out _galaxyPanelController))
                         {
                             if (action.ActionType == ConstantDefinition.GalaxyOutputActiveAction)
                             {
@@ -1053,10 +1053,10 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                         Panel panel;
 
                         zone = ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Zone.FindZoneByObjectId(zoneObjectId);
-                        panel = ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Panel.FindPanelByGuid(((CoreEdgeDevice)zone).DeviceGUID);
+                        panel = ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Panel.FindPanelByGuid(zone.DeviceGUID);
 
                         GalaxyPanelController _galaxyPanelController;
-                        if (GalaxyServerComponent.PanelControllersCollection.TryGetValue(((DataServiceObject)panel).ObjectKey, out _galaxyPanelController))
+                        if (GalaxyServerComponent.PanelControllersCollection.TryGetValue(panel.ObjectKey, out _galaxyPanelController))
                         {
                             if (action.ActionType == ConstantDefinition.GalaxyBypassZoneAction)
                             {

@@ -534,7 +534,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                 }
             }
 
-            galaxyZone.ZoneType = (int)zoneType;
+            galaxyZone.ZoneType = zoneType;
             galaxyZone.GalaxyZoneType = (BRAVEBEX.Enterprise.Intrusion.Galaxy.Common.Objects.GalaxyZoneTypes)zoneType;
             galaxyZone.DeviceID = panel.ObjectID;
             galaxyZone.PartitionID = panel.PartitionID;
@@ -610,7 +610,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
 
 
 
-            galaxyZone.ZoneType = (int)zoneType;
+            galaxyZone.ZoneType = zoneType;
             galaxyZone.DeviceID = panel.ObjectID;
             galaxyZone.PartitionID = panel.PartitionID;
             galaxyZone.Name = inputName;
