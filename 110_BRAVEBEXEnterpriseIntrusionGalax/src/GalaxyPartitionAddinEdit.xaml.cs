@@ -290,7 +290,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyPartitionAddi
 
         public object TabDisplayName
         {
-            get { return (object)GetValue(TabDisplayNameProperty); }
+            get { return GetValue(TabDisplayNameProperty); }
             set { SetValue(TabDisplayNameProperty, value); }
         }
 
@@ -313,7 +313,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyPartitionAddi
         {
             get
             {
-                return (object)GetValue(DataObjectProperty);
+                return GetValue(DataObjectProperty);
             }
             set
             {

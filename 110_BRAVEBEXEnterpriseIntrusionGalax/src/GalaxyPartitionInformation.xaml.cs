@@ -86,7 +86,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyPartitionAddi
 
         public object HeaderTitle
         {
-            get { return (object)GetValue(HeaderTitleProperty); }
+            get { return GetValue(HeaderTitleProperty); }
             set { SetValue(HeaderTitleProperty, value); }
         }
 
@@ -94,7 +94,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyPartitionAddi
         {
             get
             {
-                return (object)GetValue(DataObjectProperty);
+                return GetValue(DataObjectProperty);
             }
             set
             {
