@@ -117,7 +117,7 @@ namespace BRAVEBEX.Enterprise.Objects.BelriBex
             {
                 // The value must be an ObjectIdentifier whose first value is an Int32. Otherwise
                 // either cast throws InvalidCastException.
-                ElevatorObjectID = (Int32)((ObjectIdentifier)value).Values[0];
+                ElevatorObjectID = (Int32)value.Values[0];
             }
         }
 
@@ -143,7 +143,7 @@ namespace BRAVEBEX.Enterprise.Objects.BelriBex
             {
                 // As with ElevatorSystem, the first identifier value must be an Int32, or the cast
                 // throws.
-                ClearanceIndex = (Int32)((ObjectIdentifier)value).Values[0];
+                ClearanceIndex = (Int32)value.Values[0];
             }
         }
 
@@ -548,14 +548,14 @@ namespace BRAVEBEX.Enterprise.Objects.BelriBex
             {
                 // A null key, or one with no first identifier value, sets partition 1 instead of
                 // clearing the partition.
-                if (value == (ObjectKey)null || value.Values == null || value.Values[0] == null)
+                if (value == null || value.Values == null || value.Values[0] == null)
                 {
                     this.PartitionID = 1;
                 }
                 else
                 {
                     // The first identifier value must be an Int32, or the cast throws.
-                    this.PartitionID = (Int32)((ObjectIdentifier)value).Values[0];
+                    this.PartitionID = (Int32)value.Values[0];
                 }
             }
         }

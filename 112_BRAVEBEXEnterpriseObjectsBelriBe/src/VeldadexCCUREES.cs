@@ -988,19 +988,19 @@ namespace BRAVEBEX.Enterprise.Objects.BelriBex
 				// Only configuration is copied. Name, group number, partition, folder and all
 				// communication states are left for the caller to set on the copy.
 				VeldadexCCUREES voVeldadexElevator = newObject as VeldadexCCUREES;
-				voVeldadexElevator.Description = (this as CoreDevice).Description;
-				voVeldadexElevator.PollTime = (this as Elevator).PollTime;
-				voVeldadexElevator.BackupIPAddress = (this as Elevator).BackupIPAddress;
-				voVeldadexElevator.ServerIPAddress = (this as Elevator).ServerIPAddress;
+				voVeldadexElevator.Description = this.Description;
+				voVeldadexElevator.PollTime = this.PollTime;
+				voVeldadexElevator.BackupIPAddress = this.BackupIPAddress;
+				voVeldadexElevator.ServerIPAddress = this.ServerIPAddress;
 				voVeldadexElevator.ServerCELIIPAddress = this.ServerCELIIPAddress;
 				voVeldadexElevator.ServerDELIIPAddress = this.ServerDELIIPAddress;
 				voVeldadexElevator.ServerEELIIPAddress = this.ServerEELIIPAddress;
 				voVeldadexElevator.SendToCOP = this.SendToCOP;
 				voVeldadexElevator.SendToDOP = this.SendToDOP;
-				voVeldadexElevator.Enabled = (this as CoreDevice).Enabled;
-				voVeldadexElevator.GlobalConnectedLandingMatrixID = (this as Elevator).GlobalConnectedLandingMatrixID;
-				voVeldadexElevator.GlobalDisconnectedLandingMatrixID = (this as Elevator).GlobalDisconnectedLandingMatrixID;
-				voVeldadexElevator.GlobalDisconnectedMaskID = (this as Elevator).GlobalDisconnectedMaskID;
+				voVeldadexElevator.Enabled = this.Enabled;
+				voVeldadexElevator.GlobalConnectedLandingMatrixID = this.GlobalConnectedLandingMatrixID;
+				voVeldadexElevator.GlobalDisconnectedLandingMatrixID = this.GlobalDisconnectedLandingMatrixID;
+				voVeldadexElevator.GlobalDisconnectedMaskID = this.GlobalDisconnectedMaskID;
 				voVeldadexElevator.MaintenanceMode = this.MaintenanceMode;
 				// State images are copied after the properties.
 				ObjectUtils.CopyStateImages(this, voVeldadexElevator);
