@@ -227,7 +227,7 @@ namespace BRAVEBEX.Enterprise.Objects.LanlaVel
             get { return new ObjectKey(typeof(Group), new object[] { int.MinValue == ExemptionGroup ? 0 : ExemptionGroup }); }
             // Assumes the key is an ObjectIdentifier whose first value is an int. A null key, or a
             // key of any other shape, throws here instead of resetting the group.
-            set { ExemptionGroup = (int)(value as ObjectIdentifier).Values[0]; }
+            set { ExemptionGroup = (int)value.Values[0]; }
         }
 
         /// <summary>
@@ -343,13 +343,13 @@ namespace BRAVEBEX.Enterprise.Objects.LanlaVel
         public void ValidateIPAddress()
         {
             //  Validate empty string of IP Address.
-            if (((BRAVEBEX.Enterprise.Common.ElevatorObjects.Elevator)this).ServerIPAddress == string.Empty)
+            if (this.ServerIPAddress == string.Empty)
             {
                 throw new DataServiceException("IPAddressNotValid", typeof(LanlaVelES));
             }
 
             //  Validate the format of the IP Address.
-            if (!_regEx.IsMatch(((BRAVEBEX.Enterprise.Common.ElevatorObjects.Elevator)this).ServerIPAddress))
+            if (!_regEx.IsMatch(this.ServerIPAddress))
             {
                 throw new DataServiceException("IPAddressNotValid", typeof(LanlaVelES));
             }
@@ -503,13 +503,13 @@ namespace BRAVEBEX.Enterprise.Objects.LanlaVel
                 // A null key, or a key with no first value, falls back to partition 1. Note that
                 // the getter reports 0 for any partition below 1, so reading an unset key and
                 // writing it back stores 0 rather than 1.
-                if (value == null || (value as ObjectIdentifier).Values == null || (value as ObjectIdentifier).Values[0] == null)
+                if (value == null || value.Values == null || value.Values[0] == null)
                 {
                     PartitionID = 1;
                 }
                 else
                 {
-                    PartitionID = (int)(value as ObjectIdentifier).Values[0];
+                    PartitionID = (int)value.Values[0];
                 }
             }
         }

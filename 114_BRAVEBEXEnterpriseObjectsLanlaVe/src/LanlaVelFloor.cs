@@ -84,7 +84,7 @@ namespace BRAVEBEX.Enterprise.Objects.LanlaVel
             }
             set
             {
-                ObjectIdentifier id = (ObjectIdentifier)value;
+                ObjectIdentifier id = value;
                 // The setter expects an ObjectIdentifier whose first value is the int object ID.
                 // Any other key shape fails the cast.
                 ElevatorObjectID = (int)((object[])id.Values)[0];
