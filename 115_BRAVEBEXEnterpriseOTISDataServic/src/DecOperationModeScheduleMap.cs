@@ -78,7 +78,7 @@ namespace BRAVEBEX.Enterprise.OTISDataServiceObjects
                 object g = aGUID;
                 // A missing GUID, for example before the database has generated one, is reported
                 // as Guid.Empty instead of causing a null cast.
-                if ((object)aGUID == null)
+                if (aGUID == null)
                 {
                     g = new Guid("00000000000000000000000000000000");
                 }

@@ -52,7 +52,7 @@ namespace BRAVEBEX.Enterprise.OTISDataServiceObjects
         {
             // Unset reads as false, matching the persisted DefaultValue, so a new record reports
             // encryption off.
-            get { return (this["Encryption"] == null) ? (bool)false : (bool)this["Encryption"]; }
+            get { return (this["Encryption"] == null) ? false : (bool)this["Encryption"]; }
             set { this["Encryption"] = value; }
         }
         

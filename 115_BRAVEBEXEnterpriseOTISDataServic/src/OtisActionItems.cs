@@ -99,7 +99,7 @@ namespace BRAVEBEX.Enterprise.OTISDataServiceObjects
 				// ActionGUID and GUID below.
 				object deviceGUID = this["DeviceGUID"];
 				object g = deviceGUID;
-				if ((object)deviceGUID == null)
+				if (deviceGUID == null)
 				{
 					g = new Guid("00000000000000000000000000000000");
 				}
@@ -158,7 +158,7 @@ namespace BRAVEBEX.Enterprise.OTISDataServiceObjects
 			{
 				object actionGUID = this["ActionGUID"];
 				object g = actionGUID;
-				if ((object)actionGUID == null)
+				if (actionGUID == null)
 				{
 					g = new Guid("00000000000000000000000000000000");
 				}
@@ -194,7 +194,7 @@ namespace BRAVEBEX.Enterprise.OTISDataServiceObjects
 			{
 				object aGUID = this["GUID"];
 				object g = aGUID;
-				if ((object)aGUID == null)
+				if (aGUID == null)
 				{
 					g = new Guid("00000000000000000000000000000000");
 				}
