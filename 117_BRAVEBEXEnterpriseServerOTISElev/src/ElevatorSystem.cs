@@ -670,7 +670,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver
         private void SendAck(byte[] rxData, IPEndPoint ipendpoint, Enterprise.Server.OTISElevatorElevatorDriver.CommunicationManager.MessageObjectType msgType)
         {
             int id = BitConverter.ToInt32(rxData, 0);
-            string ip = ((IPEndPoint)ipendpoint).Address.ToString();
+            string ip = ipendpoint.Address.ToString();
             ParallelStatusQueueObject item = new ParallelStatusQueueObject
             {
                 message = new SendAck
@@ -811,7 +811,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver
                     if (message.RetryTime < ElevatorDriver.ElevatorInterface._configReader.NumberOfRetries && sharedTimerMessage != null && !sharedTimerMessage.Acked)
                     {
                         message.RetryTime += 1;
-                        ElevatorDriver.ElevatorInterface.CommunicationManager.SendPacket((byte[])message.Data, message.IpAddress, message.Encryption);
+                        ElevatorDriver.ElevatorInterface.CommunicationManager.SendPacket(message.Data, message.IpAddress, message.Encryption);
                         // ReceivedTime is reset to now, presumably so the shared timer measures
                         // the next timeout from this resend.
                         message.ReceivedTime = DateTime.UtcNow;
@@ -849,7 +849,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver
                     if (message.RetryTime < ElevatorDriver.ElevatorInterface._configReader.NumberOfRetries && sharedTimerMessage != null && !sharedTimerMessage.Acked)
                     {
                         message.RetryTime += 1;
-                        ElevatorDriver.ElevatorInterface.CommunicationManager.SendPacket((byte[])message.Data, message.IpAddress, message.Encryption);
+                        ElevatorDriver.ElevatorInterface.CommunicationManager.SendPacket(message.Data, message.IpAddress, message.Encryption);
                         message.ReceivedTime = DateTime.UtcNow;
 
                         string strMessage = "DEC Unicast msg for Authorized Floors: with Pack ID=" + message.PacketId + " with RetryCount = " + message.RetryTime + " to IP Address:" + message.IpAddress;

@@ -765,7 +765,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.CommunicationMan
                                 }
                                 else
                                 {
-                                    EndPoint destinationIpEndPoint = new IPEndPoint(IPAddress.Parse(_ssIpAddress), (int)_udp_rxPortNumber);
+                                    EndPoint destinationIpEndPoint = new IPEndPoint(IPAddress.Parse(_ssIpAddress), _udp_rxPortNumber);
                                     if (_clientDECSendData != null)
                                         _clientDECSendData.SendData(bresponse, destinationIpEndPoint);
                                 }

@@ -364,7 +364,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                 LanneDex.CrossFire.Common.Core.ObjectDeletedEventArgs castArgs = args as LanneDex.CrossFire.Common.Core.ObjectDeletedEventArgs;
                 // castArgs is dereferenced when the object carries no transaction id, so
                 // mismatched args throw before the null check further down.
-                string transactionId = dso["TransactionIdentifier"] != null ? (string)(object)dso["TransactionIdentifier"] : castArgs.TransactionIdentifier;
+                string transactionId = dso["TransactionIdentifier"] != null ? (string)dso["TransactionIdentifier"] : castArgs.TransactionIdentifier;
 
                 if (Diagnostics.TraceXfireCallback && castArgs != null)
                 {
