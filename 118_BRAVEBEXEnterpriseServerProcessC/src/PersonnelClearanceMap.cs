@@ -87,7 +87,7 @@ namespace BRAVEBEX.Enterprise.Server.ProcessClearanceLandingMatrix
                     // its ClearanceID. The key is boxed to object, so the join compares by the
                     // boxed value's Equals; a row storing the index as another numeric type
                     // matches nothing.
-                    var dutyClearanceData = pair.Join(objects, q => (object)q.ClearanceID, c => c["ClearanceIndex"], (q, c) => c);
+                    var dutyClearanceData = pair.Join(objects, q => q.ClearanceID, c => c["ClearanceIndex"], (q, c) => c);
                     return dutyClearanceData.ToArray();
                 }
 
