@@ -18,7 +18,7 @@ namespace ZoneAddIn
     /// With no data object, LoadCustomImage selects key 0, the standard zone image.
     /// </summary>
     public ZoneClassImageSource()
-      : this((CoreDSO)null)
+      : this(null)
     { }
 
     //Required for control providers
