@@ -38,7 +38,7 @@ namespace GalaxyActionsAddin
 
         public static readonly DependencyProperty TabImageProperty =
               DependencyProperty.Register("TabImage", typeof(ImageSource), typeof(GalaxyActionsAddinEdit),
-              new UIPropertyMetadata((PropertyChangedCallback)null));
+              new UIPropertyMetadata(null));
 
         public static readonly DependencyProperty DataObjectProperty = DependencyProperty.Register("DataObject", typeof(object), typeof(GalaxyActionsAddinEdit));
 
