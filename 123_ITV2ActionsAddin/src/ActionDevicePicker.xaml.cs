@@ -53,10 +53,10 @@ namespace ITV2ActionsAddin
     public string DeviceId { get; set; }
     public static readonly DependencyProperty InitiallyExpandedProperty =
             DependencyProperty.Register("InitiallyExpanded", typeof(bool), typeof(ActionDevicePicker),
-                new UIPropertyMetadata((bool)(false)));
+                new UIPropertyMetadata(false));
     public static readonly DependencyProperty DisplayExpanderProperty =
            DependencyProperty.Register("DisplayExpander", typeof(bool), typeof(ActionDevicePicker),
-               new UIPropertyMetadata((bool)(true)));
+               new UIPropertyMetadata(true));
     public static readonly DependencyProperty HeaderTitleProperty =
          DependencyProperty.Register("HeaderTitle", typeof(object), typeof(ActionDevicePicker),
              new UIPropertyMetadata(ManagedResources.FindResourceString("ITV2ActionAddin_Expander")));

@@ -66,7 +66,7 @@ namespace ITV2ActionsAddin
         /// </summary>
         public static readonly DependencyProperty TabDisplayNameProperty = DependencyProperty.Register("TabDisplayName", typeof(object), typeof(ITV2ActionsAddinEdit), new UIPropertyMetadata(string.Empty));
 
-        public static readonly DependencyProperty TabImageProperty = DependencyProperty.Register("TabImage", typeof(ImageSource), typeof(ITV2ActionsAddinEdit), new UIPropertyMetadata((PropertyChangedCallback)null));
+        public static readonly DependencyProperty TabImageProperty = DependencyProperty.Register("TabImage", typeof(ImageSource), typeof(ITV2ActionsAddinEdit), new UIPropertyMetadata(null));
 
         public static readonly DependencyProperty DataObjectProperty = DependencyProperty.Register("DataObject", typeof(object), typeof(ITV2ActionsAddinEdit));
 
@@ -267,7 +267,7 @@ namespace ITV2ActionsAddin
                     },
                     DataObject);
 
-                content.Initialize(appServices, uniqueInstance, (DataSet)optionalArgs);
+                content.Initialize(appServices, uniqueInstance, optionalArgs);
                 // Saves are validated through the device picker, which also persists the device
                 // choice.
                 content.ValidateCoreDSO += ValidateCoreDso;
