@@ -16,7 +16,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
         {
             // TargetType limits the command to zones, and ConfigurationType points back to this
             // class so the editor can be found again.
-            base.ActionObject = (IActionExecutor)new BypassZoneCommand()
+            base.ActionObject = new BypassZoneCommand()
             {
                 
                 TargetType = typeof(Itv2CCureZone).FullName,

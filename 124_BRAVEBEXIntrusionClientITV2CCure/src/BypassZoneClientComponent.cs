@@ -116,7 +116,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                         // readiness checks are left to ShowOnContextMenu.
                         if (ClientServerConnection.Instance.FindObject(key as ObjectKey) is Group groupObject)
                         {
-                            if (ClientServerConnection.Instance.FindCollection(typeof (GroupMember), "GroupID = ?", (object) groupObject.ObjectID) is IDataServiceCollection collection)
+                            if (ClientServerConnection.Instance.FindCollection(typeof (GroupMember), "GroupID = ?", groupObject.ObjectID) is IDataServiceCollection collection)
                             {
                                 foreach (DataServiceObject dataServiceObject in (System.Collections.Generic.IEnumerable<DataServiceObject>) collection)
                                 {
@@ -150,7 +150,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
             {
                 Trace.WriteLine(ex.Message);
             }
-            return (object)null;
+            return null;
         }
     }
 }

@@ -22,7 +22,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
         /// </summary>
         public static bool CanShowInContextMenuForPartitionGroup(ObjectKey key)
         {
-            if (ClientServerConnection.Instance.FindObject(key) is Group groupObject && ClientServerConnection.Instance.FindCollection(typeof (GroupMember), "GroupID = ?", (object) groupObject.ObjectID) is IDataServiceCollection collection)
+            if (ClientServerConnection.Instance.FindObject(key) is Group groupObject && ClientServerConnection.Instance.FindCollection(typeof (GroupMember), "GroupID = ?", groupObject.ObjectID) is IDataServiceCollection collection)
             {
                 foreach (DataServiceObject dataServiceObject in (System.Collections.Generic.IEnumerable<DataServiceObject>) collection)
                 {
@@ -49,7 +49,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
         {
             if (ClientServerConnection.Instance.FindObject(key) is Group groupObject)
             {
-                if (ClientServerConnection.Instance.FindCollection(typeof (GroupMember), "GroupID = ?", (object) groupObject.ObjectID) is IDataServiceCollection collection)
+                if (ClientServerConnection.Instance.FindCollection(typeof (GroupMember), "GroupID = ?", groupObject.ObjectID) is IDataServiceCollection collection)
                 {
                     foreach (DataServiceObject dataServiceObject in (System.Collections.Generic.IEnumerable<DataServiceObject>) collection)
                     {
@@ -75,7 +75,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
         {
             if (ClientServerConnection.Instance.FindObject(key) is Group groupObject)
             {
-                if (ClientServerConnection.Instance.FindCollection(typeof (GroupMember), "GroupID = ?", (object) groupObject.ObjectID) is IDataServiceCollection collection)
+                if (ClientServerConnection.Instance.FindCollection(typeof (GroupMember), "GroupID = ?", groupObject.ObjectID) is IDataServiceCollection collection)
                 {
                     foreach (DataServiceObject dataServiceObject in (System.Collections.Generic.IEnumerable<DataServiceObject>) collection)
                     {
@@ -100,7 +100,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
         {
             if (ClientServerConnection.Instance.FindObject(key) is Group groupObject)
             {
-                if (ClientServerConnection.Instance.FindCollection(typeof(GroupMember), "GroupID = ?", (object)groupObject.ObjectID) is IDataServiceCollection collection)
+                if (ClientServerConnection.Instance.FindCollection(typeof(GroupMember), "GroupID = ?", groupObject.ObjectID) is IDataServiceCollection collection)
                 {
                     foreach (DataServiceObject dataServiceObject in (System.Collections.Generic.IEnumerable<DataServiceObject>)collection)
                     {
@@ -123,7 +123,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
         {
             if (ClientServerConnection.Instance.FindObject(key) is Group groupObject)
             {
-                if (ClientServerConnection.Instance.FindCollection(typeof(GroupMember), "GroupID = ?", (object)groupObject.ObjectID) is IDataServiceCollection collection)
+                if (ClientServerConnection.Instance.FindCollection(typeof(GroupMember), "GroupID = ?", groupObject.ObjectID) is IDataServiceCollection collection)
                 {
                     foreach (DataServiceObject dataServiceObject in (System.Collections.Generic.IEnumerable<DataServiceObject>)collection)
                     {

@@ -81,9 +81,9 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                         {
                             // Looks up every GroupMember row whose GroupID equals this group's
                             // ObjectID; the query takes one positional parameter.
-                            IDataServiceCollection groupObjectPartitionsMapping = ClientServerConnection.Instance.FindCollection(typeof(GroupMember), "GroupID = ?", (object[])new object[1]
+                            IDataServiceCollection groupObjectPartitionsMapping = ClientServerConnection.Instance.FindCollection(typeof(GroupMember), "GroupID = ?", new object[1]
                             {
-                (object) group.ObjectID
+                 group.ObjectID
                             }) as IDataServiceCollection;
                             if (groupObjectPartitionsMapping != null)
                             {
@@ -152,8 +152,8 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                             // FindObject is called with false here, as in the panel branch of
                             // Execute; the result is null whenever the key does not resolve to an
                             // Itv2CCurePanel, and a null panel hides the command.
-                            itv2CcurePanel = (itv2CcurePanel = ClientServerConnection.Instance.FindObject(key, false) as Itv2CCurePanel) == null ? (Itv2CCurePanel)null : itv2CcurePanel as Itv2CCurePanel;
-                            if (itv2CcurePanel == null || !((CoreDevice)itv2CcurePanel).Enabled)
+                            itv2CcurePanel = (itv2CcurePanel = ClientServerConnection.Instance.FindObject(key, false) as Itv2CCurePanel) == null ? null : itv2CcurePanel;
+                            if (itv2CcurePanel == null || !itv2CcurePanel.Enabled)
                             {
                                 return false;
                             }
@@ -162,14 +162,14 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                             // importing, exporting or mid firmware download hides the command for
                             // the whole selection, so one busy panel blocks the command for every
                             // selected panel.
-                            if ((OnlineStatusEnum)((Itv2IntrusionPanel)itv2CcurePanel).OnlineStatus != OnlineStatusEnum.Online ||
-                            ((IntrusionPanel)itv2CcurePanel).SynchronizationStatus == PanelSynchronizeStatus.StartSynchronization ||
-                            ((IntrusionPanel)itv2CcurePanel).SynchronizationStatus == PanelSynchronizeStatus.Synchronizing ||
-                            ((Itv2IntrusionPanel)itv2CcurePanel).ImportStatus == ImportStatusEnum.Pending ||
-                            ((Itv2IntrusionPanel)itv2CcurePanel).ImportStatus == ImportStatusEnum.ImportInProgress ||
+                            if (itv2CcurePanel.OnlineStatus != OnlineStatusEnum.Online ||
+                            itv2CcurePanel.SynchronizationStatus == PanelSynchronizeStatus.StartSynchronization ||
+                            itv2CcurePanel.SynchronizationStatus == PanelSynchronizeStatus.Synchronizing ||
+                            itv2CcurePanel.ImportStatus == ImportStatusEnum.Pending ||
+                            itv2CcurePanel.ImportStatus == ImportStatusEnum.ImportInProgress ||
 
-                            ((IntrusionPanel)itv2CcurePanel).FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Download ||
-                            ((IntrusionPanel)itv2CcurePanel).FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Initiate)
+                            itv2CcurePanel.FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Download ||
+                            itv2CcurePanel.FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Initiate)
                             {
                                 return false;
                             }
@@ -253,9 +253,9 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                         Group group = ClientServerConnection.Instance.FindObject(obj as ObjectKey) as Group;
                         if (group != null)
                         {
-                            IDataServiceCollection groupObjectPartitionsMapping = ClientServerConnection.Instance.FindCollection(typeof(GroupMember), "GroupID = ?", (object[])new object[1]
+                            IDataServiceCollection groupObjectPartitionsMapping = ClientServerConnection.Instance.FindCollection(typeof(GroupMember), "GroupID = ?", new object[1]
                             {
-                (object) group.ObjectID
+                 group.ObjectID
                             }) as IDataServiceCollection;
                             if (groupObjectPartitionsMapping != null)
                             {
@@ -304,22 +304,22 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                         if (key.ClassType == typeof(Itv2CCurePanel))
                         {
                             Itv2CCurePanel itv2CcurePanel;
-                            itv2CcurePanel = (itv2CcurePanel = ClientServerConnection.Instance.FindObject(key, false) as Itv2CCurePanel) == null ? (Itv2CCurePanel)null : itv2CcurePanel as Itv2CCurePanel;
-                            if (itv2CcurePanel == null || !((CoreDevice)itv2CcurePanel).Enabled)
+                            itv2CcurePanel = (itv2CcurePanel = ClientServerConnection.Instance.FindObject(key, false) as Itv2CCurePanel) == null ? null : itv2CcurePanel;
+                            if (itv2CcurePanel == null || !itv2CcurePanel.Enabled)
                             {
                                 return false;
                             }
 
                             // The same readiness checks as the away-arm command: every selected
                             // panel must be online and idle.
-                            if ((OnlineStatusEnum)((Itv2IntrusionPanel)itv2CcurePanel).OnlineStatus != OnlineStatusEnum.Online ||
-                            ((IntrusionPanel)itv2CcurePanel).SynchronizationStatus == PanelSynchronizeStatus.StartSynchronization ||
-                            ((IntrusionPanel)itv2CcurePanel).SynchronizationStatus == PanelSynchronizeStatus.Synchronizing ||
-                            ((Itv2IntrusionPanel)itv2CcurePanel).ImportStatus == ImportStatusEnum.Pending ||
-                            ((Itv2IntrusionPanel)itv2CcurePanel).ImportStatus == ImportStatusEnum.ImportInProgress ||
+                            if (itv2CcurePanel.OnlineStatus != OnlineStatusEnum.Online ||
+                            itv2CcurePanel.SynchronizationStatus == PanelSynchronizeStatus.StartSynchronization ||
+                            itv2CcurePanel.SynchronizationStatus == PanelSynchronizeStatus.Synchronizing ||
+                            itv2CcurePanel.ImportStatus == ImportStatusEnum.Pending ||
+                            itv2CcurePanel.ImportStatus == ImportStatusEnum.ImportInProgress ||
 
-                            ((IntrusionPanel)itv2CcurePanel).FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Download ||
-                            ((IntrusionPanel)itv2CcurePanel).FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Initiate)
+                            itv2CcurePanel.FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Download ||
+                            itv2CcurePanel.FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Initiate)
                             {
                                 return false;
                             }
@@ -398,9 +398,9 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                         Group group = ClientServerConnection.Instance.FindObject(obj as ObjectKey) as Group;
                         if (group != null)
                         {
-                            IDataServiceCollection groupObjectPartitionsMapping = ClientServerConnection.Instance.FindCollection(typeof(GroupMember), "GroupID = ?", (object[])new object[1]
+                            IDataServiceCollection groupObjectPartitionsMapping = ClientServerConnection.Instance.FindCollection(typeof(GroupMember), "GroupID = ?", new object[1]
                             {
-                (object) group.ObjectID
+                 group.ObjectID
                             }) as IDataServiceCollection;
                             if (groupObjectPartitionsMapping != null)
                             {
@@ -450,20 +450,20 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                         if (key.ClassType == typeof(Itv2CCurePanel))
                         {
                             Itv2CCurePanel itv2CcurePanel;
-                            itv2CcurePanel = (itv2CcurePanel = ClientServerConnection.Instance.FindObject(key, false) as Itv2CCurePanel) == null ? (Itv2CCurePanel)null : itv2CcurePanel as Itv2CCurePanel;
-                            if (itv2CcurePanel == null || !((CoreDevice)itv2CcurePanel).Enabled)
+                            itv2CcurePanel = (itv2CcurePanel = ClientServerConnection.Instance.FindObject(key, false) as Itv2CCurePanel) == null ? null : itv2CcurePanel;
+                            if (itv2CcurePanel == null || !itv2CcurePanel.Enabled)
                             {
                                 return false;
                             }
 
-                            if ((OnlineStatusEnum)((Itv2IntrusionPanel)itv2CcurePanel).OnlineStatus != OnlineStatusEnum.Online ||
-                            ((IntrusionPanel)itv2CcurePanel).SynchronizationStatus == PanelSynchronizeStatus.StartSynchronization ||
-                            ((IntrusionPanel)itv2CcurePanel).SynchronizationStatus == PanelSynchronizeStatus.Synchronizing ||
-                            ((Itv2IntrusionPanel)itv2CcurePanel).ImportStatus == ImportStatusEnum.Pending ||
-                            ((Itv2IntrusionPanel)itv2CcurePanel).ImportStatus == ImportStatusEnum.ImportInProgress ||
+                            if (itv2CcurePanel.OnlineStatus != OnlineStatusEnum.Online ||
+                            itv2CcurePanel.SynchronizationStatus == PanelSynchronizeStatus.StartSynchronization ||
+                            itv2CcurePanel.SynchronizationStatus == PanelSynchronizeStatus.Synchronizing ||
+                            itv2CcurePanel.ImportStatus == ImportStatusEnum.Pending ||
+                            itv2CcurePanel.ImportStatus == ImportStatusEnum.ImportInProgress ||
 
-                            ((IntrusionPanel)itv2CcurePanel).FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Download ||
-                            ((IntrusionPanel)itv2CcurePanel).FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Initiate)
+                            itv2CcurePanel.FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Download ||
+                            itv2CcurePanel.FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Initiate)
                             {
                                 return false;
                             }
@@ -563,9 +563,9 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                         Group group = ClientServerConnection.Instance.FindObject(obj as ObjectKey) as Group;
                         if (group != null)
                         {
-                            IDataServiceCollection groupObjectPartitionsMapping = ClientServerConnection.Instance.FindCollection(typeof(GroupMember), "GroupID = ?", (object[])new object[1]
+                            IDataServiceCollection groupObjectPartitionsMapping = ClientServerConnection.Instance.FindCollection(typeof(GroupMember), "GroupID = ?", new object[1]
                             {
-                (object) group.ObjectID
+                 group.ObjectID
                             }) as IDataServiceCollection;
                             if (groupObjectPartitionsMapping != null)
                             {
@@ -645,22 +645,22 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                         if (key.ClassType == typeof(Itv2CCurePanel))
                         {
                             Itv2CCurePanel itv2CcurePanel;
-                            itv2CcurePanel = (itv2CcurePanel = ClientServerConnection.Instance.FindObject(key, false) as Itv2CCurePanel) == null ? (Itv2CCurePanel)null : itv2CcurePanel as Itv2CCurePanel;
-                            if (itv2CcurePanel == null || !((CoreDevice)itv2CcurePanel).Enabled)
+                            itv2CcurePanel = (itv2CcurePanel = ClientServerConnection.Instance.FindObject(key, false) as Itv2CCurePanel) == null ? null : itv2CcurePanel;
+                            if (itv2CcurePanel == null || !itv2CcurePanel.Enabled)
                             {
                                 return false;
                             }
 
                             // The same readiness checks as the arm commands, so reporting can be
                             // enabled only when every selected panel is online and idle.
-                            if ((OnlineStatusEnum)((Itv2IntrusionPanel)itv2CcurePanel).OnlineStatus != OnlineStatusEnum.Online ||
-                            ((IntrusionPanel)itv2CcurePanel).SynchronizationStatus == PanelSynchronizeStatus.StartSynchronization ||
-                            ((IntrusionPanel)itv2CcurePanel).SynchronizationStatus == PanelSynchronizeStatus.Synchronizing ||
-                            ((Itv2IntrusionPanel)itv2CcurePanel).ImportStatus == ImportStatusEnum.Pending ||
-                            ((Itv2IntrusionPanel)itv2CcurePanel).ImportStatus == ImportStatusEnum.ImportInProgress ||
+                            if (itv2CcurePanel.OnlineStatus != OnlineStatusEnum.Online ||
+                            itv2CcurePanel.SynchronizationStatus == PanelSynchronizeStatus.StartSynchronization ||
+                            itv2CcurePanel.SynchronizationStatus == PanelSynchronizeStatus.Synchronizing ||
+                            itv2CcurePanel.ImportStatus == ImportStatusEnum.Pending ||
+                            itv2CcurePanel.ImportStatus == ImportStatusEnum.ImportInProgress ||
 
-                            ((IntrusionPanel)itv2CcurePanel).FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Download ||
-                            ((IntrusionPanel)itv2CcurePanel).FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Initiate)
+                            itv2CcurePanel.FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Download ||
+                            itv2CcurePanel.FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Initiate)
                             {
                                 return false;
                             }

@@ -71,7 +71,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                 }
 
             }
-            return (object)true;
+            return true;
         }
 
         /// <summary>
