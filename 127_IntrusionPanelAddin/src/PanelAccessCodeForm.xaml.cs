@@ -84,7 +84,7 @@ namespace IntrusionPanelAddin
                 return;
             }
             // We make the command object from dsc panel, and dispatch it to mediator layer, where it will send to DSC connection.
-            var itv2Panel = ClientServerConnection.Instance.FindCoreDSO(((JALBERIO.Unified.Client.Core.Misc.DsoLiteBase)new Itv2PanelLite()).DsoType, "ObjectID = ?", new Object[] { this.dscPanel["ObjectID"] }, false) as CoreDSO;
+            var itv2Panel = ClientServerConnection.Instance.FindCoreDSO(new Itv2PanelLite().DsoType, "ObjectID = ?", new Object[] { this.dscPanel["ObjectID"] }, false) as CoreDSO;
 
             if (this.action == GlobalArmActions.AwayArm)        // arm (Away arm)
             {

@@ -392,12 +392,12 @@ namespace IntrusionPanelAddin
             virtualZone.AlarmStatus = (BRAVEBEX.Enterprise.Common.IntrusionObjects.ZoneAlarmStatus)zone["AlarmStatus"];
             virtualZone.BypassStatus = (BRAVEBEX.Enterprise.Common.IntrusionObjects.ZoneBypassStatusEnum)zone["BypassStatus"];
             virtualZone.CommunicationStatus = (LanneDex.CrossFire.Common.DataServiceLayer.CommunicationStateEnum)zone["CommunicationStatus"];
-            virtualZone.Description = ((object)zone["Description"]).ToString();
-            virtualZone.Device = zone["Device"] != null ? ((object)zone["Device"]).ToString() : string.Empty;
+            virtualZone.Description = zone["Description"].ToString();
+            virtualZone.Device = zone["Device"] != null ? zone["Device"].ToString() : string.Empty;
             virtualZone.DeviceGUID = (Guid)zone["DeviceGUID"];
             virtualZone.DeviceID = (int)zone["DeviceID"];
             virtualZone.Enabled = (bool)zone["Enabled"];
-            virtualZone.ExternalID = zone["ExternalID"] != null ? ((object)zone["ExternalID"]).ToString() : string.Empty;
+            virtualZone.ExternalID = zone["ExternalID"] != null ? zone["ExternalID"].ToString() : string.Empty;
             virtualZone.FaultStatus = (BRAVEBEX.Enterprise.Common.IntrusionObjects.ZoneFaultStatusEnum)zone["FaultStatus"];
             virtualZone.GUID = (Guid)zone["GUID"];
             virtualZone.IsAudible = (bool)zone["IsAudible"];
@@ -418,7 +418,7 @@ namespace IntrusionPanelAddin
             virtualZone.Itv2ZoneDefinition = (ZoneDefinitionEnum)zone["Itv2ZoneDefinition"];
             virtualZone.LastModifiedTime = (DateTime)zone["LastModifiedTime"];
             virtualZone.MarkForDeletion = zone["MarkForDeletion"] != null ? (bool)zone["MarkForDeletion"] : false;
-            virtualZone.Name = ((object)zone["Name"]).ToString();
+            virtualZone.Name = zone["Name"].ToString();
             virtualZone.OpenCloseStatus = (BRAVEBEX.Enterprise.Common.IntrusionObjects.ZoneOpenCloseStatus)zone["OpenCloseStatus"];
             virtualZone.PulsedOrSteady = (PulsedOrSteady)zone["PulsedOrSteady"];
             virtualZone.TamperStatus = (BRAVEBEX.Enterprise.Common.IntrusionObjects.ZoneTamperStatusEnum)zone["TamperStatus"];
@@ -460,8 +460,8 @@ namespace IntrusionPanelAddin
             zone.AlarmStatus = (BRAVEBEX.Enterprise.Common.IntrusionObjects.ZoneAlarmStatus)virtualZone["AlarmStatus"];
             zone.BypassStatus = (BRAVEBEX.Enterprise.Common.IntrusionObjects.ZoneBypassStatusEnum)virtualZone["BypassStatus"];
             zone.CommunicationStatus = (LanneDex.CrossFire.Common.DataServiceLayer.CommunicationStateEnum)virtualZone["CommunicationStatus"];
-            zone.Description = ((object)virtualZone["Description"]).ToString();
-            zone.Device = virtualZone["Device"] != null ? ((object)virtualZone["Device"]).ToString() : string.Empty;
+            zone.Description = virtualZone["Description"].ToString();
+            zone.Device = virtualZone["Device"] != null ? virtualZone["Device"].ToString() : string.Empty;
             zone.DeviceGUID = (Guid)virtualZone["DeviceGUID"];
             zone.DeviceID = (int)virtualZone["DeviceID"];
             zone.Enabled = (bool)virtualZone["Enabled"];
@@ -484,7 +484,7 @@ namespace IntrusionPanelAddin
             zone.IsWireless = (bool)virtualZone["IsWireless"];
             zone.Itv2ZoneDefinition = (ZoneDefinitionEnum) virtualZone["Itv2ZoneDefinition"];
             zone.LastModifiedTime = (DateTime)virtualZone["LastModifiedTime"];
-            zone.Name = ((object)virtualZone["Name"]).ToString();
+            zone.Name = virtualZone["Name"].ToString();
             zone.OpenCloseStatus = (BRAVEBEX.Enterprise.Common.IntrusionObjects.ZoneOpenCloseStatus)virtualZone["OpenCloseStatus"];
             zone.PulsedOrSteady = (PulsedOrSteady)virtualZone["PulsedOrSteady"];
             zone.TamperStatus = (BRAVEBEX.Enterprise.Common.IntrusionObjects.ZoneTamperStatusEnum)virtualZone["TamperStatus"];
@@ -574,7 +574,7 @@ namespace IntrusionPanelAddin
                             var virtualZone = VirtualZoneGridView.SelectedItem as VirtualZone;
                             if (virtualZone != null)
                             {
-                                virtualZone.Name = ((object)coreDSO["Name"]).ToString();
+                                virtualZone.Name = coreDSO["Name"].ToString();
                                 virtualZone.ZoneNumber = (int)coreDSO["ZoneNumber"];
                             }
                         }
@@ -615,7 +615,7 @@ namespace IntrusionPanelAddin
                     if (liteObject != null)
                     {
                         virtualZone.Index = virtualZoneMapping.VirtualZoneIndex;
-                        virtualZone.Name =  ((object)liteObject["Name"]).ToString();
+                        virtualZone.Name = liteObject["Name"].ToString();
                         virtualZone.ZoneNumber = (int)liteObject["ZoneNumber"];
 
                         VirtualZoneGridView.Items.Add(virtualZone);
@@ -681,7 +681,7 @@ namespace IntrusionPanelAddin
 
         public object HeaderTitle
         {
-            get { return (object)GetValue(HeaderTitleProperty); }
+            get { return GetValue(HeaderTitleProperty); }
             set { SetValue(HeaderTitleProperty, value); }
         }
 
@@ -692,7 +692,7 @@ namespace IntrusionPanelAddin
         {
             get
             {
-                return (object)GetValue(DataObjectProperty);
+                return GetValue(DataObjectProperty);
             }
             set
             {
