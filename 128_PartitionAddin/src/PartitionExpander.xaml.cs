@@ -28,7 +28,7 @@ namespace PartitionAddin
         // Using a DependencyProperty as the backing store for HeaderTitle.  This enables animation, styling, binding, etc...
         public static readonly DependencyProperty HeaderTitleProperty =
             DependencyProperty.Register("HeaderTitle", typeof(object), typeof(PartitionExpander),
-                new UIPropertyMetadata(ManagedResources.FindResourceString("PartitionAddin_Expander") as object));
+                new UIPropertyMetadata(ManagedResources.FindResourceString("PartitionAddin_Expander")));
 
         /// <summary>
         /// Not registered with a change callback, so only the CLR setter raises PropertyChanged; a
@@ -81,7 +81,7 @@ namespace PartitionAddin
 
             if (partitionLite != null)
             {
-                ((DsoLiteBase)partitionLite).LoadContainer();
+                partitionLite.LoadContainer();
             }
         }
 

@@ -255,7 +255,7 @@ namespace PartitionAddin
         /// </summary>
         public object HeaderTitle
         {
-            get { return (object)GetValue(HeaderTitleProperty); }
+            get { return GetValue(HeaderTitleProperty); }
             set { SetValue(HeaderTitleProperty, value); }
         }
 
