@@ -159,7 +159,7 @@ namespace IntrusionUserAddin
                     TabImage = icon.Source;
                 }
 
-                TabDisplayName = (this.dataObject as IntrusionLiteObjects.Itv2UserLite).Name;
+                TabDisplayName = this.dataObject.Name;
                 // An empty name marks a user not yet named, so the tab shows the new-user caption
                 // instead.
                 if (TabDisplayName.Equals(""))
@@ -493,7 +493,7 @@ namespace IntrusionUserAddin
         #region Serialization
         public override System.Xml.XPath.IXPathNavigable Serialize(System.Xml.XPath.IXPathNavigable doc)
         {
-            return GuiStaticLibrary.SerializeOptionalArgs(doc, this.dataObject as IntrusionLiteObjects.Itv2UserLite);
+            return GuiStaticLibrary.SerializeOptionalArgs(doc, dataObject);
         }
         #endregion Serialization
 
