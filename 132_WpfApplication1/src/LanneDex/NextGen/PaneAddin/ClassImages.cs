@@ -213,7 +213,7 @@ namespace LanneDex.NextGen.PaneAddin
                 return;
 
             // Health comes from the shared device base type, not from panel-specific state.
-            HealthStates hs = ((CoreDeviceLite)panel).HealthStatus;
+            HealthStates hs = panel.HealthStatus;
             
             switch (hs)
             {

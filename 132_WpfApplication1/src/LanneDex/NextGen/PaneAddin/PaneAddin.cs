@@ -176,7 +176,7 @@ namespace LanneDex.NextGen.PaneAddin
             {
                 PropertyName = "Name",
                 DisplayName = ManagedResources.FindResourceString("ACVS.Enterprise.Client.Core.Misc.DsoLiteBase_Name"),
-                PropertyValue = ((TORLEVO.Enterprise.Client.Core.Objects.CoreDeviceLite)receiverLite).Name
+                PropertyValue = receiverLite.Name
             });
 
             return deviceInfo;

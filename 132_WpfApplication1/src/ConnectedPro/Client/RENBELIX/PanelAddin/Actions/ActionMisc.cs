@@ -40,7 +40,7 @@ namespace ConnectedPro.Client.RENBELIX.PanelAddin.Actions
         /// <summary>
         /// A null data object is passed to the base constructor unchanged.
         /// </summary>
-        public DSCKeypadClassImageSource() : this((CoreDSO)null) { }
+        public DSCKeypadClassImageSource() : this(null) { }
         /// <summary>
         /// A data object that is not a CoreDSO becomes null through the as cast instead of
         /// throwing.
@@ -151,7 +151,7 @@ namespace ConnectedPro.Client.RENBELIX.PanelAddin.Actions
     /// </summary>
     public class DSCArmedCommandClassImageSource : StateImageSourceBase
     {
-        public DSCArmedCommandClassImageSource() : this((CoreDSO)null) { }
+        public DSCArmedCommandClassImageSource() : this(null) { }
         public DSCArmedCommandClassImageSource(object dataObject) : this(dataObject as CoreDSO) { }
 
         public DSCArmedCommandClassImageSource(CoreDSO dataObject) : base(dataObject)
@@ -182,7 +182,7 @@ namespace ConnectedPro.Client.RENBELIX.PanelAddin.Actions
     }
     public class DSCDisarmedCommandClassImageSource : StateImageSourceBase
     {
-        public DSCDisarmedCommandClassImageSource() : this((CoreDSO)null) { }
+        public DSCDisarmedCommandClassImageSource() : this(null) { }
         public DSCDisarmedCommandClassImageSource(object dataObject) : this(dataObject as CoreDSO) { }
 
         public DSCDisarmedCommandClassImageSource(CoreDSO dataObject) : base(dataObject)
@@ -211,7 +211,7 @@ namespace ConnectedPro.Client.RENBELIX.PanelAddin.Actions
     }
     public class DSCCommandOutputCommandClassImageSource : StateImageSourceBase
     {
-        public DSCCommandOutputCommandClassImageSource() : this((CoreDSO)null) { }
+        public DSCCommandOutputCommandClassImageSource() : this(null) { }
         public DSCCommandOutputCommandClassImageSource(object dataObject) : this(dataObject as CoreDSO) { }
 
         public DSCCommandOutputCommandClassImageSource(CoreDSO dataObject) : base(dataObject)
@@ -240,7 +240,7 @@ namespace ConnectedPro.Client.RENBELIX.PanelAddin.Actions
     }
     public class DSCFAPAlarmCommandClassImageSource : StateImageSourceBase
     {
-        public DSCFAPAlarmCommandClassImageSource() : this((CoreDSO)null) { }
+        public DSCFAPAlarmCommandClassImageSource() : this(null) { }
         public DSCFAPAlarmCommandClassImageSource(object dataObject) : this(dataObject as CoreDSO) { }
 
         public DSCFAPAlarmCommandClassImageSource(CoreDSO dataObject) : base(dataObject)
