@@ -100,7 +100,7 @@ namespace PartitionAddIn
 			{
 				PropertyName = "Name",
 				DisplayName = ManagedResources.FindResourceString("ACVS.Enterprise.Client.Core.Misc.DsoLiteBase_Name"),
-				PropertyValue = ((CoreEdgeDeviceLite)receiverLite).Name
+				PropertyValue = receiverLite.Name
 			});
 
 			return deviceInfoItems;
@@ -478,7 +478,7 @@ namespace PartitionAddIn
                 var panelObject = ClientServerConnection.Instance.FindCoreDSO("ConnectedPro.Common.DSC.Objects.DSCPanel", "ObjectID=?", new object[] { id }, true);
 
                 panelCDSO = panelObject as CoreDSO;
-                partitionLiteDSO = ((DsoLiteBase)partitionLite).GetDso().ToDataServiceObject();
+                partitionLiteDSO = partitionLite.GetDso().ToDataServiceObject();
                 var panelDSO = panelCDSO.ToDataServiceObject();
                 // All partition and panel checks are in Execute; the dialog only opens when it
                 // returns true, and the handler reports true either way.
@@ -495,7 +495,7 @@ namespace PartitionAddIn
                     manualactionwindow.partitionNumber = (int)dso["PartitionNumber"];
                     // Mode is set from the integer 0 cast to the operation mode enum, not from a
                     // named member.
-                    manualactionwindow.mode = (ConnectedPro.Common.DSC.Objects.PartitionOperationMode)0;
+                    manualactionwindow.mode = 0;
                     manualactionwindow.ShowDialog();
 
                 }
@@ -529,7 +529,7 @@ namespace PartitionAddIn
                     return false;
                 }
 
-                partitionLiteDSO = ((DsoLiteBase)partitionLite).GetDso().ToDataServiceObject();
+                partitionLiteDSO = partitionLite.GetDso().ToDataServiceObject();
                 var panelDSO = panelCDSO.ToDataServiceObject();
 
                 ArmDisarmManualAction manualactionwindow = new ArmDisarmManualAction();
@@ -538,7 +538,7 @@ namespace PartitionAddIn
                 manualactionwindow.panelCDSO = panelCDSO;
                 manualactionwindow.panelID = (int)dso["PanelID"];
                 manualactionwindow.partitionNumber = (int)dso["PartitionNumber"];
-                manualactionwindow.mode = (ConnectedPro.Common.DSC.Objects.PartitionOperationMode)0;
+                manualactionwindow.mode = 0;
                 // The disarm dialog turns off every arm option and preselects disarm-with-code
                 // with the password box on, so only a coded disarm can be chosen.
                 manualactionwindow.rdbtn_Armed.IsEnabled = false;
@@ -571,7 +571,7 @@ namespace PartitionAddIn
                 var panelObject = ClientServerConnection.Instance.FindCoreDSO("ConnectedPro.Common.DSC.Objects.DSCPanel", "ObjectID=?", new object[] { id }, true);
 
                 panelCDSO = panelObject as CoreDSO;
-                partitionLiteDSO = ((DsoLiteBase)partitionLite).GetDso().ToDataServiceObject();
+                partitionLiteDSO = partitionLite.GetDso().ToDataServiceObject();
                 var panelDSO = panelCDSO.ToDataServiceObject();
                 if (!Execute(dso, panelCDSO))
                 {

@@ -145,7 +145,7 @@ namespace TORLEVO.Enterprise.Client.PartitionAddin
           new UIPropertyMetadata(ManagedResources.FindResourceString("Partition_Header_ZoneList")));
         public object HeaderTitle
         {
-            get { return (object)GetValue(HeaderTitleProperty); }
+            get { return GetValue(HeaderTitleProperty); }
             set { SetValue(HeaderTitleProperty, value); }
         }
 
@@ -160,7 +160,7 @@ namespace TORLEVO.Enterprise.Client.PartitionAddin
         /// </summary>
         public object DataObject
         {
-            get { return (object)GetValue(DataObjectProperty); }
+            get { return GetValue(DataObjectProperty); }
             set
             {
                 SetValue(DataObjectProperty, value);
