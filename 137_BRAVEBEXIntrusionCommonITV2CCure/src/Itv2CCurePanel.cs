@@ -1058,7 +1058,7 @@ namespace BRAVEBEX.Intrusion.Common.ITV2CCureObjects
                                 {
                                     if (dataObject is Itv2CCurePartition)
                                     {
-                                        ((dataObject as Itv2CCurePartition) as CoreFolder).PartitionID = newPartitionId;
+                                        (dataObject as Itv2CCurePartition).PartitionID = newPartitionId;
 
                                         (dataObject as Itv2CCurePartition).ValidateAndChangePartition(currentOperator, oldPartitionId, newPartitionId);
                                     }
@@ -1145,7 +1145,7 @@ namespace BRAVEBEX.Intrusion.Common.ITV2CCureObjects
                                 {
                                     if (dataObject is Itv2CCureVirtualZone)
                                     {
-                                        ((dataObject as Itv2CCureVirtualZone) as CoreEdgeDevice).PartitionID = newPartitionId;
+                                        (dataObject as Itv2CCureVirtualZone).PartitionID = newPartitionId;
 
                                         (dataObject as Itv2CCureVirtualZone).ValidateAndChangePartition(currentOperator, oldPartitionId, newPartitionId);
                                     }

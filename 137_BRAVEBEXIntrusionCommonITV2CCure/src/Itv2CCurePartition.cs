@@ -35,13 +35,13 @@ namespace BRAVEBEX.Intrusion.Common.ITV2CCureObjects
 			{
 				// PartitionID below 1 maps to a key with 0, so an unset ID never becomes a lookup
 				// key for a negative or sentinel value.
-				if (((CoreFolder)this).PartitionID < 1)
+				if (this.PartitionID < 1)
 				{
 					return new ObjectKey(typeof(Partition), 0);
 				}
 				else
 				{
-					return new ObjectKey(typeof(Partition), ((CoreFolder)this).PartitionID);
+					return new ObjectKey(typeof(Partition), this.PartitionID);
 				}
 			}
 			set
@@ -49,20 +49,20 @@ namespace BRAVEBEX.Intrusion.Common.ITV2CCureObjects
 				// A null key, null Values, or a null first value falls back to PartitionID 1
 				// instead of throwing; otherwise the first value must be a boxed int or the cast
 				// fails.
-				if (value == null || ((ObjectIdentifier)value).Values == null || ((object[])((ObjectIdentifier)value).Values)[0] == null)
+				if (value == null || value.Values == null || value.Values[0] == null)
 				{
-					((CoreFolder)this).PartitionID = 1;
+                    this.PartitionID = 1;
 				}
 				else
 				{
-					((CoreFolder)this).PartitionID = (int)((object[])((ObjectIdentifier)value).Values)[0];
+                    this.PartitionID = (int)value.Values[0];
 				}
 			}
 		}
 
 		public override string ToString()
 		{
-			return ((CoreFolder)this).Name;
+			return this.Name;
 		}
 
 		[ToolTipText(typeof(Itv2CCurePartition), "Itv2PartitionNameDescriptionToolTipText")]
@@ -72,7 +72,7 @@ namespace BRAVEBEX.Intrusion.Common.ITV2CCureObjects
 		{
 			get
 			{
-				object n = (object)this["Name"];
+				object n = this["Name"];
 				if (n == null)
 				{
 					return "";
@@ -92,7 +92,7 @@ namespace BRAVEBEX.Intrusion.Common.ITV2CCureObjects
 		{
 			get
 			{
-				object n = (object)this["Enabled"];
+				object n = this["Enabled"];
 				if (n == null)
 				{
 					return false;
@@ -112,7 +112,7 @@ namespace BRAVEBEX.Intrusion.Common.ITV2CCureObjects
 		{
 			get
 			{
-				object n = (object)this["AccountCode"];
+				object n = this["AccountCode"];
 				if (n == null)
 				{
 					return 0;
@@ -132,7 +132,7 @@ namespace BRAVEBEX.Intrusion.Common.ITV2CCureObjects
 		{
 			get
 			{
-				object n = (object)this["AccountNumber"];
+				object n = this["AccountNumber"];
 				if (n == null)
 				{
 					return 0;
@@ -186,7 +186,7 @@ namespace BRAVEBEX.Intrusion.Common.ITV2CCureObjects
 		{
 			get
 			{
-				object n = (object)this["ArmStatus"];
+				object n = this["ArmStatus"];
 				if (n == null)
 				{
 					return PartitionArmedStateEnum.Unknown;
@@ -261,7 +261,7 @@ namespace BRAVEBEX.Intrusion.Common.ITV2CCureObjects
 			// must be a boxed int.
 			set
 			{
-				((IntrusionGroup)this).DeviceID = (int)((object[])((ObjectIdentifier)value).Values)[0];
+                this.DeviceID = (int)value.Values[0];
 			}
 		}
 
@@ -317,7 +317,7 @@ namespace BRAVEBEX.Intrusion.Common.ITV2CCureObjects
 		{
 			get
 			{
-				object n = (object)this["GroupNumber"];
+				object n = this["GroupNumber"];
 				if (n == null)
 				{
 					return 0;
@@ -494,11 +494,11 @@ namespace BRAVEBEX.Intrusion.Common.ITV2CCureObjects
 		{
 			get
 			{
-				return ((IntrusionGroup)this).DeviceID;
+				return this.DeviceID;
 			}
 			set
 			{
-				((IntrusionGroup)this).DeviceID = value;
+                this.DeviceID = value;
 			}
 		}
 		
@@ -512,7 +512,7 @@ namespace BRAVEBEX.Intrusion.Common.ITV2CCureObjects
 			{
 				// A DeviceID of -1 means no parent, so callers get a null type; int.MinValue is
 				// not treated this way here and still reports the panel type.
-				return (((IntrusionGroup)this).DeviceID == -1) ? null : typeof(Itv2CCurePanel);
+				return (this.DeviceID == -1) ? null : typeof(Itv2CCurePanel);
 			}
 			set
 			{
@@ -528,7 +528,7 @@ namespace BRAVEBEX.Intrusion.Common.ITV2CCureObjects
 		{
 			get
 			{
-				object n = (object)this["MaintenanceMode"];
+				object n = this["MaintenanceMode"];
 				if (n == null)
 				{
 					return false;
@@ -626,7 +626,7 @@ namespace BRAVEBEX.Intrusion.Common.ITV2CCureObjects
 		// passes.
 		private void PrimaryPartitionCheck()
 		{
-			if ((((IntrusionGroup)this).GroupNumber == 1) &&
+			if ((this.GroupNumber == 1) &&
 				  (base.ChangedPropertyDictionary.ContainsKey("Enabled")) &&
 				  ((bool)base.ChangedPropertyDictionary["Enabled"].NewValue == false))
 			{
@@ -641,7 +641,7 @@ namespace BRAVEBEX.Intrusion.Common.ITV2CCureObjects
 		// with FailedValidation as the reason code.
 		private void ParentExistanceCheck()
 		{
-			object[] parameters = new object[] {((IntrusionGroup)this).DeviceID};
+			object[] parameters = new object[] { this.DeviceID};
 			Itv2CCurePanel par = ClientServerConnection.Instance.FindObject(typeof(Itv2CCurePanel), "ObjectID = ?", parameters) as Itv2CCurePanel;
 			if (par == null)
 			{
