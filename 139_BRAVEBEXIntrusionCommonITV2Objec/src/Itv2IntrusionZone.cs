@@ -210,7 +210,7 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
                 var command = this["ZoneDefinition"];
                 if (command == null)
                 {
-                    return ((ZoneDefinitionEnum)ZoneDefinitionEnum.NullZone);
+                    return ZoneDefinitionEnum.NullZone;
                 }
                 else
                 {
@@ -785,7 +785,7 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
                 if (command == null)
                 {
                     // A missing value reads as Pulsed.
-                    return ((PulsedOrSteady)PulsedOrSteady.Pulsed);
+                    return PulsedOrSteady.Pulsed;
                 }
                 else
                 {

@@ -186,7 +186,7 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects {
 					logArray[14] = zone.ObjectKey.ClassType.FullName;
 					logArray[15] = zone.ObjectKey.Guid;
                     // Intrusion Zone considered as special case, since using Edge Device.  
-                    logArray[16] = ((CoreEdgeDevice) zone).Name;
+                    logArray[16] = zone.Name;
 					if(zone.ObjectKey.Tag.ContainsKey("PartitionID"))
 					{
 						logArray[20] = ((System.Int32)zone.ObjectKey.Tag["PartitionID"]);
