@@ -104,7 +104,7 @@ namespace ITV2ProtocolLibrary.Helper
                 }
                 else
                 {
-                    returnValue = (((int)returnValue << (8)) | ((int)(data[index])));
+                    returnValue = ((returnValue << (8)) | data[index]);
                 }
                 usedByteCount++;
             }

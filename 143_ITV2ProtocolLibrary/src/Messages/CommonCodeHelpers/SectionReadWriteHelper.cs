@@ -737,7 +737,7 @@ namespace ITV2ProtocolLibrary.Messages.CommonCodeHelpers
 
                         for (int k = 0; k < labelLength; k++)
                         {
-                            labelData[m++] = (byte)0;
+                            labelData[m++] = 0;
 
                             if (k < chars.Length)
                             {
@@ -748,7 +748,7 @@ namespace ITV2ProtocolLibrary.Messages.CommonCodeHelpers
                             {
                                 // Unused positions are filled with spaces, so the payload length
                                 // stays fixed however short the text is.
-                                labelData[m++] = (byte)32;
+                                labelData[m++] = 32;
                             }
                         }
                         data = labelData;

@@ -44,7 +44,7 @@ namespace ITV2ProtocolLibrary.Messages.V129
             Command = new byte[] { 0x07, 0x42 };
 
             //Extracting out nouseful parameter
-            Dictionary<string, object> currentDictionaryParameter = (Dictionary<string, object>)this._dictionaryParameter;
+            Dictionary<string, object> currentDictionaryParameter = _dictionaryParameter;
 
             // LateToOpenControl is read before the Partitions check and must be a boxed int. If it
             // is missing, KeyNotFoundException is thrown first.

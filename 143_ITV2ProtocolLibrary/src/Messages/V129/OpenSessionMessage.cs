@@ -109,14 +109,14 @@ namespace ITV2ProtocolLibrary.Messages.V129
                 // The BCD digits are formatted with two decimal places, so a version read as 1.29
                 // stays "1.29" and 2.2 becomes "2.20"; the comparisons below rely on this form.
                 double dswVersion = Convert.ToDouble(swVersionString, CultureInfo.InvariantCulture);
-                swVersionString = string.Format(CultureInfo.InvariantCulture, "{0:0.00}", (double)dswVersion);
+                swVersionString = string.Format(CultureInfo.InvariantCulture, "{0:0.00}", dswVersion);
 
                 string protocolVersionString = string.Format(
                     "{0}.{1}",
                     MessageHelper.ConvertToBCDinText(responseData[5]),
                     MessageHelper.ConvertToBCDinText(responseData[6]));
                 double dprotocolVersion = Convert.ToDouble(protocolVersionString, CultureInfo.InvariantCulture);
-                protocolVersionString = string.Format(CultureInfo.InvariantCulture, "{0:0.00}", (double)dprotocolVersion);
+                protocolVersionString = string.Format(CultureInfo.InvariantCulture, "{0:0.00}", dprotocolVersion);
 
                 int txBufferSize = (int)((responseData[7] << 8) + responseData[8]);
                 int rxBufferSize = (int)((responseData[9] << 8) + responseData[10]);

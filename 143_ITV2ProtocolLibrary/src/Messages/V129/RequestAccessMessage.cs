@@ -129,8 +129,8 @@ namespace ITV2ProtocolLibrary.Messages.V129
                     {
                         { Itv2ProtocolResponseKeyConstants.DeviceMacAddress, macAddress },
                         { Itv2ProtocolResponseKeyConstants.NewRemoteKeyReceived, firstHalfNewRemoteKey },
-                        { Itv2ProtocolResponseKeyConstants.PreDecryptionReceivedData, (byte[])data },
-                        { Itv2ProtocolResponseKeyConstants.PostDecruptionReceivedData, (byte[])strDecrypt },
+                        { Itv2ProtocolResponseKeyConstants.PreDecryptionReceivedData, data },
+                        { Itv2ProtocolResponseKeyConstants.PostDecruptionReceivedData, strDecrypt },
                         { Itv2ProtocolResponseKeyConstants.KeyUsedTODecrypt, globalEncryptionKey.Key }
                     };
                     Helper.AddResetKeyIfPanelResets(protocolLayerContext, ref response1);

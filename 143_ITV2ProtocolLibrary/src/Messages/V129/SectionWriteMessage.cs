@@ -97,7 +97,7 @@ namespace ITV2ProtocolLibrary.Messages.V129
             this.CommandData = new byte[commandDataLength + dataToWrite.Length];
             int index = 0;
             // Section Data
-            this.CommandData[index++] = (byte)flagValue;
+            this.CommandData[index++] = flagValue;
             // The section number is written big-endian in two bytes, so only its low 16 bits are
             // kept. For example, 300 is written as 0x01 0x2C.
             this.CommandData[index++] = (byte)(sectionNumber >> 8);

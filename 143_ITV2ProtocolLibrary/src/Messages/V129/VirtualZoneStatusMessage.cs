@@ -49,7 +49,7 @@ namespace ITV2ProtocolLibrary.Messages.V129
                     returnList.AddRange(virtualBcdBytesOfZoneNumber);
                     // The length of the per-zone status that follows is written after each zone
                     // number.
-                    returnList.Add((byte)1);
+                    returnList.Add(1);
 
                     // A status value n sets only bit n-1. For example, 3 gives 0x04; 1 gives 0x01.
                     byte virtualStatusPerVirtualZone = (byte)Math.Pow(2, (virtualZoneStatusByte - 1));
