@@ -61,9 +61,9 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
                     true
                 }
                 );
-            if ((object)serverResult.Fault != null)
+            if (serverResult.Fault != null)
             {
-                WriteTraceLog(((object)serverResult.Fault).ToString());
+                WriteTraceLog(serverResult.Fault.ToString());
             }
             if (serverResult.Exception != null)
             {

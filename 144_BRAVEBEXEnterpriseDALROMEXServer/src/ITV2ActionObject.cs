@@ -1353,11 +1353,11 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
                 {
                     // find the activated schedule
                     var timespecs = CollectionbyScheduleAction.Value.Where(i =>
-                        ((TimeSpec)TimeSpecObject.FindScheduleObject(i.Key)).Active);
+                        TimeSpecObject.FindScheduleObject(i.Key).Active);
 
                     // find the deactivated schedule
                     var timespecInActive = CollectionbyScheduleAction.Value.Where(i =>
-                        !((TimeSpec)TimeSpecObject.FindScheduleObject(i.Key)).Active);
+                        !TimeSpecObject.FindScheduleObject(i.Key).Active);
 
                     // Active schedules win. An area with both an active and an inactive schedule
                     // is driven only by the active ones.
@@ -1403,11 +1403,11 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
                 {
                     // find the activated schedule
                     var timespecs = CollectionbyScheduleAction.Value.Where(i =>
-                        ((TimeSpec)TimeSpecObject.FindScheduleObject(i.Key)).Active);
+                        TimeSpecObject.FindScheduleObject(i.Key).Active);
 
                     // find the deactivated schedule
                     var timespecInActive = CollectionbyScheduleAction.Value.Where(i =>
-                        !((TimeSpec)TimeSpecObject.FindScheduleObject(i.Key)).Active);
+                        !TimeSpecObject.FindScheduleObject(i.Key).Active);
 
                     // Inactive schedules are used only when none of this zone's schedules is
                     // active.
@@ -1451,11 +1451,11 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
                 {
                     // find the activated schedule
                     var timespecs = CollectionbyScheduleAction.Value.Where(i =>
-                        ((TimeSpec)TimeSpecObject.FindScheduleObject(i.Key)).Active);
+                        TimeSpecObject.FindScheduleObject(i.Key).Active);
 
                     // find the deactivated schedule
                     var timespecInActive = CollectionbyScheduleAction.Value.Where(i =>
-                        !((TimeSpec)TimeSpecObject.FindScheduleObject(i.Key)).Active);
+                        !TimeSpecObject.FindScheduleObject(i.Key).Active);
 
                     // Active schedules are preferred. Inactive ones decide only when no active
                     // schedule maps to this virtual zone.
@@ -1499,11 +1499,11 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
                 {
                     // find the activated schedule
                     var timespecs = CollectionbyScheduleAction.Value.Where(i =>
-                        ((TimeSpec)TimeSpecObject.FindScheduleObject(i.Key)).Active);
+                        TimeSpecObject.FindScheduleObject(i.Key).Active);
 
                     // find the deactivated schedule
                     var timespecInActive = CollectionbyScheduleAction.Value.Where(i =>
-                        !((TimeSpec)TimeSpecObject.FindScheduleObject(i.Key)).Active);
+                        !TimeSpecObject.FindScheduleObject(i.Key).Active);
 
                     // Inactive schedules are used only when no schedule for this output is active.
                     if (timespecs.Any())
@@ -1543,19 +1543,19 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
             var timespecList = scheduleCollection as KeyValuePair<int, List<ITV2ActionItems>>[] ?? scheduleCollection.ToArray();
 
             // if arm selected
-            if (timespecList.Select(t => new { timeSpec = t, result = t.Value.Where(i => i.ActionID == (int)ITV2PartitionActions.Arm) }).Where(@t => @t.result.Any()).Select(@t => (TimeSpec)TimeSpecObject.FindScheduleObject(@t.timeSpec.Key)).ToList().Any())
+            if (timespecList.Select(t => new { timeSpec = t, result = t.Value.Where(i => i.ActionID == (int)ITV2PartitionActions.Arm) }).Where(@t => @t.result.Any()).Select(@t => TimeSpecObject.FindScheduleObject(@t.timeSpec.Key)).ToList().Any())
             {
                 return (int)ITV2PartitionActions.Arm;
             }
 
             // if disarm selected
-            if (timespecList.Select(t => new { timeSpec = t, result = t.Value.Where(i => i.ActionID == (int)ITV2PartitionActions.Disarm) }).Where(@t => @t.result.Any()).Select(@t => (TimeSpec)TimeSpecObject.FindScheduleObject(@t.timeSpec.Key)).ToList().Any())
+            if (timespecList.Select(t => new { timeSpec = t, result = t.Value.Where(i => i.ActionID == (int)ITV2PartitionActions.Disarm) }).Where(@t => @t.result.Any()).Select(@t => TimeSpecObject.FindScheduleObject(@t.timeSpec.Key)).ToList().Any())
             {
                 return (int)ITV2PartitionActions.Disarm;
             }
 
             // if arm stay selected
-            if (timespecList.Select(t => new { timeSpec = t, result = t.Value.Where(i => i.ActionID == (int)ITV2PartitionActions.ArmStay) }).Where(@t => @t.result.Any()).Select(@t => (TimeSpec)TimeSpecObject.FindScheduleObject(@t.timeSpec.Key)).ToList().Any())
+            if (timespecList.Select(t => new { timeSpec = t, result = t.Value.Where(i => i.ActionID == (int)ITV2PartitionActions.ArmStay) }).Where(@t => @t.result.Any()).Select(@t => TimeSpecObject.FindScheduleObject(@t.timeSpec.Key)).ToList().Any())
             {
                 return (int)ITV2PartitionActions.ArmStay;
             }
@@ -1572,13 +1572,13 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
             var timespecList = scheduleCollection as KeyValuePair<int, List<ITV2ActionItems>>[] ?? scheduleCollection.ToArray();
 
             // if bypass selected
-            if (timespecList.Select(t => new { timeSpec = t, result = t.Value.Where(i => i.ActionID == (int)ITV2ZoneActions.Bypass) }).Where(@t => @t.result.Any()).Select(@t => (TimeSpec)TimeSpecObject.FindScheduleObject(@t.timeSpec.Key)).ToList().Any())
+            if (timespecList.Select(t => new { timeSpec = t, result = t.Value.Where(i => i.ActionID == (int)ITV2ZoneActions.Bypass) }).Where(@t => @t.result.Any()).Select(@t => TimeSpecObject.FindScheduleObject(@t.timeSpec.Key)).ToList().Any())
             {
                 return (int)ITV2ZoneActions.Bypass;
             }
 
             // if reset selected
-            if (timespecList.Select(t => new { timeSpec = t, result = t.Value.Where(i => i.ActionID == (int)ITV2ZoneActions.Unbypass) }).Where(@t => @t.result.Any()).Select(@t => (TimeSpec)TimeSpecObject.FindScheduleObject(@t.timeSpec.Key)).ToList().Any())
+            if (timespecList.Select(t => new { timeSpec = t, result = t.Value.Where(i => i.ActionID == (int)ITV2ZoneActions.Unbypass) }).Where(@t => @t.result.Any()).Select(@t => TimeSpecObject.FindScheduleObject(@t.timeSpec.Key)).ToList().Any())
             {
                 return (int)ITV2ZoneActions.Unbypass;
             }
@@ -1595,13 +1595,13 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
             var timespecList = scheduleCollection as KeyValuePair<int, List<ITV2ActionItems>>[] ?? scheduleCollection.ToArray();
 
             // if off selected
-            if (timespecList.Select(t => new { timeSpec = t, result = t.Value.Where(i => i.ActionID == (int)ITV2OutputActions.Inactive) }).Where(@t => @t.result.Any()).Select(@t => (TimeSpec)TimeSpecObject.FindScheduleObject(@t.timeSpec.Key)).ToList().Any())
+            if (timespecList.Select(t => new { timeSpec = t, result = t.Value.Where(i => i.ActionID == (int)ITV2OutputActions.Inactive) }).Where(@t => @t.result.Any()).Select(@t => TimeSpecObject.FindScheduleObject(@t.timeSpec.Key)).ToList().Any())
             {
                 return (int)ITV2OutputActions.Inactive;
             }
 
             // if on selected
-            if (timespecList.Select(t => new { timeSpec = t, result = t.Value.Where(i => i.ActionID == (int)ITV2OutputActions.Active) }).Where(@t => @t.result.Any()).Select(@t => (TimeSpec)TimeSpecObject.FindScheduleObject(@t.timeSpec.Key)).ToList().Any())
+            if (timespecList.Select(t => new { timeSpec = t, result = t.Value.Where(i => i.ActionID == (int)ITV2OutputActions.Active) }).Where(@t => @t.result.Any()).Select(@t => TimeSpecObject.FindScheduleObject(@t.timeSpec.Key)).ToList().Any())
             {
                 return (int)ITV2OutputActions.Active;
             }

@@ -51,7 +51,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
         /// </summary>
         public void JournalMessage(IJournalHelper helper)
         {
-            ((BRAVEBEX.Enterprise.Common.BaseServerComponent.BaseServerComponent)_serverComponent).JournalMessage(helper);
+            _serverComponent.JournalMessage(helper);
         }
 
         /// <summary>
@@ -80,7 +80,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
                 {
                     {"PrimaryDsoObjectName", primaryDso["Name"]},
                     {"PrimaryObject", primaryDso},
-                    {"NewStateChange", (object)state},
+                    {"NewStateChange", state},
                     {"MessageTime", DateTime.Now},
                     {"MessageUtc", DateTime.UtcNow}
                 };
@@ -124,7 +124,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
                 {
                     {"PrimaryDsoObjectName", primaryDso["Name"]},
                     {"PrimaryObject", primaryDso},
-                    {"NewStateChange", (object)state},
+                    {"NewStateChange", state},
                     {"MessageTime", DateTime.Now},
                     {"MessageUtc", DateTime.UtcNow}
                 };

@@ -453,7 +453,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
                         // zone number. That index is resolved from the zone number together with
                         // the panel device id.
                         int virtualZoneIndex = ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Zone.FindVirtualZoneMappingIndex(itv2ZoneObject.ZoneNumber, itv2ZoneObject.DeviceID);
-                        controlOperations.SetVirtualZoneStatusBits(controller, (int)virtualZoneIndex, virtualZoneState);
+                        controlOperations.SetVirtualZoneStatusBits(controller, virtualZoneIndex, virtualZoneState);
                     }
                 }
             }
@@ -485,7 +485,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
                             virtualZoneState = 0;
                         }
                         int virtualZoneIndex = ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Zone.FindVirtualZoneMappingIndex(itv2ZoneObject.ZoneNumber, itv2ZoneObject.DeviceID);
-                        controlOperations.SetVirtualZoneStatusBits(controller, (int)virtualZoneIndex, virtualZoneState);
+                        controlOperations.SetVirtualZoneStatusBits(controller, virtualZoneIndex, virtualZoneState);
                     }
                 }
             }

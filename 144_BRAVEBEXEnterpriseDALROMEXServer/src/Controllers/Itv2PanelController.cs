@@ -1339,7 +1339,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
                                 }
                                 if (!parameter.ContainsKey(KeyConstants.LateToOpenControl))
                                 {
-                                    parameter.Add(KeyConstants.LateToOpenControl, (object)panel.LateToOpenControl);
+                                    parameter.Add(KeyConstants.LateToOpenControl, panel.LateToOpenControl);
                                 }
                                 break;
                             case "LateToOpenSundayHour":
@@ -1364,63 +1364,63 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
                                 }
                                 if (!parameter.ContainsKey("LateToOpenTime"))
                                 {
-                                    parameter.Add("LateToOpenTime", (object)true);
+                                    parameter.Add("LateToOpenTime", true);
                                 }
                                 if (!parameter.ContainsKey("SundayHour"))
                                 {
-                                    parameter.Add("SundayHour", (object)panel.LateToOpenSundayHour);
+                                    parameter.Add("SundayHour", panel.LateToOpenSundayHour);
                                 }
                                 if (!parameter.ContainsKey("SundayMinute"))
                                 {
-                                    parameter.Add("SundayMinute", (object)panel.LateToOpenSundayMinute);
+                                    parameter.Add("SundayMinute", panel.LateToOpenSundayMinute);
                                 }
                                 if (!parameter.ContainsKey("MondayHour"))
                                 {
-                                    parameter.Add("MondayHour", (object)panel.LateToOpenMondayHour);
+                                    parameter.Add("MondayHour", panel.LateToOpenMondayHour);
                                 }
                                 if (!parameter.ContainsKey("MondayMinute"))
                                 {
-                                    parameter.Add("MondayMinute", (object)panel.LateToOpenMondayMinute);
+                                    parameter.Add("MondayMinute", panel.LateToOpenMondayMinute);
                                 }
                                 if (!parameter.ContainsKey("TuesdayHour"))
                                 {
-                                    parameter.Add("TuesdayHour", (object)panel.LateToOpenTuesdayHour);
+                                    parameter.Add("TuesdayHour", panel.LateToOpenTuesdayHour);
                                 }
                                 if (!parameter.ContainsKey("TuesdayMinute"))
                                 {
-                                    parameter.Add("TuesdayMinute", (object)panel.LateToOpenTuesdayMinute);
+                                    parameter.Add("TuesdayMinute", panel.LateToOpenTuesdayMinute);
                                 }
                                 if (!parameter.ContainsKey("WednesdayHour"))
                                 {
-                                    parameter.Add("WednesdayHour", (object)panel.LateToOpenWednesdayHour);
+                                    parameter.Add("WednesdayHour", panel.LateToOpenWednesdayHour);
                                 }
                                 if (!parameter.ContainsKey("WednesdayMinute"))
                                 {
-                                    parameter.Add("WednesdayMinute", (object)panel.LateToOpenWednesdayMinute);
+                                    parameter.Add("WednesdayMinute", panel.LateToOpenWednesdayMinute);
                                 }
                                 if (!parameter.ContainsKey("ThursdayHour"))
                                 {
-                                    parameter.Add("ThursdayHour", (object)panel.LateToOpenThursdayHour);
+                                    parameter.Add("ThursdayHour", panel.LateToOpenThursdayHour);
                                 }
                                 if (!parameter.ContainsKey("ThursdayMinute"))
                                 {
-                                    parameter.Add("ThursdayMinute", (object)panel.LateToOpenThursdayMinute);
+                                    parameter.Add("ThursdayMinute", panel.LateToOpenThursdayMinute);
                                 }
                                 if (!parameter.ContainsKey("FridayHour"))
                                 {
-                                    parameter.Add("FridayHour", (object)panel.LateToOpenFridayHour);
+                                    parameter.Add("FridayHour", panel.LateToOpenFridayHour);
                                 }
                                 if (!parameter.ContainsKey("FridayMinute"))
                                 {
-                                    parameter.Add("FridayMinute", (object)panel.LateToOpenFridayMinute);
+                                    parameter.Add("FridayMinute", panel.LateToOpenFridayMinute);
                                 }
                                 if (!parameter.ContainsKey("SaturdayHour"))
                                 {
-                                    parameter.Add("SaturdayHour", (object)panel.LateToOpenSaturdayHour);
+                                    parameter.Add("SaturdayHour", panel.LateToOpenSaturdayHour);
                                 }
                                 if (!parameter.ContainsKey("SaturdayMinute"))
                                 {
-                                    parameter.Add("SaturdayMinute", (object)panel.LateToOpenSaturdayMinute);
+                                    parameter.Add("SaturdayMinute", panel.LateToOpenSaturdayMinute);
                                 }
                                 break;
                             case "TimeZone":

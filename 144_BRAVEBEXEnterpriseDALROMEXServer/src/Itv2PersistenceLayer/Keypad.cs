@@ -16,7 +16,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2PersistenceLayer
         /// </summary>
         internal void UpdateKeypad(Itv2IntrusionKeypad keypad, string[] prop, object[] args)
         {
-            ObjectHelper.UpdateObject(((LanneDex.CrossFire.Common.DataServiceLayer.DataServiceObject)keypad).ObjectKey, prop, args);
+            ObjectHelper.UpdateObject(keypad.ObjectKey, prop, args);
         }
 
 

@@ -48,7 +48,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2PersistenceLayer
                 {
                     // This query matches on DeviceID, the panel's object id, not its GUID, so it
                     // must get the same id the cache key uses.
-                    var result = (DataServiceObject)PersistenceUtility.GetObjectFromDb(typeof(Itv2IntrusionZone), "ZoneNumber = ? and DeviceID = ?", new object[] { zoneNumber, deviceId });
+                    var result = PersistenceUtility.GetObjectFromDb(typeof(Itv2IntrusionZone), "ZoneNumber = ? and DeviceID = ?", new object[] { zoneNumber, deviceId });
                     if (result != null)
                     {
                         var zone = result as Itv2IntrusionZone;
@@ -85,7 +85,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2PersistenceLayer
             // form.
             try
             {
-                var result = (DataServiceObject)PersistenceUtility.GetObjectFromDb(typeof(Itv2IntrusionZone), "ZoneNumber = ? and DeviceID = ?", new object[] { zoneNumber, deviceId });
+                var result = PersistenceUtility.GetObjectFromDb(typeof(Itv2IntrusionZone), "ZoneNumber = ? and DeviceID = ?", new object[] { zoneNumber, deviceId });
                 if (result != null)
                     return result as Itv2IntrusionZone;
             }
@@ -196,7 +196,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2PersistenceLayer
                 var cachedData = ServerComponentKnownObjects.Instance.Itv2Cache.Zone.Get(zoneGuid);
                 if (cachedData == null)
                 {
-                    var result = (DataServiceObject)PersistenceUtility.GetObjectFromDb(typeof(Itv2IntrusionZone), "GUID = ?", new object[] { zoneGuid });
+                    var result = PersistenceUtility.GetObjectFromDb(typeof(Itv2IntrusionZone), "GUID = ?", new object[] { zoneGuid });
                     if (result != null)
                     {
                         var zone = result as Itv2IntrusionZone;
@@ -227,7 +227,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2PersistenceLayer
                 var cachedData = ServerComponentKnownObjects.Instance.Itv2Cache.Zone.Get(objectId);
                 if (cachedData == null)
                 {
-                    var result = (DataServiceObject)PersistenceUtility.GetObjectFromDb(typeof(Itv2IntrusionZone), "ObjectID = ?", new object[] { objectId });
+                    var result = PersistenceUtility.GetObjectFromDb(typeof(Itv2IntrusionZone), "ObjectID = ?", new object[] { objectId });
                     if (result != null)
                     {
                         var zone = result as Itv2IntrusionZone;
@@ -259,7 +259,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2PersistenceLayer
                 var cachedData = ServerComponentKnownObjects.Instance.Itv2Cache.Zone.Get(objectId);
                 if (cachedData == null)
                 {
-                    var result = (DataServiceObject)PersistenceUtility.GetObjectFromDb(typeof(Itv2VirtualZone), "ObjectID = ?", new object[] { objectId });
+                    var result = PersistenceUtility.GetObjectFromDb(typeof(Itv2VirtualZone), "ObjectID = ?", new object[] { objectId });
                     if (result != null)
                     {
                         var zone = result as Itv2VirtualZone;

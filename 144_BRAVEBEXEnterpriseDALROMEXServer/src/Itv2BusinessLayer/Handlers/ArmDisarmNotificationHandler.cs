@@ -314,7 +314,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
         /// </summary>
         private void ReadZoneBypassStatusOnDisarm(Itv2IntrusionPanel itv2Panel)
         {
-            Itv2PanelController previousController = Itv2ServerComponent.GetController(((CoreDevice)itv2Panel).ObjectID);
+            Itv2PanelController previousController = Itv2ServerComponent.GetController(itv2Panel.ObjectID);
             if(previousController!=null)
             {
                 // The expected response is queued before the command is sent, so a fast reply can

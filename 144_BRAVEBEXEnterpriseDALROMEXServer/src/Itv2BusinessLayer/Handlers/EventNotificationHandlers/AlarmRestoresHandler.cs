@@ -47,7 +47,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                     zoneNumber = zoneNumber + 1;  // add 1 to make it 1 based for DB lookup
 
                     // Get Zone details from DB
-                    Caching.Itv2Zone itv2Zone = ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Zone.FindZoneByZoneNumberAndPanelId(zoneNumber, (int)panel.ObjectId);
+                    Caching.Itv2Zone itv2Zone = ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Zone.FindZoneByZoneNumberAndPanelId(zoneNumber, panel.ObjectId);
 
                     // An unknown or disabled zone is neither updated nor journaled.
                     if (itv2Zone != null && itv2Zone.Enabled)

@@ -41,7 +41,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                 // The cast assumes the persistence layer returns an Itv2IntrusionPanel for this
                 // object id. A different type throws InvalidCastException, and a null result fails
                 // at the first ObjectKey access. Either way the catch logs it.
-                Itv2IntrusionPanel retrievedPanel = (Itv2IntrusionPanel)ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Panel.FindPanelByObjectId(panel.ObjectId);
+                Itv2IntrusionPanel retrievedPanel = ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Panel.FindPanelByObjectId(panel.ObjectId);
                 int eventCode = (int)values["EventCode"];
 
                 // The branches test disjoint code ranges, so their order does not change the

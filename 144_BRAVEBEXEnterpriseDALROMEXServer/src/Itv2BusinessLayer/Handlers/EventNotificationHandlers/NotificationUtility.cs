@@ -38,7 +38,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                 AlarmFilter alarmfilter = ClientServerConnection.Instance.FindObject(typeof(AlarmFilter), predicataformat, values) as AlarmFilter;
 
                 // get first alarm filter linked with the panel
-                if (alarmfilter != null && ((CoreDevice)alarmfilter).Enabled) {
+                if (alarmfilter != null && alarmfilter.Enabled) {
                     // if alarm filter is enabled, check if filter contains
                     // any alarm type complies with this panel 
 

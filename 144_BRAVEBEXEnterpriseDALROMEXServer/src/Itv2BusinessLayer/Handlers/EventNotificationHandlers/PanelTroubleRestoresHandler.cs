@@ -47,7 +47,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                     // This index is zero-based. Every ranged branch adds 1 before journaling, so
                     // the journal always records a device number starting at 1.
                     int peripheralIndex = tblConditionID - 0x150001;
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity((object)itv2Panel, PanelTroubleRestoresJournalEnum.PanelPeripheralTroubleEvent, peripheralIndex + 1, msg);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity(itv2Panel, PanelTroubleRestoresJournalEnum.PanelPeripheralTroubleEvent, peripheralIndex + 1, msg);
                     return;
                 }
             #endregion
@@ -58,7 +58,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                 if (tblConditionID == 0x155288)
                 {
                     ClientServerConnection.Instance.UpdateObject(itv2Panel.ObjectKey, new string[] { "SystemTrouble" }, new object[] { TroubleTypesEnum.Restore });
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity((object)itv2Panel, PanelTroubleRestoresJournalEnum.OtherSystemTroubleEvent, msg);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity(itv2Panel, PanelTroubleRestoresJournalEnum.OtherSystemTroubleEvent, msg);
                     return;
                 }
             #endregion
@@ -69,7 +69,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                 {
                     ClientServerConnection.Instance.UpdateObject(itv2Panel.ObjectKey, new string[] { "SystemPeripheralTrouble" }, new object[] { TroubleTypesEnum.Restore });
                     int peripheralIndex = tblConditionID - 0x155301;
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity((object)itv2Panel, PanelTroubleRestoresJournalEnum.PeripheralSupervisionLossEvent, peripheralIndex + 1, msg);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity(itv2Panel, PanelTroubleRestoresJournalEnum.PeripheralSupervisionLossEvent, peripheralIndex + 1, msg);
                     return;
                 }
             #endregion
@@ -79,7 +79,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                 // restore any trouble flag on the panel record.
                 if (tblConditionID == 0x154B01)
                 {
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity((object)itv2Panel, PanelTroubleRestoresJournalEnum.ExpanderRestartEvent, msg);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity(itv2Panel, PanelTroubleRestoresJournalEnum.ExpanderRestartEvent, msg);
                     return;
                 }
             #endregion
@@ -91,7 +91,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                 {
                     ClientServerConnection.Instance.UpdateObject(itv2Panel.ObjectKey, new string[] { "SystemPeripheralTrouble" }, new object[] { TroubleTypesEnum.Restore });
                     int peripheralIndex = tblConditionID - 0x155501;
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity((object)itv2Panel, PanelTroubleRestoresJournalEnum.BellsSupervisionLossEvent, peripheralIndex + 1, msg);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity(itv2Panel, PanelTroubleRestoresJournalEnum.BellsSupervisionLossEvent, peripheralIndex + 1, msg);
                     return;
                 }
             #endregion
@@ -100,7 +100,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                 if (tblConditionID == 0x155287)
                 {
                     ClientServerConnection.Instance.UpdateObject(itv2Panel.ObjectKey, new string[] { "SystemTrouble" }, new object[] { TroubleTypesEnum.Restore });
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity((object)itv2Panel, PanelTroubleRestoresJournalEnum.OtherSupervisionLossEvent, msg);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity(itv2Panel, PanelTroubleRestoresJournalEnum.OtherSupervisionLossEvent, msg);
                     return;
                 }
             #endregion
@@ -111,7 +111,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                 {
                     ClientServerConnection.Instance.UpdateObject(itv2Panel.ObjectKey, new string[] { "SystemPeripheralTrouble" }, new object[] { TroubleTypesEnum.Restore });
                     int peripheralIndex = tblConditionID - 0x155701;
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity((object)itv2Panel, PanelTroubleRestoresJournalEnum.OutputTroubleEvent, peripheralIndex + 1, msg);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity(itv2Panel, PanelTroubleRestoresJournalEnum.OutputTroubleEvent, peripheralIndex + 1, msg);
                     return;
                 }
             #endregion
@@ -120,7 +120,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                 if (tblConditionID == 0x154B00)
                 {
                     ClientServerConnection.Instance.UpdateObject(itv2Panel.ObjectKey, new string[] { "SystemTrouble" }, new object[] { TroubleTypesEnum.Restore });
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity((object)itv2Panel, PanelTroubleRestoresJournalEnum.TamperTroubleEvent, msg);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity(itv2Panel, PanelTroubleRestoresJournalEnum.TamperTroubleEvent, msg);
                     return;
                 }
             #endregion
@@ -131,7 +131,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                 {
                     ClientServerConnection.Instance.UpdateObject(itv2Panel.ObjectKey, new string[] { "SystemPeripheralTrouble" }, new object[] { TroubleTypesEnum.Restore });
                     int peripheralIndex = tblConditionID - 0x155901;
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity((object)itv2Panel, PanelTroubleRestoresJournalEnum.JamTroubleLossEvent, peripheralIndex + 1, msg);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity(itv2Panel, PanelTroubleRestoresJournalEnum.JamTroubleLossEvent, peripheralIndex + 1, msg);
                     return;
                 }
             #endregion
@@ -140,7 +140,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                 if (tblConditionID == 0x154B02)
                 {
                     ClientServerConnection.Instance.UpdateObject(itv2Panel.ObjectKey, new string[] { "SystemTrouble" }, new object[] { TroubleTypesEnum.Restore });
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity((object)itv2Panel, PanelTroubleRestoresJournalEnum.PowerSupplyTroubleEvent, msg);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity(itv2Panel, PanelTroubleRestoresJournalEnum.PowerSupplyTroubleEvent, msg);
                     return;
                 }
             #endregion
@@ -151,7 +151,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                 {
                     ClientServerConnection.Instance.UpdateObject(itv2Panel.ObjectKey, new string[] { "SystemPeripheralTrouble" }, new object[] { TroubleTypesEnum.Restore });
                     int peripheralIndex = tblConditionID - 0x155B01;
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity((object)itv2Panel, PanelTroubleRestoresJournalEnum.PowerSupTroubleLossEvent, peripheralIndex + 1, msg);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity(itv2Panel, PanelTroubleRestoresJournalEnum.PowerSupTroubleLossEvent, peripheralIndex + 1, msg);
                     return;
                 }
             #endregion
@@ -160,7 +160,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                 if (tblConditionID == 0x154B03)
                 {
                     ClientServerConnection.Instance.UpdateObject(itv2Panel.ObjectKey, new string[] { "SystemTrouble" }, new object[] { TroubleTypesEnum.Restore });
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity((object)itv2Panel, PanelTroubleRestoresJournalEnum.BellRelayTroubleEvent, msg);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity(itv2Panel, PanelTroubleRestoresJournalEnum.BellRelayTroubleEvent, msg);
                     return;
                 }
             #endregion
@@ -171,7 +171,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                 {
                     ClientServerConnection.Instance.UpdateObject(itv2Panel.ObjectKey, new string[] { "SystemPeripheralTrouble" }, new object[] { TroubleTypesEnum.Restore });
                     int peripheralIndex = tblConditionID - 0x155D01;
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity((object)itv2Panel, PanelTroubleRestoresJournalEnum.BellTroubleEvent, peripheralIndex + 1, msg);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity(itv2Panel, PanelTroubleRestoresJournalEnum.BellTroubleEvent, peripheralIndex + 1, msg);
                     return;
                 }
             #endregion
@@ -180,7 +180,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                 if (tblConditionID == 0x155275)
                 {
                     ClientServerConnection.Instance.UpdateObject(itv2Panel.ObjectKey, new string[] { "SystemTrouble" }, new object[] { TroubleTypesEnum.Restore });
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity((object)itv2Panel, PanelTroubleRestoresJournalEnum.LoopTroubleEvent, msg);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity(itv2Panel, PanelTroubleRestoresJournalEnum.LoopTroubleEvent, msg);
                     return;
                 }
             #endregion
@@ -189,7 +189,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                 if (tblConditionID == 0x15527B)
                 {
                     ClientServerConnection.Instance.UpdateObject(itv2Panel.ObjectKey, new string[] { "SystemTrouble" }, new object[] { TroubleTypesEnum.Restore });
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity((object)itv2Panel, PanelTroubleRestoresJournalEnum.LoopShortEvent, msg);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity(itv2Panel, PanelTroubleRestoresJournalEnum.LoopShortEvent, msg);
                     return;
                 }
             #endregion
@@ -200,7 +200,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                 if (tblConditionID == 0x15527C)
                 {
                     ClientServerConnection.Instance.UpdateObject(itv2Panel.ObjectKey, new string[] { "CommunicationTrouble" }, new object[] { TroubleTypesEnum.Restore });
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity((object)itv2Panel, PanelTroubleRestoresJournalEnum.CommFailEvent, msg);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity(itv2Panel, PanelTroubleRestoresJournalEnum.CommFailEvent, msg);
                     return;
                 }
             #endregion
@@ -209,7 +209,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                 if (tblConditionID == 0x15527D)
                 {
                     ClientServerConnection.Instance.UpdateObject(itv2Panel.ObjectKey, new string[] { "SystemTrouble" }, new object[] { TroubleTypesEnum.Restore });
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity((object)itv2Panel, PanelTroubleRestoresJournalEnum.SWRevNumRestoreEvent, msg);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity(itv2Panel, PanelTroubleRestoresJournalEnum.SWRevNumRestoreEvent, msg);
                     return;
                 }
             #endregion
@@ -218,7 +218,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                 if (tblConditionID == 0x15527E)
                 {
                     ClientServerConnection.Instance.UpdateObject(itv2Panel.ObjectKey, new string[] { "SystemTrouble" }, new object[] { TroubleTypesEnum.Restore });
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity((object)itv2Panel, PanelTroubleRestoresJournalEnum.SWBootRev, msg);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity(itv2Panel, PanelTroubleRestoresJournalEnum.SWBootRev, msg);
                     return;
                 }
             #endregion
@@ -230,7 +230,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                 {
                     ClientServerConnection.Instance.UpdateObject(itv2Panel.ObjectKey, new string[] { "CommunicationTrouble" }, new object[] { TroubleTypesEnum.Restore });
                     int peripheralIndex = tblConditionID - 0x15528C;
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity((object)itv2Panel, PanelTroubleRestoresJournalEnum.CommFailedEvent, peripheralIndex + 1, msg);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity(itv2Panel, PanelTroubleRestoresJournalEnum.CommFailedEvent, peripheralIndex + 1, msg);
                     return;
                 }
             #endregion
@@ -242,7 +242,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                 {
                     ClientServerConnection.Instance.UpdateObject(itv2Panel.ObjectKey, new string[] { "CommunicationTrouble" }, new object[] { TroubleTypesEnum.Restore });
                     int peripheralIndex = tblConditionID - 0x155290;
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity((object)itv2Panel, PanelTroubleRestoresJournalEnum.CommFail118_19Event, peripheralIndex + 1, msg);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity(itv2Panel, PanelTroubleRestoresJournalEnum.CommFail118_19Event, peripheralIndex + 1, msg);
                     return;
                 }
             #endregion
@@ -251,7 +251,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                 if (tblConditionID == 0x155280)
                 {
                     ClientServerConnection.Instance.UpdateObject(itv2Panel.ObjectKey, new string[] { "SystemTrouble" }, new object[] { TroubleTypesEnum.Restore });
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity((object)itv2Panel, PanelTroubleRestoresJournalEnum.HardwareRevRestoreEvent, msg);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity(itv2Panel, PanelTroubleRestoresJournalEnum.HardwareRevRestoreEvent, msg);
                     return;
                 }
             #endregion
@@ -260,7 +260,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                 if (tblConditionID == 0x155281)
                 {
                     ClientServerConnection.Instance.UpdateObject(itv2Panel.ObjectKey, new string[] { "SystemTrouble" }, new object[] { TroubleTypesEnum.Restore });
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity((object)itv2Panel, PanelTroubleRestoresJournalEnum.StayModeOpenEvent, msg);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity(itv2Panel, PanelTroubleRestoresJournalEnum.StayModeOpenEvent, msg);
                     return;
                 }
             #endregion
@@ -269,7 +269,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                 if (tblConditionID == 0x155282)
                 {
                     ClientServerConnection.Instance.UpdateObject(itv2Panel.ObjectKey, new string[] { "SystemTrouble" }, new object[] { TroubleTypesEnum.Restore });
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity((object)itv2Panel, PanelTroubleRestoresJournalEnum.StonlyStayFailEvent, msg);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity(itv2Panel, PanelTroubleRestoresJournalEnum.StonlyStayFailEvent, msg);
                     return;
                 }
             #endregion
@@ -280,7 +280,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                 if (tblConditionID == 0x155285)
                 {
                     ClientServerConnection.Instance.UpdateObject(itv2Panel.ObjectKey, new string[] { "SensorTrouble" }, new object[] { TroubleTypesEnum.Restore });
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity((object)itv2Panel, PanelTroubleRestoresJournalEnum.ZoneAlarmMemoryEvent, msg);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity(itv2Panel, PanelTroubleRestoresJournalEnum.ZoneAlarmMemoryEvent, msg);
                     return;
                 }
             #endregion
@@ -289,7 +289,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                 if (tblConditionID == 0x155286)
                 {
                     ClientServerConnection.Instance.UpdateObject(itv2Panel.ObjectKey, new string[] { "SystemTrouble" }, new object[] { TroubleTypesEnum.Restore });
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity((object)itv2Panel, PanelTroubleRestoresJournalEnum.TamperMemoryEvent, msg);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity(itv2Panel, PanelTroubleRestoresJournalEnum.TamperMemoryEvent, msg);
                     return;
                 }
             #endregion
@@ -300,7 +300,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                 if (tblConditionID == 0x154C66)
                 {
                     ClientServerConnection.Instance.UpdateObject(itv2Panel.ObjectKey, new string[] { "CommunicationTrouble" }, new object[] { TroubleTypesEnum.Restore });
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity((object)itv2Panel, PanelTroubleRestoresJournalEnum.PanelCommFailEvent, msg);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity(itv2Panel, PanelTroubleRestoresJournalEnum.PanelCommFailEvent, msg);
                     return;
                 }
             #endregion
@@ -312,7 +312,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                 {
                     ClientServerConnection.Instance.UpdateObject(itv2Panel.ObjectKey, new string[] { "CommunicationTrouble" }, new object[] { TroubleTypesEnum.Restore });
                     int peripheralIndex = tblConditionID - 0x1552B4;
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity((object)itv2Panel, PanelTroubleRestoresJournalEnum.PanelCommFail118_19Event, peripheralIndex + 1, msg);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity(itv2Panel, PanelTroubleRestoresJournalEnum.PanelCommFail118_19Event, peripheralIndex + 1, msg);
                     return;
                 }
             #endregion
@@ -324,7 +324,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                 {
                     ClientServerConnection.Instance.UpdateObject(itv2Panel.ObjectKey, new string[] { "SensorTrouble" }, new object[] { TroubleTypesEnum.Restore });
                     int peripheralIndex = tblConditionID - 0x1552B8;
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity((object)itv2Panel, PanelTroubleRestoresJournalEnum.ZoneAlarmMemoryExapnderEvent, peripheralIndex + 1, msg);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity(itv2Panel, PanelTroubleRestoresJournalEnum.ZoneAlarmMemoryExapnderEvent, peripheralIndex + 1, msg);
                     return;
                 }
             #endregion
@@ -336,7 +336,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                 {
                     ClientServerConnection.Instance.UpdateObject(itv2Panel.ObjectKey, new string[] { "SensorTrouble" }, new object[] { TroubleTypesEnum.Restore });
                     int peripheralIndex = tblConditionID - 0x1552BC;
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity((object)itv2Panel, PanelTroubleRestoresJournalEnum.ZoneTroubleMemoryExpanderEvent, peripheralIndex + 1, msg);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity(itv2Panel, PanelTroubleRestoresJournalEnum.ZoneTroubleMemoryExpanderEvent, peripheralIndex + 1, msg);
                     return;
                 }
             #endregion
@@ -345,7 +345,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                 if (tblConditionID == 0x154C6B)
                 {
                     ClientServerConnection.Instance.UpdateObject(itv2Panel.ObjectKey, new string[] { "SystemTrouble" }, new object[] { TroubleTypesEnum.Restore });
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity((object)itv2Panel, PanelTroubleRestoresJournalEnum.PanelAlarmMemoryEvent, msg);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity(itv2Panel, PanelTroubleRestoresJournalEnum.PanelAlarmMemoryEvent, msg);
                     return;
                 }
             #endregion
@@ -354,7 +354,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                 if (tblConditionID == 0x154C6C)
                 {
                     ClientServerConnection.Instance.UpdateObject(itv2Panel.ObjectKey, new string[] { "SystemTrouble" }, new object[] { TroubleTypesEnum.Restore });
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity((object)itv2Panel, PanelTroubleRestoresJournalEnum.PanelTamperMemoryEvent, msg);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity(itv2Panel, PanelTroubleRestoresJournalEnum.PanelTamperMemoryEvent, msg);
                     return;
                 }
             #endregion
@@ -363,7 +363,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                 if (tblConditionID == 0x154C6D)
                 {
                     ClientServerConnection.Instance.UpdateObject(itv2Panel.ObjectKey, new string[] { "SystemTrouble" }, new object[] { TroubleTypesEnum.Restore });
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity((object)itv2Panel, PanelTroubleRestoresJournalEnum.PanelPowerSupplyTroubleLossEvent, msg);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity(itv2Panel, PanelTroubleRestoresJournalEnum.PanelPowerSupplyTroubleLossEvent, msg);
                     return;
                 }
             #endregion
@@ -372,7 +372,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                 if (tblConditionID == 0x154C6E)
                 {
                     ClientServerConnection.Instance.UpdateObject(itv2Panel.ObjectKey, new string[] { "SystemTrouble" }, new object[] { TroubleTypesEnum.Restore });
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity((object)itv2Panel, PanelTroubleRestoresJournalEnum.PanelHardwareRev, msg);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity(itv2Panel, PanelTroubleRestoresJournalEnum.PanelHardwareRev, msg);
                     return;
                 }
             #endregion
@@ -381,7 +381,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                 if (tblConditionID == 0x154C6F)
                 {
                     ClientServerConnection.Instance.UpdateObject(itv2Panel.ObjectKey, new string[] { "SystemTrouble" }, new object[] { TroubleTypesEnum.Restore });
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity((object)itv2Panel, PanelTroubleRestoresJournalEnum.PanelSWBootRev, msg);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity(itv2Panel, PanelTroubleRestoresJournalEnum.PanelSWBootRev, msg);
                     return;
                 }
             #endregion
@@ -390,7 +390,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                 if (tblConditionID == 0x154C70)
                 {
                     ClientServerConnection.Instance.UpdateObject(itv2Panel.ObjectKey, new string[] { "SystemTrouble" }, new object[] { TroubleTypesEnum.Restore });
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity((object)itv2Panel, PanelTroubleRestoresJournalEnum.PanelSWRevNumEvent, msg);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity(itv2Panel, PanelTroubleRestoresJournalEnum.PanelSWRevNumEvent, msg);
                     return;
                 }
             #endregion
@@ -399,7 +399,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                 if (tblConditionID == 0x154C75)
                 {
                     ClientServerConnection.Instance.UpdateObject(itv2Panel.ObjectKey, new string[] { "SystemTrouble" }, new object[] { TroubleTypesEnum.Restore });
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity((object)itv2Panel, PanelTroubleRestoresJournalEnum.PanelStayModeOpenEvent, msg);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity(itv2Panel, PanelTroubleRestoresJournalEnum.PanelStayModeOpenEvent, msg);
                     return;
                 }
             #endregion
@@ -410,7 +410,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                 if (tblConditionID == 0x154C76)
                 {
                     ClientServerConnection.Instance.UpdateObject(itv2Panel.ObjectKey, new string[] { "SensorTrouble" }, new object[] { TroubleTypesEnum.Restore });
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity((object)itv2Panel, PanelTroubleRestoresJournalEnum.PanelZoneAlarmMemoryEvent, msg);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity(itv2Panel, PanelTroubleRestoresJournalEnum.PanelZoneAlarmMemoryEvent, msg);
                     return;
                 }
             #endregion
@@ -419,7 +419,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                 if (tblConditionID == 0x154C77)
                 {
                     ClientServerConnection.Instance.UpdateObject(itv2Panel.ObjectKey, new string[] { "SensorTrouble" }, new object[] { TroubleTypesEnum.Restore });
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity((object)itv2Panel, PanelTroubleRestoresJournalEnum.PanelZoneTroubleMemoryEvent, msg);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity(itv2Panel, PanelTroubleRestoresJournalEnum.PanelZoneTroubleMemoryEvent, msg);
                     return;
                 }
             #endregion
@@ -428,7 +428,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                 if (tblConditionID == 0x154C78)
                 {
                     ClientServerConnection.Instance.UpdateObject(itv2Panel.ObjectKey, new string[] { "SensorTrouble" }, new object[] { TroubleTypesEnum.Restore });
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity((object)itv2Panel, PanelTroubleRestoresJournalEnum.PanelZoneTamperMemoryEvent, msg);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity(itv2Panel, PanelTroubleRestoresJournalEnum.PanelZoneTamperMemoryEvent, msg);
                     return;
                 }
             #endregion
@@ -437,7 +437,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                 if (tblConditionID == 0x154C79)
                 {
                     ClientServerConnection.Instance.UpdateObject(itv2Panel.ObjectKey, new string[] { "SensorTrouble" }, new object[] { TroubleTypesEnum.Restore });
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity((object)itv2Panel, PanelTroubleRestoresJournalEnum.PanelZoneFaultMemoryEvent, msg);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalPanelTroubleRestoresEventNotificationActivity(itv2Panel, PanelTroubleRestoresJournalEnum.PanelZoneFaultMemoryEvent, msg);
                     return;
                 }
             #endregion
