@@ -133,7 +133,7 @@ namespace Host
                         p.SetValue(dso, Convert(text, p.PropertyType), null);
                     else
                         // a stored procedure's column: a whole number as the database's int
-                        dso[name] = dso is StoredProcedureRow && int.TryParse(text, NumberStyles.None, CultureInfo.InvariantCulture, out int number) ? (object)number : text;
+                        dso[name] = dso is StoredProcedureRow && int.TryParse(text, NumberStyles.None, CultureInfo.InvariantCulture, out int number) ? number : text;
                 }
                 if (child) aggregate.Container.Add(dso); else aggregate = dso;
                 ClientServerConnection.Instance.PersistObject(aggregate);

@@ -91,7 +91,7 @@ namespace JALBERIO.Unified.Client.Core.Misc
 
         /// <summary>A verb without icon or handler (what the operator may do, for the privilege lists).</summary>
         public AddInVerb(string addInName, string dataType, CoreDSO[] dsos, string coreVerbFullName, string displayName)
-            : this(addInName, dataType, dsos, coreVerbFullName, displayName, (ImageSource)null, 0)
+            : this(addInName, dataType, dsos, coreVerbFullName, displayName, null, 0)
         {
         }
 
@@ -161,7 +161,7 @@ namespace JALBERIO.Unified.Client.Core.Misc
         public AddInCommand(string addInName, string dataType, CoreDSO[] dsos, string coreVerbFullName, string displayName, ImageSource icon,
             int groupNumber, bool enabled, ExecuteEventHandler execute, bool isToggle, object tag)
             : this(addInName, dataType, dsos, coreVerbFullName, displayName, icon, groupNumber, enabled,
-                execute == null ? (Func<object, EventArgs, bool>)null : new Func<object, EventArgs, bool>(execute))
+                execute == null ? null : new Func<object, EventArgs, bool>(execute))
         {
         }
 

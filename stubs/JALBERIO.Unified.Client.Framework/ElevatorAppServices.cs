@@ -8,7 +8,7 @@ namespace JALBERIO.Unified.Client.Framework.Interfaces
     {
         public static object CreateUIElement(this IAppServices appServices, string guiType, string guiVerb)
         {
-            return appServices == null ? null : appServices.CreateUIElement(guiType, guiVerb, (DataSet)null);
+            return appServices == null ? null : appServices.CreateUIElement(guiType, guiVerb, null);
         }
     }
 }

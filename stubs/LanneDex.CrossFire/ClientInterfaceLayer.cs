@@ -277,7 +277,7 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
         }
 
         /// <summary>Every object of the type (BelreRen client 074).</summary>
-        public object FindCollection(Type type) { return FindCollection(type, null, (object[])null); }
+        public object FindCollection(Type type) { return FindCollection(type, null, null); }
 
         /// <summary>Objects of the type (or derived) matching the where-clause ("A = ? AND B = ?"; null = all).</summary>
         public object FindCollection(Type type, string whereClause, params object[] arguments)
@@ -573,7 +573,7 @@ namespace LanneDex.CrossFire.Common.ClientInterfaceLayer
                 // place of the ? (072's "GroupType = '…'") is compared as it is, a bare number (074's "Template=0") as a number
                 Match m = Regex.Match(term.Trim().Trim('(', ')'), @"^\[?(\w+)\]?\s*(=|!=|<>)\s*(?:\?|'([^']*)'|(-?\d+))$");
                 if (!m.Success) throw new NotSupportedException("The in-memory data service answers only 'Prop = ?' (or '!=', or a quoted literal or number) clauses: " + whereClause);
-                object want = m.Groups[3].Success ? m.Groups[3].Value : m.Groups[4].Success ? (object)long.Parse(m.Groups[4].Value, CultureInfo.InvariantCulture) : arguments != null && arg < arguments.Length ? arguments[arg++] : null;
+                object want = m.Groups[3].Success ? m.Groups[3].Value : m.Groups[4].Success ? long.Parse(m.Groups[4].Value, CultureInfo.InvariantCulture) : arguments != null && arg < arguments.Length ? arguments[arg++] : null;
                 object have;
                 if (!row.TryGetValue(m.Groups[1].Value, out have))
                 {

@@ -257,7 +257,7 @@ namespace LanneDex.CrossFire.Common.Core
         private static readonly List<KeyValuePair<string, string>> entries = new List<KeyValuePair<string, string>>();
         private readonly string source;
         public ErrorLogger(string source) { this.source = source; }
-        public ErrorLogger(bool useEventLog) : this((string)null) { }
+        public ErrorLogger(bool useEventLog) : this(null) { }
         /// <summary>Logs an exception (named by the OTIS driver, 117).</summary>
         public void WriteLogEntry(Exception exception, EventLogEntryType type) { WriteLogEntry(exception == null ? string.Empty : exception.ToString(), type); }
         public void WriteLogEntry(string message, EventLogEntryType type)
