@@ -332,7 +332,7 @@ namespace Integrations.Tests
         {
             Assert.Throws<ArgumentException>(() => TransportFactory.GetTcpClientTransportObject("127.0.0.1", 1, type: ConnectionType.UdpClient));
             Assert.Throws<ArgumentException>(() => TransportFactory.GetTcpClientTransportObject("", 1));
-            Assert.Throws<ArgumentException>(() => TransportFactory.GetTcpClientTransportObject((Socket)null));
+            Assert.Throws<ArgumentException>(() => TransportFactory.GetTcpClientTransportObject(null));
             Assert.Throws<ArgumentException>(() => TransportFactory.GetUdpClientTransportObject("127.0.0.1", 1, "127.0.0.1", 2, type: ConnectionType.TcpClient));
             Assert.Throws<ArgumentException>(() => TransportFactory.GetTcpServerTransportObject("127.0.0.1", 1, ConnectionType.UdpServer));
             Assert.Throws<ArgumentException>(() => TransportFactory.GetTcpServerTransportObject(null, 1));
