@@ -349,7 +349,6 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
         
         /// <summary>
         /// Find list of Kiosk object associated with Landing Matrix
-        /// Added for SCR-1900
         /// </summary>
         /// <param name="LandingMatrixtID">Landing Matrixt ID</param>
         public static CoreDSO[] FindAllKisokCallTypeForDLM(int LandingMatrixtID)
@@ -376,7 +375,6 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
 
         /// <summary>
         /// Find list of ESDOPConnectedDisconnectedLandingMatrix object associated with DOP Object
-        /// Modified for SCR-1951
         /// </summary>
         /// <param name="dopObjectId">DOP Object ID</param>
         public static CoreDSO[] FindAllKisokCallTypeForConnectedDLM(int dopObjectId)
@@ -401,7 +399,6 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
 
         /// <summary>
         /// Find list of ESDOPConnectedDisconnectedLandingMatrix object associated with DOP Object
-        /// Modified for SCR-1951
         /// </summary>
         /// <param name="dopObjectId">DOP Object ID</param>
         public static CoreDSO[] FindAllKisokCallTypeForDisConnectedDLM(int dopObjectId)        {

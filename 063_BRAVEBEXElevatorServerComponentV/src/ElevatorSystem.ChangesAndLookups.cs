@@ -89,7 +89,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                                     // A different floor count changes the size of both the global
                                     // and the DL landing matrices, so both are sent again on every
                                     // channel.
-                                    case "NumberOfFloors": //Ticket 19635
+                                    case "NumberOfFloors":
                                         elevatorSystem.NumberOfFloors = keES.NumberOfFloors;
                                         ProcessGlobalLM(keES, true, true,
                                             ElevatorChannelType.None, false);
@@ -321,7 +321,6 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                     ProcessGlobalLM(elevatorSystem, true, true, channelType, false);
                 }
 
-                //Ticket 19635
                 ProcessDLLandingMatrix(elevatorSystem, true, true, channelType);
 
                 // When a channel comes up, active event schedules, manual actions and scheduled
@@ -330,11 +329,11 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
 
                 ManualActionServerObject.ProcessActiveManualAction();
 
-                //Task 12143: New Elevator System GUI - auto actions should be supported
+                //New Elevator System GUI - auto actions should be supported
                 VeldadexElevatorActionObject.DoAction4ScheduleOnElevator(elevatorSystem.ObjectID, elevatorSystem.GUID);
                 JournalEvents.JornalElevatorSystemStatus(elevatorSystem, strCommunicationStatusName, newValue);
 
-                #region Task 13033; Journal event implementation for Veldadex Elevator State
+                #region Journal event implementation for Veldadex Elevator State
                 JournalEvents.JournalElevatorState(elevatorSystem, strCommunicationStatusName);
                 #endregion
             }
@@ -345,7 +344,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
 
                 JournalEvents.JornalElevatorSystemStatus(elevatorSystem, strCommunicationStatusName, newValue);
 
-                #region Task 13033; Journal event implementation for Veldadex Elevator State
+                #region Journal event implementation for Veldadex Elevator State
                 JournalEvents.JournalElevatorState(elevatorSystem, strCommunicationStatusName);
                 #endregion
             }
@@ -362,7 +361,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
             {
                 JournalEvents.JornalElevatorSystemStatus(elevatorSystem, strCommunicationStatusName, newValue);
 
-                #region Task 13033; Journal event implementation for Veldadex Elevator State
+                #region Journal event implementation for Veldadex Elevator State
                 JournalEvents.JournalElevatorState(elevatorSystem, strCommunicationStatusName);
                 #endregion
             }
@@ -373,7 +372,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
 
                 JournalEvents.JornalElevatorSystemStatus(elevatorSystem, strCommunicationStatusName, newValue);
 
-                #region Task 13033; Journal event implementation for Veldadex Elevator State
+                #region Journal event implementation for Veldadex Elevator State
                 JournalEvents.JournalElevatorState(elevatorSystem, strCommunicationStatusName);
                 #endregion
             }
