@@ -561,8 +561,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
                                     eventFloorAction.Key == floorObjectId)
                                 {
                                     // Check if the event is cleared
-                                    // Check for Contains fix added on 9th Aug'09 for Ticket CROSSFIRE00058708 Can be reproduced with TTCIM V6.3 SP1 Pro Ver 6.5.649.0 
-                                    // and Astra Ver 5.3. The FloorCoreObject is setting to null if the Event of the Floor is cleared and we enter this 
+                                    // Check for Contains: the FloorCoreObject is setting to null if the Event of the Floor is cleared and we enter this 
                                     // method for Changed to Cleardown.
                                     BelreRenESFloor floorCoreObject = FloorObject.FindFloorObject(floorObjectId);
                                     // The ContainsKey check is made again on purpose. The record
