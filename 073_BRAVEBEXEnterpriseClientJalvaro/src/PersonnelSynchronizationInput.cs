@@ -46,7 +46,6 @@ namespace BRAVEBEX.Enterprise.Client.Jalvaro
 
 
         /// <summary> Register the server JalvaroElevatorObject to receive ClientCallback for the SynchronizeProgress action. </summary>
-        /// <userstory name="PersonnelSynchronization">B4C BG/DEV5 #3284: Personnel synchronization page - synchronization displays progress bar</userstory>
         private void RegisterObjectKeyClientCallback()
         {
             // Only SynchronizeProgress notifications raised for JalvaroElevatorObject reach the
@@ -60,7 +59,6 @@ namespace BRAVEBEX.Enterprise.Client.Jalvaro
 
 
         /// <summary> Unregister the server JalvaroElevatorObject for the SynchronizeProgress action. </summary>
-        /// <userstory name="PersonnelSynchronization">B4C BG/DEV5 #3284: Personnel synchronization page - synchronization displays progress bar</userstory>
         private void UnRegisterObjectKeyClientCallback()
         {
             ClientServerConnection.Instance.UnregisterClientCallback(typeof(SynchronizeProgress), new EventHandler(SynchronizeProgressActionOccured));            
@@ -72,7 +70,6 @@ namespace BRAVEBEX.Enterprise.Client.Jalvaro
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        /// <userstory name="PersonnelSynchronization">B4C BG/DEV5 #3284: Personnel synchronization page - synchronization displays progress bar</userstory>
         void SynchronizeProgressActionOccured(object sender, EventArgs e)
         {
             SynchronizeProgress synchronizeProgress = e as SynchronizeProgress;
@@ -93,9 +90,6 @@ namespace BRAVEBEX.Enterprise.Client.Jalvaro
         /// Result about whether the ActionExecutor shows up on the context menu.
         /// </summary>
         /// <value><c>true</c> if show on context menu; otherwise, <c>false</c>.</value>
-        /// <userstory name="PersonnelSynchronization">B4C DEV12 #6400: Personnel synchronization action update - communication state to update</userstory>
-        /// <userstory name="PersonnelSynchronization">B4C DEV12 #4761: Personnel synchronization action in progress - If synchronization in progress, the greyed out the action</userstory>
-        /// <userstory name="PersonnelSynchronization">B4C BG/DEV5 #3285: Personnel synchronization page - synchronization action within navigation</userstory>
         public override bool ShowOnContextMenu
         {
             // One unusable elevator in the selection hides the action for the whole selection, so
@@ -116,7 +110,7 @@ namespace BRAVEBEX.Enterprise.Client.Jalvaro
                                 return false;
                             }
 
-                            // Browser receives communication status in OHR.  B4C DEV12 #6400
+                            // Browser receives communication status in OHR.
                             if (jalvaroCCUREElevator.CommunicationStatus == CommunicationStateEnum.Offline ||
                                 jalvaroCCUREElevator.CommunicationStatus == CommunicationStateEnum.Unknown)
                             {
@@ -149,12 +143,6 @@ namespace BRAVEBEX.Enterprise.Client.Jalvaro
         /// </summary>
         /// <param name="args"></param>
         /// <returns>Return result</returns>
-        /// <userstory name="PersonnelSynchronization">B4C DEV12 #6405: Personnel synchronization action requests - action updates communications status before synchronizing</userstory>
-        /// <userstory name="PersonnelSynchronization">B4C BG BG#4270: Personnel synchronization action in 6.5</userstory>
-        /// <userstory name="PersonnelSynchronization">B4C BG/DEV5 #3284: Personnel synchronization page - synchronization displays progress bar</userstory>
-        /// <userstory name="PersonnelSynchronization">B4C DEV12 #6730: Personnel synchronization issue instance of MultiselectResponse is configuring weird</userstory>
-        /// <userstory name="PersonnelSynchronization">B4C DEV12 #6748: pcp synchronization fails for multiple default elevators</userstory>
-        /// <userstory name="PersonnelSynchronization">B2B MPM R2 #2161 PCP sync Progress Bar</userstory>
         public override object Execute(EventArgs args)
         {
             if (ClientComponent != null)
