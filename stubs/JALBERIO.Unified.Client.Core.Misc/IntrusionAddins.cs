@@ -1,6 +1,5 @@
 // Stand-in for members of the JALBERIO client's GuiStaticLibrary that the Galaxy and ITV2 intrusion
 // add-ins (030 110 127 128 129) call, and the client lites (system variable, time zone) they name.
-// Added for the intrusion add-ins (issue 11).
 using System.Windows;
 
 namespace JALBERIO.Unified.Client.Core.Misc
