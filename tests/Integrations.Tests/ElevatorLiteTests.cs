@@ -8,7 +8,7 @@ using Xunit;
 namespace Integrations.Tests
 {
     /// <summary>
-    /// Issue 13 (Veldadex WPF add-ins 089, 090): the lite rules their edit screens' saves rest on, over the
+    /// Veldadex WPF add-ins 089, 090: the lite rules their edit screens' saves rest on, over the
     /// in-memory data service. The screens themselves are WPF and are followed through the code, not run.
     /// </summary>
     public class ElevatorLiteTests

@@ -204,7 +204,7 @@ namespace Integrations.Tests
             Assert.Single(BaseServerComponent.GetObjectFromCache(typeof(CoreTestCachedDevice), new[] { "Name" }, new object[] { "basement" }));
         }
 
-        // Issue 56, 079: a type unloaded from the cache (a driver stopping) is loaded again when it starts again.
+        // 079: a type unloaded from the cache (a driver stopping) is loaded again when it starts again.
         [Fact]
         public void Cache_unloaded_and_loaded_again_holds_the_stored_objects()
         {

@@ -14,7 +14,7 @@ using Xunit;
 namespace Integrations.Tests
 {
     /// <summary>
-    /// Issue 13 (Veldadex): the objects' save rules (006, 083, 112), the floor strategy (012) and the
+    /// Veldadex: the objects' save rules (006, 083, 112), the floor strategy (012) and the
     /// lite records the add-ins use (056), over the in-memory data service.
     /// </summary>
     public class VeldadexTests
@@ -156,7 +156,7 @@ namespace Integrations.Tests
         }
     }
 
-    /// <summary>Issue 13, 071: the Veldadex CrossFire client's elevator-system editor and its manual actions.</summary>
+    /// <summary>071: the Veldadex CrossFire client's elevator-system editor and its manual actions.</summary>
     public class VeldadexClientTests
     {
         private static ClientServerConnection Data => ClientServerConnection.Instance;
@@ -209,7 +209,7 @@ namespace Integrations.Tests
             Assert.Equal(BRAVEBEX.Enterprise.Common.ElevatorObjects.FloorStatus.Unsecure, ((VeldadexCCUREFloor)Data.FindObject(floor.ObjectKey)).FloorStatus);
         }
 
-        // Issue 56, 071's VeldadexESEditor: each open editor checks the addresses against its own system's stored ones.
+        // 071's VeldadexESEditor: each open editor checks the addresses against its own system's stored ones.
         [Fact]
         public void An_elevator_system_editor_saves_its_stored_address_while_another_systems_editor_is_open()
         {
