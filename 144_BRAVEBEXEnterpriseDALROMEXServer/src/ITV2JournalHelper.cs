@@ -147,7 +147,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
         {
             try
             {
-				//SSP-46195 Updating the journal message based on configuration selection
+				//Updating the journal message based on configuration selection
 				if (journalOptions != PersistMessage.NoWriteNoBroadcast)
 				{
                     var primaryDso = (DataServiceObject)primaryDsoObject;
@@ -196,7 +196,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
         {
             try
             {
-				//SSP-46195 Updating the journal message based on configuration selection
+				//Updating the journal message based on configuration selection
 				if (journalOptions != PersistMessage.NoWriteNoBroadcast)
 				{
                     var primaryDso = (DataServiceObject)primaryDsoObject;
@@ -228,7 +228,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
                     {"MessageUtc", DateTime.UtcNow},
                     {"PersistOption", journalOptions}
                 };
-					//SSP-46195 Updating because thirdDso and fourthDso could be null
+					//Updating because thirdDso and fourthDso could be null
 					if (thirdDso != null && dic != null)
 					{
 						dic.Add("ThirdObject", thirdDso);
@@ -257,7 +257,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
         {
             try
             {
-				//SSP-46195 Updating the journal message based on configuration selection
+				//Updating the journal message based on configuration selection
 				if (journalOptions != PersistMessage.NoWriteNoBroadcast)
 				{
                     var primaryDso = (DataServiceObject)primaryDsoObject;
@@ -303,7 +303,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
         {
             try
             {
-                //SSP-46195 Updating the journal message based on configuration selection
+                //Updating the journal message based on configuration selection
                 if (journalOptions != PersistMessage.NoWriteNoBroadcast)
                 {
                     var primaryDso = (DataServiceObject)primaryDsoObject;
@@ -348,7 +348,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
         {
             try
             {
-                //SSP-46195 Updating the journal message based on configuration selection
+                //Updating the journal message based on configuration selection
                 if (journalOptions != PersistMessage.NoWriteNoBroadcast)
                 {
                     var primaryDso = (DataServiceObject)primaryDsoObject;
@@ -394,7 +394,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
         {
             try
             {
-                //SSP-46195 Updating the journal message based on configuration selection
+                //Updating the journal message based on configuration selection
                 if (journalOptions != PersistMessage.NoWriteNoBroadcast)
                 {
                     var primaryDso = (DataServiceObject)primaryDsoObject;
@@ -439,7 +439,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
         {
             try
             {
-                //SSP-46195 Updating the journal message based on configuration selection
+                //Updating the journal message based on configuration selection
                 if (journalOptions != PersistMessage.NoWriteNoBroadcast)
                 {
                     var primaryDso = (DataServiceObject)primaryDsoObject;
@@ -482,7 +482,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
         {
             try
             {
-				//SSP-46195 Updating the journal message based on configuration selection
+				//Updating the journal message based on configuration selection
 				if (journalOptions != PersistMessage.NoWriteNoBroadcast)
 				{
                     var primaryDso = (DataServiceObject)primaryDsoObject;
@@ -525,7 +525,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
         {
             try
             {
-				//SSP-46195 Updating the journal message based on configuration selection
+				//Updating the journal message based on configuration selection
 				if (journalOptions != PersistMessage.NoWriteNoBroadcast)
 				{
                     var primaryDso = (DataServiceObject)primaryDsoObject;
@@ -567,7 +567,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
         {
             try
             {
-				//SSP-46195 Updating the journal message based on configuration selection
+				//Updating the journal message based on configuration selection
 				if (journalOptions != PersistMessage.NoWriteNoBroadcast)
 				{
                     var primaryDso = (DataServiceObject)primaryDsoObject;
@@ -610,7 +610,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
         {
             try
             {
-				//SSP-46195 Updating the journal message based on configuration selection
+				//Updating the journal message based on configuration selection
 				if (journalOptions != PersistMessage.NoWriteNoBroadcast)
 				{
                     var primaryDso = (DataServiceObject)primaryDsoObject;
@@ -652,7 +652,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
         {
             try
             {
-				//SSP-46195 Updating the journal message based on configuration selection
+				//Updating the journal message based on configuration selection
 				if (journalOptions != PersistMessage.NoWriteNoBroadcast)
 				{
                     var primaryDso = (DataServiceObject)primaryDsoObject;
@@ -695,7 +695,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
         {
             try
             {
-				//SSP-46195 Updating the journal message based on configuration selection
+				//Updating the journal message based on configuration selection
 				if (journalOptions != PersistMessage.NoWriteNoBroadcast)
 				{
                     var primaryDso = (DataServiceObject)primaryDsoObject;
@@ -736,7 +736,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
         {
             try
             {
-				//SSP-46195 Updating the journal message based on configuration selection
+				//Updating the journal message based on configuration selection
 				if (journalOptions != PersistMessage.NoWriteNoBroadcast)
 				{
                     var primaryDso = (DataServiceObject)primaryDsoObject;
@@ -778,7 +778,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
         {
             try
             {
-				//SSP-46195 Updating the journal message based on configuration selection
+				//Updating the journal message based on configuration selection
 				if (journalOptions != PersistMessage.NoWriteNoBroadcast)
 				{
                     var primaryDso = (DataServiceObject)primaryDsoObject;
@@ -820,7 +820,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
         {
             try
             {
-				//SSP-46195 Updating the journal message based on configuration selection
+				//Updating the journal message based on configuration selection
 				if (journalOptions != PersistMessage.NoWriteNoBroadcast)
 				{
                     var primaryDso = (DataServiceObject)primaryDsoObject;
@@ -862,7 +862,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
         {
             try
             {
-				//SSP-46195 Updating the journal message based on configuration selection
+				//Updating the journal message based on configuration selection
 				if (journalOptions != PersistMessage.NoWriteNoBroadcast)
 				{
                     var primaryDso = (DataServiceObject)primaryDsoObject;
@@ -903,7 +903,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
         {
             try
             {
-				//SSP-46195 Updating the journal message based on configuration selection
+				//Updating the journal message based on configuration selection
 				if (journalOptions != PersistMessage.NoWriteNoBroadcast)
 				{
                     var primaryDso = (DataServiceObject)primaryDsoObject;
@@ -946,7 +946,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
         {
             try
             {
-				//SSP-46195 Updating the journal message based on configuration selection
+				//Updating the journal message based on configuration selection
 				if (journalOptions != PersistMessage.NoWriteNoBroadcast)
 				{
                     var primaryDso = (DataServiceObject)primaryDsoObject;
@@ -988,7 +988,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
         {
             try
             {
-				//SSP-46195 Updating the journal message based on configuration selection
+				//Updating the journal message based on configuration selection
 				if (journalOptions != PersistMessage.NoWriteNoBroadcast)
 				{
                     var primaryDso = (DataServiceObject)primaryDsoObject;
@@ -1030,7 +1030,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
         {
             try
             {
-				//SSP-46195 Updating the journal message based on configuration selection
+				//Updating the journal message based on configuration selection
 				if (journalOptions != PersistMessage.NoWriteNoBroadcast)
 				{
                     var primaryDso = (DataServiceObject)primaryDsoObject;
@@ -1072,7 +1072,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
         {
             try
             {
-				//SSP-46195 Updating the journal message based on configuration selection
+				//Updating the journal message based on configuration selection
 				if (journalOptions != PersistMessage.NoWriteNoBroadcast)
 				{
                     var primaryDso = (DataServiceObject)primaryDsoObject;
@@ -1114,7 +1114,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
         {
             try
             {
-				//SSP-46195 Updating the journal message based on configuration selection
+				//Updating the journal message based on configuration selection
 				if (journalOptions != PersistMessage.NoWriteNoBroadcast)
 				{
                     var primaryDso = (DataServiceObject)primaryDsoObject;
@@ -1155,7 +1155,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
         {
             try
             {
-				//SSP-46195 Updating the journal message based on configuration selection
+				//Updating the journal message based on configuration selection
 				if (journalOptions != PersistMessage.NoWriteNoBroadcast)
 				{
                     var primaryDso = (DataServiceObject)primaryDsoObject;
@@ -1197,7 +1197,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
         {
             try
             {
-				//SSP-46195 Updating the journal message based on configuration selection
+				//Updating the journal message based on configuration selection
 				if (journalOptions != PersistMessage.NoWriteNoBroadcast)
 				{
                     var primaryDso = (DataServiceObject)primaryDsoObject;
@@ -1238,7 +1238,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
         {
             try
             {
-				//SSP-46195 Updating the journal message based on configuration selection
+				//Updating the journal message based on configuration selection
 				if (journalOptions != PersistMessage.NoWriteNoBroadcast)
 				{
                     var primaryDso = (DataServiceObject)primaryDsoObject;
@@ -1280,7 +1280,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
         {
             try
             {
-				//SSP-46195 Updating the journal message based on configuration selection
+				//Updating the journal message based on configuration selection
 				if (journalOptions != PersistMessage.NoWriteNoBroadcast)
 				{
                     var primaryDso = (DataServiceObject)primaryDsoObject;
@@ -1321,7 +1321,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
         {
             try
             {
-				//SSP-46195 Updating the journal message based on configuration selection
+				//Updating the journal message based on configuration selection
 				if (journalOptions != PersistMessage.NoWriteNoBroadcast)
 				{
                     var primaryDso = (DataServiceObject)primaryDsoObject;
@@ -1363,7 +1363,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
         {
             try
             {
-				//SSP-46195 Updating the journal message based on configuration selection
+				//Updating the journal message based on configuration selection
 				if (journalOptions != PersistMessage.NoWriteNoBroadcast)
 				{
                     var primaryDso = (DataServiceObject)primaryDsoObject;
@@ -1404,7 +1404,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
         {
             try
             {
-				//SSP-46195 Updating the journal message based on configuration selection
+				//Updating the journal message based on configuration selection
 				if (journalOptions != PersistMessage.NoWriteNoBroadcast)
 				{
                     var primaryDso = (DataServiceObject)primaryDsoObject;
@@ -1523,7 +1523,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
         {
             try
             {
-				//SSP-46195 Updating the journal message based on configuration selection
+				//Updating the journal message based on configuration selection
 				if (journalOptions != PersistMessage.NoWriteNoBroadcast)
 				{
                     var primaryDso = (DataServiceObject)primaryDsoObject;
@@ -1796,7 +1796,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
         {
             try
             {
-				//SSP-46195 Updating the journal message based on configuration selection
+				//Updating the journal message based on configuration selection
 				if (journalOptions != PersistMessage.NoWriteNoBroadcast)
 				{
                     var primaryDso = (DataServiceObject)primaryDsoObject;

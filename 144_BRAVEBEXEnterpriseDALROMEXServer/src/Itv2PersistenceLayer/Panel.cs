@@ -224,7 +224,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2PersistenceLayer
             }
         }
 
-        #region "New persistence operations added for 3.5.0.0 : TSPIMXS-592, TSPIMXS-597, TSPIMXS-598"
+        #region "New persistence operations added for 3.5.0.0"
 
         /// <summary>
         /// Same cache-then-database lookup as FindPanelByObjectId, keyed on the GUID property.

@@ -40,13 +40,13 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
 
                 //values should contain Status
                 var status = (Itv2ProtocolLibrary.PartitionAlarmInMemoryStatusEnum)values["Status"];
-                //GE-3453: do filter
+                //do filter
                 NotificationUtility filter = new NotificationUtility();
                 JournalMessageContract.PersistMessage persistMessage;
                 // The filter runs before any state change, so the same persistMessage governs
                 // whichever journal entry follows.
                 filter.CheckAlarmFilter(panel.ObjectId, SupportedAlarms.AlarmInMemory, out persistMessage);
-                //GE-3453: end do filter
+                //end do filter
                 CrossFireCore partition = new CrossFireCore(itv2Partition.ObjectKey)
                 {
                     ["Name"] = itv2Partition.Name
@@ -70,7 +70,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                                 .UpdatePartition(itv2Partition.ObjectKey,
                                     new[] { ObjectDefinitionColumns.AlarmInMemoryStatus.ToString() },
                                     new object[] { PartitionAlarmInMemoryStatusEnum.AlarmsInMemory });
-                            //GE-3453 use persistMessage
+                            //use persistMessage
                             Itv2ServerComponent.IntrusionFrameworkJournalHelper
                                 .JournalPartitionAlarmInMemoryStatusActivity(partitionObject, panelDataObj,
                                                                           PartitionAlarmInMemoryStatusEnum.AlarmsInMemory, persistMessage);

@@ -35,13 +35,13 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
 
                 //values should contain Status
                 var status = (Itv2ProtocolLibrary.PartitionBusyStatusProtocolEnum)values["Status"];
-                //GE-3453: do filter
+                //do filter
                 NotificationUtility filter = new NotificationUtility();
                 JournalMessageContract.PersistMessage persistMessage;
                 // Uses the Readystate filter, because busy status is journaled as a ready-state
                 // change.
                 filter.CheckAlarmFilter(panel.ObjectId, SupportedAlarms.Readystate, out persistMessage);
-                //GE-3453: end do filter
+                //end do filter
 
                 CrossFireCore partition = new CrossFireCore(itv2Partition.ObjectKey)
                 {
@@ -65,7 +65,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                                 .UpdatePartition(itv2Partition.ObjectKey,
                                     new[] { ObjectDefinitionColumns.ReadyState.ToString() },
                                     new object[] { PartitionReadyStateEnum.NotReady });
-                            //GE-3453 use persistMessage
+                            //use persistMessage
                             Itv2ServerComponent.IntrusionFrameworkJournalHelper
                                 .JournalPartitionReadyStateActivity(partitionObject, panelDataObj,
                                     PartitionReadyStateEnum.NotReady, persistMessage);

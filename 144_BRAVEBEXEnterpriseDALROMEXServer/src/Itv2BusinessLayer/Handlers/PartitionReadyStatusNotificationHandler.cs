@@ -39,13 +39,13 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
 
                 //values should contain Status
                 var status = (Itv2ProtocolLibrary.PartitionReadyStatusEnum)values["Status"];
-                //GE-3453: do filter
+                //do filter
                 NotificationUtility filter = new NotificationUtility();
                 JournalMessageContract.PersistMessage persistMessage;
                 // Shares the Readystate filter with the busy handler, so both paths journal under
                 // the same filter rule.
                 filter.CheckAlarmFilter(panel.ObjectId, SupportedAlarms.Readystate, out persistMessage);
-                //GE-3453: end do filter
+                //end do filter
 
                 CrossFireCore partition = new CrossFireCore(itv2Partition.ObjectKey)
                 {
@@ -68,7 +68,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                                 .UpdatePartition(itv2Partition.ObjectKey,
                                     new[] { ObjectDefinitionColumns.ReadyState.ToString() },
                                     new object[] { PartitionReadyStateEnum.NotReady });
-                            //GE-3453 use persistMessage
+                            //use persistMessage
                             Itv2ServerComponent.IntrusionFrameworkJournalHelper
                                 .JournalPartitionReadyStateActivity(partitionObject, panelDataObj,
                                                                     PartitionReadyStateEnum.NotReady, persistMessage);
