@@ -42,11 +42,11 @@ namespace ITV2VirtualKeyPadImp
                 OnTimedEvent);
         }
 
-        int _selPart1;
+        int _selectedPartition;
         public int SelectedPartition
         {
-            get => _selPart1;
-            set => _selPart1 = value;
+            get => _selectedPartition;
+            set => _selectedPartition = value;
         }
 
         public Interfaces.IPartition[] Partitions
