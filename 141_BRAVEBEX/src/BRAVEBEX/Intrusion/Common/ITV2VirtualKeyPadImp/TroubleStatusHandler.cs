@@ -64,29 +64,29 @@ namespace BRAVEBEX.Intrusion.Common.ITV2VirtualKeyPadImp
                             // Each entry gets its own BitmapImage because the image is the
                             // dictionary key. Sharing one instance between two troubles would make
                             // Add throw on a duplicate key.
-                            ImageSource imageSouce1 = new BitmapImage(new Uri(@"pack://application:,,,/BRAVEBEX.Intrusion.Common.ITV2VirtualKeyPad;component/Images/Itv2PanelTrouble.jpg", UriKind.Absolute));
-                            troubles.Add(imageSouce1, "Panel " + panel.Name + " has " + panel.SensorTrouble);
+                            ImageSource troubleImage = new BitmapImage(new Uri(@"pack://application:,,,/BRAVEBEX.Intrusion.Common.ITV2VirtualKeyPad;component/Images/Itv2PanelTrouble.jpg", UriKind.Absolute));
+                            troubles.Add(troubleImage, "Panel " + panel.Name + " has " + panel.SensorTrouble);
                         }
 
                         if (panel.SystemPeripheralTrouble != TroubleTypesEnum.None && panel.SystemPeripheralTrouble != 0)
                         {
-                            ImageSource imageSouce2 = new BitmapImage(new Uri(@"pack://application:,,,/BRAVEBEX.Intrusion.Common.ITV2VirtualKeyPad;component/Images/Itv2PanelTrouble.jpg",
+                            ImageSource troubleImage = new BitmapImage(new Uri(@"pack://application:,,,/BRAVEBEX.Intrusion.Common.ITV2VirtualKeyPad;component/Images/Itv2PanelTrouble.jpg",
                                                                 UriKind.Absolute));
-                            troubles.Add(imageSouce2, "Panel " + panel.Name + " has " + panel.SystemPeripheralTrouble);
+                            troubles.Add(troubleImage, "Panel " + panel.Name + " has " + panel.SystemPeripheralTrouble);
                         }
 
                         if (panel.SystemTrouble != TroubleTypesEnum.None && panel.SystemTrouble != 0)
                         {
-                            ImageSource imageSouce3 = new BitmapImage(new Uri(@"pack://application:,,,/BRAVEBEX.Intrusion.Common.ITV2VirtualKeyPad;component/Images/Itv2PanelTrouble.jpg",
+                            ImageSource troubleImage = new BitmapImage(new Uri(@"pack://application:,,,/BRAVEBEX.Intrusion.Common.ITV2VirtualKeyPad;component/Images/Itv2PanelTrouble.jpg",
                                                                 UriKind.Absolute));
-                            troubles.Add(imageSouce3, "Panel " + panel.Name + " has " + panel.SystemTrouble);
+                            troubles.Add(troubleImage, "Panel " + panel.Name + " has " + panel.SystemTrouble);
                         }
 
                         if (panel.CommunicationTrouble != TroubleTypesEnum.None && panel.CommunicationTrouble != 0)
                         {
-                            ImageSource imageSouce4 = new BitmapImage(new Uri(@"pack://application:,,,/BRAVEBEX.Intrusion.Common.ITV2VirtualKeyPad;component/Images/Itv2PanelTrouble.jpg",
+                            ImageSource troubleImage = new BitmapImage(new Uri(@"pack://application:,,,/BRAVEBEX.Intrusion.Common.ITV2VirtualKeyPad;component/Images/Itv2PanelTrouble.jpg",
                                                                 UriKind.Absolute));
-                            troubles.Add(imageSouce4, "Panel " + panel.Name + " has " + panel.CommunicationTrouble);
+                            troubles.Add(troubleImage, "Panel " + panel.Name + " has " + panel.CommunicationTrouble);
                         }
                     }
                    
