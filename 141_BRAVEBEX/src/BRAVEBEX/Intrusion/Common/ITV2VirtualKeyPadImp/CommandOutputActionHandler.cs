@@ -65,10 +65,10 @@ namespace BRAVEBEX.Intrusion.Common.ITV2VirtualKeyPadImp
                         }
                         else
                         {
-                            var args1 = new DeactivateOutputEventArgs(null, System.Convert.ToInt32(it["ObjectID"]), System.Convert.ToInt32(part["GroupNumber"]), System.Convert.ToInt32(it["ITV2OutputType"]), Pin);
+                            var args = new DeactivateOutputEventArgs(null, System.Convert.ToInt32(it["ObjectID"]), System.Convert.ToInt32(part["GroupNumber"]), System.Convert.ToInt32(it["ITV2OutputType"]), Pin);
                             ClientServerConnection.Instance.ServiceRequest(
                                 typeof(LanneDex.CrossFire.Common.ClientInterfaceLayer.IClientInterfaceEngine).FullName, "Notify",
-                                new object[] { it, args1, true });
+                                new object[] { it, args, true });
                         }
                     }
                 }
