@@ -48,10 +48,10 @@ namespace BRAVEBEX.Intrusion.Common.ITV2VirtualKeyPadImp
                     // are left out.
                     if (item is Itv2IntrusionPartition partition && partition.AlarmInMemoryStatus == PartitionAlarmInMemoryStatusEnum.AlarmsInMemory)
                     {
-                        string id = partition.Name;
-                        string val = partition.AlarmInMemoryStatus.ToString();
+                        string partitionName = partition.Name;
+                        string alarmStatus = partition.AlarmInMemoryStatus.ToString();
                         // Each row is { area name, status name }.
-                        alarms.Add(new[] { id, val });
+                        alarms.Add(new[] { partitionName, alarmStatus });
                     }
                 }
             }
