@@ -292,13 +292,13 @@ namespace CommunicationManager
                     // The Ack applies to the message at the head of the transmit queue. A head
                     // that is still READY is polled briefly, because the transmit worker may not
                     // yet have marked it WAITING_FOR_ACK.
-                    MessageWithState q = RetrieveFirstWaitingForAckMessageFromTransmitQueue();
-                    if (q != null && q.State == MessageState.WAITING_FOR_ACK)
+                    MessageWithState ackedMessage = RetrieveFirstWaitingForAckMessageFromTransmitQueue();
+                    if (ackedMessage != null && ackedMessage.State == MessageState.WAITING_FOR_ACK)
                     {
                         // Dequeuing here changes the state to SUCCESS. That ends the retry loop in
                         // WaitAndRetransmitMessage, which checks the state on every pass.
                         DequeueTransmitQueue(MessageState.SUCCESS);
-                        Logger.Log($"Receive Worker - Ack Recvd. DeQueuing first message in TxQ is { q.ProtocolMessage.GetType()} and in state {q.State},Command Id:{q.CommandId},Msg Id:{q.MessageId}");
+                        Logger.Log($"Receive Worker - Ack Recvd. DeQueuing first message in TxQ is { ackedMessage.ProtocolMessage.GetType()} and in state {ackedMessage.State},Command Id:{ackedMessage.CommandId},Msg Id:{ackedMessage.MessageId}");
                     }
                     else
                     {
@@ -306,14 +306,14 @@ namespace CommunicationManager
                     }
                     break;
                 case ProtocolMessageType.Nack:
-                    MessageWithState w = RetrieveFirstWaitingForAckMessageFromTransmitQueue();
-                    if (w != null && w.State == MessageState.WAITING_FOR_ACK)
+                    MessageWithState nackedMessage = RetrieveFirstWaitingForAckMessageFromTransmitQueue();
+                    if (nackedMessage != null && nackedMessage.State == MessageState.WAITING_FOR_ACK)
                     {
 
                         // A Nack fails the head message, discards the rest of the command's
                         // messages and aborts the command at the head of the command queue.
                         AbortProcessingCurrentMessageAndCommand(MessageState.FAILURE);
-                        Logger.Log($"Receive Worker - Nack Recvd. Aborting current InProgress Command and clearing the TxQ. Message that was waiting in TxQ is {w.ProtocolMessage.GetType()} and in state {w.State},Command Id:{w.CommandId},Msg Id:{w.MessageId}");
+                        Logger.Log($"Receive Worker - Nack Recvd. Aborting current InProgress Command and clearing the TxQ. Message that was waiting in TxQ is {nackedMessage.ProtocolMessage.GetType()} and in state {nackedMessage.State},Command Id:{nackedMessage.CommandId},Msg Id:{nackedMessage.MessageId}");
                     }
                     else
                     {
@@ -782,7 +782,7 @@ namespace CommunicationManager
         /// On a disconnect or error, all buffered bytes and every queue are dropped. Pending
         /// commands are removed without a state event.
         /// </summary>
-        private void ConnectionStatusChanged(Communication arg1, ConnectionState connectionStatus)
+        private void ConnectionStatusChanged(Communication communication, ConnectionState connectionStatus)
         {
             switch (connectionStatus)
             {
