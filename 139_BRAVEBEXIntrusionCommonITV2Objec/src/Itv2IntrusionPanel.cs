@@ -1217,14 +1217,14 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
         {
             get
             {
-                object version = base["Type"];
+                object type = base["Type"];
 
-                if (version == null)
+                if (type == null)
                 {
                     return string.Empty;
                 }
 
-                return version.ToString();
+                return type.ToString();
             }
 
             set
@@ -1241,14 +1241,14 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
         {
             get
             {
-                object version = base["CommunicatorImageInfo"];
+                object imageInfo = base["CommunicatorImageInfo"];
 
-                if (version == null)
+                if (imageInfo == null)
                 {
                     return string.Empty;
                 }
 
-                return version.ToString();
+                return imageInfo.ToString();
             }
 
             set
@@ -1265,14 +1265,14 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
         {
             get
             {
-                object version = base["CommunicatorType"];
+                object communicatorType = base["CommunicatorType"];
 
-                if (version == null)
+                if (communicatorType == null)
                 {
                     return string.Empty;
                 }
 
-                return version.ToString();
+                return communicatorType.ToString();
             }
 
             set
