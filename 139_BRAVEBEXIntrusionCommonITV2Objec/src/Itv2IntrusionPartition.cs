@@ -102,12 +102,12 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
             {
                 // Shares the "ArmStatus" column with ArmStatus below, so setting either property
                 // changes what both read back.
-                object var = this["ArmStatus"];
+                object value = this["ArmStatus"];
                 // A missing value reads as Unknown rather than throwing, which the display
                 // properties below treat like Disarm.
-                if (var == null)
+                if (value == null)
                     return PartitionArmedStateEnum.Unknown;
-                return (PartitionArmedStateEnum)var;
+                return (PartitionArmedStateEnum)value;
             }
             set
             {
@@ -126,10 +126,10 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
         {
             get
             {
-                object var = this["ArmStatus"];
-                if (var == null)
+                object value = this["ArmStatus"];
+                if (value == null)
                     return PartitionArmedStateEnum.Unknown;
-                return (PartitionArmedStateEnum)var;
+                return (PartitionArmedStateEnum)value;
             }
             set
             {
@@ -499,10 +499,10 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
             get
             {
                 // Unset delays read as 0.
-                object var = this["EntryDelay1"];
-                if (var == null)
+                object value = this["EntryDelay1"];
+                if (value == null)
                     return 0;
-                return ((int)var);
+                return ((int)value);
             }
             set
             {
@@ -515,10 +515,10 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
         {
             get
             {
-                object var = this["EntryDelay2"];
-                if (var == null)
+                object value = this["EntryDelay2"];
+                if (value == null)
                     return 0;
-                return ((int)var);
+                return ((int)value);
             }
             set
             {
@@ -531,10 +531,10 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
         {
             get
             {
-                object var = this["ExitDelay1"];
-                if (var == null)
+                object value = this["ExitDelay1"];
+                if (value == null)
                     return 0;
-                return ((int)var);
+                return ((int)value);
             }
             set
             {

@@ -44,10 +44,10 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
         {
             get
             {
-                object var = this["DeviceID"];
-                if (var == null)
+                object value = this["DeviceID"];
+                if (value == null)
                     return Int32.MinValue;
-                return ((int)var);
+                return ((int)value);
             }
             set
             {
@@ -60,10 +60,10 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
             get
             {
                 // A missing description reads as an empty string, never null.
-                object var = this["Description"];
-                if (var == null)
+                object value = this["Description"];
+                if (value == null)
                     return "";
-                return ((string)var);
+                return ((string)value);
             }
             set
             {
@@ -106,10 +106,10 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
             get
             {
                 // A missing name reads as an empty string, never null.
-                object var = this["Name"];
-                if (var == null)
+                object value = this["Name"];
+                if (value == null)
                     return "";
-                return ((string)var);
+                return ((string)value);
             }
             set
             {
@@ -251,10 +251,10 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
         {
             get
             {
-                object var = this["Template"];
-                if (var == null)
+                object value = this["Template"];
+                if (value == null)
                     return false;
-                return ((bool)var);
+                return ((bool)value);
             }
             set
             {
@@ -271,10 +271,10 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
         {
             get
             {
-                object var = this["UserIndex"];
-                if (var == null)
+                object value = this["UserIndex"];
+                if (value == null)
                     return Int32.MinValue;
-                return ((int)var);
+                return ((int)value);
             }
             set
             {
@@ -292,15 +292,15 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
             // the row directly sees the encrypted value.
             get
             {
-                object var = this["UserPin"];
+                object value = this["UserPin"];
                 // An absent PIN gives an empty string, but a value that fails to decrypt gives
                 // null, so callers must handle both.
-                if (var == null)
+                if (value == null)
                     return "";
 
                 try
                 {
-                    return (EncryptDecryptEngine.Decrypt((string)var, true));
+                    return (EncryptDecryptEngine.Decrypt((string)value, true));
                 }
                 catch (Exception)
                 {
@@ -328,10 +328,10 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
         {
             get
             {
-                object var = this["IsSupervisor"];
-                if (var == null)
+                object value = this["IsSupervisor"];
+                if (value == null)
                     return false;
-                return ((bool)var);
+                return ((bool)value);
             }
             set
             {
@@ -344,10 +344,10 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
         {
             get
             {
-                object var = this["IsZoneBypass"];
-                if (var == null)
+                object value = this["IsZoneBypass"];
+                if (value == null)
                     return false;
-                return ((bool)var);
+                return ((bool)value);
             }
             set
             {
@@ -360,10 +360,10 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
         {
             get
             {
-                object var = this["IsBellSquack"];
-                if (var == null)
+                object value = this["IsBellSquack"];
+                if (value == null)
                     return false;
-                return ((bool)var);
+                return ((bool)value);
             }
             set
             {
@@ -376,10 +376,10 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
         {
             get
             {
-                object var = this["IsDuressCode"];
-                if (var == null)
+                object value = this["IsDuressCode"];
+                if (value == null)
                     return false;
-                return ((bool)var);
+                return ((bool)value);
             }
             set
             {
@@ -392,10 +392,10 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
         {
             get
             {
-                object var = this["IsRemoteAccess"];
-                if (var == null)
+                object value = this["IsRemoteAccess"];
+                if (value == null)
                     return false;
-                return ((bool)var);
+                return ((bool)value);
             }
             set
             {
@@ -408,10 +408,10 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
         {
             get
             {
-                object var = this["IsOneTimeUse"];
-                if (var == null)
+                object value = this["IsOneTimeUse"];
+                if (value == null)
                     return false;
-                return ((bool)var);
+                return ((bool)value);
             }
             set
             {
@@ -428,10 +428,10 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
         {
             get
             {
-                object var = this["PersonnelGUID"];
-                if (var == null)
+                object value = this["PersonnelGUID"];
+                if (value == null)
                     return Guid.Empty;
-                return ((Guid)var);
+                return ((Guid)value);
             }
             set
             {
@@ -444,10 +444,10 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
         {
             get
             {
-                object var = this["SystemContact"];
-                if (var == null)
+                object value = this["SystemContact"];
+                if (value == null)
                     return false;
-                return ((bool)var);
+                return ((bool)value);
             }
             set
             {
