@@ -112,8 +112,8 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
             {
                 // Reading a missing key returns an empty string, never null. A stored value that
                 // is not a string throws InvalidCastException on the cast.
-                var command = this["Name"];
-                if (command == null)
+                var value = this["Name"];
+                if (value == null)
                 {
                     // An empty string rather than null keeps bindings and string operations free
                     // of null checks.
@@ -121,7 +121,7 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
                 }
                 else
                 {
-                    return (string)command;
+                    return (string)value;
                 }
             }
             set
@@ -136,14 +136,14 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
             {
                 // A missing description reads as an empty string. Any non-string value throws on
                 // the cast.
-                var command = this["Description"];
-                if (command == null)
+                var value = this["Description"];
+                if (value == null)
                 {
                     return "";
                 }
                 else
                 {
-                    return (string)command;
+                    return (string)value;
                 }
             }
             set
@@ -159,15 +159,15 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
 
                 // A missing value reads as false. The cast throws if the stored value is not a
                 // boxed bool.
-                var command = this["Enabled"];
-                if (command == null)
+                var value = this["Enabled"];
+                if (value == null)
                 {
                     // A missing Enabled value reads as disabled.
                     return false;
                 }
                 else
                 {
-                    return (Boolean)command;
+                    return (Boolean)value;
                 }
             }
             set
@@ -207,14 +207,14 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
                 // The value is stored as an int (see the setter) and unboxed straight to the enum.
                 // A missing value reads as NullZone. A value stored as any other boxed type, such
                 // as a long, throws InvalidCastException here.
-                var command = this["ZoneDefinition"];
-                if (command == null)
+                var value = this["ZoneDefinition"];
+                if (value == null)
                 {
                     return ZoneDefinitionEnum.NullZone;
                 }
                 else
                 {
-                    return ((ZoneDefinitionEnum)command);
+                    return ((ZoneDefinitionEnum)value);
                 }
             }
             // Writes the int, not the enum, so the stored value matches the int that the base
@@ -527,14 +527,14 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
 
                 // Every flag below uses the same rule: an absent key reads as false, and a
                 // non-bool value throws on the cast.
-                var command = this["IsFastLoopResponse"];
-                if (command == null)
+                var value = this["IsFastLoopResponse"];
+                if (value == null)
                 {
                     return false;
                 }
                 else
                 {
-                    return (Boolean)command;
+                    return (Boolean)value;
                 }
             }
             set
@@ -550,14 +550,14 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
             get
             {
 
-                var command = this["IsSingleEOLResistor"];
-                if (command == null)
+                var value = this["IsSingleEOLResistor"];
+                if (value == null)
                 {
                     return false;
                 }
                 else
                 {
-                    return (Boolean)command;
+                    return (Boolean)value;
                 }
             }
             set
@@ -573,14 +573,14 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
             get
             {
 
-                var command = this["IsDoubleEOLResistor"];
-                if (command == null)
+                var value = this["IsDoubleEOLResistor"];
+                if (value == null)
                 {
                     return false;
                 }
                 else
                 {
-                    return (Boolean)command;
+                    return (Boolean)value;
                 }
             }
             set
@@ -596,14 +596,14 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
             get
             {
 
-                var command = this["IsCrossZone"];
-                if (command == null)
+                var value = this["IsCrossZone"];
+                if (value == null)
                 {
                     return false;
                 }
                 else
                 {
-                    return (Boolean)command;
+                    return (Boolean)value;
                 }
             }
             set
@@ -619,14 +619,14 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
             get
             {
 
-                var command = this["IsNormallyClosedLoop"];
-                if (command == null)
+                var value = this["IsNormallyClosedLoop"];
+                if (value == null)
                 {
                     return false;
                 }
                 else
                 {
-                    return (Boolean)command;
+                    return (Boolean)value;
                 }
             }
             set
@@ -642,14 +642,14 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
             get
             {
 
-                var command = this["IsAudible"];
-                if (command == null)
+                var value = this["IsAudible"];
+                if (value == null)
                 {
                     return false;
                 }
                 else
                 {
-                    return (Boolean)command;
+                    return (Boolean)value;
                 }
             }
             set
@@ -665,14 +665,14 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
             get
             {
 
-                var command = this["IsDoorChime"];
-                if (command == null)
+                var value = this["IsDoorChime"];
+                if (value == null)
                 {
                     return false;
                 }
                 else
                 {
-                    return (Boolean)command;
+                    return (Boolean)value;
                 }
             }
             set
@@ -691,14 +691,14 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
             get
             {
 
-                var command = this["IsBypassable"];
-                if (command == null)
+                var value = this["IsBypassable"];
+                if (value == null)
                 {
                     return false;
                 }
                 else
                 {
-                    return (Boolean)command;
+                    return (Boolean)value;
                 }
             }
             set
@@ -714,14 +714,14 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
             get
             {
 
-                var command = this["IsForceArmable"];
-                if (command == null)
+                var value = this["IsForceArmable"];
+                if (value == null)
                 {
                     return false;
                 }
                 else
                 {
-                    return (Boolean)command;
+                    return (Boolean)value;
                 }
             }
             set
@@ -737,14 +737,14 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
             get
             {
 
-                var command = this["IsSwingerShutdown"];
-                if (command == null)
+                var value = this["IsSwingerShutdown"];
+                if (value == null)
                 {
                     return false;
                 }
                 else
                 {
-                    return (Boolean)command;
+                    return (Boolean)value;
                 }
             }
             set
@@ -760,14 +760,14 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
             get
             {
 
-                var command = this["IsTransmissionDelay"];
-                if (command == null)
+                var value = this["IsTransmissionDelay"];
+                if (value == null)
                 {
                     return false;
                 }
                 else
                 {
-                    return (Boolean)command;
+                    return (Boolean)value;
                 }
             }
             set
@@ -781,15 +781,15 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
         {
             get
             {
-                var command = this["PulsedOrSteady"];
-                if (command == null)
+                var value = this["PulsedOrSteady"];
+                if (value == null)
                 {
                     // A missing value reads as Pulsed.
                     return PulsedOrSteady.Pulsed;
                 }
                 else
                 {
-                    return ((PulsedOrSteady)command);
+                    return ((PulsedOrSteady)value);
                 }
             }
             // Unlike Itv2ZoneDefinition, this stores the boxed enum, while the persistent column
@@ -804,14 +804,14 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
             get
             {
 
-                var command = this["IsWireless"];
-                if (command == null)
+                var value = this["IsWireless"];
+                if (value == null)
                 {
                     return false;
                 }
                 else
                 {
-                    return (Boolean)command;
+                    return (Boolean)value;
                 }
             }
             set
@@ -827,14 +827,14 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
             get
             {
 
-                var command = this["IsBurglaryVerified"];
-                if (command == null)
+                var value = this["IsBurglaryVerified"];
+                if (value == null)
                 {
                     return false;
                 }
                 else
                 {
-                    return (Boolean)command;
+                    return (Boolean)value;
                 }
             }
             set
@@ -850,14 +850,14 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
             get
             {
 
-                var command = this["IsTwoWayAudio"];
-                if (command == null)
+                var value = this["IsTwoWayAudio"];
+                if (value == null)
                 {
                     return false;
                 }
                 else
                 {
-                    return (Boolean)command;
+                    return (Boolean)value;
                 }
             }
             set
@@ -873,14 +873,14 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
             get
             {
 
-                var command = this["IsHoldupVerified"];
-                if (command == null)
+                var value = this["IsHoldupVerified"];
+                if (value == null)
                 {
                     return false;
                 }
                 else
                 {
-                    return (Boolean)command;
+                    return (Boolean)value;
                 }
             }
             set
