@@ -316,8 +316,7 @@ namespace CommunicationManager
         /// <param name="commandContext">Command context containing a dictionary of parameters corresponding to the command. Typically contains the Channel Identifier for the communication channel whose channel needs to be dropped</param>
         internal void DropChannel(IDictionary<String, object> commandContext)
         {
-            CommunicationChannel channel = FindChannel(commandContext);
-            DropChannel(channel);
+            DropChannel(FindChannel(commandContext));
         }
 
         /// <summary>
