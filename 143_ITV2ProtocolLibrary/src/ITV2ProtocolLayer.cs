@@ -53,18 +53,18 @@ namespace ITV2ProtocolLibrary
             }
 
             // Parsing works on a copy so that the helpers never touch the caller's buffer.
-            byte[] data1 = new byte[data.Length];
-            Buffer.BlockCopy(data, 0, data1, 0, data.Length);
+            byte[] dataCopy = new byte[data.Length];
+            Buffer.BlockCopy(data, 0, dataCopy, 0, data.Length);
 
             // If nothing is left after the simple ack is removed, the frame was a bare
             // acknowledgement and is reported as a Response.
-            byte[] data2 = MessageHelper.StripSimpleAckFromMessage(data1);
-            if (data2 == null || data2.Length == 0)
+            byte[] strippedData = MessageHelper.StripSimpleAckFromMessage(dataCopy);
+            if (strippedData == null || strippedData.Length == 0)
             {
                 return ProtocolMessageType.Response;
             }
 
-            byte[] extractedData = MessageHelper.ExtractTransportData(data2);
+            byte[] extractedData = MessageHelper.ExtractTransportData(strippedData);
 
             // Fewer than two bytes of transport data cannot hold a sequence byte and a command, so
             // the frame is treated as invalid. Exactly two are the sequence numbers of a simple ack
@@ -404,8 +404,8 @@ namespace ITV2ProtocolLibrary
                 Array.Resize(ref receivedData, endFrameIndex + 1);
             }
 
-            byte[] data1 = MessageHelper.StripSimpleAckFromMessage(receivedData);
-            byte[] extractedData = MessageHelper.ExtractTransportData(data1);
+            byte[] strippedData = MessageHelper.StripSimpleAckFromMessage(receivedData);
+            byte[] extractedData = MessageHelper.ExtractTransportData(strippedData);
 
             if (extractedData != null)
             {
@@ -482,9 +482,9 @@ namespace ITV2ProtocolLibrary
 
             // The application sequence byte sits at offset 6 of the frame after the simple ack is
             // stripped. Shorter frames leave the application sequence unchanged.
-            if (data1 != null && data1.Length > 6)
+            if (strippedData != null && strippedData.Length > 6)
             {
-                MessageHelper.UpdateAppSequence(ref protocolLayerContext, data1[6]);
+                MessageHelper.UpdateAppSequence(ref protocolLayerContext, strippedData[6]);
             }
 
             // An ack is prepared for every complete frame that gets past the checks, including a
