@@ -118,14 +118,14 @@ namespace ITV2ProtocolLibrary.Messages.V129
                     }
 
                     // 3. set NewRemoteKey as the new remote public key
-                    System.Security.Cryptography.RijndaelManaged rm = EncryptionUtil.GetRijndaelKey(firstHalfNewRemoteKey);
+                    System.Security.Cryptography.RijndaelManaged newRemoteEncryptionKey = EncryptionUtil.GetRijndaelKey(firstHalfNewRemoteKey);
 
-                    (protocolLayerContext as Itv2ProtocolLayerContext).RemoteInitEncryptionKey = rm;
+                    (protocolLayerContext as Itv2ProtocolLayerContext).RemoteInitEncryptionKey = newRemoteEncryptionKey;
 
                     // The MAC text comes from the length-prefixed field at the start of the data.
                     string macAddress = Helper.PrintByteArrayAsString(data_to_parse, 1, data_to_parse[0]);
 
-                    Dictionary<string, object> response1 = new Dictionary<string, object>
+                    Dictionary<string, object> response = new Dictionary<string, object>
                     {
                         { Itv2ProtocolResponseKeyConstants.DeviceMacAddress, macAddress },
                         { Itv2ProtocolResponseKeyConstants.NewRemoteKeyReceived, firstHalfNewRemoteKey },
@@ -133,18 +133,18 @@ namespace ITV2ProtocolLibrary.Messages.V129
                         { Itv2ProtocolResponseKeyConstants.PostDecruptionReceivedData, strDecrypt },
                         { Itv2ProtocolResponseKeyConstants.KeyUsedTODecrypt, globalEncryptionKey.Key }
                     };
-                    Helper.AddResetKeyIfPanelResets(protocolLayerContext, ref response1);
+                    Helper.AddResetKeyIfPanelResets(protocolLayerContext, ref response);
 
                     // Key material and decrypted data are removed from the copy that is logged,
                     // while the caller still receives them.
-                    Dictionary<string, object> loggedValues = new Dictionary<string, object>(response1);
+                    Dictionary<string, object> loggedValues = new Dictionary<string, object>(response);
                     loggedValues.Remove(Itv2ProtocolResponseKeyConstants.NewRemoteKeyReceived);
                     loggedValues.Remove(Itv2ProtocolResponseKeyConstants.PostDecruptionReceivedData);
                     loggedValues.Remove(Itv2ProtocolResponseKeyConstants.KeyUsedTODecrypt);
 
                     LogHelper.PrintParseValues(this.GetType().Name, loggedValues);
 
-                    return response1;
+                    return response;
                 }
                 else
                 {

@@ -80,9 +80,9 @@ namespace ITV2ProtocolLibrary.Messages.V223Pro
                     // Mirrors the local derivation in PrepareData, but stores the result as the
                     // remote init key.
                     var keydata = EncryptionUtil.Encrypt(requestKeyArray, initKeyReceived);
-                    var rn = EncryptionUtil.GetRijndaelKey(keydata);
+                    var remoteInitEncryptionKey = EncryptionUtil.GetRijndaelKey(keydata);
                     var itv2ProtocolLayerContext = protocolLayerContext as Itv2ProtocolLayerContext;
-                    if (itv2ProtocolLayerContext != null) itv2ProtocolLayerContext.RemoteInitEncryptionKey = rn;
+                    if (itv2ProtocolLayerContext != null) itv2ProtocolLayerContext.RemoteInitEncryptionKey = remoteInitEncryptionKey;
                     // The identifier bytes, whose count is given by byte 0, are rendered as the
                     // device MAC string.
                     deviceMacString = Helper.Helper.PrintByteArrayAsString(messageData, 1, messageData[0]);
@@ -92,7 +92,7 @@ namespace ITV2ProtocolLibrary.Messages.V223Pro
                                    {"NewRemoteKeyReceived", requestKeyArray},
                                    {"PreDecryptionReceivedData", data},
                                    {"PostDecruptionReceivedData", data},
-                                   {"KeyUsedTODecrypt", rn.Key},
+                                   {"KeyUsedTODecrypt", remoteInitEncryptionKey.Key},
                                    
                                };
                     Helper.Helper.AddResetKeyIfPanelResets(protocolLayerContext, ref dict);
