@@ -77,8 +77,8 @@ namespace ITV2ProtocolLibrary.Messages.V202
 
                     // A length byte of 2 copies three bytes: the count plus two value bytes.
                     Array.Copy(messageData, index, moduleTypeArray, 0, arraySize + 1);
-                    var output = 0;
-                    int moduleType = Helper.ConvertVariableBytesToInt(moduleTypeArray, out output);
+                    var moduleTypeUsedBytes = 0;
+                    int moduleType = Helper.ConvertVariableBytesToInt(moduleTypeArray, out moduleTypeUsedBytes);
 
                     index = index + arraySize + 1;
 
@@ -93,8 +93,8 @@ namespace ITV2ProtocolLibrary.Messages.V202
                         var troubleTypeByteArray = new byte[troubleTypeBytesLength + 1];
 
                         Array.Copy(messageData, index, troubleTypeByteArray, 0, troubleTypeBytesLength + 1);
-                        var output1 = 0;
-                        int troubletype = Helper.ConvertVariableBytesToInt(troubleTypeByteArray, out output1);
+                        var troubleTypeUsedBytes = 0;
+                        int troubletype = Helper.ConvertVariableBytesToInt(troubleTypeByteArray, out troubleTypeUsedBytes);
 
                         index = index + troubleTypeBytesLength + 1;
 

@@ -51,8 +51,8 @@ namespace ITV2ProtocolLibrary.Messages.V202
                     // The copy includes the count byte because ConvertVariableBytesToInt expects
                     // it first.
                     Array.Copy(messageData, index, moduleTypeByteArray, 0, moduleTypeBytesLength + 1);
-                    var output = 0;
-                    int moduleType = Helper.Helper.ConvertVariableBytesToInt(moduleTypeByteArray, out output);
+                    var moduleTypeUsedBytes = 0;
+                    int moduleType = Helper.Helper.ConvertVariableBytesToInt(moduleTypeByteArray, out moduleTypeUsedBytes);
 
                     index = index + moduleTypeBytesLength + 1;
 
@@ -62,8 +62,8 @@ namespace ITV2ProtocolLibrary.Messages.V202
                     var troubleTypeByteArray = new byte[troubleTypeBytesLength + 1];
 
                     Array.Copy(messageData, index, troubleTypeByteArray, 0, troubleTypeBytesLength + 1);
-                    var output1 = 0;
-                    int troubleType = Helper.Helper.ConvertVariableBytesToInt(troubleTypeByteArray, out output1);
+                    var troubleTypeUsedBytes = 0;
+                    int troubleType = Helper.Helper.ConvertVariableBytesToInt(troubleTypeByteArray, out troubleTypeUsedBytes);
 
                     index = index + troubleTypeBytesLength + 1;
 
@@ -73,8 +73,8 @@ namespace ITV2ProtocolLibrary.Messages.V202
                     var deviceModuleNumberArray = new byte[deviceModuleNumberBytesLength + 1];
 
                     Array.Copy(messageData, index, deviceModuleNumberArray, 0, deviceModuleNumberBytesLength + 1);
-                    var output2 = 0;
-                    int deviceModuleNumber = Helper.Helper.ConvertVariableBytesToInt(deviceModuleNumberArray, out output2);
+                    var deviceModuleNumberUsedBytes = 0;
+                    int deviceModuleNumber = Helper.Helper.ConvertVariableBytesToInt(deviceModuleNumberArray, out deviceModuleNumberUsedBytes);
 
                     index = index + deviceModuleNumberBytesLength + 1;
 
