@@ -79,10 +79,10 @@ namespace ITV2ProtocolLibrary.Messages.V129
             var index = (int)body["UserCodeStartIndex"];
             var userCount = (int)body["UserCodeCount"];
             var userIndex = Helper.Helper.VariableBytesFromNumericValue(index);
-            var userCount1 = Helper.Helper.VariableBytesFromNumericValue(userCount);
-            var commandData2 = new byte[userCount1.Length + userIndex.Length];
+            var userCountBytes = Helper.Helper.VariableBytesFromNumericValue(userCount);
+            var commandData2 = new byte[userCountBytes.Length + userIndex.Length];
             Array.ConstrainedCopy(userIndex, 0, commandData2, 0, userIndex.Length);
-            Array.ConstrainedCopy(userCount1, 0, commandData2, userIndex.Length, userCount1.Length);
+            Array.ConstrainedCopy(userCountBytes, 0, commandData2, userIndex.Length, userCountBytes.Length);
 
             CommandData = commandData2;
         }
