@@ -159,16 +159,16 @@ namespace ITV2ProtocolLibrary.Messages.V202
                 for (int j = 0; j < keyArray.Length; j++)
                 {
                     var key = keyArray[j];
-                    var key1 = key % 8;
+                    var remainder = key % 8;
                     // Maps a zone to its bit in the byte, with zone 1 at bit 0 and zone 8 at bit
                     // 7. Zone 13 gives 13 % 8 = 5, so bit 4 of the second byte.
-                    var key2 = (key1 == 0 ? 8 : key1) - 1;
-                    ba[key2] = zones[key];
+                    var bitIndex = (remainder == 0 ? 8 : remainder) - 1;
+                    ba[bitIndex] = zones[key];
                 }
 
-                var arr1 = new byte[1];
-                ba.CopyTo(arr1, 0);
-                maskList[i] = arr1[0];
+                var maskByte = new byte[1];
+                ba.CopyTo(maskByte, 0);
+                maskList[i] = maskByte[0];
             }
             return maskList;
         }
