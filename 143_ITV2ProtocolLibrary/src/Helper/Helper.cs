@@ -18,9 +18,9 @@ namespace ITV2ProtocolLibrary.Helper
             if (offset >= 0 && count >= 0 && messageData.Length >= (offset + count))
             {
                 var sb = new StringBuilder(count);
-                for (var iii = offset; iii < offset + count; iii++)
+                for (var i = offset; i < offset + count; i++)
                 {
-                    sb.AppendFormat("{0}{1:x2}", " ", messageData[iii]);
+                    sb.AppendFormat("{0}{1:x2}", " ", messageData[i]);
                 }
                 return sb.ToString();
             }

@@ -111,7 +111,7 @@ namespace ITV2ProtocolLibrary.Messages.V129
                 var returnDictionary = new Dictionary<string, object>();
                 
                 int additionalIndex = 0;
-                for (int iii = userStartIndex; iii <= userCount + userStartIndex - 1; iii++)
+                for (int userNumber = userStartIndex; userNumber <= userCount + userStartIndex - 1; userNumber++)
                 {
                     // Reset per user so missing bytes yield an empty attribute set instead of the
                     // previous user's.
@@ -131,7 +131,7 @@ namespace ITV2ProtocolLibrary.Messages.V129
                     }
                     // A duplicate user number throws, and the catch returns null for the whole
                     // message.
-                    returnDictionary.Add(iii.ToString(), MessageHelper.EnumArrayFromBitMask<Itv2UserAttributesEnum>(stausByteArray));
+                    returnDictionary.Add(userNumber.ToString(), MessageHelper.EnumArrayFromBitMask<Itv2UserAttributesEnum>(stausByteArray));
                 }
                 returnDictionary.Add("UserCodeStartIndex", userStartIndex);
 

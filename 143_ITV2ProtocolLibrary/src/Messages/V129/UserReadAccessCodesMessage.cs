@@ -142,7 +142,7 @@ namespace ITV2ProtocolLibrary.Messages.V129
                 var returnDictionary = new Dictionary<string, object>();
                 
                 int additionalIndex = 0;
-                for (var iii = userStartIndex ; iii <= userCount+userStartIndex-1; iii++)
+                for (var userNumber = userStartIndex ; userNumber <= userCount+userStartIndex-1; userNumber++)
                 {
                     string codeByteArray = "";
                     for (var axSCIndex = 0; axSCIndex < axSCLength; axSCIndex++)
@@ -162,7 +162,7 @@ namespace ITV2ProtocolLibrary.Messages.V129
                     // The key is the user number as a string and the value is the code as
                     // uppercase hex. A clash with a previous key throws, and the catch turns it
                     // into null.
-                    returnDictionary.Add(iii.ToString(),convertToStringAccessCode);
+                    returnDictionary.Add(userNumber.ToString(),convertToStringAccessCode);
                 }
                 returnDictionary.Add("UserCodeStartIndex",userStartIndex);
 
