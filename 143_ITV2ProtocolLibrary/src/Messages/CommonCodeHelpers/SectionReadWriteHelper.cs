@@ -488,8 +488,8 @@ namespace ITV2ProtocolLibrary.Messages.CommonCodeHelpers
             List<int> partitions = new List<int>();
             for (int i = 0; i < 8; i++)
             {
-                int temp = 1 << i;
-                if ((data[0] & temp) == temp)
+                int mask = 1 << i;
+                if ((data[0] & mask) == mask)
                 {
                     partitions.Add(i + 1);
                 }
@@ -683,9 +683,9 @@ namespace ITV2ProtocolLibrary.Messages.CommonCodeHelpers
             for (int i = 0; i < data.Length; i++)
             {
                 bool[] array = MessageHelper.ConvertByteToBitMask(data[i]);
-                foreach (bool obj in array)
+                foreach (bool isAssigned in array)
                 {
-                    dataDuple.Add(zonenumber, obj);
+                    dataDuple.Add(zonenumber, isAssigned);
                     zonenumber++;
                 }
             }
@@ -763,10 +763,10 @@ namespace ITV2ProtocolLibrary.Messages.CommonCodeHelpers
                 case 11:
                     if (dataDictionary.ContainsKey("SectionWriteData"))
                     {
-                        int[] temp = dataDictionary["SectionWriteData"] as int[];
-                        if (temp != null && temp.Length == 1)
+                        int[] writeData = dataDictionary["SectionWriteData"] as int[];
+                        if (writeData != null && writeData.Length == 1)
                         {
-                            int keypadType = temp[0];
+                            int keypadType = writeData[0];
                             data = new byte[1];
                             data[0] = (byte)keypadType;
                         }
@@ -892,11 +892,11 @@ namespace ITV2ProtocolLibrary.Messages.CommonCodeHelpers
             byte[] data = new byte[1];
             foreach (int zone in selectedZones)
             {
-                byte temp = 0x01;
+                byte mask = 0x01;
                 // Zone numbers are positions 1 to 8 within the byte. For example, zones {1, 3}
                 // give 0x05, and a repeated zone leaves the bit unchanged.
-                temp = (byte)(temp << (zone - 1));
-                data[0] = (byte)(data[0] | temp);
+                mask = (byte)(mask << (zone - 1));
+                data[0] = (byte)(data[0] | mask);
             }
             return data;
         }
@@ -1007,32 +1007,32 @@ namespace ITV2ProtocolLibrary.Messages.CommonCodeHelpers
             byte[] data = new byte[2];
             data[0] = 0x00;
             data[1] = 0x00;
-            int val = 1;
+            int bit = 1;
             foreach (KeyValuePair<OutputAttributesIndex, object> dynamicOutputAttribIndex in outputAttributes)
             {
                 // Only true values set a bit. False values leave their bit as zero, because the
                 // byte starts cleared.
                 if (Convert.ToBoolean(dynamicOutputAttribIndex.Value))
                 {
-                    val = 1;
+                    bit = 1;
                 }
                 else
                 {
-                    val = 0;
+                    bit = 0;
                 }
                 var keyValue = (int)dynamicOutputAttribIndex.Key;
                 // Keys 1 to 8 set bits in the first byte and keys 9 to 16 set bits in the second.
                 // For example, key 10 set to true gives data[1] = 0x02.
                 if (keyValue < 9)
                 {
-                    val = val << (keyValue - 1);
-                    data[0] = (byte)(data[0] | val);
+                    bit = bit << (keyValue - 1);
+                    data[0] = (byte)(data[0] | bit);
                 }
                 else
                 {
                     keyValue = keyValue - 8;
-                    val = val << (keyValue - 1);
-                    data[1] = (byte)(data[1] | val);
+                    bit = bit << (keyValue - 1);
+                    data[1] = (byte)(data[1] | bit);
                 }
             }
             return data;
