@@ -259,11 +259,11 @@ namespace ITV2ProtocolLibrary.Helper
                         resultBytes = GetEncryptedData(resultBytes, context);
                     }
                 }
-                var aux = new byte[resultBytes.Length + 2];
-                aux[0] = 0x7e;
-                Buffer.BlockCopy(resultBytes, 0, aux, 1, resultBytes.Length);
-                aux[aux.Length - 1] = 0x7f;
-                return ReplaceBytes(aux);
+                var framedPacket = new byte[resultBytes.Length + 2];
+                framedPacket[0] = 0x7e;
+                Buffer.BlockCopy(resultBytes, 0, framedPacket, 1, resultBytes.Length);
+                framedPacket[framedPacket.Length - 1] = 0x7f;
+                return ReplaceBytes(framedPacket);
             }
             return null;
         }
@@ -279,11 +279,11 @@ namespace ITV2ProtocolLibrary.Helper
             protocolLayerContext.PreEncryptionData = unencyrptedPacket;
             byte[] finalByteSequece = null;
 
-            var dummyPacketLength = unencyrptedPacket.Length;
+            var packetLength = unencyrptedPacket.Length;
 
-            if ((dummyPacketLength % 16) != 0)
+            if ((packetLength % 16) != 0)
             {
-                int extraLength = 16 - ((dummyPacketLength) % 16);
+                int extraLength = 16 - ((packetLength) % 16);
 
                 finalByteSequece = new byte[unencyrptedPacket.Length + extraLength];
 
@@ -390,9 +390,9 @@ namespace ITV2ProtocolLibrary.Helper
             }
             if (bytesToFollow.Length == 2)
             {
-                var aux = bytesToFollow[0];
+                var firstByte = bytesToFollow[0];
                 bytesToFollow[0] = bytesToFollow[1];
-                bytesToFollow[1] = aux;
+                bytesToFollow[1] = firstByte;
                 bytesToFollow[0] = (byte)(bytesToFollow[0] | 0x80);
                 return bytesToFollow;
             }
@@ -1175,16 +1175,16 @@ namespace ITV2ProtocolLibrary.Helper
         {
             var enumAction = new T[8];
 
-            var tmpArray = new[] { 0x01, 0x02, 0x04, 0x08, 0x10, 0x20, 0x40, 0x80 };
+            var bitMasks = new[] { 0x01, 0x02, 0x04, 0x08, 0x10, 0x20, 0x40, 0x80 };
 
             var i = 0;
-            foreach (T obj in Enum.GetValues(typeof(T)))
+            foreach (T enumValue in Enum.GetValues(typeof(T)))
             {
-                if (obj.ToString() != "Unknown")
+                if (enumValue.ToString() != "Unknown")
                 {
-                    if (((byte)tmpArray[i] & bt) != 0)
+                    if (((byte)bitMasks[i] & bt) != 0)
                     {
-                        enumAction[i] = obj;
+                        enumAction[i] = enumValue;
                     }
                 }
                 i++;
