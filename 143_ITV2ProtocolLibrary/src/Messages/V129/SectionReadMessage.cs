@@ -129,18 +129,18 @@ namespace ITV2ProtocolLibrary.Messages.V129
                 // sections are read.
                 byte maskValue = (byte)(flags & 0x70);
                 maskValue = (byte)(maskValue >> 4);
-                int n = 1 + maskValue;
-                int[] sectiondata = new int[n];
+                int sectionCount = 1 + maskValue;
+                int[] sectiondata = new int[sectionCount];
 
-                int k = dataIndex;
+                int offset = dataIndex;
                 for (int itr = 0; itr < sectiondata.Length; itr++)
                 {
                     // Each section number is two bytes, big-endian.
-                    sectiondata[itr] = (responseData[k] << 8) + responseData[k + 1];
-                    k += 2;
+                    sectiondata[itr] = (responseData[offset] << 8) + responseData[offset + 1];
+                    offset += 2;
                 }
 
-                dataIndex = k;
+                dataIndex = offset;
                 int index = 0;
                 // Flag bit 0 marks an index byte, bit 1 a count byte, and bit 2 a module byte that
                 // comes before the sections.

@@ -104,10 +104,10 @@ namespace ITV2ProtocolLibrary.Messages.V129
             this.CommandData[index++] = (byte)(sectionNumber & 0xff);
             if (subSectionNumbers != null)
             {
-                foreach (int t in subSectionNumbers)
+                foreach (int subSectionNumber in subSectionNumbers)
                 {
-                    this.CommandData[index++] = (byte)(t >> 8); 
-                    this.CommandData[index++] = (byte)(t & 0xff);
+                    this.CommandData[index++] = (byte)(subSectionNumber >> 8); 
+                    this.CommandData[index++] = (byte)(subSectionNumber & 0xff);
                 }
             }
 
