@@ -23,12 +23,12 @@ namespace ITV2ProtocolLibrary.Messages.CommonCodeHelpers
             // and index is unchanged.
             if (messageData != null && messageData.Length > index + 1)
             {
-                var num = messageData[index++];
+                var partitionByteCount = messageData[index++];
 
                 byte[] partitionBytes = null;
-                partitionBytes = new byte[num];
-                Array.Copy(messageData, index, partitionBytes, 0, num);
-                index = index + num;
+                partitionBytes = new byte[partitionByteCount];
+                Array.Copy(messageData, index, partitionBytes, 0, partitionByteCount);
+                index = index + partitionByteCount;
 
                 var readcount = messageData[index++];
 
