@@ -32,16 +32,16 @@ namespace ITV2ProtocolLibrary.Messages
 
             // Flags are collected LSB first: notification is bit 0 (0x01) and log events is bit 1
             // (0x02). Both set gives 0x03, and a missing key leaves its bit clear.
-            var unsetetbit0tobit7 = new BitArray(8);
+            var reportingTypeBits = new BitArray(8);
             
             if (parameterValue.ContainsKey("ReportingTypeNotification") && parameterValue["ReportingTypeNotification"])
-                unsetetbit0tobit7[0] = true;
+                reportingTypeBits[0] = true;
             if (parameterValue.ContainsKey("ReportingTypeLogEvents") && parameterValue["ReportingTypeLogEvents"])
-                unsetetbit0tobit7[1] = true;
+                reportingTypeBits[1] = true;
             
             var bytesDisplayingSetBitField = new byte[1];
             // BitArray.CopyTo packs element 0 into the lowest bit of the byte.
-            unsetetbit0tobit7.CopyTo(bytesDisplayingSetBitField, 0);
+            reportingTypeBits.CopyTo(bytesDisplayingSetBitField, 0);
 
             reportertype = bytesDisplayingSetBitField[0];
             eventtype = (byte)reqParams["EventType"];
