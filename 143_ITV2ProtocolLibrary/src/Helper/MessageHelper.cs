@@ -238,7 +238,7 @@ namespace ITV2ProtocolLibrary.Helper
                         Buffer.BlockCopy(commandData, 0, byteData, bytesToFollow.Length + startIndex, commandData.Length);
                     }
                 }
-                if (context != null && context.IsEncryptionEnabled && context.EncyrptionType == 1 && isPartialEncryption)
+                if (context != null && context.IsEncryptionEnabled && context.EncyrptionType == (int)EncryptionType.Type1 && isPartialEncryption)
                 {
                     return GetEncryptedRequestAccess(byteData, context);
                 }

@@ -149,7 +149,7 @@ namespace ITV2ProtocolLibrary.Messages.V129
                     layerConext.RxBufferSize = rxBufferSize;
 
                     // For mode 1, any version other than 2.02 is treated as V129.
-                    if (layerConext.EncyrptionType == 1)
+                    if (layerConext.EncyrptionType == (int)EncryptionType.Type1)
                     {
                         if (protocolVersionString == "1.29")
                         {
@@ -168,7 +168,7 @@ namespace ITV2ProtocolLibrary.Messages.V129
                             layerConext.ProtocolVersion = Itv2ProtocolVersion.V129;
                         }
                     }
-                    else if (layerConext.EncyrptionType == 2)
+                    else if (layerConext.EncyrptionType == (int)EncryptionType.Type2)
                     {
                         //// reply message 40 10 00 11 c3 14 02 02 01 01 02 32 43 00 d2 07 07 02 00 00 00 00 02 2c 60
                         //// does indicate PI V2.02 has ECB 128-bit encryption

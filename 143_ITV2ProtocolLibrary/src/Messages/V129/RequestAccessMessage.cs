@@ -77,7 +77,7 @@ namespace ITV2ProtocolLibrary.Messages.V129
             try
             {
                 // When CBC Rijndael encryption is active, the response carries a new remote key
-                if ((protocolLayerContext as Itv2ProtocolLayerContext).IsEncryptionEnabled && (protocolLayerContext as Itv2ProtocolLayerContext).EncyrptionType == 1)
+                if ((protocolLayerContext as Itv2ProtocolLayerContext).IsEncryptionEnabled && (protocolLayerContext as Itv2ProtocolLayerContext).EncyrptionType == (int)EncryptionType.Type1)
                 {
                     byte[] data_to_parse = MessageHelper.ExtractMessageData(data, ref protocolLayerContext, true);
 
