@@ -611,7 +611,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
                                     Buffer.BlockCopy(receivedPacketsArray, 1, tempBytes, 0, tempBytes.Length);
 
                                     byte[] decryptedBuffer = null;
-                                    if (context.EncyrptionType == 2)
+                                    if (context.EncyrptionType == (int)EncryptionType.Type2)
                                     {
                                         decryptedBuffer = EncryptionUtil.Decrypt(tempBytes, context.Type2EncryptionKey);
                                     }
