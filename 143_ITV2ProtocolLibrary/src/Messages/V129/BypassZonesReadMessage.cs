@@ -39,9 +39,7 @@ namespace ITV2ProtocolLibrary.Messages.V129
         {
             Command = new byte[] { 0x07, 0x35 };
             var partitionNo = (int)_dictionaryParameter["Partition"];
-            var commandData = Helper.Helper.VariableBytesFromNumericValue(partitionNo);
-
-            CommandData = commandData;
+            CommandData = Helper.Helper.VariableBytesFromNumericValue(partitionNo);
         }
     }
 }

@@ -19,8 +19,7 @@ namespace ITV2ProtocolLibrary.Messages.V129
         public override Dictionary<string, object> ParseData(byte[] data, ref object protocolLayerContext)
         {
             // There is nothing to parse, so a fixed placeholder entry is returned.
-            var parsedDictionary = new Dictionary<string, object> { { "UnusedKey", 0 } };
-            return parsedDictionary;
+            return new Dictionary<string, object> { { "UnusedKey", 0 } };
         }
     }
 }
