@@ -225,28 +225,28 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.PanelOp
 
                 DataContractJsonSerializer serializer = new DataContractJsonSerializer(typeof(StartDownloadRequest));
 
-                var stream1 = new MemoryStream();
-                serializer.WriteObject(stream1, startDownloadRequest);
-                stream1.Position = 0;
+                var startDownloadStream = new MemoryStream();
+                serializer.WriteObject(startDownloadStream, startDownloadRequest);
+                startDownloadStream.Position = 0;
 
-                var content2 = new StringContent(new StreamReader(stream1).ReadToEnd(), System.Text.Encoding.UTF8, (string)ITV2ServerHelper.GetKeyValueFromConfigFile("FirmwareMediaType"));
+                var startDownloadContent = new StringContent(new StreamReader(startDownloadStream).ReadToEnd(), System.Text.Encoding.UTF8, (string)ITV2ServerHelper.GetKeyValueFromConfigFile("FirmwareMediaType"));
 
-                Uri uri1 = new Uri((string)ITV2ServerHelper.GetKeyValueFromConfigFile("FirmwareDownload"));
+                Uri startDownloadUri = new Uri((string)ITV2ServerHelper.GetKeyValueFromConfigFile("FirmwareDownload"));
 
-                HttpRequestMessage request2 = new HttpRequestMessage(HttpMethod.Post, uri1);
-                request2.Content = content2;
-                request2.Headers.Add(SessionID, new List<string> { _sessionId });
+                HttpRequestMessage startDownloadHttpRequest = new HttpRequestMessage(HttpMethod.Post, startDownloadUri);
+                startDownloadHttpRequest.Content = startDownloadContent;
+                startDownloadHttpRequest.Headers.Add(SessionID, new List<string> { _sessionId });
 
-                var responseStream2 = (await _client.SendAsync(request2)).Content.ReadAsStreamAsync().Result;
+                var startDownloadResponseStream = (await _client.SendAsync(startDownloadHttpRequest)).Content.ReadAsStreamAsync().Result;
                 // Firmware Response
-                DataContractJsonSerializer dcs2 = new DataContractJsonSerializer(typeof(Rootobject));
-                Rootobject response2 = (Rootobject)dcs2.ReadObject(responseStream2);
+                DataContractJsonSerializer startDownloadSerializer = new DataContractJsonSerializer(typeof(Rootobject));
+                Rootobject startDownloadResponse = (Rootobject)startDownloadSerializer.ReadObject(startDownloadResponseStream);
 
                 // The panel is programmed only when the service reports success, status code 1 and
                 // a device list. Anything else is journaled as not started.
-                if (response2.OperationStatus && response2.StatusCode == 1 && response2.SessionFirmwareDevices != null)
+                if (startDownloadResponse.OperationStatus && startDownloadResponse.StatusCode == 1 && startDownloadResponse.SessionFirmwareDevices != null)
                 {
-                    SendSectionWriteCommands(response2.SessionFirmwareDevices);
+                    SendSectionWriteCommands(startDownloadResponse.SessionFirmwareDevices);
                 }
                 else
                 {
@@ -435,9 +435,9 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.PanelOp
                 DataContractJsonSerializer serializer =
                     new DataContractJsonSerializer(typeof(FirmwareUpdateStatus));
 
-                var stream1 = new MemoryStream();
-                serializer.WriteObject(stream1, status);
-                stream1.Position = 0;
+                var stream = new MemoryStream();
+                serializer.WriteObject(stream, status);
+                stream.Position = 0;
 
                 // The status URL is the MAC address placed between two configured parts.
                 Uri uri = new Uri((string)ITV2ServerHelper.GetKeyValueFromConfigFile("FirmwareStatusRequestPart1")
