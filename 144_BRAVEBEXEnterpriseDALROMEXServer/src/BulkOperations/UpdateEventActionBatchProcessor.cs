@@ -462,7 +462,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.BulkOperations
                 if (!QueueCancellationTokenSource.IsCancellationRequested && Queue.Count > 0)
                 {
                
-                    var list1 = new List<T>();
+                    var dequeuedItems = new List<T>();
                     ITV2ServerHelper.WriteTraceLog($"UpdateEventActionBatchProcessor ProcessQueue: BEfore-1A : List count {Queue.Count} ");
                     Monitor.Enter(locks);
                     // Cancellation stops the drain part-way. Items left in the queue wait for the
@@ -473,17 +473,17 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.BulkOperations
                         {
                             break;
                         }
-                        list1.Add(obj);
+                        dequeuedItems.Add(obj);
                     }
                     Monitor.Exit(locks);
-                    ITV2ServerHelper.WriteTraceLog($"UpdateEventActionBatchProcessor ProcessQueue: AFTER DEQUE-1A : List count {list1.Count} ");
-                    if (list1.Any())
+                    ITV2ServerHelper.WriteTraceLog($"UpdateEventActionBatchProcessor ProcessQueue: AFTER DEQUE-1A : List count {dequeuedItems.Count} ");
+                    if (dequeuedItems.Any())
                     {
-                        ITV2ServerHelper.WriteTraceLog("UpdateEventActionBatchProcessor: ProcessQueue: BATCH =  " + list1.Count + " OR ProcessQueue:RESIDUALUSERSYNC = " + _residualUserSync);
-                        if (list1.Count > _maxBatchSize)
+                        ITV2ServerHelper.WriteTraceLog("UpdateEventActionBatchProcessor: ProcessQueue: BATCH =  " + dequeuedItems.Count + " OR ProcessQueue:RESIDUALUSERSYNC = " + _residualUserSync);
+                        if (dequeuedItems.Count > _maxBatchSize)
                         {
 
-                            List<List<T>> userParts = getBatchOfUserList(list1, _maxBatchSize);
+                            List<List<T>> userParts = getBatchOfUserList(dequeuedItems, _maxBatchSize);
                             ITV2ServerHelper.WriteTraceLog($"UpdateEventActionBatchProcessor ProcessQueue: PROCESSQUEUE-1A : MAXBATCH PARTS {userParts.Count} ");
                             // Now we can process smaller chunks of users
                             foreach (var userList in userParts)
@@ -503,16 +503,16 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.BulkOperations
                         }
                         else
                         {
-                            if (list1.Any())
+                            if (dequeuedItems.Any())
                             {
                                 // Uses integer division, so for a maximum of 50 the sub-batch size
                                 // is 25. The "> 2" check keeps one or two items together when the
                                 // maximum is very small.
                                 int subBatchSize = _maxBatchSize / 2;
-                                if (list1.Count > 2 && list1.Count > subBatchSize) 
+                                if (dequeuedItems.Count > 2 && dequeuedItems.Count > subBatchSize) 
                                 {
 
-                                    List<List<T>> userParts = getBatchOfUserList(list1, subBatchSize);
+                                    List<List<T>> userParts = getBatchOfUserList(dequeuedItems, subBatchSize);
                                     ITV2ServerHelper.WriteTraceLog($"UpdateEventActionBatchProcessor ProcessQueue: PROCESSQUEUE-1A : SUBBATCH PARTS {userParts.Count} ");
                                     // Now we can process smaller chunks of users
                                     foreach (var userList in userParts)
@@ -530,8 +530,8 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.BulkOperations
                                     }
                                 }
                                 else { 
-                                    ITV2ServerHelper.WriteTraceLog($"UpdateEventActionBatchProcessor ProcessQueue: PROCESSQUEUE-1A : List count SUBRANGE {list1.Count}");
-                                    await ProcessBatchAsync(list1, QueueCancellationTokenSource.Token);
+                                    ITV2ServerHelper.WriteTraceLog($"UpdateEventActionBatchProcessor ProcessQueue: PROCESSQUEUE-1A : List count SUBRANGE {dequeuedItems.Count}");
+                                    await ProcessBatchAsync(dequeuedItems, QueueCancellationTokenSource.Token);
 
                                     await Task.Delay(_processDelay);
                                 }
