@@ -95,9 +95,9 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
             }
         }
 
-        private void ErrorOccurred(TransportLibrary.v2.Communication arg1, TransportLibrary.v2.TransportLibraryException arg2)
+        private void ErrorOccurred(TransportLibrary.v2.Communication communication, TransportLibrary.v2.TransportLibraryException exception)
         {
-            var message = string.Format("Communication Error: {0}", arg2.Message);
+            var message = string.Format("Communication Error: {0}", exception.Message);
             ITV2ServerHelper.WriteErrorLog(message);
             ITV2ServerHelper.WriteTraceLog(message);
         }
@@ -1546,8 +1546,8 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
             this.SendJournalCommand(intrusionPanel);
             // The active events and schedules are re-applied once the status fetch has queued its requests, so their commands' awaited answers follow the fetch's.
             var queueId = Convert.ToInt32(QueueIdentifierEnum.MiscQueue);
-            var eventSchedulesCommand1 = new ActiveEventSchedulesCommand(this) { QueueIdentifier = queueId };
-            this.queueProcessor.Enqueue(queueId, eventSchedulesCommand1);
+            var eventSchedulesCommand = new ActiveEventSchedulesCommand(this) { QueueIdentifier = queueId };
+            this.queueProcessor.Enqueue(queueId, eventSchedulesCommand);
 
             var manualActionComamnd = new ActiveManualActionCommand(this) { QueueIdentifier = queueId };
             this.queueProcessor.Enqueue(queueId, manualActionComamnd);
