@@ -47,8 +47,8 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                 // This check runs before the clear, so a reply whose Data is missing, of another
                 // type or empty leaves the previous troubles in place. Once the clear below has
                 // run, only the codes in this reply are reported again.
-                var values1 = values["Data"] as Dictionary<string, object>;
-                if (values1 == null || values1.Count <= 0)
+                var troublesByDeviceType = values["Data"] as Dictionary<string, object>;
+                if (troublesByDeviceType == null || troublesByDeviceType.Count <= 0)
                     return MessageHandlingReturnType.Default;
 
                 //Note: We always assume that the troubles are send by the panel are as it is current state of the panel. 
@@ -57,8 +57,8 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                 ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Panel.ClearPreviousTroubles(existingPanel);
                     
                 
-                //Dictionary<"DeviceType: String", "Troubles: List<int>"> values1
-                foreach (KeyValuePair<string, object> keyValuePair in values1)
+                //Dictionary<"DeviceType: String", "Troubles: List<int>"> troublesByDeviceType
+                foreach (KeyValuePair<string, object> keyValuePair in troublesByDeviceType)
                 {
                     
                     //1. Get Device Type
