@@ -31,7 +31,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
             {
                 // The stored panel record is looked up once and used as the source object for
                 // every journal entry below.
-                var object_ = ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Panel.FindPanelByObjectId(panel.ObjectId);
+                var existingPanel = ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Panel.FindPanelByObjectId(panel.ObjectId);
                 // Unboxing needs an exact int. A boxed long or short throws InvalidCastException
                 // here.
                 var eventCode = (int)values["EventCode"];
@@ -44,7 +44,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                 if (eventCode == int.Parse("015174", NumberStyles.HexNumber))
                 {
                     notificationUtility.CheckAlarmFilter(panel.ObjectId, SupportedAlarms.PerimeterAlarm, out persistMessage);
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(object_, AlarmsJournalEnum.RequestResetSystemPanelMasterKeypad, persistMessage);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(existingPanel, AlarmsJournalEnum.RequestResetSystemPanelMasterKeypad, persistMessage);
                 }// alarm
                 else if (eventCode >= int.Parse("010001", NumberStyles.HexNumber) && eventCode <= int.Parse("010200", NumberStyles.HexNumber))
                 {
@@ -65,54 +65,54 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                         // The zone's AlarmStatus is written before journaling, so the stored
                         // status is set even if the journal call throws.
                         ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Zone.UpdateZone(zone.ObjectKey, new[] { "AlarmStatus" }, new object[] { ZoneAlarmStatus.Alarm });
-                        Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalZoneAlarmStatusActivity(zoneObject, object_, ZoneAlarmStatus.Alarm, persistMessage);
+                        Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalZoneAlarmStatusActivity(zoneObject, existingPanel, ZoneAlarmStatus.Alarm, persistMessage);
                     }
                 }// supervisory
                 else if (eventCode == int.Parse("015175", NumberStyles.HexNumber))
                 {
                     notificationUtility.CheckAlarmFilter(panel.ObjectId, SupportedAlarms.PerimeterAlarm, out persistMessage);
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(object_, AlarmsJournalEnum.Supervisory, persistMessage);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(existingPanel, AlarmsJournalEnum.Supervisory, persistMessage);
                 }// trouble bell
                 else if (eventCode == int.Parse("015176", NumberStyles.HexNumber))
                 {
                     notificationUtility.CheckAlarmFilter(panel.ObjectId, SupportedAlarms.PerimeterAlarm, out persistMessage);
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(object_, AlarmsJournalEnum.TroubleBellWarningTone, persistMessage);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(existingPanel, AlarmsJournalEnum.TroubleBellWarningTone, persistMessage);
                 }// local trouble
                 else if (eventCode == int.Parse("015177", NumberStyles.HexNumber))
                 {
                     notificationUtility.CheckAlarmFilter(panel.ObjectId, SupportedAlarms.PerimeterAlarm, out persistMessage);
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(object_, AlarmsJournalEnum.LocalTroubleBellOff, persistMessage);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(existingPanel, AlarmsJournalEnum.LocalTroubleBellOff, persistMessage);
                 }//bell/siren fault
                 else if (eventCode == int.Parse("015178", NumberStyles.HexNumber))
                 {
                     notificationUtility.CheckAlarmFilter(panel.ObjectId, SupportedAlarms.Outputs, out persistMessage);
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(object_, AlarmsJournalEnum.BellSirenFault, persistMessage);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(existingPanel, AlarmsJournalEnum.BellSirenFault, persistMessage);
                 }//gsu fault
                 else if (eventCode == int.Parse("015179", NumberStyles.HexNumber))
                 {
                     notificationUtility.CheckAlarmFilter(panel.ObjectId, SupportedAlarms.SystemAlert, out persistMessage);
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(object_, AlarmsJournalEnum.GsuFault, persistMessage);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(existingPanel, AlarmsJournalEnum.GsuFault, persistMessage);
 
                 }// delayed fire zone alarm
                 else if (eventCode == int.Parse("01517A", NumberStyles.HexNumber))
                 {
                     notificationUtility.CheckAlarmFilter(panel.ObjectId, SupportedAlarms.SystemAlert, out persistMessage);
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(object_, AlarmsJournalEnum.DelayedFireClosedAlarmVerificationTimer, persistMessage);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(existingPanel, AlarmsJournalEnum.DelayedFireClosedAlarmVerificationTimer, persistMessage);
                 }// cancel delayed fire zone alarm
                 else if (eventCode == int.Parse("01517B", NumberStyles.HexNumber))
                 {
                     notificationUtility.CheckAlarmFilter(panel.ObjectId, SupportedAlarms.SystemAlert, out persistMessage);
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(object_, AlarmsJournalEnum.CancelDelayedFireClosedAlarmVerificationTimerExpired, persistMessage);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(existingPanel, AlarmsJournalEnum.CancelDelayedFireClosedAlarmVerificationTimerExpired, persistMessage);
                 } //cancel recalled
                 else if (eventCode == int.Parse("01517C", NumberStyles.HexNumber))
                 {
                     notificationUtility.CheckAlarmFilter(panel.ObjectId, SupportedAlarms.SystemAlert, out persistMessage);
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(object_, AlarmsJournalEnum.CancelClosedAlarmRecalled, persistMessage);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(existingPanel, AlarmsJournalEnum.CancelClosedAlarmRecalled, persistMessage);
                 }//cancel failed
                 else if (eventCode == int.Parse("01517D", NumberStyles.HexNumber))
                 {
                     notificationUtility.CheckAlarmFilter(panel.ObjectId, SupportedAlarms.ZoneAlarm, out persistMessage);
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(object_, AlarmsJournalEnum.CancelFailed, persistMessage);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(existingPanel, AlarmsJournalEnum.CancelFailed, persistMessage);
                 }//cancel closing/delay timer
                 else if (eventCode >= int.Parse("011D71", NumberStyles.HexNumber) && eventCode <= int.Parse("012928", NumberStyles.HexNumber))
                 {
@@ -122,24 +122,24 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                     notificationUtility.CheckAlarmFilter(panel.ObjectId, SupportedAlarms.PerimeterAlarm, out persistMessage);
                     // 1-based index within the range: 0x011D71 gives 1.
                     var eventNumber = (eventCode - int.Parse("011D71", NumberStyles.HexNumber)) + 1;
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(object_, AlarmsJournalEnum.CancelClosingDelayTimer, eventNumber, persistMessage);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(existingPanel, AlarmsJournalEnum.CancelClosingDelayTimer, eventNumber, persistMessage);
                 }// cancel failed closing delay timer
                 else if (eventCode == int.Parse("01517E", NumberStyles.HexNumber))
                 {
                     notificationUtility.CheckAlarmFilter(panel.ObjectId, SupportedAlarms.PerimeterAlarm, out persistMessage);
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(object_, AlarmsJournalEnum.CancelFailedClosingDelayTimer, persistMessage);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(existingPanel, AlarmsJournalEnum.CancelFailedClosingDelayTimer, persistMessage);
                 }// cancel closing delay timer failed
                 else if (eventCode == int.Parse("012929", NumberStyles.HexNumber))
                 {
                     notificationUtility.CheckAlarmFilter(panel.ObjectId, SupportedAlarms.PerimeterAlarm, out persistMessage);
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(object_, AlarmsJournalEnum.CancelClosingDelayTimerFailed, persistMessage);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(existingPanel, AlarmsJournalEnum.CancelClosingDelayTimerFailed, persistMessage);
                 }// cancel keypad request
                 else if (eventCode >= int.Parse("01517F", NumberStyles.HexNumber) && eventCode <= int.Parse("01519E", NumberStyles.HexNumber))
                 {
                     // Inclusive range of 0x1F + 1 = 32 codes, so the number runs 1 to 32.
                     notificationUtility.CheckAlarmFilter(panel.ObjectId, SupportedAlarms.PerimeterAlarm, out persistMessage);
                     var cancelKeypadRequestNumber = (eventCode - int.Parse("01517F", NumberStyles.HexNumber)) + 1;
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(object_, AlarmsJournalEnum.CancelKeypadRequest, cancelKeypadRequestNumber, persistMessage);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(existingPanel, AlarmsJournalEnum.CancelKeypadRequest, cancelKeypadRequestNumber, persistMessage);
                 }// cancel invalid keypad pin
                 else if (eventCode >= int.Parse("01519F", NumberStyles.HexNumber) && eventCode <= int.Parse("0151BE", NumberStyles.HexNumber))
                 {
@@ -147,31 +147,31 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                     // giving 32 values, numbered 1 to 32.
                     notificationUtility.CheckAlarmFilter(panel.ObjectId, SupportedAlarms.PerimeterAlarm, out persistMessage);
                     var cancelInvalidKeypadPinNumber = (eventCode - int.Parse("01519F", NumberStyles.HexNumber)) + 1;
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(object_, AlarmsJournalEnum.CancelInvalidKeypadPin, cancelInvalidKeypadPinNumber, persistMessage);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(existingPanel, AlarmsJournalEnum.CancelInvalidKeypadPin, cancelInvalidKeypadPinNumber, persistMessage);
                 }// cancel keypad pin not authorized
                 else if (eventCode >= int.Parse("0151BF", NumberStyles.HexNumber) && eventCode <= int.Parse("0151DE", NumberStyles.HexNumber))
                 {
                     // Another 32-code block, 0x0151BF to 0x0151DE, numbered 1 to 32.
                     notificationUtility.CheckAlarmFilter(panel.ObjectId, SupportedAlarms.PerimeterAlarm, out persistMessage);
                     var cancelKeypadPinNotAuthorizedAreasNumber = (eventCode - int.Parse("0151BF", NumberStyles.HexNumber)) + 1;
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(object_, AlarmsJournalEnum.CancelKeyPadNotAuthorizedInTheArea, cancelKeypadPinNotAuthorizedAreasNumber, persistMessage);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(existingPanel, AlarmsJournalEnum.CancelKeyPadNotAuthorizedInTheArea, cancelKeypadPinNotAuthorizedAreasNumber, persistMessage);
                 }// cancel linkage alarm disabled
                 else if (eventCode == int.Parse("0151DF", NumberStyles.HexNumber))
                 {
                     notificationUtility.CheckAlarmFilter(panel.ObjectId, SupportedAlarms.ZoneAlarm, out persistMessage);
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(object_, AlarmsJournalEnum.CancelLinkageAlarmDisabled, persistMessage);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(existingPanel, AlarmsJournalEnum.CancelLinkageAlarmDisabled, persistMessage);
                 }//cancel alarm disabled
                 else if (eventCode == int.Parse("0151E1", NumberStyles.HexNumber))
                 {
                     notificationUtility.CheckAlarmFilter(panel.ObjectId, SupportedAlarms.PerimeterAlarm, out persistMessage);
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(object_, AlarmsJournalEnum.CancelAlarmDisabled, persistMessage);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(existingPanel, AlarmsJournalEnum.CancelAlarmDisabled, persistMessage);
                 }// cancel duress
                 else if (eventCode >= int.Parse("010401", NumberStyles.HexNumber) && eventCode <= int.Parse("010600", NumberStyles.HexNumber))
                 {
                     // 0x010600 - 0x010401 = 0x1FF, so 512 codes numbered 1 to 512.
                     notificationUtility.CheckAlarmFilter(panel.ObjectId, SupportedAlarms.PerimeterAlarm, out persistMessage);
                     var cancelDureesNumber = (eventCode - int.Parse("010401", NumberStyles.HexNumber)) + 1;
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(object_, AlarmsJournalEnum.CancelDuress, cancelDureesNumber, persistMessage);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(existingPanel, AlarmsJournalEnum.CancelDuress, cancelDureesNumber, persistMessage);
                 }// unauthorized acccess
                 else if (eventCode >= int.Parse("010601", NumberStyles.HexNumber) && eventCode <= int.Parse("0111B8", NumberStyles.HexNumber))
                 {
@@ -179,17 +179,17 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                     // gives 3000 codes, numbered 1 to 3000.
                     notificationUtility.CheckAlarmFilter(panel.ObjectId, SupportedAlarms.PerimeterAlarm, out persistMessage);
                     var unAuthorizedAccessNumber = (eventCode - int.Parse("010601", NumberStyles.HexNumber)) + 1;
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(object_, AlarmsJournalEnum.CancelUnAuthorizedAccess, unAuthorizedAccessNumber, persistMessage);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(existingPanel, AlarmsJournalEnum.CancelUnAuthorizedAccess, unAuthorizedAccessNumber, persistMessage);
                 }//Unknown Area
                 else if (eventCode == int.Parse("0151E2", NumberStyles.HexNumber))
                 {
                     notificationUtility.CheckAlarmFilter(panel.ObjectId, SupportedAlarms.PerimeterAlarm, out persistMessage);
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(object_, AlarmsJournalEnum.CancelUnknownArea, persistMessage);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(existingPanel, AlarmsJournalEnum.CancelUnknownArea, persistMessage);
                 }//at fail
                 else if (eventCode == int.Parse("0151EE", NumberStyles.HexNumber))
                 {
                     notificationUtility.CheckAlarmFilter(panel.ObjectId, SupportedAlarms.PerimeterAlarm, out persistMessage);
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(object_, AlarmsJournalEnum.CancelATFail, persistMessage);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(existingPanel, AlarmsJournalEnum.CancelATFail, persistMessage);
                 }// cancel invalid pin
                 else if (eventCode >= int.Parse("0111B9", NumberStyles.HexNumber) && eventCode <= int.Parse("011D70", NumberStyles.HexNumber))
                 {
@@ -198,42 +198,42 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                     // their order doesn't change the result.
                     notificationUtility.CheckAlarmFilter(panel.ObjectId, SupportedAlarms.PerimeterAlarm, out persistMessage);
                     var invalidPin = (eventCode - int.Parse("0111B9", NumberStyles.HexNumber)) + 1;
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(object_, AlarmsJournalEnum.CancelInvalidPin, invalidPin, persistMessage);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(existingPanel, AlarmsJournalEnum.CancelInvalidPin, invalidPin, persistMessage);
                 }// alarm recalled
                 else if (eventCode == int.Parse("0103FB", NumberStyles.HexNumber))
                 {
                     notificationUtility.CheckAlarmFilter(panel.ObjectId, SupportedAlarms.PerimeterAlarm, out persistMessage);
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(object_, AlarmsJournalEnum.AlarmRecalled, persistMessage);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(existingPanel, AlarmsJournalEnum.AlarmRecalled, persistMessage);
                 }//siren cut
                 else if (eventCode == int.Parse("010301", NumberStyles.HexNumber))
                 {
                     notificationUtility.CheckAlarmFilter(panel.ObjectId, SupportedAlarms.SystemAlert, out persistMessage);
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(object_, AlarmsJournalEnum.SirenCut, persistMessage);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(existingPanel, AlarmsJournalEnum.SirenCut, persistMessage);
                 }// bell cut
                 else if (eventCode == int.Parse("010302", NumberStyles.HexNumber))
                 {
                     notificationUtility.CheckAlarmFilter(panel.ObjectId, SupportedAlarms.PerimeterAlarm, out persistMessage);
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(object_, AlarmsJournalEnum.BellCut, persistMessage);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(existingPanel, AlarmsJournalEnum.BellCut, persistMessage);
                 }// flash cut
                 else if (eventCode == int.Parse("010303", NumberStyles.HexNumber))
                 {
                     notificationUtility.CheckAlarmFilter(panel.ObjectId, SupportedAlarms.ZoneAlarm, out persistMessage);
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(object_, AlarmsJournalEnum.FlashCut, persistMessage);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(existingPanel, AlarmsJournalEnum.FlashCut, persistMessage);
                 }// pa appliance
                 else if (eventCode == int.Parse("010304", NumberStyles.HexNumber))
                 {
                     notificationUtility.CheckAlarmFilter(panel.ObjectId, SupportedAlarms.SystemAlert, out persistMessage);
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(object_, AlarmsJournalEnum.PaAppliance, persistMessage);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(existingPanel, AlarmsJournalEnum.PaAppliance, persistMessage);
                 }// message display cut
                 else if (eventCode == int.Parse("010305", NumberStyles.HexNumber))
                 {
                     notificationUtility.CheckAlarmFilter(panel.ObjectId, SupportedAlarms.PerimeterAlarm, out persistMessage);
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(object_, AlarmsJournalEnum.MessageDisplayCut, persistMessage);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(existingPanel, AlarmsJournalEnum.MessageDisplayCut, persistMessage);
                 }// auxililaryu appliance
                 else if (eventCode == int.Parse("010306", NumberStyles.HexNumber))
                 {
                     notificationUtility.CheckAlarmFilter(panel.ObjectId, SupportedAlarms.ZoneAlarm, out persistMessage);
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(object_, AlarmsJournalEnum.AuxillaryAppliance, persistMessage);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalAlarmEventNotificationActivity(existingPanel, AlarmsJournalEnum.AuxillaryAppliance, persistMessage);
                 }
             }
             catch (Exception exception)

@@ -23,7 +23,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                 // happens for every code, including ones that match no branch.
                 notificationUtility.CheckAlarmFilter(panel.ObjectId, SupportedAlarms.Outputs, out PersistMessage persistMessage);
 
-                var object_ = ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Panel.FindPanelByObjectId(panel.ObjectId);
+                var existingPanel = ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Panel.FindPanelByObjectId(panel.ObjectId);
                 // The value must be a boxed int. Otherwise this throws and the catch logs it.
                 var eventCode = (int)values["EventCode"];
 
@@ -31,31 +31,31 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                 {
                     // 1-based device number. 0x090001 gives 1, and 0x090200 gives 512.
                     var deviceNumber = (eventCode - int.Parse("090001", NumberStyles.HexNumber)) + 1;
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalDeviceLowBatteryEventNotificationActivity(object_, DeviceLowBatteryJournalEnum.ZoneExpander, deviceNumber, persistMessage);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalDeviceLowBatteryEventNotificationActivity(existingPanel, DeviceLowBatteryJournalEnum.ZoneExpander, deviceNumber, persistMessage);
                 }// wireless keypad
                 else if (eventCode >= int.Parse("095026", NumberStyles.HexNumber) && eventCode <= int.Parse("095045", NumberStyles.HexNumber))
                 {
                     var deviceNumber = (eventCode - int.Parse("095026", NumberStyles.HexNumber)) + 1;
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalDeviceLowBatteryEventNotificationActivity(object_, DeviceLowBatteryJournalEnum.WirelessKeypad, deviceNumber, persistMessage);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalDeviceLowBatteryEventNotificationActivity(existingPanel, DeviceLowBatteryJournalEnum.WirelessKeypad, deviceNumber, persistMessage);
                 }// wirelessless keyfob
                 else if (eventCode >= int.Parse("092000", NumberStyles.HexNumber) && eventCode <= int.Parse("092BB7", NumberStyles.HexNumber))
                 {
                     // This range starts at a round base, so 0x092000 gives 1. 0x092BB7 - 0x092000
                     // = 0xBB7, giving numbers 1 to 3000.
                     var deviceNumber = (eventCode - int.Parse("092000", NumberStyles.HexNumber)) + 1;
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalDeviceLowBatteryEventNotificationActivity(object_, DeviceLowBatteryJournalEnum.WirelessKeyfob, deviceNumber, persistMessage);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalDeviceLowBatteryEventNotificationActivity(existingPanel, DeviceLowBatteryJournalEnum.WirelessKeyfob, deviceNumber, persistMessage);
                 }// keypad tamper
                 else if (eventCode >= int.Parse("095134", NumberStyles.HexNumber) && eventCode <= int.Parse("09513B", NumberStyles.HexNumber))
                 {
                     // Only 8 codes: 0x09513B - 0x095134 = 7, plus 1, numbered 1 to 8.
                     var deviceNumber = (eventCode - int.Parse("095134", NumberStyles.HexNumber)) + 1;
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalDeviceLowBatteryEventNotificationActivity(object_, DeviceLowBatteryJournalEnum.KeypadTamper, deviceNumber, persistMessage);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalDeviceLowBatteryEventNotificationActivity(existingPanel, DeviceLowBatteryJournalEnum.KeypadTamper, deviceNumber, persistMessage);
                 }// license number
                 else if (eventCode >= int.Parse("095144", NumberStyles.HexNumber) && eventCode <= int.Parse("095163", NumberStyles.HexNumber))
                 {
                     // 0x095163 - 0x095144 = 0x1F, so numbers run 1 to 32.
                     var deviceNumber = (eventCode - int.Parse("095144", NumberStyles.HexNumber)) + 1;
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalDeviceLowBatteryEventNotificationActivity(object_, DeviceLowBatteryJournalEnum.LicenceNumber, deviceNumber, persistMessage);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalDeviceLowBatteryEventNotificationActivity(existingPanel, DeviceLowBatteryJournalEnum.LicenceNumber, deviceNumber, persistMessage);
                 }
 
             }

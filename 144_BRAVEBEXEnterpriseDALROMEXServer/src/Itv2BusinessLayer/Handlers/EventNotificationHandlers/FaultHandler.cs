@@ -25,7 +25,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
             try
             {
                 NotificationUtility notificationUtility = new NotificationUtility();
-                var object_ = ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Panel.FindPanelByObjectId(panel.ObjectId);
+                var existingPanel = ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Panel.FindPanelByObjectId(panel.ObjectId);
                 // The value must be a boxed int. Any failure here is logged by the catch.
                 var eventCode = (int)values["EventCode"];
 
@@ -46,7 +46,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                         // updated even if journaling throws.
                         ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Zone.UpdateZone(zone.ObjectKey, new[] { "FaultStatus" }, new object[] { ZoneFaultStatusEnum.Fault });
                         DataServiceObject zoneObject = new CoreDSO((ObjectIdentifier)zone.ObjectKey) { ["Name"] = zone.Name }.ToDataServiceObject();
-                        Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalZoneFaultStatusActivity(zoneObject, object_, ZoneFaultStatusEnum.Fault, persistMessage);
+                        Itv2ServerComponent.IntrusionFrameworkJournalHelper.JournalZoneFaultStatusActivity(zoneObject, existingPanel, ZoneFaultStatusEnum.Fault, persistMessage);
                     }
                 }// wire fault
                 else if (eventCode >= int.Parse("075026", NumberStyles.HexNumber) && eventCode <= int.Parse("075045", NumberStyles.HexNumber))
@@ -54,28 +54,28 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                     notificationUtility.CheckAlarmFilter(panel.ObjectId, SupportedAlarms.PanelFaultAndDisconnection, out PersistMessage persistMessage);
                     // 0x075045 - 0x075026 = 0x1F, so numbers run 1 to 32.
                     var wireFaultNumber = (eventCode - int.Parse("075026", NumberStyles.HexNumber)) + 1;
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalFaultOccuredEventNotificationActivity(object_, FaultJournalEnum.WireFault, wireFaultNumber, persistMessage);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalFaultOccuredEventNotificationActivity(existingPanel, FaultJournalEnum.WireFault, wireFaultNumber, persistMessage);
                 }// ac fail
                 else if (eventCode >= int.Parse("073000", NumberStyles.HexNumber) && eventCode <= int.Parse("073BB7", NumberStyles.HexNumber))
                 {
                     notificationUtility.CheckAlarmFilter(panel.ObjectId, SupportedAlarms.PanelFaultAndDisconnection, out PersistMessage persistMessage);
                     // 0x073000 gives 1 and 0x073BB7 gives 3000.
                     var acFail = (eventCode - int.Parse("073000", NumberStyles.HexNumber)) + 1;
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalFaultOccuredEventNotificationActivity(object_, FaultJournalEnum.AcFail, acFail, persistMessage);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalFaultOccuredEventNotificationActivity(existingPanel, FaultJournalEnum.AcFail, acFail, persistMessage);
                 }// battery fail
                 else if (eventCode >= int.Parse("075134", NumberStyles.HexNumber) && eventCode <= int.Parse("07513B", NumberStyles.HexNumber))
                 {
                     notificationUtility.CheckAlarmFilter(panel.ObjectId, SupportedAlarms.PanelFaultAndDisconnection, out PersistMessage persistMessage);
                     // Only 8 codes here, numbered 1 to 8.
                     var batteryFail = (eventCode - int.Parse("075134", NumberStyles.HexNumber)) + 1;
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalFaultOccuredEventNotificationActivity(object_, FaultJournalEnum.BatteryFail, batteryFail, persistMessage);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalFaultOccuredEventNotificationActivity(existingPanel, FaultJournalEnum.BatteryFail, batteryFail, persistMessage);
                 }// bell trouble
                 else if (eventCode >= int.Parse("075144", NumberStyles.HexNumber) && eventCode <= int.Parse("075163", NumberStyles.HexNumber))
                 {
                     notificationUtility.CheckAlarmFilter(panel.ObjectId, SupportedAlarms.PanelFaultAndDisconnection, out PersistMessage persistMessage);
                     // 32 codes, numbered 1 to 32.
                     var bellTrouble = (eventCode - int.Parse("075144", NumberStyles.HexNumber)) + 1;
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalFaultOccuredEventNotificationActivity(object_, FaultJournalEnum.BellTrouble, bellTrouble, persistMessage);
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalFaultOccuredEventNotificationActivity(existingPanel, FaultJournalEnum.BellTrouble, bellTrouble, persistMessage);
                 }
             }
             catch (Exception exception)
