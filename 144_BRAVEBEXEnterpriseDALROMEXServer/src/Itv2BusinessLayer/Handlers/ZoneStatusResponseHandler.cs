@@ -28,31 +28,31 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                 List<string> messages = new List<string>() { "ZoneStatus", Convert.ToString(panel.ObjectId) };
 
                 //Get Zone list for current panel
-                List<Itv2IntrusionZone> zons = ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Zone.FindAllZoneBasedOnDeviceId(panel.ObjectId).Select(z =>z as Itv2IntrusionZone).ToList(); 
+                List<Itv2IntrusionZone> zones = ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Zone.FindAllZoneBasedOnDeviceId(panel.ObjectId).Select(z =>z as Itv2IntrusionZone).ToList(); 
 
                 // Zones are loaded once before the loop, so lookups compare against the stored
                 // state at entry, not updates made earlier in this loop.
-                foreach (string itm in values.Keys)
+                foreach (string key in values.Keys)
                 {
                     //Do not process zone hardware reset in this
-                    if (itm == "HardwareReset" || itm == "Type")
+                    if (key == "HardwareReset" || key == "Type")
                     {
                         continue;
                     }
                     // Keys without exactly one hyphen are skipped; a non-numeric zone part throws
                     // and aborts the remaining keys.
-                    var val = itm.Split('-');
+                    var keyParts = key.Split('-');
 
-                    //val should contains two items here. 1) zone number, 2) property name
-                    if (val.Length == 2)
+                    //keyParts should contains two items here. 1) zone number, 2) property name
+                    if (keyParts.Length == 2)
                     {
                         //Find zone based on thier zone number
-                        int zoneNumber = Convert.ToInt32(val[0]);
-                        string propertyName = val[1];
+                        int zoneNumber = Convert.ToInt32(keyParts[0]);
+                        string propertyName = keyParts[1];
                         // Zone numbers with no matching zone, or disabled zones, are skipped.
-                        if (zons != null && zons.Count > 0)
+                        if (zones != null && zones.Count > 0)
                         {
-                            Itv2IntrusionZone zone = zons.Find(z => z.ZoneNumber == zoneNumber);
+                            Itv2IntrusionZone zone = zones.Find(z => z.ZoneNumber == zoneNumber);
 
                             if (zone != null && zone.Enabled)
                             {
@@ -70,7 +70,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
 
                                 EventNotificationHandlers.NotificationUtility notificationUtility = new EventNotificationHandlers.NotificationUtility();
                                 // If the status is true then set Property/Property values based on bool value
-                                bool isStatus = Convert.ToBoolean(values[itm]);
+                                bool isStatus = Convert.ToBoolean(values[key]);
                                 string[] propertyNames = new string[] { propertyName };
                                 object[] propertyValues = new object[0];
 
