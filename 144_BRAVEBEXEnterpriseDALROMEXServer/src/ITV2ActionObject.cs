@@ -43,14 +43,14 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
         {
             try
             {
-                var v = sender as ITV2Action;
+                var itv2Action = sender as ITV2Action;
 
-                if (v == null)
+                if (itv2Action == null)
                 {
                     return;
                 }
 
-                foreach (DataServiceObject action in ITV2ActionItemsObject.FindAllActionsInDb4ParentId(v.ObjectID))
+                foreach (DataServiceObject action in ITV2ActionItemsObject.FindAllActionsInDb4ParentId(itv2Action.ObjectID))
                 {
                     // Each item is disposed after its dispatch, including items that are skipped.
                     using (var actiondetails = action as ITV2ActionItems)

@@ -276,8 +276,8 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Controllers
                     // its type is Unused. When the link lookup returns no collection, it is kept.
                     if (itv2output != null)
                     {
-                        var o = new object[] { itv2output.GUID };
-                        var partitionLinks = ClientServerConnection.Instance.FindCollection(typeof(PartitionOutputLink), "OutputGUID = ?", o) as DataServiceCollection;
+                        var arguments = new object[] { itv2output.GUID };
+                        var partitionLinks = ClientServerConnection.Instance.FindCollection(typeof(PartitionOutputLink), "OutputGUID = ?", arguments) as DataServiceCollection;
 
                         if (partitionLinks != null && partitionLinks.Count <= 0 && itv2output.ITV2OutputType == ITV2OutputTypeEnum.Unused)
                         {

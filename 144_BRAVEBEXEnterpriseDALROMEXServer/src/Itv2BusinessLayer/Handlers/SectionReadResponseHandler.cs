@@ -195,11 +195,11 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                 // in this list, so no virtual zone numbered 0 is reverted.
                 List<int> listOfZones = virtualZoneData.Values.ToList();
                 var listOfVirtualZones = ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Zone.FindAllVirtualZoneByPanelId(panel.ObjectId);
-                var cp = new object[] { panel.ObjectId };
+                var arguments = new object[] { panel.ObjectId };
 
 
                 // Mappings are fetched for the whole panel, not per index.
-                var allVirtualZoneMapping = ClientServerConnection.Instance.FindCollection(typeof(Itv2PanelZoneMapping), "PanelID = ?", cp) as DataServiceCollection;
+                var allVirtualZoneMapping = ClientServerConnection.Instance.FindCollection(typeof(Itv2PanelZoneMapping), "PanelID = ?", arguments) as DataServiceCollection;
 
                 // Delete all Zone Mappings which no longer exist
                 if (allVirtualZoneMapping != null && allVirtualZoneMapping.Any())
