@@ -45,9 +45,9 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.ServerComponentHelpers
             }
             catch (Exception e)
             {
-                var st = String.Format(CultureInfo.InvariantCulture, "Exception: PerfCounter.PerfCounter().  Exception Details: {0}", e.Message);
-                ITV2ServerHelper.WriteErrorLog(st);
-                ITV2ServerHelper.WriteTraceLog(st);
+                var errorText = String.Format(CultureInfo.InvariantCulture, "Exception: PerfCounter.PerfCounter().  Exception Details: {0}", e.Message);
+                ITV2ServerHelper.WriteErrorLog(errorText);
+                ITV2ServerHelper.WriteTraceLog(errorText);
             }
         }
 
@@ -78,9 +78,9 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.ServerComponentHelpers
             }
             catch (Exception e)
             {
-                var st = String.Format(CultureInfo.InvariantCulture, "Exception: PerfCounter.Initialize().  Exception Details: {0}", e.Message);
-                ITV2ServerHelper.WriteErrorLog(st);
-                ITV2ServerHelper.WriteTraceLog(st);
+                var errorText = String.Format(CultureInfo.InvariantCulture, "Exception: PerfCounter.Initialize().  Exception Details: {0}", e.Message);
+                ITV2ServerHelper.WriteErrorLog(errorText);
+                ITV2ServerHelper.WriteTraceLog(errorText);
             }
         }
 
@@ -107,9 +107,9 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.ServerComponentHelpers
             }
             catch (Exception e)
             {
-                var st = String.Format(CultureInfo.InvariantCulture, "Exception: PerfCounter.SetupCategory().  Exception Details: {0}", e.Message);
-                ITV2ServerHelper.WriteErrorLog(st);
-                ITV2ServerHelper.WriteTraceLog(st);
+                var errorText = String.Format(CultureInfo.InvariantCulture, "Exception: PerfCounter.SetupCategory().  Exception Details: {0}", e.Message);
+                ITV2ServerHelper.WriteErrorLog(errorText);
+                ITV2ServerHelper.WriteTraceLog(errorText);
                 return false;
             }
             
@@ -133,9 +133,9 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.ServerComponentHelpers
             }
             catch (Exception e)
             {
-                var st = String.Format(CultureInfo.InvariantCulture, "Exception:  PerfCounter.UsePerformanceCounters().  Exception Details: {0}", e.Message);
-                ITV2ServerHelper.WriteErrorLog(st);
-                ITV2ServerHelper.WriteTraceLog(st);
+                var errorText = String.Format(CultureInfo.InvariantCulture, "Exception:  PerfCounter.UsePerformanceCounters().  Exception Details: {0}", e.Message);
+                ITV2ServerHelper.WriteErrorLog(errorText);
+                ITV2ServerHelper.WriteTraceLog(errorText);
             }
         }
 
@@ -153,9 +153,9 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.ServerComponentHelpers
             }
             catch (Exception e)
             {
-                var st = String.Format(CultureInfo.InvariantCulture, "Exception: PerfCounter.DeleteCounters().  Exception Details: {0}", e.Message);
-                ITV2ServerHelper.WriteErrorLog(st);
-                ITV2ServerHelper.WriteTraceLog(st);
+                var errorText = String.Format(CultureInfo.InvariantCulture, "Exception: PerfCounter.DeleteCounters().  Exception Details: {0}", e.Message);
+                ITV2ServerHelper.WriteErrorLog(errorText);
+                ITV2ServerHelper.WriteTraceLog(errorText);
             }
 
         }
