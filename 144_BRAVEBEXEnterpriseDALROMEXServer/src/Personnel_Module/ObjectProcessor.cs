@@ -365,7 +365,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Personnel_Module
 
             var cultureInfo = new System.Globalization.CultureInfo("en-US");
 
-            var tf = UdfFieldDef.UDF_DATE_FORMAT;
+            var dateFormat = UdfFieldDef.UDF_DATE_FORMAT;
 
             if (_dateNow)
             {
@@ -375,16 +375,16 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Personnel_Module
             {
                 dateInput = _dateTime;
 
-                _fieldDef.DefaultValue = dateInput == PlatformValues.MicrosoftMinDate ? "" : dateInput.ToString(tf, cultureInfo);
+                _fieldDef.DefaultValue = dateInput == PlatformValues.MicrosoftMinDate ? "" : dateInput.ToString(dateFormat, cultureInfo);
             }
 
             dateInput = _dateMinDate;
-            _fieldDef.MinValue = dateInput == PlatformValues.MicrosoftMinDate ? "" : dateInput.ToString(tf, cultureInfo);
+            _fieldDef.MinValue = dateInput == PlatformValues.MicrosoftMinDate ? "" : dateInput.ToString(dateFormat, cultureInfo);
 
 
             dateInput = _dateMaxDate;
 
-            _fieldDef.MaxValue = dateInput == PlatformValues.MicrosoftMinDate ? "" : dateInput.ToString(tf, cultureInfo);
+            _fieldDef.MaxValue = dateInput == PlatformValues.MicrosoftMinDate ? "" : dateInput.ToString(dateFormat, cultureInfo);
         }
 
         private void SaveDateTimes()
@@ -393,7 +393,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Personnel_Module
 
             var cultureInfo = new System.Globalization.CultureInfo("en-US");
 
-            var tf = UdfFieldDef.UDF_DATE_TIME_FORMAT;
+            var dateTimeFormat = UdfFieldDef.UDF_DATE_TIME_FORMAT;
 
             if (_dateTimeNow)
             {
@@ -407,15 +407,15 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Personnel_Module
                 // values are formatted as they are.
                 _fieldDef.DefaultValue = dateInput == PlatformValues.MicrosoftMinDate
                                             ? ""
-                                            : dateInput.ToUniversalTime().ToString(tf, cultureInfo);
+                                            : dateInput.ToUniversalTime().ToString(dateTimeFormat, cultureInfo);
             }
 
             dateInput = _dateTimeMinDateTime;
-            _fieldDef.MinValue = dateInput == PlatformValues.MicrosoftMinDate ? "" : dateInput.ToUniversalTime().ToString(tf, cultureInfo);
+            _fieldDef.MinValue = dateInput == PlatformValues.MicrosoftMinDate ? "" : dateInput.ToUniversalTime().ToString(dateTimeFormat, cultureInfo);
 
             dateInput = _dateTimeMaxDateTime;
 
-            _fieldDef.MaxValue = dateInput == PlatformValues.MicrosoftMinDate ? "" : dateInput.ToUniversalTime().ToString(tf, cultureInfo);
+            _fieldDef.MaxValue = dateInput == PlatformValues.MicrosoftMinDate ? "" : dateInput.ToUniversalTime().ToString(dateTimeFormat, cultureInfo);
         }
 
         private void SaveUniquenessMandatory()
