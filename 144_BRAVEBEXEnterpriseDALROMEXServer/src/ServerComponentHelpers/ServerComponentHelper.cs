@@ -60,12 +60,12 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.ServerComponentHelpers
 
 			var subsectionAssignmentDict = new Dictionary<int, List<int>>();
 
-			foreach (var z in zones)
+			foreach (var zoneNumber in zones)
 			{
 				// Zones are 1-based and packed eight to a subsection. Zone 8 maps to subsection 1
 				// at depth 8, and zone 9 maps to subsection 2 at depth 1.
-				var subsection = z % 8 == 0 ? z / 8 : z / 8 + 1;
-				var subsectiondepth = z % 8 == 0 ? 8 : z % 8;
+				var subsection = zoneNumber % 8 == 0 ? zoneNumber / 8 : zoneNumber / 8 + 1;
+				var subsectiondepth = zoneNumber % 8 == 0 ? 8 : zoneNumber % 8;
 				if (!subsectionAssignmentDict.ContainsKey(subsection))
 				{
 					subsectionAssignmentDict.Add(subsection, new List<int>());
@@ -346,9 +346,9 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.ServerComponentHelpers
                                 // marker, both included. With indexStart = 4 and indexEnd = 9, the
                                 // length is 6.
                                 var length = indexEnd - indexStart + 1;
-                                var temp = new byte[length];
-                                Array.Copy(source, indexStart, temp, 0, length);
-                                packets.Add(temp);
+                                var packet = new byte[length];
+                                Array.Copy(source, indexStart, packet, 0, length);
+                                packets.Add(packet);
                             }
                         }
                         #endregion
