@@ -518,8 +518,8 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.PanelOp
                     PanelFirmwareDownloadStatus panelStatus = PanelFirmwareDownloadStatus.Failure;
                     // The panel passes only if every device ended CompletedPass. Any other final
                     // status marks the whole job CompletedFail.
-                    var anyList = DeviceStatus.Values.ToList().TrueForAll(d => d == PanelFirmwareDownloadStatus.Success);
-                    if (anyList)
+                    var allSucceeded = DeviceStatus.Values.ToList().TrueForAll(d => d == PanelFirmwareDownloadStatus.Success);
+                    if (allSucceeded)
                     {
                         panelStatus = PanelFirmwareDownloadStatus.Success;
                     }
