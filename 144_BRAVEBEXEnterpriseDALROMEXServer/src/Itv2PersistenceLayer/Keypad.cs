@@ -53,9 +53,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2PersistenceLayer
         internal Itv2IntrusionKeypad FindKeypadByKeypadNumberAndPanelObjectId(int keypadNumber, int panelId)
         {
                 object[] parameters = { keypadNumber, panelId };
-                var keypad = ClientServerConnection.Instance.FindObject(typeof(Itv2IntrusionKeypad), "KeypadNumber = ? and PanelID = ?", parameters) as Itv2IntrusionKeypad;
-
-                return keypad;
+                return ClientServerConnection.Instance.FindObject(typeof(Itv2IntrusionKeypad), "KeypadNumber = ? and PanelID = ?", parameters) as Itv2IntrusionKeypad;
         }
 
         internal List<Itv2IntrusionKeypad> FindKeypadByPanelObjectId(int panelId)

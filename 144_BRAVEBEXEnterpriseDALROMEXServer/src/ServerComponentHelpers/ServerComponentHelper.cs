@@ -106,14 +106,12 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.ServerComponentHelpers
 
 		public static int GetSectionNumberForZoneArrtibute(string panelType)
 		{
-			var sectionNum = (GetValues(panelType).Sections.Find((s) => { return s.Type == "ZoneAttribute"; })).FromSection;
-			return sectionNum;
+			return (GetValues(panelType).Sections.Find((s) => { return s.Type == "ZoneAttribute"; })).FromSection;
 		}
 
         public static int GetSectionNumberForOutputAttributeWrite(string panelType)  
         {
-            int sectionNum = (GetValues(panelType).Sections.Find((s) => { return s.Type == "OutputAttribute"; })).FromSection;
-            return sectionNum;
+            return (GetValues(panelType).Sections.Find((s) => { return s.Type == "OutputAttribute"; })).FromSection;
         }
 
         public static Dictionary<string, Object> GetSectionNumberForZoneDefinitionnWrite(string panelType)
@@ -127,14 +125,12 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.ServerComponentHelpers
         
         public static int GetSectionNumberForZoneDefinition(string panelType)
         {
-            int sectionNum = (GetValues(panelType).Sections.Find((s) => { return s.Type == "ZoneDefinition"; })).FromSection;
-            return sectionNum;
+            return (GetValues(panelType).Sections.Find((s) => { return s.Type == "ZoneDefinition"; })).FromSection;
         }
 
 		public static int GetSectionNumberForVirtualZoneDefinition(string panelType)
 		{
-			int sectionNum = (GetValues(panelType).Sections.Find((s) => { return s.Type == "VirtualZone"; })).FromSection;
-			return sectionNum;
+			return (GetValues(panelType).Sections.Find((s) => { return s.Type == "VirtualZone"; })).FromSection;
 		}
 
 		public static Dictionary<string, Object> GetSectionNumberForZoneLabelWrite(int zoneNumber,string panelType)
