@@ -76,12 +76,12 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                         byte[] commandOut = ProtocolMessage.PrepareData(ref myProtocolLayerContext);
                         // Only the concrete library context exposes LastSentMsg; other context
                         // types skip the receive registration.
-                        var temp = myProtocolLayerContext as ProtocolLayerContext;
-                        if (temp != null)
+                        var libraryContext = myProtocolLayerContext as ProtocolLayerContext;
+                        if (libraryContext != null)
                         {
                             // The last sent message is queued for the receive side before the
                             // bytes go out, so a fast reply can be matched.
-                            _controller.EnqueueAlarmReceiveResponse(temp.LastSentMsg);  
+                            _controller.EnqueueAlarmReceiveResponse(libraryContext.LastSentMsg);  
                         }
                         // Send prepared data on the designated port.
                         _controller.SendDataToAlarmHardware(commandOut);

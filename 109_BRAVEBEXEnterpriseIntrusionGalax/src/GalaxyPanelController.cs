@@ -1232,11 +1232,11 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                                             {
                                                 _protocolLayer = new GalaxyProtocolLibrary.ProtocolLayer();
                                             }
-                                            IProtocolCommand command12 = _protocolLayer.GetCommandFactory()
+                                            IProtocolCommand statusCommand = _protocolLayer.GetCommandFactory()
                                                 .GetCommand(GalaxyProtocolLibrary.Common.CommandType.SystemStatusCommand.ToString());
-                                            if (command12 != null)
+                                            if (statusCommand != null)
                                             {
-                                                foreach (IProtocolMessage protocolMessage in command12.GetMessageSequence())
+                                                foreach (IProtocolMessage protocolMessage in statusCommand.GetMessageSequence())
                                                 {
                                                     InsertIntoTransactionQueue(new FunctionInfo(protocolMessage, parameters,
                                                         GalaxyProtocolLibrary.Common.CommandType.SystemStatusCommand),0);
@@ -1326,8 +1326,8 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                 while (true)
                 {
 
-                    int k = WaitHandle.WaitAny(_ObjectCreationEvent);
-                    if (k == 0)
+                    int signaledIndex = WaitHandle.WaitAny(_ObjectCreationEvent);
+                    if (signaledIndex == 0)
                     {
                         // The event is reset before draining, so a Set that arrives during the
                         // drain is still seen on the next wait.
@@ -1401,7 +1401,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                             Thread.Sleep(MAX_NOTVALID_ACK);
                         }
                     }
-                    else if (k == 1) { break; }
+                    else if (signaledIndex == 1) { break; }
                 }
                 return;
             }
