@@ -18,7 +18,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyPartitionAddi
         /// <summary>
         /// Kept for Startup, which asks the host to unload this instance by its InstanceId.
         /// </summary>
-        private IAppServices appServices2;
+        private IAppServices _appServices;
 
         #region ISystemClient Methods
 
@@ -40,7 +40,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyPartitionAddi
         public void Initialize(IAppServices appServices, string uniqueInstance, DataSet optionalArgs)
         {
             InstanceId = uniqueInstance;
-            appServices2 = appServices;
+            _appServices = appServices;
             // Default verb source; it is replaced only when a non-empty Datatype argument is
             // supplied.
             string addInType = "GalaxyPartitionAddin";
@@ -138,7 +138,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyPartitionAddi
         {
             // The menu is fully built in Initialize; Startup only asks the host to unload this
             // instance.
-            appServices2.UnloadAddIn(InstanceId);
+            _appServices.UnloadAddIn(InstanceId);
         }
 
         #endregion

@@ -109,7 +109,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyPartitionAddi
                     if (button.Items.Count == 0)
                     {
                         // The button has no dropdown items attached to it, so build the dropdown, based on all of our registered addin verbs
-                        GuiStaticLibrary.BuildRibbonDropDown(appServices2, "GalaxyPartitionAddin", typeof(GalaxyPartitionLite).FullName, button);
+                        GuiStaticLibrary.BuildRibbonDropDown(_appServices, "GalaxyPartitionAddin", typeof(GalaxyPartitionLite).FullName, button);
                     }
                     else
                     {
@@ -125,7 +125,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyPartitionAddi
                                 // CanExecute is evaluated on every mouse-up, so the enabled state
                                 // follows the current context rather than the context at build
                                 // time.
-                                if (addInVerb != null) ribbonMenuItem.IsEnabled = addInVerb.CanExecute(appServices2);
+                                if (addInVerb != null) ribbonMenuItem.IsEnabled = addInVerb.CanExecute(_appServices);
                             }
                         }
                     }
@@ -149,7 +149,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyPartitionAddi
                 if (button.Items.Count == 0)
                 {
                     // The button has no dropdown items attached to it, so build the dropdown, based on all of our registered addin verbs
-                    GuiStaticLibrary.BuildRibbonDropDown(appServices2, "Object", typeof(GalaxyPartitionLite).FullName, button);
+                    GuiStaticLibrary.BuildRibbonDropDown(_appServices, "Object", typeof(GalaxyPartitionLite).FullName, button);
                 }
                 else
                 {
@@ -160,7 +160,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyPartitionAddi
                         if (ribbonMenuItem != null)
                         {
                             var addInVerb = ribbonMenuItem.Tag as AddInVerb;
-                            if (addInVerb != null) ribbonMenuItem.IsEnabled = addInVerb.CanExecute(appServices2);
+                            if (addInVerb != null) ribbonMenuItem.IsEnabled = addInVerb.CanExecute(_appServices);
                         }
                     }
                 }
@@ -178,14 +178,14 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyPartitionAddi
 
         #region Implementation of ISystemClient
 
-        private IAppServices appServices2;
+        private IAppServices _appServices;
         /// <summary>
-        /// Order matters. appServices2 must be set before CreateRibbonElements, because the priming
+        /// Order matters. _appServices must be set before CreateRibbonElements, because the priming
         /// call passes it to BuildRibbonDropDown and CanExecute.
         /// </summary>
         public void Initialize(IAppServices appServices, string uniqueInstance, DataSet optionalArgs)
         {
-            appServices2 = appServices;
+            _appServices = appServices;
             InstanceId = uniqueInstance;
             // If creation throws, the exception is only traced, and RibbonElement stays null or
             // keeps its earlier value.
