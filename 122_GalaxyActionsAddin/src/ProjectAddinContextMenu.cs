@@ -19,7 +19,7 @@ namespace GalaxyActionsAddin
     /// </summary>
     public class ProjectAddinContextMenu : ContextMenu, ISystemClient
     {
-        private IAppServices appServices2;
+        private IAppServices _appServices;
 
         public ProjectAddinContextMenu()
         {
@@ -30,7 +30,7 @@ namespace GalaxyActionsAddin
         public void Initialize(IAppServices appServices, string uniqueInstance, DataSet optionalArgs)
         {
             InstanceId = uniqueInstance;
-            appServices2 = appServices;
+            _appServices = appServices;
 
             //try to get the addin name from the 'class type' set in the verb definition
             string addinname = "GalaxyActionsAddin";
@@ -106,8 +106,8 @@ namespace GalaxyActionsAddin
 
         public void Startup()
         {
-            // Relies on Initialize having run first; otherwise appServices2 is null.
-            appServices2.UnloadAddIn(InstanceId);
+            // Relies on Initialize having run first; otherwise _appServices is null.
+            _appServices.UnloadAddIn(InstanceId);
         }
     }
 }

@@ -18,7 +18,7 @@ namespace GalaxyActionsAddin
     public class RibbonBarElements : IRibbonAddin, ISystemClient
     {
         RibbonMenuButton addinDropDownMenuButton;
-        IAppServices appServices2;
+        IAppServices _appServices;
 
         public RibbonBarElements()
         {
@@ -106,7 +106,7 @@ namespace GalaxyActionsAddin
                     // build, each later opening only refreshes the enabled state.
                     if (dropDownMenu.Items.Count == 0)
                     {
-                        GuiStaticLibrary.BuildRibbonDropDown(appServices2, "GalaxyActionsAddin",
+                        GuiStaticLibrary.BuildRibbonDropDown(_appServices, "GalaxyActionsAddin",
                             typeof(GalaxyActionLite).FullName, dropDownMenu);
                     }
                     else
@@ -124,7 +124,7 @@ namespace GalaxyActionsAddin
                                 // Re-evaluated on every opening so each command reflects whether
                                 // it can run right now.
                                 if (verb != null)
-                                    menuItem.IsEnabled = verb.CanExecute(appServices2);
+                                    menuItem.IsEnabled = verb.CanExecute(_appServices);
                             }
                         }
                     }
@@ -144,7 +144,7 @@ namespace GalaxyActionsAddin
             {
                 if (dropDownMenu.Items.Count == 0)
                 {
-                    GuiStaticLibrary.BuildRibbonDropDown(appServices2, "Object",
+                    GuiStaticLibrary.BuildRibbonDropDown(_appServices, "Object",
                         typeof(GalaxyActionLite).FullName, dropDownMenu);
                 }
                 else
@@ -158,7 +158,7 @@ namespace GalaxyActionsAddin
                             AddInVerb verb = menuItem.Tag as AddInVerb;
 
                             if (verb != null)
-                                menuItem.IsEnabled = verb.CanExecute(appServices2);
+                                menuItem.IsEnabled = verb.CanExecute(_appServices);
                         }
                     }
                 }
@@ -178,7 +178,7 @@ namespace GalaxyActionsAddin
         {
             // Stored before CreateRibbonElements runs, because the initial drop-down build above
             // passes these services along.
-            appServices2 = appServices;
+            _appServices = appServices;
             InstanceId = uniqueInstance;
 
             CreateRibbonElements();
