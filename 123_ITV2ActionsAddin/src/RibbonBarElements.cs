@@ -18,7 +18,7 @@ namespace ITV2ActionsAddin
     public class RibbonBarElements : IRibbonAddin, ISystemClient
     {
         private RibbonMenuButton itv2ActionDropDownMenuButton;
-        private IAppServices appServices2;
+        private IAppServices _appServices;
 
         public RibbonBarElements()
         {
@@ -97,7 +97,7 @@ namespace ITV2ActionsAddin
                 //Create the dropdown list
                 if (ribbonMenuButton != null)
                     if (ribbonMenuButton.Items.Count == 0)
-                        GuiStaticLibrary.BuildRibbonDropDown(appServices2, "ITV2ActionsAddin",
+                        GuiStaticLibrary.BuildRibbonDropDown(_appServices, "ITV2ActionsAddin",
                             typeof(ITV2ActionLite).FullName, ribbonMenuButton);
                     else
                         foreach (var item in ribbonMenuButton.Items)
@@ -110,7 +110,7 @@ namespace ITV2ActionsAddin
                                 var addInVerb = ribbonMenuItem.Tag as AddInVerb;
                                 // CanExecute runs against the services captured in Initialize, so
                                 // the result follows the current context on each click.
-                                if (addInVerb != null) ribbonMenuItem.IsEnabled = addInVerb.CanExecute(appServices2);
+                                if (addInVerb != null) ribbonMenuItem.IsEnabled = addInVerb.CanExecute(_appServices);
                             }
                         }
             }
@@ -131,7 +131,7 @@ namespace ITV2ActionsAddin
             //Create the dropdown list
             if (ribbonMenuButton != null)
                 if (ribbonMenuButton.Items.Count == 0)
-                    GuiStaticLibrary.BuildRibbonDropDown(appServices2, "Object", typeof(ITV2ActionLite).FullName, ribbonMenuButton);
+                    GuiStaticLibrary.BuildRibbonDropDown(_appServices, "Object", typeof(ITV2ActionLite).FullName, ribbonMenuButton);
                 else
                     foreach (var item in ribbonMenuButton.Items)
                     {
@@ -139,7 +139,7 @@ namespace ITV2ActionsAddin
                         if (ribbonMenuItem != null)
                         {
                             var addInVerb = ribbonMenuItem.Tag as AddInVerb;
-                            if (addInVerb != null) ribbonMenuItem.IsEnabled = addInVerb.CanExecute(appServices2);
+                            if (addInVerb != null) ribbonMenuItem.IsEnabled = addInVerb.CanExecute(_appServices);
                         }
                     }
         }
@@ -152,11 +152,11 @@ namespace ITV2ActionsAddin
 
         /// <summary>
         /// The services must be stored before CreateRibbonElements, because building the drop-down
-        /// during creation passes appServices2.
+        /// during creation passes _appServices.
         /// </summary>
         public void Initialize(IAppServices appServices, string uniqueInstance, DataSet optionalArgs)
         {
-            appServices2 = appServices;
+            _appServices = appServices;
             InstanceId = uniqueInstance;
             CreateRibbonElements();
             WireUpCommands();
