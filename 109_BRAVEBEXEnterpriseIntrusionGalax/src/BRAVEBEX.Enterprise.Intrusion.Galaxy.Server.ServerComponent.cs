@@ -332,8 +332,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
 		}
 		internal  CoreDSO[] FindPartitionsByPanelGuid(Guid panelGuid)
 		{
-			var dsos = BaseServerComponent.GetObjectFromCache(typeof(Partition), new string[] {  "DeviceGUID" }, new object[] { panelGuid });
-			return dsos;
+			return BaseServerComponent.GetObjectFromCache(typeof(Partition), new string[] {  "DeviceGUID" }, new object[] { panelGuid });
 		}
 		internal  Partition FindPartitionByGuid(Guid partitionGuid)
 		{

@@ -385,9 +385,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
             string[] strArr = { "ObjectID", "ZoneType", "GUID" };
             object[] param = { panelGuid };
 
-            var zoneCol = ClientServerConnection.Instance.FindCollection(typeof(Zone), "DeviceGUID = ?", param, strArr) as CoreDSO[];
-
-            return zoneCol;
+            return ClientServerConnection.Instance.FindCollection(typeof(Zone), "DeviceGUID = ?", param, strArr) as CoreDSO[];
         }
 
 
@@ -474,8 +472,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                 return zone;
             }
 
-            var mybject = ClientServerConnection.Instance.CreateObject(typeof(Zone));
-            var galaxyZone = mybject as Zone;
+            var galaxyZone = ClientServerConnection.Instance.CreateObject(typeof(Zone)) as Zone;
             if (galaxyZone == null)
             {
                 return null;

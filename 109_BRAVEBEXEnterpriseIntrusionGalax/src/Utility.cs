@@ -17,8 +17,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
         {
             // True when separator matches source starting at index. A match that would run past
             // the end of source counts as no match.
-            var check = !separator.Where((t, i) => index + i >= source.Length || source[index + i] != t).Any();
-            return check;
+            return !separator.Where((t, i) => index + i >= source.Length || source[index + i] != t).Any();
         }
         /// <summary>
         /// This method is used to seperate concatenated bytes by a specific delimiter.
