@@ -360,9 +360,7 @@ namespace BRAVEBEX.Enterprise.Objects.LanlaVel
         /// </summary>
         public void ValidateElevatorName()
         {
-            string value = Name;
-
-            object[] findParams = new object[] { value };
+            object[] findParams = new object[] { Name };
 
             // This is an exact-name search. Any stored elevator system with the same name makes
             // the check fail.
