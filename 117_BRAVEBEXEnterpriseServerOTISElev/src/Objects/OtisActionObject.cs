@@ -526,9 +526,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
         /// </summary>
         static DateTime GetEndTime(TimeSpec sched, TimeInterval ti, DateTime start)
         {
-            var temp = start.Add(ti.DurationTime);
-
-            return temp;
+            return start.Add(ti.DurationTime);
         }
 
         /// <summary>
