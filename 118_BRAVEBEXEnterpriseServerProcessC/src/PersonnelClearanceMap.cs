@@ -41,8 +41,7 @@ namespace BRAVEBEX.Enterprise.Server.ProcessClearanceLandingMatrix
                 var collection = ClientServerConnection.Instance.FindCollection(typeof(PersonnelClearancePair), "PersonnelID = ?", value, properties) as DataServiceCollection;
                 if (collection != null && collection.Count > 0)
                 {
-                    var array = collection.Cast<PersonnelClearancePair>().ToArray();
-                    return array;
+                    return collection.Cast<PersonnelClearancePair>().ToArray();
                 }
 
                 // Returns null, never an empty array, when the person has no clearances or the
