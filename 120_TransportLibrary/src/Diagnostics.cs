@@ -101,8 +101,7 @@ namespace TransportLibrary
                 _txtFileName = string.Format("Log {0} {1} {2}.txt", threadName, Process.GetCurrentProcess().ProcessName, date);
 
                 string fileName = "\\" + _txtFileName;
-                string path = newDirPath + fileName;
-                return path;
+                return newDirPath + fileName;
             }
             catch (System.Exception exception)
             {
@@ -134,9 +133,7 @@ namespace TransportLibrary
                 // for the second rollover.
                 string txtFileName = fileNumber.ToString() + "_" + _txtFileName;
 
-                string path = newDirPath + "\\" + txtFileName;
-
-                return path;
+                return newDirPath + "\\" + txtFileName;
             }
             catch (System.Exception exception)
             {
