@@ -540,7 +540,7 @@ namespace BRAVEBEX.Enterprise.Objects.BelriBex
                         }
                     }
 
-                    // Issue NGP188730 (Check to See if the Door Is Used in One of the Created Settings for One Car
+                    // Check to See if the Door Is Used in One of the Created Settings for One Car
                     String params1 = "DoorID = ?";
                     // Direct door maps are searched too, so a door already set up for one car
                     // cannot also be a panel door.
@@ -555,7 +555,6 @@ namespace BRAVEBEX.Enterprise.Objects.BelriBex
                             throw new DataServiceException("DoorNotUnique", typeof(VeldadexESElevatorDirectDoorMap)) { ReasonCode = DataServiceLayerExceptionCode.NameNotUnique };
                         }
                     }
-                    // End Issue NGP188730
                     if (this.FrontDoorID == this.RearDoorID)
                     {
                         throw new DataServiceException("DoorNotUnique", typeof(VeldadexCCURECOP)) { ReasonCode = DataServiceLayerExceptionCode.NameNotUnique };
@@ -609,7 +608,7 @@ namespace BRAVEBEX.Enterprise.Objects.BelriBex
                             throw new DataServiceException("DoorNotUnique", typeof(VeldadexCCUREDOP)) { ReasonCode = DataServiceLayerExceptionCode.NameNotUnique };
                         }
                     }
-                    // Issue NGP188730 (Check to See if the Door Is Used in One of the Created Settings for One Car
+                    // Check to See if the Door Is Used in One of the Created Settings for One Car
                     String params2 = "DoorID = ?";
                     var elevatorDirectDoorMaps2 = ClientServerConnection.Instance.FindCollection(typeof(ElevatorDirectDoorMap), params2,
                                                      new object[] { this.RearDoorID }) as DataServiceCollection;
@@ -622,7 +621,6 @@ namespace BRAVEBEX.Enterprise.Objects.BelriBex
                             throw new DataServiceException("DoorNotUnique", typeof(VeldadexESElevatorDirectDoorMap)) { ReasonCode = DataServiceLayerExceptionCode.NameNotUnique };
                         }
                     }
-                    // End Issue NGP188730
                     if (this.FrontDoorID == this.RearDoorID)
                     {
                         throw new DataServiceException("DoorNotUnique", typeof(VeldadexCCURECOP)) { ReasonCode = DataServiceLayerExceptionCode.NameNotUnique };
