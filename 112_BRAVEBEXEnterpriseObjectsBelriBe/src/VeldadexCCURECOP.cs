@@ -575,34 +575,34 @@ namespace BRAVEBEX.Enterprise.Objects.BelriBex
             {
                 if (!String.IsNullOrWhiteSpace(this.RearDoorID.ToString()))
                 {
-                    object[] findParams2;
-                    findParams2 = new object[] { this.RearDoorID };
+                    object[] findParams;
+                    findParams = new object[] { this.RearDoorID };
 
-                    var veldadexCOPes2 = ClientServerConnection.Instance.FindCollection(typeof(VeldadexCCURECOP), "FrontDoorID = ?", findParams2) as IDataServiceCollection;
-                    if (veldadexCOPes2 != null)
+                    var veldadexCOPes = ClientServerConnection.Instance.FindCollection(typeof(VeldadexCCURECOP), "FrontDoorID = ?", findParams) as IDataServiceCollection;
+                    if (veldadexCOPes != null)
                     {
-                        if (((ICollection<DataServiceObject>)veldadexCOPes2).Count > 0)
+                        if (((ICollection<DataServiceObject>)veldadexCOPes).Count > 0)
                         {
                             throw new DataServiceException("DoorNotUnique", typeof(VeldadexCCURECOP)) { ReasonCode = DataServiceLayerExceptionCode.NameNotUnique };
                         }
                     }
 
-                    var rearDoorVeldadexCOPes2 = ClientServerConnection.Instance.FindCollection(typeof(VeldadexCCURECOP), "RearDoorID = ?", findParams2) as IDataServiceCollection;
-                    if (rearDoorVeldadexCOPes2 != null)
+                    var rearDoorVeldadexCOPes = ClientServerConnection.Instance.FindCollection(typeof(VeldadexCCURECOP), "RearDoorID = ?", findParams) as IDataServiceCollection;
+                    if (rearDoorVeldadexCOPes != null)
                     {
 
-                        if (((ICollection<DataServiceObject>)rearDoorVeldadexCOPes2).Count > 0)
+                        if (((ICollection<DataServiceObject>)rearDoorVeldadexCOPes).Count > 0)
                         {
 
                             throw new DataServiceException("DoorNotUnique", typeof(VeldadexCCURECOP)) { ReasonCode = DataServiceLayerExceptionCode.NameNotUnique };
                         }
                     }
 
-                    var doorVeldadexPanels2 = ClientServerConnection.Instance.FindCollection(typeof(VeldadexCCUREDOP), "DoorID = ?", findParams2) as IDataServiceCollection;
-                    if (doorVeldadexPanels2 != null)
+                    var doorVeldadexPanels = ClientServerConnection.Instance.FindCollection(typeof(VeldadexCCUREDOP), "DoorID = ?", findParams) as IDataServiceCollection;
+                    if (doorVeldadexPanels != null)
                     {
 
-                        if (((ICollection<DataServiceObject>)doorVeldadexPanels2).Count > 0)
+                        if (((ICollection<DataServiceObject>)doorVeldadexPanels).Count > 0)
                         {
 
                             throw new DataServiceException("DoorNotUnique", typeof(VeldadexCCUREDOP)) { ReasonCode = DataServiceLayerExceptionCode.NameNotUnique };
@@ -610,12 +610,12 @@ namespace BRAVEBEX.Enterprise.Objects.BelriBex
                     }
                     // Check to See if the Door Is Used in One of the Created Settings for One Car
                     String params2 = "DoorID = ?";
-                    var elevatorDirectDoorMaps2 = ClientServerConnection.Instance.FindCollection(typeof(ElevatorDirectDoorMap), params2,
+                    var elevatorDirectDoorMaps = ClientServerConnection.Instance.FindCollection(typeof(ElevatorDirectDoorMap), params2,
                                                      new object[] { this.RearDoorID }) as DataServiceCollection;
-                    if (elevatorDirectDoorMaps2 != null)
+                    if (elevatorDirectDoorMaps != null)
                     {
 
-                        if (elevatorDirectDoorMaps2.Count > 0)
+                        if (elevatorDirectDoorMaps.Count > 0)
                         {
 
                             throw new DataServiceException("DoorNotUnique", typeof(VeldadexESElevatorDirectDoorMap)) { ReasonCode = DataServiceLayerExceptionCode.NameNotUnique };
