@@ -500,12 +500,12 @@ namespace BRAVEBEX.Enterprise.Objects.BelriBex
 		public void ValidateElevatorName()
 		{
 			string ElevatorName = this.Name;
-			object[] arg2 = { ElevatorName };
+			object[] args = { ElevatorName };
 
 			ClientServerConnection csc = ClientServerConnection.Instance;
 			// The query runs through the shared client connection and takes the name as a
 			// parameter, not in the filter text.
-			IDataServiceCollection dsc = csc.FindCollection(typeof(VeldadexCCUREES), "Name = ?", arg2) as IDataServiceCollection;
+			IDataServiceCollection dsc = csc.FindCollection(typeof(VeldadexCCUREES), "Name = ?", args) as IDataServiceCollection;
 
 			if ((dsc != null) && (dsc.Count > 0))
 			{
