@@ -541,10 +541,9 @@ namespace BRAVEBEX.Enterprise.Objects.BelriBex
                     }
 
                     // Check to See if the Door Is Used in One of the Created Settings for One Car
-                    String params1 = "DoorID = ?";
                     // Direct door maps are searched too, so a door already set up for one car
                     // cannot also be a panel door.
-                    var elevatorDirectDoorMaps = ClientServerConnection.Instance.FindCollection(typeof(ElevatorDirectDoorMap), params1,
+                    var elevatorDirectDoorMaps = ClientServerConnection.Instance.FindCollection(typeof(ElevatorDirectDoorMap), "DoorID = ?",
                                                      new object[] { this.FrontDoorID }) as DataServiceCollection;
                     if (elevatorDirectDoorMaps != null)
                     {
@@ -609,8 +608,7 @@ namespace BRAVEBEX.Enterprise.Objects.BelriBex
                         }
                     }
                     // Check to See if the Door Is Used in One of the Created Settings for One Car
-                    String params2 = "DoorID = ?";
-                    var elevatorDirectDoorMaps = ClientServerConnection.Instance.FindCollection(typeof(ElevatorDirectDoorMap), params2,
+                    var elevatorDirectDoorMaps = ClientServerConnection.Instance.FindCollection(typeof(ElevatorDirectDoorMap), "DoorID = ?",
                                                      new object[] { this.RearDoorID }) as DataServiceCollection;
                     if (elevatorDirectDoorMaps != null)
                     {

@@ -499,8 +499,7 @@ namespace BRAVEBEX.Enterprise.Objects.BelriBex
 		// Throws NameNotUnique as soon as any stored VeldadexCCUREES carries this exact name.
 		public void ValidateElevatorName()
 		{
-			string ElevatorName = this.Name;
-			object[] args = { ElevatorName };
+			object[] args = { this.Name };
 
 			ClientServerConnection csc = ClientServerConnection.Instance;
 			// The query runs through the shared client connection and takes the name as a
