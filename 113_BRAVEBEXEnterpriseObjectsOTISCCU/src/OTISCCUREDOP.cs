@@ -694,9 +694,9 @@ namespace BRAVEBEX.Enterprise.Objects.OTISCCUREESObjects
                         IDataServiceCollection collection = ClientServerConnection.Instance.FindCollection(typeof(ActionItem), "SourceID = ? and SourceType = ?", args) as IDataServiceCollection;
                         if (collection != null)
                         {
-                            foreach (DataServiceObject obj2 in collection)
+                            foreach (DataServiceObject actionItem in collection)
                             {
-                                Container.Add(obj2);
+                                Container.Add(actionItem);
                             }
                             // Only this collection is disposed here; the other collections are
                             // kept, and the objects taken from them stay in the container.
