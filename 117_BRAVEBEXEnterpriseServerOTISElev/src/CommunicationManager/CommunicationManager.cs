@@ -71,15 +71,15 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.CommunicationMan
         {
             //  Load config entries from the helper class to local variables
             this.LoadConfigEntries(configReader);
-            var obj = OTISICDheartbeatConfigObject.FindICDHeartBeatConfigValues();
-            if (obj != null)
+            var heartbeatConfig = OTISICDheartbeatConfigObject.FindICDHeartBeatConfigValues();
+            if (heartbeatConfig != null)
             {
-                IcdVersion = obj.MajorICDVersion;
+                IcdVersion = heartbeatConfig.MajorICDVersion;
                 // The minor version is cast to a byte, so only its low eight bits reach the
                 // heartbeat messages.
-                MinorVersion = (byte)obj.MinorICDVersion;
-                HeartbeatType = obj.HeartBeatType;
-                Encryption = obj.Encryption;
+                MinorVersion = (byte)heartbeatConfig.MinorICDVersion;
+                HeartbeatType = heartbeatConfig.HeartBeatType;
+                Encryption = heartbeatConfig.Encryption;
             }
             else
             {
@@ -306,18 +306,18 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.CommunicationMan
         /// Shared error callback for every client and server here. It logs the inner exception when
         /// there is one and the message otherwise.
         /// </summary>
-        private void ErrorOccured(Communication arg1, TransportLibraryException arg2)
+        private void ErrorOccured(Communication sender, TransportLibraryException exception)
         {
             try
             {
-                if (arg2.InnerException != null)
+                if (exception.InnerException != null)
                 {
-                    string msg = string.Format(CultureInfo.InvariantCulture, "Exception:  CommunicationManager.ErrorOccured()  Exception Details: {0}", arg2.InnerException);
+                    string msg = string.Format(CultureInfo.InvariantCulture, "Exception:  CommunicationManager.ErrorOccured()  Exception Details: {0}", exception.InnerException);
                     Trace.WriteLineIf(Diagnostics.Traceverbose, msg);
                 }
                 else
                 {
-                    string msg = string.Format(CultureInfo.InvariantCulture, "Exception:  CommunicationManager.ErrorOccured()  Exception Details: {0}", arg2.Message);
+                    string msg = string.Format(CultureInfo.InvariantCulture, "Exception:  CommunicationManager.ErrorOccured()  Exception Details: {0}", exception.Message);
                     Trace.WriteLineIf(Diagnostics.Traceverbose, msg);
                 }
             }
@@ -387,7 +387,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.CommunicationMan
             }
         }
 
-        private void HbClientCreated(ClientConnection obj)
+        private void HbClientCreated(ClientConnection client)
         {
         }
 
@@ -395,13 +395,13 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.CommunicationMan
         /// Heartbeats are copied before the event is raised, so handlers never hold the transport's
         /// buffer. The sender address comes from the socket, even when encryption is on.
         /// </summary>
-        private void ProcessHbData(ClientConnection arg1, byte[] arg2, int arg3)
+        private void ProcessHbData(ClientConnection client, byte[] data, int byteCount)
         {
             try
             {
-                IPEndPoint ipEndPoint = arg1.RemoteEndPoint as IPEndPoint;
-                byte[] tarray = new byte[arg2.Length];
-                Array.Copy(arg2, tarray, arg2.Length);
+                IPEndPoint ipEndPoint = client.RemoteEndPoint as IPEndPoint;
+                byte[] tarray = new byte[data.Length];
+                Array.Copy(data, tarray, data.Length);
                 string msg = "Heartbeat received @@: " + DateTime.Now.ToString("MM/dd/yyyy hh:mm:ss.fff tt") + " from IP Address:" + ipEndPoint?.ToString();
                 Trace.WriteLineIf(Diagnostics.TraceHeartBeat, msg);
                 // Raising the event with no subscriber throws. The catch below then logs it and
@@ -537,8 +537,8 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.CommunicationMan
             }
             catch (Exception ex)
             {
-                String msg1 = string.Format(CultureInfo.InvariantCulture, "Exception:  CommunicationManager.ReceiveDesUnicastData()  Exception Details: {0}", ex.Message);
-                Trace.WriteLineIf(Diagnostics.Traceverbose, msg1);
+                String msg = string.Format(CultureInfo.InvariantCulture, "Exception:  CommunicationManager.ReceiveDesUnicastData()  Exception Details: {0}", ex.Message);
+                Trace.WriteLineIf(Diagnostics.Traceverbose, msg);
             }
         }
 
@@ -547,7 +547,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.CommunicationMan
         /// address is the socket's remote endpoint. With Encryption on it is read from the header
         /// at the front of the payload.
         /// </summary>
-        private void ProcessDesUnicastData(ClientConnection arg1, byte[] arg2, int arg3)
+        private void ProcessDesUnicastData(ClientConnection client, byte[] data, int byteCount)
         {
             try
             {
@@ -556,14 +556,14 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.CommunicationMan
                 byte[] tarray;
                 if (!Encryption)
                 {
-                    ipEndPoint = arg1.RemoteEndPoint as IPEndPoint;
+                    ipEndPoint = client.RemoteEndPoint as IPEndPoint;
                 }
                 else
                 {
                     string ipaddress = string.Empty;
-                    if (arg2.Length != 0 && arg2.Length > 4)
+                    if (data.Length != 0 && data.Length > 4)
                     {
-                        ipaddress = arg2[0].ToString() + "." + arg2[1].ToString() + "." + arg2[2].ToString() + "." + arg2[3].ToString();
+                        ipaddress = data[0].ToString() + "." + data[1].ToString() + "." + data[2].ToString() + "." + data[3].ToString();
                     }
                     if (!IPAddress.TryParse(ipaddress, out IPAddress addr))
                         throw new FormatException("Invalid ip-adress");
@@ -577,19 +577,19 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.CommunicationMan
 
                 // The whole payload, header included, is copied and passed on. The Encryption flag
                 // tells the handler whether a header is present.
-                tarray = new byte[arg2.Length];
-                Array.Copy(arg2, tarray, arg2.Length);
+                tarray = new byte[data.Length];
+                Array.Copy(data, tarray, data.Length);
                 this.DataReceivedFromElevatorController(ipEndPoint, tarray, tarray.Length, MessageObjectType.DesUnicast, Encryption);
 
             }
             catch (Exception ex)
             {
-                String msg1 = string.Format(CultureInfo.InvariantCulture, "Exception:  CommunicationManager.ProcessDesUnicastData()  Exception Details: {0}", ex.Message);
-                Trace.WriteLineIf(Diagnostics.Traceverbose, msg1);
+                String msg = string.Format(CultureInfo.InvariantCulture, "Exception:  CommunicationManager.ProcessDesUnicastData()  Exception Details: {0}", ex.Message);
+                Trace.WriteLineIf(Diagnostics.Traceverbose, msg);
             }
         }
 
-        private void DesUnicastClientCreated(ClientConnection obj)
+        private void DesUnicastClientCreated(ClientConnection client)
         {
         }
 
@@ -597,7 +597,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.CommunicationMan
         /// Same handling as ProcessDesUnicastData, for data from the DEC. It is tagged DECUnicast
         /// so that replies go back through the DEC path.
         /// </summary>
-        private void ProcessDecUnicastData(ClientConnection arg1, byte[] arg2, int arg3)
+        private void ProcessDecUnicastData(ClientConnection client, byte[] data, int byteCount)
         {
             try
             {
@@ -605,14 +605,14 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.CommunicationMan
                 byte[] tarray;
                 if (!Encryption)
                 {
-                    ipEndPoint = arg1.RemoteEndPoint as IPEndPoint;
+                    ipEndPoint = client.RemoteEndPoint as IPEndPoint;
                 }
                 else
                 {
                     string ipaddress = string.Empty;
-                    if (arg2.Length != 0 && arg2.Length > 4)
+                    if (data.Length != 0 && data.Length > 4)
                     {
-                        ipaddress = arg2[0].ToString() + "." + arg2[1].ToString() + "." + arg2[2].ToString() + "." + arg2[3].ToString();
+                        ipaddress = data[0].ToString() + "." + data[1].ToString() + "." + data[2].ToString() + "." + data[3].ToString();
                     }
                     if (!IPAddress.TryParse(ipaddress, out IPAddress addr))
                         throw new FormatException("Invalid ip-adress");
@@ -621,8 +621,8 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.CommunicationMan
                     else
                         ipEndPoint = new IPEndPoint(addr, port);
                 }
-                tarray = new byte[arg2.Length];
-                Array.Copy(arg2, tarray, arg2.Length);
+                tarray = new byte[data.Length];
+                Array.Copy(data, tarray, data.Length);
                 this.DataReceivedFromElevatorController(ipEndPoint, tarray, tarray.Length, MessageObjectType.DECUnicast, Encryption);
 
             }
@@ -883,7 +883,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.CommunicationMan
             //if unicast
             if (ElevatorDriver.ElevatorInterface._dictElevatorSystem.ContainsKey(ObjectID))
             {
-                var obj = ElevatorDriver.ElevatorInterface._dictElevatorSystem[ObjectID];
+                var elevatorSystem = ElevatorDriver.ElevatorInterface._dictElevatorSystem[ObjectID];
 
                 if (_clientHbUnicastServerCol == null)
                     _clientHbUnicastServerCol = new Dictionary<string, ClientConnection> { };
@@ -891,7 +891,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.CommunicationMan
                 var paramPrimary = new Dictionary<string, object>()
                     {
                        {TransportLibrary.v2.ConnectionParamsNames.CONNECTION_TYPE,ConnectionType.UdpClient},
-                       {TransportLibrary.v2.ConnectionParamsNames.IP_ADDRESS,obj.PrimaryServer},
+                       {TransportLibrary.v2.ConnectionParamsNames.IP_ADDRESS,elevatorSystem.PrimaryServer},
                        {TransportLibrary.v2.ConnectionParamsNames.PORT,_ssSendsDESUnicastHeartbeatPortNumber},
                     };
                 var primaryDesclient = TransportLibrary.v2.ClientConnectionUdp.GetClientConnection(paramPrimary);
@@ -901,14 +901,14 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.CommunicationMan
                 // Existing entries for the same addresses are overwritten with new clients. The
                 // old clients are not disconnected here.
                 if (_clientHbUnicastServerCol != null)
-                    _clientHbUnicastServerCol[obj.PrimaryServer] = primaryDesclient;
+                    _clientHbUnicastServerCol[elevatorSystem.PrimaryServer] = primaryDesclient;
 
-                if (!string.Equals(obj.SecondaryServer, "0.0.0.0"))
+                if (!string.Equals(elevatorSystem.SecondaryServer, "0.0.0.0"))
                 {
                     var paramSecondary = new Dictionary<string, object>()
                         {
                             {TransportLibrary.v2.ConnectionParamsNames.CONNECTION_TYPE,ConnectionType.UdpClient},
-                            {TransportLibrary.v2.ConnectionParamsNames.IP_ADDRESS,obj.SecondaryServer},
+                            {TransportLibrary.v2.ConnectionParamsNames.IP_ADDRESS,elevatorSystem.SecondaryServer},
                             {TransportLibrary.v2.ConnectionParamsNames.PORT,_ssSendsDESUnicastHeartbeatPortNumber},
                         };
                     var secondaryDesclient = TransportLibrary.v2.ClientConnectionUdp.GetClientConnection(paramSecondary);
@@ -916,7 +916,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.CommunicationMan
                     secondaryDesclient.ErrorOccured = this.ErrorOccured;
 
                     if (_clientHbUnicastServerCol != null)
-                        _clientHbUnicastServerCol[obj.SecondaryServer] = secondaryDesclient;
+                        _clientHbUnicastServerCol[elevatorSystem.SecondaryServer] = secondaryDesclient;
                 }
             }
 
