@@ -939,13 +939,13 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver
                             var kioskObj = new KioskObject();
                             // The full matrix is 64 bytes and is split front then rear, like the
                             // clearance matrices.
-                            var lm1 = kioskObj.GetFullLandingMatrix(dopOtisDec, true);
+                            var fullLandingMatrix = kioskObj.GetFullLandingMatrix(dopOtisDec, true);
                             var arrFront = new byte[32];
                             var arrRear = new byte[32];
-                            if (lm1 != null)
+                            if (fullLandingMatrix != null)
                             {
-                                Array.Copy(lm1, arrFront, 32);
-                                Array.Copy(lm1, 32, arrRear, 0, arrRear.Length);
+                                Array.Copy(fullLandingMatrix, arrFront, 32);
+                                Array.Copy(fullLandingMatrix, 32, arrRear, 0, arrRear.Length);
                                 for (var j = 0; j < arrFront.Length; j++)
                                 {
                                     front[j] |= arrFront[j];

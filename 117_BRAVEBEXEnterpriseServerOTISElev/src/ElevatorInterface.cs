@@ -740,13 +740,13 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver
                     message.PacketId = id;
                     if (_testEnvironmentPerformanceTesting == 1)
                     {
-                        var logMessage1 = "Message Sending - Bypassed" +
+                        var logMessage = "Message Sending - Bypassed" +
                                           "----------@@@----------" +
                                           "DEC Unicast msg SEND for Authorized Floors: " +
                                           "with Pack ID=" + message.PacketId +
                                           " with RetryCount = " + message.RetryTime +
                                           " to IP Address:" + ipaddress;
-                        Trace.WriteLineIf(Diagnostics.TraceCardswipeDispatch, logMessage1);
+                        Trace.WriteLineIf(Diagnostics.TraceCardswipeDispatch, logMessage);
                         return;
                     }
                     var icdHeartBeatConfiguration = OTISICDheartbeatConfigObject.FindICDHeartBeatConfigValues();

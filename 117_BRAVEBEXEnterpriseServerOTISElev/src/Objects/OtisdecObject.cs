@@ -243,12 +243,12 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                 }
                 // This is the string from byte [1] of KioskIndex, and it is parsed back to an int
                 // for the lookup. A non-numeric value throws FormatException.
-                var kiosH1 = CheckKioskOnlineStatus(octet4, elevatorObject);
+                var kioskOnline = CheckKioskOnlineStatus(octet4, elevatorObject);
 
-                SetOnlineStatus(kioskObj, kiosH1 ? CommunicationStateEnum.Online : state, elevatorObject);
+                SetOnlineStatus(kioskObj, kioskOnline ? CommunicationStateEnum.Online : state, elevatorObject);
                 // A matrix is sent only to kiosks that are online, so an offline kiosk gets its
                 // matrix on a later change.
-                if (kiosH1)
+                if (kioskOnline)
                 {
                     SendKioskMatrix(kioskObj, opMode);
                 }

@@ -101,10 +101,10 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                 {
                     // First pass: resend the landing matrix of every kiosk mapped to this
                     // schedule. Kiosks that are not connected are skipped.
-                    CoreDSO[] objects1 = Objects.SchedulesLandingMatrix.FindLandingMatrixByScheduleId(schedule.ObjectID);
-                    if (objects1 != null)
+                    CoreDSO[] landingMatrixMaps = Objects.SchedulesLandingMatrix.FindLandingMatrixByScheduleId(schedule.ObjectID);
+                    if (landingMatrixMaps != null)
                     {
-                        foreach (CoreDSO landingMatrix in objects1)
+                        foreach (CoreDSO landingMatrix in landingMatrixMaps)
                         {
                             var helperObject = new Helper();
                             var lmSchedule = landingMatrix.ToDataServiceObject() as Enterprise.Common.OTISObjects.Objects.OTISESLandingMatrixScheduleMap;
@@ -144,10 +144,10 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                     // Second pass: recompute the scheduled operation mode for every kiosk whose
                     // operation mode is mapped to this schedule, store it on the DEC, then resend
                     // the matrix with that mode.
-                    CoreDSO[] objects2 = ScheduleOperationMode.FindOperationModeByScheduleId(schedule.ObjectID);
-                    if (objects2 != null)
+                    CoreDSO[] operationModeMaps = ScheduleOperationMode.FindOperationModeByScheduleId(schedule.ObjectID);
+                    if (operationModeMaps != null)
                     {
-                        foreach (CoreDSO operationMode in objects2)
+                        foreach (CoreDSO operationMode in operationModeMaps)
                         {
                             var helperObject = new Helper();
                             var oModeSchedule = operationMode.ToDataServiceObject() as OTISESDECOperationModeScheduleMap;
@@ -220,18 +220,18 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                 var schedule = ((CoreDSO)sender).ToDataServiceObject() as TimeSpec;
                 if (schedule == null || schedule.Template)
                     return;
-                CoreDSO[] objects1 = Objects.SchedulesLandingMatrix.FindLandingMatrixByScheduleId(schedule.ObjectID);
-                if (objects1 != null)
+                CoreDSO[] landingMatrixMaps = Objects.SchedulesLandingMatrix.FindLandingMatrixByScheduleId(schedule.ObjectID);
+                if (landingMatrixMaps != null)
                 {
-                    foreach (CoreDSO landingMatrix in objects1)
+                    foreach (CoreDSO landingMatrix in landingMatrixMaps)
                     {
                         LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.DeleteObjectById(landingMatrix.ObjectIdentifier);
                     }
                 }
-                CoreDSO[] objects2 = ScheduleOperationMode.FindOperationModeByScheduleId(schedule.ObjectID);
-                if (objects2 != null)
+                CoreDSO[] operationModeMaps = ScheduleOperationMode.FindOperationModeByScheduleId(schedule.ObjectID);
+                if (operationModeMaps != null)
                 {
-                    foreach (CoreDSO operationMode in objects2)
+                    foreach (CoreDSO operationMode in operationModeMaps)
                     {
                         LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.DeleteObjectById(operationMode.ObjectIdentifier);
                     }
