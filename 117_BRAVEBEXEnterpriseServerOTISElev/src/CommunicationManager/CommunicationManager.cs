@@ -695,7 +695,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.CommunicationMan
                     Array.Copy(BitConverter.GetBytes(packetId), bresponse, PacketIdLength);
 
                     byte[] bmessageId = BitConverter.GetBytes((short)MessageID.ACK);
-                    Array.Copy(bmessageId, 0, bresponse, 4, bmessageId.Length);
+                    Array.Copy(bmessageId, 0, bresponse, PacketIdLength, bmessageId.Length);
 
                     bresponse[6] = ackType;
                 }
