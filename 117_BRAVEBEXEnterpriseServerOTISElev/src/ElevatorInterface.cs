@@ -361,24 +361,24 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver
                         {
                             return;
                         }
-                        var o = ElevatorSystemObject.FindElevatorSystemObject(dictElevatorSystem.Key);
+                        var elevatorSystemDso = ElevatorSystemObject.FindElevatorSystemObject(dictElevatorSystem.Key);
 
-                        if (o != null)
+                        if (elevatorSystemDso != null)
                         {
-                            if (o.CommunicationStatus == CommunicationStateEnum.Online)
+                            if (elevatorSystemDso.CommunicationStatus == CommunicationStateEnum.Online)
                             {
                                 if ((MonotonicClockTimeSpan.Now() - dictElevatorSystem.Value.LastHbRxedTimeServerA).TotalSeconds *
                                     1000 > _configReader.HeartBeatTimeOut)
                                 {
-                                    ElevatorSystemObject.SetOnlineStatus(o, CommunicationStateEnum.Offline, ElevatorSystemObject.ElevatorServerType.Primary);
+                                    ElevatorSystemObject.SetOnlineStatus(elevatorSystemDso, CommunicationStateEnum.Offline, ElevatorSystemObject.ElevatorServerType.Primary);
                                 }
                             }
-                            if (o.BackupCommunicationStatus == CommunicationStateEnum.Online)
+                            if (elevatorSystemDso.BackupCommunicationStatus == CommunicationStateEnum.Online)
                             {
                                 if ((MonotonicClockTimeSpan.Now() - dictElevatorSystem.Value.LastHbRxedTimeServerB).TotalSeconds *
                                     1000 > _configReader.HeartBeatTimeOut)
                                 {
-                                    ElevatorSystemObject.SetOnlineStatus(o, CommunicationStateEnum.Offline, ElevatorSystemObject.ElevatorServerType.Backup);
+                                    ElevatorSystemObject.SetOnlineStatus(elevatorSystemDso, CommunicationStateEnum.Offline, ElevatorSystemObject.ElevatorServerType.Backup);
                                 }
                             }
                         }
@@ -404,26 +404,26 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver
                 hbTimeroffline.Change(-1, -1);
                 foreach (var dictElevatorSystem in _dictElevatorSystem)
                 {
-                    var o = ElevatorSystemObject.FindElevatorSystemObject(dictElevatorSystem.Key);
-                    if (o == null)
+                    var elevatorSystemDso = ElevatorSystemObject.FindElevatorSystemObject(dictElevatorSystem.Key);
+                    if (elevatorSystemDso == null)
                     {
                         return;
                     }
-                    if (o.CommunicationStatus == CommunicationStateEnum.Online)
+                    if (elevatorSystemDso.CommunicationStatus == CommunicationStateEnum.Online)
                     {
                         if ((MonotonicClockTimeSpan.Now() - dictElevatorSystem.Value.LastHbRxedTimeServerA).TotalSeconds *
                             1000 > _configReader.HeartBeatTimeOut)
                         {
-                            ElevatorSystemObject.SetOnlineStatus(o, CommunicationStateEnum.Offline,
+                            ElevatorSystemObject.SetOnlineStatus(elevatorSystemDso, CommunicationStateEnum.Offline,
                                 ElevatorSystemObject.ElevatorServerType.Primary);
                         }
                     }
-                    if (o.BackupCommunicationStatus == CommunicationStateEnum.Online)
+                    if (elevatorSystemDso.BackupCommunicationStatus == CommunicationStateEnum.Online)
                     {
                         if ((MonotonicClockTimeSpan.Now() - dictElevatorSystem.Value.LastHbRxedTimeServerB).TotalSeconds *
                             1000 > _configReader.HeartBeatTimeOut)
                         {
-                            ElevatorSystemObject.SetOnlineStatus(o, CommunicationStateEnum.Offline,
+                            ElevatorSystemObject.SetOnlineStatus(elevatorSystemDso, CommunicationStateEnum.Offline,
                                 ElevatorSystemObject.ElevatorServerType.Backup);
                         }
                     }
@@ -446,26 +446,26 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver
                 CommunicationManager.SendHeartBeat();
                 foreach (var dictElevatorSystem in _dictElevatorSystem)
                 {
-                    var o = ElevatorSystemObject.FindElevatorSystemObject(dictElevatorSystem.Key);
-                    if (o == null)
+                    var elevatorSystemDso = ElevatorSystemObject.FindElevatorSystemObject(dictElevatorSystem.Key);
+                    if (elevatorSystemDso == null)
                     {
                         return;
                     }
-                    if (o.CommunicationStatus == CommunicationStateEnum.Online)
+                    if (elevatorSystemDso.CommunicationStatus == CommunicationStateEnum.Online)
                     {
                         if ((MonotonicClockTimeSpan.Now() - dictElevatorSystem.Value.LastHbRxedTimeServerA).TotalSeconds *
                             1000 > _configReader.HeartBeatTimeOut)
                         {
-                            ElevatorSystemObject.SetOnlineStatus(o, CommunicationStateEnum.Offline,
+                            ElevatorSystemObject.SetOnlineStatus(elevatorSystemDso, CommunicationStateEnum.Offline,
                                 ElevatorSystemObject.ElevatorServerType.Primary);
                         }
                     }
-                    if (o.BackupCommunicationStatus == CommunicationStateEnum.Online)
+                    if (elevatorSystemDso.BackupCommunicationStatus == CommunicationStateEnum.Online)
                     {
                         if ((MonotonicClockTimeSpan.Now() - dictElevatorSystem.Value.LastHbRxedTimeServerB).TotalSeconds *
                             1000 > _configReader.HeartBeatTimeOut)
                         {
-                            ElevatorSystemObject.SetOnlineStatus(o, CommunicationStateEnum.Offline,
+                            ElevatorSystemObject.SetOnlineStatus(elevatorSystemDso, CommunicationStateEnum.Offline,
                                 ElevatorSystemObject.ElevatorServerType.Backup);
                         }
                     }
@@ -491,23 +491,23 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver
             {
                 foreach (var dictElevatorSystem in _dictElevatorSystem)
                 {
-                    var o = ElevatorSystemObject.FindElevatorSystemObject(dictElevatorSystem.Key);
-                    if (o == null)
+                    var elevatorSystemDso = ElevatorSystemObject.FindElevatorSystemObject(dictElevatorSystem.Key);
+                    if (elevatorSystemDso == null)
                     {
                         return;
                     }
-                    if (o.CommunicationStatus == CommunicationStateEnum.Online)
+                    if (elevatorSystemDso.CommunicationStatus == CommunicationStateEnum.Online)
                     {
                         if ((MonotonicClockTimeSpan.Now() - dictElevatorSystem.Value.LastHbRxedTimeServerA).TotalSeconds * 1000 > _configReader.HeartBeatTimeOut)
                         {
-                            ElevatorSystemObject.SetOnlineStatus(o, CommunicationStateEnum.Offline, ElevatorSystemObject.ElevatorServerType.Primary);
+                            ElevatorSystemObject.SetOnlineStatus(elevatorSystemDso, CommunicationStateEnum.Offline, ElevatorSystemObject.ElevatorServerType.Primary);
                         }
                     }
-                    if (o.BackupCommunicationStatus == CommunicationStateEnum.Online)
+                    if (elevatorSystemDso.BackupCommunicationStatus == CommunicationStateEnum.Online)
                     {
                         if ((MonotonicClockTimeSpan.Now() - dictElevatorSystem.Value.LastHbRxedTimeServerB).TotalSeconds * 1000 > _configReader.HeartBeatTimeOut)
                         {
-                            ElevatorSystemObject.SetOnlineStatus(o, CommunicationStateEnum.Offline, ElevatorSystemObject.ElevatorServerType.Backup);
+                            ElevatorSystemObject.SetOnlineStatus(elevatorSystemDso, CommunicationStateEnum.Offline, ElevatorSystemObject.ElevatorServerType.Backup);
                         }
                     }
                 }
