@@ -201,13 +201,13 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.GalaxyLiteObjects
                    new object[] { value }, false) as LanneDex.CrossFire.Common.DataServiceLayer.CoreDSO;
                 if (dso != null)
                 {
-                  var o = JALBERIO.Unified.Client.Core.Misc.GuiStaticLibrary.GetLiteDsoFromCoreDso(dso) as GalaxyPanelLite;
-                  if (o != null)
+                  var panelLite = JALBERIO.Unified.Client.Core.Misc.GuiStaticLibrary.GetLiteDsoFromCoreDso(dso) as GalaxyPanelLite;
+                  if (panelLite != null)
                   {
                     // The name is read before Dispose, because the lite wrapper is only needed for
                     // its ToString text.
-                    result = o.ToString();
-                    o.Dispose();
+                    result = panelLite.ToString();
+                    panelLite.Dispose();
                     return result;
                   }
                 }
@@ -217,11 +217,11 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.GalaxyLiteObjects
                       new object[] { value }, false) as LanneDex.CrossFire.Common.DataServiceLayer.CoreDSO;
                 if (dso != null)
                 {
-                  var o = JALBERIO.Unified.Client.Core.Misc.GuiStaticLibrary.GetLiteDsoFromCoreDso(dso) as GalaxyPartitionLite;
-                  if (o != null)
+                  var partitionLite = JALBERIO.Unified.Client.Core.Misc.GuiStaticLibrary.GetLiteDsoFromCoreDso(dso) as GalaxyPartitionLite;
+                  if (partitionLite != null)
                   {
-                    result = o.ToString();
-                    o.Dispose();
+                    result = partitionLite.ToString();
+                    partitionLite.Dispose();
                     return result;
                   }
                 }
@@ -231,11 +231,11 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.GalaxyLiteObjects
                    new object[] { value }, false) as LanneDex.CrossFire.Common.DataServiceLayer.CoreDSO;
                 if (dso != null)
                 {
-                  var o = JALBERIO.Unified.Client.Core.Misc.GuiStaticLibrary.GetLiteDsoFromCoreDso(dso) as GalaxyZoneLite;
-                  if (o != null)
+                  var zoneLite = JALBERIO.Unified.Client.Core.Misc.GuiStaticLibrary.GetLiteDsoFromCoreDso(dso) as GalaxyZoneLite;
+                  if (zoneLite != null)
                   {
-                    result = o.ToString();
-                    o.Dispose();
+                    result = zoneLite.ToString();
+                    zoneLite.Dispose();
                     return result;
                   }
                 }
@@ -245,11 +245,11 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.GalaxyLiteObjects
                    new object[] { value }, false) as LanneDex.CrossFire.Common.DataServiceLayer.CoreDSO;
                 if (dso != null)
                 {
-                  var o = JALBERIO.Unified.Client.Core.Misc.GuiStaticLibrary.GetLiteDsoFromCoreDso(dso) as GalaxyOutputLite;
-                  if (o != null)
+                  var outputLite = JALBERIO.Unified.Client.Core.Misc.GuiStaticLibrary.GetLiteDsoFromCoreDso(dso) as GalaxyOutputLite;
+                  if (outputLite != null)
                   {
-                    result = o.ToString();
-                    o.Dispose();
+                    result = outputLite.ToString();
+                    outputLite.Dispose();
                     return result;
                   }
                 }
