@@ -285,12 +285,12 @@ namespace DSCZoneAddin
       // DataObject (in method Edit1_Loaded)
       //
       CoreDSO coreDso = null;
-      object dummy = null;
+      object defaultValue = null;
       // The DataObject argument is either a CoreDSO or a string. A string counts as a serialized
       // object identifier only if it contains a comma; the default "0" has none, so nothing is
       // fetched.
-      if (Utilities.GetArgValue<object>(optionalArgs, "DataObject", dummy) is CoreDSO)
-        coreDso = Utilities.GetArgValue<object>(optionalArgs, "DataObject", dummy) as CoreDSO;
+      if (Utilities.GetArgValue<object>(optionalArgs, "DataObject", defaultValue) is CoreDSO)
+        coreDso = Utilities.GetArgValue<object>(optionalArgs, "DataObject", defaultValue) as CoreDSO;
       else if (Utilities.GetArgValue<string>(optionalArgs, "DataObject", "0").Contains(","))
       {
         ObjectIdentifier objectID = GuiStaticLibrary.XmlDeserializeObjectIdentifier(Utilities.GetArgValue<string>(optionalArgs, "DataObject", "0"));
