@@ -369,8 +369,8 @@ namespace ITV2ActionsAddin
         {   
           if(obj.GetType() == typeof(ITV2Lite.ITV2ActionItemsLite))
           {
-            var obj2 = obj as ITV2Lite.ITV2ActionItemsLite;
-            if (obj2 != null) obj2.MarkForDeletion(true, false);
+            var actionItem = obj as ITV2Lite.ITV2ActionItemsLite;
+            if (actionItem != null) actionItem.MarkForDeletion(true, false);
           }
         }
 
