@@ -539,13 +539,13 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver
 
 
             // A door with no DEC mapping does not serve an elevator, so the swipe is ignored.
-            var dw = DECDoorMapObject.FindOTISDECDoorMap(doorId);
+            var doorMap = DECDoorMapObject.FindOTISDECDoorMap(doorId);
 
-            if (dw == null)
+            if (doorMap == null)
             {
                 return;
             }
-            using (var ckioskObject = KioskObjectInstance.FindKioskObjectbyId(dw.KioskObjectID))
+            using (var ckioskObject = KioskObjectInstance.FindKioskObjectbyId(doorMap.KioskObjectID))
             {
                 // A missing or offline kiosk cannot take a dispatch. On this path the
                 // process-queue counter is lowered before leaving.

@@ -28,7 +28,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.ElevatorOperatio
         {
             try
             {
-                object tempArg = arg;
+                object ipAddress = arg;
                 var destination = 0;
                 var destinationIndex = 0;
                 var carIndex = 0;
@@ -39,7 +39,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.ElevatorOperatio
                 var parsedPacketV2 = decAudit.ParseData(packet, ref data);
                 if ((parsedPacketV2 != null) && (parsedPacketV2.Count > 0))
                 {
-                    var traceMessage = "Audit Record message received for IP:" + tempArg;
+                    var traceMessage = "Audit Record message received for IP:" + ipAddress;
                     Trace.WriteIf(Diagnostics.Traceverbose, traceMessage);
                     // The packet's credential number is used directly as the Personnel object id.
                     // A missing key or a non-numeric value throws, and the outer catch traces it.

@@ -271,11 +271,11 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.ElevatorOperatio
                                 // No online DEC reported, mark all DECs of the ES offline
                                 foreach (CoreDSO core in KioskObject.FindKioskObjectByElevatorGuId(elevatorGuid))
                                 {
-                                    var ko = core.ToDataServiceObject() as OTISESDOP;
-                                    if (ko != null)
+                                    var kiosk = core.ToDataServiceObject() as OTISESDOP;
+                                    if (kiosk != null)
                                     {
-                                        OTISES es = ElevatorSystemObject.FindElevatorSystemObject(ko.ElevatorObjectID);
-                                        OtisdecObject.SetOnlineStatus(ko, CommunicationStateEnum.Offline, es);
+                                        OTISES es = ElevatorSystemObject.FindElevatorSystemObject(kiosk.ElevatorObjectID);
+                                        OtisdecObject.SetOnlineStatus(kiosk, CommunicationStateEnum.Offline, es);
                                     }
                                 }
                             }

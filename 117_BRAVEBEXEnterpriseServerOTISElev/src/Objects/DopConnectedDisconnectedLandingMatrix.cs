@@ -105,8 +105,8 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                         if (eventArgses.Property == "ConnectedLandingMatrixID")
                         {
                             var kioskObject = new KioskObject();
-                            var lan = kioskObject.GetFullLandingMatrix(kiosk, false);
-                            if (lan != null)
+                            var fullLandingMatrix = kioskObject.GetFullLandingMatrix(kiosk, false);
+                            if (fullLandingMatrix != null)
                             {
                                 // The full matrix is expected to hold at least 64 bytes: bytes
                                 // 0-31 are the connected status and bytes 32-63 the disconnected
@@ -114,8 +114,8 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                                 // and logged below.
                                 var landingMatrixConnectedStatus = new byte[32];
                                 var landingMatrixDisconnectedStatus = new byte[32];
-                                Array.Copy(lan, landingMatrixConnectedStatus, 32);
-                                Array.Copy(lan, 32, landingMatrixDisconnectedStatus, 0, landingMatrixDisconnectedStatus.Length);
+                                Array.Copy(fullLandingMatrix, landingMatrixConnectedStatus, 32);
+                                Array.Copy(fullLandingMatrix, 32, landingMatrixDisconnectedStatus, 0, landingMatrixDisconnectedStatus.Length);
 
                                 var kioskIndex = BitConverter.GetBytes(kiosk.KioskIndex);
                                 var connectedLandingMatrixId = BitConverter.GetBytes(kiosk.DefaultLandingMatrixID);
@@ -178,13 +178,13 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                     return;
                 }
                 var kioskObject = new KioskObject();
-                var lan = kioskObject.GetFullLandingMatrix(kiosk, false);
-                if (lan != null)
+                var fullLandingMatrix = kioskObject.GetFullLandingMatrix(kiosk, false);
+                if (fullLandingMatrix != null)
                 {
                     var landingMatrixConnectedStatus = new byte[32];
                     var landingMatrixDisconnectedStatus = new byte[32];
-                    Array.Copy(lan, landingMatrixConnectedStatus, 32);
-                    Array.Copy(lan, 32, landingMatrixDisconnectedStatus, 0, landingMatrixDisconnectedStatus.Length);
+                    Array.Copy(fullLandingMatrix, landingMatrixConnectedStatus, 32);
+                    Array.Copy(fullLandingMatrix, 32, landingMatrixDisconnectedStatus, 0, landingMatrixDisconnectedStatus.Length);
 
                     var kioskIndex = BitConverter.GetBytes(kiosk.KioskIndex);
                     var connectedLandingMatrixId = BitConverter.GetBytes(kiosk.DefaultLandingMatrixID);

@@ -462,16 +462,16 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
         /// </summary>
         static DateTime GetStartTime(TimeSpec sched, TimeInterval ti)
         {
-            var temp = DateTime.Now;
+            var startTime = DateTime.Now;
 
-            temp = new DateTime(sched.StartDateTime.Year, sched.StartDateTime.Month, sched.StartDateTime.Day, ti.StartTime.Hours, ti.StartTime.Minutes, ti.StartTime.Seconds);
+            startTime = new DateTime(sched.StartDateTime.Year, sched.StartDateTime.Month, sched.StartDateTime.Day, ti.StartTime.Hours, ti.StartTime.Minutes, ti.StartTime.Seconds);
 
             // When no weekday is enabled, GetDayOfWeek returns DayOfWeek_Never. Its int value is
             // then subtracted the same way, so the shift depends on how that member is numbered.
-            var noOfDays = (int)GetDayOfWeek(ti) - (int)temp.DayOfWeek;
-            temp = temp.AddDays(noOfDays);
+            var noOfDays = (int)GetDayOfWeek(ti) - (int)startTime.DayOfWeek;
+            startTime = startTime.AddDays(noOfDays);
 
-            return temp;
+            return startTime;
         }
 
         /// <summary>
