@@ -391,16 +391,16 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
 		{
 			try
 			{
-				object tempFolderData;
+				object areaNumberListValue;
 				// If AreaNumberList is missing or is not a string array, the method does nothing.
-				values.TryGetValue("AreaNumberList", out tempFolderData);
+				values.TryGetValue("AreaNumberList", out areaNumberListValue);
                GalaxyPanelController controller;
                     GalaxyServerComponent.PanelControllersCollection.TryGetValue(panel.ObjectKey, out controller);
-                if (tempFolderData != null)
+                if (areaNumberListValue != null)
 				{
 
 
-					string[] areaNumberList = tempFolderData as string[];
+					string[] areaNumberList = areaNumberListValue as string[];
 					if (areaNumberList != null)
 					{
 					
@@ -416,12 +416,12 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
 							var GalaxyIntrusionArea = ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Area.FindPartitionByPartitionNumberAndPanelGuid(int.Parse(areaNumberList[areaIndex].Trim()), panel.GUID);
 
 							//Retrieve status list
-							object tempStatusData;
+							object areaStatusListValue;
 							// If AreaStatusList is missing or is not a string array, galaxyStatus
 							// stays None and None is written for every area.
-							values.TryGetValue("AreaStatusList", out tempStatusData);
+							values.TryGetValue("AreaStatusList", out areaStatusListValue);
 							
-							string[] areaStatusList = tempStatusData as string[];
+							string[] areaStatusList = areaStatusListValue as string[];
 							GalaxyModeStatus galaxyStatus = GalaxyModeStatus.None;
 							if (areaStatusList != null)
 							{

@@ -312,9 +312,9 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                                                     GalaxyActionItemsObject.FindAllActionsInDb4ParentId(
                                                         actionObject.ObjectID);
                                                 if (actionItemsObjs != null && actionItemsObjs.Any())
-                                                    foreach (var actiontmp in actionItemsObjs)
+                                                    foreach (var actionItem in actionItemsObjs)
                                                     {
-                                                        var actiondetails = actiontmp as GalaxyActionItems;
+                                                        var actiondetails = actionItem as GalaxyActionItems;
                                                         // Only action items targeting this exact panel GUID
                                                         // are dispatched. Items for other devices in the
                                                         // same action are ignored here.
@@ -426,9 +426,9 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                                             // A null result from the lookup skips this journal
                                             // action, and the loop continues with the next one.
                                             if (actionItemsObjs == null) continue;
-                                            foreach (var actiontmp in actionItemsObjs)
+                                            foreach (var actionItem in actionItemsObjs)
                                             {
-                                                var actiondetails = actiontmp as GalaxyActionItems;
+                                                var actiondetails = actionItem as GalaxyActionItems;
                                                 if (
                                                     !(actiondetails != null && actiondetails.DeviceType != null &&
                                                       actiondetails.DeviceType ==
@@ -531,9 +531,9 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                                                     actionObject.ObjectID);
                                             var actiondetailsCollection = new List<GalaxyActionItems>();
                                             if (actionItemsObjs == null) continue;
-                                            foreach (var actiontmp in actionItemsObjs)
+                                            foreach (var actionItem in actionItemsObjs)
                                             {
-                                                var actiondetails = actiontmp as GalaxyActionItems;
+                                                var actiondetails = actionItem as GalaxyActionItems;
                                                 if (
                                                     !(actiondetails != null && actiondetails.DeviceType != null &&
                                                       actiondetails.DeviceType ==
@@ -628,9 +628,9 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                                                     actionObject.ObjectID);
                                             var actiondetailsCollection = new List<GalaxyActionItems>();
                                             if (actionItemsObjs == null) continue;
-                                            foreach (var actiontmp in actionItemsObjs)
+                                            foreach (var actionItem in actionItemsObjs)
                                             {
-                                                var actiondetails = actiontmp as GalaxyActionItems;
+                                                var actiondetails = actionItem as GalaxyActionItems;
                                                 if (
                                                     !(actiondetails != null && actiondetails.DeviceType != null &&
                                                       actiondetails.DeviceType ==
@@ -697,9 +697,9 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                                                     GalaxyActionItemsObject.FindAllActionsInDb4ParentId(
                                                         journalAction.ObjectID);
                                                 if (actionItemsObjs != null && actionItemsObjs.Any())
-                                                    foreach (var actiontmp in actionItemsObjs)
+                                                    foreach (var actionItem in actionItemsObjs)
                                                     {
-                                                        var actiondetails = actiontmp as GalaxyActionItems;
+                                                        var actiondetails = actionItem as GalaxyActionItems;
                                                         if (actiondetails != null && actiondetails.DeviceType != null &&
                                                             actiondetails.DeviceType ==
                                                             ConstantDefinition.GalaxyPanelActionTargetType)
@@ -761,9 +761,9 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                                                     GalaxyActionItemsObject.FindAllActionsInDb4ParentId(
                                                         journalAction.ObjectID);
                                                 if (actionItemsObjs != null && actionItemsObjs.Any())
-                                                    foreach (var actiontmp in actionItemsObjs)
+                                                    foreach (var actionItem in actionItemsObjs)
                                                     {
-                                                        var actiondetails = actiontmp as GalaxyActionItems;
+                                                        var actiondetails = actionItem as GalaxyActionItems;
                                                         if (actiondetails != null && actiondetails.DeviceType != null &&
                                                             actiondetails.DeviceType ==
                                                             ConstantDefinition.GalaxyPanelActionTargetType)
@@ -825,9 +825,9 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                                                     GalaxyActionItemsObject.FindAllActionsInDb4ParentId(
                                                         journalAction.ObjectID);
                                                 if (actionItemsObjs != null && actionItemsObjs.Any())
-                                                    foreach (var actiontmp in actionItemsObjs)
+                                                    foreach (var actionItem in actionItemsObjs)
                                                     {
-                                                        var actiondetails = actiontmp as GalaxyActionItems;
+                                                        var actiondetails = actionItem as GalaxyActionItems;
                                                         if (actiondetails != null && actiondetails.DeviceType != null &&
                                                             actiondetails.DeviceType ==
                                                             ConstantDefinition.GalaxyPanelActionTargetType)
@@ -887,9 +887,9 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                                         GalaxyActionItemsObject.FindAllActionsInDb4ParentId(
                                             actionFromEvent.ObjectID);
                                     if (actionItemsObjs != null && actionItemsObjs.Any())
-                                        foreach (var actiontmp in actionItemsObjs)
+                                        foreach (var actionItem in actionItemsObjs)
                                         {
-                                            var actiondetails = actiontmp as GalaxyActionItems;
+                                            var actiondetails = actionItem as GalaxyActionItems;
                                             if (actiondetails != null && actiondetails.DeviceType != null &&
                                                 actiondetails.DeviceType == ConstantDefinition.GalaxyPanelActionTargetType)
                                             {
@@ -1409,9 +1409,9 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                                             actionFromEvent.ObjectID);
                                     var actiondetailsCollection = new List<GalaxyActionItems>();
                                     if (actionItemsObjs != null)
-                                        foreach (var actiontmp in actionItemsObjs)
+                                        foreach (var actionItem in actionItemsObjs)
                                         {
-                                            var actiondetails = actiontmp as GalaxyActionItems;
+                                            var actiondetails = actionItem as GalaxyActionItems;
                                             if (
                                                 !(actiondetails != null && actiondetails.DeviceType != null &&
                                                   actiondetails.DeviceType ==
@@ -1466,9 +1466,9 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                                             actionFromEvent.ObjectID);
                                     var actiondetailsCollection = new List<GalaxyActionItems>();
                                     if (actionItemsObjs != null)
-                                        foreach (var actiontmp in actionItemsObjs)
+                                        foreach (var actionItem in actionItemsObjs)
                                         {
-                                            var actiondetails = actiontmp as GalaxyActionItems;
+                                            var actiondetails = actionItem as GalaxyActionItems;
                                             if (
                                                 !(actiondetails != null && actiondetails.DeviceType != null &&
                                                   actiondetails.DeviceType ==
@@ -1523,9 +1523,9 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                                             actionFromEvent.ObjectID);
                                     var actiondetailsCollection = new List<GalaxyActionItems>();
                                     if (actionItemsObjs != null)
-                                        foreach (var actiontmp in actionItemsObjs)
+                                        foreach (var actionItem in actionItemsObjs)
                                         {
-                                            var actiondetails = actiontmp as GalaxyActionItems;
+                                            var actiondetails = actionItem as GalaxyActionItems;
                                             if (
                                                 !(actiondetails != null && actiondetails.DeviceType != null &&
                                                   actiondetails.DeviceType ==
