@@ -759,12 +759,12 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyPartitionAddi
             {
                 string datatype = Utilities.GetArgValue(methodArgs, "Datatype", String.Empty);
                 // If no Context argument is given, the Display context is used.
-                string verbContextTemp = Utilities.GetArgValue(methodArgs, "Context", VerbContext.Display.ToString());
+                string verbContextName = Utilities.GetArgValue(methodArgs, "Context", VerbContext.Display.ToString());
                 // Enum.Parse throws on a context name that VerbContext does not define. The catch
                 // below then returns null rather than an empty verb list.
-                VerbContext verbContext = (VerbContext)Enum.Parse(typeof(VerbContext), verbContextTemp);
-                object obj = null;
-                CoreDSO[] dataServiceObjects = Utilities.GetArgValue(methodArgs, "Instance", obj) as CoreDSO[];
+                VerbContext verbContext = (VerbContext)Enum.Parse(typeof(VerbContext), verbContextName);
+                object defaultValue = null;
+                CoreDSO[] dataServiceObjects = Utilities.GetArgValue(methodArgs, "Instance", defaultValue) as CoreDSO[];
                 if (dataServiceObjects != null)
                 {
                     // Only the first selected object is kept. The Detail checks and the callback
