@@ -28,7 +28,7 @@ namespace IntrusionVirtualZoneAddin
         /// These are the app services passed to Initialize. They are used both to build the
         /// drop-down and to check each verb's CanExecute.
         /// </summary>
-        private IAppServices appServices2;
+        private IAppServices appServices;
 
         /// <summary>
         /// Initializes a new instance of the RibbonBarElements class.
@@ -136,7 +136,7 @@ namespace IntrusionVirtualZoneAddin
                     {
                         //Build the DropDown items by an existing utility function.'IntrusionVirtualZoneAddin' is the 'DeclaringType' 
                         //which ties the MenuButton to the perform command service. To complete the menu, 'Items' and 'ItemsControl' are passed.
-                        GuiStaticLibrary.BuildRibbonDropDown(appServices2, "ITV2VirtualZoneAddin", typeof(Itv2VirtualZoneLite).FullName, rmb);
+                        GuiStaticLibrary.BuildRibbonDropDown(appServices, "ITV2VirtualZoneAddin", typeof(Itv2VirtualZoneLite).FullName, rmb);
                     }
                     else
                     {
@@ -160,7 +160,7 @@ namespace IntrusionVirtualZoneAddin
                                         // CanExecute is checked against the current app services
                                         // on each click, so an item's state reflects the user's
                                         // permissions at that moment.
-                                        menuItem.IsEnabled = verb.CanExecute(appServices2);
+                                        menuItem.IsEnabled = verb.CanExecute(appServices);
                                     }
                                 }
                             }
@@ -190,7 +190,7 @@ namespace IntrusionVirtualZoneAddin
                 {
                     //Build the DropDown items by an existing utility function.'Object' is the 'DeclaringType' 
                     //which ties the MenuButton to the perform command service. To complete the menu, 'Items' and 'ItemsControl' are passed.
-                    GuiStaticLibrary.BuildRibbonDropDown(appServices2, "Object", typeof(Itv2VirtualZoneLite).FullName, rmb);
+                    GuiStaticLibrary.BuildRibbonDropDown(appServices, "Object", typeof(Itv2VirtualZoneLite).FullName, rmb);
                 }
                 else
                 {
@@ -205,7 +205,7 @@ namespace IntrusionVirtualZoneAddin
                                 AddInVerb verb = menuItem.Tag as AddInVerb;
                                 if (verb != null)
                                 {
-                                    menuItem.IsEnabled = verb.CanExecute(appServices2);
+                                    menuItem.IsEnabled = verb.CanExecute(appServices);
                                 }
                             }                        
                         }
@@ -229,9 +229,9 @@ namespace IntrusionVirtualZoneAddin
         /// <returns>Nothing</returns>
         public void Initialize(IAppServices appServices, string uniqueInstance, DataSet optionalArgs)
         {
-            // appServices2 must be assigned before CreateRibbonElements runs, because building the
-            // ribbon fills the drop-down at once and passes appServices2 to BuildRibbonDropDown.
-            this.appServices2 = appServices;
+            // appServices must be assigned before CreateRibbonElements runs, because building the
+            // ribbon fills the drop-down at once and passes appServices to BuildRibbonDropDown.
+            this.appServices = appServices;
             // InstanceId keeps the unique instance string passed in by the framework for this
             // add-in.
             this.InstanceId = uniqueInstance;
