@@ -118,9 +118,9 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyZoneAddin
                     // enabled state is refreshed.
                     if (objectTypeButton.Items.Count == 0)
                     {
-                        // appServices2 must already be set here. Initialize assigns it before
+                        // _appServices must already be set here. Initialize assigns it before
                         // CreateRibbonElements, so that order must be kept.
-                        GuiStaticLibrary.BuildRibbonDropDown(appServices2, "GalaxyZoneAddin", typeof (GalaxyZoneLite).FullName, objectTypeButton);
+                        GuiStaticLibrary.BuildRibbonDropDown(_appServices, "GalaxyZoneAddin", typeof (GalaxyZoneLite).FullName, objectTypeButton);
                     }
                     else
                     {
@@ -137,7 +137,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyZoneAddin
                                     // Checked on every click, so a tool is enabled only while its
                                     // verb reports it can execute. Menu items whose Tag is not an
                                     // AddInVerb keep whatever state they already had.
-                                    menuItem.IsEnabled = addinVerb.CanExecute(appServices2);
+                                    menuItem.IsEnabled = addinVerb.CanExecute(_appServices);
                                 }
                             }
                         }
@@ -164,7 +164,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyZoneAddin
             {
                 if (objectTypeButton.Items.Count == 0)
                 {
-                    GuiStaticLibrary.BuildRibbonDropDown(appServices2, "Object", typeof (GalaxyZoneLite).FullName, objectTypeButton);
+                    GuiStaticLibrary.BuildRibbonDropDown(_appServices, "Object", typeof (GalaxyZoneLite).FullName, objectTypeButton);
                 }
                 else
                 {
@@ -178,7 +178,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyZoneAddin
                             var addinVerb = menuItem.Tag as AddInVerb;
                             if (addinVerb != null)
                             {
-                                menuItem.IsEnabled = addinVerb.CanExecute(appServices2);
+                                menuItem.IsEnabled = addinVerb.CanExecute(_appServices);
                             }
                         }
                     }
@@ -199,7 +199,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyZoneAddin
         #endregion
 
         #region ISystemClient interface
-        private IAppServices appServices2;
+        private IAppServices _appServices;
 
         /// <summary>
         /// Called when the addin client is loaded into the client application. Should be used to setup anything needed
@@ -209,7 +209,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyZoneAddin
         {
             // Stored before the ribbon is created because the first drop-down build in
             // CreateRibbonElements reads this field.
-            appServices2 = appServices;
+            _appServices = appServices;
 
             InstanceId = uniqueInstance;
 
