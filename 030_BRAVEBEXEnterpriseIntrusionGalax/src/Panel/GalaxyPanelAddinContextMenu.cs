@@ -16,7 +16,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.Panel
     /// </summary>
     public class GalaxyPanelAddinContextMenu : ContextMenu, ISystemClient
     {
-        private IAppServices appServices2;
+        private IAppServices _appServices;
 
         #region Constructors and Destructors
 
@@ -53,7 +53,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.Panel
         public void Initialize(IAppServices appServices, string uniqueInstance, DataSet optionalArgs)
         {
             this.InstanceId = uniqueInstance;
-            this.appServices2 = appServices;
+            this._appServices = appServices;
             // Default add-in used when the args carry no "Datatype" value or it is empty;
             // otherwise the data type decides which add-in supplies the verbs.
             var addInName = "GalaxyPanelAddin"; 
@@ -138,9 +138,9 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.Panel
         /// </summary>
         public void Startup()
         {
-            // Needs Initialize to have run first; before that appServices2 and InstanceId are
+            // Needs Initialize to have run first; before that _appServices and InstanceId are
             // null.
-            this.appServices2.UnloadAddIn(this.InstanceId);
+            this._appServices.UnloadAddIn(this.InstanceId);
         }
 
         #endregion

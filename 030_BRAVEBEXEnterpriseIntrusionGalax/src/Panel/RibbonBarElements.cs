@@ -93,7 +93,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.Panel
 					// only their enabled state is refreshed.
 					if (ribbon_dropdown_button.Items.Count == 0)
 					{
-						GuiStaticLibrary.BuildRibbonDropDown(appServices2, "GalaxyPanelAddin", typeof(GalaxyPanelLite).FullName, ribbon_dropdown_button);
+						GuiStaticLibrary.BuildRibbonDropDown(_appServices, "GalaxyPanelAddin", typeof(GalaxyPanelLite).FullName, ribbon_dropdown_button);
 					}
 					else
 					{
@@ -110,7 +110,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.Panel
 								{
 									// Each item is re-checked on every click, so a command that
 									// became unavailable since the last open shows as disabled.
-									menu_item.IsEnabled = add_in_verb.CanExecute(appServices2);
+									menu_item.IsEnabled = add_in_verb.CanExecute(_appServices);
 								}
 							}
 						}
@@ -134,7 +134,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.Panel
 			{
 				if (ribbon_dropdown_button.Items.Count == 0)
 				{
-					GuiStaticLibrary.BuildRibbonDropDown(appServices2, "Object", typeof(GalaxyPanelLite).FullName, ribbon_dropdown_button);
+					GuiStaticLibrary.BuildRibbonDropDown(_appServices, "Object", typeof(GalaxyPanelLite).FullName, ribbon_dropdown_button);
 				}
 				else
 				{
@@ -147,7 +147,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.Panel
 							AddInVerb add_in_verb = menu_item.Tag as AddInVerb;
 							if (add_in_verb != null)
 							{
-								menu_item.IsEnabled = add_in_verb.CanExecute(appServices2);
+								menu_item.IsEnabled = add_in_verb.CanExecute(_appServices);
 							}
 						}
 					}
@@ -169,7 +169,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.Panel
 
 		#region ISystemClient implementation
 
-		IAppServices appServices2;
+		IAppServices _appServices;
 		public string InstanceId { get; private set; }
 
 		/// <summary>
@@ -181,7 +181,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.Panel
 		public void Initialize(IAppServices appServices, string uniqueInstance, System.Data.DataSet optionalArgs)
 		{
 			// set our parameters to our class level objects.
-			appServices2 = appServices;
+			_appServices = appServices;
 			// Must be set before the ribbon is built, because building the drop-down uses the
 			// stored services.
 			InstanceId = uniqueInstance;
