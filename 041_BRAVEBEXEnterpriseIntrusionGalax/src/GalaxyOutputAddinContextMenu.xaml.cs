@@ -14,7 +14,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyOutputAddin
     /// </summary>
     public class GalaxyOutputAddinContextMenu : ContextMenu, ISystemClient
     {
-        private IAppServices appServices2;
+        private IAppServices _appServices;
         public GalaxyOutputAddinContextMenu()
         {
         }
@@ -29,7 +29,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyOutputAddin
         public void Initialize(IAppServices appServices, string uniqueInstance, DataSet optionalArgs)
         {
             InstanceId = uniqueInstance;
-            appServices2 = appServices;
+            _appServices = appServices;
             var addInName = "GalaxyOutputAddin";
 
             string mainDatatype;
@@ -45,7 +45,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyOutputAddin
                 }
             }
 
-            var actionMenu = GuiStaticLibrary.GetListVerbsForContextMenu(appServices2, optionalArgs, addInName);
+            var actionMenu = GuiStaticLibrary.GetListVerbsForContextMenu(_appServices, optionalArgs, addInName);
 
             // client actions menu, initalize just in case
             MenuItem clientActionsMenu = null;
@@ -67,7 +67,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyOutputAddin
                     group = item.GroupNumber;
                 }
 
-                var menuItem = new MenuItem { Header = item.DisplayName, Icon = item.Icon, IsEnabled = item.CanExecute(appServices2) };
+                var menuItem = new MenuItem { Header = item.DisplayName, Icon = item.Icon, IsEnabled = item.CanExecute(_appServices) };
                 menuItem.Click += item.Execute;
                 menuItem.Tag = item; //save tag for later reference
                 // subPosition counts every verb, including those routed into the client-actions
@@ -117,9 +117,9 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyOutputAddin
         /// </summary>
         public void Startup()
         {
-            // Startup depends on Initialize having set appServices2 and InstanceId. Called before
+            // Startup depends on Initialize having set _appServices and InstanceId. Called before
             // Initialize, it throws NullReferenceException.
-            appServices2.UnloadAddIn(InstanceId);
+            _appServices.UnloadAddIn(InstanceId);
         }
 
         public string InstanceId { get; private set; }

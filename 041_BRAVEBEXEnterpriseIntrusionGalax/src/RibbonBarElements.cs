@@ -28,7 +28,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyOutputAddin {
 
         public DependencyObject RibbonElement { get; set; }
         public List<CommandBinding> bindings { get; set; }
-		IAppServices appServices2;
+		IAppServices _appServices;
 
         #endregion
 
@@ -97,7 +97,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyOutputAddin {
                     // An empty menu means it has not been built yet, so it is filled once here.
                     // Later clicks only refresh which items can run.
                     if (rmButton.Items.Count == 0) {
-                        GuiStaticLibrary.BuildRibbonDropDown (appServices2,"GalaxyOutputAddin", typeof (GalaxyOutputLite).FullName, rmButton);
+                        GuiStaticLibrary.BuildRibbonDropDown (_appServices,"GalaxyOutputAddin", typeof (GalaxyOutputLite).FullName, rmButton);
                     }
 
                     else {
@@ -108,7 +108,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyOutputAddin {
                                 if (verb != null) {
                                     // Runs on every mouse-up, before the menu opens, so each
                                     // action's enabled state matches the moment of the click.
-                                    rmItem.IsEnabled = verb.CanExecute (appServices2);
+                                    rmItem.IsEnabled = verb.CanExecute (_appServices);
                                 }
                             }
                         }
@@ -131,7 +131,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyOutputAddin {
 
             if (rmButton != null) {
                 if (rmButton.Items.Count == 0) {
-                    GuiStaticLibrary.BuildRibbonDropDown (appServices2,"Object", typeof (GalaxyOutputLite).FullName, rmButton);
+                    GuiStaticLibrary.BuildRibbonDropDown (_appServices,"Object", typeof (GalaxyOutputLite).FullName, rmButton);
                 }
 
                 else {
@@ -140,7 +140,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyOutputAddin {
                         if (rmItem != null) {
                             AddInVerb verb = rmItem.Tag as AddInVerb;
                             if (verb != null) {
-                                rmItem.IsEnabled = verb.CanExecute (appServices2);
+                                rmItem.IsEnabled = verb.CanExecute (_appServices);
                             }
                         }
                     }
@@ -161,10 +161,10 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyOutputAddin {
 
         /// <summary>
         /// The services must be stored before the ribbon is built, because building the ribbon
-        /// fills the drop-down through appServices2.
+        /// fills the drop-down through _appServices.
         /// </summary>
         public void Initialize(IAppServices appServices, string uniqueInstance, DataSet optionalArgs) {
-            appServices2 = appServices;
+            _appServices = appServices;
             InstanceId = uniqueInstance;
             // Create the ribbon elements
             CreateRibbonElements();
