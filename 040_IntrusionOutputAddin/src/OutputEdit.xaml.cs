@@ -338,11 +338,11 @@ namespace IntrusionOutputAddin
 		{
 
 			// Dont save if Panel Synchronization is in progress
-			LanneDex.CrossFire.Common.DataServiceLayer.CoreDSO panelDso2 = ClientServerConnection.Instance.FindCoreDSO(LiteObjectTypes.Itv2PanelTypeFullName, "GUID = ?", new object[] {dataObject.DeviceGUID}, false) as CoreDSO;
-			if (panelDso2 != null)
+			LanneDex.CrossFire.Common.DataServiceLayer.CoreDSO panelDso = ClientServerConnection.Instance.FindCoreDSO(LiteObjectTypes.Itv2PanelTypeFullName, "GUID = ?", new object[] {dataObject.DeviceGUID}, false) as CoreDSO;
+			if (panelDso != null)
 			{
-				if ((SynchronizationStatusLiteEnum)panelDso2["SynchronizationStatus"] == SynchronizationStatusLiteEnum.Synchronizing ||
-					(SynchronizationStatusLiteEnum)panelDso2["SynchronizationStatus"] == SynchronizationStatusLiteEnum.StartSynchronization)
+				if ((SynchronizationStatusLiteEnum)panelDso["SynchronizationStatus"] == SynchronizationStatusLiteEnum.Synchronizing ||
+					(SynchronizationStatusLiteEnum)panelDso["SynchronizationStatus"] == SynchronizationStatusLiteEnum.StartSynchronization)
 				{
                     GuiStaticLibrary.DisplayMessageBox(ManagedResources.FindResourceString("Itv2PanelSynchronizationInProgressError"), ManagedResources.FindResourceString("DalroMexPanelMessageBoxCaption"), MessageBoxButton.OK, MessageBoxImage.Error);
 					return false;
@@ -350,10 +350,10 @@ namespace IntrusionOutputAddin
 				
 			}
 
-			if (panelDso2 != null)
+			if (panelDso != null)
 			{
 				// Any status other than Online warns, but the save still goes ahead.
-				if ((OnlineStatusLiteEnum)panelDso2["OnlineStatus"] != OnlineStatusLiteEnum.Online)
+				if ((OnlineStatusLiteEnum)panelDso["OnlineStatus"] != OnlineStatusLiteEnum.Online)
 				{
 					GuiStaticLibrary.DisplayMessageBox(ManagedResources.FindResourceString("Itv2OutputPanelNotOnlineError"), ManagedResources.FindResourceString("ITV2WarningMessage"), MessageBoxButton.OK, MessageBoxImage.Warning);
 				}
