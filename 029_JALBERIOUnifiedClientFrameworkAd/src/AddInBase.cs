@@ -714,10 +714,7 @@ namespace JALBERIO.Unified.Client.Framework.AddIn
         /// </summary>
         public bool LoggingForTypeEnabled(string typeName)
         {
-#pragma warning disable S1488 // Temporarily disable local variables return directly
-            var logEnabled = true;
-            return logEnabled;
-#pragma warning restore S1488 // Re-enable local variables return directly
+            return true;
         }
 
         /// <summary>

@@ -778,8 +778,7 @@ namespace JALBERIO.Unified.Client.Framework.AddIn {
             }
 
             var methodArgs = Utilities.GenerateArgs(varPairs);
-            var result = InvokeMethod(InstanceId, uniqueInstance, typeName, methodName, methodArgs);
-            return result;
+            return InvokeMethod(InstanceId, uniqueInstance, typeName, methodName, methodArgs);
         }
 
         /// <summary>
