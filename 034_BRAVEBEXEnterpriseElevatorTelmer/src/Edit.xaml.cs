@@ -362,8 +362,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.UserTypeAddin
         {
             // Compares only this tab's data object against args. A data object of any other type
             // is passed as null.
-            bool ret = GuiStaticLibrary.EditorCompare(DataObject as TelmerioEsElevatorDirectCallLite, args);
-            return ret;
+            return GuiStaticLibrary.EditorCompare(DataObject as TelmerioEsElevatorDirectCallLite, args);
         }
         #region Public Properties
         
