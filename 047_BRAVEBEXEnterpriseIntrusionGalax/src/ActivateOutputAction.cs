@@ -27,8 +27,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
         {
             get
             {
-                Control editor = base.Editor;
-                return editor;
+                return base.Editor;
             }
         }
     }

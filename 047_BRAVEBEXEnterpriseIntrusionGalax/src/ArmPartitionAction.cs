@@ -21,8 +21,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
             get
             {
                 // Returns the base editor unchanged.
-                Control editor = base.Editor;
-                return editor;
+                return base.Editor;
             }
         }
         #endregion

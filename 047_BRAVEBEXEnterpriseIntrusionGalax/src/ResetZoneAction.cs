@@ -30,9 +30,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
 			get
 			{
 				// The base editor is used unchanged.
-				Control ctrl = base.Editor;
-
-				return ctrl;
+				return base.Editor;
 			}
 		}
 	}

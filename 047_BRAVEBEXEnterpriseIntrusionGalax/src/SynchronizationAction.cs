@@ -24,8 +24,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
         {
             get
             {
-                Control control = base.Editor;
-                return control;
+                return base.Editor;
             }
         }
     }

@@ -207,9 +207,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
         {
             get
             {
-                System.Windows.Forms.Control cntl = base.Editor;
-
-                return cntl;
+                return base.Editor;
             }
         }
     }
