@@ -666,16 +666,16 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureObjects
 					}
 				}
 			}
-			catch (DataServiceException arg)
+			catch (DataServiceException ex)
 			{
-				string str = string.Format(CultureInfo.InvariantCulture, "Exception Details: {0}", arg.Message);
-				EventLog.WriteEntry("Galaxy CCure Output Object", str);
+				string warningString = string.Format(CultureInfo.InvariantCulture, "Exception Details: {0}", ex.Message);
+				EventLog.WriteEntry("Galaxy CCure Output Object", warningString);
 			}
-			catch (Exception arg2)
+			catch (Exception ex)
 			{
-				string str2 = string.Format(CultureInfo.InvariantCulture, "Exception Details: {0}", arg2.Message);
-				EventLog.WriteEntry("Galaxy CCure Output Object", str2);
-				this.actionLoadException = arg2;
+				string warningString = string.Format(CultureInfo.InvariantCulture, "Exception Details: {0}", ex.Message);
+				EventLog.WriteEntry("Galaxy CCure Output Object", warningString);
+				this.actionLoadException = ex;
 			}
 		}
 
