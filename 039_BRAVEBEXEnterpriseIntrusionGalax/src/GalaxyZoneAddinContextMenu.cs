@@ -57,20 +57,20 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyZoneAddin
             var actions = GuiStaticLibrary.GetListVerbsForContextMenu(appServices, optionalArgs, addinName);
             MenuItem executeClient = null;
 
-            // Group numbers are compared with page, which starts at 0. With groups 0, 0, 1, 3,
+            // Group numbers are compared with groupNumber, which starts at 0. With groups 0, 0, 1, 3,
             // separators go before the 1 and the 3, and a first group above 0 puts a separator at
             // the top.
-            var page = 0;
+            var groupNumber = 0;
             var i = 0;
 
             foreach (var action in actions)
             {
-                if (action.GroupNumber > page)
+                if (action.GroupNumber > groupNumber)
                 {
                     // The separator always goes on the main menu, even when this action ends up in
                     // the client-actions submenu.
                     this.Items.Add(new Separator());
-                    page = action.GroupNumber;
+                    groupNumber = action.GroupNumber;
                 }
                 var CustomMenuItem = new MenuItem { Header = action.DisplayName, Icon = action.Icon, IsEnabled = action.CanExecute(appServices) };
                 CustomMenuItem.Click += action.Execute;
