@@ -1405,16 +1405,16 @@ namespace JALBERIO.Unified.Client.Framework.AddIn
             if (string.IsNullOrEmpty(uniqueInstance)) { uniqueInstance = InstanceId; }
 
             // prevent duplicate InstanceID per AddIn
-            string myText = GetUniqueGuiId(InstanceId + "." + uniqueInstance);
+            string uniqueGuiId = GetUniqueGuiId(InstanceId + "." + uniqueInstance);
             // The id is added to the list before the control is initialized, so a later request
             // for the same suggestion gets a numbered suffix.
-            _guiIdList = Utilities.AddToList(_guiIdList, myText);
+            _guiIdList = Utilities.AddToList(_guiIdList, uniqueGuiId);
 
             // The control is given this AddIn as its service provider and the final gui id before
             // any properties are applied.
             if (theUI.Implements(typeof(ISystemClient)))
             {
-                (theUI as ISystemClient)?.Initialize(this, myText, guiArgs);
+                (theUI as ISystemClient)?.Initialize(this, uniqueGuiId, guiArgs);
             }
             if (null != guiArgs)
             {
@@ -1422,12 +1422,12 @@ namespace JALBERIO.Unified.Client.Framework.AddIn
                 // Initialize set up.
                 Utilities.ApplyProperties(theUI, guiArgs);
             }
-            Utilities.DebugTrace("ManageUIElement( {0}, {1}, ... ) = {3}", theUI.GetType().Name, uniqueInstance, guiArgs, myText);
+            Utilities.DebugTrace("ManageUIElement( {0}, {1}, ... ) = {3}", theUI.GetType().Name, uniqueInstance, guiArgs, uniqueGuiId);
             // The id stays in _guiIdList even after DelManagedUserControl, so ids once used are
             // not handed out again.
-            AddManagedUserControl(myText, theUI);
+            AddManagedUserControl(uniqueGuiId, theUI);
             // Return the hosts knowledge of the guiElements instance ID
-            return myText;
+            return uniqueGuiId;
         }
 
         /// <summary>
