@@ -10,7 +10,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.JournalMessageType
     /// </summary>
     public class JournalJalvaroFCAWithPersonnelNameandDestinationmsg : JournalJalvaroMessageFormat
     {
-        public override int MessageId => 233;
+        public override int MessageId => JournalJalvaroFCAWithPersonnelNameandDestinationTypeID;
 
         public override string FormatKey => JournalJalvaroMessageFormat.JournalJalvaroFCAWithPersonnelandDestinationmsg;
 

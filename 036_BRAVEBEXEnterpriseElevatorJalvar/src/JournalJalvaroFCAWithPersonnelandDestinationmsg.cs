@@ -10,7 +10,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.JournalMessageType
     /// </summary>
     public class JournalJalvaroFCAWithPersonnelandDestinationmsg : JournalJalvaroMessageFormat
     {
-        public override int MessageId => 230;
+        public override int MessageId => JournalJalvaroFCAWithPersonnelandDestinationTypeID;
 
         public override string FormatKey => JournalJalvaroMessageFormat.JournalJalvaroFCAWithPersonnelandDestinationmsg;
 

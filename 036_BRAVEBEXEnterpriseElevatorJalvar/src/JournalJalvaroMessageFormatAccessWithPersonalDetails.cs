@@ -9,7 +9,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.JournalMessageType
     /// </summary>
     public class JournalJalvaroMessageFormatAccessWithPersonalDetails : JournalJalvaroMessageFormat
     {
-        public override int MessageId => 243;
+        public override int MessageId => AccessWithPersonalDetailsTypeID;
         public override string FormatKey => JournalJalvaroMessageFormat.JournalJalvaroMessageFormatAccessWithPersonalDetails;
 
         public override string DefaultFormatString => AccessWithPersonalDetailsTypeFormat;

@@ -9,7 +9,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.JournalMessageType
     /// </summary>
     public class JournalJalvaroMessageFormatAccessWithPersonalObject : JournalJalvaroMessageFormat
     {
-        public override int MessageId => 244;
+        public override int MessageId => AccessWithPersonalObjectTypeID;
         public override string FormatKey => JournalJalvaroMessageFormat.JournalJalvaroMessageFormatAccessWithPersonalObject;
 
         public override string DefaultFormatString => AccessWithPersonalObjectTypeFormat;

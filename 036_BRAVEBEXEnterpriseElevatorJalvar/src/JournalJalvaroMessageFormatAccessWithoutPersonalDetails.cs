@@ -9,7 +9,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.JournalMessageType
     /// </summary>
     public class JournalJalvaroMessageFormatAccessWithoutPersonalDetails : JournalJalvaroMessageFormat
     {
-        public override int MessageId => 242;
+        public override int MessageId => AccessWithoutPersonalDetailsTypeID;
         public override string FormatKey => JournalJalvaroMessageFormat.JournalJalvaroMessageFormatAccessWithoutPersonalDetails;
 
         public override string DefaultFormatString => AccessWithoutPersonalDetailsTypeFormat;

@@ -9,7 +9,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.JournalMessageType
     /// </summary>
     public class JournalJalvaroMessageFormatCarAllocationMsgWithPersonnelObject : JournalJalvaroMessageFormat
     {
-        public override int MessageId => 245;
+        public override int MessageId => CarAllocationMsgWithPersonnelObjectTypeID;
         public override string FormatKey => JournalJalvaroMessageFormat.JournalJalvaroMessageFormatCarAllocationMsgWithPersonnelObject;
 
         public override string DefaultFormatString => CarAllocationMsgWithPersonnelObjectTypeFormat;

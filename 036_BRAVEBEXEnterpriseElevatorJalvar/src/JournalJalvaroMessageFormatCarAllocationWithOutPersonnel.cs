@@ -9,7 +9,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.JournalMessageType
     /// </summary>
     public class JournalJalvaroMessageFormatCarAllocationWithOutPersonnel : JournalJalvaroMessageFormat
     {
-        public override int MessageId => 231;
+        public override int MessageId => CarAllocationWithOutPersonnelTypeID;
         public override string FormatKey => JournalJalvaroMessageFormat.JournalJalvaroMessageFormatCarAllocationWithOutPersonnel;
 
         public override string DefaultFormatString => CarAllocationWithOutPersonnelTypeFormat;

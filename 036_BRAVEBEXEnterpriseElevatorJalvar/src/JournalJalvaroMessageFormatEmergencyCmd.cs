@@ -9,7 +9,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.JournalMessageType
     /// </summary>
     public class JournalJalvaroMessageFormatEmergencyCmd : JournalJalvaroMessageFormat
     {
-        public override int MessageId => 240;
+        public override int MessageId => JalvaroMessageFormatEmergencyCmdID;
         public override string FormatKey => EmergencyCmd;
         public override string DefaultFormatString => JalvaroMessageFormatEmergencyCmd;
 

@@ -14,7 +14,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.JournalMessageType
         /// The id picks this format when an event is journaled. The other formats here use ids 230
         /// to 245 and 255, so a new format needs an id none of them uses.
         /// </summary>
-        public override int MessageId => 228;
+        public override int MessageId => FaildCarAllocationWithOutDestinationTypeID;
         public override string FormatKey => FaildCarAllocationWithOutDestinationmsg;
         public override string DefaultFormatString => FaildCarAllocationWithOutDestinationTypeFormat;
 

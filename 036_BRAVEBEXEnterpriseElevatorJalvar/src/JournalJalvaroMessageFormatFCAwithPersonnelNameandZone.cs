@@ -10,7 +10,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.JournalMessageType
     /// </summary>
     public class JournalJalvaroMessageFormatFCAwithPersonnelNameandZone:JournalJalvaroMessageFormat
     {
-        public override int MessageId =>239;
+        public override int MessageId => FCAwithPersonnelNameandZoneTypeID;
         public override string FormatKey => JournalJalvaroMessageFormat.JournalJalvaroMessageFormatFCAwithPersonnelandZone;
 
         public override string DefaultFormatString => "Failed Car Allocation '{0}', at '{1}',Origin:'{2}', Destination:'{3}',('{3}')";

@@ -9,7 +9,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.JournalMessageType
     /// </summary>
     public class JournalJalvaroMessageFormatFCAwithPersonnelandZone : JournalJalvaroMessageFormat
     {
-        public override int MessageId => 238;
+        public override int MessageId => FCAwithPersonnelandZoneTypeID;
         public override string FormatKey => JournalJalvaroMessageFormat.JournalJalvaroMessageFormatFCAwithPersonnelandZone;
 
         /// <summary>

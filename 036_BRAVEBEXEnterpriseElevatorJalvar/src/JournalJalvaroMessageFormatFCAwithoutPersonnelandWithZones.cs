@@ -10,7 +10,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.JournalMessageType
     /// </summary>
     public class JournalJalvaroMessageFormatFCAwithoutPersonnelandWithZones : JournalJalvaroMessageFormat
     {
-        public override int MessageId => 235;
+        public override int MessageId => FCAwithoutPersonneandWithZoneslTypeID;
         public override string FormatKey => JournalJalvaroMessageFormat.JournalJalvaroMessageFormatFCAwithoutPersonnelandWithZones;
 
         /// <summary>

@@ -13,7 +13,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.JournalMessageType
         /// <summary>
         /// Gets the Id of the journal message.
         /// </summary>
-        public override int MessageId => 251;
+        public override int MessageId => FailedAllocationUserNotYetValidTypeID;
 
         /// <summary>
         /// Gets the unique Key for the message format.

@@ -9,7 +9,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.JournalMessageType
     /// </summary>
     public class JournalJalvaroMessageFormatUnrestrictedZoneCommand : JournalJalvaroMessageFormat
     {
-        public override int MessageId => 255;
+        public override int MessageId => JalvaroMessageFormatUnrestrictedZoneCommandID;
         public override string FormatKey => UnrestrictedZoneCommand;
 
         public override string DefaultFormatString => JalvaroMessageFormatUnrestrictedZoneCommand;

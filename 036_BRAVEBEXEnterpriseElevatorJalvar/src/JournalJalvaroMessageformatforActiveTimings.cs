@@ -9,7 +9,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.JournalMessageType
     /// </summary>
     public class JournalJalvaroMessageformatforActiveTimings:JournalJalvaroMessageFormat
     {
-        public override int MessageId => 241;
+        public override int MessageId => ActiveTimimngsID;
         public override string FormatKey => MessageFormatforActiveTimings;
 
         public override string DefaultFormatString => ActiveTimingsTypeFormat;

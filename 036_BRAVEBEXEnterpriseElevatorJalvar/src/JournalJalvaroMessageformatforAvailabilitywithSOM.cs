@@ -10,7 +10,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.JournalMessageType
     /// </summary>
     public class JournalJalvaroMessageformatforAvailabilitywithSOM:JournalJalvaroMessageFormat
     {
-        public override int MessageId => 237;
+        public override int MessageId => AvailabilitywithSOMTypeID;
         public override string FormatKey => JournalJalvaroMessageFormat.JournalJalvaroMessageformatforAvailabilitywithSOM;
 
         public override string DefaultFormatString => AvailabilitywithSOMTypeFormat;

@@ -9,7 +9,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.JournalMessageType
     /// </summary>
     public class JournalJalvaroMessageformatforAvailabilitywithoutSOM:JournalJalvaroMessageFormat
     {
-        public override int MessageId => 236;
+        public override int MessageId => AvailabilityWithoutSOMTypeID;
         public override string FormatKey => JournalJalvaroMessageFormat.JournalJalvaroMessageformatforAvailabilitywithoutSOM;
 
         public override string DefaultFormatString => AvailabilityWithoutSOMTypeFormat;
