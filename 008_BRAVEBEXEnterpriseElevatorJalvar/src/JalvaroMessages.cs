@@ -230,14 +230,14 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.JournalHelper
                         // Each value here has ToString() called on it, so a null value throws
                         // NullReferenceException. That exception is logged and rethrown like a
                         // missing key.
-                        journaling.SetMessageCode("PrimaryDsoObjectName", msgParamDic["PrimaryDsoObjectName"].ToString(), 221);
+                        journaling.SetMessageCode("PrimaryDsoObjectName", msgParamDic["PrimaryDsoObjectName"].ToString(), JournalJalvaroMessageFormat.OnlineId);
 
                         break;
 
                     case "JournalJalvaroMessageFormatOffline":
 
                         journaling.AddMessageItem("Object", msgParamDic["Object"].ToString());
-                        journaling.SetMessageCode("PrimaryDsoObjectName", msgParamDic["PrimaryDsoObjectName"].ToString(), 222);
+                        journaling.SetMessageCode("PrimaryDsoObjectName", msgParamDic["PrimaryDsoObjectName"].ToString(), JournalJalvaroMessageFormat.OfflineId);
 
                         break;
 
@@ -246,7 +246,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.JournalHelper
 
                         journaling.AddMessageItem("DateTime", messageTime.ToString(CultureInfo.InvariantCulture));
                         journaling.AddMessageItem("Object", msgParamDic["Object"].ToString());
-                        journaling.SetMessageCode("SyncType", msgParamDic["SyncType"].ToString(), 223);
+                        journaling.SetMessageCode("SyncType", msgParamDic["SyncType"].ToString(), JournalJalvaroMessageFormat.SyncMsgId);
 
                         break;
 
@@ -263,7 +263,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.JournalHelper
 
                         // This key is "stateCode" with a lowercase s, while the field name is
                         // "StateCode".
-                        journaling.SetMessageCode("StateCode", msgParamDic["stateCode"].ToString(), 224);
+                        journaling.SetMessageCode("StateCode", msgParamDic["stateCode"].ToString(), JournalJalvaroMessageFormat.CallTypeId);
 
                         break;
 
@@ -280,7 +280,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.JournalHelper
 
                         // The direct-call format differs from the plain call format only in the
                         // extra Destination item and its code, 264 instead of 224.
-                        journaling.SetMessageCode("StateCode", msgParamDic["stateCode"].ToString(), 264);
+                        journaling.SetMessageCode("StateCode", msgParamDic["stateCode"].ToString(), JournalJalvaroMessageFormat.CallTypeDirectCallId);
 
                         break;
 
@@ -292,7 +292,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.JournalHelper
                         // In the reject and admit formats the state value is a fixed literal,
                         // "Reject" or "Admit", not read from the dictionary. Only the numeric code
                         // tells these formats apart.
-                        journaling.SetMessageCode("StateCode", "Reject", 226);
+                        journaling.SetMessageCode("StateCode", "Reject", JournalJalvaroMessageFormat.CardRejectTypeID);
 
                         break;
 
@@ -302,7 +302,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.JournalHelper
                         journaling.AddMessageItem("DateTime", messageTime.ToString(CultureInfo.InvariantCulture));
                         journaling.AddMessageItem("PersonnelName", msgParamDic["Personnel_Name"].ToString());
                         journaling.AddMessageItem("Actionattributes", msgParamDic["Action_attribute"].ToString());
-                        journaling.SetMessageCode("StateCode", "Reject", 232);
+                        journaling.SetMessageCode("StateCode", "Reject", JournalJalvaroMessageFormat.FAWithPersonnelNameTypeID);
 
                         break;
 
@@ -313,7 +313,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.JournalHelper
                         journaling.AddMessageItem("Origin", msgParamDic["Origin"].ToString());
                         journaling.AddMessageItem("Destination", msgParamDic["Destination"].ToString());
                         journaling.AddMessageItem("Actionattributes", msgParamDic["Action_attribute"].ToString());
-                        journaling.SetMessageCode("PrimaryDsoObjectName", msgParamDic["PrimaryDsoObjectName"].ToString(), 227);
+                        journaling.SetMessageCode("PrimaryDsoObjectName", msgParamDic["PrimaryDsoObjectName"].ToString(), JournalJalvaroMessageFormat.CardRejectwithOutPersonnelTypeID);
 
                         break;
 
@@ -324,7 +324,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.JournalHelper
                         journaling.AddMessageItem("Credential", msgParamDic["Credential"].ToString());
                         journaling.AddMessageItem("Elavatorname", msgParamDic["ElevatorName"].ToString());
                         journaling.AddMessageItem("Actionattributes", msgParamDic["Action_attribute"].ToString());
-                        journaling.SetMessageCode("StateCode", "Reject", 228);
+                        journaling.SetMessageCode("StateCode", "Reject", JournalJalvaroMessageFormat.FaildCarAllocationWithOutDestinationTypeID);
 
                         break;
 
@@ -334,7 +334,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.JournalHelper
                         journaling.AddMessageItem("DateTime", messageTime.ToString(CultureInfo.InvariantCulture));
                         journaling.AddMessageItem("Elavatorname", msgParamDic["ElevatorName"].ToString());
                         journaling.AddMessageItem("Actionattributes", msgParamDic["Action_attribute"].ToString());
-                        journaling.SetMessageCode("StateCode", "Reject", 230);
+                        journaling.SetMessageCode("StateCode", "Reject", JournalJalvaroMessageFormat.JournalJalvaroFCAWithPersonnelandDestinationTypeID);
 
                         break;
 
@@ -344,7 +344,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.JournalHelper
                         journaling.AddMessageItem("DateTime", messageTime.ToString(CultureInfo.InvariantCulture));
                         journaling.AddMessageItem("PersonnelName", msgParamDic["Personnel_Name"].ToString());
                         journaling.AddMessageItem("Actionattributes", msgParamDic["Action_attribute"].ToString());
-                        journaling.SetMessageCode("StateCode", "Reject", 233);
+                        journaling.SetMessageCode("StateCode", "Reject", JournalJalvaroMessageFormat.JournalJalvaroFCAWithPersonnelNameandDestinationTypeID);
 
                         break;
 
@@ -354,7 +354,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.JournalHelper
                         journaling.AddMessageItem("DateTime", messageTime.ToString(CultureInfo.InvariantCulture));
                         journaling.AddMessageItem("Number", msgParamDic["Number"].ToString());
                         journaling.AddMessageItem("Actionattributes", msgParamDic["Action_attribute"].ToString());
-                        journaling.SetMessageCode("StateCode", "Reject", 229);
+                        journaling.SetMessageCode("StateCode", "Reject", JournalJalvaroMessageFormat.FCAwithoutPersonnelTypeID);
 
                         break;
 
@@ -364,7 +364,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.JournalHelper
                         journaling.AddMessageItem("DateTime", messageTime.ToString(CultureInfo.InvariantCulture));
                         journaling.AddMessageItem("Origin", msgParamDic["Origin"].ToString());
                         journaling.AddMessageItem("Elavatorname", msgParamDic["ElevatorName"].ToString());
-                        journaling.SetMessageCode("StateCode", "Admit", 225);
+                        journaling.SetMessageCode("StateCode", "Admit", JournalJalvaroMessageFormat.CarAllocationWithPersonnelTypeID);
 
                         break;
 
@@ -374,7 +374,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.JournalHelper
                         journaling.AddMessageItem("DateTime", messageTime.ToString(CultureInfo.InvariantCulture));
                         journaling.AddMessageItem("Origin", msgParamDic["Origin"].ToString());
                         journaling.AddMessageItem("PersonnelName", msgParamDic["Personnel_Name"].ToString());
-                        journaling.SetMessageCode("StateCode", "Admit", 234);
+                        journaling.SetMessageCode("StateCode", "Admit", JournalJalvaroMessageFormat.CarAllocationWithPersonneNamelTypeID);
 
                         break;
 
@@ -383,7 +383,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.JournalHelper
 
                         journaling.AddMessageItem("DateTime", messageTime.ToString(CultureInfo.InvariantCulture));
                         journaling.AddMessageItem("Origin", msgParamDic["Origin"].ToString());
-                        journaling.SetMessageCode("StateCode", "Admit", 231);
+                        journaling.SetMessageCode("StateCode", "Admit", JournalJalvaroMessageFormat.CarAllocationWithOutPersonnelTypeID);
 
                         break;
 
@@ -393,7 +393,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.JournalHelper
                         journaling.AddMessageItem("DateTime", messageTime.ToString(CultureInfo.InvariantCulture));
                         journaling.AddMessageItem("Origin", msgParamDic["Origin"].ToString());
                         journaling.AddMessageItem("Actionattributes", msgParamDic["Action_attribute"].ToString());
-                        journaling.SetMessageCode("StateCode", "Reject", 235);
+                        journaling.SetMessageCode("StateCode", "Reject", JournalJalvaroMessageFormat.FCAwithoutPersonneandWithZoneslTypeID);
 
                         break;
 
@@ -407,7 +407,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.JournalHelper
                         // from "TagDateTime".
                         journaling.AddMessageItem("DateTime", msgParamDic["TagDateTime"].ToString());
                         journaling.AddMessageItem("TagBankName", msgParamDic["TagBankName"].ToString());
-                        journaling.SetMessageCode("StateCode", "Admit", 236);
+                        journaling.SetMessageCode("StateCode", "Admit", JournalJalvaroMessageFormat.AvailabilityWithoutSOMTypeID);
 
                         break;
 
@@ -422,7 +422,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.JournalHelper
                         journaling.AddMessageItem("TagSOMCode", msgParamDic["TagSOMCode"].ToString());
                         journaling.AddMessageItem("DateTime", msgParamDic["TagDateTime"].ToString());
                         journaling.AddMessageItem("TagBankName", msgParamDic["TagBankName"].ToString());
-                        journaling.SetMessageCode("StateCode", "Admit", 237);
+                        journaling.SetMessageCode("StateCode", "Admit", JournalJalvaroMessageFormat.AvailabilitywithSOMTypeID);
 
                         break;
 
@@ -433,7 +433,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.JournalHelper
                         journaling.AddMessageItem("Elavatorname", msgParamDic["ElevatorName"].ToString());
                         journaling.AddMessageItem("Origin", msgParamDic["Origin"].ToString());
                         journaling.AddMessageItem("Actionattributes", msgParamDic["Action_attribute"].ToString());
-                        journaling.SetMessageCode("StateCode", "Reject", 238);
+                        journaling.SetMessageCode("StateCode", "Reject", JournalJalvaroMessageFormat.FCAwithPersonnelandZoneTypeID);
 
                         break;
 
@@ -444,7 +444,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.JournalHelper
                         journaling.AddMessageItem("PersonnelName", msgParamDic["Personnel_Name"].ToString());
                         journaling.AddMessageItem("Origin", msgParamDic["Origin"].ToString());
                         journaling.AddMessageItem("Actionattributes", msgParamDic["Action_attribute"].ToString());
-                        journaling.SetMessageCode("StateCode", "Reject", 239);
+                        journaling.SetMessageCode("StateCode", "Reject", JournalJalvaroMessageFormat.FCAwithPersonnelNameandZoneTypeID);
 
                         break;
 
@@ -454,7 +454,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.JournalHelper
                         journaling.AddMessageItem("TagEmergencyCmd", msgParamDic["TagEmergencyCmd"].ToString());
                         // The value passed here is the ToString() text of the "PrimaryObject"
                         // entry itself, not the Name read from it earlier.
-                        journaling.SetMessageCode("PrimaryDsoObjectName", msgParamDic["PrimaryObject"].ToString(), 240);
+                        journaling.SetMessageCode("PrimaryDsoObjectName", msgParamDic["PrimaryObject"].ToString(), JournalJalvaroMessageFormat.JalvaroMessageFormatEmergencyCmdID);
 
                         break;
 
@@ -465,7 +465,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.JournalHelper
                         journaling.AddMessageItem("TagPortType", msgParamDic["TagPortType"].ToString());
                         journaling.AddMessageItem("PortNumber", msgParamDic["TagPortNumber"].ToString());
                         journaling.AddMessageItem("CallType", msgParamDic["TagCallType"].ToString());
-                        journaling.SetMessageCode("PrimaryDsoObjectName", msgParamDic["PrimaryObject"].ToString(), 255);
+                        journaling.SetMessageCode("PrimaryDsoObjectName", msgParamDic["PrimaryObject"].ToString(), JournalJalvaroMessageFormat.JalvaroMessageFormatUnrestrictedZoneCommandID);
 
                         break;
 
@@ -476,7 +476,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.JournalHelper
                         // This key is "TAG_PrimaryObjectName", which is spelled differently from
                         // the "TagPrimaryObjectName" key used by the access and allocation formats
                         // below.
-                        journaling.SetMessageCode("PrimaryDsoObjectName", msgParamDic["TAG_PrimaryObjectName"].ToString(), 241);
+                        journaling.SetMessageCode("PrimaryDsoObjectName", msgParamDic["TAG_PrimaryObjectName"].ToString(), JournalJalvaroMessageFormat.ActiveTimimngsID);
 
                         break;
 
@@ -491,7 +491,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.JournalHelper
                         journaling.AddMessageItem("Origin", msgParamDic["TagOrigin"].ToString());
                         journaling.AddMessageItem("Destination", msgParamDic["TagDestination"].ToString());
                         journaling.AddMessageItem("Action", msgParamDic["TagAction"].ToString());
-                        journaling.SetMessageCode("TagBankName", msgParamDic["TagBankName"].ToString(), 242);
+                        journaling.SetMessageCode("TagBankName", msgParamDic["TagBankName"].ToString(), JournalJalvaroMessageFormat.AccessWithoutPersonalDetailsTypeID);
 
                         break;
 
@@ -504,7 +504,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.JournalHelper
                         journaling.AddMessageItem("Destination", msgParamDic["TagDestination"].ToString());
                         journaling.AddMessageItem("PersonnelName", msgParamDic["TagPersonnelName"].ToString());
                         journaling.AddMessageItem("Action", msgParamDic["TagAction"].ToString());
-                        journaling.SetMessageCode("TagBankName", msgParamDic["TagBankName"].ToString(), 243);
+                        journaling.SetMessageCode("TagBankName", msgParamDic["TagBankName"].ToString(), JournalJalvaroMessageFormat.AccessWithPersonalDetailsTypeID);
 
                         break;
 
@@ -518,7 +518,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.JournalHelper
                         journaling.AddMessageItem("SecondaryDsoObjectName", msgParamDic["TagSecondaryObjectName"].ToString());
                         journaling.AddMessageItem("Action", msgParamDic["TagAction"].ToString());
                         journaling.AddMessageItem("TagBankName", msgParamDic["TagBankName"].ToString());
-                        journaling.SetMessageCode("TagCompanyName", msgParamDic["TagCompanyName"].ToString(), 244);
+                        journaling.SetMessageCode("TagCompanyName", msgParamDic["TagCompanyName"].ToString(), JournalJalvaroMessageFormat.AccessWithPersonalObjectTypeID);
 
                         break;
 
@@ -531,7 +531,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.JournalHelper
                         journaling.AddMessageItem("Origin", msgParamDic["TagOrigin"].ToString());
                         journaling.AddMessageItem("Destination", msgParamDic["TagDestination"].ToString());
                         journaling.AddMessageItem("TagBankName", msgParamDic["TagBankName"].ToString());
-                        journaling.SetMessageCode("TagCompanyName", msgParamDic["TagCompanyName"].ToString(), 245);
+                        journaling.SetMessageCode("TagCompanyName", msgParamDic["TagCompanyName"].ToString(), JournalJalvaroMessageFormat.CarAllocationMsgWithPersonnelObjectTypeID);
 
                         break;
 
@@ -543,7 +543,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.JournalHelper
                         journaling.AddMessageItem("DateTime", msgParamDic["TagDateTime"].ToString());
                         journaling.AddMessageItem("Origin", msgParamDic["TagOrigin"].ToString());
                         journaling.AddMessageItem("Destination", msgParamDic["TagDestination"].ToString());
-                        journaling.SetMessageCode("TagBankName", msgParamDic["TagBankName"].ToString(), 246);
+                        journaling.SetMessageCode("TagBankName", msgParamDic["TagBankName"].ToString(), JournalJalvaroMessageFormat.CarAllocationMsgWithPersonnelDetailsTypeID);
 
                         break;
 
@@ -554,7 +554,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.JournalHelper
                         journaling.AddMessageItem("DateTime", msgParamDic["TagDateTime"].ToString());
                         journaling.AddMessageItem("Origin", msgParamDic["TagOrigin"].ToString());
                         journaling.AddMessageItem("Destination", msgParamDic["TagDestination"].ToString());
-                        journaling.SetMessageCode("TagBankName", msgParamDic["TagBankName"].ToString(), 247);
+                        journaling.SetMessageCode("TagBankName", msgParamDic["TagBankName"].ToString(), JournalJalvaroMessageFormat.CarAllocationMsgWithoutPersonnelTypeID);
 
                         break;
 
@@ -573,7 +573,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.JournalHelper
                         // Convert.ToString turns a null company name into an empty string instead
                         // of throwing, so a failed allocation is still journaled without a
                         // company.
-                        journaling.SetMessageCode("TagCompanyName", Convert.ToString(msgParamDic["TagCompanyName"], CultureInfo.InvariantCulture), 248);
+                        journaling.SetMessageCode("TagCompanyName", Convert.ToString(msgParamDic["TagCompanyName"], CultureInfo.InvariantCulture), JournalJalvaroMessageFormat.FailedAllocationNoAccessTypeID);
 
                         break;
 
@@ -590,7 +590,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.JournalHelper
                         journaling.AddMessageItem("TagReason", msgParamDic["TagReason"]);
                         journaling.AddMessageItem("PersonnelName", msgParamDic["TagPersonnelName"]);
                         journaling.AddMessageItem("TagBankName", msgParamDic["TagBankName"].ToString());
-                        journaling.SetMessageCode("TagCompanyName", Convert.ToString(msgParamDic["TagCompanyName"], CultureInfo.InvariantCulture), 249);
+                        journaling.SetMessageCode("TagCompanyName", Convert.ToString(msgParamDic["TagCompanyName"], CultureInfo.InvariantCulture), JournalJalvaroMessageFormat.FailedAllocationNoLiftTypeID);
 
                         break;
 
@@ -602,7 +602,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.JournalHelper
                         journaling.AddMessageItem("DateTime", msgParamDic["TagDateTime"].ToString());
                         journaling.AddMessageItem("PersonnelName", msgParamDic["TagPersonnelName"].ToString());
                         journaling.AddMessageItem("TagBankName", msgParamDic["TagBankName"].ToString());
-                        journaling.SetMessageCode("TagCompanyName", Convert.ToString(msgParamDic["TagCompanyName"], CultureInfo.InvariantCulture), 250);
+                        journaling.SetMessageCode("TagCompanyName", Convert.ToString(msgParamDic["TagCompanyName"], CultureInfo.InvariantCulture), JournalJalvaroMessageFormat.FailedAllocationUserExpiredTypeID);
 
                         break;
 
@@ -614,7 +614,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.JournalHelper
                         journaling.AddMessageItem("DateTime", msgParamDic["TagDateTime"].ToString());
                         journaling.AddMessageItem("PersonnelName", msgParamDic["TagPersonnelName"].ToString());
                         journaling.AddMessageItem("TagBankName", msgParamDic["TagBankName"].ToString());
-                        journaling.SetMessageCode("TagCompanyName", Convert.ToString(msgParamDic["TagCompanyName"], CultureInfo.InvariantCulture), 251);
+                        journaling.SetMessageCode("TagCompanyName", Convert.ToString(msgParamDic["TagCompanyName"], CultureInfo.InvariantCulture), JournalJalvaroMessageFormat.FailedAllocationUserNotYetValidTypeID);
 
                         break;
 
@@ -631,7 +631,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.JournalHelper
                         journaling.AddMessageItem("TagReason", msgParamDic["TagReason"]);
                         journaling.AddMessageItem("PersonnelName", msgParamDic["TagPersonnelName"]);
                         journaling.AddMessageItem("TagBankName", msgParamDic["TagBankName"].ToString());
-                        journaling.SetMessageCode("TagCompanyName", Convert.ToString(msgParamDic["TagCompanyName"], CultureInfo.InvariantCulture), 252);
+                        journaling.SetMessageCode("TagCompanyName", Convert.ToString(msgParamDic["TagCompanyName"], CultureInfo.InvariantCulture), JournalJalvaroMessageFormat.FailedAllocationInvalidSOMTypeID);
 
                         break;
 
@@ -645,7 +645,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.JournalHelper
                         journaling.AddMessageItem("TagPIN", msgParamDic["TagPIN"]);
                         journaling.AddMessageItem("PersonnelName", msgParamDic["TagPersonnelName"]);
                         journaling.AddMessageItem("TagBankName", msgParamDic["TagBankName"].ToString());
-                        journaling.SetMessageCode("TagCompanyName", Convert.ToString(msgParamDic["TagCompanyName"], CultureInfo.InvariantCulture), 253);
+                        journaling.SetMessageCode("TagCompanyName", Convert.ToString(msgParamDic["TagCompanyName"], CultureInfo.InvariantCulture), JournalJalvaroMessageFormat.FailedAllocationInvalidPINTypeID);
 
                         break;
 
@@ -660,7 +660,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.JournalHelper
                         journaling.AddMessageItem("TagCardNumber", msgParamDic["TagCardNumber"]);
                         journaling.AddMessageItem("PersonnelName", msgParamDic["TagPersonnelName"]);
                         journaling.AddMessageItem("TagBankName", msgParamDic["TagBankName"].ToString());
-                        journaling.SetMessageCode("TagCompanyName", Convert.ToString(msgParamDic["TagCompanyName"], CultureInfo.InvariantCulture), 254);
+                        journaling.SetMessageCode("TagCompanyName", Convert.ToString(msgParamDic["TagCompanyName"], CultureInfo.InvariantCulture), JournalJalvaroMessageFormat.FailedAllocationInvalidCardTypeID);
 
                         break;
 
