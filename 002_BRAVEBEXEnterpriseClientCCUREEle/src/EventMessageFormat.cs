@@ -174,9 +174,7 @@ namespace BRAVEBEX.Enterprise.Client.CCUREElevatorJournalMessageType
     {
         public override int MessageId
         {
-            // The message number is a literal here, unlike the PIN classes, so it has to be kept
-            // distinct from every other message number by hand.
-            get { return 10022; }
+            get { return JournalElevatorMessageFormat.CardRejectedMessageId; }
         }
 
         public override string FormatKey
