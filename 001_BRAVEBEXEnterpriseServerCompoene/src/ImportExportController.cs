@@ -320,12 +320,12 @@ namespace BRAVEBEX.Enterprise.ServerCompoenent.ITV2ImportExport
                 itv2Output.IsOption15,
                 itv2Output.IsOption16);
 
-            var importExportZone = new Objects.Output(configuration, options)
+            var importExportOutput = new Objects.Output(configuration, options)
             {
                 IsEnabled = itv2Output.Enabled
             };
 
-            return importExportZone;
+            return importExportOutput;
         }
     }
 }
