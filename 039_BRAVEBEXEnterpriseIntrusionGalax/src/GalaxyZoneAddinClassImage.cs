@@ -68,36 +68,36 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyZoneAddin
         {
             if (_dataObject != null)
             {
-                var areaLite = GuiStaticLibrary.GetLiteDsoFromCoreDso(_dataObject) as GalaxyZoneLite;
-                if (areaLite != null)
+                var zoneLite = GuiStaticLibrary.GetLiteDsoFromCoreDso(_dataObject) as GalaxyZoneLite;
+                if (zoneLite != null)
                 {
                     // Only the first matching supervision status applies. Statuses not listed here
                     // leave _currentKey at its previous value.
-                    if (areaLite.GalaxyInputSupervisionStatus == GalaxyInputSupervisionStatus.Bypass)
+                    if (zoneLite.GalaxyInputSupervisionStatus == GalaxyInputSupervisionStatus.Bypass)
                     {
                         _currentKey = (int)key.ZONE_BYPASS_STATUS_BYPASS;
                     }
-                    else if (areaLite.GalaxyInputSupervisionStatus == GalaxyInputSupervisionStatus.OpenLoop)
+                    else if (zoneLite.GalaxyInputSupervisionStatus == GalaxyInputSupervisionStatus.OpenLoop)
                     {
                         _currentKey = (int)key.ZONE_OPEN_CLOSE_STATUS_OPEN;
                     }
-                    else if (areaLite.GalaxyInputSupervisionStatus == GalaxyInputSupervisionStatus.Tamper)
+                    else if (zoneLite.GalaxyInputSupervisionStatus == GalaxyInputSupervisionStatus.Tamper)
                     {
                         _currentKey = (int)key.ZONE_TAMPER_STATUS_TAMPER;
                     }
-                    else if (areaLite.GalaxyInputSupervisionStatus == GalaxyInputSupervisionStatus.ZoneSupervisionFail ||
-                                areaLite.GalaxyInputSupervisionStatus == GalaxyInputSupervisionStatus.ZoneFaulted ||
-                                areaLite.GalaxyInputSupervisionStatus == GalaxyInputSupervisionStatus.ZoneFaulted)
+                    else if (zoneLite.GalaxyInputSupervisionStatus == GalaxyInputSupervisionStatus.ZoneSupervisionFail ||
+                                zoneLite.GalaxyInputSupervisionStatus == GalaxyInputSupervisionStatus.ZoneFaulted ||
+                                zoneLite.GalaxyInputSupervisionStatus == GalaxyInputSupervisionStatus.ZoneFaulted)
                     {
                         _currentKey = (int)key.ZONE_FAULT_STATUS_FAULT;
                     }
-                    else if (areaLite.GalaxyInputSupervisionStatus == GalaxyInputSupervisionStatus.Suspended)
+                    else if (zoneLite.GalaxyInputSupervisionStatus == GalaxyInputSupervisionStatus.Suspended)
                     {
                         _currentKey = (int)key.ZONE_STATUS_INACTIVE;
                     }
                     // Alarm is checked last and overrides any supervision image. A bypassed zone
                     // in alarm gets key 4, not 2.
-                    if (areaLite.AlarmStatus == ZoneAlarmStatus.Alarm)
+                    if (zoneLite.AlarmStatus == ZoneAlarmStatus.Alarm)
                     {
                         _currentKey = (int)key.ZONE_IN_ALARM_STATUS_ZONE_IN_ALARM;
                     }

@@ -94,37 +94,37 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyZoneAddin
             {
                 // A using block on a null result is legal and then calls no Dispose. The lite
                 // object is only read inside this block.
-                using (var areaLite = GuiStaticLibrary.GetLiteDsoFromCoreDso(DataObject) as GalaxyZoneLite)
+                using (var zoneLite = GuiStaticLibrary.GetLiteDsoFromCoreDso(DataObject) as GalaxyZoneLite)
                 {
-                    if (areaLite != null)
+                    if (zoneLite != null)
                     {
                         // The supervision checks are exclusive. Statuses not listed leave
                         // CurrentKey as it was.
-                        if (areaLite.GalaxyInputSupervisionStatus == GalaxyInputSupervisionStatus.Bypass)
+                        if (zoneLite.GalaxyInputSupervisionStatus == GalaxyInputSupervisionStatus.Bypass)
                         {
                             CurrentKey = (int)key.ZONE_BYPASS_STATUS_BYPASS;
                         }
-                        else if (areaLite.GalaxyInputSupervisionStatus == GalaxyInputSupervisionStatus.OpenLoop)
+                        else if (zoneLite.GalaxyInputSupervisionStatus == GalaxyInputSupervisionStatus.OpenLoop)
                         {
                             CurrentKey = (int)key.ZONE_OPEN_CLOSE_STATUS_OPEN;
                         }
-                        else if (areaLite.GalaxyInputSupervisionStatus == GalaxyInputSupervisionStatus.Tamper)
+                        else if (zoneLite.GalaxyInputSupervisionStatus == GalaxyInputSupervisionStatus.Tamper)
                         {
                             CurrentKey = (int)key.ZONE_TAMPER_STATUS_TAMPER;
                         }
-                        else if (areaLite.GalaxyInputSupervisionStatus == GalaxyInputSupervisionStatus.ZoneSupervisionFail ||
-                                    areaLite.GalaxyInputSupervisionStatus == GalaxyInputSupervisionStatus.ZoneFaulted ||
-                                    areaLite.GalaxyInputSupervisionStatus == GalaxyInputSupervisionStatus.ZoneFaulted)
+                        else if (zoneLite.GalaxyInputSupervisionStatus == GalaxyInputSupervisionStatus.ZoneSupervisionFail ||
+                                    zoneLite.GalaxyInputSupervisionStatus == GalaxyInputSupervisionStatus.ZoneFaulted ||
+                                    zoneLite.GalaxyInputSupervisionStatus == GalaxyInputSupervisionStatus.ZoneFaulted)
                         {
                             CurrentKey = (int)key.ZONE_FAULT_STATUS_FAULT;
                         }
-                        else if (areaLite.GalaxyInputSupervisionStatus == GalaxyInputSupervisionStatus.Suspended)
+                        else if (zoneLite.GalaxyInputSupervisionStatus == GalaxyInputSupervisionStatus.Suspended)
                         {
                             CurrentKey = (int)key.ZONE_STATUS_INACTIVE;
                         }
                         // Alarm overrides the supervision image. For example, an open zone in
                         // alarm shows key 4, not 5.
-                        if (areaLite.AlarmStatus == ZoneAlarmStatus.Alarm)
+                        if (zoneLite.AlarmStatus == ZoneAlarmStatus.Alarm)
                         {
                             CurrentKey = (int)key.ZONE_IN_ALARM_STATUS_ZONE_IN_ALARM;
                         }

@@ -333,7 +333,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyZoneAddin
         /// <param name="e">The <see cref="System.Windows.DependencyPropertyChangedEventArgs"/> instance containing the event data.</param>
         private void EditDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
-            var areaLite = (GalaxyZoneLite)DataObject;
+            var zoneLite = (GalaxyZoneLite)DataObject;
         }
 
         /// <summary>

@@ -50,13 +50,13 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyZoneAddin
             // No data object shows the unknown health image.
             if (null == _dataObject) { _currentKey = (int)key.ZoneHealthUnknown; return; } //set default	
 
-            var areaLite = GuiStaticLibrary.GetLiteDsoFromCoreDso(_dataObject) as GalaxyZoneLite;
+            var zoneLite = GuiStaticLibrary.GetLiteDsoFromCoreDso(_dataObject) as GalaxyZoneLite;
             // If the lite object can't be obtained, the previous key is kept.
-            if (null == areaLite) return;
+            if (null == zoneLite) return;
 
             // Health states not listed here leave _currentKey unchanged. An inactive device shows
             // Unknown, and a communication failure shows AtRisk.
-            switch (areaLite.HealthStatus)
+            switch (zoneLite.HealthStatus)
             {
                 case HealthStates.Unknown:
                     _currentKey = (int)key.ZoneHealthUnknown;
