@@ -100,21 +100,21 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.FloorAddin
                 return Utilities.GenerateArgs("HealthInfo", null);
 
             // Get the Lite Object for efficiency
-            TelmerioEsFloorLite serverLite = GuiStaticLibrary.GetLiteDsoFromCoreDso(dataObject) as TelmerioEsFloorLite;
+            TelmerioEsFloorLite floorLite = GuiStaticLibrary.GetLiteDsoFromCoreDso(dataObject) as TelmerioEsFloorLite;
             // Only landing lites produce health info. A core object of any other type also returns
             // a null HealthInfo.
-            if (serverLite == null)
+            if (floorLite == null)
                 return Utilities.GenerateArgs("HealthInfo", null);
 
             HealthInfo healthInfo = new HealthInfo();
 
             // add device information
-            IEnumerable<DeviceInfoProperty> deviceInfo = GetDeviceInfo(serverLite);
+            IEnumerable<DeviceInfoProperty> deviceInfo = GetDeviceInfo(floorLite);
             if (deviceInfo != null)
                 healthInfo.DeviceInfo.AddRange(deviceInfo);
 
             // add status information
-            IEnumerable<StatusInfoProperty> statusInfo = GetStatusInfo(serverLite);
+            IEnumerable<StatusInfoProperty> statusInfo = GetStatusInfo(floorLite);
             if (statusInfo != null)
               healthInfo.StatusInfo.AddRange(statusInfo);
 
@@ -125,9 +125,9 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.FloorAddin
         /// <summary>
         /// Get the general device information
         /// </summary>
-        /// <param name="serverLite"></param>
+        /// <param name="floorLite"></param>
         /// <returns></returns>
-        private static IEnumerable<DeviceInfoProperty> GetDeviceInfo(TelmerioEsFloorLite serverLite)
+        private static IEnumerable<DeviceInfoProperty> GetDeviceInfo(TelmerioEsFloorLite floorLite)
         {
             List<DeviceInfoProperty> properties = new List<DeviceInfoProperty>();
 
@@ -135,7 +135,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.FloorAddin
             {
                 PropertyName = "Name",
                 DisplayName = ManagedResources.FindResourceString("ACVS.Enterprise.Client.Core.Misc.DsoLiteBase_Name"),
-                PropertyValue = serverLite.Name
+                PropertyValue = floorLite.Name
             });
             return properties;
         }
@@ -143,13 +143,13 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.FloorAddin
         /// <summary>
         /// Gets the status information of the floor
         /// </summary>
-        /// <param name="serverLite">TelmerioEsFloorLite</param>
+        /// <param name="floorLite">TelmerioEsFloorLite</param>
         /// <returns></returns>
-        private static IEnumerable<StatusInfoProperty> GetStatusInfo(TelmerioEsFloorLite serverLite)
+        private static IEnumerable<StatusInfoProperty> GetStatusInfo(TelmerioEsFloorLite floorLite)
         {
             List<StatusInfoProperty> statusInformation = new List<StatusInfoProperty>();
 
-            StatusInfoProperty onlineStatus = GetOnlineStatusInfo(serverLite);
+            StatusInfoProperty onlineStatus = GetOnlineStatusInfo(floorLite);
             if (onlineStatus != null)
                 statusInformation.Add(onlineStatus);
 
@@ -159,9 +159,9 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.FloorAddin
         /// <summary>
         /// Gets the Online status of the floor
         /// </summary>
-        /// <param name="serverLite">TelmerioEsFloorLite</param>
+        /// <param name="floorLite">TelmerioEsFloorLite</param>
         /// <returns>StatusInfoProperty</returns>
-        private static StatusInfoProperty GetOnlineStatusInfo(TelmerioEsFloorLite serverLite)
+        private static StatusInfoProperty GetOnlineStatusInfo(TelmerioEsFloorLite floorLite)
         {
             StatusInfoProperty statusInfo = new StatusInfoProperty()
             {
@@ -183,8 +183,8 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.FloorAddin
             statusInfo.States = _onlineStateDictionary;
             // A status value outside 0..2 leaves CurrentState unset, while States still lists all
             // three.
-            if (_onlineStateDictionary != null && _onlineStateDictionary.ContainsKey((int)serverLite.CommunicationStatus))
-                statusInfo.CurrentState = _onlineStateDictionary[(int)serverLite.CommunicationStatus];
+            if (_onlineStateDictionary != null && _onlineStateDictionary.ContainsKey((int)floorLite.CommunicationStatus))
+                statusInfo.CurrentState = _onlineStateDictionary[(int)floorLite.CommunicationStatus];
 
             return statusInfo;
         }
