@@ -99,9 +99,9 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyPanelAddin
             {
                 // Uses panelLite.Name rather than a text box. GetIfExistsCriteria leaves the panel
                 // itself out once it is stored.
-                var otherPanelsNameCount = ClientServerConnection.Instance.FindObservableCollection(GetIfExistsCriteria("Name", panelLite, panelLite.Name), false, System.Globalization.CultureInfo.CurrentCulture) as ObservableDSOCollection;
+                var duplicatePanels = ClientServerConnection.Instance.FindObservableCollection(GetIfExistsCriteria("Name", panelLite, panelLite.Name), false, System.Globalization.CultureInfo.CurrentCulture) as ObservableDSOCollection;
 
-                if (otherPanelsNameCount != null && otherPanelsNameCount.Count > 0)
+                if (duplicatePanels != null && duplicatePanels.Count > 0)
                 {
                     GuiStaticLibrary.DisplayMessageBox(ManagedResources.FindResourceString("Galaxy_PanelNameExistsError"), ManagedResources.FindResourceString("GalaxyPanelMessageBoxCaption"));
                     return false;
@@ -165,10 +165,10 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyPanelAddin
                 {
                     // Compares against the typed address, because panelLite.IPAddress is written
                     // only after every check passes.
-                    otherPanelsNameCount = ClientServerConnection.Instance.FindObservableCollection(GetIfExistsCriteria("IPAddress", panelLite, txtPanelIPAddress.Text), false, System.Globalization.CultureInfo.CurrentCulture) as ObservableDSOCollection;
+                    duplicatePanels = ClientServerConnection.Instance.FindObservableCollection(GetIfExistsCriteria("IPAddress", panelLite, txtPanelIPAddress.Text), false, System.Globalization.CultureInfo.CurrentCulture) as ObservableDSOCollection;
                 }
 
-                if (otherPanelsNameCount != null && otherPanelsNameCount.Count > 0)
+                if (duplicatePanels != null && duplicatePanels.Count > 0)
                 {
                     GuiStaticLibrary.DisplayMessageBox(ManagedResources.FindResourceString("Galaxy_IPAddressNotUnique"), ManagedResources.FindResourceString("GalaxyPanelMessageBoxCaption"));
                     return false;
@@ -207,9 +207,9 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxyPanelAddin
                 }
 
                 // Any other panel that already has this alarm port blocks the save.
-                otherPanelsNameCount = ClientServerConnection.Instance.FindObservableCollection(GetIfExistsCriteria("AlarmPort", panelLite, txtAlarmPort.Text), false, System.Globalization.CultureInfo.CurrentCulture) as ObservableDSOCollection;
+                duplicatePanels = ClientServerConnection.Instance.FindObservableCollection(GetIfExistsCriteria("AlarmPort", panelLite, txtAlarmPort.Text), false, System.Globalization.CultureInfo.CurrentCulture) as ObservableDSOCollection;
 
-                if (otherPanelsNameCount != null && otherPanelsNameCount.Count > 0)
+                if (duplicatePanels != null && duplicatePanels.Count > 0)
                 {
                     GuiStaticLibrary.DisplayMessageBox(ManagedResources.FindResourceString("Galaxy_PanelSameAlarmPortError"), ManagedResources.FindResourceString("GalaxyPanelMessageBoxCaption"));
                     return false;
