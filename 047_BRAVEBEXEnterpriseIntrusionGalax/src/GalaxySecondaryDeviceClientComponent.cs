@@ -76,10 +76,10 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
             {
                 try
                 {
-					GalaxySecondaryDeviceMonitorState zone = ( GalaxySecondaryDeviceMonitorState )stateEnumValue;
+					GalaxySecondaryDeviceMonitorState monitorState = ( GalaxySecondaryDeviceMonitorState )stateEnumValue;
 
                     // Values not listed here fall through to the common states below.
-                    switch (zone)
+                    switch (monitorState)
                     {
 						case GalaxySecondaryDeviceMonitorState.Unknown:
 							return Resources.RIOunknown;
