@@ -104,13 +104,13 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
                         var selectGroup = ClientServerConnection.Instance.FindObject(objectKey, false) as Group;
                         if (selectGroup != null)
                         {
-                            var objDennyGroup = ClientServerConnection.Instance.FindCollection(typeof(GroupMember), "GroupID = ?", new object[] { selectGroup.ObjectID }) as IDataServiceCollection;
-                            if (objDennyGroup != null)
+                            var groupMembers = ClientServerConnection.Instance.FindCollection(typeof(GroupMember), "GroupID = ?", new object[] { selectGroup.ObjectID }) as IDataServiceCollection;
+                            if (groupMembers != null)
                             {
                                 List<int> allZoneIDsInGroup = new List<int>();
                                 // Null members are skipped. A zone listed twice in the group gets
                                 // its index added twice.
-                                allZoneIDsInGroup.AddRange(objDennyGroup.Where(groupObjectOfZones => groupObjectOfZones != null).Select(groupObjectOfZones => Convert.ToInt32(groupObjectOfZones["TargetObjectID"])));
+                                allZoneIDsInGroup.AddRange(groupMembers.Where(groupObjectOfZones => groupObjectOfZones != null).Select(groupObjectOfZones => Convert.ToInt32(groupObjectOfZones["TargetObjectID"])));
 
                                 for (var index = 0; index < allZoneIDsInGroup.Count; index++)
                                 {
