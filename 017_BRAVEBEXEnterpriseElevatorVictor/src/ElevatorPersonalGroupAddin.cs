@@ -195,17 +195,17 @@ namespace BRAVEBEX.Enterprise.Elevator.Victor.GroupAddin
                 {
                     Image img = ManagedResources.FindResourceImage("4604-PersonnelGroup-ShowAll", GuiStaticLibrary.SmallIconSize);
                     img.Height = img.Width = GuiStaticLibrary.SmallIconSize;
-                    var viewdoors = new AddInVerb(displayName, dataTypeName, dsos, "LanneDex.CrossFire.Common.Core.DenyRead", ManagedResources.FindResourceString("ShowAll"),
+                    var showAllVerb = new AddInVerb(displayName, dataTypeName, dsos, "LanneDex.CrossFire.Common.Core.DenyRead", ManagedResources.FindResourceString("ShowAll"),
                         img, 1, true, ExecuteVerb_ShowAll);
-                    verbsToReturn.Add(viewdoors);
+                    verbsToReturn.Add(showAllVerb);
                 }
                 else
                 {
                     Image img = ManagedResources.FindResourceImage("4604-PersonnelGroup-ShowAll", GuiStaticLibrary.SmallIconSize);
                     img.Height = img.Width = GuiStaticLibrary.SmallIconSize;
-                    var viewdoors = new AddInVerb(displayName, dataTypeName, dsos, "LanneDex.CrossFire.Common.Core.DenyRead", ManagedResources.FindResourceString("ShowAll"),
+                    var showAllVerb = new AddInVerb(displayName, dataTypeName, dsos, "LanneDex.CrossFire.Common.Core.DenyRead", ManagedResources.FindResourceString("ShowAll"),
                         img, 1, true, ExecuteVerb_ShowAll);
-                    verbsToReturn.Add(viewdoors);
+                    verbsToReturn.Add(showAllVerb);
                 }
             }
             else if (verbContext == VerbContext.Toolbar)
