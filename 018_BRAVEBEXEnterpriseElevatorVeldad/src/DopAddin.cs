@@ -409,8 +409,8 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.DopAddin
                         ImageSource classImage = ManagedResources.FindResourceImageSource("4610-ElevatorKiosk");
                         // ShowAll is placed in group 1, so a context menu built from this list
                         // puts a separator before it.
-                        AddInVerb newVerb = new AddInCommand(AddInName, typeName, instance, "LanneDex.CrossFire.Common.Core.DenyRead", ManagedResources.FindResourceString("ShowAll"), classImage, 1, true, ExecuteVerb_ShowAll);
-                        verbs.Add(newVerb);
+                        AddInVerb showAllVerb = new AddInCommand(AddInName, typeName, instance, "LanneDex.CrossFire.Common.Core.DenyRead", ManagedResources.FindResourceString("ShowAll"), classImage, 1, true, ExecuteVerb_ShowAll);
+                        verbs.Add(showAllVerb);
                     }
                     break;
 
