@@ -569,7 +569,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.FloorAddin
         /// </summary>
         private bool DisplayViewer(AddInVerb verb, IHost host)
         {
-            Cursor temp = Mouse.OverrideCursor;
+            Cursor originalCursor = Mouse.OverrideCursor;
 
             try
             {
@@ -602,7 +602,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.FloorAddin
             }
             finally
             {
-                Mouse.OverrideCursor = temp;
+                Mouse.OverrideCursor = originalCursor;
             }
         }
 
@@ -862,7 +862,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.FloorAddin
                 }
                 List<AddInVerb> verbs = GuiStaticLibrary.GetListVerbsForContextMenu(appServices, optionalArgs, assemblyName);
 
-                MenuItem temp = null;
+                MenuItem clientActionsMenu = null;
                 int prevGroupNumber = 0;
                 int index = 0;
                 foreach (AddInVerb verb in verbs)
@@ -884,14 +884,14 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.FloorAddin
                     // added after all other items.
                     if (string.Compare(verb.CoreVerbFullName, "DenyExecuteClientAction", StringComparison.OrdinalIgnoreCase) == 0)
                     {
-                        if (temp == null)
+                        if (clientActionsMenu == null)
                         {
-                            temp = new MenuItem();
-                            temp.Header = ManagedResources.FindResourceString("ClientActions");
+                            clientActionsMenu = new MenuItem();
+                            clientActionsMenu.Header = ManagedResources.FindResourceString("ClientActions");
                             Image image = ManagedResources.FindResourceImage("_05_Actions_design", GuiStaticLibrary.SmallIconSize);
-                            temp.Icon = image;
+                            clientActionsMenu.Icon = image;
                         }
-                        temp.Items.Add(item);
+                        clientActionsMenu.Items.Add(item);
                     }
                     else
                     {
@@ -900,9 +900,9 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.FloorAddin
                     ++index;
                 }
 
-                if (temp != null)
+                if (clientActionsMenu != null)
                 {
-                    Items.Add(temp);
+                    Items.Add(clientActionsMenu);
                 }
             }
 
