@@ -429,7 +429,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.CopClearanceAddin
                 var verbs = GuiStaticLibrary.GetListVerbsForContextMenu(appServices, optionalArgs, addinName);
 
                 // need a clientaction verb for later on
-                MenuItem clientActionVerb = null;
+                MenuItem clientActionsMenu = null;
                 int groupNumber = 0;
                 int verbCount = 0;
 
@@ -456,14 +456,14 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.CopClearanceAddin
                     if (string.Compare(verb.CoreVerbFullName, "DenyExecuteClientAction", StringComparison.OrdinalIgnoreCase) == 0)
                     {
                         // collect client actions in one menu item
-                        if (clientActionVerb == null)
+                        if (clientActionsMenu == null)
                         {
-                            clientActionVerb = new MenuItem();
-                            clientActionVerb.Header = ManagedResources.FindResourceString("ClientActions");
+                            clientActionsMenu = new MenuItem();
+                            clientActionsMenu.Header = ManagedResources.FindResourceString("ClientActions");
                             var image = ManagedResources.FindResourceImage("_05_Actions_design", GuiStaticLibrary.SmallIconSize);
-                            clientActionVerb.Icon = image;
+                            clientActionsMenu.Icon = image;
                         }
-                        clientActionVerb.Items.Add(mi);
+                        clientActionsMenu.Items.Add(mi);
                     }
                     else
                     {
@@ -475,11 +475,11 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.CopClearanceAddin
                 }
 
                 // if there are client actions, add it
-                if (clientActionVerb != null)
+                if (clientActionsMenu != null)
                 {
                     // The submenu is appended last, after all other verbs, whatever group its
                     // items belonged to.
-                    Items.Add(clientActionVerb);
+                    Items.Add(clientActionsMenu);
                 }
             }
 
