@@ -82,11 +82,11 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia.Utilities
 
                 // Must stay immediately after the "Network Performance Aggregate" timer, because
                 // it is that timer's base.
-                CounterCreationData _AverageDurationBaseForCLMFetchData1 = new CounterCreationData();
-                _AverageDurationBaseForCLMFetchData1.CounterName = "average time per clearancelandingmatrix base";
-                _AverageDurationBaseForCLMFetchData1.CounterHelp = "Average duration for fetching clearancelandingmatrix base per person";
-                _AverageDurationBaseForCLMFetchData1.CounterType = PerformanceCounterType.AverageBase;
-                CounterDatas.Add(_AverageDurationBaseForCLMFetchData1);
+                CounterCreationData _AverageDurationBaseForCLMFetchData = new CounterCreationData();
+                _AverageDurationBaseForCLMFetchData.CounterName = "average time per clearancelandingmatrix base";
+                _AverageDurationBaseForCLMFetchData.CounterHelp = "Average duration for fetching clearancelandingmatrix base per person";
+                _AverageDurationBaseForCLMFetchData.CounterType = PerformanceCounterType.AverageBase;
+                CounterDatas.Add(_AverageDurationBaseForCLMFetchData);
 
                 //3. CPU & Database Performance Counter
                 CounterCreationData _CPUDatabasePerformanceAggregateData = new CounterCreationData();
