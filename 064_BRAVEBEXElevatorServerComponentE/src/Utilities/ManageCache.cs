@@ -283,13 +283,13 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia.Utilities
         /// <returns></returns>
         public static TkPersonnelObject GetTkPersonnelObject4MCache(int id)
         {
-            TkPersonnelObject otc = null;
+            TkPersonnelObject personnel = null;
             // TryGetValue alone gives the same result. The ContainsKey call adds only a separate
             // lookup, with no extra guarantee.
             if (PersonnelCacheDictionary.ContainsKey(id))
-                PersonnelCacheDictionary.TryGetValue(id, out otc);
+                PersonnelCacheDictionary.TryGetValue(id, out personnel);
 
-            return otc;
+            return personnel;
         }
 
         /// <summary>
@@ -299,11 +299,11 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia.Utilities
         /// <returns></returns>
         public static TkCredentialObject GetTkCredentialObject4MCache(int id)
         {
-            TkCredentialObject tcrd1 = null;
+            TkCredentialObject credential = null;
             if (CredentialCacheDictionary.ContainsKey(id))
-                CredentialCacheDictionary.TryGetValue(id, out tcrd1);
+                CredentialCacheDictionary.TryGetValue(id, out credential);
 
-            return tcrd1;
+            return credential;
         }
     }
 }
