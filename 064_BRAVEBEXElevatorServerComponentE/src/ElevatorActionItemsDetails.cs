@@ -93,9 +93,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
 
             // This reads only the cache loaded by Initialize, so rows marked as templates are
             // never returned.
-            CoreDSO[] cacheAction = BaseServerComponent.GetObjectFromCache(typeof(BelreRenActionItems), whereCause, condition);
-
-            return cacheAction;
+            return BaseServerComponent.GetObjectFromCache(typeof(BelreRenActionItems), whereCause, condition);
         }
 
         /// <summary>

@@ -198,8 +198,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
         /// </returns>
         public static CoreDSO[] FindAllEvents()
         {
-            CoreDSO[] foundEvents = BaseServerComponent.GetObjectFromCache(typeof(XFEvent), null, null);
-            return foundEvents;
+            return BaseServerComponent.GetObjectFromCache(typeof(XFEvent), null, null);
         }
 
         /// <summary>
@@ -270,9 +269,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
             whereCause[1] = "SourceID";
             condition[1] = eventObjectID.ToString();
 
-            CoreDSO[] actionItems = BaseServerComponent.GetObjectFromCache(typeof(ActionItem), whereCause, condition);
-
-            return actionItems;
+            return BaseServerComponent.GetObjectFromCache(typeof(ActionItem), whereCause, condition);
         }
 
         private static void PerformAction(ActionItem action, XFEvent xfEventObject)
