@@ -101,12 +101,12 @@ namespace BRAVEBEX.Enterprice.Elevator.Victor.JournalHelper
         /// <returns>ACVS.Enterprise.Common.Journal.JournalTransport</returns>
         private JournalTransport GetJournalTransport(Dictionary<string, object> msgParams, string messageFormatProperty, CoreDSO cdso)
         {
-            object tmpObject = null;
+            object newStateChange = null;
             // NewStateChange is optional and passed as null when absent; every other key read in
             // the switch is required for its case and throws KeyNotFoundException if missing.
             if (msgParams.ContainsKey("NewStateChange"))
             {
-                tmpObject = msgParams["NewStateChange"];
+                newStateChange = msgParams["NewStateChange"];
             }
             // The case label must match MessageFormatProperty exactly, including case. Each case
             // builds its own format class and always wraps it as JournalElevatorMessage, so adding
@@ -117,10 +117,10 @@ namespace BRAVEBEX.Enterprice.Elevator.Victor.JournalHelper
                 case "JournalElevatorMessageFormatString_ElevatorOnline":
                     // The Object/NewStateChange pair is used by the online, offline and floor
                     // lock/unlock/normal formats.
-                    var journalElevatorMessageFormatString1001 = new JournalElevatorMessageFormatString1001(cdso, msgParams["Object"], tmpObject);
+                    var journalElevatorMessageFormatString1001 = new JournalElevatorMessageFormatString1001(cdso, msgParams["Object"], newStateChange);
                     return JournalTransport.CreateJournalTransport(typeof(JournalElevatorMessage), journalElevatorMessageFormatString1001);                    
                 case "JournalElevatorMessageFormatString_ElevatorOffline":
-                    var journalElevatorMessageFormatString1002 = new JournalElevatorMessageFormatString1002(cdso, msgParams["Object"], tmpObject);
+                    var journalElevatorMessageFormatString1002 = new JournalElevatorMessageFormatString1002(cdso, msgParams["Object"], newStateChange);
                     return JournalTransport.CreateJournalTransport(typeof(JournalElevatorMessage), journalElevatorMessageFormatString1002);
                 case "JournalElevatorMessageFormatString_LandingSelection":
                     // Landing selection formats take User, FloorSide and LandingNumber; the
@@ -131,10 +131,10 @@ namespace BRAVEBEX.Enterprice.Elevator.Victor.JournalHelper
 
                 // Kiosk
                 case "JournalElevatorMessageFormatString_KioskOnline":
-                    var journalElevatorMessageFormatString1004 = new JournalElevatorMessageFormatString1004(cdso, msgParams["Object"], tmpObject);
+                    var journalElevatorMessageFormatString1004 = new JournalElevatorMessageFormatString1004(cdso, msgParams["Object"], newStateChange);
                     return JournalTransport.CreateJournalTransport(typeof(JournalElevatorMessage), journalElevatorMessageFormatString1004);
                 case "JournalElevatorMessageFormatString_KioskOffline":
-                    var journalElevatorMessageFormatString1005 = new JournalElevatorMessageFormatString1005(cdso, msgParams["Object"], tmpObject);
+                    var journalElevatorMessageFormatString1005 = new JournalElevatorMessageFormatString1005(cdso, msgParams["Object"], newStateChange);
                     return JournalTransport.CreateJournalTransport(typeof(JournalElevatorMessage), journalElevatorMessageFormatString1005);
 
                 // Landing
@@ -147,15 +147,15 @@ namespace BRAVEBEX.Enterprice.Elevator.Victor.JournalHelper
 
                 // Floor
                 case "JournalElevatorMessageFormatString_FloorLock":
-                    var journalElevatorMessageFormatString1008 = new JournalElevatorMessageFormatString1008(cdso, msgParams["Object"], tmpObject);
+                    var journalElevatorMessageFormatString1008 = new JournalElevatorMessageFormatString1008(cdso, msgParams["Object"], newStateChange);
                     return JournalTransport.CreateJournalTransport(typeof(JournalElevatorMessage), journalElevatorMessageFormatString1008);
 
                 case "JournalElevatorMessageFormatString_FloorUnlock":
-                    var journalElevatorMessageFormatString1009 = new JournalElevatorMessageFormatString1009(cdso, msgParams["Object"], tmpObject);
+                    var journalElevatorMessageFormatString1009 = new JournalElevatorMessageFormatString1009(cdso, msgParams["Object"], newStateChange);
                     return JournalTransport.CreateJournalTransport(typeof(JournalElevatorMessage), journalElevatorMessageFormatString1009);
 
                 case "JournalElevatorMessageFormatString_FloorNormal":
-                    var journalElevatorMessageFormatString1010 = new JournalElevatorMessageFormatString1010(cdso, msgParams["Object"], tmpObject);
+                    var journalElevatorMessageFormatString1010 = new JournalElevatorMessageFormatString1010(cdso, msgParams["Object"], newStateChange);
                     return JournalTransport.CreateJournalTransport(typeof(JournalElevatorMessage), journalElevatorMessageFormatString1010);
 
                 // Pin
