@@ -17,7 +17,7 @@ namespace BRAVEBEX.Enterprise.Client.AlarmFWAddin
         /// <summary>
         /// The app services
         /// </summary>
-        private IAppServices appServices2;
+        private IAppServices appServices;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="Itv2AlarmFilterContextMenu"/> class.
@@ -40,7 +40,7 @@ namespace BRAVEBEX.Enterprise.Client.AlarmFWAddin
         public void Initialize(IAppServices appServices, string uniqueInstance, DataSet optionalArgs)
         {
             this.InstanceId = uniqueInstance;
-            this.appServices2 = appServices;
+            this.appServices = appServices;
 
             // This default name is replaced only when a non-empty Datatype argument is present.
             string addInName = "AlarmFilterAddin";
@@ -79,7 +79,7 @@ namespace BRAVEBEX.Enterprise.Client.AlarmFWAddin
                 {
                     Header = name.DisplayName,
                     Icon = name.Icon,
-                    IsEnabled = name.CanExecute(this.appServices2)
+                    IsEnabled = name.CanExecute(this.appServices)
                 };
                 mi.Click += name.Execute;
                 // Tag keeps the verb with its menu item.
@@ -137,7 +137,7 @@ namespace BRAVEBEX.Enterprise.Client.AlarmFWAddin
         /// </summary>
         public void Startup()
         {
-            this.appServices2.UnloadAddIn(this.InstanceId);
+            this.appServices.UnloadAddIn(this.InstanceId);
         }
     }
 }

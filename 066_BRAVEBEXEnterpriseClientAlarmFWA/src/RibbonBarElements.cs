@@ -23,7 +23,7 @@ namespace BRAVEBEX.Enterprise.Client.AlarmFWAddin
     {
         private RibbonMenuButton AlarmFilterDropDownMenuButton;
         private RibbonGroup ribbonGroup;
-        private IAppServices appServices2;
+        private IAppServices appServices;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="RibbonBarElements"/> class.
@@ -100,7 +100,7 @@ namespace BRAVEBEX.Enterprise.Client.AlarmFWAddin
                     // builder gave them until the next click.
                     if (alarmFilterDropDownMenuButton.Items.Count == 0)
                     {
-                        GuiStaticLibrary.BuildRibbonDropDown(appServices2, "AlarmFilterAddin", typeof(AlarmFilterLite).FullName, alarmFilterDropDownMenuButton);
+                        GuiStaticLibrary.BuildRibbonDropDown(appServices, "AlarmFilterAddin", typeof(AlarmFilterLite).FullName, alarmFilterDropDownMenuButton);
                         return;
                     }
                     else
@@ -116,7 +116,7 @@ namespace BRAVEBEX.Enterprise.Client.AlarmFWAddin
                                 // keeps its current enabled state.
                                 var verb = ribbonMenuItem.Tag as AddInVerb;
                                 if (verb != null)
-                                    ribbonMenuItem.IsEnabled = verb.CanExecute(appServices2);
+                                    ribbonMenuItem.IsEnabled = verb.CanExecute(appServices);
                             }
                         }
                     }
@@ -141,7 +141,7 @@ namespace BRAVEBEX.Enterprise.Client.AlarmFWAddin
             {
                 if (alarmFilterDropDownMenuButton.Items.Count == 0)
                 {
-                    GuiStaticLibrary.BuildRibbonDropDown(appServices2, "AlarmFilter", typeof(AlarmFilterLite).FullName, alarmFilterDropDownMenuButton);
+                    GuiStaticLibrary.BuildRibbonDropDown(appServices, "AlarmFilter", typeof(AlarmFilterLite).FullName, alarmFilterDropDownMenuButton);
                     return;
                 }
                 foreach (var item in alarmFilterDropDownMenuButton.Items)
@@ -151,7 +151,7 @@ namespace BRAVEBEX.Enterprise.Client.AlarmFWAddin
                     {
                         var verb = ribbonMenuItem.Tag as AddInVerb;
                         if (verb != null)
-                            ribbonMenuItem.IsEnabled = verb.CanExecute(appServices2);
+                            ribbonMenuItem.IsEnabled = verb.CanExecute(appServices);
                     }
                 }
             }
@@ -178,7 +178,7 @@ namespace BRAVEBEX.Enterprise.Client.AlarmFWAddin
         {
             // The services must be stored before CreateRibbonElements runs, because the first
             // drop-down build uses them.
-            appServices2 = appServices;
+            this.appServices = appServices;
             InstanceId = uniqueInstance;
             CreateRibbonElements();
             WireUpCommands();
