@@ -31,9 +31,7 @@ namespace BRAVEBEX.Enterprise.Client.Veldadex
 			get
 			{
 				// Returns the base editor unchanged, with no editing controls for secure floors.
-				var editor = base.Editor;
-
-				return editor;
+				return base.Editor;
 			}
 		}
     }
