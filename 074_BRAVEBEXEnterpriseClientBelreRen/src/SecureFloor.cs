@@ -34,9 +34,7 @@ namespace BRAVEBEX.Enterprise.Client.BelreRen
             get
             {
                 // The editor is the base class's control, returned unchanged.
-                var intal = base.Editor;
-
-                return (intal);
+                return base.Editor;
             }
         }
 
