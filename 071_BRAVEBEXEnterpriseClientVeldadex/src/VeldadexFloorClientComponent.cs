@@ -76,14 +76,14 @@ namespace BRAVEBEX.Enterprise.Client.Veldadex
                 if (this.DataObjects.Count == 1)
                 {
                     // Get the type instance that corresponds to the currently selected client component.
-                    VeldadexCCUREFloor VeldadexCCUREESObject = this.DataObjects[0] as VeldadexCCUREFloor;
+                    VeldadexCCUREFloor VeldadexCCUREFloorObject = this.DataObjects[0] as VeldadexCCUREFloor;
                     // Only a single selected floor replaces the incoming state value with its own
                     // monitor state; any other selection keeps the caller's value.
-                    if (VeldadexCCUREESObject != null)
+                    if (VeldadexCCUREFloorObject != null)
                     {
                         // Product type is one of the enumerated custom items, set the current state
                         // to the one that matches the item.
-                        stateEnumValue = (int)VeldadexCCUREESObject.MonitorState;
+                        stateEnumValue = (int)VeldadexCCUREFloorObject.MonitorState;
                     }
                 }
 
