@@ -345,8 +345,8 @@ namespace BRAVEBEX.Enterprise.Client.OTIS
                             int indx;
                             int dlm_id;
                             GetKioskDetails(iptxtPrimaryIP.Text, out indx, out dlm_id);
-                            object obj1 = ClientServerConnection.Instance.FindObject( typeof(OTISCCUREDOP), "KioskIndex=? and DefaultLandingMatrixID=?", new object[2] { indx, dlm_id });
-                            if (obj1 is OTISCCUREDOP)
+                            object existingDop = ClientServerConnection.Instance.FindObject( typeof(OTISCCUREDOP), "KioskIndex=? and DefaultLandingMatrixID=?", new object[2] { indx, dlm_id });
+                            if (existingDop is OTISCCUREDOP)
                             {
                                 OTISESerrorProvider.SetError(iptxtPrimaryIP, Properties.Resources.OTIS_IpDuplicacy);
                                 return false;
@@ -369,8 +369,8 @@ namespace BRAVEBEX.Enterprise.Client.OTIS
                             int indx;
                             int dlm_id;
                             GetKioskDetails(iptxtBackup.Text, out indx, out dlm_id);
-                            object obj1 = ClientServerConnection.Instance.FindObject( typeof(OTISCCUREDOP), "KioskIndex=? and DefaultLandingMatrixID=?", new object[2] { indx, dlm_id });
-                            if (obj1 is OTISCCUREDOP)
+                            object existingDop = ClientServerConnection.Instance.FindObject( typeof(OTISCCUREDOP), "KioskIndex=? and DefaultLandingMatrixID=?", new object[2] { indx, dlm_id });
+                            if (existingDop is OTISCCUREDOP)
                             {
                                 OTISESerrorProvider.SetError(iptxtBackup, Properties.Resources.OTIS_IpDuplicacy);
                                 return false;
@@ -399,8 +399,8 @@ namespace BRAVEBEX.Enterprise.Client.OTIS
                             int indx;
                             int dlm_id;
                             GetKioskDetails(iptxtPrimaryIP.Text, out indx, out dlm_id);
-                            object obj1 = ClientServerConnection.Instance.FindObject( typeof(OTISCCUREDOP), "KioskIndex=? and DefaultLandingMatrixID=?", new object[2] { indx, dlm_id });
-                            if (obj1 is OTISCCUREDOP)
+                            object existingDop = ClientServerConnection.Instance.FindObject( typeof(OTISCCUREDOP), "KioskIndex=? and DefaultLandingMatrixID=?", new object[2] { indx, dlm_id });
+                            if (existingDop is OTISCCUREDOP)
                             {
                                 OTISESerrorProvider.SetError(iptxtPrimaryIP, Properties.Resources.OTIS_IpDuplicacy);
                                 return false;
@@ -426,8 +426,8 @@ namespace BRAVEBEX.Enterprise.Client.OTIS
                             int indx;
                             int dlm_id;
                             GetKioskDetails(iptxtBackup.Text, out indx, out dlm_id);
-                            object obj1 = ClientServerConnection.Instance.FindObject( typeof(OTISCCUREDOP), "KioskIndex=? and DefaultLandingMatrixID=?", new object[2] { indx, dlm_id });
-                            if (obj1 is OTISCCUREDOP)
+                            object existingDop = ClientServerConnection.Instance.FindObject( typeof(OTISCCUREDOP), "KioskIndex=? and DefaultLandingMatrixID=?", new object[2] { indx, dlm_id });
+                            if (existingDop is OTISCCUREDOP)
                             {
                                 OTISESerrorProvider.SetError(iptxtBackup, Properties.Resources.OTIS_IpDuplicacy);
                                 return false;
