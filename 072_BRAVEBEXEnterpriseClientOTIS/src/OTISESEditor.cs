@@ -216,8 +216,7 @@ namespace BRAVEBEX.Enterprise.Client.OTIS
             {
                 // The fields below are copied into the object only after validation passes; a
                 // failure cancels the save through the event arguments.
-                bool b = ValidatePrimaryAndSecondaryIpAddress();
-                if (!b)
+                if (!ValidatePrimaryAndSecondaryIpAddress())
                 {
                     args.CancelArgs.Cancel = true;
                     return;
