@@ -310,26 +310,26 @@ namespace BRAVEBEX.Enterprise.Client.Jalvaro
                     {
                         if (callTypeMap.CallTypeID == CallType.CallbyID)
                         {
-                            var callIStical = dataGridViewCallTypeMap.Rows[key].Cells[1] as DataGridViewComboBoxCell;
-                            if (callIStical != null)
+                            var callTypeCell = dataGridViewCallTypeMap.Rows[key].Cells[1] as DataGridViewComboBoxCell;
+                            if (callTypeCell != null)
                             {
-                                callIStical.Value = Resources.CallbyID;
+                                callTypeCell.Value = Resources.CallbyID;
                             }
                         }
                         else if (callTypeMap.CallTypeID == CallType.CallbyProfile)
                         {
-                            var callIStical = dataGridViewCallTypeMap.Rows[key].Cells[1] as DataGridViewComboBoxCell;
-                            if (callIStical != null)
+                            var callTypeCell = dataGridViewCallTypeMap.Rows[key].Cells[1] as DataGridViewComboBoxCell;
+                            if (callTypeCell != null)
                             {
-                                callIStical.Value = Resources.CallbyProfile;
+                                callTypeCell.Value = Resources.CallbyProfile;
                             }
                         }
                         else if (callTypeMap.CallTypeID == CallType.DirectCall)
                         {
-                            var callIStical = dataGridViewCallTypeMap.Rows[key].Cells[1] as DataGridViewComboBoxCell;
-                            if (callIStical != null)
+                            var callTypeCell = dataGridViewCallTypeMap.Rows[key].Cells[1] as DataGridViewComboBoxCell;
+                            if (callTypeCell != null)
                             {
-                                callIStical.Value = Resources.DirectCall;
+                                callTypeCell.Value = Resources.DirectCall;
                             }
                         }
                     }
