@@ -511,8 +511,8 @@ namespace BRAVEBEX.Enterprise.Client.Jalvaro
             ddlCallType.Items.Add(Resources.CallbyProfile);
             ddlCallType.Items.Add(Resources.CallbyID);
             int mID = this.JalvaroCUREUnrestrictedLM.ParentObjectID;
-            string punchCardDataWhereClause = @"ObjectID = ?";
-            JalvaroCCUREElevatorObject element = ClientServerConnection.Instance.FindObject(typeof(JalvaroCCUREElevatorObject), punchCardDataWhereClause, mID) as JalvaroCCUREElevatorObject;
+            string whereClause = @"ObjectID = ?";
+            JalvaroCCUREElevatorObject element = ClientServerConnection.Instance.FindObject(typeof(JalvaroCCUREElevatorObject), whereClause, mID) as JalvaroCCUREElevatorObject;
             if (this.JalvaroCUREUnrestrictedLM.State == ObjectState.New)
             {
                 if (element != null)
@@ -570,15 +570,15 @@ namespace BRAVEBEX.Enterprise.Client.Jalvaro
             var zoneObject = ZoneMatrixNumber.Split(new char[] { ',' }).ToList();
 
             var parentID = this.JalvaroCUREUnrestrictedLM.ParentObjectID;
-            string punchCardDataWhereClause = @"ObjectID = ?";
-            var elevatorType = ClientServerConnection.Instance.FindObject(typeof(JalvaroCCUREElevatorObject), punchCardDataWhereClause, parentID) as JalvaroCCUREElevatorObject;
+            string whereClause = @"ObjectID = ?";
+            var elevatorType = ClientServerConnection.Instance.FindObject(typeof(JalvaroCCUREElevatorObject), whereClause, parentID) as JalvaroCCUREElevatorObject;
 
             if (elevatorType != null && elevatorType.ProtocolVersion == ProtocolVersionEnum.TwoHundredTwenty)
             {
-                punchCardDataWhereClause = @"ElevatorObjectID = ?";
+                whereClause = @"ElevatorObjectID = ?";
                 // Without a zone map every cell becomes read-only text, so nothing can be checked.
                 // Any save that gets past the first checks then ends with the empty-matrix error.
-                if (ClientServerConnection.Instance.FindCollection(typeof(JalvaroZoneFloorMapObject), punchCardDataWhereClause, parentID) is DataServiceCollection collection && collection.Count > 0)
+                if (ClientServerConnection.Instance.FindCollection(typeof(JalvaroZoneFloorMapObject), whereClause, parentID) is DataServiceCollection collection && collection.Count > 0)
                 {
                     int rowindex = 0;
                     int columnindex = 0;
@@ -712,8 +712,8 @@ namespace BRAVEBEX.Enterprise.Client.Jalvaro
             Int32 ColumnsWidth = 50;
 
             var parentID = this.JalvaroCUREUnrestrictedLM.ElevatorObjectID;
-            string punchCardDataWhereClause = @"ObjectID = ?";
-            var elevatorType = ClientServerConnection.Instance.FindObject(typeof(JalvaroCCUREElevatorObject), punchCardDataWhereClause, parentID) as JalvaroCCUREElevatorObject;
+            string whereClause = @"ObjectID = ?";
+            var elevatorType = ClientServerConnection.Instance.FindObject(typeof(JalvaroCCUREElevatorObject), whereClause, parentID) as JalvaroCCUREElevatorObject;
 
             if (elevatorType != null && elevatorType.ProtocolVersion == ProtocolVersionEnum.TwoHundredTwenty)
             {
@@ -763,8 +763,8 @@ namespace BRAVEBEX.Enterprise.Client.Jalvaro
                 if (this.JalvaroCUREUnrestrictedLM.State == ObjectState.New)
                 {
                     int parentID = JalvaroCUREUnrestrictedLM.ParentObjectID;
-                    string punchCardDataWhereClause = @"ObjectID = ?";
-                    JalvaroCCUREElevatorObject element = ClientServerConnection.Instance.FindObject(typeof(JalvaroCCUREElevatorObject), punchCardDataWhereClause, parentID) as JalvaroCCUREElevatorObject;
+                    string whereClause = @"ObjectID = ?";
+                    JalvaroCCUREElevatorObject element = ClientServerConnection.Instance.FindObject(typeof(JalvaroCCUREElevatorObject), whereClause, parentID) as JalvaroCCUREElevatorObject;
                     if (element != null)
                     {
                         this.txtElevatorSystemID.Text = element.Name;
@@ -782,8 +782,8 @@ namespace BRAVEBEX.Enterprise.Client.Jalvaro
                 else
                 {
                     int parentID = JalvaroCUREUnrestrictedLM.ElevatorObjectID;
-                    string punchCardDataWhereClause = @"ObjectID = ?";
-                    JalvaroCCUREElevatorObject element = ClientServerConnection.Instance.FindObject(typeof(JalvaroCCUREElevatorObject), punchCardDataWhereClause, parentID) as JalvaroCCUREElevatorObject;
+                    string whereClause = @"ObjectID = ?";
+                    JalvaroCCUREElevatorObject element = ClientServerConnection.Instance.FindObject(typeof(JalvaroCCUREElevatorObject), whereClause, parentID) as JalvaroCCUREElevatorObject;
                     if (element != null)
                     {
 
@@ -820,8 +820,8 @@ namespace BRAVEBEX.Enterprise.Client.Jalvaro
                 if (JalvaroCUREUnrestrictedLM.UnrestrictedLandingMatrixValues != null)
                 {
                     int ajunctionBoxId = JalvaroCUREUnrestrictedLM.ObjectID;
-                    string punchCardDataWhereClause = @"ObjectID = ?";
-                    JalvaroCCUREUnrestrictedCLM element = ClientServerConnection.Instance.FindObject(typeof(JalvaroCCUREUnrestrictedCLM), punchCardDataWhereClause, ajunctionBoxId) as JalvaroCCUREUnrestrictedCLM;
+                    string whereClause = @"ObjectID = ?";
+                    JalvaroCCUREUnrestrictedCLM element = ClientServerConnection.Instance.FindObject(typeof(JalvaroCCUREUnrestrictedCLM), whereClause, ajunctionBoxId) as JalvaroCCUREUnrestrictedCLM;
                     if (element != null)
                     {
                         ZoneMatrixNumber = element.UnrestrictedLandingMatrixValues.ToString();
