@@ -571,9 +571,9 @@ namespace BRAVEBEX.Enterprise.Client.Jalvaro
 
             var parentID = this.JalvaroCUREUnrestrictedLM.ParentObjectID;
             string whereClause = @"ObjectID = ?";
-            var elevatorType = ClientServerConnection.Instance.FindObject(typeof(JalvaroCCUREElevatorObject), whereClause, parentID) as JalvaroCCUREElevatorObject;
+            var elevator = ClientServerConnection.Instance.FindObject(typeof(JalvaroCCUREElevatorObject), whereClause, parentID) as JalvaroCCUREElevatorObject;
 
-            if (elevatorType != null && elevatorType.ProtocolVersion == ProtocolVersionEnum.TwoHundredTwenty)
+            if (elevator != null && elevator.ProtocolVersion == ProtocolVersionEnum.TwoHundredTwenty)
             {
                 whereClause = @"ElevatorObjectID = ?";
                 // Without a zone map every cell becomes read-only text, so nothing can be checked.
@@ -713,9 +713,9 @@ namespace BRAVEBEX.Enterprise.Client.Jalvaro
 
             var parentID = this.JalvaroCUREUnrestrictedLM.ElevatorObjectID;
             string whereClause = @"ObjectID = ?";
-            var elevatorType = ClientServerConnection.Instance.FindObject(typeof(JalvaroCCUREElevatorObject), whereClause, parentID) as JalvaroCCUREElevatorObject;
+            var elevator = ClientServerConnection.Instance.FindObject(typeof(JalvaroCCUREElevatorObject), whereClause, parentID) as JalvaroCCUREElevatorObject;
 
-            if (elevatorType != null && elevatorType.ProtocolVersion == ProtocolVersionEnum.TwoHundredTwenty)
+            if (elevator != null && elevator.ProtocolVersion == ProtocolVersionEnum.TwoHundredTwenty)
             {
                 ColumnsCount = 4;
                 RowsCount = 64;
@@ -819,9 +819,9 @@ namespace BRAVEBEX.Enterprise.Client.Jalvaro
                 // fill.
                 if (JalvaroCUREUnrestrictedLM.UnrestrictedLandingMatrixValues != null)
                 {
-                    int ajunctionBoxId = JalvaroCUREUnrestrictedLM.ObjectID;
+                    int unrestrictedLandingMatrixId = JalvaroCUREUnrestrictedLM.ObjectID;
                     string whereClause = @"ObjectID = ?";
-                    JalvaroCCUREUnrestrictedCLM element = ClientServerConnection.Instance.FindObject(typeof(JalvaroCCUREUnrestrictedCLM), whereClause, ajunctionBoxId) as JalvaroCCUREUnrestrictedCLM;
+                    JalvaroCCUREUnrestrictedCLM element = ClientServerConnection.Instance.FindObject(typeof(JalvaroCCUREUnrestrictedCLM), whereClause, unrestrictedLandingMatrixId) as JalvaroCCUREUnrestrictedCLM;
                     if (element != null)
                     {
                         ZoneMatrixNumber = element.UnrestrictedLandingMatrixValues.ToString();
