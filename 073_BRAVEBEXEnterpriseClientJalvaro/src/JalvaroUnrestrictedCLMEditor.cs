@@ -725,16 +725,16 @@ namespace BRAVEBEX.Enterprise.Client.Jalvaro
             dataGridViewLandingMatrix.DataError += new DataGridViewDataErrorEventHandler(dataGridViewLandingMatrix_DataError);
 
            
-            DataGridViewCellStyle dataGridViewCellStyle3 = new DataGridViewCellStyle();
-            dataGridViewCellStyle3.Alignment = DataGridViewContentAlignment.MiddleLeft;
-            dataGridViewCellStyle3.BackColor = System.Drawing.SystemColors.Control;
-            dataGridViewCellStyle3.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
-            dataGridViewCellStyle3.ForeColor = System.Drawing.SystemColors.WindowText;
-            dataGridViewCellStyle3.Format = "N0";
-            dataGridViewCellStyle3.NullValue = null;
-            dataGridViewCellStyle3.SelectionBackColor = System.Drawing.SystemColors.Highlight;
-            dataGridViewCellStyle3.SelectionForeColor = System.Drawing.SystemColors.HighlightText;
-            dataGridViewCellStyle3.WrapMode = DataGridViewTriState.True;
+            DataGridViewCellStyle columnCellStyle = new DataGridViewCellStyle();
+            columnCellStyle.Alignment = DataGridViewContentAlignment.MiddleLeft;
+            columnCellStyle.BackColor = System.Drawing.SystemColors.Control;
+            columnCellStyle.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
+            columnCellStyle.ForeColor = System.Drawing.SystemColors.WindowText;
+            columnCellStyle.Format = "N0";
+            columnCellStyle.NullValue = null;
+            columnCellStyle.SelectionBackColor = System.Drawing.SystemColors.Highlight;
+            columnCellStyle.SelectionForeColor = System.Drawing.SystemColors.HighlightText;
+            columnCellStyle.WrapMode = DataGridViewTriState.True;
             for (int i = 0; i < ColumnsCount; i++)
             {
                 DataGridViewCheckBoxTextColumn checkBoxColumn = new DataGridViewCheckBoxTextColumn();
@@ -742,7 +742,7 @@ namespace BRAVEBEX.Enterprise.Client.Jalvaro
                 //Creating Columns in Data Grid
                 checkBoxColumn.ReadOnly = false;
                 checkBoxColumn.Width = ColumnsWidth;
-                checkBoxColumn.DefaultCellStyle = dataGridViewCellStyle3;
+                checkBoxColumn.DefaultCellStyle = columnCellStyle;
                 this.dataGridViewLandingMatrix.Columns.Add(checkBoxColumn);
             }
 
