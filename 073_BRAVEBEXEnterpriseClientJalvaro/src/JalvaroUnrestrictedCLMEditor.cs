@@ -768,10 +768,8 @@ namespace BRAVEBEX.Enterprise.Client.Jalvaro
                     if (element != null)
                     {
                         this.txtElevatorSystemID.Text = element.Name;
-                        Guid alphaKey = element.GUID;
-                        Int32 elementID = element.ObjectID;
-                        JalvaroCUREUnrestrictedLM.ElevatorGUID = alphaKey;
-                        JalvaroCUREUnrestrictedLM.ElevatorObjectID = elementID;
+                        JalvaroCUREUnrestrictedLM.ElevatorGUID = element.GUID;
+                        JalvaroCUREUnrestrictedLM.ElevatorObjectID = element.ObjectID;
                         // FillDefaultLandingMatrix uses NumberOfZones as the inclusive last zone
                         // number: a start of 1 with 8 zones gives zones 1 to 8.
                         txtEndZone.Text = Convert.ToString(element.NumberOfZones);
