@@ -454,13 +454,13 @@ namespace BRAVEBEX.Enterprise.Client.Jalvaro
                 if (jalvaroZoneFloorMapCollection != null && jalvaroZoneFloorMapCollection.Count > 0)
                 {
                     int i = 0, j = 0;
-                    foreach (JalvaroZoneFloorMapObject cclprow in jalvaroZoneFloorMapCollection)
+                    foreach (JalvaroZoneFloorMapObject zoneMap in jalvaroZoneFloorMapCollection)
                     {
                         // The tooltip shows the map's name, and the Tag holds the zone number that
                         // Saving writes back.
-                        dataGridViewLandingMatrix.Rows[i].Cells[j].ToolTipText = cclprow.Name;
-                        dataGridViewLandingMatrix.Rows[i].Cells[j].Tag = cclprow.ZoneNumber;
-                        if (values.Contains(cclprow.ZoneNumber.ToString()))
+                        dataGridViewLandingMatrix.Rows[i].Cells[j].ToolTipText = zoneMap.Name;
+                        dataGridViewLandingMatrix.Rows[i].Cells[j].Tag = zoneMap.ZoneNumber;
+                        if (values.Contains(zoneMap.ZoneNumber.ToString()))
                         {
                             dataGridViewLandingMatrix.Rows[i].Cells[j].Value = true;
                         }
