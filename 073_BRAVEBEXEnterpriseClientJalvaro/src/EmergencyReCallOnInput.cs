@@ -96,11 +96,11 @@ namespace BRAVEBEX.Enterprise.Client.Jalvaro
                 DialogResult selectedResult = MessageBox.Show(Resources.ManualActionEmergencyRecallOnMsgBox, Resources.Jalvaromessage, MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
                 if (selectedResult == DialogResult.Yes)
                 {
-                    foreach (var obb in this.ClientComponent.DataObjectKeys)
+                    foreach (var dataObjectKey in this.ClientComponent.DataObjectKeys)
                     {
                         // Each key overwrites the reference, so only the object from the last key
                         // reaches the send step. A last key that does not resolve leaves it null.
-                        jalvaroCCUREObject = ClientServerConnection.Instance.FindObject(obb as ObjectKey) as JalvaroCCUREElevatorObject;
+                        jalvaroCCUREObject = ClientServerConnection.Instance.FindObject(dataObjectKey as ObjectKey) as JalvaroCCUREElevatorObject;
 
                         if (!(jalvaroCCUREObject == null))
                         {
