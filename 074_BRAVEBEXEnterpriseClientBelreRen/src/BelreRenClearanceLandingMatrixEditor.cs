@@ -319,59 +319,59 @@ namespace BRAVEBEX.Enterprise.Client.BelreRen
             // values it cannot format.
             dataGridViewLandingMatrix.DataError += dataGridViewLandingMatrix_DataError;
 
-            // Defines a new cell style called custom1 for the landing matrix columns.
+            // Defines a new cell style for the landing matrix columns.
 
-            System.Windows.Forms.DataGridViewCellStyle custom1 = new System.Windows.Forms.DataGridViewCellStyle();
-            custom1.Alignment = System.Windows.Forms.DataGridViewContentAlignment.TopLeft;
-            custom1.BackColor = System.Drawing.SystemColors.Control;
-            custom1.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
-            custom1.ForeColor = System.Drawing.SystemColors.WindowText;
-            custom1.Format = "N0";
-            custom1.NullValue = null;
-            custom1.SelectionBackColor = System.Drawing.SystemColors.Highlight;
-            custom1.SelectionForeColor = System.Drawing.SystemColors.HighlightText;
-            custom1.WrapMode = System.Windows.Forms.DataGridViewTriState.True;
+            System.Windows.Forms.DataGridViewCellStyle columnCellStyle = new System.Windows.Forms.DataGridViewCellStyle();
+            columnCellStyle.Alignment = System.Windows.Forms.DataGridViewContentAlignment.TopLeft;
+            columnCellStyle.BackColor = System.Drawing.SystemColors.Control;
+            columnCellStyle.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
+            columnCellStyle.ForeColor = System.Drawing.SystemColors.WindowText;
+            columnCellStyle.Format = "N0";
+            columnCellStyle.NullValue = null;
+            columnCellStyle.SelectionBackColor = System.Drawing.SystemColors.Highlight;
+            columnCellStyle.SelectionForeColor = System.Drawing.SystemColors.HighlightText;
+            columnCellStyle.WrapMode = System.Windows.Forms.DataGridViewTriState.True;
 
             //Defines a new column
             DataGridViewCheckBoxTextColumn dataGridViewLandingMatrix1 = new DataGridViewCheckBoxTextColumn();
             dataGridViewLandingMatrix1.ReadOnly = false;
             dataGridViewLandingMatrix1.Width = 50;
-            dataGridViewLandingMatrix1.DefaultCellStyle = custom1;
+            dataGridViewLandingMatrix1.DefaultCellStyle = columnCellStyle;
 
             DataGridViewCheckBoxTextColumn dataGridViewLandingMatrix2 = new DataGridViewCheckBoxTextColumn();
             dataGridViewLandingMatrix2.ReadOnly = false;
             dataGridViewLandingMatrix2.Width = 50;
-            dataGridViewLandingMatrix2.DefaultCellStyle = custom1;
+            dataGridViewLandingMatrix2.DefaultCellStyle = columnCellStyle;
 
             DataGridViewCheckBoxTextColumn dataGridViewLandingMatrix3 = new DataGridViewCheckBoxTextColumn();
             dataGridViewLandingMatrix3.ReadOnly = false;
             dataGridViewLandingMatrix3.Width = 50;
-            dataGridViewLandingMatrix3.DefaultCellStyle = custom1;
+            dataGridViewLandingMatrix3.DefaultCellStyle = columnCellStyle;
 
             DataGridViewCheckBoxTextColumn dataGridViewLandingMatrix4 = new DataGridViewCheckBoxTextColumn();
             dataGridViewLandingMatrix4.ReadOnly = false;
             dataGridViewLandingMatrix4.Width = 50;
-            dataGridViewLandingMatrix4.DefaultCellStyle = custom1;
+            dataGridViewLandingMatrix4.DefaultCellStyle = columnCellStyle;
 
             DataGridViewCheckBoxTextColumn dataGridViewLandingMatrix5 = new DataGridViewCheckBoxTextColumn();
             dataGridViewLandingMatrix5.ReadOnly = false;
             dataGridViewLandingMatrix5.Width = 50;
-            dataGridViewLandingMatrix5.DefaultCellStyle = custom1;
+            dataGridViewLandingMatrix5.DefaultCellStyle = columnCellStyle;
 
             DataGridViewCheckBoxTextColumn dataGridViewLandingMatrix6 = new DataGridViewCheckBoxTextColumn();
             dataGridViewLandingMatrix6.ReadOnly = false;
             dataGridViewLandingMatrix6.Width = 50;
-            dataGridViewLandingMatrix6.DefaultCellStyle = custom1;
+            dataGridViewLandingMatrix6.DefaultCellStyle = columnCellStyle;
 
             DataGridViewCheckBoxTextColumn dataGridViewLandingMatrix7 = new DataGridViewCheckBoxTextColumn();
             dataGridViewLandingMatrix7.ReadOnly = false;
             dataGridViewLandingMatrix7.Width = 50;
-            dataGridViewLandingMatrix7.DefaultCellStyle = custom1;
+            dataGridViewLandingMatrix7.DefaultCellStyle = columnCellStyle;
 
             DataGridViewCheckBoxTextColumn dataGridViewLandingMatrix8 = new DataGridViewCheckBoxTextColumn();
             dataGridViewLandingMatrix8.ReadOnly = false;
             dataGridViewLandingMatrix8.Width = 60;
-            dataGridViewLandingMatrix8.DefaultCellStyle = custom1;
+            dataGridViewLandingMatrix8.DefaultCellStyle = columnCellStyle;
 
             //// Add the column to the dataGrid's columns collection.
             dataGridViewLandingMatrix.Columns.Add(dataGridViewLandingMatrix1);

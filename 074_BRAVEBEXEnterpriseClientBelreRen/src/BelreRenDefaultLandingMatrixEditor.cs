@@ -196,16 +196,16 @@ namespace BRAVEBEX.Enterprise.Client.BelreRen
 
             
             // Set Column Style
-            DataGridViewCellStyle ls1stylex = new DataGridViewCellStyle();
-            ls1stylex.Alignment = DataGridViewContentAlignment.TopLeft;
-            ls1stylex.BackColor = System.Drawing.SystemColors.Control;
-            ls1stylex.Font = new Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
-            ls1stylex.ForeColor = System.Drawing.SystemColors.WindowText;
-            ls1stylex.Format = "N0";
-            ls1stylex.NullValue = null;
-            ls1stylex.SelectionBackColor = System.Drawing.SystemColors.Highlight;
-            ls1stylex.SelectionForeColor = System.Drawing.SystemColors.HighlightText;
-            ls1stylex.WrapMode = DataGridViewTriState.NotSet;
+            DataGridViewCellStyle columnCellStyle = new DataGridViewCellStyle();
+            columnCellStyle.Alignment = DataGridViewContentAlignment.TopLeft;
+            columnCellStyle.BackColor = System.Drawing.SystemColors.Control;
+            columnCellStyle.Font = new Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
+            columnCellStyle.ForeColor = System.Drawing.SystemColors.WindowText;
+            columnCellStyle.Format = "N0";
+            columnCellStyle.NullValue = null;
+            columnCellStyle.SelectionBackColor = System.Drawing.SystemColors.Highlight;
+            columnCellStyle.SelectionForeColor = System.Drawing.SystemColors.HighlightText;
+            columnCellStyle.WrapMode = DataGridViewTriState.NotSet;
 
             // Create Columns 1-4
             for (int i = 0; i < 4; i++)
@@ -213,7 +213,7 @@ namespace BRAVEBEX.Enterprise.Client.BelreRen
                 DataGridViewCheckBoxTextColumn column = new DataGridViewCheckBoxTextColumn();
                 column.ReadOnly = false;
                 column.Width = 50;
-                column.DefaultCellStyle = ls1stylex;
+                column.DefaultCellStyle = columnCellStyle;
 
                 // Add the column to the datagridviewlandingmatrix control.
                 this.dataGridViewLandingMatrix.Columns.Add(column);
@@ -224,7 +224,7 @@ namespace BRAVEBEX.Enterprise.Client.BelreRen
                 DataGridViewCheckBoxTextColumn column = new DataGridViewCheckBoxTextColumn();
                 column.ReadOnly = false;
                 column.Width = 50;
-                column.DefaultCellStyle = ls1stylex;
+                column.DefaultCellStyle = columnCellStyle;
 
                 // Add the column to the datagridviewlandingmatrix control.
                 this.dataGridViewLandingMatrix.Columns.Add(column);
@@ -234,7 +234,7 @@ namespace BRAVEBEX.Enterprise.Client.BelreRen
             DataGridViewCheckBoxTextColumn KeyColumn = new DataGridViewCheckBoxTextColumn();
             KeyColumn.ReadOnly = false;
             KeyColumn.Width = 60;
-            KeyColumn.DefaultCellStyle = ls1stylex;
+            KeyColumn.DefaultCellStyle = columnCellStyle;
 
             // Add the column to the datagridviewlandingmatrix
             this.dataGridViewLandingMatrix.Columns.Add(KeyColumn);
