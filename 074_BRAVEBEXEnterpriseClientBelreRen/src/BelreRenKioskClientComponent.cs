@@ -63,12 +63,12 @@ namespace BRAVEBEX.Enterprise.Client.BelreRen
             {
                 if (DataObjects.Count == 1)
                 {
-                    LanlaVelKiosk osr = DataObjects[0] as LanlaVelKiosk;
-                    if (osr != null)
+                    LanlaVelKiosk kiosk = DataObjects[0] as LanlaVelKiosk;
+                    if (kiosk != null)
                     {
                         // The kiosk's live monitor state overrides the caller's value, so the icon
                         // follows the object rather than the request.
-                        stateEnumValue = ((int)osr.MonitorState);
+                        stateEnumValue = ((int)kiosk.MonitorState);
                     }
                 }
 
