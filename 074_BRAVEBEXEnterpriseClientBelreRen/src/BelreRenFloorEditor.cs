@@ -500,9 +500,8 @@ namespace BRAVEBEX.Enterprise.Client.BelreRen
                 // Clears errors first so an icon from an earlier failed save is not left behind.
                 ClearErrors();
                 // Validate TextBoxes, Fields, etc.
-                bool bValidate = ValidateLandingIndex();
                 // if form isn't valid stop saving
-                if (!bValidate)
+                if (!ValidateLandingIndex())
                 {
                     // Returning here skips both the kiosk renumbering and the maintenance-mode
                     // update.
