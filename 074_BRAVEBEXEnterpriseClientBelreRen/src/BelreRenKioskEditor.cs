@@ -1485,7 +1485,7 @@ namespace BRAVEBEX.Enterprise.Client.BelreRen
             {
                 // Walks backwards because rows are removed inside the loop.
                 DataGridViewRow currentRow = rows[rowCount - 1];
-                if (currentRow.Cells[0].Value == null && currentRow.Cells[1].Value == null)
+                if (currentRow.Cells[DEFAULTLANDING_COLUMN].Value == null && currentRow.Cells[SCHEDULE_COLUMN].Value == null)
                 {
                     // A row with both cells empty is dropped without an error, together with its
                     // map object, so an unused Add press does not block the save.
@@ -1493,7 +1493,7 @@ namespace BRAVEBEX.Enterprise.Client.BelreRen
 
                     DataObject.Container.Remove(currentRow.Tag as BelreRenESLandingMatrixScheduleMap);
                 }
-                else if (currentRow.Cells[0].Value == null || currentRow.Cells[1].Value == null)
+                else if (currentRow.Cells[DEFAULTLANDING_COLUMN].Value == null || currentRow.Cells[SCHEDULE_COLUMN].Value == null)
                 {
                     // A row with only one cell filled blocks the save instead of being dropped.
                     currentRow.ErrorText = Properties.Resources.UnfinishedItems;
