@@ -464,8 +464,8 @@ namespace BRAVEBEX.Enterprise.Client.OTIS
                 {
 
                     DataGridViewRow row = rows[j - 1];
-                    if (row.Cells[0].Value == null ||
-                        string.IsNullOrWhiteSpace(row.Cells[0].Value.ToString()))
+                    if (row.Cells[LandingmatrixColumn].Value == null ||
+                        string.IsNullOrWhiteSpace(row.Cells[LandingmatrixColumn].Value.ToString()))
                     {
                         row.ErrorText = Properties.Resources.OTIS_UnfinishedItemsLM;
                         args.CancelArgs.Cancel = true;
