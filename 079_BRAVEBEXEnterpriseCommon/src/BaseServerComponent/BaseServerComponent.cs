@@ -169,8 +169,7 @@ namespace BRAVEBEX.Enterprise.Common.BaseServerComponent
                     }
                     else
                     {
-                        Exception ex = new Exception("Criteria is not Applicable");
-                        throw ex;
+                        throw new Exception("Criteria is not Applicable");
                     }
                 }
             }
