@@ -27,14 +27,14 @@ namespace BRAVEBEX.Enterprise.Common.IntrusionObjects
 		{
 			get
 			{
-				object kvp = this["Description"];
-				if (null == kvp)
+				object value = this["Description"];
+				if (null == value)
 				{
 					return "";
 				}
 				else
 				{
-					return (string)kvp;
+					return (string)value;
 				}
 			}
 			set
@@ -52,14 +52,14 @@ namespace BRAVEBEX.Enterprise.Common.IntrusionObjects
 		{
 			get
 			{
-				object kvp = this["DeviceGUID"];
-				if (null == kvp)
+				object value = this["DeviceGUID"];
+				if (null == value)
 				{
 					return Guid.Empty;
 				}
 				else
 				{
-					return (Guid)kvp;
+					return (Guid)value;
 				}
 			}
 			set
@@ -77,14 +77,14 @@ namespace BRAVEBEX.Enterprise.Common.IntrusionObjects
 		{
 			get
 			{
-				object kvp = this["DeviceID"];
-				if (null == kvp)
+				object value = this["DeviceID"];
+				if (null == value)
 				{
 					return (int)-1;
 				}
 				else
 				{
-					return (int)kvp;
+					return (int)value;
 				}
 			}
 			set
@@ -102,14 +102,14 @@ namespace BRAVEBEX.Enterprise.Common.IntrusionObjects
 		{
 			get
 			{
-				object kvp = this["Template"];
-				if (null == kvp)
+				object value = this["Template"];
+				if (null == value)
 				{
 					return false;
 				}
 				else
 				{
-					return (bool)kvp;
+					return (bool)value;
 				}
 			}
 			set
@@ -151,14 +151,14 @@ namespace BRAVEBEX.Enterprise.Common.IntrusionObjects
 		{
 			get
 			{
-				object gn = this["AccountNumber"];
-				if (null == gn)
+				object value = this["AccountNumber"];
+				if (null == value)
 				{
 					return int.MinValue;
 				}
 				else
 				{
-					return (int)gn;
+					return (int)value;
 				}
 			}
 			set
@@ -172,14 +172,14 @@ namespace BRAVEBEX.Enterprise.Common.IntrusionObjects
 		{
 			get
 			{
-				object gn = this["ArmedState"];
-				if (null == gn)
+				object value = this["ArmedState"];
+				if (null == value)
 				{
 					return int.MinValue;
 				}
 				else
 				{
-					return (int)gn;
+					return (int)value;
 				}
 			}
 			set
@@ -197,14 +197,14 @@ namespace BRAVEBEX.Enterprise.Common.IntrusionObjects
 		{
 			get
 			{
-				object gn = this["AccountCode"];
-				if (null == gn)
+				object value = this["AccountCode"];
+				if (null == value)
 				{
 					return 0; //Most codes are zero as of 4/4.1
 				}
 				else
 				{
-					return (int)gn;
+					return (int)value;
 				}
 			}
 			set
@@ -224,14 +224,14 @@ namespace BRAVEBEX.Enterprise.Common.IntrusionObjects
 		{
 			get
 			{
-				object gn = this["ReadyState"];
-				if (null == gn)
+				object value = this["ReadyState"];
+				if (null == value)
 				{
 					return PartitionReadyStateEnum.Unknown;
 				}
 				else
 				{
-					return (PartitionReadyStateEnum)gn;
+					return (PartitionReadyStateEnum)value;
 				}
 			}
 			set
@@ -249,14 +249,14 @@ namespace BRAVEBEX.Enterprise.Common.IntrusionObjects
 		{
 			get
 			{
-				object gn = this["AlarmState"];
-				if (null == gn)
+				object value = this["AlarmState"];
+				if (null == value)
 				{
 					return PartitionAlarmStateEnum.Unknown;
 				}
 				else
 				{
-					return (PartitionAlarmStateEnum)gn;
+					return (PartitionAlarmStateEnum)value;
 				}
 			}
 			set
@@ -270,14 +270,14 @@ namespace BRAVEBEX.Enterprise.Common.IntrusionObjects
 		{
 			get
 			{
-				object gn = this["AlarmInMemoryStatus"];
-				if (null == gn)
+				object value = this["AlarmInMemoryStatus"];
+				if (null == value)
 				{
 					return PartitionAlarmInMemoryStatusEnum.Unknown;
 				}
 				else
 				{
-					return (PartitionAlarmInMemoryStatusEnum)gn;
+					return (PartitionAlarmInMemoryStatusEnum)value;
 				}
 			}
 			set
@@ -291,14 +291,14 @@ namespace BRAVEBEX.Enterprise.Common.IntrusionObjects
 		{
 			get
 			{
-				object gn = this["ZoneBypassStatus"];
-				if (null == gn)
+				object value = this["ZoneBypassStatus"];
+				if (null == value)
 				{
 					return PartitionZoneBypassStatusEnum.Unknown;
 				}
 				else
 				{
-					return (PartitionZoneBypassStatusEnum)gn;
+					return (PartitionZoneBypassStatusEnum)value;
 				}
 			}
 			set
@@ -312,14 +312,14 @@ namespace BRAVEBEX.Enterprise.Common.IntrusionObjects
 		{
 			get
 			{
-				object gn = this["TroubleStatus"];
-				if (null == gn)
+				object value = this["TroubleStatus"];
+				if (null == value)
 				{
 					return PartitionTroubleStatusEnum.Unknown;
 				}
 				else
 				{
-					return (PartitionTroubleStatusEnum)gn;
+					return (PartitionTroubleStatusEnum)value;
 				}
 			}
 			set
@@ -337,14 +337,14 @@ namespace BRAVEBEX.Enterprise.Common.IntrusionObjects
 		{
 			get
 			{
-				object gn = this["MaintenanceMode"];
-				if (null == gn)
+				object value = this["MaintenanceMode"];
+				if (null == value)
 				{
 					return false;
 				}
 				else
 				{
-					return (bool)gn;
+					return (bool)value;
 				}
 			}
 			set

@@ -172,14 +172,14 @@ namespace BRAVEBEX.Enterprise.Common.IntrusionObjects
 		{
 			get
 			{
-				object gn = this["MaintenanceMode"];
-				if (null == gn)
+				object value = this["MaintenanceMode"];
+				if (null == value)
 				{
 					return false;
 				}
 				else
 				{
-					return (bool)gn;
+					return (bool)value;
 				}
 			}
 			set
