@@ -49,20 +49,20 @@ namespace BRAVEBEX.Enterprise.Common.IxteRex
                 // children could point to.
                 if (this.State != ObjectState.New && loadContainer)
                 {
-                    object[] retvals = {
+                    object[] parameters = {
 	       						this.ObjectID};
-                    IDataServiceCollection dic;
+                    IDataServiceCollection actionItems;
                     // Child action items are found by ParentObjectID, which
                     // BelreRenActionItems.Validate copies from its aggregate.
-                    dic = LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.FindCollection(typeof(BelreRenActionItems), "ParentObjectID = ?", retvals) as IDataServiceCollection;
-                    if (dic != null)
+                    actionItems = LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.FindCollection(typeof(BelreRenActionItems), "ParentObjectID = ?", parameters) as IDataServiceCollection;
+                    if (actionItems != null)
                     {
-                        foreach (DataServiceObject item in dic)
+                        foreach (DataServiceObject item in actionItems)
                         {
                             this.Container.Add(item);
                         }
                         // The collection is disposed only when the lookup returned one.
-                        dic.Dispose();
+                        actionItems.Dispose();
                     }
                 }
                 // The base initialization runs last, after the children are in the Container.
