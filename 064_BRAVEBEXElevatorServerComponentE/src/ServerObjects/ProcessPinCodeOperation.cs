@@ -37,9 +37,9 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia.ServerObjects
             // keeps each step readable against the BitConverter format.
             pin = pin.Replace("F", "");
             pin = pin.Replace("-", "");
-            ProcessPinCodeOperation2(pin,kioskObjectId,kiosk);
+            ProcessPin(pin,kioskObjectId,kiosk);
         }
-        private void ProcessPinCodeOperation2(string pin, int kioskobjectId, BelreRenESKiosk kiosk)
+        private void ProcessPin(string pin, int kioskobjectId, BelreRenESKiosk kiosk)
         {
             if(!String.IsNullOrEmpty(pin))
             {
