@@ -51,7 +51,7 @@ namespace BRAVEBEX.Enterprise.Client.Veldadex
         /// Each instance of this editor holds its own set.
         /// InitializeControlsValues fills them when this editor loads.
         /// </summary>
-        private string DummyA_IPAddress, DummyB_IPAddress, DummyC_IPAddress, DummyD_IPAddress, DummyE_IPAddress;
+        private string loadedServerIPAddress, loadedBackupIPAddress, loadedServerCELIIPAddress, loadedServerDELIIPAddress, loadedServerEELIIPAddress;
 
 		#region CrossFire Form Handling
 
@@ -332,10 +332,10 @@ namespace BRAVEBEX.Enterprise.Client.Veldadex
         /// </summary>
         private bool ValidateCustomIPAddressForUnchanged(System.Windows.Forms.TextBox ipAddTextBox, object[] objectArgArray)
         {
-            if (DummyA_IPAddress == ipAddTextBox.Text)
+            if (loadedServerIPAddress == ipAddTextBox.Text)
                 return true;
-            if (ipAddTextBox.Text == DummyB_IPAddress || ipAddTextBox.Text == DummyC_IPAddress ||
-                ipAddTextBox.Text == DummyD_IPAddress || ipAddTextBox.Text == DummyE_IPAddress)
+            if (ipAddTextBox.Text == loadedBackupIPAddress || ipAddTextBox.Text == loadedServerCELIIPAddress ||
+                ipAddTextBox.Text == loadedServerDELIIPAddress || ipAddTextBox.Text == loadedServerEELIIPAddress)
                 return true;
             return ValidateIPAddAgainstDB(ipAddTextBox, objectArgArray);
         }
@@ -523,11 +523,11 @@ namespace BRAVEBEX.Enterprise.Client.Veldadex
         {
             // This is a snapshot of the stored addresses, taken on load before any edit.
             // ValidateCustomIPAddressForUnchanged treats these values as unchanged.
-            DummyA_IPAddress = _VeldadexCCUREES.ServerIPAddress;
-            DummyB_IPAddress = _VeldadexCCUREES.BackupIPAddress;
-            DummyC_IPAddress = _VeldadexCCUREES.ServerCELIIPAddress;
-            DummyD_IPAddress = _VeldadexCCUREES.ServerDELIIPAddress;
-            DummyE_IPAddress = _VeldadexCCUREES.ServerEELIIPAddress;
+            loadedServerIPAddress = _VeldadexCCUREES.ServerIPAddress;
+            loadedBackupIPAddress = _VeldadexCCUREES.BackupIPAddress;
+            loadedServerCELIIPAddress = _VeldadexCCUREES.ServerCELIIPAddress;
+            loadedServerDELIIPAddress = _VeldadexCCUREES.ServerDELIIPAddress;
+            loadedServerEELIIPAddress = _VeldadexCCUREES.ServerEELIIPAddress;
         }
         private void InitializeTriggersTab()
         {
