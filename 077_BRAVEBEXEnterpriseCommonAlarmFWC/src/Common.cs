@@ -24,33 +24,33 @@ namespace BRAVEBEX.Enterprise.Common.AlarmFWCommonUILibrary
             {
                 // Only the top level of the folder is searched, not subfolders.
                 string[] dllFiles = Directory.GetFiles(folder, "*.dll");
-                Assembly ass;
-                Type[] types;
+                Assembly assembly;
+                Type[] interfaces;
                 foreach (string file in dllFiles)
                 {
                     // Any failure in one file is swallowed, so that file contributes nothing and
                     // the scan moves on.
                     try
                     {
-                        ass = Assembly.LoadFile(file);
-                        foreach (var type in ass.GetTypes())
+                        assembly = Assembly.LoadFile(file);
+                        foreach (var type in assembly.GetTypes())
                         {
                             // Abstract classes are skipped, since creating one throws, which
                             // would drop the rest of that file.
                             if (type != null && type.IsClass && !type.IsAbstract && !type.IsNotPublic)
                             {
-                                types = type.GetInterfaces();
-                                if (types.Contains(typeof(IAlarmFilterSupported)))
+                                interfaces = type.GetInterfaces();
+                                if (interfaces.Contains(typeof(IAlarmFilterSupported)))
                                 {
                                     // Needs a public parameterless constructor; the instance is
                                     // created only to read its description.
-                                    var temptype = Activator.CreateInstance(type) as IAlarmFilterSupported;
-                                    if (temptype != null)
+                                    var instance = Activator.CreateInstance(type) as IAlarmFilterSupported;
+                                    if (instance != null)
                                     {
                                         // Duplicate descriptions are kept as separate entries.
                                         devices.Add(new AlarmSupportedDevice
                                         {
-                                            Name = temptype.TypeDescription,
+                                            Name = instance.TypeDescription,
                                             DeviceType = type
                                         });
                                     }
