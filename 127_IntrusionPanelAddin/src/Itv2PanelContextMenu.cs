@@ -18,7 +18,7 @@ namespace IntrusionPanelAddin
     /// </summary>
     public class Itv2PanelContextMenu : ContextMenu, ISystemClient
     {
-        IAppServices appServices2;
+        IAppServices appServices;
         public Itv2PanelContextMenu()
         {
         }
@@ -26,7 +26,7 @@ namespace IntrusionPanelAddin
         public void Initialize(IAppServices appServices, string uniqueInstance, DataSet optionalArgs)
         {
             InstanceId = uniqueInstance;
-            appServices2 = appServices;
+            this.appServices = appServices;
             // Default add-in name, used when no Datatype argument is given or when it is empty.
             string addin = "ITV2PanelAddin";
             if (Utilities.HasArg(optionalArgs, "Datatype"))
@@ -97,8 +97,8 @@ namespace IntrusionPanelAddin
         public void Startup()
         {
             // Startup unloads this instance straight away by its id, so Initialize must have run
-            // first or appServices2 is null.
-            appServices2.UnloadAddIn(InstanceId);
+            // first or appServices is null.
+            appServices.UnloadAddIn(InstanceId);
         }
 
         public string InstanceId

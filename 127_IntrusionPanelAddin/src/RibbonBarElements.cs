@@ -17,7 +17,7 @@ namespace IntrusionPanelAddin
 	public class RibbonBarElements : IRibbonAddin, ISystemClient
 	{
 		private RibbonMenuButton itv2PanelDropDownMenuButton;
-		private IAppServices appServices2;
+		private IAppServices appServices;
 
 		public RibbonBarElements()
 		{
@@ -88,7 +88,7 @@ namespace IntrusionPanelAddin
 					// are enabled.
 					if (button.Items.Count == 0)
 					{
-						GuiStaticLibrary.BuildRibbonDropDown(appServices2, @"ITV2PanelAddin", typeof(Itv2PanelLite).FullName, button);
+						GuiStaticLibrary.BuildRibbonDropDown(appServices, @"ITV2PanelAddin", typeof(Itv2PanelLite).FullName, button);
 					}
 					else
 					{
@@ -103,7 +103,7 @@ namespace IntrusionPanelAddin
 									// This is re-evaluated on every left-button release, so an
 									// action's availability follows the current state of the
 									// application.
-									ribbonMenuItem.IsEnabled = verb.CanExecute(appServices2);
+									ribbonMenuItem.IsEnabled = verb.CanExecute(appServices);
 								}
 							}
 						}
@@ -124,7 +124,7 @@ namespace IntrusionPanelAddin
 				{
 					// This builds the menu under the name "Panel", where the handler above uses
 					// "ITV2PanelAddin".
-					GuiStaticLibrary.BuildRibbonDropDown(appServices2, "Panel", typeof(Itv2PanelLite).FullName, button);
+					GuiStaticLibrary.BuildRibbonDropDown(appServices, "Panel", typeof(Itv2PanelLite).FullName, button);
 				}
 				else
 				{
@@ -134,7 +134,7 @@ namespace IntrusionPanelAddin
 						{
 							if (ribbonMenuItem.Tag is AddInVerb verb)
 							{
-								ribbonMenuItem.IsEnabled = verb.CanExecute(appServices2);
+								ribbonMenuItem.IsEnabled = verb.CanExecute(appServices);
 							}
 						}
 					}
@@ -151,7 +151,7 @@ namespace IntrusionPanelAddin
 		{
 			// This must be set before CreateRibbonElements, because building the menu uses these
 			// services.
-			appServices2 = appServices;
+			this.appServices = appServices;
 			InstanceId = uniqueInstance;
 			CreateRibbonElements();
 			WireUpCommands();
