@@ -116,7 +116,7 @@ namespace IntrusionUserAddin
                     if (button.Items.Count == 0)
                     {
                         // Add the drop down items
-                        GuiStaticLibrary.BuildRibbonDropDown(appServices2, "ITV2UserAddin", typeof(Itv2UserLite).FullName, button);
+                        GuiStaticLibrary.BuildRibbonDropDown(appServices, "ITV2UserAddin", typeof(Itv2UserLite).FullName, button);
                     }
                     else
                     {
@@ -133,7 +133,7 @@ namespace IntrusionUserAddin
                                     // Enabled state is recomputed on each click because whether a
                                     // verb can run depends on the current application state, not
                                     // on the state at build time.
-                                    menuItem.IsEnabled = verbButton.CanExecute(appServices2);
+                                    menuItem.IsEnabled = verbButton.CanExecute(appServices);
                                 }
                             }
                         }
@@ -156,12 +156,12 @@ namespace IntrusionUserAddin
         #region ISystemClient members
 
         /// <summary>
-        /// appServices2 must be stored before CreateRibbonElements runs, because the direct call to
+        /// appServices must be stored before CreateRibbonElements runs, because the direct call to
         /// the click handler passes it on to build the drop-down.
         /// </summary>
         public void Initialize(IAppServices appServices, string uniqueInstance, DataSet optionalArgs)
         {
-            appServices2 = appServices;
+            this.appServices = appServices;
             InstanceId = uniqueInstance;
 
             CreateRibbonElements();
@@ -178,7 +178,7 @@ namespace IntrusionUserAddin
             /* nothing to do */
         }
 
-        IAppServices appServices2;
+        IAppServices appServices;
 
         public string InstanceId
         {
