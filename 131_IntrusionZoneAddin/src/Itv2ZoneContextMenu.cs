@@ -18,7 +18,7 @@ namespace IntrusionZoneAddin
     /// </summary>
     public class Itv2ZoneContextMenu : ContextMenu, ISystemClient
     {
-        private IAppServices appServices2;
+        private IAppServices appServices;
 
         public Itv2ZoneContextMenu()
         {
@@ -27,7 +27,7 @@ namespace IntrusionZoneAddin
         public void Initialize(IAppServices appServices, string uniqueInstance, DataSet optionalArgs)
         {
             this.InstanceId = uniqueInstance;
-            this.appServices2 = appServices;
+            this.appServices = appServices;
             // Default add-in type, replaced only when optionalArgs carries a non-empty "Datatype".
             string addInFromType = "ITV2ZoneAddin";
             if (Utilities.HasArg(optionalArgs, "Datatype"))
@@ -99,7 +99,7 @@ namespace IntrusionZoneAddin
 
         public void Startup() 
         {
-            this.appServices2.UnloadAddIn(this.InstanceId);
+            this.appServices.UnloadAddIn(this.InstanceId);
         }
 
         public string InstanceId { get; private set; }

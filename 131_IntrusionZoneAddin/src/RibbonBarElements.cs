@@ -19,7 +19,7 @@ namespace IntrusionZoneAddin
     public class RibbonBarElements : IRibbonAddin, ISystemClient
     {
         private RibbonMenuButton itv2ZoneDropDownMenuButton;
-        private IAppServices appServices2; 
+        private IAppServices appServices; 
 
         public RibbonBarElements() { }
 
@@ -109,7 +109,7 @@ namespace IntrusionZoneAddin
                         // Fills the menu only while it is empty. On later clicks the existing
                         // items are kept and only their enabled state is refreshed, so items are
                         // never built twice.
-                        GuiStaticLibrary.BuildRibbonDropDown(appServices2, "ITV2ZoneAddin", typeof(Itv2ZoneLite).FullName, button);
+                        GuiStaticLibrary.BuildRibbonDropDown(appServices, "ITV2ZoneAddin", typeof(Itv2ZoneLite).FullName, button);
                     }
                     else
                     {
@@ -124,7 +124,7 @@ namespace IntrusionZoneAddin
                                 {
                                     // An item is enabled only while its verb says it can run now.
                                     // Items with no AddInVerb tag keep whatever state they had.
-                                    ribbon.IsEnabled = verb.CanExecute(appServices2);
+                                    ribbon.IsEnabled = verb.CanExecute(appServices);
                                 }
                             }
                         }
@@ -146,11 +146,11 @@ namespace IntrusionZoneAddin
 
         /// <summary>
         /// Order matters: the services must be stored before the ribbon is built, because building
-        /// the dropdown and checking each verb both use appServices2.
+        /// the dropdown and checking each verb both use appServices.
         /// </summary>
         public void Initialize(IAppServices appServices, string uniqueInstance, DataSet optionalArgs)
         {
-            this.appServices2 = appServices;
+            this.appServices = appServices;
             InstanceId = uniqueInstance;
             CreateRibbonElements();
             WireUpCommands();
