@@ -32,64 +32,64 @@ namespace IntrusionZoneAddin
             string addInFromType = "ITV2ZoneAddin";
             if (Utilities.HasArg(optionalArgs, "Datatype"))
             {
-                string str4 = Utilities.GetArgValue<string>(optionalArgs, "Datatype", string.Empty);
-                if (!string.IsNullOrEmpty(str4))
+                string dataType = Utilities.GetArgValue<string>(optionalArgs, "Datatype", string.Empty);
+                if (!string.IsNullOrEmpty(dataType))
                 {
-                    addInFromType = GuiStaticLibrary.GetAddInFromType(str4, appServices);
+                    addInFromType = GuiStaticLibrary.GetAddInFromType(dataType, appServices);
                 }
             }
             List<AddInVerb> listVerbs = GuiStaticLibrary.GetListVerbsForContextMenu(appServices, optionalArgs, addInFromType);
-            MenuItem item = null;
-            // num holds the last group seen. Starting at 0 means a first verb whose group is above
+            MenuItem denyExecuteItem = null;
+            // currentGroup holds the last group seen. Starting at 0 means a first verb whose group is above
             // 0 also gets a leading separator.
-            int num = 0;
-            int num2 = 0;
+            int currentGroup = 0;
+            int index = 0;
             foreach (AddInVerb verb in listVerbs)
             {
                 // Verbs are expected in ascending GroupNumber order; a lower group after a higher
                 // one gets no separator.
-                if (verb.GroupNumber > num)
+                if (verb.GroupNumber > currentGroup)
                 {
                     base.Items.Add(new Separator());
-                    num = verb.GroupNumber;
+                    currentGroup = verb.GroupNumber;
                 }
-                MenuItem item2 = new MenuItem
+                MenuItem item = new MenuItem
                 {
                     Header = verb.DisplayName,
                     Icon = verb.Icon,
                     IsEnabled = verb.CanExecute(appServices)
                 };
-                item2.Click += new RoutedEventHandler(verb.Execute);
-                item2.Tag = verb;
-                // num2 counts every verb, including those moved into the submenu, so automation
+                item.Click += new RoutedEventHandler(verb.Execute);
+                item.Tag = verb;
+                // index counts every verb, including those moved into the submenu, so automation
                 // ids stay distinct when verbs share a name, e.g. ".X.0" and ".X.3".
-                AutomationProperties.SetAutomationId(item2, "Core.Event.DSCZoneContextMenu." + verb.CoreVerbFullName + "." + num2.ToString(CultureInfo.InvariantCulture));
+                AutomationProperties.SetAutomationId(item, "Core.Event.DSCZoneContextMenu." + verb.CoreVerbFullName + "." + index.ToString(CultureInfo.InvariantCulture));
                 if (string.Compare(verb.CoreVerbFullName, "DenyExecuteClientAction", StringComparison.OrdinalIgnoreCase) == 0)
                 {
                     // The submenu is created only on the first client action, so a list without
                     // any adds no empty entry.
-                    if (item == null)
+                    if (denyExecuteItem == null)
                     {
-                        item = new MenuItem
+                        denyExecuteItem = new MenuItem
                         {
                             Header = ManagedResources.FindResourceString("ClientActions")
                         };
                         Image image = ManagedResources.FindResourceImage("_05_Actions_design", GuiStaticLibrary.SmallIconSize);
-                        item.Icon = image;
+                        denyExecuteItem.Icon = image;
                     }
-                    item.Items.Add(item2);
+                    denyExecuteItem.Items.Add(item);
                 }
                 else
                 {
-                    base.Items.Add(item2);
+                    base.Items.Add(item);
                 }
-                num2++;
+                index++;
             }
             // The submenu always goes last, after all top-level items, wherever its verbs fell in
             // the list.
-            if (item != null)
+            if (denyExecuteItem != null)
             {
-                base.Items.Add(item);
+                base.Items.Add(denyExecuteItem);
             }
         }
 
