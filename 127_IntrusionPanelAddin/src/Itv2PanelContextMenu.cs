@@ -69,8 +69,7 @@ namespace IntrusionPanelAddin
                     if (denyExecuteItem == null)
                     {
                         denyExecuteItem = new MenuItem() { Header = ManagedResources.FindResourceString("ClientActions") };
-                        var _icon = ManagedResources.FindResourceImage("_05_Actions_design", GuiStaticLibrary.SmallIconSize);
-                        denyExecuteItem.Icon = _icon;
+                        denyExecuteItem.Icon = ManagedResources.FindResourceImage("_05_Actions_design", GuiStaticLibrary.SmallIconSize);
                     }
                     denyExecuteItem.Items.Add(item);
                 }
