@@ -74,8 +74,7 @@ namespace IntrusionZoneAddin
                         {
                             Header = ManagedResources.FindResourceString("ClientActions")
                         };
-                        Image image = ManagedResources.FindResourceImage("_05_Actions_design", GuiStaticLibrary.SmallIconSize);
-                        denyExecuteItem.Icon = image;
+                        denyExecuteItem.Icon = ManagedResources.FindResourceImage("_05_Actions_design", GuiStaticLibrary.SmallIconSize);
                     }
                     denyExecuteItem.Items.Add(item);
                 }
