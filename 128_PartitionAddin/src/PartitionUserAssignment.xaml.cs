@@ -329,9 +329,9 @@ namespace PartitionAddin
                             // for the user.
                             if (userLink.Any())
                             {
-                                foreach (var user1 in userLink)
+                                foreach (var mapping in userLink)
                                 {
-                                    var po = user1 as IntrusionObjects.PartitionUserMapping;
+                                    var po = mapping as IntrusionObjects.PartitionUserMapping;
                                     if (po != null)
                                     {
                                         if (users.ContainsKey(po.UserNumber))

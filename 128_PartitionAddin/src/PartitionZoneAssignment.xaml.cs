@@ -139,13 +139,13 @@ namespace PartitionAddin
             var zones = ClientServerConnection.Instance.FindObservableCollection(collectionCriteria, false) as ObservableDSOCollection;
             // This inner join keeps only zones that have a link to this partition, matching zone
             // GUID to link ZoneGUID. A zone linked twice would appear twice.
-            this._assignedZones = new ObservableCollection<ZoneInfo>(zones.Join(zoneForpartition, dso => dso["GUID"], dso1 => dso1["ZoneGUID"], (dso, dso1) => new ZoneInfo { GUID = (Guid)dso["GUID"], Name = (string)dso["Name"], ZoneNumber = (Int32)dso["ZoneNumber"] }));
+            this._assignedZones = new ObservableCollection<ZoneInfo>(zones.Join(zoneForpartition, dso => dso["GUID"], link => link["ZoneGUID"], (dso, link) => new ZoneInfo { GUID = (Guid)dso["GUID"], Name = (string)dso["Name"], ZoneNumber = (Int32)dso["ZoneNumber"] }));
             //Zone for Virtualpartion
             collectionCriteria = new CollectionCriteria(new IntrusionLiteObjects.Itv2VirtualZoneLite().DsoType, null, null) { WhereClause = "DeviceGUID = ?", Arguments = new object[] { _partitionLite.DeviceGUID }, PageNumber = 1, PageSize = int.MaxValue };
             var virtualzones = ClientServerConnection.Instance.FindObservableCollection(collectionCriteria, false) as ObservableDSOCollection;
             // Virtual zones go through the same join against the partition's links and are
             // appended after the physical zones.
-            var virtualzoneList=new ObservableCollection<ZoneInfo>(virtualzones.Join(zoneForpartition, dso => dso["GUID"], dso1 => dso1["ZoneGUID"], (dso, dso1) => new ZoneInfo { GUID = (Guid)dso["GUID"], Name = (string)dso["Name"], ZoneNumber = (Int32)dso["ZoneNumber"] }));
+            var virtualzoneList=new ObservableCollection<ZoneInfo>(virtualzones.Join(zoneForpartition, dso => dso["GUID"], link => link["ZoneGUID"], (dso, link) => new ZoneInfo { GUID = (Guid)dso["GUID"], Name = (string)dso["Name"], ZoneNumber = (Int32)dso["ZoneNumber"] }));
             foreach (var z in virtualzoneList)
             {
                 this._assignedZones.Add(z);
