@@ -623,8 +623,7 @@ namespace PartitionAddin
                         // object. The numbers passed, 2 and 1, are positions among the commands.
                         if (dsoList != null && dsoList.Length == 1)
                         {
-                            AddInCommand command1 = new AddInCommand(this.InstanceId, type, dsoList, "DenyFindInJournal", ManagedResources.FindResourceString(ClientNames.Find_in_JournalName), ManagedResources.FindResourceImageSource("_Journal_Find_in_Journal", GuiStaticLibrary.SmallIconSize), 2, true, this.ExecuteVerbFindInJournal);
-                            verbs.Add(command1);
+                            verbs.Add(new AddInCommand(this.InstanceId, type, dsoList, "DenyFindInJournal", ManagedResources.FindResourceString(ClientNames.Find_in_JournalName), ManagedResources.FindResourceImageSource("_Journal_Find_in_Journal", GuiStaticLibrary.SmallIconSize), 2, true, this.ExecuteVerbFindInJournal));
 
                             ImageSource imageMap = ManagedResources.FindResourceImageSource("Maps_FindInMap", GuiStaticLibrary.SmallIconSize);
                             verbs.Add(
