@@ -43,11 +43,11 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                             IDataServiceCollection collection = ClientServerConnection.Instance.FindCollection(typeof(GroupMember), "GroupID = ?", new object[] { group.ObjectID }) as IDataServiceCollection;
                             if (collection != null)
                             {
-                                foreach (DataServiceObject obj2 in (IEnumerable<DataServiceObject>)collection)
+                                foreach (DataServiceObject groupMember in (IEnumerable<DataServiceObject>)collection)
                                 {
-                                    if (obj2 != null)
+                                    if (groupMember != null)
                                     {
-                                        Itv2CCurePartition partition = ClientServerConnection.Instance.FindObject(typeof(Itv2CCurePartition), Convert.ToInt32(obj2["TargetObjectID"])) as Itv2CCurePartition;
+                                        Itv2CCurePartition partition = ClientServerConnection.Instance.FindObject(typeof(Itv2CCurePartition), Convert.ToInt32(groupMember["TargetObjectID"])) as Itv2CCurePartition;
                                         if (partition != null)
                                         {
                                             Itv2CCurePanel panel = ClientServerConnection.Instance.FindObject(new ObjectKey(typeof(Itv2CCurePanel), new object[] { partition.DeviceID })) as Itv2CCurePanel;
@@ -63,10 +63,10 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                         else
                         {
                             // A directly selected partition is added without any panel check.
-                            Itv2CCurePartition partition2 = ClientServerConnection.Instance.FindObject(key as ObjectKey, false) as Itv2CCurePartition;
-                            if (partition2 != null)
+                            Itv2CCurePartition partition = ClientServerConnection.Instance.FindObject(key as ObjectKey, false) as Itv2CCurePartition;
+                            if (partition != null)
                             {
-                                list.Add(partition2.ObjectID);
+                                list.Add(partition.ObjectID);
                             }
                         }
                     }
