@@ -78,17 +78,17 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
             // Collects output IDs from both group members and directly selected outputs. IDs are
             // not de-duplicated, so an output in two selected groups appears twice.
             List<int> list = new List<int>();
-            Itv2CCureOutput group = null;
+            Itv2CCureOutput firstOutput = null;
             if (this.component != null)
             {
                 foreach (object objKey in this.component.DataObjectKeys)
                 {
                     // A key that resolves to a Group is expanded into its members. Any other key
                     // is tried as an output.
-                    Group group2 = ClientServerConnection.Instance.FindObject(objKey as ObjectKey) as Group;
-                    if (group2 != null)
+                    Group group = ClientServerConnection.Instance.FindObject(objKey as ObjectKey) as Group;
+                    if (group != null)
                     {
-                        IDataServiceCollection collection = ClientServerConnection.Instance.FindCollection(typeof(GroupMember), "GroupID = ?", new object[] { group2.ObjectID }) as IDataServiceCollection;
+                        IDataServiceCollection collection = ClientServerConnection.Instance.FindCollection(typeof(GroupMember), "GroupID = ?", new object[] { group.ObjectID }) as IDataServiceCollection;
                         if (collection != null)
                         {
                             foreach (DataServiceObject member in (IEnumerable<DataServiceObject>)collection)
@@ -97,9 +97,9 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                                 // are kept. Other member types in the same group are skipped.
                                 if ((member != null) && (ClientServerConnection.Instance.FindObject(typeof(BRAVEBEX.Intrusion.Common.ITV2CCureObjects.Itv2CCureOutput), Convert.ToInt32(member["TargetObjectID"])) is Itv2CCureOutput) && (member != null))
                                 {
-                                    if (group == null)
+                                    if (firstOutput == null)
                                     {
-                                        group = (ClientServerConnection.Instance.FindObject(new ObjectKey(typeof(BRAVEBEX.Intrusion.Common.ITV2CCureObjects.Itv2CCureOutput), new object[] { Convert.ToInt32(member["TargetObjectID"]) })) as Itv2CCureOutput);
+                                        firstOutput = (ClientServerConnection.Instance.FindObject(new ObjectKey(typeof(BRAVEBEX.Intrusion.Common.ITV2CCureObjects.Itv2CCureOutput), new object[] { Convert.ToInt32(member["TargetObjectID"]) })) as Itv2CCureOutput);
                                     }
                                     list.Add(Convert.ToInt32(member["TargetObjectID"]));
                                 }
@@ -110,10 +110,10 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                     {
                         // Looked up with the second argument false, and skipped if it is not an
                         // output.
-                        Itv2CCureOutput group3 = ClientServerConnection.Instance.FindObject(objKey as ObjectKey, false) as Itv2CCureOutput;
-                        if (group3 != null)
+                        Itv2CCureOutput output = ClientServerConnection.Instance.FindObject(objKey as ObjectKey, false) as Itv2CCureOutput;
+                        if (output != null)
                         {
-                            list.Add(group3.ObjectID);
+                            list.Add(output.ObjectID);
                         }
                     }
                 }
