@@ -475,11 +475,11 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                 // descriptionTextBox.
                 if (itv2CCurePanel != null && (itv2CCurePanel.SynchronizationStatus == PanelSynchronizeStatus.Synchronizing || itv2CCurePanel.SynchronizationStatus == PanelSynchronizeStatus.StartSynchronization))
                 {
-                    foreach (object obj2 in this.DalroMexOutputTabControl.TabPages)
+                    foreach (object tabPage in this.DalroMexOutputTabControl.TabPages)
                     {
-                        foreach (object obj3 in ((TabPage)obj2).Controls)
+                        foreach (object control in ((TabPage)tabPage).Controls)
                         {
-                            ((Control)obj3).Enabled = false;
+                            ((Control)control).Enabled = false;
                         }
                     }
                     if (base.ParentForm != null)
