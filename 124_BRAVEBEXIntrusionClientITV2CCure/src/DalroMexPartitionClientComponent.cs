@@ -104,9 +104,9 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
 
                     }
                 }
-                catch (Exception exception3)
+                catch (Exception exception)
                 {
-                    Trace.WriteLine(exception3.Message);
+                    Trace.WriteLine(exception.Message);
                 }
                 try
                 {
@@ -120,9 +120,9 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                             return Resources.Itv2PanelOffline;
                     }
                 }
-                catch (Exception exception4)
+                catch (Exception exception)
                 {
-                    Trace.WriteLine(exception4.Message);
+                    Trace.WriteLine(exception.Message);
                 }
             }
             // Any other state value has no image.

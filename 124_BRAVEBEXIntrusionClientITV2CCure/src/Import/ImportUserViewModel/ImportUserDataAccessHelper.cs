@@ -294,14 +294,14 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient.Import.ImportUserViewModel
             {
                 Trace.TraceInformation(e.ToString());
             }
-            catch (ArgumentNullException ex1)
+            catch (ArgumentNullException ex)
             {
-                Trace.TraceInformation(ex1.ToString());
+                Trace.TraceInformation(ex.ToString());
             }
-            catch (System.Exception ex2)
+            catch (System.Exception ex)
             {
                 Trace.TraceInformation(" ImportUserDataAccessHelper : matchRecordWithPersonnel : DataServiceException");
-                Trace.TraceInformation(ex2.ToString());
+                Trace.TraceInformation(ex.ToString());
             }
             await Task.CompletedTask;
         }        
