@@ -618,10 +618,10 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                     userPIN = user.UserPin.ToString();
                 }
 
-                object user1 = ClientServerConnection.Instance.UpdateObject(user.ObjectKey, new string[] { "PersonnelGUID", "Name", "UserPin" },
+                object updatedUser = ClientServerConnection.Instance.UpdateObject(user.ObjectKey, new string[] { "PersonnelGUID", "Name", "UserPin" },
                                                                                         new object[] { personnelObject.GUID, userName, userPIN });
 
-                if (user1 != null)
+                if (updatedUser != null)
                 {
                     Trace.TraceInformation("New ItV2User Object is Updated with Guid : Name and PIN");
 
