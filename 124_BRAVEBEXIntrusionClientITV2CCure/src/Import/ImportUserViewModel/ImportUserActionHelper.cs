@@ -127,7 +127,6 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient.Import.ImportUserViewModel
             var countgreaterthanone = false;
             var condition = field + " = ?";
             Personnel personnelObj = null;
-            var condition1 = condition;
             var args = new object[] { userid };
             // Only field names found in the allowed list reach the query text.
             if (_personnelRecordTextField.Contains(field))
@@ -156,7 +155,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient.Import.ImportUserViewModel
 
                 if (!countgreaterthanone)
                 {
-                    if (ClientServerConnection.Instance.FindObject(typeof(Personnel), condition1, args) is Personnel _personnelObj)
+                    if (ClientServerConnection.Instance.FindObject(typeof(Personnel), condition, args) is Personnel _personnelObj)
                     {
                         personnelObj = _personnelObj;
                     }
