@@ -33,9 +33,9 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                 // false.
                 if (this.ClientComponent.DataObjectKeys != null)
                 {
-                    string str = string.Empty;
+                    string whereClause = string.Empty;
                     var args = new System.Collections.Generic.List<object>();
-                    int num = 0;
+                    int zoneCount = 0;
                     bool groupOk = false;
                     foreach (ObjectKey dataObjectKey in this.ClientComponent.DataObjectKeys)
                     {
@@ -45,11 +45,11 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                         {
                             // The separator is added before every zone after the first, so the
                             // filter never ends with " OR ".
-                            if (num > 0)
-                                str += " OR ";
-                            str += "ObjectID = ?";
+                            if (zoneCount > 0)
+                                whereClause += " OR ";
+                            whereClause += "ObjectID = ?";
                             args.Add(dataObjectKey.ObjectIdentifier.Values[0]);
-                            ++num;
+                            ++zoneCount;
                         }
                         else if (dataObjectKey.ClassType == typeof(Group))
                         {
@@ -61,9 +61,9 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                         }                        
                     }
                     // An empty filter means no zones were selected; the entry then rests on the groups.
-                    if (string.IsNullOrEmpty(str))
+                    if (string.IsNullOrEmpty(whereClause))
                         return groupOk;
-                    if (ClientServerConnection.Instance.FindCollection(typeof(Itv2CCureZone), str, args.ToArray()) is DataServiceCollection collection)
+                    if (ClientServerConnection.Instance.FindCollection(typeof(Itv2CCureZone), whereClause, args.ToArray()) is DataServiceCollection collection)
                     {
                         // A single disabled zone hides the entry for the whole selection.
                         if (collection.Any(p => !(bool)p["Enabled"]))

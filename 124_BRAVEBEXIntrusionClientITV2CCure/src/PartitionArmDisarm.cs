@@ -124,9 +124,9 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                 bool flag = false;
                 if (this.ClientComponent.DataObjectKeys != null)
                 {
-                    string str = string.Empty;
+                    string whereClause = string.Empty;
                     List<object> list = new List<object>();
-                    int num = 0;
+                    int partitionCount = 0;
                     foreach (ObjectKey key in this.ClientComponent.DataObjectKeys)
                     {
                         if (key.ClassType == typeof(Itv2CCurePartition))
@@ -134,15 +134,15 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                             // Builds a "ObjectID = ? OR ObjectID = ?" filter with one parameter
                             // per partition key. The " OR " is placed before every term after the
                             // first.
-                            if (num > 0)
+                            if (partitionCount > 0)
                             {
-                                str = str + " OR ";
+                                whereClause = whereClause + " OR ";
                             }
-                            str = str + "ObjectID = ?";
+                            whereClause = whereClause + "ObjectID = ?";
                             // Uses the first value of the object identifier as the partition
                             // ObjectID.
                             list.Add(((object[])key.ObjectIdentifier.Values)[0]);
-                            num++;
+                            partitionCount++;
                         }
                         else if (key.ClassType == typeof(Group))
                         {
@@ -151,9 +151,9 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                             return ClientUtility.CanShowInContextMenuForPartitionGroup(key);
                         }
                     }
-                    if (!string.IsNullOrEmpty(str))
+                    if (!string.IsNullOrEmpty(whereClause))
                     {
-                        DataServiceCollection partitionCollection = ClientServerConnection.Instance.FindCollection(typeof(Itv2CCurePartition), str, list.ToArray()) as DataServiceCollection;
+                        DataServiceCollection partitionCollection = ClientServerConnection.Instance.FindCollection(typeof(Itv2CCurePartition), whereClause, list.ToArray()) as DataServiceCollection;
                         if (partitionCollection != null)
                         {
                             // One disabled partition hides the command for the whole selection.
