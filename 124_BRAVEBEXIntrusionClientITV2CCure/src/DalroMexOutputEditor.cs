@@ -186,7 +186,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
 				}
 				else
 				{
-					string text = "Name = ?";
+					string whereClause = "Name = ?";
 					object[] arguments = new object[]
 					{
 						base.ParentForm.Controls.Find("nameTextBox", true)[0].Text
@@ -195,7 +195,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
 					// has to differ from the other outputs on the same device, excluding itself.
 					if (this.itv2OutputObject.State != ObjectState.New)
 					{
-						text = "Name = ? and ObjectID != ? and DeviceID = ?";
+						whereClause = "Name = ? and ObjectID != ? and DeviceID = ?";
 						arguments = new object[]
 						{
 							base.ParentForm.Controls.Find("nameTextBox", true)[0].Text,
@@ -203,7 +203,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
 							this.itv2OutputObject.DeviceID
 						};
 					}
-					DataServiceCollection dataServiceCollection = ClientServerConnection.Instance.FindCollection(typeof(BRAVEBEX.Intrusion.Common.ITV2Objects.Itv2IntrusionOutput), text, arguments) as DataServiceCollection;
+					DataServiceCollection dataServiceCollection = ClientServerConnection.Instance.FindCollection(typeof(BRAVEBEX.Intrusion.Common.ITV2Objects.Itv2IntrusionOutput), whereClause, arguments) as DataServiceCollection;
 					// A null result counts as no duplicate.
 					if (dataServiceCollection != null && dataServiceCollection.Count > 0)
 					{
@@ -422,14 +422,14 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                 if (this.itv2OutputObject.State != ObjectState.New)
                 {
                     Array values = Enum.GetValues(typeof(ITV2OutputTypeEnum));
-                    int num = -1;
+                    int typeIndex = -1;
                     // The index matches the combo's item order because ToList builds its list from
                     // the same Enum.GetValues sequence. If the stored type is the third enum
-                    // value, num ends at 2.
-                    foreach (object obj in values)
+                    // value, typeIndex ends at 2.
+                    foreach (object outputType in values)
                     {
-                        num++;
-                        if (object.Equals(obj, this.itv2OutputObject.ITV2OutputType))
+                        typeIndex++;
+                        if (object.Equals(outputType, this.itv2OutputObject.ITV2OutputType))
                         {
                             break;
                         }
@@ -438,7 +438,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                     // no selection.
                     if (this.itv2OutputObject.ITV2OutputType != ITV2OutputTypeEnum.NullPGM)
                     {
-                        this.comboBoxOutputType.SelectedIndex = num;
+                        this.comboBoxOutputType.SelectedIndex = typeIndex;
                     }
                     else
                     {
