@@ -1290,16 +1290,16 @@ namespace BRAVEBEX.Intrusion.Common.ITV2CCureObjects
                     // Actions are found by this panel's key ID and full class name together, so
                     // actions on other object types with the same ID are excluded.
                     object[] getAction = new object[] { (int)ObjectKey.Values[0], ObjectKey.ClassType.FullName };
-                    IDataServiceCollection coll3 = ClientServerConnection.Instance.FindCollection(typeof(ActionItem), "SourceID = ? and SourceType = ?", getAction) as IDataServiceCollection;
-                    if (coll3 != null)
+                    IDataServiceCollection actionCollection = ClientServerConnection.Instance.FindCollection(typeof(ActionItem), "SourceID = ? and SourceType = ?", getAction) as IDataServiceCollection;
+                    if (actionCollection != null)
                     {
-                        foreach (DataServiceObject obj3 in coll3)
+                        foreach (DataServiceObject action in actionCollection)
                         {
-                            Container.Add(obj3);
+                            Container.Add(action);
                         }
                         // The action collection is disposed after its items are copied into the
                         // Container.
-                        coll3.Dispose();
+                        actionCollection.Dispose();
                     }
 
                     //load Itv2IntrusionUsers
