@@ -806,10 +806,10 @@ namespace BRAVEBEX.Intrusion.Common.DSC.ClientObjectsLite
             // panel; the empty case has already thrown above.
             if (this.PortType == DSCPortType.Ethernet && this.IPAddress != null)
             {
-                bool flag = false;
+                bool onNetwork = false;
                 try
                 {
-                    flag = dscHelper.PanelOnNetwork(this.IPAddress);
+                    onNetwork = dscHelper.PanelOnNetwork(this.IPAddress);
                 }
                 catch (Exception ex)
                 {
@@ -817,35 +817,35 @@ namespace BRAVEBEX.Intrusion.Common.DSC.ClientObjectsLite
                     // probe failed on.
                     throw new Exception(ex.Message + " " + this.IPAddress);
                 }
-                if (!flag)
+                if (!onNetwork)
                 {
                     throw new Exception(ManagedResources.FindResourceString("DSCInvalidIPAddress") + " " + this.IPAddress);
                 }
             }
             if (this.OnlineStatus == DSCPanelOnlineStatus.Online)
             {
-                string text;
-                int num;
+                string reply;
+                int result;
                 // Command 17 is sent only when the stored state says Online, so an offline panel
                 // is saved without any round trip. A null reply is not treated as a failure and
                 // still reaches the OK status below.
-                if ((text = dscHelper.SendCommand(this.Password, this.PortType.ToString(), this.IPAddress, this.TCPPort, this.ComPortNumber, this.BaudRate.ToString(), 17, 0, 0, "", false, out num)) != null)
+                if ((reply = dscHelper.SendCommand(this.Password, this.PortType.ToString(), this.IPAddress, this.TCPPort, this.ComPortNumber, this.BaudRate.ToString(), 17, 0, 0, "", false, out result)) != null)
                 {
                     // The reply is read at fixed offsets: the character at index 13 is the status
                     // marker and, on error, indices 15 and 16 hold a two-digit code. A reply
                     // shorter than 15 characters makes Substring throw, and a non-numeric code
                     // makes Convert.ToInt32 throw; both surface as save errors.
-                    uint num2 = global::System.Text.Encoding.ASCII.GetBytes(text.Substring(13, 2))[0];
+                    uint statusMarker = global::System.Text.Encoding.ASCII.GetBytes(reply.Substring(13, 2))[0];
                     string text2;
                     // ASCII 51 is '3' and marks an error reply whose code is translated into text;
                     // 49 is '1' and is the only marker accepted as success. Any other marker
                     // rejects the save as an unknown response.
-                    if (num2 == 51U)
+                    if (statusMarker == 51U)
                     {
-                        text2 = DSCErrorCodes.ErrorCodeDescription(Convert.ToInt32(text.Substring(15, 2)));
+                        text2 = DSCErrorCodes.ErrorCodeDescription(Convert.ToInt32(reply.Substring(15, 2)));
                         throw new Exception(text2);
                     }
-                    if (num2 != 49U)
+                    if (statusMarker != 49U)
                     {
                         text2 = ManagedResources.FindResourceString("DSCUnknownResponse");
                         throw new Exception(text2);
