@@ -836,19 +836,16 @@ namespace BRAVEBEX.Intrusion.Common.DSC.ClientObjectsLite
                     // shorter than 15 characters makes Substring throw, and a non-numeric code
                     // makes Convert.ToInt32 throw; both surface as save errors.
                     uint statusMarker = global::System.Text.Encoding.ASCII.GetBytes(reply.Substring(13, 2))[0];
-                    string text2;
                     // ASCII 51 is '3' and marks an error reply whose code is translated into text;
                     // 49 is '1' and is the only marker accepted as success. Any other marker
                     // rejects the save as an unknown response.
                     if (statusMarker == 51U)
                     {
-                        text2 = DSCErrorCodes.ErrorCodeDescription(Convert.ToInt32(reply.Substring(15, 2)));
-                        throw new Exception(text2);
+                        throw new Exception(DSCErrorCodes.ErrorCodeDescription(Convert.ToInt32(reply.Substring(15, 2))));
                     }
                     if (statusMarker != 49U)
                     {
-                        text2 = ManagedResources.FindResourceString("DSCUnknownResponse");
-                        throw new Exception(text2);
+                        throw new Exception(ManagedResources.FindResourceString("DSCUnknownResponse"));
                     }
                 }
                 // Reached only for an online panel whose reply was null or carried the '1' marker;
