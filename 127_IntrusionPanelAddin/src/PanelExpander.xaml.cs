@@ -614,13 +614,13 @@ namespace IntrusionPanelAddin
         private void AddTimeZoneButtonClick(object sender, RoutedEventArgs e)
         {
             // Single selection, so only the first selected object is used.
-            var win2 = new ObjectSelectorWindow(new System.Collections.Generic.List<Type> { typeof(TimeZoneLite) }, true);
-            win2.ObjectSelectionMode = System.Windows.Controls.SelectionMode.Single;
-            if (win2.ShowDialog() == true)
+            var objectSelector = new ObjectSelectorWindow(new System.Collections.Generic.List<Type> { typeof(TimeZoneLite) }, true);
+            objectSelector.ObjectSelectionMode = System.Windows.Controls.SelectionMode.Single;
+            if (objectSelector.ShowDialog() == true)
             {
-                if (win2.SelectedObjectList.Count > 0)
+                if (objectSelector.SelectedObjectList.Count > 0)
                 {
-                    var dso = win2.SelectedObjectList[0] as CoreDSO;
+                    var dso = objectSelector.SelectedObjectList[0] as CoreDSO;
                     if (dso != null)
                     {
                         // panelLite is assigned in PanelExpanderLoaded. A failed parse gives 0,
