@@ -614,24 +614,24 @@ namespace LanneDex.NextGen.PaneAddin
                     case VerbContext.Form:
                         break;
                     case VerbContext.List:
-                        ImageSource imageSourceNew1 = ManagedResources.FindResourceImageSource("_4233_IntrusionPanel_NewAdd");
-                        verbs.Add(new AddInCommand(strPanelLite, strDataType, coreDSOs, "LanneDex.CrossFire.Common.Core.DenyCreate", ManagedResources.FindResourceString("New"), imageSourceNew1, 0, true, ExecuteVerb_New));
+                        ImageSource imageSourceNew = ManagedResources.FindResourceImageSource("_4233_IntrusionPanel_NewAdd");
+                        verbs.Add(new AddInCommand(strPanelLite, strDataType, coreDSOs, "LanneDex.CrossFire.Common.Core.DenyCreate", ManagedResources.FindResourceString("New"), imageSourceNew, 0, true, ExecuteVerb_New));
                         // The Show All icon is set only when the type is exactly PanelLite; any
                         // other type reaching this branch shows the entry without an icon.
-                        ImageSource imageSourceShowAll1 = null;
+                        ImageSource imageSourceShowAll = null;
                         if (strDataType == typeof(PanelLite).FullName)
                         {
-                            imageSourceShowAll1 = ManagedResources.FindResourceImageSource("_4233_IntrusionPanel_ShowAll");
+                            imageSourceShowAll = ManagedResources.FindResourceImageSource("_4233_IntrusionPanel_ShowAll");
                         }
-                        verbs.Add(new AddInCommand(strPanelLite, strDataType, coreDSOs, "LanneDex.CrossFire.Common.Core.DenyRead", ManagedResources.FindResourceString("ShowAll"), imageSourceShowAll1, 0, true, ExecuteVerb_ShowAll));
+                        verbs.Add(new AddInCommand(strPanelLite, strDataType, coreDSOs, "LanneDex.CrossFire.Common.Core.DenyRead", ManagedResources.FindResourceString("ShowAll"), imageSourceShowAll, 0, true, ExecuteVerb_ShowAll));
                         break;
                     case VerbContext.caContextMenu:
                         // Unlike the command types, panel Edit and Delete are added for any
                         // selection size, including none.
-                        ImageSource icEdit2 = ManagedResources.FindResourceImageSource("_4233_IntrusionPanel_Edit", GuiStaticLibrary.ContextMenuIconSize);
-                        verbs.Add(new AddInCommand(strPanelLite, strDataType, coreDSOs, "LanneDex.CrossFire.Common.Core.DenyUpdate", ManagedResources.FindResourceString("Edit"), icEdit2, 0, true, ExecuteVerb_Edit));
-                        ImageSource icDelete2 = ManagedResources.FindResourceImageSource("_4233_IntrusionPanel_Delete", GuiStaticLibrary.ContextMenuIconSize);
-                        verbs.Add(new AddInCommand(strPanelLite, strDataType, coreDSOs, "LanneDex.CrossFire.Common.Core.DenyDelete", ManagedResources.FindResourceString("LanneDex.CrossFire.Common.Core.DenyDelete"), icDelete2, 1, true, ExecuteVerb_Delete));
+                        ImageSource icEdit = ManagedResources.FindResourceImageSource("_4233_IntrusionPanel_Edit", GuiStaticLibrary.ContextMenuIconSize);
+                        verbs.Add(new AddInCommand(strPanelLite, strDataType, coreDSOs, "LanneDex.CrossFire.Common.Core.DenyUpdate", ManagedResources.FindResourceString("Edit"), icEdit, 0, true, ExecuteVerb_Edit));
+                        ImageSource icDelete = ManagedResources.FindResourceImageSource("_4233_IntrusionPanel_Delete", GuiStaticLibrary.ContextMenuIconSize);
+                        verbs.Add(new AddInCommand(strPanelLite, strDataType, coreDSOs, "LanneDex.CrossFire.Common.Core.DenyDelete", ManagedResources.FindResourceString("LanneDex.CrossFire.Common.Core.DenyDelete"), icDelete, 1, true, ExecuteVerb_Delete));
                         // Find in Journal needs exactly one selected panel. Find in Map and the
                         // partition mapping below are added for any selection.
                         if (coreDSOs != null && coreDSOs.Length == 1)
@@ -639,14 +639,14 @@ namespace LanneDex.NextGen.PaneAddin
                             AddInCommand ExecuteViewInJournalVerb = new AddInCommand(strPanelLite, strDataType, coreDSOs, "DenyFindInJournal", ManagedResources.FindResourceString("DenyFindInJournal"), ManagedResources.FindResourceImageSource("_Journal_Find_in_Journal", GuiStaticLibrary.ContextMenuIconSize), 2, true, ExecuteVerb_FindInJournal);
                             verbs.Add(ExecuteViewInJournalVerb);
                         }
-                        ImageSource icc2 = ManagedResources.FindResourceImageSource("Maps_FindInMap", GuiStaticLibrary.ContextMenuIconSize);
-                        AddInCommand ExecuteGotomapVerb = new AddInCommand(strPanelLite, strDataType, coreDSOs, "DenyFindInMap", ManagedResources.FindResourceString("DenyFindInMap"), icc2, 2, true, ExecuteVerb_FindInMap);
+                        ImageSource icFindInMap = ManagedResources.FindResourceImageSource("Maps_FindInMap", GuiStaticLibrary.ContextMenuIconSize);
+                        AddInCommand ExecuteGotomapVerb = new AddInCommand(strPanelLite, strDataType, coreDSOs, "DenyFindInMap", ManagedResources.FindResourceString("DenyFindInMap"), icFindInMap, 2, true, ExecuteVerb_FindInMap);
                         verbs.Add(ExecuteGotomapVerb);
 
-                        ImageSource ic2 = ManagedResources.FindResourceImageSource("IntrusionPanel_Sync", GuiStaticLibrary.ContextMenuIconSize);
+                        ImageSource icSync = ManagedResources.FindResourceImageSource("IntrusionPanel_Sync", GuiStaticLibrary.ContextMenuIconSize);
                         // Order 3 places the partition mapping entry after the journal and map
                         // entries, which share order 2.
-                        AddInCommand ExecuteGetPartitionMappingVerb = new AddInCommand(strPanelLite, strDataType, coreDSOs, "DSC_Panel_Get_Partition_Zone_Mapping", ManagedResources.FindResourceString("DSC_Panel_Get_Partition_Zone_Mapping"), ic2, 3, true, ExecuteVerb_GetPartition);
+                        AddInCommand ExecuteGetPartitionMappingVerb = new AddInCommand(strPanelLite, strDataType, coreDSOs, "DSC_Panel_Get_Partition_Zone_Mapping", ManagedResources.FindResourceString("DSC_Panel_Get_Partition_Zone_Mapping"), icSync, 3, true, ExecuteVerb_GetPartition);
                         verbs.Add(ExecuteGetPartitionMappingVerb);
 
                         break;
