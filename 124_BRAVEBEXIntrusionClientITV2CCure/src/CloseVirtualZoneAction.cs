@@ -29,9 +29,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
         {
             get
             {
-                Control result = base.Editor;
-
-                return result;
+                return base.Editor;
             }
         }
     }

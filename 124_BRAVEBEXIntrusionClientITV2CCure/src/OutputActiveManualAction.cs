@@ -36,9 +36,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
     {
       get 
       {
-        Control baseEditor = base.Editor;
-
-        return baseEditor;
+        return base.Editor;
       }
     }
   }

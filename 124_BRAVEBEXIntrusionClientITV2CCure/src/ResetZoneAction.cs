@@ -28,8 +28,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
         {
             get
             {
-                System.Windows.Forms.Control control = base.Editor;
-                return control;
+                return base.Editor;
             }
         }
     }
