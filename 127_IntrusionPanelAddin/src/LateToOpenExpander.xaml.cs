@@ -195,8 +195,7 @@ namespace IntrusionPanelAddin
         public bool SaveObject(CoreDSO dsoObject)
         {
             // On false, Validate has already shown its message box.
-            bool valid = Validate();
-            return valid;
+            return Validate();
         }
 
         /// <summary>
