@@ -240,7 +240,7 @@ namespace IntrusionZoneAddin
         /// </summary>
         private bool ValidateCoreDSO(Object sender, EventArgs e)
         {
-            // ITV2 Panel Synchronization Pendant - #579183
+            // ITV2 Panel Synchronization Pendant
             var itv2Panel = LanneDex.CrossFire.Common.ClientInterfaceLayer.ClientServerConnection.Instance.FindCoreDSO(
             LiteObjectTypes.Itv2PanelTypeFullName, "GUID = ?", new object[] { dataObject.DeviceGUID }, false) as LanneDex.CrossFire.Common.DataServiceLayer.CoreDSO;
 
