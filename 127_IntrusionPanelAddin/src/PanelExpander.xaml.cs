@@ -224,7 +224,7 @@ namespace IntrusionPanelAddin
                         panelLite.TimeZone = timeZoneId;
                     }
                 }
-                //ITV2-5796: Store Panel Encryption Key
+                //Store Panel Encryption Key
                 //Added for Encryption
                 if (checkBoxEncryption.IsChecked == true)
                 {
@@ -345,7 +345,7 @@ namespace IntrusionPanelAddin
                     cmbPanelType.IsEnabled = true;
                     cmbPanelType.SelectedIndex = (int)panelLite.ProtocolType;
                 }
-                //ITV2-5796: Store Panel Encryption Key
+                //Store Panel Encryption Key
                 if (checkBoxEncryption.IsChecked == true )
                 {
                     CheckBoxEncryption_OnChecked(sender, null);
@@ -354,7 +354,6 @@ namespace IntrusionPanelAddin
                 {
                     CheckBoxEncryption_OnUnchecked(sender, null);
                 }
-                //ITV2-6989
                 if (panelLite != null && panelDso != null)
                 {
                     // The authorization result decides whether all four View buttons appear. They
