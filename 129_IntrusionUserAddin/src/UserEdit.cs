@@ -270,7 +270,7 @@ namespace IntrusionUserAddin
         }
 
         /// <summary>
-        /// CC-7166:User PIN Editing Permission
+        /// User PIN Editing Permission
         /// Checks for specific system variables and returns true if
         /// "UseCCureAsMasterUser" is Set and "UseGeneralPINForPINOnly" is set
         /// to true.
@@ -360,15 +360,13 @@ namespace IntrusionUserAddin
             CoreDSO p2000DSO = ClientServerConnection.Instance.FindCoreDSO(IntrusionLiteObjects.LiteObjectTypes.Itv2PanelTypeFullName, "ObjectID = ?", new object[] { this.dataObject.DeviceID }, false) as CoreDSO;
             if (p2000DSO != null)
             {
-                //  DSC-8763  User Pin Is Creatable While Panel Sync Is Happening - Start
+                //  User Pin Is Creatable While Panel Sync Is Happening
 
                 if ((IntrusionLiteObjects.SynchronizationStatusLiteEnum)p2000DSO["SynchronizationStatus"] == IntrusionLiteObjects.SynchronizationStatusLiteEnum.Synchronizing || (IntrusionLiteObjects.SynchronizationStatusLiteEnum)p2000DSO["SynchronizationStatus"] == IntrusionLiteObjects.SynchronizationStatusLiteEnum.StartSynchronization)
                 {
                     GuiStaticLibrary.DisplayMessageBox(ManagedResources.FindResourceString("Itv2PanelSynchronizationInProgressError"), ManagedResources.FindResourceString("DalroMexPanelMessageBoxCaption"), MessageBoxButton.OK, MessageBoxImage.Error);
                     return false;
                 }
-
-                //   DSC-8763 - End
 
                 if ((IntrusionLiteObjects.OnlineStatusLiteEnum)p2000DSO["OnlineStatus"] != IntrusionLiteObjects.OnlineStatusLiteEnum.Online)
                 {
@@ -378,7 +376,7 @@ namespace IntrusionUserAddin
                 }
             }
 
-            //CC-7166 - Validate access code only if "UseCCureAsMaster" and "UseGeneralPINForPINOnly" setting on
+            //Validate access code only if "UseCCureAsMaster" and "UseGeneralPINForPINOnly" setting on
             //C•CURE is enabled and access code is modified otherwise don't validate   
             if ((isPinFeatureEnabled) && (!userDetails.usercodeUpdateAllowed()))
                 {
