@@ -231,12 +231,12 @@ namespace IntrusionUserAddin
                     {
                         object[] arguments = new object[] { user.PersonnelGUID };
                         PersonnelLite userLite = new PersonnelLite();
-                        CoreDSO p2000UserDSO = ClientServerConnection.Instance.FindCoreDSO(userLite.DsoType, "Guid = ?", arguments, false) as CoreDSO;
-                        if (p2000UserDSO != null)
+                        CoreDSO personnelDSO = ClientServerConnection.Instance.FindCoreDSO(userLite.DsoType, "Guid = ?", arguments, false) as CoreDSO;
+                        if (personnelDSO != null)
                         {
                             // A disabled person locks the details but leaves the name control
                             // shown.
-                            if ((bool)p2000UserDSO["Disabled"])
+                            if ((bool)personnelDSO["Disabled"])
                             {
                                 nameDescriptionControl.ReadOnlyName = true;
                                 userDetails.IsEnabled = false;
@@ -254,13 +254,13 @@ namespace IntrusionUserAddin
             this.content.SaveNewButton.Visibility = Visibility.Collapsed;
 
             //Lock editing while the panel is online or synchronizing.
-            CoreDSO p2000DSO = this.dataObject == null ? null : ClientServerConnection.Instance.FindCoreDSO(IntrusionLiteObjects.LiteObjectTypes.Itv2PanelTypeFullName, "GUID = ?", new object[] { this.dataObject.DeviceGUID.ToString() }, false) as CoreDSO;
+            CoreDSO panelDSO = this.dataObject == null ? null : ClientServerConnection.Instance.FindCoreDSO(IntrusionLiteObjects.LiteObjectTypes.Itv2PanelTypeFullName, "GUID = ?", new object[] { this.dataObject.DeviceGUID.ToString() }, false) as CoreDSO;
             // If the panel is not found, editing stays unlocked.
-            if (p2000DSO != null)
+            if (panelDSO != null)
             {
                 // Editing is locked while the panel is Online or in a sync down/up. Any other
                 // status leaves it editable.
-                if ((IntrusionLiteObjects.SynchronizationStatusLiteEnum)p2000DSO["SynchronizationStatus"] == IntrusionLiteObjects.SynchronizationStatusLiteEnum.Synchronizing || (IntrusionLiteObjects.SynchronizationStatusLiteEnum)p2000DSO["SynchronizationStatus"] == IntrusionLiteObjects.SynchronizationStatusLiteEnum.StartSynchronization)
+                if ((IntrusionLiteObjects.SynchronizationStatusLiteEnum)panelDSO["SynchronizationStatus"] == IntrusionLiteObjects.SynchronizationStatusLiteEnum.Synchronizing || (IntrusionLiteObjects.SynchronizationStatusLiteEnum)panelDSO["SynchronizationStatus"] == IntrusionLiteObjects.SynchronizationStatusLiteEnum.StartSynchronization)
                 {
                     nameDescriptionControl.ReadOnlyName = true;
                     userDetails.IsEnabled = false;
@@ -357,18 +357,18 @@ namespace IntrusionUserAddin
         private bool ValidateCoreDso(object sender, EventArgs e)
         {
             // The panel is looked up by DeviceID, while EditLoaded looks it up by DeviceGUID.
-            CoreDSO p2000DSO = ClientServerConnection.Instance.FindCoreDSO(IntrusionLiteObjects.LiteObjectTypes.Itv2PanelTypeFullName, "ObjectID = ?", new object[] { this.dataObject.DeviceID }, false) as CoreDSO;
-            if (p2000DSO != null)
+            CoreDSO panelDSO = ClientServerConnection.Instance.FindCoreDSO(IntrusionLiteObjects.LiteObjectTypes.Itv2PanelTypeFullName, "ObjectID = ?", new object[] { this.dataObject.DeviceID }, false) as CoreDSO;
+            if (panelDSO != null)
             {
                 //  User Pin Is Creatable While Panel Sync Is Happening
 
-                if ((IntrusionLiteObjects.SynchronizationStatusLiteEnum)p2000DSO["SynchronizationStatus"] == IntrusionLiteObjects.SynchronizationStatusLiteEnum.Synchronizing || (IntrusionLiteObjects.SynchronizationStatusLiteEnum)p2000DSO["SynchronizationStatus"] == IntrusionLiteObjects.SynchronizationStatusLiteEnum.StartSynchronization)
+                if ((IntrusionLiteObjects.SynchronizationStatusLiteEnum)panelDSO["SynchronizationStatus"] == IntrusionLiteObjects.SynchronizationStatusLiteEnum.Synchronizing || (IntrusionLiteObjects.SynchronizationStatusLiteEnum)panelDSO["SynchronizationStatus"] == IntrusionLiteObjects.SynchronizationStatusLiteEnum.StartSynchronization)
                 {
                     GuiStaticLibrary.DisplayMessageBox(ManagedResources.FindResourceString("Itv2PanelSynchronizationInProgressError"), ManagedResources.FindResourceString("DalroMexPanelMessageBoxCaption"), MessageBoxButton.OK, MessageBoxImage.Error);
                     return false;
                 }
 
-                if ((IntrusionLiteObjects.OnlineStatusLiteEnum)p2000DSO["OnlineStatus"] != IntrusionLiteObjects.OnlineStatusLiteEnum.Online)
+                if ((IntrusionLiteObjects.OnlineStatusLiteEnum)panelDSO["OnlineStatus"] != IntrusionLiteObjects.OnlineStatusLiteEnum.Online)
                 {
                     // A panel that is not online only triggers a warning. Validation continues and
                     // can still succeed.
@@ -395,7 +395,7 @@ namespace IntrusionUserAddin
             }
             // Duplicate checks and UpdateUI run only when the panel exists. Without it, the PIN
             // rules above are the only checks.
-            if (p2000DSO != null)
+            if (panelDSO != null)
             {
                 // Checks the PIN against the device and this user's index. The next check tests
                 // the PIN across the whole device. Either match rejects the save with the same
