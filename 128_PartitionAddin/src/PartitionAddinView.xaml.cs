@@ -259,14 +259,14 @@ namespace PartitionAddin
             // output 7 linked to groups 1 and 3, saved from group 2, becomes 7 -> [1, 3, 2]. A
             // removed output with no links left maps to an empty list.
             var parOut = new Dictionary<int, List<int>>();
-            var corePartitionModule = ClientServerConnection.Instance.FindCoreDSO(LiteObjectTypes.Itv2PanelTypeFullName, "GUID = ?", new object[] { _partitionLite.DeviceGUID }) as CoreDSO; // Finds Panel that partitions belong to anyway
-            if (corePartitionModule != null)
+            var corePanel = ClientServerConnection.Instance.FindCoreDSO(LiteObjectTypes.Itv2PanelTypeFullName, "GUID = ?", new object[] { _partitionLite.DeviceGUID }) as CoreDSO; // Finds Panel that partitions belong to anyway
+            if (corePanel != null)
             {
                 // The warning does not stop the save. Links are still written and the notification
                 // is still sent while the panel is offline.
-                if (((OnlineStatusEnum)corePartitionModule.ToDataServiceObject()["OnlineStatus"]) != OnlineStatusEnum.Online)
+                if (((OnlineStatusEnum)corePanel.ToDataServiceObject()["OnlineStatus"]) != OnlineStatusEnum.Online)
                 {
-                    var message = corePartitionModule["Name"]?.ToString() + " " + ManagedResources.FindResourceString("DalroMexPartitionMessagePanelNotOnline");
+                    var message = corePanel["Name"]?.ToString() + " " + ManagedResources.FindResourceString("DalroMexPartitionMessagePanelNotOnline");
                     GuiStaticLibrary.DisplayMessageBox(message, ManagedResources.FindResource("DalroMexPartitionMessageBoxCaption") as string, MessageBoxButton.OK, MessageBoxImage.Warning);
                 }
 
@@ -329,11 +329,11 @@ namespace PartitionAddin
                             item.Enabled = true;
                             // Device fields and names come from the panel record. For example,
                             // panel "P1" with output 7 gives the name "Output_P1_7".
-                            item.Description = "Output Description_" + corePartitionModule["Name"]?.ToString() + "_" + info.OutputNumber;
-                            item.DeviceGUID = Guid.Parse(corePartitionModule["GUID"].ToString());
-                            item.DeviceID = Convert.ToInt32(corePartitionModule["ObjectID"]);
-                            item.PartitionID = Convert.ToInt32(corePartitionModule["PartitionID"]);
-                            item.Name = "Output_" + corePartitionModule["Name"]?.ToString() + "_" + item.OutputNumber;
+                            item.Description = "Output Description_" + corePanel["Name"]?.ToString() + "_" + info.OutputNumber;
+                            item.DeviceGUID = Guid.Parse(corePanel["GUID"].ToString());
+                            item.DeviceID = Convert.ToInt32(corePanel["ObjectID"]);
+                            item.PartitionID = Convert.ToInt32(corePanel["PartitionID"]);
+                            item.Name = "Output_" + corePanel["Name"]?.ToString() + "_" + item.OutputNumber;
                             ClientServerConnection.Instance.PersistObject(item);
                         }
 
@@ -474,7 +474,7 @@ namespace PartitionAddin
             _assignedOutputs = new ObservableCollection<OutputInfo>(coreOutputs.Join(partInputLinks, dso => dso["GUID"], link => link["OutputGUID"], (dso, link) => new OutputInfo { GUID = (Guid)dso["GUID"], Name = (string)dso["Name"], OutputNumber = (int)dso["OutputNumber"] }));
             lstAssignedOutputs.ItemsSource = _assignedOutputs;
 
-            var corePartitionModule = ClientServerConnection.Instance.FindCoreDSO(LiteObjectTypes.Itv2PanelTypeFullName, "GUID = ?", new object[] { _partitionLite.DeviceGUID }) as CoreDSO; // Finds the panel the partition belongs to
+            var corePanel = ClientServerConnection.Instance.FindCoreDSO(LiteObjectTypes.Itv2PanelTypeFullName, "GUID = ?", new object[] { _partitionLite.DeviceGUID }) as CoreDSO; // Finds the panel the partition belongs to
 
             //Available outputs box
             if (_unassignedOutputs == null)
@@ -483,7 +483,7 @@ namespace PartitionAddin
             }
 
 
-            if (corePartitionModule != null)
+            if (corePanel != null)
             {
                 // Candidates are numbers 1 to 164 without 21 to 36, giving 148 entries when
                 // nothing is assigned. Numbers already assigned are left out.
@@ -494,7 +494,7 @@ namespace PartitionAddin
                     {       
                         // Uses the same name pattern the save gives new outputs. For example,
                         // panel "P1" with output 7 gives "Output_P1_7".
-                        var outputName = $"Output_{corePartitionModule["Name"]}_{outputNo}";
+                        var outputName = $"Output_{corePanel["Name"]}_{outputNo}";
                         var existing = _assignedOutputs.FirstOrDefault(z => z.OutputNumber == outputNo);
                         if (existing == null)
                         {

@@ -419,8 +419,8 @@ namespace PartitionAddin
                     // a missing link is created.
                     filterExpression = "ZoneGUID = ? and PartitionGUID = ? and DeviceID = ?";
                     object[] filterArgs1 = { oZoneInfo.GUID, _partitionLite.GUID, _partitionLite.DeviceID };
-                    var partitionMode = ClientServerConnection.Instance.FindObject(typeof(PartitionZoneLink), filterExpression, filterArgs1);
-                    var input = partitionMode as PartitionZoneLink;
+                    var existingLink = ClientServerConnection.Instance.FindObject(typeof(PartitionZoneLink), filterExpression, filterArgs1);
+                    var input = existingLink as PartitionZoneLink;
                     if (input == null)
                     {
                         var objLink = ClientServerConnection.Instance.CreateObject(typeof(PartitionZoneLink)) as PartitionZoneLink;
