@@ -45,20 +45,20 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                         if (objKey.ClassType == typeof(Itv2CCurePanel))
                         {
                             // Checking panel objects
-                            var tstObject = ClientServerConnection.Instance.FindObject(objKey, false) as Itv2CCurePanel;
+                            var panel = ClientServerConnection.Instance.FindObject(objKey, false) as Itv2CCurePanel;
                             // One unusable panel hides the command for the whole selection.
-                            if (tstObject == null || !tstObject.Enabled)
+                            if (panel == null || !panel.Enabled)
                             {
                                 result = false;
                                 return result;
                             }
-                            if (tstObject.OnlineStatus != BRAVEBEX.Intrusion.Common.ITV2Objects.OnlineStatusEnum.Online
-                                || tstObject.SynchronizationStatus == PanelSynchronizeStatus.Synchronizing
-                                || tstObject.SynchronizationStatus == PanelSynchronizeStatus.StartSynchronization
-                                || tstObject.ImportStatus == ImportStatusEnum.Pending 
-                                || tstObject.ImportStatus == ImportStatusEnum.ImportInProgress 
-                                || tstObject.FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Download
-                                || tstObject.FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Initiate)
+                            if (panel.OnlineStatus != BRAVEBEX.Intrusion.Common.ITV2Objects.OnlineStatusEnum.Online
+                                || panel.SynchronizationStatus == PanelSynchronizeStatus.Synchronizing
+                                || panel.SynchronizationStatus == PanelSynchronizeStatus.StartSynchronization
+                                || panel.ImportStatus == ImportStatusEnum.Pending 
+                                || panel.ImportStatus == ImportStatusEnum.ImportInProgress 
+                                || panel.FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Download
+                                || panel.FirmwareDownloadStatus == PanelFirmwareDownloadStatus.Initiate)
                             {
                                 result = false;
                                 return result;
