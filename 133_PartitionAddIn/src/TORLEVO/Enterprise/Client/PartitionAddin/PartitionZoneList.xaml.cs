@@ -73,20 +73,20 @@ namespace TORLEVO.Enterprise.Client.PartitionAddin
                 if (value["ClassType"].ToString() != "ConnectedPro.Common.DSC.Objects.DSCPartitionZoneMapping") continue;
                 else
                 {
-                    var currentBrokenModule = ClientServerConnection.Instance.FindCoreDSO("ConnectedPro.Common.DSC.Objects.DSCZone",
+                    var zone = ClientServerConnection.Instance.FindCoreDSO("ConnectedPro.Common.DSC.Objects.DSCZone",
                    "ObjectID = ?", new object[] { value["DSCZoneID"] }, false) as CoreDSO;
 
                     // A mapping whose zone is not found adds no row, so the list can be shorter
                     // than the number of mappings.
-                    if (currentBrokenModule == null)  continue;
+                    if (zone == null)  continue;
                 
                     // Values must follow the column order. The ZoneStatus value must unbox to
                     // RENBELIXZoneStatus, and its enum name is appended to the resource key prefix.
                     dataTable.Rows.Add(new object[]
                     {
-                       currentBrokenModule["Name"],
-                       currentBrokenModule["ZoneNumber"],
-                       ManagedResources.FindResourceString("ConnectedPro.Common.DSC.Objects.DSCZoneStatus_" + ((DSCZoneStatus)currentBrokenModule["ZoneStatus"]).ToString())
+                       zone["Name"],
+                       zone["ZoneNumber"],
+                       ManagedResources.FindResourceString("ConnectedPro.Common.DSC.Objects.DSCZoneStatus_" + ((DSCZoneStatus)zone["ZoneStatus"]).ToString())
                     });
                 }
             }
