@@ -150,27 +150,27 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                                     {
                                         if ( item != null )
                                         {
-                                            var tempZone = ClientServerConnection.Instance.FindObject(
+                                            var memberZone = ClientServerConnection.Instance.FindObject(
                                                 typeof(Itv2CCureZone),
                                                 Convert.ToInt32(item["TargetObjectID"])) as Itv2CCureZone;
 
-                                            if (tempZone != null)
+                                            if (memberZone != null)
                                             {
                                                 // Check the panel status
                                                 Itv2CCurePanel panelObject =
                                                     ClientServerConnection.Instance.FindObject(
                                                     new ObjectKey(typeof(Itv2CCurePanel),
-                                                    new object[] { tempZone.DeviceID })) as Itv2CCurePanel;
+                                                    new object[] { memberZone.DeviceID })) as Itv2CCurePanel;
                                                 // Only panels that are online get a reset for their
                                                 // group members; offline ones are skipped silently.
                                                 if (panelObject != null &&
                                                     panelObject.OnlineStatus == BRAVEBEX.Intrusion.Common.ITV2Objects.OnlineStatusEnum.Online)
                                                 {
-                                                    var bypassAction = new ZoneResetManualAction(tempZone);
+                                                    var resetAction = new ZoneResetManualAction(memberZone);
                                                     // The action sends its request in its constructor,
                                                     // so the callback is dropped at once and nothing
                                                     // waits for a reply.
-                                                    bypassAction.UnRegisterObjectKeyClientCallback();
+                                                    resetAction.UnRegisterObjectKeyClientCallback();
                                                 }
                                             }
                                         }
@@ -181,11 +181,11 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
 
                             // Runs for every key, including group keys, where the cast yields null
                             // and nothing happens.
-                            var obj = ClientServerConnection.Instance.FindObject(key as ObjectKey, false) as Itv2CCureZone;
-                            if (obj != null)
+                            var zone = ClientServerConnection.Instance.FindObject(key as ObjectKey, false) as Itv2CCureZone;
+                            if (zone != null)
                             {
-                                var bypassObj = new ZoneResetManualAction(obj);
-                                bypassObj.UnRegisterObjectKeyClientCallback();
+                                var resetAction = new ZoneResetManualAction(zone);
+                                resetAction.UnRegisterObjectKeyClientCallback();
                             }
                         }
                     }
