@@ -176,19 +176,19 @@ namespace PartitionAddin
                             {
                                 // The trimmed code parsed above is sent as a number, so leading
                                 // zeros are dropped: "0123" becomes 123.
-                                var olaea = new OutputActivateEventArgs(null, Convert.ToInt32(output["ObjectID"]),
+                                var activateArgs = new OutputActivateEventArgs(null, Convert.ToInt32(output["ObjectID"]),
                                     Convert.ToInt32(output["OutputNumber"]), Convert.ToInt32(this.dscPartition["GroupNumber"]), accessCode);
 
                                 ClientServerConnection.Instance.ServiceRequest(typeof(IClientInterfaceEngine).FullName,
-                                        "Notify", new object[] { itv2OutputObject, olaea, true });
+                                        "Notify", new object[] { itv2OutputObject, activateArgs, true });
                             }
                             else
                             {
-                                var odaea = new OutputDeactivateEventArgs(null, Convert.ToInt32(output["ObjectID"]),
+                                var deactivateArgs = new OutputDeactivateEventArgs(null, Convert.ToInt32(output["ObjectID"]),
                                     Convert.ToInt32(output["OutputNumber"]), Convert.ToInt32(this.dscPartition["GroupNumber"]), accessCode);
 
                                 ClientServerConnection.Instance.ServiceRequest(typeof(IClientInterfaceEngine).FullName,
-                                   "Notify", new object[] { itv2OutputObject, odaea, true });
+                                   "Notify", new object[] { itv2OutputObject, deactivateArgs, true });
                             }
                         }
                     }
