@@ -688,12 +688,12 @@ namespace IntrusionUserAddin
             LanneDex.CrossFire.Common.Core.CollectionCriteria cCriteria =
                 new LanneDex.CrossFire.Common.Core.CollectionCriteria(typeof(Itv2IntrusionUsers), null, null) { WhereClause = "UserPin = ? and DeviceID = ?", Arguments = new object[] { decodeNewUserPin, panelId } };
             collection = cCriteria;
-            var userTest = DataObject as Itv2UserLite;
+            var user = DataObject as Itv2UserLite;
             var userCodeList = new List<string>();
             int curUserObjectId = 0;
 
             // DataObject must be an Itv2UserLite here.
-            if (userTest.State == LanneDex.CrossFire.Common.DataServiceLayer.ObjectState.New)
+            if (user.State == LanneDex.CrossFire.Common.DataServiceLayer.ObjectState.New)
             {
                 // A new user has no stored ObjectID. Using int.MinValue excludes nothing, so every
                 // matching PIN on the panel counts as a duplicate.
@@ -701,7 +701,7 @@ namespace IntrusionUserAddin
             }
             else
             {
-                curUserObjectId = userTest.ObjectID;
+                curUserObjectId = user.ObjectID;
             }
 
             if ((ClientServerConnection.Instance.FindCollection(collection) as IDataServiceCollection) is IDataServiceCollection dsoCollection)
