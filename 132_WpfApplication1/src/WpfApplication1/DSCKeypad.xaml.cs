@@ -886,16 +886,16 @@ namespace WpfApplication1
 
             if (leftFlag)
             {
-                var temp = System.Windows.Forms.Control.MousePosition;
+                var mousePosition = System.Windows.Forms.Control.MousePosition;
 
                 // The window moves by the screen-pixel delta since the last move, then the
                 // reference point is reset. For example, a cursor that goes from (100,50) to
                 // (110,45) moves the window 10 right and 5 up. These pixels are applied directly
                 // as WPF units.
-                ParentWindow.Top += temp.Y - mouseOff.Y;
-                ParentWindow.Left += temp.X - mouseOff.X;
+                ParentWindow.Top += mousePosition.Y - mouseOff.Y;
+                ParentWindow.Left += mousePosition.X - mouseOff.X;
 
-                mouseOff = temp;
+                mouseOff = mousePosition;
             }
         }
 
