@@ -344,20 +344,20 @@ namespace PartitionAddin
                 {
                     var filterExpression = "ZoneNumber = ? and DeviceID = ?";
                     object[] filterArgs = { oZoneInfo.ZoneNumber, _partitionLite.DeviceID };
-                    var dsoinput = ClientServerConnection.Instance.FindCoreDSO(IntrusionLiteObjects.LiteObjectTypes.Itv2ZoneTypeFullName, filterExpression, filterArgs, false) as CoreDSO;
-                    if (dsoinput != null)
+                    var zoneDso = ClientServerConnection.Instance.FindCoreDSO(IntrusionLiteObjects.LiteObjectTypes.Itv2ZoneTypeFullName, filterExpression, filterArgs, false) as CoreDSO;
+                    if (zoneDso != null)
                     {
                         // ZoneDefinition is passed so UnassignZone can decide whether the zone
                         // record itself may be deleted.
-                        UnassignZone(dsoinput["GUID"], dsoinput.ToDataServiceObject().ObjectKey, dsoinput["ZoneDefinition"]);
+                        UnassignZone(zoneDso["GUID"], zoneDso.ToDataServiceObject().ObjectKey, zoneDso["ZoneDefinition"]);
                     }
                     else
                     {
                         //Need to Unassign Vitural zones
-                        dsoinput = ClientServerConnection.Instance.FindCoreDSO(IntrusionLiteObjects.LiteObjectTypes.Itv2VirtualZoneTypeFullName, filterExpression, filterArgs, false) as CoreDSO;
-                        if (dsoinput != null)
+                        zoneDso = ClientServerConnection.Instance.FindCoreDSO(IntrusionLiteObjects.LiteObjectTypes.Itv2VirtualZoneTypeFullName, filterExpression, filterArgs, false) as CoreDSO;
+                        if (zoneDso != null)
                         {
-                            UnassignZone(dsoinput["GUID"], dsoinput.ToDataServiceObject().ObjectKey, dsoinput["ZoneDefinition"]);
+                            UnassignZone(zoneDso["GUID"], zoneDso.ToDataServiceObject().ObjectKey, zoneDso["ZoneDefinition"]);
                         }
                     }
                 }
@@ -371,57 +371,57 @@ namespace PartitionAddin
                     // Save in PartitionZone Link
                     var filterExpression = "ZoneNumber = ? and DeviceID = ?";
                     object[] filterArgs = { oZoneInfo.ZoneNumber, _partitionLite.DeviceID };
-                    var dsoinput = ClientServerConnection.Instance.FindCoreDSO(IntrusionLiteObjects.LiteObjectTypes.Itv2ZoneTypeFullName, filterExpression, filterArgs, false) as CoreDSO;
+                    var zoneDso = ClientServerConnection.Instance.FindCoreDSO(IntrusionLiteObjects.LiteObjectTypes.Itv2ZoneTypeFullName, filterExpression, filterArgs, false) as CoreDSO;
                     // A zone number is resolved to a physical zone first and a virtual zone
                     // second. If neither exists, a new physical zone record is created.
-                    if (dsoinput == null)
+                    if (zoneDso == null)
                     {
-                        dsoinput = ClientServerConnection.Instance.FindCoreDSO(IntrusionLiteObjects.LiteObjectTypes.Itv2VirtualZoneTypeFullName, filterExpression, filterArgs, false) as CoreDSO;
-                        if (dsoinput == null)
+                        zoneDso = ClientServerConnection.Instance.FindCoreDSO(IntrusionLiteObjects.LiteObjectTypes.Itv2VirtualZoneTypeFullName, filterExpression, filterArgs, false) as CoreDSO;
+                        if (zoneDso == null)
                         {
-                            var objInput = ClientServerConnection.Instance.CreateObject(typeof(Itv2IntrusionZone)) as Itv2IntrusionZone;
+                            var newZone = ClientServerConnection.Instance.CreateObject(typeof(Itv2IntrusionZone)) as Itv2IntrusionZone;
                             // Returning here leaves the whole save. Later zones are not processed
                             // and no notification is sent.
-                            if (objInput == null) return;
-                            objInput.ZoneNumber = oZoneInfo.ZoneNumber;
-                            objInput.Enabled = true;
+                            if (newZone == null) return;
+                            newZone.ZoneNumber = oZoneInfo.ZoneNumber;
+                            newZone.Enabled = true;
                             // The description and name are built from the panel name and zone
                             // number. For example, a panel named P1 and zone 7 give "Zone
                             // Description_P1_7" and "Zone_P1_7".
-                            objInput.Description = "Zone Description_" + dso["Name"] + "_" + oZoneInfo.ZoneNumber;
-                            objInput.DeviceGUID = Guid.Parse(dso["GUID"].ToString());
-                            objInput.BypassStatus = ZoneBypassStatusEnum.NotBypassed;
-                            objInput.AlarmStatus = ZoneAlarmStatus.Normal;
-                            objInput.FaultStatus = ZoneFaultStatusEnum.NoFault;
-                            objInput.OpenCloseStatus = ZoneOpenCloseStatus.Close;
-                            objInput.TamperStatus = ZoneTamperStatusEnum.NotInTamper;
-                            objInput.Itv2ZoneDefinition = ZoneDefinitionEnum.Standard;
+                            newZone.Description = "Zone Description_" + dso["Name"] + "_" + oZoneInfo.ZoneNumber;
+                            newZone.DeviceGUID = Guid.Parse(dso["GUID"].ToString());
+                            newZone.BypassStatus = ZoneBypassStatusEnum.NotBypassed;
+                            newZone.AlarmStatus = ZoneAlarmStatus.Normal;
+                            newZone.FaultStatus = ZoneFaultStatusEnum.NoFault;
+                            newZone.OpenCloseStatus = ZoneOpenCloseStatus.Close;
+                            newZone.TamperStatus = ZoneTamperStatusEnum.NotInTamper;
+                            newZone.Itv2ZoneDefinition = ZoneDefinitionEnum.Standard;
                             // DeviceID and PartitionID are read from the panel record, not from
                             // the partition.
-                            objInput.DeviceID = Convert.ToInt32(dso["ObjectID"]);
-                            objInput.PartitionID = Convert.ToInt32(dso["PartitionID"]);
-                            objInput.Name = "Zone_" + dso["Name"] + "_" + objInput.ZoneNumber;
-                            ClientServerConnection.Instance.PersistObject(objInput);
+                            newZone.DeviceID = Convert.ToInt32(dso["ObjectID"]);
+                            newZone.PartitionID = Convert.ToInt32(dso["PartitionID"]);
+                            newZone.Name = "Zone_" + dso["Name"] + "_" + newZone.ZoneNumber;
+                            ClientServerConnection.Instance.PersistObject(newZone);
                             // The new zone is looked up again after persisting to read back its
                             // GUID.
-                            dsoinput = ClientServerConnection.Instance.FindCoreDSO(IntrusionLiteObjects.LiteObjectTypes.Itv2ZoneTypeFullName, filterExpression, filterArgs, false) as CoreDSO;
+                            zoneDso = ClientServerConnection.Instance.FindCoreDSO(IntrusionLiteObjects.LiteObjectTypes.Itv2ZoneTypeFullName, filterExpression, filterArgs, false) as CoreDSO;
                         }
                         else
                         {
-                            oZoneInfo.GUID = Guid.Parse(dsoinput["GUID"].ToString());
+                            oZoneInfo.GUID = Guid.Parse(zoneDso["GUID"].ToString());
                         }
 
                     }
-                    if (dsoinput != null)
-                        oZoneInfo.GUID = Guid.Parse(dsoinput["GUID"].ToString());
+                    if (zoneDso != null)
+                        oZoneInfo.GUID = Guid.Parse(zoneDso["GUID"].ToString());
 
                     // An existing link for this zone, partition and device is left unchanged; only
                     // a missing link is created.
                     filterExpression = "ZoneGUID = ? and PartitionGUID = ? and DeviceID = ?";
                     object[] filterArgs1 = { oZoneInfo.GUID, _partitionLite.GUID, _partitionLite.DeviceID };
                     var existingLink = ClientServerConnection.Instance.FindObject(typeof(PartitionZoneLink), filterExpression, filterArgs1);
-                    var input = existingLink as PartitionZoneLink;
-                    if (input == null)
+                    var zoneLink = existingLink as PartitionZoneLink;
+                    if (zoneLink == null)
                     {
                         var objLink = ClientServerConnection.Instance.CreateObject(typeof(PartitionZoneLink)) as PartitionZoneLink;
                         if (objLink != null)
@@ -431,14 +431,14 @@ namespace PartitionAddin
                             // the same number.
                             filterExpression = "ZoneNumber = ? and DeviceID = ?";
                             object[] filterArgs2 = { oZoneInfo.ZoneNumber, _partitionLite.DeviceID };
-                            var domInput = ClientServerConnection.Instance.FindCoreDSO(IntrusionLiteObjects.LiteObjectTypes.Itv2ZoneTypeFullName, filterExpression, filterArgs2, false) as CoreDSO;
-                            if (domInput != null)
-                                SavePartitionZoneLinkToDatabase(objLink, domInput["ZoneNumber"], Guid.Parse(domInput["GUID"].ToString()), new Itv2IntrusionZone().ClassType.ToString());
+                            var linkedZoneDso = ClientServerConnection.Instance.FindCoreDSO(IntrusionLiteObjects.LiteObjectTypes.Itv2ZoneTypeFullName, filterExpression, filterArgs2, false) as CoreDSO;
+                            if (linkedZoneDso != null)
+                                SavePartitionZoneLinkToDatabase(objLink, linkedZoneDso["ZoneNumber"], Guid.Parse(linkedZoneDso["GUID"].ToString()), new Itv2IntrusionZone().ClassType.ToString());
                             else
                             {
-                                domInput = ClientServerConnection.Instance.FindCoreDSO(IntrusionLiteObjects.LiteObjectTypes.Itv2VirtualZoneTypeFullName, filterExpression, filterArgs2, false) as CoreDSO;
-                                if (domInput != null)
-                                    SavePartitionZoneLinkToDatabase(objLink, domInput["ZoneNumber"], Guid.Parse(domInput["GUID"].ToString()), new Itv2VirtualZone().ClassType.ToString());
+                                linkedZoneDso = ClientServerConnection.Instance.FindCoreDSO(IntrusionLiteObjects.LiteObjectTypes.Itv2VirtualZoneTypeFullName, filterExpression, filterArgs2, false) as CoreDSO;
+                                if (linkedZoneDso != null)
+                                    SavePartitionZoneLinkToDatabase(objLink, linkedZoneDso["ZoneNumber"], Guid.Parse(linkedZoneDso["GUID"].ToString()), new Itv2VirtualZone().ClassType.ToString());
                             }
                         }
 
