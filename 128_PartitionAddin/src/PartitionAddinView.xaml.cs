@@ -459,7 +459,7 @@ namespace PartitionAddin
                 PageSize = int.MaxValue
             };
 
-            var partInputLinks = ClientServerConnection.Instance.FindObservableCollection(criteria, false) as ObservableDSOCollection; // Find from database, each partition has a parition to output link, this will return all output addresses
+            var partOutputLinks = ClientServerConnection.Instance.FindObservableCollection(criteria, false) as ObservableDSOCollection; // Find from database, each partition has a parition to output link, this will return all output addresses
             criteria = new CollectionCriteria(new Itv2OutputLite().DsoType)
             {
                 WhereClause = "DeviceGUID = ?",
@@ -471,7 +471,7 @@ namespace PartitionAddin
             var coreOutputs = ClientServerConnection.Instance.FindObservableCollection(criteria, false) as ObservableDSOCollection; // Find from database all outputs of the panel
 
             //Assigned output in parts box
-            _assignedOutputs = new ObservableCollection<OutputInfo>(coreOutputs.Join(partInputLinks, dso => dso["GUID"], link => link["OutputGUID"], (dso, link) => new OutputInfo { GUID = (Guid)dso["GUID"], Name = (string)dso["Name"], OutputNumber = (int)dso["OutputNumber"] }));
+            _assignedOutputs = new ObservableCollection<OutputInfo>(coreOutputs.Join(partOutputLinks, dso => dso["GUID"], link => link["OutputGUID"], (dso, link) => new OutputInfo { GUID = (Guid)dso["GUID"], Name = (string)dso["Name"], OutputNumber = (int)dso["OutputNumber"] }));
             lstAssignedOutputs.ItemsSource = _assignedOutputs;
 
             var corePanel = ClientServerConnection.Instance.FindCoreDSO(LiteObjectTypes.Itv2PanelTypeFullName, "GUID = ?", new object[] { _partitionLite.DeviceGUID }) as CoreDSO; // Finds the panel the partition belongs to
