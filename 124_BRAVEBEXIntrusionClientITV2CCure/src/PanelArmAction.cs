@@ -139,7 +139,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
         {
             get
             {
-                bool flag = false;
+                bool show = false;
                 // The getter reads ClientComponent without a null check, unlike Execute, so it
                 // relies on the host setting ClientComponent before the menu is built.
                 if (ClientComponent.DataObjectKeys != null)
@@ -174,7 +174,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                                 return false;
                             }
 
-                            flag = true;
+                            show = true;
                         }
                         else if (key.ClassType == typeof(Group))
                         {
@@ -186,7 +186,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                     }
                     // False when no key was a panel or group, so a selection holding only other
                     // object types never shows the command.
-                    return flag;
+                    return show;
                 }
                 return false;
             }
@@ -296,7 +296,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
         {
             get
             {
-                bool flag = false;
+                bool show = false;
                 if (ClientComponent.DataObjectKeys != null)
                 {
                     foreach (ObjectKey key in (IEnumerable<ObjectKey>)this.ClientComponent.DataObjectKeys)
@@ -324,7 +324,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                                 return false;
                             }
 
-                            flag = true;
+                            show = true;
                         }
                         else if (key.ClassType == typeof(Group))
                         {
@@ -333,7 +333,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                             return ClientUtility.CanShowInContextMenuForPanelGroup(key);
                         }
                     }
-                    return flag;
+                    return show;
                 }
                 return false;
             }
@@ -442,7 +442,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
         {
             get
             {
-                bool flag = false;
+                bool show = false;
                 if (ClientComponent.DataObjectKeys != null)
                 {
                     foreach (ObjectKey key in (IEnumerable<ObjectKey>)this.ClientComponent.DataObjectKeys)
@@ -468,7 +468,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                                 return false;
                             }
 
-                            flag = true;
+                            show = true;
                         }
                         else if (key.ClassType == typeof(Group))
                         {
@@ -478,7 +478,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                         }
 
                     }
-                    return flag;
+                    return show;
                 }
                 return false;
             }
@@ -637,7 +637,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
         {
             get
             {
-                bool flag = false;
+                bool show = false;
                 if (ClientComponent.DataObjectKeys != null)
                 {
                     foreach (ObjectKey key in (IEnumerable<ObjectKey>)this.ClientComponent.DataObjectKeys)
@@ -665,7 +665,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                                 return false;
                             }
 
-                            flag = true;
+                            show = true;
                         }
                         else if (key.ClassType == typeof(Group))
                         {
@@ -674,7 +674,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                             return ClientUtility.CanShowInContextMenuForPanelGroup(key);
                         }
                     }
-                    return flag;
+                    return show;
                 }
                 return false;
 

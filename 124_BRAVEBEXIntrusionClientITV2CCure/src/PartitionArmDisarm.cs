@@ -121,7 +121,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
         {
             get
             {
-                bool flag = false;
+                bool show = false;
                 if (this.ClientComponent.DataObjectKeys != null)
                 {
                     string whereClause = string.Empty;
@@ -175,7 +175,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                     }
                     // Reached when no partition key was found or the query returned no collection;
                     // the command stays hidden.
-                    return flag;
+                    return show;
                 }
                 return false;
             }

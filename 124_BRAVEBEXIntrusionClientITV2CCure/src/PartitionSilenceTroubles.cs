@@ -127,7 +127,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
         {
             get
             {
-                bool flag = false;
+                bool show = false;
                 if (this.ClientComponent.DataObjectKeys != null)
                 {
                     foreach (ObjectKey key in this.ClientComponent.DataObjectKeys)
@@ -155,7 +155,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                             }
                             // The command is shown only after at least one partition has passed
                             // every check.
-                            flag = true;
+                            show = true;
                         }
                         else if (key.ClassType == typeof(Group))
                         {
@@ -164,7 +164,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                             return ClientUtility.CanShowInContextMenuForPartitionGroup(key);
                         }
                     }
-                    return flag;
+                    return show;
                 }
                 return false;
             }

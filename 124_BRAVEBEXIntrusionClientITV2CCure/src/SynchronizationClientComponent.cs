@@ -39,7 +39,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                 bool result;
                 if (this.ClientComponent.DataObjectKeys != null)
                 {
-                    bool flag = false;
+                    bool show = false;
                     foreach (ObjectKey objKey in this.ClientComponent.DataObjectKeys)
                     {
                         if (objKey.ClassType == typeof(Itv2CCurePanel))
@@ -65,7 +65,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                             }
                             // Set only after a panel passes, so a selection that holds no panels
                             // gives false.
-                            flag = true;
+                            show = true;
                         }
                         else if (objKey.ClassType == typeof(Group))
                         {
@@ -74,7 +74,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                             return ClientUtility.CanShowInContextMenuForPanelGroup(objKey);
                         }
                     }
-                    result = flag;
+                    result = show;
                 }
                 else
                 {
