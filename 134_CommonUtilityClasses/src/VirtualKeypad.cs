@@ -479,15 +479,15 @@ namespace Integrations.Helpers.VirtualKeypads
             {
                 // Zones are ordered by Name. If the collection lookup returns null, the method
                 // returns null and the zone UI handler receives null.
-                var Itv2lst = collection.Select(item => item as Interfaces.IZone).ToList();
-                if (Itv2lst != null)
+                var zoneList = collection.Select(item => item as Interfaces.IZone).ToList();
+                if (zoneList != null)
                 {
-                    var varZone = from item in Itv2lst
+                    var zonesByName = from item in zoneList
                                   orderby item.Name
                                   select item;
-                    if (varZone != null)
+                    if (zonesByName != null)
                     {
-                        zones = varZone.ToArray();
+                        zones = zonesByName.ToArray();
                     }
                 }
             }
