@@ -755,11 +755,11 @@ namespace BRAVEBEX.Intrusion.Common.ITV2CCureObjects
             Object[] findValues = new Object[] { this.DeviceID };
             // The lookup is by ObjectID using the current DeviceID, so Validate must assign
             // DeviceID from the aggregate first.
-            DataServiceObject dafsObject = ClientServerConnection.Instance.FindObject(typeof(Itv2CCurePanel), "ObjectID = ?", findValues);
+            DataServiceObject parentObject = ClientServerConnection.Instance.FindObject(typeof(Itv2CCurePanel), "ObjectID = ?", findValues);
 
             // A null result, or an object of another type, counts as a missing parent and fails
             // validation.
-            if (!(dafsObject is Itv2CCurePanel))
+            if (!(parentObject is Itv2CCurePanel))
             {
                 throw new DataServiceException("Itv2OutputParentDoesNotExist", typeof(Itv2CCureOutput)) { ReasonCode = DataServiceLayerExceptionCode.DataObjectValidationFailed };
             }

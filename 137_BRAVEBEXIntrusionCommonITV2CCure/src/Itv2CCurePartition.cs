@@ -642,8 +642,8 @@ namespace BRAVEBEX.Intrusion.Common.ITV2CCureObjects
 		private void ParentExistanceCheck()
 		{
 			object[] parameters = new object[] { this.DeviceID};
-			Itv2CCurePanel par = ClientServerConnection.Instance.FindObject(typeof(Itv2CCurePanel), "ObjectID = ?", parameters) as Itv2CCurePanel;
-			if (par == null)
+			Itv2CCurePanel parentPanel = ClientServerConnection.Instance.FindObject(typeof(Itv2CCurePanel), "ObjectID = ?", parameters) as Itv2CCurePanel;
+			if (parentPanel == null)
 			{
 				DataServiceException ex = new DataServiceException("Itv2PartitionParentDoesNotExist", typeof(Itv2CCureOutput));
 				ex.ReasonCode = DataServiceLayerExceptionCode.FailedValidation;
