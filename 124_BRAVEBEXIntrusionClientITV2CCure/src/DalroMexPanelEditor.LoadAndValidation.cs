@@ -409,9 +409,9 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                     {
                         foreach (TabPage dalroMexTabPage in this.DalroMexTabControl.TabPages)
                         {
-                            foreach (Control dalroMexTabControl in dalroMexTabPage.Controls)
+                            foreach (Control control in dalroMexTabPage.Controls)
                             {
-                                dalroMexTabControl.Enabled = false;
+                                control.Enabled = false;
                             }
                         }
 
