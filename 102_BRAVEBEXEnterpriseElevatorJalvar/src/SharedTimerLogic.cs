@@ -18,7 +18,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
         {
             get
             {
-                return tow;
+                return timeOutWatcher;
             }
         }
 
@@ -26,6 +26,6 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
         /// Created once per SharedTimerLogic and readonly, so every caller of TimerCallback gets
         /// this same watcher for the object's whole lifetime.
         /// </summary>
-        readonly TimeOutWatcher tow = new TimeOutWatcher();
+        readonly TimeOutWatcher timeOutWatcher = new TimeOutWatcher();
     }
 }

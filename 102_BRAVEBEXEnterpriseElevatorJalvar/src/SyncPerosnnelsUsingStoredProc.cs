@@ -155,7 +155,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
                 // returned with whatever batch numbers were set before the failure.
                 try
                 {
-                    string batch1 = "";
+                    string batchNumber = "";
                     int parityMask = -1;
                     // Only FormatA and FormatB fill batch numbers; any other type returns the
                     // message with all three batch numbers unset.
@@ -186,23 +186,23 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
                                         {
                                             facilityCode = "0";
                                         }
-                                        batch1 = Helper.GenerateWiegandFormatCardNumber(facilityCode, cardNumber, cardFormatFields, parityMask, out parityMask);
+                                        batchNumber = Helper.GenerateWiegandFormatCardNumber(facilityCode, cardNumber, cardFormatFields, parityMask, out parityMask);
 
-                                        batch1.PadLeft(64, '0');
-                                        batch1 = Helper.ConvertBinaryStringToHexString(batch1);
+                                        batchNumber.PadLeft(64, '0');
+                                        batchNumber = Helper.ConvertBinaryStringToHexString(batchNumber);
                                         // The hex text is left-padded to 16 characters, e.g. a
                                         // 7-character value gets nine leading zeros.
-                                        batch1 = batch1.PadLeft(16, '0');
+                                        batchNumber = batchNumber.PadLeft(16, '0');
                                         switch (i)
                                         {
                                             case 1:
-                                                personnelMessageForWiegand.BatchNumber1 = batch1;
+                                                personnelMessageForWiegand.BatchNumber1 = batchNumber;
                                                 break;
                                             case 2:
-                                                personnelMessageForWiegand.BatchNumber2 = batch1;
+                                                personnelMessageForWiegand.BatchNumber2 = batchNumber;
                                                 break;
                                             case 3:
-                                                personnelMessageForWiegand.BatchNumber3 = batch1;
+                                                personnelMessageForWiegand.BatchNumber3 = batchNumber;
                                                 break;
                                             default:
                                                 break;
@@ -229,33 +229,33 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
                                         {
                                             facilityCode = "0";
                                         }
-                                        batch1 = Helper.GenerateWiegandFormatCardNumber(facilityCode, cardNumber, cardFormatFieldsForFormatB, parityMask, out parityMask);
+                                        batchNumber = Helper.GenerateWiegandFormatCardNumber(facilityCode, cardNumber, cardFormatFieldsForFormatB, parityMask, out parityMask);
                                         // A positive mask is appended as 8 binary digits after the
                                         // card bits padded on the right to 56, giving 64 bits,
                                         // e.g. mask 5 adds "00000101".
                                         if (parityMask > 0)
                                         {
                                             string parityMaskValueInBinary = Helper.ConvertDecimalToBinaryString((uint)parityMask).PadLeft(8, '0');
-                                           batch1 = batch1.PadRight(56, '0') + parityMaskValueInBinary;
+                                           batchNumber = batchNumber.PadRight(56, '0') + parityMaskValueInBinary;
                                         }
                                         else
                                         {
                                             // Without a positive mask the card bits are
                                             // right-padded to the full 64, so both branches hand
                                             // 64 bits to the hex conversion.
-                                            batch1 = batch1.PadRight(64, '0');
+                                            batchNumber = batchNumber.PadRight(64, '0');
                                         }
-                                        batch1 = Helper.ConvertBinaryStringToHexString(batch1);
+                                        batchNumber = Helper.ConvertBinaryStringToHexString(batchNumber);
                                         switch (i)
                                         {
                                             case 1:
-                                                personnelMessageForWiegand.BatchNumber1 = batch1;
+                                                personnelMessageForWiegand.BatchNumber1 = batchNumber;
                                                 break;
                                             case 2:
-                                                personnelMessageForWiegand.BatchNumber2 = batch1;
+                                                personnelMessageForWiegand.BatchNumber2 = batchNumber;
                                                 break;
                                             case 3:
-                                                personnelMessageForWiegand.BatchNumber3 = batch1;
+                                                personnelMessageForWiegand.BatchNumber3 = batchNumber;
                                                 break;
                                             default:
                                                 break;

@@ -273,9 +273,9 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
                                                                 // differently under another profile.
                                                                 if (weigandCardFormat.GetWeigandCardNumber(elevatorSystem.CardFormatType, cardCredential, weigandCardFormat.GetCardFormat(elevatorSystem.ObjectID, personnelMessageData.ProfileName), out tempCardNumber) == false)
                                                                 {
-                                                                    var hmessage2 = string.Format(CultureInfo.InvariantCulture, "ElevatorSystem : {1}; SyncPersonnelData - Failed to sync Personnel - {0}: {2}", _personnel.ObjectID,elevatorSystem.ObjectID, weigandCardFormat.ErrorMessage);
-                                                                    Helper.WriteTraceLog(hmessage2);
-                                                                    Helper.WriteErrorLog(hmessage2);
+                                                                    var failureMessage = string.Format(CultureInfo.InvariantCulture, "ElevatorSystem : {1}; SyncPersonnelData - Failed to sync Personnel - {0}: {2}", _personnel.ObjectID,elevatorSystem.ObjectID, weigandCardFormat.ErrorMessage);
+                                                                    Helper.WriteTraceLog(failureMessage);
+                                                                    Helper.WriteErrorLog(failureMessage);
                                                                     // One unencodable card aborts the whole record
                                                                     // without deleting the cardholder.
                                                                     deletePersonnel = false;
@@ -501,10 +501,10 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
                         object[] parameters = { personnelData.PersonnelTypeID };
                         // Only the Name column is requested; if the type is not found Company
                         // keeps the partition name.
-                        var tempPersonnel = ClientServerConnection.Instance.FindCollection(typeof(PersonnelType), "ObjectID = ?", parameters, new[] { "Name" }) as DataServiceCollection;
-                        if (tempPersonnel != null && tempPersonnel.Count > 0)
+                        var personnelTypes = ClientServerConnection.Instance.FindCollection(typeof(PersonnelType), "ObjectID = ?", parameters, new[] { "Name" }) as DataServiceCollection;
+                        if (personnelTypes != null && personnelTypes.Count > 0)
                         {
-                            var personnelType = tempPersonnel[0] as PersonnelType;
+                            var personnelType = personnelTypes[0] as PersonnelType;
                             if (personnelType != null)
                             {
                                 data.Company = personnelType.Name;

@@ -30,13 +30,12 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.Jobs
         }
 
         /// <summary>
-        /// The cron expression fires at second 0 of every minute, so the job runs once a minute
-        /// despite the variable name.
+        /// The cron expression fires at second 0 of every minute, so the job runs once a minute.
         /// </summary>
         public void Initialize()
         {
             //Run every minute
-			string every5Min = "0 * * * * ?";
+			string everyMinute = "0 * * * * ?";
             //Create Job detail and trigger of quartz job
             IJobDetail jobDetail = JobBuilder.Create<LastSyncMessageDateTimeJob>()
                 .WithIdentity("LastSyncMessageJob", "group1").Build();
@@ -45,7 +44,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.Jobs
             // scheduler fails on the duplicate job key.
             ITrigger trigger = TriggerBuilder.Create().WithIdentity("LastSyncMessageJobTrigger", "group1")
                 .StartNow()
-                .WithCronSchedule(every5Min)
+                .WithCronSchedule(everyMinute)
                 .Build();
             //Scheduler will trigger job on based of cron schedule time.
             scheduler.ScheduleJob(jobDetail, trigger);

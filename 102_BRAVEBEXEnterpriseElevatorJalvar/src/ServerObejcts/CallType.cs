@@ -109,7 +109,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObej
                     PerformanceCounters.ProcessQueueCounter.NextValue();
                 }
 
-                string timeutc1 = DateTime.UtcNow.ToString(System.Globalization.CultureInfo.InvariantCulture);
+                string serverUtcTime = DateTime.UtcNow.ToString(System.Globalization.CultureInfo.InvariantCulture);
                 // Messages older than IgnoreTransactionsInterval are dropped; for example, with a
                 // 30 second interval a read stamped 45 seconds ago is only logged.
                 if ((DateTime.UtcNow - args.MessageTime) < Helper.IgnoreTransactionsInterval)
@@ -188,7 +188,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObej
                     {
                         int doorId = (int)new ObjectKey(_coreDso.ObjectIdentifier).Values[0];
                         Helper.WriteTraceLog("Old Transaction being rejected For Person ID: " + personnelId.ToString(System.Globalization.CultureInfo.InvariantCulture) + "  at Door ID :" + doorId.ToString(System.Globalization.CultureInfo.InvariantCulture) +
-                             " Server Utc " + timeutc1 + " Incoming Message Time : " + args.MessageTime.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                             " Server Utc " + serverUtcTime + " Incoming Message Time : " + args.MessageTime.ToString(System.Globalization.CultureInfo.InvariantCulture));
                     }
                     if (PerformanceCounters.ProcessQueueCounter != null)
                     {

@@ -231,10 +231,10 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObej
                                         // Active states differ, for example moving from an active
                                         // schedule to an inactive one. A missing old schedule or a
                                         // null old value always counts as a change.
-                                        var s1 = SchedulesObject.FindScheduleObject(Convert.ToInt32(item.OldValue));
-                                        if (s1 != null)
+                                        var oldScheduleObject = SchedulesObject.FindScheduleObject(Convert.ToInt32(item.OldValue));
+                                        if (oldScheduleObject != null)
                                         {
-                                            if (s1.Active != ScheduleObject.Active)
+                                            if (oldScheduleObject.Active != ScheduleObject.Active)
                                                 changed = true;                                            
                                         }
                                         else

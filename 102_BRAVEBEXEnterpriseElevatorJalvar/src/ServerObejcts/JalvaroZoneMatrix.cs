@@ -250,13 +250,13 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObej
                     return;
                 }
 
-                var _tempScheduleObj = SchedulesObject.FindScheduleObject(jalvaroClearanceObj.ScheduleIndex);
+                var currentScheduleObject = SchedulesObject.FindScheduleObject(jalvaroClearanceObj.ScheduleIndex);
                 ScheduleTimeZonePair earlierScheduleObject = null;
                 object clearanceEarlierValue = null;
 
                 // Nothing happens unless the arguments carry changed properties and the record's
                 // current schedule is found in the cache.
-                if (clearanceEarlierObjectChangedEventArguments != null && _tempScheduleObj != null)
+                if (clearanceEarlierObjectChangedEventArguments != null && currentScheduleObject != null)
                 {
                     foreach (PropertyChangedEventArgs evnt in clearanceEarlierObjectChangedEventArguments.ChangedProperties)
                     {
@@ -283,7 +283,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObej
                                     needRebuild = true;
                                     continue;
                                 }
-                                if (earlierScheduleObject.Active != _tempScheduleObj.Active)
+                                if (earlierScheduleObject.Active != currentScheduleObject.Active)
                                 {
                                     needRebuild = true;
                                 }
@@ -306,7 +306,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObej
                             {
                                 clearanceEarlierValue = evnt.OldValue;
                             }
-                            if (_tempScheduleObj.Active)
+                            if (currentScheduleObject.Active)
                             {
                                 needRebuild = true;
                             }
@@ -317,19 +317,19 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObej
                         // If ScheduleIndex changed in the same event, the old clearance's access
                         // came from the earlier schedule, so that schedule decides whether there
                         // is access to remove. Otherwise the current schedule is used.
-                        var _tempScheduleObject = (earlierScheduleObject != null) ? earlierScheduleObject : _tempScheduleObj;
+                        var removalScheduleObject = (earlierScheduleObject != null) ? earlierScheduleObject : currentScheduleObject;
 
                         // Removal runs only for an active schedule, because an inactive schedule
                         // granted no access to remove.
-                        if (_tempScheduleObject.Active)
+                        if (removalScheduleObject.Active)
                         {
-                            SchedulesObject.RemoveZoneAccessForPreviousClearancePersonnel(clearanceEarlierValue, _tempScheduleObject, jalvaroClearanceObj.ElevatorObjectID);
+                            SchedulesObject.RemoveZoneAccessForPreviousClearancePersonnel(clearanceEarlierValue, removalScheduleObject, jalvaroClearanceObj.ElevatorObjectID);
                         }
                     }
                     // The rebuild runs after the old clearance's access is removed, so the final
                     // state reflects the new values.
                     if (needRebuild)
-                        SchedulesObject.ZoneAccessDataCLM(jalvaroClearanceObj.ObjectID, _tempScheduleObj.ObjectID, _tempScheduleObj.Active);
+                        SchedulesObject.ZoneAccessDataCLM(jalvaroClearanceObj.ObjectID, currentScheduleObject.ObjectID, currentScheduleObject.Active);
                 }
             }
             catch (DataServiceException exception)
@@ -364,13 +364,13 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObej
                 {
                     return;
                 }
-                var _tempScheduleObj = SchedulesObject.FindScheduleObject(clearanceObject.ScheduleIndex);
+                var currentScheduleObject = SchedulesObject.FindScheduleObject(clearanceObject.ScheduleIndex);
                 // Access is built on creation only when the arguments are not change arguments and
                 // the schedule is found and active. A record created under an inactive schedule
                 // grants nothing until a later change triggers a rebuild.
-                if (_tempScheduleObj != null && clearanceEarlierObjectChangedEventArguments == null && _tempScheduleObj.Active)
+                if (currentScheduleObject != null && clearanceEarlierObjectChangedEventArguments == null && currentScheduleObject.Active)
                 {
-                    SchedulesObject.ZoneAccessDataCLM(clearanceObject.ObjectID, _tempScheduleObj.ObjectID, _tempScheduleObj.Active);
+                    SchedulesObject.ZoneAccessDataCLM(clearanceObject.ObjectID, currentScheduleObject.ObjectID, currentScheduleObject.Active);
                 }
             }
             catch (DataServiceException ex)

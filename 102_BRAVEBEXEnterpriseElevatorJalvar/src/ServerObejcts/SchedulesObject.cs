@@ -383,24 +383,24 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObej
                                     {
                                         foreach (var dso in dsZoneMapCollection)
                                         {
-                                            JalvaroZoneFloorMapObject item3 = dso
+                                            JalvaroZoneFloorMapObject zoneFloorMap = dso
                                                 as JalvaroZoneFloorMapObject;
-                                            if (item3 != null)
+                                            if (zoneFloorMap != null)
                                             {
-                                                if (zoneNumberList.Contains(item3.
+                                                if (zoneNumberList.Contains(zoneFloorMap.
                                                     ZoneNumber.ToString(CultureInfo.InvariantCulture)))
                                                 {
-                                                    authorizedZoneNumbers += item3.
+                                                    authorizedZoneNumbers += zoneFloorMap.
                                                         ZoneNumber.
                                                         ToString(CultureInfo.InvariantCulture) + ",";
                                                 }
                                                 else
                                                 {
-                                                    unAuthorizedZoneNumbers += item3.
+                                                    unAuthorizedZoneNumbers += zoneFloorMap.
                                                         ZoneNumber.
                                                         ToString(CultureInfo.InvariantCulture) + ",";
                                                 }
-                                                accessForAllZones += item3.
+                                                accessForAllZones += zoneFloorMap.
                                                     ZoneNumber.
                                                     ToString(CultureInfo.InvariantCulture) + ",";
                                             }
@@ -459,11 +459,11 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObej
                         //Update Global Objects Array with new data
                         foreach (CoreDSO item in landingMatrixForSchedule)
                         {
-                            var item1 = item.ToDataServiceObject() as JalvaroClearanceLandingMatrix;
-                            if (item1 != null)
+                            var clearanceLandingMatrix = item.ToDataServiceObject() as JalvaroClearanceLandingMatrix;
+                            if (clearanceLandingMatrix != null)
                             {
                                 ScheduleTimeZonePair scheduleObject =
-                                    FindScheduleObject(((JalvaroClearanceLandingMatrix)item1).ScheduleIndex);
+                                    FindScheduleObject(((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ScheduleIndex);
 
                                 if (scheduleObject != null && scheduleObject.Active)
                                 {
@@ -472,30 +472,30 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObej
                                     // list holds distinct values in first-seen order.
                                     if (elevatorNZoneList.Count > 0)
                                     {
-                                        if (elevatorNZoneList.ContainsKey(((JalvaroClearanceLandingMatrix)item1).ElevatorObjectID))
+                                        if (elevatorNZoneList.ContainsKey(((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ElevatorObjectID))
                                         {
                                             List<int> viaZoneList;
 
                                             elevatorNZoneList.
-                                                TryGetValue(((JalvaroClearanceLandingMatrix)item1).ElevatorObjectID, out viaZoneList);
+                                                TryGetValue(((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ElevatorObjectID, out viaZoneList);
 
                                             if (viaZoneList.Count > 0)
                                             {
-                                                if (!viaZoneList.Contains(((JalvaroClearanceLandingMatrix)item1).ScheduleIndex))
+                                                if (!viaZoneList.Contains(((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ScheduleIndex))
                                                 {
-                                                    viaZoneList.Add(((JalvaroClearanceLandingMatrix)item1).ScheduleIndex);
-                                                    elevatorNZoneList[((JalvaroClearanceLandingMatrix)item1).ElevatorObjectID] = viaZoneList;
+                                                    viaZoneList.Add(((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ScheduleIndex);
+                                                    elevatorNZoneList[((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ElevatorObjectID] = viaZoneList;
                                                 }
                                             }
                                         }
                                         else
                                         {
-                                            elevatorNZoneList[((JalvaroClearanceLandingMatrix)item1).ElevatorObjectID] = new List<int> { ((JalvaroClearanceLandingMatrix)item1).ScheduleIndex };
+                                            elevatorNZoneList[((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ElevatorObjectID] = new List<int> { ((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ScheduleIndex };
                                         }
                                     }
                                     else
                                     {
-                                        elevatorNZoneList[((JalvaroClearanceLandingMatrix)item1).ElevatorObjectID] = new List<int> { ((JalvaroClearanceLandingMatrix)item1).ScheduleIndex };
+                                        elevatorNZoneList[((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ElevatorObjectID] = new List<int> { ((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ScheduleIndex };
                                     }
                                 }
                             }
@@ -505,35 +505,35 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObej
                         // the schedule, whatever its schedule's active state.
                         foreach (CoreDSO item in landingMs)
                         {
-                            var item1 = item.ToDataServiceObject() as JalvaroClearanceLandingMatrix;
-                            if (item1 != null)
+                            var clearanceLandingMatrix = item.ToDataServiceObject() as JalvaroClearanceLandingMatrix;
+                            if (clearanceLandingMatrix != null)
                             {
-                                FindScheduleObject(((JalvaroClearanceLandingMatrix)item1).ScheduleIndex);
+                                FindScheduleObject(((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ScheduleIndex);
                                 if (elevatorNpsclList.Count > 0)
                                 {
-                                    if (elevatorNpsclList.ContainsKey(((JalvaroClearanceLandingMatrix)item1).ElevatorObjectID))
+                                    if (elevatorNpsclList.ContainsKey(((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ElevatorObjectID))
                                     {
                                         List<int> viaList;
-                                        elevatorNpsclList.TryGetValue(((JalvaroClearanceLandingMatrix)item1)
+                                        elevatorNpsclList.TryGetValue(((JalvaroClearanceLandingMatrix)clearanceLandingMatrix)
                                             .ElevatorObjectID, out viaList);
 
                                         if (viaList.Count > 0)
                                         {
-                                            if (!viaList.Contains(((JalvaroClearanceLandingMatrix)item1).ClearanceIndex))
+                                            if (!viaList.Contains(((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ClearanceIndex))
                                             {
-                                                viaList.Add(((JalvaroClearanceLandingMatrix)item1).ClearanceIndex);
-                                                elevatorNpsclList[((JalvaroClearanceLandingMatrix)item1).ElevatorObjectID] = viaList;
+                                                viaList.Add(((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ClearanceIndex);
+                                                elevatorNpsclList[((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ElevatorObjectID] = viaList;
                                             }
                                         }
                                     }
                                     else
                                     {
-                                        elevatorNpsclList[((JalvaroClearanceLandingMatrix)item1).ElevatorObjectID] = new List<int> { ((JalvaroClearanceLandingMatrix)item1).ClearanceIndex };
+                                        elevatorNpsclList[((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ElevatorObjectID] = new List<int> { ((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ClearanceIndex };
                                     }
                                 }
                                 else
                                 {
-                                    elevatorNpsclList[((JalvaroClearanceLandingMatrix)item1).ElevatorObjectID] = new List<int> { ((JalvaroClearanceLandingMatrix)item1).ClearanceIndex };
+                                    elevatorNpsclList[((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ElevatorObjectID] = new List<int> { ((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ClearanceIndex };
                                 }
                             }
                         }
@@ -591,11 +591,11 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObej
                         //Update Global Objects Array with new data
                         foreach (var item in landingMatrixForSchedule)
                         {
-                            var item1 = item.ToDataServiceObject() as JalvaroClearanceLandingMatrix;
-                            if (item1 != null)
+                            var clearanceLandingMatrix = item.ToDataServiceObject() as JalvaroClearanceLandingMatrix;
+                            if (clearanceLandingMatrix != null)
                             {
                                 var scheduleObject =
-                                    FindScheduleObject(((JalvaroClearanceLandingMatrix) item1).ScheduleIndex);
+                                    FindScheduleObject(((JalvaroClearanceLandingMatrix) clearanceLandingMatrix).ScheduleIndex);
 
                                 // This mirrors the active path but keeps only schedules that are
                                 // now inactive, and the aggregation below is told false.
@@ -603,29 +603,29 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObej
                                 {
                                     if (elevatorNZoneList.Count > 0)
                                     {
-                                        if (elevatorNZoneList.ContainsKey(((JalvaroClearanceLandingMatrix) item1).ElevatorObjectID))
+                                        if (elevatorNZoneList.ContainsKey(((JalvaroClearanceLandingMatrix) clearanceLandingMatrix).ElevatorObjectID))
                                         {
                                             List<int> viaZoneList;
 
-                                            elevatorNZoneList.TryGetValue(((JalvaroClearanceLandingMatrix) item1).ElevatorObjectID, out viaZoneList);
+                                            elevatorNZoneList.TryGetValue(((JalvaroClearanceLandingMatrix) clearanceLandingMatrix).ElevatorObjectID, out viaZoneList);
 
                                             if (viaZoneList.Count > 0)
                                             {
-                                                if (!viaZoneList.Contains(((JalvaroClearanceLandingMatrix) item1).ScheduleIndex))
+                                                if (!viaZoneList.Contains(((JalvaroClearanceLandingMatrix) clearanceLandingMatrix).ScheduleIndex))
                                                 {
-                                                    viaZoneList.Add(((JalvaroClearanceLandingMatrix) item1).ScheduleIndex);
-                                                    elevatorNZoneList[((JalvaroClearanceLandingMatrix) item1).ElevatorObjectID] = viaZoneList;
+                                                    viaZoneList.Add(((JalvaroClearanceLandingMatrix) clearanceLandingMatrix).ScheduleIndex);
+                                                    elevatorNZoneList[((JalvaroClearanceLandingMatrix) clearanceLandingMatrix).ElevatorObjectID] = viaZoneList;
                                                 }
                                             }
                                         }
                                         else
                                         {
-                                            elevatorNZoneList[((JalvaroClearanceLandingMatrix) item1).ElevatorObjectID] = new List<int> {((JalvaroClearanceLandingMatrix) item1).ScheduleIndex};
+                                            elevatorNZoneList[((JalvaroClearanceLandingMatrix) clearanceLandingMatrix).ElevatorObjectID] = new List<int> {((JalvaroClearanceLandingMatrix) clearanceLandingMatrix).ScheduleIndex};
                                         }
                                     }
                                     else
                                     {
-                                        elevatorNZoneList[((JalvaroClearanceLandingMatrix) item1).ElevatorObjectID] = new List<int> {((JalvaroClearanceLandingMatrix) item1).ScheduleIndex};
+                                        elevatorNZoneList[((JalvaroClearanceLandingMatrix) clearanceLandingMatrix).ElevatorObjectID] = new List<int> {((JalvaroClearanceLandingMatrix) clearanceLandingMatrix).ScheduleIndex};
                                     }
                                 }
                             }
@@ -633,35 +633,35 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObej
 
                         foreach (var item in landingMs)
                         {
-                            var item1 = item.ToDataServiceObject() as JalvaroClearanceLandingMatrix;
-                            if (item1 != null)
+                            var clearanceLandingMatrix = item.ToDataServiceObject() as JalvaroClearanceLandingMatrix;
+                            if (clearanceLandingMatrix != null)
                             {
-                                FindScheduleObject(((JalvaroClearanceLandingMatrix) item1).ScheduleIndex);
+                                FindScheduleObject(((JalvaroClearanceLandingMatrix) clearanceLandingMatrix).ScheduleIndex);
                                 if (elevatorNpsclList.Count > 0)
                                 {
-                                    if (elevatorNpsclList.ContainsKey(((JalvaroClearanceLandingMatrix)item1).ElevatorObjectID))
+                                    if (elevatorNpsclList.ContainsKey(((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ElevatorObjectID))
                                     {
                                         List<int> viaList;
-                                        elevatorNpsclList.TryGetValue(((JalvaroClearanceLandingMatrix)item1).
+                                        elevatorNpsclList.TryGetValue(((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).
                                             ElevatorObjectID, out viaList);
 
                                         if (viaList.Count > 0)
                                         {
-                                            if (!viaList.Contains(((JalvaroClearanceLandingMatrix)item1).ClearanceIndex))
+                                            if (!viaList.Contains(((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ClearanceIndex))
                                             {
-                                                viaList.Add(((JalvaroClearanceLandingMatrix)item1).ClearanceIndex);
-                                                elevatorNpsclList[((JalvaroClearanceLandingMatrix)item1).ElevatorObjectID] = viaList;
+                                                viaList.Add(((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ClearanceIndex);
+                                                elevatorNpsclList[((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ElevatorObjectID] = viaList;
                                             }
                                         }
                                     }
                                     else
                                     {
-                                        elevatorNpsclList[((JalvaroClearanceLandingMatrix)item1).ElevatorObjectID] = new List<int> { ((JalvaroClearanceLandingMatrix)item1).ClearanceIndex };
+                                        elevatorNpsclList[((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ElevatorObjectID] = new List<int> { ((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ClearanceIndex };
                                     }
                                 }
                                 else
                                 {
-                                    elevatorNpsclList[((JalvaroClearanceLandingMatrix)item1).ElevatorObjectID] = new List<int> { ((JalvaroClearanceLandingMatrix)item1).ClearanceIndex };
+                                    elevatorNpsclList[((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ElevatorObjectID] = new List<int> { ((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ClearanceIndex };
                                 }
                             }
                         }
@@ -709,58 +709,58 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObej
                 //Update Global Objects Array with new data
                 foreach (var item in landingMatrixForSchedule)
                 {
-                    var item1 = item.ToDataServiceObject() as JalvaroClearanceLandingMatrix;
-                    if (item1 != null)
+                    var clearanceLandingMatrix = item.ToDataServiceObject() as JalvaroClearanceLandingMatrix;
+                    if (clearanceLandingMatrix != null)
                     {
-                        var scheduleObject = FindScheduleObject(((JalvaroClearanceLandingMatrix)item1).ScheduleIndex);
+                        var scheduleObject = FindScheduleObject(((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ScheduleIndex);
                         if (scheduleObject != null && scheduleObject.Active)
                         {
                             if (elevatorNZoneList.Count > 0)
                             {
-                                if (elevatorNZoneList.ContainsKey(((JalvaroClearanceLandingMatrix)item1).ElevatorObjectID))
+                                if (elevatorNZoneList.ContainsKey(((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ElevatorObjectID))
                                 {
                                     List<int> viaZoneList;
-                                    elevatorNZoneList.TryGetValue(((JalvaroClearanceLandingMatrix)item1).
+                                    elevatorNZoneList.TryGetValue(((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).
                                         ElevatorObjectID, out viaZoneList);
 
                                     List<int> viaList;
-                                    elevatorNpsclList.TryGetValue(((JalvaroClearanceLandingMatrix)item1).
+                                    elevatorNpsclList.TryGetValue(((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).
                                         ElevatorObjectID, out viaList);
 
                                     if (viaZoneList.Count > 0)
                                     {
-                                        if (!viaZoneList.Contains(((JalvaroClearanceLandingMatrix)item1).ScheduleIndex))
+                                        if (!viaZoneList.Contains(((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ScheduleIndex))
                                         {
-                                            viaZoneList.Add(((JalvaroClearanceLandingMatrix)item1).ScheduleIndex);
-                                            elevatorNZoneList[((JalvaroClearanceLandingMatrix)item1).
+                                            viaZoneList.Add(((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ScheduleIndex);
+                                            elevatorNZoneList[((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).
                                                 ElevatorObjectID] = viaZoneList;
                                         }
                                     }
 
                                     if (viaList.Count > 0)
                                     {
-                                        if (!viaList.Contains(((JalvaroClearanceLandingMatrix)item1).ClearanceIndex))
+                                        if (!viaList.Contains(((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ClearanceIndex))
                                         {
-                                            viaList.Add(((JalvaroClearanceLandingMatrix)item1).ClearanceIndex);
-                                            elevatorNpsclList[((JalvaroClearanceLandingMatrix)item1).
+                                            viaList.Add(((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ClearanceIndex);
+                                            elevatorNpsclList[((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).
                                                 ElevatorObjectID] = viaList;
                                         }
                                     }
                                 }
                                 else
                                 {
-                                    elevatorNZoneList[((JalvaroClearanceLandingMatrix)item1).ElevatorObjectID]
-                                        = new List<int> { ((JalvaroClearanceLandingMatrix)item1).ScheduleIndex };
-                                    elevatorNpsclList[((JalvaroClearanceLandingMatrix)item1).ElevatorObjectID]
-                                        = new List<int> { ((JalvaroClearanceLandingMatrix)item1).ClearanceIndex };
+                                    elevatorNZoneList[((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ElevatorObjectID]
+                                        = new List<int> { ((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ScheduleIndex };
+                                    elevatorNpsclList[((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ElevatorObjectID]
+                                        = new List<int> { ((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ClearanceIndex };
                                 }
                             }
                             else
                             {
-                                elevatorNZoneList[((JalvaroClearanceLandingMatrix)item1).ElevatorObjectID]
-                                    = new List<int> { ((JalvaroClearanceLandingMatrix)item1).ScheduleIndex };
-                                elevatorNpsclList[((JalvaroClearanceLandingMatrix)item1).ElevatorObjectID]
-                                    = new List<int> { ((JalvaroClearanceLandingMatrix)item1).ClearanceIndex };
+                                elevatorNZoneList[((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ElevatorObjectID]
+                                    = new List<int> { ((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ScheduleIndex };
+                                elevatorNpsclList[((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ElevatorObjectID]
+                                    = new List<int> { ((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ClearanceIndex };
                             }
                         }
                     }
@@ -818,21 +818,21 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObej
                     // Each comma-separated value becomes its own command, e.g. "3,7" produces
                     // Zone_3_Access_Allow and Zone_7_Access_Allow. Its position in the list is
                     // passed along as cl.
-                    var iCLNumberTemp = ((List<string>)((JalvaroUnrestrictedCLM)unrestrictedCLM).UnrestrictedLandingMatrixValues.ToString().Split(',').ToList());
+                    var unrestrictedLandingMatrixValues = ((List<string>)((JalvaroUnrestrictedCLM)unrestrictedCLM).UnrestrictedLandingMatrixValues.ToString().Split(',').ToList());
 
-                    for (int cl = 0; cl < iCLNumberTemp.Count; cl++)
+                    for (int cl = 0; cl < unrestrictedLandingMatrixValues.Count; cl++)
                     {
                         var commands = string.Empty;
                         var zonelist = string.Empty;
 
                         if (activeFlag)
                         {
-                            commands = "Zone_" + iCLNumberTemp[cl] + "_Access_Allow";
+                            commands = "Zone_" + unrestrictedLandingMatrixValues[cl] + "_Access_Allow";
                             zonelist= "Allow";
                         }
                         else
                         {
-                            commands = "Zone_" + iCLNumberTemp[cl] + "_Access_Restrict";
+                            commands = "Zone_" + unrestrictedLandingMatrixValues[cl] + "_Access_Restrict";
                             zonelist = "Restrict";
                         }
                         if (!string.IsNullOrEmpty(commands))
@@ -1181,18 +1181,18 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObej
                     {
                         foreach (var item in dsZoneMapCollection)
                         {
-                            var item1 = item as JalvaroZoneFloorMapObject;
-                            if (item1 != null)
+                            var zoneFloorMap = item as JalvaroZoneFloorMapObject;
+                            if (zoneFloorMap != null)
                             {
-                                if (activeScheduleList.Contains(((JalvaroZoneFloorMap)item1).ZoneNumber.ToString(CultureInfo.InvariantCulture)))
+                                if (activeScheduleList.Contains(((JalvaroZoneFloorMap)zoneFloorMap).ZoneNumber.ToString(CultureInfo.InvariantCulture)))
                                 {
-                                    authorizedZoneNumbers += ((JalvaroZoneFloorMap)item1).ZoneNumber.ToString(CultureInfo.InvariantCulture) + ",";
+                                    authorizedZoneNumbers += ((JalvaroZoneFloorMap)zoneFloorMap).ZoneNumber.ToString(CultureInfo.InvariantCulture) + ",";
                                 }
                                 else
                                 {
-                                    unauthorizedZoneNumbers += ((JalvaroZoneFloorMap)item1).ZoneNumber.ToString(CultureInfo.InvariantCulture) + ",";
+                                    unauthorizedZoneNumbers += ((JalvaroZoneFloorMap)zoneFloorMap).ZoneNumber.ToString(CultureInfo.InvariantCulture) + ",";
                                 }
-                                allZoneNumbers += ((JalvaroZoneFloorMap)item1).ZoneNumber.ToString(CultureInfo.InvariantCulture) + ",";
+                                allZoneNumbers += ((JalvaroZoneFloorMap)zoneFloorMap).ZoneNumber.ToString(CultureInfo.InvariantCulture) + ",";
                             }
                         }
                     }
