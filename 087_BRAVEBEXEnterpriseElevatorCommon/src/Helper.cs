@@ -101,9 +101,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Common
             try
             {
 
-                var result = BaseServerComponent.GetObjectFromCache(typeObject, property, propertyValues);
-            
-                return result;
+                return BaseServerComponent.GetObjectFromCache(typeObject, property, propertyValues);
             }
             catch (Exception ex)
             {
