@@ -205,9 +205,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.ElevatorAddin
 
 			_objectSelector.ObjectSelectionMode = SelectionMode.Single;
 
-			var result = _objectSelector.ShowDialog();
-
-			if (result != true || _objectSelector.SelectedObjectList.Count == 0) return;
+			if (_objectSelector.ShowDialog() != true || _objectSelector.SelectedObjectList.Count == 0) return;
 
 			var dso = _objectSelector.SelectedObjectList[0] as CoreDSO;
 
@@ -254,9 +252,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.ElevatorAddin
 
 			_objectSelector.ObjectSelectionMode = SelectionMode.Single;
 
-			bool? result = _objectSelector.ShowDialog();
-
-			if (result != true || _objectSelector.SelectedObjectList.Count == 0) return;
+			if (_objectSelector.ShowDialog() != true || _objectSelector.SelectedObjectList.Count == 0) return;
 
 			CoreDSO dso = _objectSelector.SelectedObjectList[0] as CoreDSO;
 
@@ -281,9 +277,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.ElevatorAddin
 			var _objectSelector = new ObjectSelectorWindow(typeof(GroupLite), whereClause, objectArray, true);
 			_objectSelector.ObjectSelectionMode = SelectionMode.Single;
 
-			var result = _objectSelector.ShowDialog();
-
-			if (result != true || _objectSelector.SelectedObjectList.Count == 0) return;
+			if (_objectSelector.ShowDialog() != true || _objectSelector.SelectedObjectList.Count == 0) return;
 
 			var dso = _objectSelector.SelectedObjectList[0] as CoreDSO;
 
