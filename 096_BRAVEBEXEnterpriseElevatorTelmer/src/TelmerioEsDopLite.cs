@@ -469,9 +469,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.LiteObjects
         {
             get
             {
-                HealthStates healthStatus = HealthMonitoringHelper.GetHealthStateBitMask(HealthMonitoringHelper.GetHealthStatus(this.CommunicationStatus));
-
-                return healthStatus;
+                return HealthMonitoringHelper.GetHealthStateBitMask(HealthMonitoringHelper.GetHealthStatus(this.CommunicationStatus));
             }
         }
 
