@@ -597,8 +597,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
                                 // ContainsKey followed by TryAdd can race with another thread.
                                 // Only the thread whose TryAdd succeeds resumes the queue, so each
                                 // packet ID resumes it at most once.
-                                var flag = EsObject.ProcessedUnRestrictedPackeIDs.TryAdd(packetId, DateTime.Now);
-                                if (flag == true)
+                                if (EsObject.ProcessedUnRestrictedPackeIDs.TryAdd(packetId, DateTime.Now) == true)
                                 {                                    
                                     EsObject.UnrestructionZoneAccessPacketID = packetId;
                                     ResumeUnresrtictedZoneQueue();                                    
@@ -634,8 +633,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
 
                             if (!EsObject.ProcessedUnRestrictedPackeIDs.ContainsKey(packetId))
                             {
-                                var flag = EsObject.ProcessedUnRestrictedPackeIDs.TryAdd(packetId, DateTime.Now);
-                                if (flag == true)
+                                if (EsObject.ProcessedUnRestrictedPackeIDs.TryAdd(packetId, DateTime.Now) == true)
                                 {                                    
                                     EsObject.UnrestructionZoneAccessPacketID = packetId;
                                     ResumeUnresrtictedZoneQueue();                                    
@@ -670,8 +668,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
 
                             if (!EsObject.ProcessedUnRestrictedPackeIDs.ContainsKey(packetId))
                             {
-                                var flag = EsObject.ProcessedUnRestrictedPackeIDs.TryAdd(packetId, DateTime.Now);
-                                if (flag == true)
+                                if (EsObject.ProcessedUnRestrictedPackeIDs.TryAdd(packetId, DateTime.Now) == true)
                                 {                                    
                                     EsObject.UnrestructionZoneAccessPacketID = packetId;
                                     ResumeUnresrtictedZoneQueue();                                   
@@ -734,8 +731,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
 
                             if (!EsObject.ProcessedUnRestrictedPackeIDs.ContainsKey(packetId))
                             {
-                                var flag = EsObject.ProcessedUnRestrictedPackeIDs.TryAdd(packetId, DateTime.Now);
-                                if (flag == true)
+                                if (EsObject.ProcessedUnRestrictedPackeIDs.TryAdd(packetId, DateTime.Now) == true)
                                 {                                    
                                     EsObject.UnrestructionZoneAccessPacketID = packetId;
                                     ResumeUnresrtictedZoneQueue();                                    

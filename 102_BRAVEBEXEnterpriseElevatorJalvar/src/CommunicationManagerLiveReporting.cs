@@ -128,8 +128,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
                 {
                     ElevatorDriverInstance.JournalOffline(elevatorSystemObject, PortNumber.ToString() + ": " +  Properties.Resources.LiveReportingPortStatus);
                     
-                    var state = LiveReportingStatusEnum.Offline;
-                    JalvaroLiveReportingPorts.SetLiveReportingStatus(elevatorSystemObject.ObjectID, PortNumber, state);
+                    JalvaroLiveReportingPorts.SetLiveReportingStatus(elevatorSystemObject.ObjectID, PortNumber, LiveReportingStatusEnum.Offline);
                 }
 
             }

@@ -111,10 +111,9 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
                         {
                             var personnelData = new PersonnelMessage();
                             personnelData.PersonID = _personnel.ObjectID.ToString(CultureInfo.InvariantCulture);
-                            var personnelMessage1 = personnelData;
                             if (elevatorSystem.ComManager != null && elevatorSystem.ComManager.ConnectionStatus)
                             {
-                                elevatorSystem.ComManager.DispatchPersonnelData(personnelMessage1, true, DateTime.UtcNow.Ticks);
+                                elevatorSystem.ComManager.DispatchPersonnelData(personnelData, true, DateTime.UtcNow.Ticks);
                             }
                             // Cleared even when the controller is not connected, matching the add
                             // path.
