@@ -219,8 +219,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.ElevatorAddin
             // The group number is checked first and stops the save on failure, so at most one
             // message box is shown per save attempt. The name check runs only when a dso is
             // supplied.
-            bool result = ValidateGroupID( );
-            if (!result)
+            if (!ValidateGroupID( ))
             {
                 return false;
             }
