@@ -15,8 +15,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.KioskAddin
         {
             // The value's text, such as an enum member name, is the resource key, so value must
             // not be null.
-            var res = ManagedResources.FindResourceString(value.ToString());
-            return res;
+            return ManagedResources.FindResourceString(value.ToString());
         }
 
         public object ConvertBack(object value, System.Type targetType, object parameter, CultureInfo culture)

@@ -237,8 +237,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.KioskAddin
             {
                 ScheduleLandingMatrixGridView.BeginEdit();
                 var lObjectSelector = new ObjectSelectorWindow(new[] { typeof(BelreRenESDefaultLandingMatrixLite) }, true) { ObjectSelectionMode = SelectionMode.Single };
-                var result = lObjectSelector.ShowDialog();
-                if (result != true)
+                if (lObjectSelector.ShowDialog() != true)
                     return;
 
                 if (lObjectSelector.SelectedObjectList.Count == 0)
