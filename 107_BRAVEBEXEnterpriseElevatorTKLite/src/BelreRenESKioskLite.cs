@@ -460,8 +460,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.LiteObjects
         {
             get
             {
-                HealthStates state = HealthMonitoringHelper.GetHealthStatus(this.CommunicationStatus);
-                return HealthMonitoringHelper.GetHealthStateBitMask(state);
+                return HealthMonitoringHelper.GetHealthStateBitMask(HealthMonitoringHelper.GetHealthStatus(this.CommunicationStatus));
             }
         }
 

@@ -221,8 +221,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.LiteObjects
             {
                 // Health comes only from CommunicationStatus, which is mapped to a health state
                 // and then to its bit mask.
-                HealthStates hs = HealthMonitoringHelper.GetHealthStatus(this.CommunicationStatus);
-                return HealthMonitoringHelper.GetHealthStateBitMask(hs);
+                return HealthMonitoringHelper.GetHealthStateBitMask(HealthMonitoringHelper.GetHealthStatus(this.CommunicationStatus));
             }
         }
 
