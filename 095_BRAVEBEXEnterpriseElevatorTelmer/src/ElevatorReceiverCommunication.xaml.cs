@@ -249,15 +249,15 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ElevatorAddin
             {
                 if (window.SelectedObjectList.Count != 0)
                 {
-                    CoreDSO tempObject = window.SelectedObjectList[0] as CoreDSO;
-                    if (tempObject != null)
+                    CoreDSO selectedGroup = window.SelectedObjectList[0] as CoreDSO;
+                    if (selectedGroup != null)
                     {
                         if (elevatorLite != null)
                         {
                             int sysFuncID;
                             // If parsing fails, sysFuncID stays 0, the same value the Remove
                             // handlers use to clear a field.
-                            int.TryParse(tempObject["ObjectID"].ToString(), out sysFuncID);
+                            int.TryParse(selectedGroup["ObjectID"].ToString(), out sysFuncID);
                             elevatorLite.ExemptionGroup = sysFuncID;
                         }
                     }

@@ -22,14 +22,14 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ElevatorAddin
                 return;
             }
 
-            OtisEsLite temp = GuiStaticLibrary.GetLiteDsoFromCoreDso(_dataObject) as OtisEsLite;
-            if (temp == null)
+            OtisEsLite otisEsLite = GuiStaticLibrary.GetLiteDsoFromCoreDso(_dataObject) as OtisEsLite;
+            if (otisEsLite == null)
             {
                 return;
             }
 
             // A health state with no case here leaves _currentKey at its previous value.
-            switch (temp.HealthStatus)
+            switch (otisEsLite.HealthStatus)
             {
                 case JALBERIO.Unified.Client.Core.Misc.HealthStates.HealthUnknown: _currentKey = (int)key.ServerHealthUnknown; break;
                 case JALBERIO.Unified.Client.Core.Misc.HealthStates.Normal: _currentKey = (int)key.ServerHealthNormal; break;
