@@ -65,12 +65,12 @@ namespace BRAVEBEX.Enterprise.Elevator.OTISVictorJournalHelper
                     else
                         secondaryObject = (CoreDSO)journalHelper.MessageObjects[1];
                 }
-                object strObject1 = null;
-                object strObject2 = null;
-                object strObject3 = null;
-                object strObject4 = null;
-                object strObject5 = null;
-                object strObject6 = null;
+                object bank = null;
+                object car = null;
+                object objectName = null;
+                object destination = null;
+                object directionDesignation = null;
+                object destinationSide = null;
 
 
                 // Only these two format names produce an entry; any other name returns without
@@ -79,15 +79,15 @@ namespace BRAVEBEX.Enterprise.Elevator.OTISVictorJournalHelper
                 {
                     case "JournalOTISElevatorMessageFormatString":
                         {
-                            strObject3 = paramDictionary["Object"];
-                            strObject1 = paramDictionary["Bank"];
-                            strObject2 = paramDictionary["Car"];
-                            strObject4 = paramDictionary["Destination"];
-                            strObject6 = paramDictionary["DestinationSide"];
+                            objectName = paramDictionary["Object"];
+                            bank = paramDictionary["Bank"];
+                            car = paramDictionary["Car"];
+                            destination = paramDictionary["Destination"];
+                            destinationSide = paramDictionary["DestinationSide"];
 
                             // The format takes Object, Bank, Car, Destination and DestinationSide
-                            // in that order, which differs from the variable numbering.
-                            OTISVictorJournalMessageTypes.JournalOTISElevatorMessageFormat.JournalOTISElevatorMessageFormatString messageFormat = new OTISVictorJournalMessageTypes.JournalOTISElevatorMessageFormat.JournalOTISElevatorMessageFormatString(primaryObject, strObject3, strObject1, strObject2, strObject4, strObject6);
+                            // in that order.
+                            OTISVictorJournalMessageTypes.JournalOTISElevatorMessageFormat.JournalOTISElevatorMessageFormatString messageFormat = new OTISVictorJournalMessageTypes.JournalOTISElevatorMessageFormat.JournalOTISElevatorMessageFormatString(primaryObject, objectName, bank, car, destination, destinationSide);
                             journalTransport = JournalTransport.CreateJournalTransport(typeof(JournalOTISElevatorMessage), messageFormat);
 
                         }
@@ -96,14 +96,14 @@ namespace BRAVEBEX.Enterprise.Elevator.OTISVictorJournalHelper
 
                     case "JournalOTISElevatorMessageFormatLandingSelectionFailedString":
                         {
-                            strObject3 = paramDictionary["Object"];
-                            strObject4 = paramDictionary["Destination"];
-                            strObject5 = paramDictionary["DirectionDesignation"];
-                            strObject6 = paramDictionary["DestinationSide"];
+                            objectName = paramDictionary["Object"];
+                            destination = paramDictionary["Destination"];
+                            directionDesignation = paramDictionary["DirectionDesignation"];
+                            destinationSide = paramDictionary["DestinationSide"];
 
                             // Here DestinationSide is passed before DirectionDesignation; each key
                             // read above must exist or the lookup throws.
-                            OTISVictorJournalMessageTypes.JournalOTISElevatorMessageFormat.JournalOTISElevatorMessageFormatLandingSelectionFailedString messageFormat = new OTISVictorJournalMessageTypes.JournalOTISElevatorMessageFormat.JournalOTISElevatorMessageFormatLandingSelectionFailedString(primaryObject, strObject3, strObject4, strObject6, strObject5);
+                            OTISVictorJournalMessageTypes.JournalOTISElevatorMessageFormat.JournalOTISElevatorMessageFormatLandingSelectionFailedString messageFormat = new OTISVictorJournalMessageTypes.JournalOTISElevatorMessageFormat.JournalOTISElevatorMessageFormatLandingSelectionFailedString(primaryObject, objectName, destination, destinationSide, directionDesignation);
                             journalTransport = JournalTransport.CreateJournalTransport(typeof(JournalOTISElevatorMessage), messageFormat);
 
                         }
