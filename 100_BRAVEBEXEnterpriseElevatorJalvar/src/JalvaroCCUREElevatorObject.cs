@@ -696,11 +696,11 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.CCURE.Objects
                         // partition untouched.
                         ValidateChangePartition(currentOperator, newPartitionID);
                         PartitionID = newPartitionID;
-                        object[] temparg = { GUID };
+                        object[] queryArgs = { GUID };
                         // Call types tied to this elevator by GUID are pulled into the container
                         // so they move with it. Items already present are skipped, so none is
                         // added twice.
-                        using (var callTypeCollection = ClientServerConnection.Instance.FindCollection(typeof(JalvaroCCURECallTypeObject), "ElevatorGuid = ?", temparg) as DataServiceCollection)
+                        using (var callTypeCollection = ClientServerConnection.Instance.FindCollection(typeof(JalvaroCCURECallTypeObject), "ElevatorGuid = ?", queryArgs) as DataServiceCollection)
                         {
                             if (callTypeCollection != null)
                             {
