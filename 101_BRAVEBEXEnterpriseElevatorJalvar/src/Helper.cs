@@ -17,7 +17,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ProtocolMessages
         {
             // Each array length is summed before the null check below, so a null argument, or a
             // null element, fails here and the check that follows never gets to act.
-            var baned = new byte[arrays.Sum(a => a.Length)];
+            var combined = new byte[arrays.Sum(a => a.Length)];
             var offset = 0;
 
           
@@ -27,12 +27,12 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ProtocolMessages
                 {
                     // Arrays are copied in argument order, so the header passed first stays in
                     // front of the body.
-                    Buffer.BlockCopy(data, 0, baned, offset, data.Length);
+                    Buffer.BlockCopy(data, 0, combined, offset, data.Length);
                     offset += data.Length;
                 }
             }
 
-            return baned;
+            return combined;
 
         }
     }

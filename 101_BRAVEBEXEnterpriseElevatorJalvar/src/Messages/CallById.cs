@@ -43,8 +43,8 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ProtocolMessages.Messages
             byte[] messageHeader = MessageHeader.Serialize();
             // The body is terminal then person ID, each ending with a pipe, e.g. "T1|123|". A null
             // value gives an empty field.
-            string baudoText = TerminalID + "|" + PersonID + "|";
-            return Helper.Combine(messageHeader, Encoding.ASCII.GetBytes(baudoText));
+            string bodyText = TerminalID + "|" + PersonID + "|";
+            return Helper.Combine(messageHeader, Encoding.ASCII.GetBytes(bodyText));
         }
 
         /// <summary>

@@ -48,8 +48,8 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ProtocolMessages.Messages
             byte[] messageHeader = MessageHeader.Serialize();
             // The body fields are in the order terminal, profile, user, each ending with a pipe. A
             // null field becomes an empty field, e.g. "T1||5|".
-            string baudoText = TerminalID + "|" + ProfileName + "|" + UserNumber + "|";
-            return Helper.Combine(messageHeader, Encoding.ASCII.GetBytes(baudoText));
+            string bodyText = TerminalID + "|" + ProfileName + "|" + UserNumber + "|";
+            return Helper.Combine(messageHeader, Encoding.ASCII.GetBytes(bodyText));
         }
 
         /// <summary>

@@ -51,8 +51,8 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ProtocolMessages.Messages
             byte[] messageHeader = MessageHeader.Serialize();
             // Field order is terminal, destination floor, person ID, e.g. "T1|12|123|". The order
             // matters to the receiver, so keep it when adding fields.
-            string baudoText = TerminalID + "|" + DestinationFloor + "|" + PersonID + "|";
-            return Helper.Combine(messageHeader, Encoding.ASCII.GetBytes(baudoText));
+            string bodyText = TerminalID + "|" + DestinationFloor + "|" + PersonID + "|";
+            return Helper.Combine(messageHeader, Encoding.ASCII.GetBytes(bodyText));
         }
         /// <summary>
         /// Deserialize the specified data.

@@ -44,8 +44,8 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ProtocolMessages.Messages
         {
             byte[] messageHeader = MessageHeader.Serialize();
             // A leading pipe is added, which leaves the first field empty, e.g. "|CMD|".
-            string baudoText = "|" + EmergencyCmd + "|";
-            return Helper.Combine(messageHeader, Encoding.ASCII.GetBytes(baudoText));
+            string bodyText = "|" + EmergencyCmd + "|";
+            return Helper.Combine(messageHeader, Encoding.ASCII.GetBytes(bodyText));
         }
 
         #endregion IMessage

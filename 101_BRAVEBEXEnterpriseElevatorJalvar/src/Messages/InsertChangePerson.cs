@@ -45,14 +45,14 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ProtocolMessages.Messages
             // Twelve fields are written in a fixed order, each ending with a pipe. Null fields
             // become empty fields, and the text is not trimmed to the lengths noted on
             // PersonnelMessage.
-            string baudoText = this.Personnel.PersonID + "|" + Personnel.FamilyName + "|" + Personnel.FirstName + "|" + Personnel.Company + "|" + Personnel.Enterprise + "|" + Personnel.Department + "|" + Personnel.ProfileName + "|" + Personnel.BatchNumber1 + "|" + Personnel.BatchNumber2 + "|" + Personnel.BatchNumber3 + "|" + Personnel.EntryDate + "|" + Personnel.ExitDate + "|";
+            string bodyText = this.Personnel.PersonID + "|" + Personnel.FamilyName + "|" + Personnel.FirstName + "|" + Personnel.Company + "|" + Personnel.Enterprise + "|" + Personnel.Department + "|" + Personnel.ProfileName + "|" + Personnel.BatchNumber1 + "|" + Personnel.BatchNumber2 + "|" + Personnel.BatchNumber3 + "|" + Personnel.EntryDate + "|" + Personnel.ExitDate + "|";
             // Only v10 appends phone number and home floor, giving fourteen fields; every other
             // version sends twelve.
             if (ProtocolVersion == ProtocolVersionEnum.v10)
             {
-                baudoText = baudoText + Personnel.PhoneNumber + "|" + Personnel.HomeFloor + "|";
+                bodyText = bodyText + Personnel.PhoneNumber + "|" + Personnel.HomeFloor + "|";
             }
-            return Helper.Combine(messageHeader, Encoding.ASCII.GetBytes(baudoText));
+            return Helper.Combine(messageHeader, Encoding.ASCII.GetBytes(bodyText));
         }
 
         /// <summary>

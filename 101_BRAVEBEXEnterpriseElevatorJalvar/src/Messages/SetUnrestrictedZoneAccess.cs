@@ -68,8 +68,8 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ProtocolMessages.Messages
                 : JalvaroCallByTypes == CallByTypes.CallByProfileWithNack ? "||" : "";         
                 // This gives, for example, "5|ALL|" for a call by ID. TerminalID is an int, so a
                 // zero terminal is sent as "0" rather than as an empty field.
-                string baudoText = Unrestrictedzone.TerminalID.ToString(CultureInfo.InvariantCulture) + "|" + this.Unrestrictedzone.AccessAllowTemplate + checkCondition;
-                return Helper.Combine(messageHeader, Encoding.ASCII.GetBytes(baudoText));
+                string bodyText = Unrestrictedzone.TerminalID.ToString(CultureInfo.InvariantCulture) + "|" + this.Unrestrictedzone.AccessAllowTemplate + checkCondition;
+                return Helper.Combine(messageHeader, Encoding.ASCII.GetBytes(bodyText));
             
         }
     }

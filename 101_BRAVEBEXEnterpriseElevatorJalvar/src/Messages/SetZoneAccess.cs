@@ -51,9 +51,9 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ProtocolMessages.Messages
 
             // Each zone list is followed by its own keyword, e.g. "123|A1|Always|B2|None|". Null
             // lists leave the field empty but the keyword is still sent.
-            string baudoText = zone.PersonID + "|" + zone.Always + "|" + Always + "|" + zone.None + "|" + None + "|";
+            string bodyText = zone.PersonID + "|" + zone.Always + "|" + Always + "|" + zone.None + "|" + None + "|";
 
-            return Helper.Combine(messageHeader, Encoding.ASCII.GetBytes(baudoText));
+            return Helper.Combine(messageHeader, Encoding.ASCII.GetBytes(bodyText));
         }
 
         /// <summary>
