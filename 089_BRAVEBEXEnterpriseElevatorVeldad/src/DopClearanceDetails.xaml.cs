@@ -58,7 +58,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.DopClearanceAddin
         /// written once validation has passed. If no radio is ever checked, it keeps FloorSide's
         /// default value.
         /// </summary>
-        private FloorSide tempSide;
+        private FloorSide selectedSide;
         #endregion
 
         #region Constructor
@@ -228,7 +228,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.DopClearanceAddin
                 _dopClearanceLandingMatrixLite = DataObject as DopClearanceLandingMatrixLite;
                 // The staged side is applied only after both checks succeed, so a rejected save
                 // leaves HomeFloorSide untouched.
-                if(_dopClearanceLandingMatrixLite != null) _dopClearanceLandingMatrixLite.HomeFloorSide = tempSide;
+                if(_dopClearanceLandingMatrixLite != null) _dopClearanceLandingMatrixLite.HomeFloorSide = selectedSide;
 
                 return true;
             }
@@ -299,7 +299,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.DopClearanceAddin
             if (_dopClearanceLandingMatrixLite != null && _dopClearanceLandingMatrixLite.HomeFloorSide == FloorSide.FRONT)
             {
                 // Setting IsChecked raises the Checked handler, which copies the stored side into
-                // tempSide. An untouched save therefore keeps the loaded value.
+                // selectedSide. An untouched save therefore keeps the loaded value.
                 rdFront.IsChecked = true;
             }
             else if (_dopClearanceLandingMatrixLite != null && _dopClearanceLandingMatrixLite.HomeFloorSide == FloorSide.REAR)
@@ -399,8 +399,8 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.DopClearanceAddin
         {
             if (rdFront.IsChecked == true)
             {
-                tempSide = FloorSide.FRONT;
-                // Explicitly unchecks the other button so exactly one side is shown and tempSide
+                selectedSide = FloorSide.FRONT;
+                // Explicitly unchecks the other button so exactly one side is shown and selectedSide
                 // matches it.
                 rdRear.IsChecked = false;
             }
@@ -410,7 +410,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.DopClearanceAddin
         {
             if (rdRear.IsChecked == true)
             {
-                tempSide = FloorSide.REAR;
+                selectedSide = FloorSide.REAR;
                 // Mirrors RdFront_OnChecked: records Rear and clears Front.
                 rdFront.IsChecked = false;
             }
