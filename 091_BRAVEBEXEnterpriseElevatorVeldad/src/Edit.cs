@@ -151,26 +151,26 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.GlmAddin
             // Get the data from the _optionalArgs structure
             var dataObjectId = Utilities.GetArgValue(_optionalArgs, "DataObject", new object());
 
-            CoreDSO tmpCoreDso = null;
+            CoreDSO coreDso = null;
 
             if (dataObjectId is CoreDSO)
             {
-                tmpCoreDso = dataObjectId as CoreDSO;
+                coreDso = dataObjectId as CoreDSO;
             }
             else if (Utilities.GetArgValue(_optionalArgs, "DataObject", "0").Contains(","))
             {
                 var os = GuiStaticLibrary.XmlDeserializeObjectIdentifier(Utilities.GetArgValue(_optionalArgs, "DataObject", "0"));
 
-                tmpCoreDso = ClientServerConnection.Instance.FindCoreDSO(os, false) as CoreDSO;
+                coreDso = ClientServerConnection.Instance.FindCoreDSO(os, false) as CoreDSO;
             }
 
             // Translate the _dataObject into a new DSO
-            if (tmpCoreDso != null)
+            if (coreDso != null)
             {
                 // The DSO must map to a GlobalLandingMatrixLite, because its Name is read below.
-                _dataObject = GuiStaticLibrary.GetLiteDsoFromCoreDso(tmpCoreDso) as GlobalLandingMatrixLite;
+                _dataObject = GuiStaticLibrary.GetLiteDsoFromCoreDso(coreDso) as GlobalLandingMatrixLite;
 
-                var img = appServices.CreateUIElement(GuiStaticLibrary.GetClientTypeFromDsoType(tmpCoreDso.TypeFullName),
+                var img = appServices.CreateUIElement(GuiStaticLibrary.GetClientTypeFromDsoType(coreDso.TypeFullName),
                     "ClassImage", null) as Image;
 
                 if (img != null)

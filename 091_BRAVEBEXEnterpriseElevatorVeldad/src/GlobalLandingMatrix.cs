@@ -92,31 +92,31 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.GlmAddin
             CheckBox currentCheckBox = sender as CheckBox;
             if (currentCheckBox != null)
             {
-                string strtag = currentCheckBox.Content.ToString();
+                string floorLabel = currentCheckBox.Content.ToString();
 
                 // A null IsChecked converts to false and clears the bit.
                 if (Convert.ToBoolean(currentCheckBox.IsChecked))
                 {
                     // Each label holds exactly one of 'F' or 'R', so testing 'F' first cannot
                     // misread a rear label.
-                    if ((strtag).Contains('F'))
+                    if ((floorLabel).Contains('F'))
                     {
-                        SetLandingMatrix(Convert.ToInt32(strtag.Replace("F", "")), false, currentCheckBox.Tag.ToString());
+                        SetLandingMatrix(Convert.ToInt32(floorLabel.Replace("F", "")), false, currentCheckBox.Tag.ToString());
                     }
-                    else if ((strtag).Contains('R'))
+                    else if ((floorLabel).Contains('R'))
                     {
-                        SetLandingMatrix(Convert.ToInt32(strtag.Replace("R", "")), true, currentCheckBox.Tag.ToString());
+                        SetLandingMatrix(Convert.ToInt32(floorLabel.Replace("R", "")), true, currentCheckBox.Tag.ToString());
                     }
                 }
                 else
                 {
-                    if ((strtag).Contains('F'))
+                    if ((floorLabel).Contains('F'))
                     {
-                        ResetLandingMatrix(Convert.ToInt32(strtag.Replace("F", "")), false, currentCheckBox.Tag.ToString());
+                        ResetLandingMatrix(Convert.ToInt32(floorLabel.Replace("F", "")), false, currentCheckBox.Tag.ToString());
                     }
-                    else if ((strtag).Contains('R'))
+                    else if ((floorLabel).Contains('R'))
                     {
-                        ResetLandingMatrix(Convert.ToInt32(strtag.Replace("R", "")), true, currentCheckBox.Tag.ToString());
+                        ResetLandingMatrix(Convert.ToInt32(floorLabel.Replace("R", "")), true, currentCheckBox.Tag.ToString());
                     }
                 }
             }
@@ -259,8 +259,8 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.GlmAddin
                     cc.PageSize = Int32.MaxValue;
                     cc.PageNumber = 1;
                     cc.RemoteProxyOption = Core.RemoteProxyOption.DisableProxy;
-                    var bludsos = ClientServerConnection.Instance.FindObservableCollection(cc, false, CultureInfo.CurrentCulture) as ObservableDSOCollection;
-                    if ((bludsos != null) && (bludsos.Count > 0))
+                    var sameNameDsos = ClientServerConnection.Instance.FindObservableCollection(cc, false, CultureInfo.CurrentCulture) as ObservableDSOCollection;
+                    if ((sameNameDsos != null) && (sameNameDsos.Count > 0))
                     {
                         GuiStaticLibrary.DisplayMessageBox(JALBERIO.Unified.Client.Framework.ManagedResources.FindResourceString("VeldadexGLMAddin_NameNotUnique"),
                             JALBERIO.Unified.Client.Framework.ManagedResources.FindResourceString("VeldadexMessageBoxCaption"), MessageBoxButton.OK);
@@ -280,8 +280,8 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.GlmAddin
                         cc.PageSize = Int32.MaxValue;
                         cc.PageNumber = 1;
                         cc.RemoteProxyOption = Core.RemoteProxyOption.DisableProxy;
-                        var bludsos = ClientServerConnection.Instance.FindObservableCollection(cc, false, CultureInfo.CurrentCulture) as ObservableDSOCollection;
-                        if ((bludsos != null) && (bludsos.Count > 0))
+                        var sameNameDsos = ClientServerConnection.Instance.FindObservableCollection(cc, false, CultureInfo.CurrentCulture) as ObservableDSOCollection;
+                        if ((sameNameDsos != null) && (sameNameDsos.Count > 0))
                         {
                             GuiStaticLibrary.DisplayMessageBox(JALBERIO.Unified.Client.Framework.ManagedResources.FindResourceString("VeldadexGLMAddin_NameNotUnique"),
                                 JALBERIO.Unified.Client.Framework.ManagedResources.FindResourceString("VeldadexMessageBoxCaption"), MessageBoxButton.OK);
