@@ -56,7 +56,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ClmAddin
             DependencyProperty.Register("DataObject", typeof(object), typeof(DecClearanceDetails));
 
         // Home floor side selected with the radio buttons
-        private BRAVEBEX.Enterprise.Elevator.Telmerio.LiteObjects.Definitions.FloorSide tempSide;
+        private BRAVEBEX.Enterprise.Elevator.Telmerio.LiteObjects.Definitions.FloorSide selectedSide;
 
         #endregion
 
@@ -224,9 +224,9 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ClmAddin
                 _dopClearanceLandingMatrixLite = this.DataObject as TelmerioEsDopClearanceLandingMatrixLite;
                 if (_dopClearanceLandingMatrixLite != null)
                 {
-                    // tempSide changes only through the radio buttons. It keeps the enum default
+                    // selectedSide changes only through the radio buttons. It keeps the enum default
                     // if neither button was ever checked.
-                    _dopClearanceLandingMatrixLite.HomeFloorSide = tempSide;
+                    _dopClearanceLandingMatrixLite.HomeFloorSide = selectedSide;
                     if (_dopClearanceLandingMatrixLite.LandingMatrixValues == null)
                     {
                         _dopClearanceLandingMatrixLite.LandingMatrixValues = tempByte;
@@ -310,8 +310,8 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ClmAddin
             this.DataContext = this._dopClearanceLandingMatrixLite;
 
             // Setting IsChecked here raises the button's Checked handler, which copies the side
-            // into tempSide. A save without touching the buttons therefore keeps the stored side.
-            // A side that is neither Front nor Rear leaves both buttons clear and tempSide at its
+            // into selectedSide. A save without touching the buttons therefore keeps the stored side.
+            // A side that is neither Front nor Rear leaves both buttons clear and selectedSide at its
             // default.
             if (_dopClearanceLandingMatrixLite != null && _dopClearanceLandingMatrixLite.HomeFloorSide == FloorSide.FRONT)
             {
@@ -478,8 +478,8 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ClmAddin
         {
             if (this.rdFront.IsChecked == true)
             {
-                this.tempSide = FloorSide.FRONT;
-                // Unchecking rdRear raises Unchecked, not Checked, so tempSide stays Front.
+                this.selectedSide = FloorSide.FRONT;
+                // Unchecking rdRear raises Unchecked, not Checked, so selectedSide stays Front.
                 this.rdRear.IsChecked = false;
             }
         }
@@ -493,8 +493,8 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ClmAddin
         {
             if (this.rdRear.IsChecked == true)
             {
-                this.tempSide = FloorSide.REAR;
-                // Unchecking rdFront raises Unchecked, not Checked, so tempSide stays Rear.
+                this.selectedSide = FloorSide.REAR;
+                // Unchecking rdFront raises Unchecked, not Checked, so selectedSide stays Rear.
                 this.rdFront.IsChecked = false;
             }
         }
