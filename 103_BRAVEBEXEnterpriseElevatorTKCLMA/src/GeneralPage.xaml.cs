@@ -33,7 +33,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.CLMAddin
                                                                                               new UIPropertyMetadata(ManagedResources.FindResourceString("TKCLMAddin_Details")));
 
         private BelreRenESClearanceLandingMatrixLite _belreRenClearanceLandingMatrix;
-        private RegisterCallFloorSide _tempSide;
+        private RegisterCallFloorSide _selectedSide;
 
         public GeneralPage()
         {
@@ -58,7 +58,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.CLMAddin
             if (_belreRenClearanceLandingMatrix != null &&  _belreRenClearanceLandingMatrix.HomeFloorSide == RegisterCallFloorSide.FRONT)
             {
                 // Setting IsChecked raises RdFront_OnChecked, which copies the stored side into
-                // _tempSide. A save without touching the buttons therefore writes back the stored
+                // _selectedSide. A save without touching the buttons therefore writes back the stored
                 // side.
                 rdFront.IsChecked = true;
             }
@@ -136,7 +136,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.CLMAddin
                 }
             }
             // The side the user picked only reaches the stored object here, just before the copy.
-            _belreRenClearanceLandingMatrix.HomeFloorSide = _tempSide; 
+            _belreRenClearanceLandingMatrix.HomeFloorSide = _selectedSide; 
             
             _belreRenClearanceLandingMatrix.CopyTo(dso);
             return true;
@@ -254,9 +254,9 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.CLMAddin
         {
             if (rdFront.IsChecked.GetValueOrDefault() && rdFront.IsChecked != null)
             {
-                _tempSide = RegisterCallFloorSide.FRONT;
+                _selectedSide = RegisterCallFloorSide.FRONT;
                 // Unchecking raises Unchecked, not Checked, so RdRear_OnChecked does not run and
-                // _tempSide stays Front.
+                // _selectedSide stays Front.
                 rdRear.IsChecked = false;
             }
         }
@@ -264,9 +264,9 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.CLMAddin
         {
             if (rdRear.IsChecked.GetValueOrDefault() && rdRear.IsChecked != null)
             {
-                _tempSide = RegisterCallFloorSide.REAR;
+                _selectedSide = RegisterCallFloorSide.REAR;
                 // Same as the front handler: clearing rdFront does not raise its Checked handler,
-                // so _tempSide stays Rear.
+                // so _selectedSide stays Rear.
                 rdFront.IsChecked = false;
             }
         }

@@ -173,10 +173,10 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.CLMAddin
             // Enum.Parse throws if the Context string is not a VerbContext name. It defaults to
             // Null when the argument is absent.
             VerbContext context = (VerbContext)Enum.Parse(typeof(VerbContext), contextString);
-            object dummyDso = null;
+            object defaultValue = null;
             // If Instance is missing or is not a CoreDSO array, dsos is null, and the verbs are
             // still built with that null list.
-            CoreDSO[] dsos = Utilities.GetArgValue<object>(methodArgs, @"Instance", dummyDso) as CoreDSO[];
+            CoreDSO[] dsos = Utilities.GetArgValue<object>(methodArgs, @"Instance", defaultValue) as CoreDSO[];
 
             List<AddInVerb> verbs = new List<AddInVerb>();
             // Null and GroupCreate both list the four basic permission verbs. These have no icon,
