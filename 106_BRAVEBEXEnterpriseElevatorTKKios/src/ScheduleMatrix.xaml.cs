@@ -273,9 +273,9 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.KioskAddin
             }
             if (ScheduleMatrixList != null)
             {
-                var localVariable = new BelreRenESLandingMatrixScheduleMapLite();
-                ScheduleMatrixList.Add(localVariable);
-                _liteObj.Container.Add(localVariable);
+                var newScheduleMap = new BelreRenESLandingMatrixScheduleMapLite();
+                ScheduleMatrixList.Add(newScheduleMap);
+                _liteObj.Container.Add(newScheduleMap);
                 _delete.IsEnabled = true;
             }
         }
