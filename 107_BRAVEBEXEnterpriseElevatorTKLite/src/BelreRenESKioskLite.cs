@@ -51,8 +51,8 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.LiteObjects
         {
             get
             {
-                byte[] tempIDBytes = BitConverter.GetBytes(this.KioskIndex);
-                var kioskId = tempIDBytes[3] + ":" + tempIDBytes[2] + ":" + tempIDBytes[1] + ":" + GetKioskSide((Definitions.KIOSK_SIDE)tempIDBytes[0]);
+                byte[] kioskIndexBytes = BitConverter.GetBytes(this.KioskIndex);
+                var kioskId = kioskIndexBytes[3] + ":" + kioskIndexBytes[2] + ":" + kioskIndexBytes[1] + ":" + GetKioskSide((Definitions.KIOSK_SIDE)kioskIndexBytes[0]);
                 return kioskId;
             }
         }

@@ -173,7 +173,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.LiteObjects
 		/// These flags live only on this instance and are not stored in the data object, so they
 		/// are lost when the record is rebuilt from a dso.
 		/// </summary>
-		private bool value;
+		private bool standard;
 		private bool td04;
 		private bool td08;
 		private bool td10;
@@ -185,11 +185,11 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.LiteObjects
 		{
 			get
 			{
-				return value;
+				return standard;
 			}
 			set
 			{
-				this.value = value;
+				this.standard = value;
 			}
 		}
 
