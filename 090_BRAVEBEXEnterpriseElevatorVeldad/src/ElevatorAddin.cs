@@ -194,20 +194,20 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.ElevatorAddin
             {
                 retVal.Add(edaBackup);
             }
-            var serverC = GetOnlineStatusInfo(serverLite, "ServerEDACCommStatus");
-            if (serverC != null)
+            var edaServerC = GetOnlineStatusInfo(serverLite, "ServerEDACCommStatus");
+            if (edaServerC != null)
             {
-                retVal.Add(serverC);
+                retVal.Add(edaServerC);
             }
-            var serverED = GetOnlineStatusInfo(serverLite, "ServerEDADCommStatus");
-            if (serverED != null)
+            var edaServerD = GetOnlineStatusInfo(serverLite, "ServerEDADCommStatus");
+            if (edaServerD != null)
             {
-                retVal.Add(serverED);
+                retVal.Add(edaServerD);
             }
-            var serverE = GetOnlineStatusInfo(serverLite, "ServerEDAECommStatus");
-            if (serverE != null)
+            var edaServerE = GetOnlineStatusInfo(serverLite, "ServerEDAECommStatus");
+            if (edaServerE != null)
             {
-                retVal.Add(serverE);
+                retVal.Add(edaServerE);
             }
             return retVal;
         }
