@@ -327,7 +327,6 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.ElevatorAddin
 
             System.Type[] JournalEventTypes = new System.Type[] { typeof(ElevatorLite) };
             Dictionary<string, EnumInfo[]> veldadexDic = new Dictionary<string, EnumInfo[]>();
-            Dictionary<string, EnumInfo[]> dic = veldadexDic;
             // One entry per communication link: five ELI links, then five RCGIF links. Each entry
             // names the raw enum values and their translated captions, and each caption is
             // prefixed with the link name.
@@ -346,7 +345,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.ElevatorAddin
             };
             // The key must equal the full type name of the journal message class exactly. Add
             // throws on a duplicate key, so each message type can appear only once.
-            dic.Add("BRAVEBEX.Enterprise.Elevator.Veldadex.Victor.JournalMessageTypes.JournalVeldadexMessage", EnumInfoArray);
+            veldadexDic.Add("BRAVEBEX.Enterprise.Elevator.Veldadex.Victor.JournalMessageTypes.JournalVeldadexMessage", EnumInfoArray);
             Utilities.SetArgValue(ref methodArgs, "AlertSourceType", JournalEventTypes);
             Utilities.SetArgValue(ref methodArgs, "JournalToAlertMap", veldadexDic);
             return methodArgs;
