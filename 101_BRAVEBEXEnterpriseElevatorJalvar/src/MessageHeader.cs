@@ -102,14 +102,14 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ProtocolMessages
             // Strips NUL padding so that trailing zero bytes in a receive buffer are not read as
             // body text.
             message = message.Replace("\0", string.Empty);
-            if (message != null && message.Length > 5)
+            if (message != null && message.Length > HeaderLength)
             {
                 // A body is only read when it contains a pipe. It is split as "code|message|",
                 // e.g. "00215|Timeout|" gives ErrorCode 15 and ErrorMessage "Timeout". Empty
                 // entries are dropped, so "0021||x|" reads "x" as the code and fails to parse.
                 if (message.Contains("|"))
                 {
-                    string[] headerMessages = message.Substring(5, message.Length - 5).Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
+                    string[] headerMessages = message.Substring(HeaderLength, message.Length - HeaderLength).Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
                     if (headerMessages != null && headerMessages.Length == 0)
                     {
                         // A body of nothing but pipes leaves ErrorCode at NoError and ErrorMessage
