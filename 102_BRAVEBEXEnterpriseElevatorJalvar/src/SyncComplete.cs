@@ -14,12 +14,12 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
         #region ICommand Implementation
         public void Process()
         {
-            ElevatorSystem pdu = ElevatorSystem.GetEsbyObjectId(EsObjectID);
+            ElevatorSystem elevatorSystem = ElevatorSystem.GetEsbyObjectId(EsObjectID);
             try
             {
-                if (pdu != null)
+                if (elevatorSystem != null)
                 {
-                    ServerObejcts.JalvaroElevatorSystem.UpdateSyncStatus(pdu, PersonnelSyncState.SyncCompleted);
+                    ServerObejcts.JalvaroElevatorSystem.UpdateSyncStatus(elevatorSystem, PersonnelSyncState.SyncCompleted);
                 }
             }
             catch (ArgumentException ex)
@@ -31,10 +31,10 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
             finally
             {
                 // This runs in finally, so the queue advances and the processor is told the sync
-                // ended even if the status update failed or pdu is null.
+                // ended even if the status update failed or elevatorSystem is null.
                 if (ProcessingCompleted != null)
                     ProcessingCompleted.Invoke(this, new CommandEventArguments(false, 0, 0, QueueIdentifier));
-                ElevatorDriver.ElevatorInterface.Processor.PersonnelSyncOperationCompleted(pdu);
+                ElevatorDriver.ElevatorInterface.Processor.PersonnelSyncOperationCompleted(elevatorSystem);
             }
         }
 

@@ -102,25 +102,25 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
             }
             //Verify if we need to update FirstName and LastName with PersonnelId as it helps in
             //verifing panel generated file against source file
-            ElevatorSystem pdu = ElevatorSystem.GetEsbyObjectId(ObjectId);
+            ElevatorSystem elevatorSystem = ElevatorSystem.GetEsbyObjectId(ObjectId);
             // When the system is set to use personnel numbers, both name fields carry the ID, so
             // the panel's generated file can be matched line by line against the source.
-            if (pdu != null && pdu.UsePersonnelNumber && personnelMessage != null)
+            if (elevatorSystem != null && elevatorSystem.UsePersonnelNumber && personnelMessage != null)
             {
                 personnelMessage.FamilyName = personnelMessage.PersonID;
                 personnelMessage.FirstName = personnelMessage.PersonID; 
             }
             if (personnelMessage != null)
             {
-                if (pdu != null)
+                if (elevatorSystem != null)
                 {
                     // Progress is reported before dispatch, as one less than ProgressCount, so the
                     // bar shows this person as the last one already sent.
                     PcpSentCountSynForPrgbar(ProgressCount - 1);
                     // A dispatch is dropped without retry when the link is down. Completion is
                     // still raised, so the queue moves on regardless.
-                    if (pdu.ComManager != null && pdu.ComManager.ConnectionStatus)
-                        pdu.ComManager.DispatchPersonnelData(personnelMessage, IsDelete, InitCallTime);
+                    if (elevatorSystem.ComManager != null && elevatorSystem.ComManager.ConnectionStatus)
+                        elevatorSystem.ComManager.DispatchPersonnelData(personnelMessage, IsDelete, InitCallTime);
                     if (PerformanceCounters.NetworkPerformanceAggregateForSync != null)
                     {
                         // InitCallTime and UtcNow are both in ticks. For example, 5,000,000 ticks
@@ -139,9 +139,9 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
                 // With no message there is no send to complete, so the queue is resumed explicitly
                 // instead of waiting for ProcessingCompleted.
                 PcpSentCountSynForPrgbar(ProgressCount - 1);
-                if (pdu != null)
+                if (elevatorSystem != null)
                 {
-                    pdu.QueueProcessor.ResumeNextInQueue(QueueIdentifier);
+                    elevatorSystem.QueueProcessor.ResumeNextInQueue(QueueIdentifier);
                 }
             }
         }

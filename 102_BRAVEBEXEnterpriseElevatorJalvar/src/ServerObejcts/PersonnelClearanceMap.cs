@@ -361,8 +361,8 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObej
         /// Handles the delete events received from SQL  for the PersonnelClearancePair tables.
         /// </summary>
         /// <param name="sender">The PersonnelClearancePair object.</param>
-        /// <param name="args1">The event arguments.</param>
-        private void OnPersonnelClearancePairObjectDeleted(object sender, EventArgs args1)
+        /// <param name="args">The event arguments.</param>
+        private void OnPersonnelClearancePairObjectDeleted(object sender, EventArgs args)
         {
             Helper.WriteTraceLog(string.Format(CultureInfo.InvariantCulture, "Received Event: PersonnelClearanceMap.OnPersonnelClearancePairObjectDeleted()"));
             // Pair events arrive as CoreDSO. They are turned into a PersonnelClearancePair only
@@ -376,7 +376,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObej
             var total = 0;
             var processingOrder = 0;
 
-            var objectDeleted = args1 as ObjectDeletedEventArgs;
+            var objectDeleted = args as ObjectDeletedEventArgs;
 
             processingOrder = source["ProcessingOrder"] == null ? 0 : (int)source["ProcessingOrder"];
             total = source["NumberOfChangesThisTransaction"] == null ? 1 : (int)source["NumberOfChangesThisTransaction"];

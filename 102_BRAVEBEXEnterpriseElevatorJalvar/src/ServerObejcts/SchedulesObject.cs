@@ -855,11 +855,11 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObej
                     {
                         if (!string.IsNullOrWhiteSpace(unrestrictedZoneNumbers))
                         {
-                            var iCLNumber = ((List<string>)((JalvaroUnrestrictedCLM)unrestrictedCLM).UnrestrictedLandingMatrixValues.ToString().Split(',').ToList());
+                            var unrestrictedLandingMatrixValues = ((List<string>)((JalvaroUnrestrictedCLM)unrestrictedCLM).UnrestrictedLandingMatrixValues.ToString().Split(',').ToList());
 
-                            for (int cl = 0; cl < iCLNumber.Count; cl++)
+                            for (int cl = 0; cl < unrestrictedLandingMatrixValues.Count; cl++)
                             {
-                                if (string.IsNullOrWhiteSpace(iCLNumber[cl]))
+                                if (string.IsNullOrWhiteSpace(unrestrictedLandingMatrixValues[cl]))
                                 {
                                     continue;
                                 }
@@ -869,7 +869,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObej
                                 // Convert.ToInt32 throws on a non-numeric zone entry. Only the
                                 // first map entry with a matching number is used, and values with
                                 // no map entry are skipped.
-                                var searchZonFloorInfoNameFound = dsZoneMapCollection.Where(szfmc => Convert.ToInt32(((JalvaroZoneFloorMap)szfmc).ZoneNumber) == Convert.ToInt32(iCLNumber[cl])).ToList();
+                                var searchZonFloorInfoNameFound = dsZoneMapCollection.Where(szfmc => Convert.ToInt32(((JalvaroZoneFloorMap)szfmc).ZoneNumber) == Convert.ToInt32(unrestrictedLandingMatrixValues[cl])).ToList();
                                 if (searchZonFloorInfoNameFound != null && searchZonFloorInfoNameFound.Count() > 0)
                                 {
                                     var schinderZoneFloorMapObject = searchZonFloorInfoNameFound[0] as JalvaroZoneFloorMapObject;
