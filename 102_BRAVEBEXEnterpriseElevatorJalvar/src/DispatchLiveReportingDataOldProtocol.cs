@@ -560,10 +560,10 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
             {
                 object[] param = { ZoneZoneIndex };
 
-                DataServiceCollection JalvaroElevatorZone = ClientServerConnection.Instance.FindCollection(typeof(JalvaroElevatorZone), "ZoneIndex = ?", param) as DataServiceCollection;
-                if (JalvaroElevatorZone != null && JalvaroElevatorZone.Count > 0)
+                DataServiceCollection zones = ClientServerConnection.Instance.FindCollection(typeof(JalvaroElevatorZone), "ZoneIndex = ?", param) as DataServiceCollection;
+                if (zones != null && zones.Count > 0)
                 {
-                    return JalvaroElevatorZone[0] as JalvaroElevatorZone;
+                    return zones[0] as JalvaroElevatorZone;
 
                 }
 
@@ -590,10 +590,10 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
             {
                 object[] param = { ObjectID };
 
-                DataServiceCollection JalvaroElevatorObject = ClientServerConnection.Instance.FindCollection(typeof(JalvaroElevatorObject), "ObjectID = ?", param) as DataServiceCollection;
-                if (JalvaroElevatorObject != null && JalvaroElevatorObject.Count > 0)
+                DataServiceCollection elevatorObjects = ClientServerConnection.Instance.FindCollection(typeof(JalvaroElevatorObject), "ObjectID = ?", param) as DataServiceCollection;
+                if (elevatorObjects != null && elevatorObjects.Count > 0)
                 {
-                    return JalvaroElevatorObject[0] as JalvaroElevatorObject;
+                    return elevatorObjects[0] as JalvaroElevatorObject;
                 }
 
             }
