@@ -292,7 +292,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.KioskAddin
                 this.Dispatcher.BeginInvoke(new
                  DispatcherOperationCallback(delegate (object param)
                  {
-                     var x = param as BelreRenDecClearanceMapLite;
+                     var clearanceMap = param as BelreRenDecClearanceMapLite;
                      return null;
                  }), DispatcherPriority.Background, decClearanceMapLite);
             }

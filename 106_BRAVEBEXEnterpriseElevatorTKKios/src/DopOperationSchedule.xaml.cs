@@ -197,7 +197,7 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.KioskAddin
             {
                 Dispatcher.BeginInvoke(new DispatcherOperationCallback(delegate(object param)
                 {
-                    var errors = param as BelreRenEsDecOperationModeScheduleMapLite;
+                    var scheduleMap = param as BelreRenEsDecOperationModeScheduleMapLite;
                     return null;
 
                 }), DispatcherPriority.Background, scheduleMatrix);
