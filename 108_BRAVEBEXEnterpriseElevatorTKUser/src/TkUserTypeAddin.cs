@@ -680,12 +680,12 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.UserTypeAddin
                         {
                             // Items that are not RibbonMenuItems, or whose Tag is not an
                             // AddInVerb, are skipped and keep their current state.
-                            RibbonMenuItem verb = obj as RibbonMenuItem;
-                            if (verb != null)
+                            RibbonMenuItem menuItem = obj as RibbonMenuItem;
+                            if (menuItem != null)
                             {
-                                var ver = verb.Tag as AddInVerb;
-                                if (ver != null)
-                                    verb.IsEnabled = ver.CanExecute(this._appServices);
+                                var verb = menuItem.Tag as AddInVerb;
+                                if (verb != null)
+                                    menuItem.IsEnabled = verb.CanExecute(this._appServices);
                             }
                         }
 
