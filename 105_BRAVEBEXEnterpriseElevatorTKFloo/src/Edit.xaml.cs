@@ -181,11 +181,11 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.FloorAddin
                 if(appServices != null)
                 {
                     // Tab image
-                    var tsI = appServices.CreateUIElement(GuiStaticLibrary.GetClientTypeFromDsoType(dso.TypeFullName), "ClassImage", null) as System.Windows.Controls.Image;
+                    var classImage = appServices.CreateUIElement(GuiStaticLibrary.GetClientTypeFromDsoType(dso.TypeFullName), "ClassImage", null) as System.Windows.Controls.Image;
                     // TabImage stays null when the created ClassImage element is not an Image.
-                    if(tsI != null)
+                    if(classImage != null)
                     {
-                        var im = tsI.Source as ImageSource;
+                        var im = classImage.Source as ImageSource;
                         TabImage = im;
                     }
                 }
