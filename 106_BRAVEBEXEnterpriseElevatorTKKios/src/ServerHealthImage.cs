@@ -52,13 +52,13 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.KioskAddin
             switch (belreRenESKioskLite.HealthStatus)
             {
                 case HealthStates.Unknown:
-                    _currentKey = 0;
+                    _currentKey = (int)key.DecHealthUnknown;
                     break;
                 case HealthStates.Healthy:
-                    _currentKey = 1;
+                    _currentKey = (int)key.DecHealthNormal;
                     break;
                 case HealthStates.DeviceAlert:
-                    _currentKey = 2;
+                    _currentKey = (int)key.DecHealthDeviceAlert;
                     break;
             }
         }
