@@ -46,12 +46,12 @@ namespace GalaxyProtocolLibrary.RemoteProgrammingCommands
             int zoneNumberList = (int)dictionaryParameter["ZoneNumberList"];
             var stringBuilder = new StringBuilder();
             string deviceAdd = Helper.GetDescriptionString(Helper.StringToEnum<CommandType>("AddressCommand"));
-            string andSendMSgCmd = $"{Helper.GetDescriptionString(Helper.StringToEnum<CommandType>("BypassZoneCommand"))}{syncByte}01";
-            string addAnarmntSendCmd = Helper.FormBypassOrResetSystemCommand(zoneNumberList,MessageType.BypassZoneCommand, andSendMSgCmd);
-            stringBuilder.Append(deviceAdd + addAnarmntSendCmd);
+            string commandHeader = $"{Helper.GetDescriptionString(Helper.StringToEnum<CommandType>("BypassZoneCommand"))}{syncByte}01";
+            string commandText = Helper.FormBypassOrResetSystemCommand(zoneNumberList,MessageType.BypassZoneCommand, commandHeader);
+            stringBuilder.Append(deviceAdd + commandText);
             // The checksum covers the address prefix and the command text, so it must be appended
             // after both.
-            stringBuilder.Append(Helper.GenerateChecksum(deviceAdd + addAnarmntSendCmd));
+            stringBuilder.Append(Helper.GenerateChecksum(deviceAdd + commandText));
 
             var commonMessages = new CommonMessages
             {

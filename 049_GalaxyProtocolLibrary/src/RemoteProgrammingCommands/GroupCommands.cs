@@ -98,13 +98,13 @@ namespace GalaxyProtocolLibrary.RemoteProgrammingCommands
             string deviceAdd = Helper.GetDescriptionString(Helper.StringToEnum<CommandType>("AddressCommand"));
             // A fixed "08" follows the hex area count. For example, 2 areas give the sync byte,
             // then "02", then "08".
-            string andSendMSgCmd = $"{Helper.GetDescriptionString(Helper.StringToEnum<CommandType>("ArmSystemCommand"))}{syncByte}{list.Length:x2}08";
+            string commandHeader = $"{Helper.GetDescriptionString(Helper.StringToEnum<CommandType>("ArmSystemCommand"))}{syncByte}{list.Length:x2}08";
             // Arm and disarm share the ArmSystemCommand code. Only the MessageType passed here
             // differs.
-            string addAnarmntSendCmd = Helper.FormGroupArmOrDisarmSystemCommand(list, MessageType.GroupArmSystemCommand, andSendMSgCmd);
-            stringBuilder.Append(deviceAdd + addAnarmntSendCmd);
+            string commandText = Helper.FormGroupArmOrDisarmSystemCommand(list, MessageType.GroupArmSystemCommand, commandHeader);
+            stringBuilder.Append(deviceAdd + commandText);
             // The checksum covers the prefix and the command text and is appended last.
-            stringBuilder.Append(Helper.GenerateChecksum(deviceAdd + addAnarmntSendCmd));
+            stringBuilder.Append(Helper.GenerateChecksum(deviceAdd + commandText));
 
             var commonMessages = new CommonMessages
             {
@@ -172,11 +172,11 @@ namespace GalaxyProtocolLibrary.RemoteProgrammingCommands
 
             var stringBuilder = new StringBuilder();
             string deviceAdd = Helper.GetDescriptionString(Helper.StringToEnum<CommandType>("AddressCommand"));
-            string andSendMSgCmd = $"{Helper.GetDescriptionString(Helper.StringToEnum<CommandType>("ArmSystemCommand"))}{syncByte}{ list.Length:x2}08";
+            string commandHeader = $"{Helper.GetDescriptionString(Helper.StringToEnum<CommandType>("ArmSystemCommand"))}{syncByte}{ list.Length:x2}08";
             // The MessageType argument is the only difference from the arm frame.
-            string addAnarmntSendCmd = Helper.FormGroupArmOrDisarmSystemCommand(list, MessageType.GroupDisarmSystemCommand, andSendMSgCmd);
-            stringBuilder.Append(deviceAdd + addAnarmntSendCmd);
-            stringBuilder.Append(Helper.GenerateChecksum(deviceAdd + addAnarmntSendCmd));
+            string commandText = Helper.FormGroupArmOrDisarmSystemCommand(list, MessageType.GroupDisarmSystemCommand, commandHeader);
+            stringBuilder.Append(deviceAdd + commandText);
+            stringBuilder.Append(Helper.GenerateChecksum(deviceAdd + commandText));
 
             var commonMessages = new CommonMessages
             {

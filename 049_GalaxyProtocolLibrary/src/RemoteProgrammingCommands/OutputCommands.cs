@@ -102,13 +102,13 @@ namespace GalaxyProtocolLibrary.RemoteProgrammingCommands
             // The count is the list length as lowercase hex with at least two digits. For example,
             // 3 outputs give "03" and 12 give "0c", and the later ToUpper makes it "0C". Lengths
             // above 255 produce more than two digits.
-            string andSendMSgCmd = $"{Helper.GetDescriptionString(Helper.StringToEnum<CommandType>("OutputActiveCommand"))}{syncByte}{list.Length:x2}";
+            string commandHeader = $"{Helper.GetDescriptionString(Helper.StringToEnum<CommandType>("OutputActiveCommand"))}{syncByte}{list.Length:x2}";
             // Switching on and switching off use the same OutputActiveCommand code. Only the
             // MessageType argument passed here differs.
-            string addAnarmntSendCmd = Helper.FormGroupActiveOrInActiveCommand(list, MessageType.GroupOutputInActiveCommand, andSendMSgCmd);
-            stringBuilder.Append(deviceAdd + addAnarmntSendCmd);
+            string commandText = Helper.FormGroupActiveOrInActiveCommand(list, MessageType.GroupOutputInActiveCommand, commandHeader);
+            stringBuilder.Append(deviceAdd + commandText);
             // The checksum is taken over the prefix and the command text and goes last.
-            stringBuilder.Append(Helper.GenerateChecksum(deviceAdd + addAnarmntSendCmd));
+            stringBuilder.Append(Helper.GenerateChecksum(deviceAdd + commandText));
 
             var commonMessages = new CommonMessages
             {
@@ -176,11 +176,11 @@ namespace GalaxyProtocolLibrary.RemoteProgrammingCommands
 
             var stringBuilder = new StringBuilder();
             string deviceAdd = Helper.GetDescriptionString(Helper.StringToEnum<CommandType>("AddressCommand"));
-            string andSendMSgCmd = $"{Helper.GetDescriptionString(Helper.StringToEnum<CommandType>("OutputActiveCommand"))}{syncByte}{list.Length:x2}";
+            string commandHeader = $"{Helper.GetDescriptionString(Helper.StringToEnum<CommandType>("OutputActiveCommand"))}{syncByte}{list.Length:x2}";
             // The MessageType argument is the only difference from the switch-off group frame.
-            string addAnarmntSendCmd = Helper.FormGroupActiveOrInActiveCommand(list, MessageType.GroupOutputActiveCommand, andSendMSgCmd);
-            stringBuilder.Append(deviceAdd + addAnarmntSendCmd);
-            stringBuilder.Append(Helper.GenerateChecksum(deviceAdd + addAnarmntSendCmd));
+            string commandText = Helper.FormGroupActiveOrInActiveCommand(list, MessageType.GroupOutputActiveCommand, commandHeader);
+            stringBuilder.Append(deviceAdd + commandText);
+            stringBuilder.Append(Helper.GenerateChecksum(deviceAdd + commandText));
 
             var commonMessages = new CommonMessages
             {
@@ -238,10 +238,10 @@ namespace GalaxyProtocolLibrary.RemoteProgrammingCommands
             int outputNumberList = (int)dictionaryParameter["OutputNumberList"];
             var stringBuilder = new StringBuilder();
             string deviceAdd = Helper.GetDescriptionString(Helper.StringToEnum<CommandType>("AddressCommand"));
-            string andSendMSgCmd = $"{Helper.GetDescriptionString(Helper.StringToEnum<CommandType>("OutputActiveCommand"))}{syncByte}01";
-            string addAnarmntSendCmd = Helper.FormActiveOrInActiveCommand(outputNumberList, MessageType.OutputInActiveCommand, andSendMSgCmd);
-            stringBuilder.Append(deviceAdd + addAnarmntSendCmd);
-            stringBuilder.Append(Helper.GenerateChecksum(deviceAdd + addAnarmntSendCmd));
+            string commandHeader = $"{Helper.GetDescriptionString(Helper.StringToEnum<CommandType>("OutputActiveCommand"))}{syncByte}01";
+            string commandText = Helper.FormActiveOrInActiveCommand(outputNumberList, MessageType.OutputInActiveCommand, commandHeader);
+            stringBuilder.Append(deviceAdd + commandText);
+            stringBuilder.Append(Helper.GenerateChecksum(deviceAdd + commandText));
 
             var commonMessages = new CommonMessages
             {
@@ -300,10 +300,10 @@ namespace GalaxyProtocolLibrary.RemoteProgrammingCommands
             int outputNumberList = (int)dictionaryParameter["OutputNumberList"];
             var stringBuilder = new StringBuilder();
             string deviceAdd = Helper.GetDescriptionString(Helper.StringToEnum<CommandType>("AddressCommand"));
-            string andSendMSgCmd = $"{Helper.GetDescriptionString(Helper.StringToEnum<CommandType>("OutputActiveCommand"))}{syncByte}01";
-            string addAnarmntSendCmd = Helper.FormActiveOrInActiveCommand(outputNumberList, MessageType.OutputActiveCommand, andSendMSgCmd);
-            stringBuilder.Append(deviceAdd + addAnarmntSendCmd);
-            stringBuilder.Append(Helper.GenerateChecksum(deviceAdd + addAnarmntSendCmd));
+            string commandHeader = $"{Helper.GetDescriptionString(Helper.StringToEnum<CommandType>("OutputActiveCommand"))}{syncByte}01";
+            string commandText = Helper.FormActiveOrInActiveCommand(outputNumberList, MessageType.OutputActiveCommand, commandHeader);
+            stringBuilder.Append(deviceAdd + commandText);
+            stringBuilder.Append(Helper.GenerateChecksum(deviceAdd + commandText));
 
             var commonMessages = new CommonMessages
             {

@@ -101,13 +101,13 @@ namespace GalaxyProtocolLibrary.RemoteProgrammingCommands
             string deviceAdd = Helper.GetDescriptionString(Helper.StringToEnum<CommandType>("AddressCommand"));
             // Reset uses the same BypassZoneCommand code as bypass. The count is the list length
             // in hex, for example 5 zones give "05".
-            string andSendMSgCmd = $"{Helper.GetDescriptionString(Helper.StringToEnum<CommandType>("BypassZoneCommand"))}{syncByte}{list.Length:x2}";
+            string commandHeader = $"{Helper.GetDescriptionString(Helper.StringToEnum<CommandType>("BypassZoneCommand"))}{syncByte}{list.Length:x2}";
             // The MessageType passed here is what separates a reset from a bypass in the formed
             // text.
-            string addAnarmntSendCmd = Helper.FormGroupBypassOrResetSystemCommand(list, MessageType.GroupResetBypassedZoneCommand, andSendMSgCmd);
-            stringBuilder.Append(deviceAdd + addAnarmntSendCmd);
+            string commandText = Helper.FormGroupBypassOrResetSystemCommand(list, MessageType.GroupResetBypassedZoneCommand, commandHeader);
+            stringBuilder.Append(deviceAdd + commandText);
             // The checksum is taken over the prefix and the command text and is appended last.
-            stringBuilder.Append(Helper.GenerateChecksum(deviceAdd + addAnarmntSendCmd));
+            stringBuilder.Append(Helper.GenerateChecksum(deviceAdd + commandText));
 
             var commonMessages = new CommonMessages
             {
@@ -175,11 +175,11 @@ namespace GalaxyProtocolLibrary.RemoteProgrammingCommands
 
             var stringBuilder = new StringBuilder();
             string deviceAdd = Helper.GetDescriptionString(Helper.StringToEnum<CommandType>("AddressCommand"));
-            string andSendMSgCmd = $"{Helper.GetDescriptionString(Helper.StringToEnum<CommandType>("BypassZoneCommand"))}{syncByte}{list.Length:x2}";
+            string commandHeader = $"{Helper.GetDescriptionString(Helper.StringToEnum<CommandType>("BypassZoneCommand"))}{syncByte}{list.Length:x2}";
             // The MessageType argument is the only difference from the group reset frame.
-            string addAnarmntSendCmd = Helper.FormGroupBypassOrResetSystemCommand(list, MessageType.GroupBypassZoneCommand, andSendMSgCmd);
-            stringBuilder.Append(deviceAdd + addAnarmntSendCmd);
-            stringBuilder.Append(Helper.GenerateChecksum(deviceAdd + addAnarmntSendCmd));
+            string commandText = Helper.FormGroupBypassOrResetSystemCommand(list, MessageType.GroupBypassZoneCommand, commandHeader);
+            stringBuilder.Append(deviceAdd + commandText);
+            stringBuilder.Append(Helper.GenerateChecksum(deviceAdd + commandText));
 
             var commonMessages = new CommonMessages
             {
@@ -237,10 +237,10 @@ namespace GalaxyProtocolLibrary.RemoteProgrammingCommands
             var zoneNumberList = (int)dictionaryParameter["ZoneNumberList"];
             var stringBuilder = new StringBuilder();
             string deviceAdd = Helper.GetDescriptionString(Helper.StringToEnum<CommandType>("AddressCommand"));
-            string andSendMSgCmd = $"{Helper.GetDescriptionString(Helper.StringToEnum<CommandType>("BypassZoneCommand"))}{syncByte}01";
-            string addAnarmntSendCmd = Helper.FormBypassOrResetSystemCommand(zoneNumberList, MessageType.ResetBypassedZoneCommand, andSendMSgCmd);
-            stringBuilder.Append(deviceAdd + addAnarmntSendCmd);
-            stringBuilder.Append(Helper.GenerateChecksum(deviceAdd + addAnarmntSendCmd));
+            string commandHeader = $"{Helper.GetDescriptionString(Helper.StringToEnum<CommandType>("BypassZoneCommand"))}{syncByte}01";
+            string commandText = Helper.FormBypassOrResetSystemCommand(zoneNumberList, MessageType.ResetBypassedZoneCommand, commandHeader);
+            stringBuilder.Append(deviceAdd + commandText);
+            stringBuilder.Append(Helper.GenerateChecksum(deviceAdd + commandText));
 
             var commonMessages = new CommonMessages
             {
