@@ -20,7 +20,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxySecondaryDevi
         /// <summary>
         /// Kept from Initialize so Startup can unload this instance later.
         /// </summary>
-        private IAppServices appServices2;
+        private IAppServices _appServices;
 
         public GalaxySecondaryDeviceAddinContextMenu()
         {
@@ -33,7 +33,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxySecondaryDevi
         public void Initialize(IAppServices appServices, string uniqueInstance, DataSet optionalArgs)
         {
             InstanceId = uniqueInstance;
-            appServices2 = appServices;
+            _appServices = appServices;
             var datatypeName = Constants.GALAXY_SECONDARY_DEVICE_ADDIN;
             if (Utilities.HasArg(optionalArgs, "Datatype"))
             {
@@ -104,7 +104,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxySecondaryDevi
         {
             // Startup unloads this instance through the services given to Initialize, so
             // Initialize must run first or this call throws.
-            appServices2.UnloadAddIn(InstanceId);
+            _appServices.UnloadAddIn(InstanceId);
         }
 
         public string InstanceId { get; private set; }

@@ -19,7 +19,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxySecondaryDevi
     public class RibbonBarElements : IRibbonAddin, ISystemClient
     {
         private RibbonMenuButton _galaxySecondaryDeviceAddinDropDownMenuButton;
-        private IAppServices appServices2;
+        private IAppServices _appServices;
         public RibbonBarElements()
         {
             
@@ -127,7 +127,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxySecondaryDevi
                     // items, every later click tries to build the menu again.
                     if (button.Items.Count == 0)
                     {
-                        GuiStaticLibrary.BuildRibbonDropDown(appServices2, "GalaxySecondaryDeviceAddin",
+                        GuiStaticLibrary.BuildRibbonDropDown(_appServices, "GalaxySecondaryDeviceAddin",
                             typeof(GalaxySecondaryDeviceLite).FullName,
                             button);
                     }
@@ -146,7 +146,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxySecondaryDevi
                                     // The enabled state is worked out again on each click, so it
                                     // follows whatever the client state is at that moment. Items
                                     // whose Tag is not an AddInVerb keep their last state.
-                                    child.IsEnabled = tag.CanExecute(appServices2);
+                                    child.IsEnabled = tag.CanExecute(_appServices);
                                 }
                             }
                         }
@@ -172,7 +172,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxySecondaryDevi
                     // This handler is never attached to any event in this class. Unlike the
                     // handler above, it builds the menu under the "Object" name and lets
                     // exceptions escape.
-                    GuiStaticLibrary.BuildRibbonDropDown(appServices2, "Object",
+                    GuiStaticLibrary.BuildRibbonDropDown(_appServices, "Object",
                         typeof(GalaxySecondaryDeviceLite).FullName,
                         button);
                     return;
@@ -188,7 +188,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxySecondaryDevi
                         var tag = child.Tag as AddInVerb;
                         if (tag != null)
                         {
-                            child.IsEnabled = tag.CanExecute(appServices2);
+                            child.IsEnabled = tag.CanExecute(_appServices);
                         }
                     }
                 }
@@ -214,8 +214,8 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxySecondaryDevi
         public void Initialize(IAppServices appServices, string uniqueInstance, System.Data.DataSet optionalArgs)
         {
             // The services are stored before the ribbon is built because building the menu and
-            // checking CanExecute both read appServices2.
-            appServices2 = appServices;
+            // checking CanExecute both read _appServices.
+            _appServices = appServices;
 
             InstanceId = uniqueInstance;
 
