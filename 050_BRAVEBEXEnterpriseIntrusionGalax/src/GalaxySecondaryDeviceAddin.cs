@@ -123,7 +123,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxySecondaryDevi
 
             // A DSO that resolves to another lite type also returns a null HealthInfo rather than
             // throwing.
-            if (!(GuiStaticLibrary.GetLiteDsoFromCoreDso(dso) is GalaxySecondaryDeviceLite zoneLite))
+            if (!(GuiStaticLibrary.GetLiteDsoFromCoreDso(dso) is GalaxySecondaryDeviceLite deviceLite))
             {
                 return Utilities.GenerateArgs(new object[] { "HealthInfo", null });
             }
@@ -131,14 +131,14 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxySecondaryDevi
             var retVal = new HealthInfo();
 
             //Device Info
-            var deviceInfo = GetDeviceInfo(zoneLite);
+            var deviceInfo = GetDeviceInfo(deviceLite);
             if (deviceInfo != null)
             {
                 retVal.DeviceInfo.AddRange(deviceInfo);
             }
 
             //Status Info
-            var statusInfo = GetStatusInfo(zoneLite);
+            var statusInfo = GetStatusInfo(deviceLite);
             if (statusInfo != null)
             {
                 retVal.StatusInfo.AddRange(statusInfo);
@@ -147,25 +147,25 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxySecondaryDevi
             return Utilities.GenerateArgs(new object[] { "HealthInfo", retVal });
         }
 
-        private static IEnumerable<DeviceInfoProperty> GetDeviceInfo(GalaxySecondaryDeviceLite zoneLite)
+        private static IEnumerable<DeviceInfoProperty> GetDeviceInfo(GalaxySecondaryDeviceLite deviceLite)
         {
             var list = new List<DeviceInfoProperty>();
             var prop = new DeviceInfoProperty
             {
                 PropertyName = "Name",
                 DisplayName = ManagedResources.FindResourceString("JALBERIO.Unified.Client.Core.Misc.DsoLiteBase_Name"),
-                PropertyValue = zoneLite.Name
+                PropertyValue = deviceLite.Name
             };
             list.Add(prop);
 
             return list;
         }
 
-        private static IEnumerable<StatusInfoProperty> GetStatusInfo(GalaxySecondaryDeviceLite zoneLite)
+        private static IEnumerable<StatusInfoProperty> GetStatusInfo(GalaxySecondaryDeviceLite deviceLite)
         {
             var list = new List<StatusInfoProperty>();
 
-            var armedStatusInfo = GetArmedStatusInfo(zoneLite);
+            var armedStatusInfo = GetArmedStatusInfo(deviceLite);
             if (armedStatusInfo != null)
             {
                 list.Add(armedStatusInfo);
@@ -178,7 +178,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxySecondaryDevi
         /// The States map is built once with the five module states; CurrentState is left unset
         /// when the device reports a status outside them.
         /// </summary>
-        private static StatusInfoProperty GetArmedStatusInfo(GalaxySecondaryDeviceLite zoneLiteLite)
+        private static StatusInfoProperty GetArmedStatusInfo(GalaxySecondaryDeviceLite deviceLite)
         {
             var retVal = new StatusInfoProperty
             {
@@ -203,9 +203,9 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.GalaxySecondaryDevi
 
             // The null check always passes after the block above; the key check is what matters,
             // keeping the dictionary indexer from throwing on an unknown status.
-            if(moduleStateDictionary != null && moduleStateDictionary.ContainsKey((int)zoneLiteLite.ModuleStatus))
+            if(moduleStateDictionary != null && moduleStateDictionary.ContainsKey((int)deviceLite.ModuleStatus))
             {
-                retVal.CurrentState = moduleStateDictionary[(int)zoneLiteLite.ModuleStatus];
+                retVal.CurrentState = moduleStateDictionary[(int)deviceLite.ModuleStatus];
             }
             
             return retVal;
