@@ -40,8 +40,7 @@ namespace GalaxyProtocolLibrary
         {
             // A new list is built on every call, so callers may change it freely; it always holds
             // exactly one PresenceCommand.
-            List<IProtocolMessage> messages = new List<IProtocolMessage>() { new PresenceCommand() };
-            return messages;
+            return new List<IProtocolMessage>() { new PresenceCommand() };
         }
 
         /// <summary>

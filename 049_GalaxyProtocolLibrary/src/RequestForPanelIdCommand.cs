@@ -41,8 +41,7 @@ namespace GalaxyProtocolLibrary
         {
             // A new list is built on every call, so callers may change it freely; it always holds
             // exactly one RequestForPanelId message.
-            List<IProtocolMessage> messages = new List<IProtocolMessage>() { new RequestForPanelId() };
-            return messages;
+            return new List<IProtocolMessage>() { new RequestForPanelId() };
         }
 
         /// <summary>
