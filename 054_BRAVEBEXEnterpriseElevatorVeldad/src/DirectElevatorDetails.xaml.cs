@@ -212,8 +212,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.DirectElevatorAddin
             {
                 arr[i] = byte.Parse(address[1 - i]);
             }
-            short theAddress = BitConverter.ToInt16(arr, 0);
-            return theAddress;
+            return BitConverter.ToInt16(arr, 0);
         }
 
         /// <summary>

@@ -288,8 +288,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.DirectElevatorAddin
 
         public bool Validate()
         {
-            var valid = true;
-            return valid;
+            return true;
         }
 
         /// <summary>
@@ -401,8 +400,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.DirectElevatorAddin
                         var directDoorMapLite = ob as ElevatorDirectDoorMapLite;
                         if (directDoorMapLite != null)
                         {
-                            var directDoor = directDoorMapLite;
-                            LandingMatrixGridView.ForceValidation(directDoor);
+                            LandingMatrixGridView.ForceValidation(directDoorMapLite);
                             if ((IsError)) return true;
                         }
                     }
