@@ -383,26 +383,22 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.RegisterCallAddin
             {
                 return null;
             }
-            var imageSource = new ClassImageSource(dataObject as CoreDSO);
-            return imageSource;
+            return new ClassImageSource(dataObject as CoreDSO);
         }
 
         protected override object GetClassImageSourceFromClientType(Type type)
         {
-            var imageSource = new ClassImageSource();
-            return imageSource;
+            return new ClassImageSource();
         }
 
         protected override object GetClassImageSourceFromClientTypeName(string typeName)
         {
-            var imageSource = new ClassImageSource();
-            return imageSource;
+            return new ClassImageSource();
         }
 
         protected override object GetDefaultClassImageSource()
         {
-            var imageSource = new ClassImageSource();
-            return imageSource;
+            return new ClassImageSource();
         }
         #endregion
 
