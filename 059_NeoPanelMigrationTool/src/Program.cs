@@ -54,8 +54,7 @@ namespace NeoPanelMigrationTool
 
         private static void DecryptAndEncryptITV2Users(string DBServerName)
         {
-            string strDataSource = DBServerName;
-            string ConnectionStr = BuildConnectionString(strDataSource);
+            string ConnectionStr = BuildConnectionString(DBServerName);
             TextWriter Console_out = Console.Out;
             FileStream ostrm;
             StreamWriter writer;
