@@ -419,13 +419,13 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.DirectElevatorAddin
                 return;
             }
 
-            var csac = (ElevatorDirectDoorMapLite)e.Row.Item;
+            var editedDoorMap = (ElevatorDirectDoorMapLite)e.Row.Item;
             var currentIndex = e.Row.GetIndex();
 
             // Compares the edited row's DoorID with every other row, telling rows apart by
             // row index in the grid. Example: door 12 on rows 0 and 2 while row 2 is edited finds row 0.
             // One message is shown for each other row holding the same door.
-            foreach (var caseDoors in LandingMatrixGridView.ItemsSource.Cast<ElevatorDirectDoorMapLite>()
+            foreach (var duplicateDoorMap in LandingMatrixGridView.ItemsSource.Cast<ElevatorDirectDoorMapLite>()
                 .Select(item => new
                 {
                     item,
@@ -435,7 +435,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.DirectElevatorAddin
                 {
                     c,
                     rowIndex = c.row != null ? c.row.GetIndex() : LandingMatrixGridView.Items.IndexOf(c.item)
-                }).Where(c => c.c.item.DoorID == csac.DoorID && c.rowIndex != currentIndex)
+                }).Where(c => c.c.item.DoorID == editedDoorMap.DoorID && c.rowIndex != currentIndex)
                 .Select(c => c.c.item))
             {
                 GuiStaticLibrary.DisplayMessageBox(ManagedResources.FindResourceString("DoorNotUnique"),ManagedResources.FindResourceString("VeldadexMessageBoxCaption"), MessageBoxButton.OK);
