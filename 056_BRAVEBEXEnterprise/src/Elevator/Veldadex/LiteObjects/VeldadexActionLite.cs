@@ -155,10 +155,10 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.LiteObjects
 					// The ActionID is converted only after it is checked for a stored value.
 					if (obj != null && obj != DBNull.Value)
 					{
-						int value2 = Convert.ToInt32(obj);
+						int actionId = Convert.ToInt32(obj);
 						// The lookup key is the enum member name; an ActionID that matches no
 						// member gives its digits as the key.
-						result = ManagedResources.FindResourceString(((Definitions.FloorStatus)value2).ToString());
+						result = ManagedResources.FindResourceString(((Definitions.FloorStatus)actionId).ToString());
 					}
 				}
 			}
