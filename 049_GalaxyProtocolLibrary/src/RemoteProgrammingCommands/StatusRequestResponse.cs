@@ -856,22 +856,22 @@ namespace GalaxyProtocolLibrary.RemoteProgrammingCommands
                             {
                                 // The first output address is turned into an offset from 1024; for
                                 // example 0x0405 gives 5.
-                                if (System.Convert.ToInt32(OutputNumber[i], RiosPerLine) > 1024)
+                                if (System.Convert.ToInt32(OutputNumber[i], 16) > 1024)
                                 {
-                                    nOutput = System.Convert.ToInt32(OutputNumber[i], RiosPerLine) - 1024;
+                                    nOutput = System.Convert.ToInt32(OutputNumber[i], 16) - 1024;
                                 }
                                 else
                                 {
-                                    nOutput = 1024 - System.Convert.ToInt32(OutputNumber[i], RiosPerLine);
+                                    nOutput = 1024 - System.Convert.ToInt32(OutputNumber[i], 16);
                                 }
                             }
                             else if (OutputNumber[i].Length == 4)
                             {
-                                nOutput = System.Convert.ToInt32(OutputNumber[i], RiosPerLine) - 1024;
+                                nOutput = System.Convert.ToInt32(OutputNumber[i], 16) - 1024;
                             }
                             else
                             {
-                                nOutput += System.Convert.ToInt32(OutputNumber[i].Substring(1, 1), RiosPerLine);
+                                nOutput += System.Convert.ToInt32(OutputNumber[i].Substring(1, 1), 16);
                             }
 
                             if ((nOutput == 0xe84) || (nOutput == 0xfffb))
@@ -915,11 +915,11 @@ namespace GalaxyProtocolLibrary.RemoteProgrammingCommands
                         {
                             if (i == 0 || OutputNumberOfLine0[i].Length == 4)
                             {
-                                nOutputOfLine0 = System.Convert.ToInt32(OutputNumberOfLine0[i], RiosPerLine);
+                                nOutputOfLine0 = System.Convert.ToInt32(OutputNumberOfLine0[i], 16);
                             }
                             else
                             {
-                                nOutputOfLine0 += System.Convert.ToInt32(OutputNumberOfLine0[i].Substring(1, 1), RiosPerLine);
+                                nOutputOfLine0 += System.Convert.ToInt32(OutputNumberOfLine0[i].Substring(1, 1), 16);
                             }
 
                             if ((nOutputOfLine0 == 0xe84) || (nOutput == 0xfffb))
@@ -964,11 +964,11 @@ namespace GalaxyProtocolLibrary.RemoteProgrammingCommands
                         {
                             if (i == 0)
                             {
-                                nRIO = System.Convert.ToInt32(RIONumber[i], RiosPerLine);
+                                nRIO = System.Convert.ToInt32(RIONumber[i], 16);
                             }
                             else
                             {
-                                nRIO += System.Convert.ToInt32(RIONumber[i].Substring(1, 1), RiosPerLine);
+                                nRIO += System.Convert.ToInt32(RIONumber[i].Substring(1, 1), 16);
                             }
                             // Only the first module decides the 100 or 200 offset from the panel
                             // model and its own index.
@@ -1034,7 +1034,7 @@ namespace GalaxyProtocolLibrary.RemoteProgrammingCommands
                                             nRIO = nRIO2
                                                 + System.Convert.ToInt32(
                                                     RIONumber[i].Substring(1, 1),
-                                                    RiosPerLine);
+                                                    16);
                                         }
                                     }
                                     else if (this.PanelModelnumber == 4)
@@ -1045,7 +1045,7 @@ namespace GalaxyProtocolLibrary.RemoteProgrammingCommands
                                             nRIO = nRIO2
                                                 + System.Convert.ToInt32(
                                                     RIONumber[i].Substring(1, 1),
-                                                    RiosPerLine);
+                                                    16);
                                         }
                                     }
                                 }
@@ -1063,13 +1063,13 @@ namespace GalaxyProtocolLibrary.RemoteProgrammingCommands
                         {
                             if (i == 0)
                             {
-                                nRIOOfLine0 = System.Convert.ToInt32(RIONumberOflLine0[i], RiosPerLine);
+                                nRIOOfLine0 = System.Convert.ToInt32(RIONumberOflLine0[i], 16);
                             }
                             else
                             {
                                 nRIOOfLine0 += System.Convert.ToInt32(
                                                 RIONumberOflLine0[i].Substring(1, 1),
-                                                RiosPerLine);
+                                                16);
                             }
                             if (i == 0)
                             {
@@ -1131,7 +1131,7 @@ namespace GalaxyProtocolLibrary.RemoteProgrammingCommands
                                             nRIOOfLine0 = nRIO2
                                                 + System.Convert.ToInt32(
                                                     RIONumberOflLine0[i].Substring(1, 1),
-                                                    RiosPerLine);
+                                                    16);
                                         }
                                     }
                                     else if (this.PanelModelnumber == 4)
@@ -1142,7 +1142,7 @@ namespace GalaxyProtocolLibrary.RemoteProgrammingCommands
                                             nRIOOfLine0 = nRIO2
                                                 + System.Convert.ToInt32(
                                                     RIONumberOflLine0[i].Substring(1, 1),
-                                                    RiosPerLine);
+                                                    16);
                                         }
                                     }
                                 }
