@@ -745,7 +745,7 @@ namespace GalaxyProtocolLibrary.RemoteProgrammingCommands
                                 // Line times 1000, plus module-on-line times 10, plus
                                 // zone-on-module plus 1; for example zone 21 gives module 2, line
                                 // 1, so 1000 + 20 + 5 + 1 = 1026.
-                                nEvent = (1000 * (this.GetLineIndexFromRioIndex(nRioIndex))) + (10 * (nRioIndex % 16)) + (nZone % 8) + 1;
+                                nEvent = (1000 * (this.GetLineIndexFromRioIndex(nRioIndex))) + (10 * (nRioIndex % RiosPerLine)) + (nZone % ZonesPerRio) + 1;
                                 strZone = System.Convert.ToString(nEvent);
                             }
 
@@ -815,7 +815,7 @@ namespace GalaxyProtocolLibrary.RemoteProgrammingCommands
                             {
                                 int nEventOfLine0;
                                 int nRioIndex = this.GetRioIndexFromZoneIndex(nZoneOfLine0);
-                                nEventOfLine0 = (1000 * (this.GetLineIndexFromRioIndex(nRioIndex))) + (10 * (nRioIndex % 16)) + (nZoneOfLine0 % 8) + 1;
+                                nEventOfLine0 = (1000 * (this.GetLineIndexFromRioIndex(nRioIndex))) + (10 * (nRioIndex % RiosPerLine)) + (nZoneOfLine0 % ZonesPerRio) + 1;
                                 strZoneOfLine0 = System.Convert.ToString(nEventOfLine0);
                                 ZoneNumberOfLine0[i] = strZoneOfLine0;
                             }
@@ -900,7 +900,7 @@ namespace GalaxyProtocolLibrary.RemoteProgrammingCommands
                                 int nRioIndex = this.GetRioIndexFromOutputIndex(nOutput);
                                 // Same numbering as zones but with four outputs per module; output
                                 // 9 gives module 2, line 1, so 1000 + 20 + 1 + 1 = 1022.
-                                nEvent = (1000 * (this.GetLineIndexFromRioIndex(nRioIndex))) + (10 * (nRioIndex % 16)) + (nOutput % 4) + 1;
+                                nEvent = (1000 * (this.GetLineIndexFromRioIndex(nRioIndex))) + (10 * (nRioIndex % RiosPerLine)) + (nOutput % OutputsPerRio) + 1;
                                 OutputNumber[i] = System.Convert.ToString(nEvent);
                             }
                         }
@@ -946,7 +946,7 @@ namespace GalaxyProtocolLibrary.RemoteProgrammingCommands
                             {
                                 int nEventOfLine0;
                                 int nRioIndex = this.GetRioIndexFromOutputIndex(nOutputOfLine0);
-                                nEventOfLine0 = (1000 * (this.GetLineIndexFromRioIndex(nRioIndex))) + (10 * (nRioIndex % 16)) + (nOutputOfLine0 % 4) + 1;
+                                nEventOfLine0 = (1000 * (this.GetLineIndexFromRioIndex(nRioIndex))) + (10 * (nRioIndex % RiosPerLine)) + (nOutputOfLine0 % OutputsPerRio) + 1;
                                 strOutputOfLine0 = System.Convert.ToString(nEventOfLine0);
                                 OutputNumberOfLine0[i] = strOutputOfLine0;
                             }
