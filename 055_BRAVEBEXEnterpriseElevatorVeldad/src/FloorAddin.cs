@@ -510,8 +510,8 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.FloorAddin
             if (verb != null)
             {
                 CoreDSO coredso = verb.DsoList[0];
-                LandingLite panel = GuiStaticLibrary.GetLiteDsoFromCoreDso(coredso) as LandingLite;
-                ElevatorLite elev = GuiStaticLibrary.GetCoreDSO("BRAVEBEX.Enterprise.Common.VeldadexObjects.VeldadexES", panel.ElevatorGUID) as ElevatorLite;
+                LandingLite landing = GuiStaticLibrary.GetLiteDsoFromCoreDso(coredso) as LandingLite;
+                ElevatorLite elev = GuiStaticLibrary.GetCoreDSO("BRAVEBEX.Enterprise.Common.VeldadexObjects.VeldadexES", landing.ElevatorGUID) as ElevatorLite;
                 if (coredso != null)
                 {
                     // Blocked only when the primary and the backup link are both not OnLine;
@@ -747,12 +747,12 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.FloorAddin
             {
                 if (_dataObject != null)
                 {
-                    LandingLite panel = GuiStaticLibrary.GetLiteDsoFromCoreDso(_dataObject) as LandingLite;
-                    if (panel != null)
+                    LandingLite landing = GuiStaticLibrary.GetLiteDsoFromCoreDso(_dataObject) as LandingLite;
+                    if (landing != null)
                     {
-                        if (panel.FloorStatus == BRAVEBEX.Enterprise.Elevator.Veldadex.LiteObjects.Definitions.FloorStatus.Normal) _currentKey = (int)key.FLOOR_STATUS_NORMAL;
-                        else if (panel.FloorStatus == BRAVEBEX.Enterprise.Elevator.Veldadex.LiteObjects.Definitions.FloorStatus.Secure) _currentKey = (int)key.FLOOR_STATUS_SECURE;
-                        else if (panel.FloorStatus == BRAVEBEX.Enterprise.Elevator.Veldadex.LiteObjects.Definitions.FloorStatus.Unsecure) _currentKey = (int)key.FLOOR_STATUS_UNSECURE;
+                        if (landing.FloorStatus == BRAVEBEX.Enterprise.Elevator.Veldadex.LiteObjects.Definitions.FloorStatus.Normal) _currentKey = (int)key.FLOOR_STATUS_NORMAL;
+                        else if (landing.FloorStatus == BRAVEBEX.Enterprise.Elevator.Veldadex.LiteObjects.Definitions.FloorStatus.Secure) _currentKey = (int)key.FLOOR_STATUS_SECURE;
+                        else if (landing.FloorStatus == BRAVEBEX.Enterprise.Elevator.Veldadex.LiteObjects.Definitions.FloorStatus.Unsecure) _currentKey = (int)key.FLOOR_STATUS_UNSECURE;
                     }
                     else
                     {
@@ -819,12 +819,12 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.FloorAddin
             {
                 if (DataObject != null)
                 {
-                    LandingLite panel = GuiStaticLibrary.GetLiteDsoFromCoreDso(DataObject) as LandingLite;
-                    if (panel != null)
+                    LandingLite landing = GuiStaticLibrary.GetLiteDsoFromCoreDso(DataObject) as LandingLite;
+                    if (landing != null)
                     {
-                        if (panel.FloorStatus == BRAVEBEX.Enterprise.Elevator.Veldadex.LiteObjects.Definitions.FloorStatus.Normal) CurrentKey = (int)key.FLOOR_STATUS_NORMAL;
-                        else if (panel.FloorStatus == BRAVEBEX.Enterprise.Elevator.Veldadex.LiteObjects.Definitions.FloorStatus.Secure) CurrentKey = (int)key.FLOOR_STATUS_SECURE;
-                        else if (panel.FloorStatus == BRAVEBEX.Enterprise.Elevator.Veldadex.LiteObjects.Definitions.FloorStatus.Unsecure) CurrentKey = (int)key.FLOOR_STATUS_UNSECURE;
+                        if (landing.FloorStatus == BRAVEBEX.Enterprise.Elevator.Veldadex.LiteObjects.Definitions.FloorStatus.Normal) CurrentKey = (int)key.FLOOR_STATUS_NORMAL;
+                        else if (landing.FloorStatus == BRAVEBEX.Enterprise.Elevator.Veldadex.LiteObjects.Definitions.FloorStatus.Secure) CurrentKey = (int)key.FLOOR_STATUS_SECURE;
+                        else if (landing.FloorStatus == BRAVEBEX.Enterprise.Elevator.Veldadex.LiteObjects.Definitions.FloorStatus.Unsecure) CurrentKey = (int)key.FLOOR_STATUS_UNSECURE;
                     }
                     else
                     {
