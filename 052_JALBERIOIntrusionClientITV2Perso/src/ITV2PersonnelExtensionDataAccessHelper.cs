@@ -137,13 +137,13 @@ namespace JALBERIO.Intrusion.Client.ITV2PersonnelExtensionClient.Component
         {
             
             // Encrypt the user code to match the stored user pin
-            var encryptTray = BRAVEBEX.Intrusion.Common.ITV2Objects.EncryptDecryptEngine.Encrypt(usercode, true);
+            var encryptedPin = BRAVEBEX.Intrusion.Common.ITV2Objects.EncryptDecryptEngine.Encrypt(usercode, true);
 
             // Construct the WhereClause based on the Itv2UserPin and DeviceId
             string wereClause = "UserPin = ? and DeviceID = ?";
             // The stored UserPin is encrypted, so the plain code is encrypted first and compared
             // with the stored value.
-            Object[] argument = new Object[] { encryptTray, deviceId };
+            Object[] argument = new Object[] { encryptedPin, deviceId };
             Itv2CCureUser user = null;
             // Returns null when no user on this panel matches the encrypted PIN.
             if (ClientServerConnection.Instance.FindObject(typeof(BRAVEBEX.Intrusion.Common.ITV2CCureObjects.Itv2CCureUser), wereClause, argument) is Itv2CCureUser userobj)
@@ -320,8 +320,8 @@ namespace JALBERIO.Intrusion.Client.ITV2PersonnelExtensionClient.Component
                 var wereClause = "UserPin = ? and DeviceID = ?";
                 // The PIN is encrypted the same way as in FindItv2UserForPanel so it matches the
                 // stored values.
-                var encryptTray = BRAVEBEX.Intrusion.Common.ITV2Objects.EncryptDecryptEngine.Encrypt(userpin, true);
-                Object[] argument = new Object[] { encryptTray, deviceId };
+                var encryptedPin = BRAVEBEX.Intrusion.Common.ITV2Objects.EncryptDecryptEngine.Encrypt(userpin, true);
+                Object[] argument = new Object[] { encryptedPin, deviceId };
                 CollectionCriteria criteria = new CollectionCriteria(typeof(BRAVEBEX.Intrusion.Common.ITV2Objects.Itv2IntrusionUsers), wereClause, argument)
                 {
                     PageNumber = 1,
@@ -329,11 +329,11 @@ namespace JALBERIO.Intrusion.Client.ITV2PersonnelExtensionClient.Component
                 };
 
                 List<string> userpins = new List<string>();
-                var userObj = ClientServerConnection.Instance.FindCollection(criteria) as DataServiceCollection;
-                if (userObj != null && userObj.Count > 0)
+                var userCollection = ClientServerConnection.Instance.FindCollection(criteria) as DataServiceCollection;
+                if (userCollection != null && userCollection.Count > 0)
                 {
                     foreach (BRAVEBEX.Intrusion.Common.ITV2Objects.Itv2IntrusionUsers user in
-                        userObj.Cast<BRAVEBEX.Intrusion.Common.ITV2Objects.Itv2IntrusionUsers>().Cast<BRAVEBEX.Intrusion.Common.ITV2Objects.Itv2IntrusionUsers>()
+                        userCollection.Cast<BRAVEBEX.Intrusion.Common.ITV2Objects.Itv2IntrusionUsers>().Cast<BRAVEBEX.Intrusion.Common.ITV2Objects.Itv2IntrusionUsers>()
                                        .Where(pType => pType.ObjectID != thisObjectId))
                     {
                         if (!userpins.Contains(user.UserPin))
@@ -341,7 +341,7 @@ namespace JALBERIO.Intrusion.Client.ITV2PersonnelExtensionClient.Component
                             userpins.Add(user.UserPin);
                         }
                     }
-                    userObj.Dispose();
+                    userCollection.Dispose();
                 }
 
                 // Any remaining match on this panel counts as a duplicate access code.
