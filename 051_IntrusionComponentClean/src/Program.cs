@@ -132,9 +132,9 @@ namespace IntrusionComponentClean
 
                 // Culture folders that do not exist are skipped; only the one resources assembly
                 // is checked inside each.
-                foreach (var type in victorFilesOnLanguageFolder)
+                foreach (var cultureFolder in victorFilesOnLanguageFolder)
                 {
-                    string vicLngFolder = string.Format(@"{0}\{1}", setVictorClientPath, type);
+                    string vicLngFolder = string.Format(@"{0}\{1}", setVictorClientPath, cultureFolder);
                     if (Directory.Exists(vicLngFolder))
                     {
                         string specficVctorFile = string.Format(@"{0}\{1}", vicLngFolder, "BRAVEBEX.Enterprise.Client.VictorIntrusionResourceObjects.resources.dll");
