@@ -122,34 +122,34 @@ namespace OTISElevatorDriverService
                 // clears it, are ignored.
                 if (_driverInstance != null)
                 {
-                    System.Type myself = _driverInstance.GetType();
+                    System.Type driverType = _driverInstance.GetType();
 
-                    if (myself.Assembly.FullName == assemblyName)
+                    if (driverType.Assembly.FullName == assemblyName)
                     {
                         //iterate through all the fields of the class to find the one with the TraceSwitch type
-                        foreach (System.Reflection.FieldInfo field in myself.GetFields(System.Reflection.BindingFlags.DeclaredOnly | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.GetField))
+                        foreach (System.Reflection.FieldInfo field in driverType.GetFields(System.Reflection.BindingFlags.DeclaredOnly | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.GetField))
                         {
                             if (field.FieldType == typeof(System.Diagnostics.TraceSwitch))
                             {
-                                TraceSwitch theObj = null;
+                                TraceSwitch traceSwitch = null;
                                 //get the value of the static field by invoking the static member
                                 try
                                 {
                                     // The target is null because the field is static.
-                                    theObj = (System.Diagnostics.TraceSwitch)myself.InvokeMember(field.Name, BindingFlags.GetField | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic, null, null, null);
+                                    traceSwitch = (System.Diagnostics.TraceSwitch)driverType.InvokeMember(field.Name, BindingFlags.GetField | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic, null, null, null);
                                 }
                                 catch (System.Exception)
                                 {
                                     throw;
                                 }
 
-                                if (theObj != null)
+                                if (traceSwitch != null)
                                 {
-                                    if (theObj.DisplayName == switchName)
+                                    if (traceSwitch.DisplayName == switchName)
                                     {
                                         // The TraceSwitch Level setter throws for a value outside
                                         // TraceLevel, and the outer catch traces it.
-                                        theObj.Level = (TraceLevel)level;
+                                        traceSwitch.Level = (TraceLevel)level;
                                     }
                                 }
                             }
