@@ -115,10 +115,10 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                     {
                         // If no elevator server is registered for the kiosk's ElevatorGUID, the
                         // next call throws a NullReferenceException, and the catch below logs it.
-                        ElevatorSystem elevatorServer = ElevatorSystem.GetESfromDictionaryOnElevatorGUID(kiosk.ElevatorGUID);
+                        ElevatorSystem elevatorSystem = ElevatorSystem.GetESfromDictionaryOnElevatorGUID(kiosk.ElevatorGUID);
                         // A new kiosk sends both configuration parts (both flags true), the same
                         // as a KioskIndex change.
-                        elevatorServer.SendESConfiguration(kiosk.ObjectID, true, true, Utilities.Enums.ElevatorChannelType.None);
+                        elevatorSystem.SendESConfiguration(kiosk.ObjectID, true, true, Utilities.Enums.ElevatorChannelType.None);
                     }
                 }
             }
@@ -163,9 +163,9 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                     {
                         // The results computed before the send are not used by it; only the
                         // kiosk's ObjectID and the two flags reach SendESConfiguration.
-                        VeldadexES elevatorSystem = ElevatorSystem.FindElevatorSystemByElevatorGUID(kiosk.ElevatorGUID);
+                        VeldadexES elevatorSystemObject = ElevatorSystem.FindElevatorSystemByElevatorGUID(kiosk.ElevatorGUID);
                         int defaultLandingMatrixID = kiosk.DefaultLandingMatrixID;
-                        var elevatorServer = DefaultLandingMatrixObject.FindDefaultLandingMatrixObject(defaultLandingMatrixID);
+                        var defaultLandingMatrix = DefaultLandingMatrixObject.FindDefaultLandingMatrixObject(defaultLandingMatrixID);
                         // BitConverter uses the machine's byte order, little-endian on .NET
                         // Framework, so index 0 is the low byte. For example, KioskIndex 300
                         // (0x012C) gives addrL 0x2C and addrH 0x01.
@@ -174,24 +174,24 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                         byte addrL = kioskBytes[0];
                         if (kiosk != null)
                         {
-                            ElevatorSystem elevatorServer1 = ElevatorSystem.GetESfromDictionaryOnElevatorGUID(kiosk.ElevatorGUID);
+                            ElevatorSystem elevatorSystem = ElevatorSystem.GetESfromDictionaryOnElevatorGUID(kiosk.ElevatorGUID);
                             // A landing matrix change sends with the second flag false, unlike the
                             // index change below, which sends both.
-                            elevatorServer1.SendESConfiguration(kiosk.ObjectID, true,false, Utilities.Enums.ElevatorChannelType.None);
+                            elevatorSystem.SendESConfiguration(kiosk.ObjectID, true,false, Utilities.Enums.ElevatorChannelType.None);
                         }
                     }
                     else if (pArgs.Property == "KioskIndex")
                     {
-                        VeldadexES elevatorSystem = ElevatorSystem.FindElevatorSystemByElevatorGUID(kiosk.ElevatorGUID);
+                        VeldadexES elevatorSystemObject = ElevatorSystem.FindElevatorSystemByElevatorGUID(kiosk.ElevatorGUID);
                         int defaultLandingMatrixID = kiosk.DefaultLandingMatrixID;
-                        var elevatorServer = DefaultLandingMatrixObject.FindDefaultLandingMatrixObject(defaultLandingMatrixID);
+                        var defaultLandingMatrix = DefaultLandingMatrixObject.FindDefaultLandingMatrixObject(defaultLandingMatrixID);
                         byte[] kioskBytes = BitConverter.GetBytes(kiosk.KioskIndex);
                         byte addrH = kioskBytes[1];
                         byte addrL = kioskBytes[0];
                         if (kiosk != null)
                         {
-                            ElevatorSystem elevatorServer1 = ElevatorSystem.GetESfromDictionaryOnElevatorGUID(kiosk.ElevatorGUID);
-                            elevatorServer1.SendESConfiguration(kiosk.ObjectID, true, true, Utilities.Enums.ElevatorChannelType.None);
+                            ElevatorSystem elevatorSystem = ElevatorSystem.GetESfromDictionaryOnElevatorGUID(kiosk.ElevatorGUID);
+                            elevatorSystem.SendESConfiguration(kiosk.ObjectID, true, true, Utilities.Enums.ElevatorChannelType.None);
                         }
                     }
                     else if (pArgs.Property == "DefaultDisconnectedLandingMatrixID")
@@ -201,16 +201,16 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                         // nothing.
                         if ((int)pArgs.OldValue != (int)pArgs.NewValue && (int)pArgs.NewValue != 0)
                         {
-                            VeldadexES elevatorSystem = ElevatorSystem.FindElevatorSystemByElevatorGUID(kiosk.ElevatorGUID);
+                            VeldadexES elevatorSystemObject = ElevatorSystem.FindElevatorSystemByElevatorGUID(kiosk.ElevatorGUID);
                             int defaultLandingMatrixID = kiosk.DefaultDisconnectedLandingMatrixID;
-                            var elevatorServer = DefaultLandingMatrixObject.FindDefaultLandingMatrixObject(defaultLandingMatrixID);
+                            var defaultLandingMatrix = DefaultLandingMatrixObject.FindDefaultLandingMatrixObject(defaultLandingMatrixID);
                             byte[] kioskBytes = BitConverter.GetBytes(kiosk.KioskIndex);
                             byte addrH = kioskBytes[1];
                             byte addrL = kioskBytes[0];
                             if (kiosk != null)
                             {
-                                ElevatorSystem elevatorServer1 = ElevatorSystem.GetESfromDictionaryOnElevatorGUID(kiosk.ElevatorGUID);
-                                elevatorServer1.SendESConfiguration(kiosk.ObjectID, false, true, Utilities.Enums.ElevatorChannelType.None);
+                                ElevatorSystem elevatorSystem = ElevatorSystem.GetESfromDictionaryOnElevatorGUID(kiosk.ElevatorGUID);
+                                elevatorSystem.SendESConfiguration(kiosk.ObjectID, false, true, Utilities.Enums.ElevatorChannelType.None);
                             }
                         }
                     }
@@ -220,15 +220,15 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                         // are ignored.
                         if (((int)pArgs.NewValue == (int)DOPDisconnectLock.Open) || ((int)pArgs.NewValue == (int)DOPDisconnectLock.Lock))
                         {
-                            VeldadexES elevatorSystem = ElevatorSystem.FindElevatorSystemByElevatorGUID(kiosk.ElevatorGUID);
+                            VeldadexES elevatorSystemObject = ElevatorSystem.FindElevatorSystemByElevatorGUID(kiosk.ElevatorGUID);
                             byte[] kioskBytes = BitConverter.GetBytes(kiosk.KioskIndex);
                             byte addrH = kioskBytes[1];
                             byte addrL = kioskBytes[0];
                             
                             if (kiosk != null)
                             {
-                                ElevatorSystem elevatorServer1 = ElevatorSystem.GetESfromDictionaryOnElevatorGUID(kiosk.ElevatorGUID);
-                                elevatorServer1.SendESConfiguration(kiosk.ObjectID, false, true, Utilities.Enums.ElevatorChannelType.None);
+                                ElevatorSystem elevatorSystem = ElevatorSystem.GetESfromDictionaryOnElevatorGUID(kiosk.ElevatorGUID);
+                                elevatorSystem.SendESConfiguration(kiosk.ObjectID, false, true, Utilities.Enums.ElevatorChannelType.None);
                             }
                             
                         }
