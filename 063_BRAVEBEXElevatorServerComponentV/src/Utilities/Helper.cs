@@ -279,10 +279,10 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex.Utilities
                         var scheduleObject = SchedulesObject.FindScheduleObject(dsoLmr.ScheduleID);
                         if (scheduleObject != null && scheduleObject.Active == true)
                         {
-                            VeldadexESDefaultLandingMatrix lormeTroSdlm1 = DefaultLandingMatrixObject.FindDefaultLandingMatrixObject(dsoLmr.LandingMatrixID);
-                            if ((lormeTroSdlm1 != null) && ((byte[])lormeTroSdlm1.LandingMatrixValues != null))
+                            VeldadexESDefaultLandingMatrix defaultLandingMatrix = DefaultLandingMatrixObject.FindDefaultLandingMatrixObject(dsoLmr.LandingMatrixID);
+                            if ((defaultLandingMatrix != null) && ((byte[])defaultLandingMatrix.LandingMatrixValues != null))
                             {
-                                TempLandingValues = (byte[])lormeTroSdlm1.LandingMatrixValues;
+                                TempLandingValues = (byte[])defaultLandingMatrix.LandingMatrixValues;
                                 if (TempLandingValues.Length < 255)
                                 {
                                     Array.Resize(ref TempLandingValues, 255);
@@ -332,10 +332,10 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex.Utilities
                         var scheduleObject = SchedulesObject.FindScheduleObject(dsoLmr.ScheduleID);
                         if (scheduleObject != null && scheduleObject.Active == true)
                         {
-                            VeldadexESDefaultLandingMatrix lormeTroSdlm1 = DefaultLandingMatrixObject.FindDefaultLandingMatrixObject(dsoLmr.LandingMatrixID);
-                            if ((lormeTroSdlm1 != null) && ((byte[])lormeTroSdlm1.LandingMatrixValues != null))
+                            VeldadexESDefaultLandingMatrix defaultLandingMatrix = DefaultLandingMatrixObject.FindDefaultLandingMatrixObject(dsoLmr.LandingMatrixID);
+                            if ((defaultLandingMatrix != null) && ((byte[])defaultLandingMatrix.LandingMatrixValues != null))
                             {
-                                TempLandingValues = (byte[])lormeTroSdlm1.LandingMatrixValues;
+                                TempLandingValues = (byte[])defaultLandingMatrix.LandingMatrixValues;
                                 if (TempLandingValues.Length < 255)
                                 {
                                     Array.Resize(ref TempLandingValues, 255);
@@ -388,10 +388,10 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex.Utilities
                         var scheduleObject = SchedulesObject.FindScheduleObject(dsoLmr.ScheduleID);
                         if (scheduleObject != null && scheduleObject.Active == true)
                         {
-                            VeldadexESDefaultLandingMatrix lormeTroSdlm1 = DefaultLandingMatrixObject.FindDefaultLandingMatrixObject(dsoLmr.LandingMatrixID);
-                            if ((lormeTroSdlm1 != null) && ((byte[])lormeTroSdlm1.LandingMatrixValues != null))
+                            VeldadexESDefaultLandingMatrix defaultLandingMatrix = DefaultLandingMatrixObject.FindDefaultLandingMatrixObject(dsoLmr.LandingMatrixID);
+                            if ((defaultLandingMatrix != null) && ((byte[])defaultLandingMatrix.LandingMatrixValues != null))
                             {
-                                TempLandingValues = (byte[])lormeTroSdlm1.LandingMatrixValues;
+                                TempLandingValues = (byte[])defaultLandingMatrix.LandingMatrixValues;
                                 if (TempLandingValues.Length < 255)
                                 {
                                     Array.Resize(ref TempLandingValues, 255);
