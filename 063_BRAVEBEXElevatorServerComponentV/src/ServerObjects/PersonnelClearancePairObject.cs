@@ -363,7 +363,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex.ServerObjects
                 "XFire Call back for PersonnelClearancePairObjectDeleted - added to the XFireEventCallback Queue");
         }
 
-        internal static void OnPersonnelClearancePairObjectDeleted(object sender, EventArgs args1)
+        internal static void OnPersonnelClearancePairObjectDeleted(object sender, EventArgs args)
         {
             Trace.WriteLineIf(VeldadexServerComponent.Traceverbose,
                 "Received Call back from the LocalXfireEvent Queue PersonnelClearancePairObject - OnPersonnelClearancePairObjectDeleted");
@@ -377,7 +377,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex.ServerObjects
 
                 var numChanges = 0;
                 var processingOrder = 0;
-                var deletedEventArgs = args1 as ObjectDeletedEventArgs;
+                var deletedEventArgs = args as ObjectDeletedEventArgs;
                 processingOrder = objectChanged["ProcessingOrder"] == null
                     ? 0
                     : (int)objectChanged["ProcessingOrder"];
