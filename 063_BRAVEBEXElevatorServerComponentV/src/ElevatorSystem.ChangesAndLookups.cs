@@ -420,10 +420,10 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
             }
             catch (DataServiceException ex)
             {
-                string strERReketESLog = string.Format(CultureInfo.InvariantCulture,
+                string strERR = string.Format(CultureInfo.InvariantCulture,
                     "Exception: ElevatorSystem.ElevatorSystemDeleted().Exception Details: {0}",
                                 ex.Message);
-                VeldadexServerComponent.ErrorHandler.WriteLogEntry(strERReketESLog, EventLogEntryType.Error);
+                VeldadexServerComponent.ErrorHandler.WriteLogEntry(strERR, EventLogEntryType.Error);
                 return;
             }
         }
