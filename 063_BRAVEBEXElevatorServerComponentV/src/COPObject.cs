@@ -131,31 +131,31 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                     return;
                 }
 
-                var cmo = ((CoreDSO)sender).ToDataServiceObject() as VeldadexESCOP;
+                var cop = ((CoreDSO)sender).ToDataServiceObject() as VeldadexESCOP;
 
                 // Guard
-                if (cmo == null)
+                if (cop == null)
                 {
                     return;
                 }
                 // This cast assumes change events always carry ObjectChangedEventArgs; any other
                 // type makes the loop throw, and the catch below logs it.
-                var wh = eventArgs as ObjectChangedEventArgs;
+                var changedEventArgs = eventArgs as ObjectChangedEventArgs;
                 // Check each property changed
-                foreach (LanneDex.CrossFire.Common.Core.PropertyChangedEventArgs pea in wh.ChangedProperties)
+                foreach (LanneDex.CrossFire.Common.Core.PropertyChangedEventArgs pea in changedEventArgs.ChangedProperties)
                 {
                     if (pea.Property == "DefaultLandingMatrixID")
                     {
-                        if (cmo != null)
+                        if (cop != null)
                         {
                             // A real change to a non-zero matrix sends the configuration with the
                             // last flag false. The values are unboxed as int, so a non-int value
                             // throws.
                             if (((int)pea.OldValue) != ((int)pea.NewValue) && ((int)pea.NewValue) != 0)
                             {
-                                ElevatorSystem.GetESfromDictionaryOnElevatorGUID(cmo.ElevatorGUID)
+                                ElevatorSystem.GetESfromDictionaryOnElevatorGUID(cop.ElevatorGUID)
                                     .SendESCOPConfiguration(
-                                        cmo.ObjectID,
+                                        cop.ObjectID,
                                         true,
                                         false,
                                         Enums.ElevatorChannelType.None, false);
@@ -166,9 +166,9 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                                 // that did not change sends nothing.
                                 if (((int)pea.NewValue) == 0)
                                 {
-                                    ElevatorSystem.GetESfromDictionaryOnElevatorGUID(cmo.ElevatorGUID)
+                                    ElevatorSystem.GetESfromDictionaryOnElevatorGUID(cop.ElevatorGUID)
                                         .SendESCOPConfiguration(
-                                            cmo.ObjectID,
+                                            cop.ObjectID,
                                             true,
                                             false,
                                             Enums.ElevatorChannelType.None, true);
@@ -178,12 +178,12 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                     }
                     else if (pea.Property == "NumberOfFloors")
                     {
-                        if (cmo != null)
+                        if (cop != null)
                         {
                             // A change in floor count sends with the second flag true.
-                            ElevatorSystem.GetESfromDictionaryOnElevatorGUID(cmo.ElevatorGUID)
+                            ElevatorSystem.GetESfromDictionaryOnElevatorGUID(cop.ElevatorGUID)
                                 .SendESCOPConfiguration(
-                                    cmo.ObjectID,
+                                    cop.ObjectID,
                                     true,
                                     true,
                                     Enums.ElevatorChannelType.None, false);
@@ -191,11 +191,11 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                     }
                     else if (pea.Property == "ElevatorID")
                     {
-                        if (cmo != null)
+                        if (cop != null)
                         {
-                            ElevatorSystem.GetESfromDictionaryOnElevatorGUID(cmo.ElevatorGUID)
+                            ElevatorSystem.GetESfromDictionaryOnElevatorGUID(cop.ElevatorGUID)
                                 .SendESCOPConfiguration(
-                                    cmo.ObjectID,
+                                    cop.ObjectID,
                                     true,
                                     true,
                                     Enums.ElevatorChannelType.None, false);
@@ -205,11 +205,11 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                     {
                         // Sends only on a real change to a non-zero value, with the first flag
                         // false; changes to zero send nothing.
-                        if (cmo != null && (((int)pea.OldValue) != ((int)pea.NewValue) && ((int)pea.NewValue) != 0))
+                        if (cop != null && (((int)pea.OldValue) != ((int)pea.NewValue) && ((int)pea.NewValue) != 0))
                         {
-                            ElevatorSystem.GetESfromDictionaryOnElevatorGUID(cmo.ElevatorGUID)
+                            ElevatorSystem.GetESfromDictionaryOnElevatorGUID(cop.ElevatorGUID)
                                 .SendESCOPConfiguration(
-                                    cmo.ObjectID,
+                                    cop.ObjectID,
                                     false,
                                     true,
                                     Enums.ElevatorChannelType.None, false);
@@ -222,11 +222,11 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                         if (((DOPDisconnectLock)pea.NewValue == DOPDisconnectLock.Lock)
                             || (DOPDisconnectLock)pea.NewValue == DOPDisconnectLock.Open)
                         {
-                            if (cmo != null)
+                            if (cop != null)
                             {
-                                ElevatorSystem.GetESfromDictionaryOnElevatorGUID(cmo.ElevatorGUID)
+                                ElevatorSystem.GetESfromDictionaryOnElevatorGUID(cop.ElevatorGUID)
                                     .SendESCOPConfiguration(
-                                        cmo.ObjectID,
+                                        cop.ObjectID,
                                         false,
                                         true,
                                         Enums.ElevatorChannelType.None, false);
