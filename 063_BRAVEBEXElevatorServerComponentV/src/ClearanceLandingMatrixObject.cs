@@ -125,7 +125,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                     return;
                 }
 
-                var ow = ((CoreDSO)sender).ToDataServiceObject() as VeldadexESClearanceLandingMatrix;
+                var cmo = ((CoreDSO)sender).ToDataServiceObject() as VeldadexESClearanceLandingMatrix;
             }
             catch (Exception ex)
             {
