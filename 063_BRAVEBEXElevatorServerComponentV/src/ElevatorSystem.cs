@@ -630,21 +630,21 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                 {
                     // Connected and disconnected matrices come back together for every call type.
                     // Only ConnectedLandingMatrixID is read in this branch.
-                    CoreDSO[] landingMatrixDopObjectsCallID3 = DOPConnectedDisconnectedCallType.FindLandingMatrixDopObject(kiosk.ObjectID);  // not way to know call type, hence fetching all and then filtering 
+                    CoreDSO[] landingMatrixDopObjects = DOPConnectedDisconnectedCallType.FindLandingMatrixDopObject(kiosk.ObjectID);  // not way to know call type, hence fetching all and then filtering 
                     // fetch schedule LM objects
                     CoreDSO[] scheduleLMObjects = ServerObjects.SchedulesLandingMatrix.FindLandingMatrixScheduleObject(kiosk.ObjectID);
 
                     // Either source alone is enough to build masks. Schedules may add call types
                     // that have no DOP-level matrix.
-                    if ((landingMatrixDopObjectsCallID3 != null) || (null != scheduleLMObjects))
+                    if ((landingMatrixDopObjects != null) || (null != scheduleLMObjects))
                     {
                         ConcurrentDictionary<int, CallTypeStructure> callTypeMask = new ConcurrentDictionary<int, CallTypeStructure>();
 
                         #region Dop Connected CallType Coding
-                        if (null != landingMatrixDopObjectsCallID3)
+                        if (null != landingMatrixDopObjects)
                         {
                             #region For Loop 2nd
-                            foreach (CoreDSO dopCallType in landingMatrixDopObjectsCallID3)
+                            foreach (CoreDSO dopCallType in landingMatrixDopObjects)
                             {
                                 VeldadexESDOPConnectedDisconnectedLandingMatrix dopCallTypeConnectedDisconnected = dopCallType.ToDataServiceObject() as VeldadexESDOPConnectedDisconnectedLandingMatrix;
 
@@ -736,12 +736,12 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                 if (isDisconnectedMask == true)
                 {
                     // fetch DOP level LM objects
-                    CoreDSO[] landingMatrixDopObjectsCallID3 = DOPConnectedDisconnectedCallType.FindLandingMatrixDopObject(kiosk.ObjectID);  // not way to know call type, hence fetching all and then filtering 
+                    CoreDSO[] landingMatrixDopObjects = DOPConnectedDisconnectedCallType.FindLandingMatrixDopObject(kiosk.ObjectID);  // not way to know call type, hence fetching all and then filtering 
 
-                    if (null != landingMatrixDopObjectsCallID3)
+                    if (null != landingMatrixDopObjects)
                     {
                         ConcurrentDictionary<int, CallTypeStructure> callTypeMask = new ConcurrentDictionary<int, CallTypeStructure>();
-                        foreach (CoreDSO dopCallType in landingMatrixDopObjectsCallID3)
+                        foreach (CoreDSO dopCallType in landingMatrixDopObjects)
                         {
                             VeldadexESDOPConnectedDisconnectedLandingMatrix dopCallTypeConnectedDisconnected = dopCallType.ToDataServiceObject() as VeldadexESDOPConnectedDisconnectedLandingMatrix;
 
