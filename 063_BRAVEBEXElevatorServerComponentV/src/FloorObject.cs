@@ -248,8 +248,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
             var argsType = typeof (VeldadexESFloor);
             var argsPropNames = new[] {"ElevatorGUID"};
             var argsPropvalues = new object[] {elevatorGUID};
-            CoreDSO[] objects = BaseServerComponent.GetObjectFromCache(argsType, argsPropNames, argsPropvalues);
-            return objects;
+            return BaseServerComponent.GetObjectFromCache(argsType, argsPropNames, argsPropvalues);
         }
 
         /// <summary>
@@ -275,8 +274,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
         {
             try
             {
-                CoreDSO[] objects = BaseServerComponent.GetObjectFromCacheByType(typeof(VeldadexESFloor));
-                return objects;
+                return BaseServerComponent.GetObjectFromCacheByType(typeof(VeldadexESFloor));
             }
             catch (Exception exception)
             {
@@ -401,8 +399,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
             try
             {
                 Type type = typeof(VeldadexESFloor);
-                CoreDSO[] objects = BaseServerComponent.GetObjectFromCacheByType(type);
-                return objects;
+                return BaseServerComponent.GetObjectFromCacheByType(type);
             }
             catch (Exception exception)
             {

@@ -166,8 +166,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
             Type floortype = typeof(GroupMember);
             string[] floorPropNames = propNames;
             object[] floorPropvalues = propvalues;
-            CoreDSO[] objects = BaseServerComponent.GetObjectFromCache(floortype, floorPropNames, floorPropvalues);
-            return objects;
+            return BaseServerComponent.GetObjectFromCache(floortype, floorPropNames, floorPropvalues);
         }
         #endregion
     }
