@@ -163,10 +163,10 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
             var propvalues = new string[1];
             propNames[0] = "GroupID";
             propvalues[0] = groupObjectID.ToString();
-            Type floortype = typeof(GroupMember);
-            string[] floorPropNames = propNames;
-            object[] floorPropvalues = propvalues;
-            return BaseServerComponent.GetObjectFromCache(floortype, floorPropNames, floorPropvalues);
+            Type memberType = typeof(GroupMember);
+            string[] memberPropNames = propNames;
+            object[] memberPropvalues = propvalues;
+            return BaseServerComponent.GetObjectFromCache(memberType, memberPropNames, memberPropvalues);
         }
         #endregion
     }
