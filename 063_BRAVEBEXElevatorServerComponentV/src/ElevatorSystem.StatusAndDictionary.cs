@@ -87,17 +87,17 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
           {
             // Property names and values are sent as parallel arrays, so this order and the order
             // of newValues below must stay the same.
-            var s = new[] { "EDAPrimaryCommunicationStatus", "EDABackupCommunicationStatus", "ServerEDACCommStatus", "ServerEDADCommStatus", "ServerEDAECommStatus" };
+            var propertyNames = new[] { "EDAPrimaryCommunicationStatus", "EDABackupCommunicationStatus", "ServerEDACCommStatus", "ServerEDADCommStatus", "ServerEDAECommStatus" };
 
             var newValues = new System.Collections.Generic.List<object>();
             // Each slot gets the incoming status only if that address is configured; unconfigured
-            // ones get the enum default. Order must match the names in s above.
+            // ones get the enum default. Order must match the names in propertyNames above.
             newValues.Add(!string.IsNullOrEmpty(elevator.ServerIPAddress) ? status : default(CommunicationStateEnum));
             newValues.Add(!string.IsNullOrEmpty(elevator.BackupIPAddress) ? status : default(CommunicationStateEnum));
             newValues.Add(!string.IsNullOrEmpty(elevator.ServerCELIIPAddress) ? status : default(CommunicationStateEnum));
             newValues.Add(!string.IsNullOrEmpty(elevator.ServerDELIIPAddress) ? status : default(CommunicationStateEnum));
             newValues.Add(!string.IsNullOrEmpty(elevator.ServerEELIIPAddress) ? status : default(CommunicationStateEnum));
-            ClientServerConnection.Instance.UpdateObject(new ObjectKey(typeof(VeldadexES), elevator.ObjectID), s, newValues.ToArray());
+            ClientServerConnection.Instance.UpdateObject(new ObjectKey(typeof(VeldadexES), elevator.ObjectID), propertyNames, newValues.ToArray());
           }
         }
       }
