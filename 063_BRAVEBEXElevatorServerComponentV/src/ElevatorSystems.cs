@@ -45,9 +45,9 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
             // BitConverter returns the bytes in machine order, which is little-endian on .NET
             // Framework. Byte 0 is the floor and byte 1 is the kiosk number. For example, an index
             // of 0x0305 gives floorID 5 and kioskId 3. Any higher bytes are ignored.
-            byte[] temp = BitConverter.GetBytes(kiosk.KioskIndex);
-            kioskId = temp[1];
-            floorID = temp[0];
+            byte[] kioskBytes = BitConverter.GetBytes(kiosk.KioskIndex);
+            kioskId = kioskBytes[1];
+            floorID = kioskBytes[0];
             VeldadexESFloor kioskFloorDetails = null;
             kioskFloorDetails = FloorObject.FindFloorObjectByFloorId(floorID, veldadexES.ObjectID);
             if (kiosk != null && veldadexES != null)
@@ -328,10 +328,10 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                 // decremented.
                 if (!_tcpClientCommManager_Primary.isConnected && ((_tcpClientCommManager_Backup == null || !_tcpClientCommManager_Backup.isConnected) && (_tcpClientCommManager_ELIServerC == null || !_tcpClientCommManager_ELIServerC.isConnected) && (_tcpClientCommManager_ELIServerD == null || !_tcpClientCommManager_ELIServerD.isConnected) && (_tcpClientCommManager_ELIServerE == null || !_tcpClientCommManager_ELIServerE.isConnected))) return; 
                 VeldadexES veldadexEs = FindElevatorSystemByElevatorGUID(kiosk.ElevatorGUID);
-                byte[] temp = BitConverter.GetBytes(kiosk.KioskIndex);
+                byte[] kioskBytes = BitConverter.GetBytes(kiosk.KioskIndex);
                 // Only byte 1 of the kiosk index, the kiosk number, is sent. The floor comes from
                 // the floor details instead.
-                ushort kioskIndex = temp[1];
+                ushort kioskIndex = kioskBytes[1];
 
                 // Track the time stamp at which the CPU processing process began
                 if (ESPerformanceCounters._CPUDatabasePerformanceAggregate != null) ESPerformanceCounters._CPUDatabasePerformanceAggregate.NextValue();
@@ -469,8 +469,8 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                 CoreDSO[] csDSOLandingMatrix = null;
                 VeldadexES veldadexEs = FindElevatorSystemByElevatorGUID(kiosk.ElevatorGUID);
           
-                byte[] temp = BitConverter.GetBytes(kiosk.KioskIndex);
-                ushort kioskIndex = temp[1];
+                byte[] kioskBytes = BitConverter.GetBytes(kiosk.KioskIndex);
+                ushort kioskIndex = kioskBytes[1];
 
                 // Track the time stamp at which the CPU processing process began
                 if (ESPerformanceCounters._CPUDatabasePerformanceAggregate != null) ESPerformanceCounters._CPUDatabasePerformanceAggregate.NextValue();
