@@ -44,19 +44,19 @@ namespace GalaxyProtocolLibrary.RemoteProgrammingCommands
 
             if (int.Parse(outputNameLength, System.Globalization.NumberStyles.HexNumber) > 0)
             {
-                string usrPIN = outputInformation.Substring(40, (int.Parse(outputNameLength, System.Globalization.NumberStyles.HexNumber) - 1) * 2);
+                string outputNameHex = outputInformation.Substring(40, (int.Parse(outputNameLength, System.Globalization.NumberStyles.HexNumber) - 1) * 2);
                 for (int i = 0; i < int.Parse(outputNameLength, System.Globalization.NumberStyles.HexNumber) - 1; i++)
                 {
                     strOutputName += Convert.ToString(Convert.ToChar(int.Parse(
-                                                   usrPIN.Substring(i * 2, 2),
+                                                   outputNameHex.Substring(i * 2, 2),
                                                    System.Globalization.NumberStyles.HexNumber)));
                 }
 
-                string[] strOutputName1 = { strOutputName };
+                string[] outputNameList = { strOutputName };
                 // MessageType, OutputNameList and OutputFunction are added only when the name
                 // length is non-zero.
                 dictionaryParameter.Add("MessageType", MessageType.OutputInformationProgramming);
-                dictionaryParameter.Add("OutputNameList", strOutputName1);
+                dictionaryParameter.Add("OutputNameList", outputNameList);
                 dictionaryParameter.Add("OutputFunction", int.Parse(outputInformation.Substring(0, 2), System.Globalization.NumberStyles.HexNumber));
             }
 
