@@ -43,12 +43,12 @@ namespace GalaxyProtocolLibrary.RemoteProgrammingCommands
             // than an empty name.
             if (byteReadLength > 0)
             {
-                string data2 = dataHexString.Substring(2, ((byteReadLength - 1) * 2));
+                string areaNameHex = dataHexString.Substring(2, ((byteReadLength - 1) * 2));
                 for (var i = 0; i < byteReadLength - 1; i++)
                 {
                     // Each byte becomes one character by its numeric value. No text encoding is
                     // applied.
-                    areaName += Convert.ToString(Convert.ToChar(int.Parse(data2.Substring(i * 2, 2), NumberStyles.HexNumber)));
+                    areaName += Convert.ToString(Convert.ToChar(int.Parse(areaNameHex.Substring(i * 2, 2), NumberStyles.HexNumber)));
                 }
 
                 string areaAddress=null;

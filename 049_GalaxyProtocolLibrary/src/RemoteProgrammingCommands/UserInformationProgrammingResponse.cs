@@ -75,9 +75,9 @@ namespace GalaxyProtocolLibrary.RemoteProgrammingCommands
                                                        usrName.Substring(i * 2, 2),
                                                        System.Globalization.NumberStyles.HexNumber)));
                     }
-                    string[] strUserName1 = { strUserName };
+                    string[] userNameList = { strUserName };
 
-                    dictionaryParameter.Add("UserNameList", strUserName1);
+                    dictionaryParameter.Add("UserNameList", userNameList);
                 }
             }
           
