@@ -185,9 +185,9 @@ namespace NeoPanelMigrationTool
                 {
                     Console.WriteLine("Connected to ACVSCore Database");
 
-                    using (var context1 = new ACVSCoreEntities1(BuildConnectionStringForPersonnel(strDataSource)))
+                    using (var personnelContext = new ACVSCoreEntities1(BuildConnectionStringForPersonnel(strDataSource)))
                     {
-                        var value = context1.Database.SqlQuery<int?>("SELECT COUNT(*) FROM INFORMATION_SCHEMA.TABLES " +
+                        var value = personnelContext.Database.SqlQuery<int?>("SELECT COUNT(*) FROM INFORMATION_SCHEMA.TABLES " +
                                                         " WHERE TABLE_NAME = 'Personnel'").FirstOrDefault();
                         // Both tables must exist; otherwise nothing is read or changed.
                         bool PersonnelFound = value > 0;
@@ -228,7 +228,7 @@ namespace NeoPanelMigrationTool
                                             }
                                             else// if not available, then add it to the dictionary from the personnel table
                                             {
-                                                var personrecord = context1.Personnels.FirstOrDefault(person => person.GUID == result.PersonnelGuid);
+                                                var personrecord = personnelContext.Personnels.FirstOrDefault(person => person.GUID == result.PersonnelGuid);
 
                                                 if (personrecord != null)
                                                 {
@@ -289,7 +289,7 @@ namespace NeoPanelMigrationTool
 
                                 }
 
-                                context1.Database.Connection.Close();
+                                personnelContext.Database.Connection.Close();
 
                                 // Saves all changed PINs in one call after the loop; an exception
                                 // before this point saves nothing.
