@@ -457,9 +457,9 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                     CoreDSO[] actionArray = EventServerObject.GetActionItemsForEvent(item.Value.EventActionObject.ObjectID);
                     if (actionArray != null)
                     {
-                        foreach (var item2 in actionArray)
+                        foreach (var actionDso in actionArray)
                         {
-                            var action = item2.ToDataServiceObject() as ActionItem;
+                            var action = actionDso.ToDataServiceObject() as ActionItem;
                             if (action != null)
                             {
                                 if (action.TargetType.FullName == typeof(VeldadexCCUREFloor).FullName)
@@ -582,9 +582,9 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                     CoreDSO[] actionArray = EventServerObject.GetActionItemsForEvent(item.Value.EventActionObject.ObjectID);
                     if (actionArray != null)
                     {
-                        foreach (var item2 in actionArray)
+                        foreach (var actionDso in actionArray)
                         {
-                            var action = item2.ToDataServiceObject() as ActionItem;
+                            var action = actionDso.ToDataServiceObject() as ActionItem;
                             if (action != null)
                             {
                                 if (action.TargetType.FullName == typeof(VeldadexCCUREFloor).FullName)
@@ -1406,11 +1406,11 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                                 CoreDSO[] groupsFloorsObj = GroupObject.FindGroupMembers(action.TargetID);
                                 if (groupsFloorsObj != null && groupsFloorsObj.Count() >= 1)
                                 {
-                                    foreach (CoreDSO item2 in groupsFloorsObj)
+                                    foreach (CoreDSO memberDso in groupsFloorsObj)
                                     {
                                         VeldadexESFloor floor =
                                         FloorObject.FindFloorObject(
-                                            (item2.ToDataServiceObject() as GroupMember).TargetObjectID);
+                                            (memberDso.ToDataServiceObject() as GroupMember).TargetObjectID);
                                         if (floor != null)
                                         {
                                             //if destination secured selected, then the manual action status should be set to DoingNow when the action is available
@@ -1439,11 +1439,11 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                                 CoreDSO[] groupsFloorsObj = GroupObject.FindGroupMembers(action.TargetID);
                                 if (groupsFloorsObj != null && groupsFloorsObj.Count() >= 1)
                                 {
-                                    foreach (CoreDSO item2 in groupsFloorsObj)
+                                    foreach (CoreDSO memberDso in groupsFloorsObj)
                                     {
                                         VeldadexESFloor floor =
                                         FloorObject.FindFloorObject(
-                                            (item2.ToDataServiceObject() as GroupMember).TargetObjectID);
+                                            (memberDso.ToDataServiceObject() as GroupMember).TargetObjectID);
                                         if (floor != null)
                                         {
                                             //if destination secured selected, then the manual action status should be set to DoingNow when the action is available
@@ -1525,9 +1525,9 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                     CoreDSO[] actionArray = EventServerObject.GetActionItemsForEvent(item.Value.EventActionObject.ObjectID);
                     if (actionArray != null)
                     {
-                        foreach (var item2 in actionArray)
+                        foreach (var actionDso in actionArray)
                         {
-                            var action = item2.ToDataServiceObject() as ActionItem;
+                            var action = actionDso.ToDataServiceObject() as ActionItem;
                             if (action != null)
                             {
                                 if (action.TargetType.FullName == typeof(VeldadexCCUREFloor).FullName)
