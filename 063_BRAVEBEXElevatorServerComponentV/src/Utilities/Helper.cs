@@ -183,10 +183,10 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex.Utilities
                     VeldadexESDOPClearanceLandingMatrix dopDso = coreDso.ToDataServiceObject() as VeldadexESDOPClearanceLandingMatrix;
                     if (dopDso == null) { continue; }
 
-                    CoreDSO[] coreDsos1 = DopClearanceLandingMatrixMap.FindLandingMatrixDopObject(dopDso.ObjectID);
-                    if (coreDsos1 == null) { continue; }
+                    CoreDSO[] matrixMaps = DopClearanceLandingMatrixMap.FindLandingMatrixDopObject(dopDso.ObjectID);
+                    if (matrixMaps == null) { continue; }
 
-                    foreach (CoreDSO dso in coreDsos1)
+                    foreach (CoreDSO dso in matrixMaps)
                     {
                         VeldadexESDOPClearanceLandingMatrixMap dsolmr = dso.ToDataServiceObject() as VeldadexESDOPClearanceLandingMatrixMap;
                         if (dsolmr == null) { continue; }
