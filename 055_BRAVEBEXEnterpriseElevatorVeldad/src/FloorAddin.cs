@@ -327,15 +327,15 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.FloorAddin
                 verbs.Add(new AddInVerb(addInName, datatype, dsoList, 
                     "DenyFindInJournal", ManagedResources.FindResourceString("DenyFindInJournal"), 
                     null, 1, true, null));
-                AddInVerb verb = new AddInVerb(addInName, datatype, dsoList, 
+                AddInVerb secureVerb = new AddInVerb(addInName, datatype, dsoList, 
                     DenyFloorSecure,
                     ManagedResources.FindResourceString("ELandingSecure"), null, 2, true, null);
-                verbs.Add(verb);
+                verbs.Add(secureVerb);
 
-                AddInVerb verb2 = new AddInVerb(addInName, datatype, dsoList,
+                AddInVerb unsecureVerb = new AddInVerb(addInName, datatype, dsoList,
                     DenyFloorUnSecure, 
                     ManagedResources.FindResourceString("ELandingUnSecure"), null, 2, true, null);
-                verbs.Add(verb2);
+                verbs.Add(unsecureVerb);
 
                 // Group 2 * 10 + 1 = 21 is higher than 2, so the context menu puts a separator
                 // before Normal and sets it apart from Secure and Unsecure.
@@ -383,17 +383,17 @@ namespace BRAVEBEX.Enterprise.Elevator.Veldadex.FloorAddin
                     dopImage, 1, true, ExecuteVerb_NewDop, false, null));
                 // Secure and Unsecure first pass the elevator checks in Execute; Normal uses its
                 // own online check in FireNormalLanding.
-                AddInVerb verb = new AddInCommand(addInName, datatype, dsoList,
+                AddInVerb secureVerb = new AddInCommand(addInName, datatype, dsoList,
                     DenyFloorSecure,
                     ManagedResources.FindResourceString("ELandingSecure"), null, 2, true, 
                     ExecuteVerb_SecureAction, false, null);
-                verbs.Add(verb);
+                verbs.Add(secureVerb);
 
-                AddInVerb verb2 = new AddInCommand(addInName, datatype, dsoList,
+                AddInVerb unsecureVerb = new AddInCommand(addInName, datatype, dsoList,
                     DenyFloorUnSecure, 
                     ManagedResources.FindResourceString("ELandingUnSecure"), 
                     null, 2, true, ExecuteVerb_UnSecureAction, false, null);
-                verbs.Add(verb2);
+                verbs.Add(unsecureVerb);
 
                 verbs.Add(new AddInCommand(addInName, datatype, dsoList,
                     DenyFloorNormal, 
