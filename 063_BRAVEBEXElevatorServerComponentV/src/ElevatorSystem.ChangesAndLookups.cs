@@ -402,7 +402,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                         elevatorSystem.TerminateTCPClientCommunication_ELI(CommonUtilClass.ReasonOfDisconnect.LowerLevelRequest);
                         elevatorSystem.TerminateTCPClientCommunication_EDA(CommonUtilClass.ReasonOfDisconnect.LowerLevelRequest);
 
-                        //4441: Normal EDA Events - elevator
+                        //Normal EDA Events - elevator
                         elevatorSystem.TerminateHeartBeatTimer();
                         elevatorSystem.TerminateHbTimeOutTimer();
 

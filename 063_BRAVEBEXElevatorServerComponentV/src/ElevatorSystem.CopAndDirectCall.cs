@@ -107,7 +107,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                     // landing value. The person's DSO is cached only in that case.
                     if (lmValues.Count > 0)
                     {
-                        //X.XXX - 16365 : Manage Cache if legislative mode is enabled.
+                        //Manage Cache if legislative mode is enabled.
                         ManageCache.AddPersonnelDsoCache((int)personalID, dso);
                         this.SendCardSwipeForCop(personalID, lmValues.Count, lmValues.ToArray(), initCallTime, elevatorSystemObject, cop);
                     }
@@ -163,7 +163,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
         {
             try
             {
-                // DW-16462 - Fetch all the Clearances.
+                // Fetch all the Clearances.
                 CoreDSO[] clearancelandingmatrix = null;
                 int callType = -1;
                 int floorId = 0;
@@ -171,13 +171,13 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
 
                 BRAVEBEX.Elevator.ServerComponent.Veldadex.ServerObjects.PersonnelObject personnelObject = null;
                 bool isVIP = false;
-                // DW - 16422 - isExempted indicates whether person has to go to old hard coded way or set as per Exemption Group.
+                // isExempted indicates whether person has to go to old hard coded way or set as per Exemption Group.
                 bool isExempted = false;
 
                 if (this._tcpEdaClientCommManager_Primary.isEdaConnected == false && this._tcpEdaClientCommManager_Backup != null && this._tcpEdaClientCommManager_Backup.isEdaConnected == false && this._tcpEdaClientCommManager_ServerC != null && this._tcpEdaClientCommManager_ServerC.isEdaConnected == false && this._tcpEdaClientCommManager_ServerD != null && this._tcpEdaClientCommManager_ServerD.isEdaConnected == false && this._tcpEdaClientCommManager_ServerE != null && this._tcpEdaClientCommManager_ServerE.isEdaConnected == false)
                 { return; }
 
-                //DW-15708 : perform monitoring for CPU and Database performance.
+                //perform monitoring for CPU and Database performance.
                 if (ESPerformanceCounters._CPUDatabasePerformanceAggregateForRCGIF != null)
                 { ESPerformanceCounters._CPUDatabasePerformanceAggregateForRCGIF.NextValue(); }
 
@@ -186,12 +186,11 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                 // even when clearances exist.
                 if (cardSwipeMessageType == JournalLogMessageTypes.CardSwipeAdmit)
                 {
-                    // DW-16462
                     clearancelandingmatrix = DopClearanceLandingMatrix.FindAllClearanceLandingMatrixForPersonnel(personalID, ObjectID);
 
                     // Fetch the personel Data from Cache.
-                    // DW-16461 : Check if the personnelObject is previously got into cache , if yes retrieve it from cache else create one.
-                    // DW-16386 - Refresh PersonnelCache after RCGIF is processed.
+                    // Check if the personnelObject is previously got into cache , if yes retrieve it from cache else create one.
+                    // Refresh PersonnelCache after RCGIF is processed.
                     if (ManageCache.PersonnelCacheDictionary.ContainsKey((int)personalID))
                         personnelObject = ManageCache.PersonnelCacheDictionary[(int)personalID];
                 }
@@ -200,12 +199,12 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                 // non-zero HomeFloor. If no record has one, floorId stays 0 and no call is sent.
                 if (clearancelandingmatrix != null && clearancelandingmatrix.Count() >= 1 && personnelObject != null)
                 {
-                    // DW-16376 - Calculating floor DOP destination.
+                    // Calculating floor DOP destination.
                     var highestRCGIFFloorList = from des in clearancelandingmatrix
                                                 where (des.ToDataServiceObject() as VeldadexESDOPClearanceLandingMatrix).HomeFloor != 0
                                                 select des;
 
-                    // DW-16376 - Calculating floor DOP destination.
+                    // Calculating floor DOP destination.
                     if (highestRCGIFFloorList != null)
                     {
                         // FirstOrDefault takes the first match in the order the clearances were
@@ -219,7 +218,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                         }
                     }
 
-                    // DW-16653 - If the destination floor is disabled in Manual Action , then set it to 0 to treat it as non floor destination.
+                    // If the destination floor is disabled in Manual Action , then set it to 0 to treat it as non floor destination.
                     if (this.ExemptionGroup > 0)
                     {
                         var member = EDAObject.FindGroupByGroupID(this.ExemptionGroup);
@@ -242,7 +241,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                         floorId = 0;
                     }
 
-                    // DW-16753 - Option group is checked here to set the call type as empty car
+                    // Option group is checked here to set the call type as empty car
                     if (eda.PersonalGroupID > 0)
                     {
                         var personal = GroupObject.FindGroupMembers(eda.PersonalGroupID);
@@ -257,7 +256,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                         }
                     }
 
-                    // DW-16659 - If the preson is VIP PersonalOptionGroup then set the callType to VIP else check for shunting or set to normal.
+                    // If the preson is VIP PersonalOptionGroup then set the callType to VIP else check for shunting or set to normal.
                     if (isVIP)
                     {
                         // Call type priority is VIP empty-car call first, then the handicap call
@@ -275,7 +274,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                         callType = AppConfigReader.RCGIFNormalcall;
                     }
 
-                    //DW-15708 : perform monitoring for CPU and Database performance.
+                    //perform monitoring for CPU and Database performance.
 
                     if (ESPerformanceCounters._CPUDatabasePerformanceAggregateForRCGIF != null
                         && ESPerformanceCounters._AverageDurationBaseForCPUDatabaseForRCGIF != null)
@@ -285,13 +284,12 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                         ESPerformanceCounters._CPUDatabasePerformanceAggregateForRCGIF.NextValue();
                     }
 
-                    // DW-16554. Process access only if the floor is greater than 0.
+                    // Process access only if the floor is greater than 0.
                     if (floorId != 0 && floorId > 0)
                     {
-                        //X.XXX - 16365 : Manage Cache if legislative mode is enabled.
+                        //Manage Cache if legislative mode is enabled.
                         ManageCache.AddPersonnelDsoCache((int)personalID, dso);
 
-                        // DW-16411
                         this.SendElevatorDirectAccess(edaDoorMap.TerminalID, callType, this.callState, personalID,
                             edaDoorMap.FloorID, (int)edaDoorMap.SourceSide, floorId, floorSide,
                             this.noOfPassengers, this.lifts, initCallTime, eda);
@@ -366,7 +364,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                 {
                     if (isConnectedMask)
                     {
-                        //DW-16598:Fixed unhandled exception alert
+                        //Fixed unhandled exception alert
 
                         var connectedLandingMatrixDop = DOPConnectedDisconnectedCallType.FindLandingMatrixDopObject(kioskObject.ObjectID);
                         var schedulesLandingMatrix = SchedulesLandingMatrix.FindLandingMatrixScheduleObject(kioskObject.ObjectID);
@@ -418,7 +416,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                                 // disconnected branch too.
                                 entry.Value.Mask = ManualActionServerObject.GetActiveManualActionLandingMatrix((entry.Value.Mask), elevatorSystemObject);
 
-                                //DW - 18118 - Get the floor override status.
+                                //Get the floor override status.
                                 //X.XXX - COP LMI.1(OverrideOptimize) - Based on call type Basic/advanced and floor status if its true (directional disable)
                                 entry.Value.Mask = ManualActionServerObject.GetOverrideStatusLandingMatrix(entry.Value.Mask, landingIndex, actionType);
                                 // ConcurrentDictionary allows writes while it is being enumerated.
@@ -474,7 +472,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.Veldadex
                     // independent of whether the connected mask was sent.
                     if (isDisconnectedMask)
                     {
-                        // DW-16598 -- Added declaration of connectedDisconnectedLandingMatrixDop within the mask check.
+                        // Added declaration of connectedDisconnectedLandingMatrixDop within the mask check.
                         var connectedDisconnectedLandingMatrixDop = DOPConnectedDisconnectedCallType.FindLandingMatrixDopObject(kioskObject.ObjectID);
                         if (connectedDisconnectedLandingMatrixDop != null)
                         {
