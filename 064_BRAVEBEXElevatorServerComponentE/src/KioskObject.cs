@@ -210,7 +210,7 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
 		}
 
 		/// <summary>
-		/// OPER-2491 : Returns all the kiosk object
+		/// Returns all the kiosk object
 		/// </summary>
 		public static CoreDSO[] FindAllKioskObjects()
 		{
