@@ -529,7 +529,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent
                 Itv2PanelController panelController = Itv2ServerComponent.GetController(itv2Panel.ObjectID);
                 if (panelController != null)
                 {
-                    //S5-5583 Panel re-attaches when PC down for a while (update partition user mapping and enable/disable)
+                    //Panel re-attaches when PC down for a while (update partition user mapping and enable/disable)
                     panelController.WasConfigurationWriteDone = true;
 
                     panelController.CurrentOperation = OperationEnums.Synchronization;
