@@ -91,9 +91,9 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                     // Range index is 1-based: eventCode minus the low bound, plus one. Example:
                     // 0x225213 gives 1 and 0x225216 gives 4. The range check above keeps the
                     // result within 1 to 4.
-                    Int32 tempPanelID = eventCode - int.Parse("22:52:13".Replace(":", ""), System.Globalization.NumberStyles.HexNumber);
-                    tempPanelID++;
-                    Itv2ServerComponent.Itv2JournalHelperObject.JournalLogOnlyEventRestoreNotificationActivity(tempPanel, LogOnlyEventRestoreJournalEnum.System_Test_Fault, tempPanelID, tempPersistMessage);
+                    Int32 testFaultNumber = eventCode - int.Parse("22:52:13".Replace(":", ""), System.Globalization.NumberStyles.HexNumber);
+                    testFaultNumber++;
+                    Itv2ServerComponent.Itv2JournalHelperObject.JournalLogOnlyEventRestoreNotificationActivity(tempPanel, LogOnlyEventRestoreJournalEnum.System_Test_Fault, testFaultNumber, tempPersistMessage);
 
 
                 }
