@@ -13,9 +13,9 @@ using Utilities = JALBERIO.Unified.Client.Framework.Utilities;
 namespace BRAVEBEX.Enterprise.Elevator.Veldadex.DopAddin
 {
     /// <summary>
-    /// The DOP editor the Edit verb opens (written for this part, in the style of the other Veldadex
-    /// editors): the name/description header and the DOP's schedule landing matrix grid. The host's
-    /// save raises ValidateCoreDSO, which writes the grid's rows into the DOP's container.
+    /// The DOP editor the Edit verb opens: the name/description header and the DOP's schedule
+    /// landing matrix grid. The host's save raises ValidateCoreDSO, which writes the grid's rows
+    /// into the DOP's container.
     /// </summary>
     public partial class Edit : UserControlBase, IDisposable
     {
