@@ -13,9 +13,9 @@ using Utilities = JALBERIO.Unified.Client.Framework.Utilities;
 namespace BRAVEBEX.Enterprise.Elevator.Veldadex.CopClearanceAddin
 {
     /// <summary>
-    /// The COP clearance landing matrix editor the Edit verb opens (written for this part, in the style of the
-    /// other Veldadex editors): the name/description header and the COP details (clearance, front/rear floors).
-    /// The host's save raises ValidateCoreDSO: the clearance and a unique name are checked, then the matrix is written.
+    /// The COP clearance landing matrix editor the Edit verb opens: the name/description header and the COP
+    /// details (clearance, front/rear floors). The host's save raises ValidateCoreDSO: the clearance and a
+    /// unique name are checked, then the matrix is written.
     /// </summary>
     public partial class Edit : UserControlBase, IDisposable
     {
