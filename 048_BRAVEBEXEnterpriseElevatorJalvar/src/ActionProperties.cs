@@ -1,4 +1,4 @@
-// The properties the Jalvaro manual actions set (named by the actions, declared nowhere in the tree):
+// The properties the Jalvaro manual actions set:
 // emergency recall on/off writes the elevator's EmergencyReCallStatus, personnel synchronization its SynchronizingStatus.
 namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.Objects
 {
