@@ -15,12 +15,11 @@ using LanneDex.NextGen.Common.SecurityObjects;
 namespace JALBERIO.Intrusion.Client.ITV2PersonnelExtensionClient.Component
 {
     /// <summary>
-    /// The ITV2 tab of a personnel record (the control ITV2PersonnelExtensionClientComponent builds; declared
-    /// nowhere in the tree, written in its plainest working form from what the component, the view model and
-    /// the user actions call). It lists the ITV2 panel users linked to the person; Add links the person to a
-    /// panel: the person's PIN is checked (set, not disabled, as long as the panel's access code and not equal
-    /// to it), an existing panel user with that PIN is linked, otherwise the next free user index is
-    /// allocated. Remove unlinks. On save the rows run the user actions (create, update, delete).
+    /// The ITV2 tab of a personnel record (the control ITV2PersonnelExtensionClientComponent builds). It lists
+    /// the ITV2 panel users linked to the person; Add links the person to a panel: the person's PIN is checked
+    /// (set, not disabled, as long as the panel's access code and not equal to it), an existing panel user
+    /// with that PIN is linked, otherwise the next free user index is allocated. Remove unlinks. On save the
+    /// rows run the user actions (create, update, delete).
     /// </summary>
     public class ITV2PersonnelExtensionClient : UserControl, IClientComponentControlBuilder, IClientComponentControlEvents
     {
