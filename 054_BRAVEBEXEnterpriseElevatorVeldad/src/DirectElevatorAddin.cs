@@ -16,8 +16,8 @@ using Framework = JALBERIO.Unified.Client.Framework;
 namespace BRAVEBEX.Enterprise.Elevator.Veldadex.DirectElevatorAddin
 {
     /// <summary>
-    /// The VELDADEX elevator direct access (RCGIF/EDA call) add-in, declared nowhere in the tree and written here
-    /// plainly in the style of the other Veldadex add-ins (035): its verbs, and its Edit screen for ElevatorDirectCallLite.
+    /// The VELDADEX elevator direct access (RCGIF/EDA call) add-in: its verbs, and its Edit screen for
+    /// ElevatorDirectCallLite.
     /// </summary>
     [AddIn("DirectElevatorAddin")]
     public class DirectElevatorAddin : AddInBase, IDisposable

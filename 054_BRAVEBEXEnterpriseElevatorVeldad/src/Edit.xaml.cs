@@ -13,9 +13,9 @@ using Utilities = JALBERIO.Unified.Client.Framework.Utilities;
 namespace BRAVEBEX.Enterprise.Elevator.Veldadex.DirectElevatorAddin
 {
     /// <summary>
-    /// The elevator direct access editor the Edit verb opens (written for this part, in the style of the other
-    /// Veldadex editors): the name/description header, the direct call details and its door map. The host's
-    /// save raises ValidateCoreDSO: the name is checked unique, then the door map rows go into the call's container.
+    /// The elevator direct access editor the Edit verb opens: the name/description header, the direct call details
+    /// and its door map. The host's save raises ValidateCoreDSO: the name is checked unique, then the door map rows
+    /// go into the call's container.
     /// </summary>
     public partial class Edit : UserControlBase, IDisposable
     {
