@@ -13,8 +13,8 @@ using Utilities = JALBERIO.Unified.Client.Framework.Utilities;
 namespace BRAVEBEX.Enterprise.Elevator.Veldadex.FloorAddin
 {
     /// <summary>
-    /// The landing editor the Edit verb opens (written for this part, in the style of the other Veldadex editors):
-    /// the landing's name/description header over the landing lite; the host saves the object it edits.
+    /// The landing editor the Edit verb opens: the landing's name/description header over the landing lite; the
+    /// host saves the object it edits.
     /// </summary>
     public partial class Edit : UserControlBase, IDisposable
     {
