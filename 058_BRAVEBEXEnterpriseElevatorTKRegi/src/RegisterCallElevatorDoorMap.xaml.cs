@@ -12,9 +12,8 @@ using BRAVEBEX.Enterprise.Elevator.TK.LiteObjects;
 namespace BRAVEBEX.Enterprise.Elevator.TK.RegisterCallAddin
 {
     /// <summary>
-    /// The register call's door map panel (declared nowhere in the tree; written here plainly, in the style of
-    /// 054's DirectElevatorDoorMap): one row per door whose card read registers a call, with the floor, the
-    /// terminal and the side the call is made from.
+    /// The register call's door map panel: one row per door whose card read registers a call, with the floor,
+    /// the terminal and the side the call is made from.
     /// </summary>
     public partial class RegisterCallElevatorDoorMap : UserControlBase
     {
