@@ -1,5 +1,4 @@
-// Written for the build: 063 names BRAVEBEX.Elevator.Veldadex.ProtocolMessages.SessionResource.LiftKOMConstants,
-// declared nowhere in the tree. The floor count matches the 255-entry landing matrices the driver sends.
+// Used by 063. The floor count matches the 255-entry landing matrices the driver sends.
 namespace BRAVEBEX.Elevator.Veldadex.ProtocolMessages.SessionResource
 {
     public static class LiftKOMConstants
