@@ -1,4 +1,3 @@
-// Written for the build: 063 calls DebugInfo.GetCurrentMethod(), declared nowhere in the tree.
 using System.Diagnostics;
 using System.Runtime.CompilerServices;
 

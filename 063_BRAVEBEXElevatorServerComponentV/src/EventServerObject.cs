@@ -1,7 +1,6 @@
-// Written for the build: 063 calls EventServerObject (event-driven floor actions), declared nowhere in the
-// tree. Written from its callers (the component's start/stop, the channel-up replay, the manual-action
-// matrices and the group handlers) after the same class of the ElleTia driver (064), with this driver's
-// floors and commands.
+// Event-driven floor actions, called from the component's start/stop, the channel-up replay, the
+// manual-action matrices and the group handlers. Like the ElleTia driver's (064) class of the same name,
+// with this driver's floors and commands.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

@@ -1,6 +1,5 @@
-// Written for the build: 063 calls VeldadexElevatorActionObject (the elevator actions run by the action
-// sources, e.g. schedules), declared nowhere in the tree. Written from its callers: the component's start
-// (Initialize) and an ELI channel coming up (DoAction4ScheduleOnElevator).
+// The elevator actions run by the action sources (e.g. schedules). Called at the component's start
+// (Initialize) and when an ELI channel comes up (DoAction4ScheduleOnElevator).
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
