@@ -1,5 +1,5 @@
-// ElleTia's UDP link to the BelreRen elevator systems (ES). Written from 064's calls: the class was
-// declared nowhere (142's CommunicationManager is a different one). Ports come from AppConfigReader:
+// ElleTia's UDP link to the BelreRen elevator systems (ES); 142's CommunicationManager is a
+// different class. Ports come from AppConfigReader:
 //   SSHeartBeatBroadcastUDPPort (8038) - heartbeats this server sends (broadcast or unicast) to the ES
 //   ESHeartBeatUnicastUDPPort   (8039) - heartbeats the ES sends here        -> HeartBeatReceivedFromES
 //   IncomingMessagesUDPPort     (8040) - data frames and acks the ES sends   -> DataReceivedFromES

@@ -1,4 +1,4 @@
-// The grouping of a kiosk's operation-mode schedules. Declared nowhere in the tree; ElevatorSystem passes
+// The grouping of a kiosk's operation-mode schedules. ElevatorSystem passes
 // GroupingType.None as the default operation mode of ScheduleOperationMode.FindActiveOperationMode, whose
 // documentation names that default "0".
 namespace BRAVEBEX.Elevator.ServerComponent.ElleTia

@@ -1,6 +1,6 @@
-// The kiosk (DEC) clearance maps ElleTia checks a PIN against. Written from 064's calls (ElleTia.Initialize/
-// Shutdown, ProcessPinCodeOperation): the class was declared nowhere in the tree. It keeps the
-// TKDecClearanceMapObject rows (085) cached, as the other ServerObjects caches do, and finds a kiosk's rows.
+// The kiosk (DEC) clearance maps ElleTia checks a PIN against, used by ElleTia.Initialize/Shutdown and
+// ProcessPinCodeOperation. It keeps the TKDecClearanceMapObject rows (085) cached, as the other
+// ServerObjects caches do, and finds a kiosk's rows.
 namespace BRAVEBEX.Elevator.ServerComponent.ElleTia.ServerObjects
 {
     using System;
