@@ -1,7 +1,6 @@
-// Written for the build: VeldadexCOPClientComponent names VeldadexCOPEditor, declared nowhere in the tree.
-// A plain editor in the style of this part's other editors: the car operating panel's name and
-// description, its elevator system, elevator id and floor count, its front/rear doors and its default
-// (connected and disconnected) landing matrices.
+// The editor VeldadexCOPClientComponent builds: the car operating panel's name and description, its
+// elevator system, elevator id and floor count, its front/rear doors and its default (connected and
+// disconnected) landing matrices.
 using System;
 using System.Diagnostics;
 using System.Globalization;

@@ -1,7 +1,6 @@
-// Written for the build: VeldadexEDCClientComponent names VeldadexElevatorDirectCallEditor, declared
-// nowhere in the tree. A plain editor in the style of this part's other editors: the elevator direct
-// call's (RCGIF destination-call reader) name and description, its elevator system and the personnel
-// group whose members' calls are placed as empty-car calls.
+// The editor VeldadexEDCClientComponent builds: the elevator direct call's (RCGIF destination-call
+// reader) name and description, its elevator system and the personnel group whose members' calls are
+// placed as empty-car calls.
 using System;
 using System.Diagnostics;
 using System.Globalization;
