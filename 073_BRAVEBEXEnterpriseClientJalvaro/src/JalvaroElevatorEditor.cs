@@ -9,10 +9,10 @@ namespace BRAVEBEX.Enterprise.Client.Jalvaro
     using LanneDex.CrossFire.Common.DataServiceLayer;
 
     /// <summary>
-    /// Edit UI of a Jalvaro elevator system (named by JalvaroElevatorClientComponent, declared nowhere in
-    /// the tree; written here in the style of this part's other editors): the controller's server IP
-    /// address and its database-interface, call-type and live-reporting ports. Saving refuses an invalid
-    /// IP address and ports outside 1-65535 or used twice, and otherwise writes the values to the elevator.
+    /// Edit UI of a Jalvaro elevator system (built by JalvaroElevatorClientComponent): the controller's
+    /// server IP address and its database-interface, call-type and live-reporting ports. Saving refuses an
+    /// invalid IP address and ports outside 1-65535 or used twice, and otherwise writes the values to the
+    /// elevator.
     /// </summary>
     public class JalvaroElevatorEditor : UserControl, IClientComponentControlBuilder, IClientComponentControlEvents
     {
