@@ -1,5 +1,4 @@
-// The BelreRen elevator-system (ES) editor BelreRenESClientComponent opens. Declared nowhere in the tree:
-// written plainly in 074's WinForms editor style (LORMETROGlobalSettingsEditor), with the fields ElleTia (064)
+// The BelreRen elevator-system (ES) editor BelreRenESClientComponent opens, with the fields ElleTia (064)
 // reads from the ES object: group number (1-15), server IP address and subnet mask (broadcast mode) and the
 // five ES addresses (unicast mode). Saving refuses a group number out of range or an address that is not IPv4.
 using System;

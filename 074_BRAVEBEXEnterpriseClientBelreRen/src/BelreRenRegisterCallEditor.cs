@@ -1,7 +1,6 @@
-// The register-call editor TKERCClientComponent opens. Declared nowhere in the tree: written plainly in 074's
-// WinForms editor style. The object's name and description are the editor window's own fields; this page shows
-// the elevator system the register call belongs to (by its ElevatorGUID) and takes it from the parent elevator
-// system when a new register call has none.
+// The register-call editor TKERCClientComponent opens. The object's name and description are the editor
+// window's own fields; this page shows the elevator system the register call belongs to (by its ElevatorGUID)
+// and takes it from the parent elevator system when a new register call has none.
 using System;
 using System.Diagnostics;
 using System.Globalization;

@@ -1,6 +1,6 @@
-// The user-type (direct call) editor TKUserTypeComponent opens. Declared nowhere in the tree: written plainly in
-// 074's WinForms editor style. The object's name and description are the editor window's own fields; this page
-// picks the personnel group the user type applies to (PersonalGroupName, a Group) and requires one on save.
+// The user-type (direct call) editor TKUserTypeComponent opens. The object's name and description are the editor
+// window's own fields; this page picks the personnel group the user type applies to (PersonalGroupName, a Group)
+// and requires one on save.
 using System;
 using System.Diagnostics;
 using System.Globalization;
