@@ -16,8 +16,7 @@ using Framework = JALBERIO.Unified.Client.Framework;
 namespace BRAVEBEX.Enterprise.Elevator.Veldadex.DopClearanceAddin
 {
     /// <summary>
-    /// The VELDADEX DOP clearance landing matrix add-in, declared nowhere in the tree and written here plainly in
-    /// the style of the other Veldadex add-ins (035): its verbs, and its Edit screen (this part's Edit) for
+    /// The VELDADEX DOP clearance landing matrix add-in: its verbs, and its Edit screen (this part's Edit) for
     /// DopClearanceLandingMatrixLite.
     /// </summary>
     [AddIn("DopClearanceAddin")]

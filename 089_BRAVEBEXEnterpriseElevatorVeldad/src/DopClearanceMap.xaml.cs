@@ -11,10 +11,9 @@ using BRAVEBEX.Enterprise.Elevator.Veldadex.LiteObjects;
 namespace BRAVEBEX.Enterprise.Elevator.Veldadex.DopClearanceAddin
 {
     /// <summary>
-    /// The DOP clearance landing matrix's map panel (declared nowhere in the tree; written here plainly, in the
-    /// style of 018's DopScheduleMatrix): one row per default landing matrix the clearance grants, with its call
-    /// type, priority and lifts. The lifts are stored as the map's Lifts bytes, one selected lift number per byte,
-    /// which is how the driver (062's ProtocolLib) reads them (the non-zero bytes).
+    /// The DOP clearance landing matrix's map panel: one row per default landing matrix the clearance grants, with
+    /// its call type, priority and lifts. The lifts are stored as the map's Lifts bytes, one selected lift number
+    /// per byte, which is how the driver (062's ProtocolLib) reads them (the non-zero bytes).
     /// </summary>
     public partial class DopClearanceMap : UserControlBase
     {
