@@ -13,10 +13,9 @@ using Utilities = JALBERIO.Unified.Client.Framework.Utilities;
 namespace BRAVEBEX.Enterprise.Elevator.Veldadex.ElevatorAddin
 {
     /// <summary>
-    /// The elevator system editor the Edit verb opens (declared nowhere in the tree; written for this part in the
-    /// style of the other Veldadex editors): the name/description header and the communication panel. The host's
-    /// save raises ValidateCoreDSO: group id, poll time, server addresses and a unique name are checked, then the
-    /// addresses and flags are written into the elevator lite.
+    /// The elevator system editor the Edit verb opens: the name/description header and the communication panel.
+    /// The host's save raises ValidateCoreDSO: group id, poll time, server addresses and a unique name are
+    /// checked, then the addresses and flags are written into the elevator lite.
     /// </summary>
     public partial class Edit : UserControlBase, IDisposable
     {

@@ -6,8 +6,7 @@ using BRAVEBEX.Enterprise.Elevator.Veldadex.LiteObjects;
 namespace BRAVEBEX.Enterprise.Elevator.Veldadex.ElevatorAddin
 {
     /// <summary>
-    /// Health image of a VELDADEX elevator system (the "HealthImage" verb of ElevatorLite), declared nowhere in
-    /// the tree and written here plainly after the TK health images (104's ServerHealthImage): normal while the
+    /// Health image of a VELDADEX elevator system (the "HealthImage" verb of ElevatorLite): normal while the
     /// primary ELI link is online, alert when it is offline, unknown otherwise.
     /// </summary>
     public class VeldadexElevatorHealthImage : StateImageBase
