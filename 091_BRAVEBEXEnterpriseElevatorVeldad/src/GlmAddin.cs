@@ -16,9 +16,8 @@ using Framework = JALBERIO.Unified.Client.Framework;
 namespace BRAVEBEX.Enterprise.Elevator.Veldadex.GlmAddin
 {
     /// <summary>
-    /// The VELDADEX global landing matrix add-in (its resource name is Constants.GLMAddin), declared nowhere in the
-    /// tree and written here plainly in the style of the other Veldadex add-ins (035): its verbs, and this part's
-    /// Edit screen for GlobalLandingMatrixLite.
+    /// The VELDADEX global landing matrix add-in (its resource name is Constants.GLMAddin): its verbs, and this
+    /// part's Edit screen for GlobalLandingMatrixLite.
     /// </summary>
     [AddIn("VeldadexGlobalLandingMatrixAddin")]
     public class GlmAddin : AddInBase, IDisposable
