@@ -16,10 +16,8 @@ using Utilities = TORLEVO.Enterprise.Client.Framework.Interfaces.Utilities;
 namespace BRAVEBEX.Enterprise.Elevator.TK.FloorAddin
 {
     /// <summary>
-    /// The TK (BelreRen) landing add-in. 105 holds only its views and 104 names it for its "New landing" verb;
-    /// the add-in itself is declared nowhere in the tree and is written here plainly in the style of the other TK
-    /// add-ins (103's TKCLMAddin): it publishes GetVerbs and maps the landing lite's verbs to this part's views
-    /// (Edit, ribbon, context menu, class and health images).
+    /// The TK (BelreRen) landing add-in, which 104 names for its "New landing" verb. It publishes GetVerbs and
+    /// maps the landing lite's verbs to this part's views (Edit, ribbon, context menu, class and health images).
     /// </summary>
     [AddIn("TKFloorAddin")]
     public class TKFloorAddin : AddInBase, IDisposable
