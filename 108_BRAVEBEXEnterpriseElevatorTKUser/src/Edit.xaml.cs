@@ -13,9 +13,8 @@ using Utilities = TORLEVO.Enterprise.Client.Framework.Interfaces.Utilities;
 namespace BRAVEBEX.Enterprise.Elevator.TK.UserTypeAddin
 {
     /// <summary>
-    /// The TK user type editor the Edit verb opens (declared nowhere in the tree; written for this part in the
-    /// style of the other TK editors): the name/description header and the user type details (VIP group). The
-    /// host's save raises ValidateCoreDSO, which runs the details' SaveReceiver.
+    /// The TK user type editor the Edit verb opens: the name/description header and the user type details (VIP
+    /// group). The host's save raises ValidateCoreDSO, which runs the details' SaveReceiver.
     /// </summary>
     public partial class Edit : UserControlBase, IDisposable
     {
