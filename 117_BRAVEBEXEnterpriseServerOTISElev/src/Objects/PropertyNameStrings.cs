@@ -1,4 +1,4 @@
-// Written for 117 (declared nowhere in the tree): the property names its cache look-ups name.
+// The property names the driver's cache look-ups use.
 namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
 {
     /// <summary>Property names of the clearance / default landing-matrix objects.</summary>

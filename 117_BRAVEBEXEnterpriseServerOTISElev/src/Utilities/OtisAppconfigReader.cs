@@ -1,4 +1,4 @@
-// Written for 117 from its calls (declared nowhere in the tree): the OTIS driver's settings, read from
+// The OTIS driver's settings, read from
 // the host program's appSettings (060's OTISElevatorDriverService.exe.config ships them). A missing key
 // takes the default below; addresses default to this machine. The general elevator settings
 // (RetryTimeOutMilliseconds, NumberOfRetries, UsePerformanceCounters, OldTransactionsInSeconds,

@@ -1,5 +1,5 @@
-// Written for 117 from its calls (declared nowhere in the tree): the address header of "encrypted"
-// packets, the reason text of a failed-landing audit record, and the PIN decoding of the stored PINs.
+// The address header of "encrypted" packets, the reason text of a failed-landing audit record, and
+// the PIN decoding of the stored PINs.
 using System;
 using System.Net;
 
@@ -10,7 +10,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Utilities
         /// <summary>
         /// Header put in front of a packet sent through the local tunnel endpoint when encryption is
         /// on: 0-3 destination IPv4, 4-5 destination port (little-endian), 6-9 local (SS) IPv4.
-        /// The layout is this file's choice; nothing in the tree gives it.
+        /// The layout is this file's choice.
         /// </summary>
         public static byte[] FormHeader(int port, string ssIpAddress, string destinationIpAddress)
         {
@@ -23,7 +23,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Utilities
 
         /// <summary>
         /// Text of the direction/designation code an audit record carries when no car was
-        /// assigned. The codes' meanings are not in the tree: the text names the code.
+        /// assigned. The codes' meanings are not documented, so the text names the code.
         /// </summary>
         public static string GetReasonCodeCause(string destinationDesignation)
         {

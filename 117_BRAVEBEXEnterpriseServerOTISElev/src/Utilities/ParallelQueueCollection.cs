@@ -1,4 +1,4 @@
-// Written for 117 (declared nowhere in the tree): the parallel message queues the driver puts
+// The parallel message queues the driver puts
 // received packets and card swipes on. A collection of <count> workers takes items from one queue,
 // in arrival order, and hands each to the processmessage handlers.
 using System;
