@@ -11,8 +11,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
     using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 
     // The partition silence-troubles/system-test, global arm/disarm and firmware-download commands open
-    // these dialogs, which are declared nowhere in the tree. Written in their plainest working form,
-    // after the WPF twins in 127 (PanelAccessCodeForm) and 128 (AccessCodeForm).
+    // these dialogs. Their WPF twins are 127's PanelAccessCodeForm and 128's AccessCodeForm.
 
     /// <summary>Asks for an access code; OK with an empty code is refused.</summary>
     public class AccessCodeForm : Form

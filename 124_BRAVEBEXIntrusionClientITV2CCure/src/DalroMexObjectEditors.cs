@@ -6,10 +6,10 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
     using LanneDex.CrossFire.Client.Core;
     using LanneDex.CrossFire.Common.DataServiceLayer;
 
-    // The partition, zone and virtual-zone client components name these editors, which are declared
-    // nowhere in the tree. Written in their plainest working form: the object's name, description and
-    // enabled flag are the editor window's own fields; these show what the panel reports for the object
-    // (read only: partitions and zones come from the panel's synchronization) and save nothing more.
+    // The partition, zone and virtual-zone client components use these editors. The object's name,
+    // description and enabled flag are the editor window's own fields; these show what the panel
+    // reports for the object (read only: partitions and zones come from the panel's synchronization)
+    // and save nothing more.
 
     /// <summary>Shows named read-only properties of the edited object.</summary>
     public class DalroMexObjectEditor : UserControl, IClientComponentControlBuilder, IClientComponentControlEvents
