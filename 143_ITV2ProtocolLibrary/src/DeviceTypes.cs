@@ -2,8 +2,8 @@ namespace ITV2ProtocolLibrary
 {
     /// <summary>
     /// Types of the devices an ITV2 panel reports troubles for (the keys of a system trouble status
-    /// response are these names; a trouble detail's module type is read as one of them). Declared
-    /// nowhere in the tree; written here, in 143's namespace, with the members the driver (144) names.
+    /// response are these names; a trouble detail's module type is read as one of them). Its members
+    /// are the ones the driver (144) uses.
     /// </summary>
     public enum DeviceTypes
     {
