@@ -1,5 +1,5 @@
-// Elevator floor status: written from its callers (003 FloorStatusArgs, 015 floor journaling, and the
-// server components 063 Veldadex, 064 ElleTia and 117 OTIS). Normal/Secure/Unsecure keep the values of 044's
+// Elevator floor status, used by 003 FloorStatusArgs, 015 floor journaling and the server components
+// 063 Veldadex, 064 ElleTia and 117 OTIS. Normal/Secure/Unsecure keep the values of 044's
 // ElevatorObjects.FloorStatus, which the stored FloorStatus property uses.
 namespace BRAVEBEX.Enterprise.Elevator.Helper
 {
