@@ -16,8 +16,7 @@ using Framework = JALBERIO.Unified.Client.Framework;
 namespace BRAVEBEX.Enterprise.Elevator.Veldadex.CopAddin
 {
     /// <summary>
-    /// The VELDADEX COP add-in, declared nowhere in the tree (090 names it for "New VELDADEX COP") and written here
-    /// plainly in the style of the other Veldadex add-ins (035): its verbs, and its Edit screen for CopLite.
+    /// The VELDADEX COP add-in (090 names it for "New VELDADEX COP"): its verbs, and its Edit screen for CopLite.
     /// </summary>
     [AddIn("CopAddin")]
     public class CopAddin : AddInBase, IDisposable
