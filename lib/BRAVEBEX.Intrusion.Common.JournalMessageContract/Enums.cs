@@ -1,4 +1,4 @@
-// Journal persistence options and contract kinds: written from their callers. Each journal message
+// Journal persistence options and contract kinds. Each journal message
 // type names its own members, so each enum holds every member a caller names.
 namespace BRAVEBEX.Intrusion.Common.JournalMessageContract
 {

@@ -1,4 +1,4 @@
-// Journal helper contract: written from its callers (027 JournalHelper implements it; 079 and the
+// Journal helper contract (027 JournalHelper implements it; 079 and the
 // journal message types read it).
 using System;
 using System.Collections.Generic;

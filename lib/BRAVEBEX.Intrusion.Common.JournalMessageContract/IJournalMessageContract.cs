@@ -1,4 +1,4 @@
-// Journal message contract: written from its callers (027 JournalProxyBase routes to it; the journal
+// Journal message contract (027 JournalProxyBase routes to it; the journal
 // message types 008, 011, 043, 053, 065, 080, 081, 086, 097, 098, 136, 140 implement it).
 namespace BRAVEBEX.Intrusion.Common.JournalMessageContract
 {
