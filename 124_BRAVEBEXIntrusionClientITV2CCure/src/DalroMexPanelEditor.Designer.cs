@@ -16,8 +16,8 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
     using LanneDex.NextGen.Common.SecurityObjects;
     using ControlLibrary = LanneDex.CrossFire.Client.ClientComponentsFramework.ControlLibrary;
 
-    // The designer part of DalroMexPanelEditor (not in the tree): the controls, fields and helpers the
-    // pieces DalroMexPanelEditor.cs and .2.cs-.6.cs use, in their plainest working form. Tab order
+    // The designer part of DalroMexPanelEditor: the controls, fields and helpers the other
+    // DalroMexPanelEditor pieces use. Tab order
     // follows InitializeControls: advanced configuration, late to open, device info, status, users,
     // triggers, virtual zones.
     partial class DalroMexPanelEditor
@@ -285,8 +285,8 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
             return new Button { Name = name, Size = new Size(24, 22) };
         }
 
-        // Members the pieces call that no piece declares, written plainly after the panel's sibling
-        // editors (DalroMexOutputEditor, DalroMexUserEditor) in this part.
+        // Members the other pieces call, as in the panel's sibling editors (DalroMexOutputEditor,
+        // DalroMexUserEditor) in this part.
 
         /// <summary>True (with a message) while the panel's synchronization is in progress or queued:
         /// the editor then saves nothing.</summary>
