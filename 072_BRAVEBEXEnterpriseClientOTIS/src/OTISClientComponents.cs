@@ -1,5 +1,4 @@
-// The CrossFire client components of the OTIS objects (written here: nothing in the tree registered
-// 072's five editors). Each registers its object type's editor the way 071/073/074 register theirs,
+// The CrossFire client components of the OTIS objects, which register 072's five editors. Each registers its object type's editor the way 071/073/074 register theirs,
 // opens it by default (Edit) and drops the view, journal-search and export commands.
 using System.Windows.Forms;
 using LanneDex.CrossFire.Client.ClientComponentsFramework;
