@@ -9,7 +9,7 @@ namespace BRAVEBEX.Enterprise.Common.OTISObjects.Objects
     /// </summary>
     public class OTISESDefaultLandingMatrix : DefaultLandingMatrix
     {
-        /// <summary>Name of the matrix-values property (written for 117, which names it).</summary>
+        /// <summary>Name of the matrix-values property (117 names it).</summary>
         public const string LandingMatrixValuesPropertyName = "LandingMatrixValues";
 
         #region Clearance Landing Matrix
