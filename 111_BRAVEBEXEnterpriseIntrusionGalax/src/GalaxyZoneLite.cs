@@ -8,8 +8,8 @@ using BRAVEBEX.Enterprise.Intrusion.Galaxy.Common.Objects;
 namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.GalaxyLiteObjects
 {
     /// <summary>
-    /// Lightweight Galaxy zone, written from its uses in the Galaxy add-ins and beside the sibling lites
-    /// (GalaxyPartitionLite): it reads the server zone's (BRAVEBEX.Enterprise.Intrusion.Galaxy.Common.Objects.Zone)
+    /// Lightweight Galaxy zone, used by the Galaxy add-ins, like the sibling lites (GalaxyPartitionLite):
+    /// it reads the server zone's (BRAVEBEX.Enterprise.Intrusion.Galaxy.Common.Objects.Zone)
     /// values from the data object under the zone's property names. Unset values read as their defaults.
     /// </summary>
     [ClientDisplay(DisplayInDynamicView = true, ReadOnly = true, DisplayInDefaultDynamicView = true, ShowInMaps = true,
