@@ -59,7 +59,7 @@ namespace BRAVEBEX.Enterprise.Objects.OTISCCUREESObjects
 
     /// <summary>
     /// Entries of the ICD-version list of the heartbeat-configuration editor (072), numbered from 1
-    /// in list order (the editor selects position key - 1). Written for 072, which names it.
+    /// in list order (the editor selects position key - 1).
     /// </summary>
     public enum ICDVersion
     {
