@@ -1,4 +1,4 @@
-// Written for 117 from its calls (064 and 102 hold classes of the same name for their own drivers,
+// 117's own class (064 and 102 hold classes of the same name for their own drivers,
 // with other members): the retry timer for packets sent to a DEC. The driver keeps each sent packet in
 // SharedTimerDictionary by packet id; when RetryTimeOutMilliseconds have passed since its
 // ReceivedTime (the time it was last sent) the packet's TimeoutCallback runs (it resends or removes

@@ -1,4 +1,4 @@
-// Written for 117 from its calls (063 and 064 hold classes of the same name for their own drivers;
+// 117's own class (063 and 064 hold classes of the same name for their own drivers;
 // this one follows 063's and dispatches the events 117's objects queue): host object events
 // (personnel, credentials, personnel-clearance pairs) are queued by their callbacks and processed in
 // order on one task, so the caches change one event at a time.
