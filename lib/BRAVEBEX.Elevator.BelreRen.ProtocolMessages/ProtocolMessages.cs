@@ -1,4 +1,4 @@
-// The BelreRen/TK elevator-system (ES) UDP message library, written from ElleTia's (064) use of it.
+// The BelreRen/TK elevator-system (ES) UDP message library that ElleTia (064) uses.
 // Every frame is little-endian (064 reads the packet id and command with BitConverter):
 //   data frame  = header (14 bytes) + body:  0-3 PacketID, 4-5 Command, 6 GroupNumber, 7 LandingNumber,
 //                 8 ObjectNumber, 9 FrontRearFlag, 10-13 ObjectID

@@ -1,6 +1,6 @@
-// OTIS elevator journal message type for the CrossFire (CCURE) journal: written from its caller (097's
+// OTIS elevator journal message type for the CrossFire (CCURE) journal (097's
 // OTISElevatorMessages sends Journaling entries of this log type with codes 777 and 778, items Object,
-// Bank, Car, Destination, DestinationSide, DirectionDesignation) after the TORLEVO counterpart in 099
+// Bank, Car, Destination, DestinationSide, DirectionDesignation), like the TORLEVO counterpart in 099
 // (BRAVEBEX.Enterprise.Elevator.OTISVictorJournalMessageTypes).
 using System;
 using LanneDex.CrossFire.Common.DataServiceLayer;

@@ -1,5 +1,5 @@
-// Galaxy journal message type for the CrossFire (CCURE) journal: written from its caller (043's
-// GalaxyMessage sends Journaling entries of this log type with codes 9001-9004) after the TORLEVO
+// Galaxy journal message type for the CrossFire (CCURE) journal (043's
+// GalaxyMessage sends Journaling entries of this log type with codes 9001-9004), like the TORLEVO
 // counterpart in 004 (BRAVEBEX.Intrusion.Galaxy.Client.VictorResourceObjects).
 using System;
 using LanneDex.CrossFire.Common.DataServiceLayer;

@@ -1,5 +1,5 @@
-// The OTIS destination-dispatch (DES/DEC) UDP message library, written from the OTIS driver's (117)
-// use of it: the messages it builds (heartbeats, DEC allowed/authorized floors) and the ones it
+// The OTIS destination-dispatch (DES/DEC) UDP message library that the OTIS driver (117)
+// uses: the messages it builds (heartbeats, DEC allowed/authorized floors) and the ones it
 // parses (DEC online, security credential data, PIN code, audit record). Only the code 0x40 for
 // security credential data is named in the tree; the other codes and the field layouts are this
 // library's choice. Every number is little-endian (117 reads packet ids and types with BitConverter).
