@@ -200,14 +200,14 @@ namespace GalaxyVirtualKeyPad
         public static byte[] encryptData(byte[] dataArray)
         {
             byte[] EncodeBytes = new byte[8];
-            EncodeBytes[0] = (byte)0x00;
-            EncodeBytes[1] = (byte)0x00;
-            EncodeBytes[2] = (byte)0x00;
-            EncodeBytes[3] = (byte)0x00;
-            EncodeBytes[4] = (byte)0x00;
-            EncodeBytes[5] = (byte)0x00;
-            EncodeBytes[6] = (byte)0x00;
-            EncodeBytes[7] = (byte)0x00;
+            EncodeBytes[0] = 0x00;
+            EncodeBytes[1] = 0x00;
+            EncodeBytes[2] = 0x00;
+            EncodeBytes[3] = 0x00;
+            EncodeBytes[4] = 0x00;
+            EncodeBytes[5] = 0x00;
+            EncodeBytes[6] = 0x00;
+            EncodeBytes[7] = 0x00;
             byte[] result = new byte[dataArray.Length];
             for (int i = 0; i < dataArray.Length; i++)
             {
