@@ -293,7 +293,7 @@ namespace IntrusionZoneAddin
 			{
 				PropertyName = "Name",
 				DisplayName = ManagedResources.FindResourceString("JALBERIO.Unified.Client.Core.Misc.DsoLiteBase_Name"),
-				PropertyValue = ((CoreEdgeDeviceLite)zoneLite).Name
+				PropertyValue = zoneLite.Name
 			});
 
 			return deviceInfoList;
