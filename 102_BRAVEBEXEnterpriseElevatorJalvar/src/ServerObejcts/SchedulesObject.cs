@@ -463,7 +463,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObej
                             if (clearanceLandingMatrix != null)
                             {
                                 ScheduleTimeZonePair scheduleObject =
-                                    FindScheduleObject(((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ScheduleIndex);
+                                    FindScheduleObject(clearanceLandingMatrix.ScheduleIndex);
 
                                 if (scheduleObject != null && scheduleObject.Active)
                                 {
@@ -472,30 +472,30 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObej
                                     // list holds distinct values in first-seen order.
                                     if (elevatorNZoneList.Count > 0)
                                     {
-                                        if (elevatorNZoneList.ContainsKey(((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ElevatorObjectID))
+                                        if (elevatorNZoneList.ContainsKey(clearanceLandingMatrix.ElevatorObjectID))
                                         {
                                             List<int> viaZoneList;
 
                                             elevatorNZoneList.
-                                                TryGetValue(((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ElevatorObjectID, out viaZoneList);
+                                                TryGetValue(clearanceLandingMatrix.ElevatorObjectID, out viaZoneList);
 
                                             if (viaZoneList.Count > 0)
                                             {
-                                                if (!viaZoneList.Contains(((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ScheduleIndex))
+                                                if (!viaZoneList.Contains(clearanceLandingMatrix.ScheduleIndex))
                                                 {
-                                                    viaZoneList.Add(((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ScheduleIndex);
-                                                    elevatorNZoneList[((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ElevatorObjectID] = viaZoneList;
+                                                    viaZoneList.Add(clearanceLandingMatrix.ScheduleIndex);
+                                                    elevatorNZoneList[clearanceLandingMatrix.ElevatorObjectID] = viaZoneList;
                                                 }
                                             }
                                         }
                                         else
                                         {
-                                            elevatorNZoneList[((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ElevatorObjectID] = new List<int> { ((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ScheduleIndex };
+                                            elevatorNZoneList[clearanceLandingMatrix.ElevatorObjectID] = new List<int> { clearanceLandingMatrix.ScheduleIndex };
                                         }
                                     }
                                     else
                                     {
-                                        elevatorNZoneList[((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ElevatorObjectID] = new List<int> { ((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ScheduleIndex };
+                                        elevatorNZoneList[clearanceLandingMatrix.ElevatorObjectID] = new List<int> { clearanceLandingMatrix.ScheduleIndex };
                                     }
                                 }
                             }
@@ -508,32 +508,32 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObej
                             var clearanceLandingMatrix = item.ToDataServiceObject() as JalvaroClearanceLandingMatrix;
                             if (clearanceLandingMatrix != null)
                             {
-                                FindScheduleObject(((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ScheduleIndex);
+                                FindScheduleObject(clearanceLandingMatrix.ScheduleIndex);
                                 if (elevatorNpsclList.Count > 0)
                                 {
-                                    if (elevatorNpsclList.ContainsKey(((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ElevatorObjectID))
+                                    if (elevatorNpsclList.ContainsKey(clearanceLandingMatrix.ElevatorObjectID))
                                     {
                                         List<int> viaList;
-                                        elevatorNpsclList.TryGetValue(((JalvaroClearanceLandingMatrix)clearanceLandingMatrix)
+                                        elevatorNpsclList.TryGetValue(clearanceLandingMatrix
                                             .ElevatorObjectID, out viaList);
 
                                         if (viaList.Count > 0)
                                         {
-                                            if (!viaList.Contains(((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ClearanceIndex))
+                                            if (!viaList.Contains(clearanceLandingMatrix.ClearanceIndex))
                                             {
-                                                viaList.Add(((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ClearanceIndex);
-                                                elevatorNpsclList[((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ElevatorObjectID] = viaList;
+                                                viaList.Add(clearanceLandingMatrix.ClearanceIndex);
+                                                elevatorNpsclList[clearanceLandingMatrix.ElevatorObjectID] = viaList;
                                             }
                                         }
                                     }
                                     else
                                     {
-                                        elevatorNpsclList[((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ElevatorObjectID] = new List<int> { ((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ClearanceIndex };
+                                        elevatorNpsclList[clearanceLandingMatrix.ElevatorObjectID] = new List<int> { clearanceLandingMatrix.ClearanceIndex };
                                     }
                                 }
                                 else
                                 {
-                                    elevatorNpsclList[((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ElevatorObjectID] = new List<int> { ((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ClearanceIndex };
+                                    elevatorNpsclList[clearanceLandingMatrix.ElevatorObjectID] = new List<int> { clearanceLandingMatrix.ClearanceIndex };
                                 }
                             }
                         }
@@ -595,7 +595,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObej
                             if (clearanceLandingMatrix != null)
                             {
                                 var scheduleObject =
-                                    FindScheduleObject(((JalvaroClearanceLandingMatrix) clearanceLandingMatrix).ScheduleIndex);
+                                    FindScheduleObject(clearanceLandingMatrix.ScheduleIndex);
 
                                 // This mirrors the active path but keeps only schedules that are
                                 // now inactive, and the aggregation below is told false.
@@ -603,29 +603,29 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObej
                                 {
                                     if (elevatorNZoneList.Count > 0)
                                     {
-                                        if (elevatorNZoneList.ContainsKey(((JalvaroClearanceLandingMatrix) clearanceLandingMatrix).ElevatorObjectID))
+                                        if (elevatorNZoneList.ContainsKey(clearanceLandingMatrix.ElevatorObjectID))
                                         {
                                             List<int> viaZoneList;
 
-                                            elevatorNZoneList.TryGetValue(((JalvaroClearanceLandingMatrix) clearanceLandingMatrix).ElevatorObjectID, out viaZoneList);
+                                            elevatorNZoneList.TryGetValue(clearanceLandingMatrix.ElevatorObjectID, out viaZoneList);
 
                                             if (viaZoneList.Count > 0)
                                             {
-                                                if (!viaZoneList.Contains(((JalvaroClearanceLandingMatrix) clearanceLandingMatrix).ScheduleIndex))
+                                                if (!viaZoneList.Contains(clearanceLandingMatrix.ScheduleIndex))
                                                 {
-                                                    viaZoneList.Add(((JalvaroClearanceLandingMatrix) clearanceLandingMatrix).ScheduleIndex);
-                                                    elevatorNZoneList[((JalvaroClearanceLandingMatrix) clearanceLandingMatrix).ElevatorObjectID] = viaZoneList;
+                                                    viaZoneList.Add(clearanceLandingMatrix.ScheduleIndex);
+                                                    elevatorNZoneList[clearanceLandingMatrix.ElevatorObjectID] = viaZoneList;
                                                 }
                                             }
                                         }
                                         else
                                         {
-                                            elevatorNZoneList[((JalvaroClearanceLandingMatrix) clearanceLandingMatrix).ElevatorObjectID] = new List<int> {((JalvaroClearanceLandingMatrix) clearanceLandingMatrix).ScheduleIndex};
+                                            elevatorNZoneList[clearanceLandingMatrix.ElevatorObjectID] = new List<int> { clearanceLandingMatrix.ScheduleIndex};
                                         }
                                     }
                                     else
                                     {
-                                        elevatorNZoneList[((JalvaroClearanceLandingMatrix) clearanceLandingMatrix).ElevatorObjectID] = new List<int> {((JalvaroClearanceLandingMatrix) clearanceLandingMatrix).ScheduleIndex};
+                                        elevatorNZoneList[clearanceLandingMatrix.ElevatorObjectID] = new List<int> { clearanceLandingMatrix.ScheduleIndex};
                                     }
                                 }
                             }
@@ -636,32 +636,32 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObej
                             var clearanceLandingMatrix = item.ToDataServiceObject() as JalvaroClearanceLandingMatrix;
                             if (clearanceLandingMatrix != null)
                             {
-                                FindScheduleObject(((JalvaroClearanceLandingMatrix) clearanceLandingMatrix).ScheduleIndex);
+                                FindScheduleObject(clearanceLandingMatrix.ScheduleIndex);
                                 if (elevatorNpsclList.Count > 0)
                                 {
-                                    if (elevatorNpsclList.ContainsKey(((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ElevatorObjectID))
+                                    if (elevatorNpsclList.ContainsKey(clearanceLandingMatrix.ElevatorObjectID))
                                     {
                                         List<int> viaList;
-                                        elevatorNpsclList.TryGetValue(((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).
+                                        elevatorNpsclList.TryGetValue(clearanceLandingMatrix.
                                             ElevatorObjectID, out viaList);
 
                                         if (viaList.Count > 0)
                                         {
-                                            if (!viaList.Contains(((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ClearanceIndex))
+                                            if (!viaList.Contains(clearanceLandingMatrix.ClearanceIndex))
                                             {
-                                                viaList.Add(((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ClearanceIndex);
-                                                elevatorNpsclList[((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ElevatorObjectID] = viaList;
+                                                viaList.Add(clearanceLandingMatrix.ClearanceIndex);
+                                                elevatorNpsclList[clearanceLandingMatrix.ElevatorObjectID] = viaList;
                                             }
                                         }
                                     }
                                     else
                                     {
-                                        elevatorNpsclList[((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ElevatorObjectID] = new List<int> { ((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ClearanceIndex };
+                                        elevatorNpsclList[clearanceLandingMatrix.ElevatorObjectID] = new List<int> { clearanceLandingMatrix.ClearanceIndex };
                                     }
                                 }
                                 else
                                 {
-                                    elevatorNpsclList[((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ElevatorObjectID] = new List<int> { ((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ClearanceIndex };
+                                    elevatorNpsclList[clearanceLandingMatrix.ElevatorObjectID] = new List<int> { clearanceLandingMatrix.ClearanceIndex };
                                 }
                             }
                         }
@@ -712,55 +712,55 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObej
                     var clearanceLandingMatrix = item.ToDataServiceObject() as JalvaroClearanceLandingMatrix;
                     if (clearanceLandingMatrix != null)
                     {
-                        var scheduleObject = FindScheduleObject(((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ScheduleIndex);
+                        var scheduleObject = FindScheduleObject(clearanceLandingMatrix.ScheduleIndex);
                         if (scheduleObject != null && scheduleObject.Active)
                         {
                             if (elevatorNZoneList.Count > 0)
                             {
-                                if (elevatorNZoneList.ContainsKey(((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ElevatorObjectID))
+                                if (elevatorNZoneList.ContainsKey(clearanceLandingMatrix.ElevatorObjectID))
                                 {
                                     List<int> viaZoneList;
-                                    elevatorNZoneList.TryGetValue(((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).
+                                    elevatorNZoneList.TryGetValue(clearanceLandingMatrix.
                                         ElevatorObjectID, out viaZoneList);
 
                                     List<int> viaList;
-                                    elevatorNpsclList.TryGetValue(((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).
+                                    elevatorNpsclList.TryGetValue(clearanceLandingMatrix.
                                         ElevatorObjectID, out viaList);
 
                                     if (viaZoneList.Count > 0)
                                     {
-                                        if (!viaZoneList.Contains(((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ScheduleIndex))
+                                        if (!viaZoneList.Contains(clearanceLandingMatrix.ScheduleIndex))
                                         {
-                                            viaZoneList.Add(((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ScheduleIndex);
-                                            elevatorNZoneList[((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).
+                                            viaZoneList.Add(clearanceLandingMatrix.ScheduleIndex);
+                                            elevatorNZoneList[clearanceLandingMatrix.
                                                 ElevatorObjectID] = viaZoneList;
                                         }
                                     }
 
                                     if (viaList.Count > 0)
                                     {
-                                        if (!viaList.Contains(((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ClearanceIndex))
+                                        if (!viaList.Contains(clearanceLandingMatrix.ClearanceIndex))
                                         {
-                                            viaList.Add(((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ClearanceIndex);
-                                            elevatorNpsclList[((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).
+                                            viaList.Add(clearanceLandingMatrix.ClearanceIndex);
+                                            elevatorNpsclList[clearanceLandingMatrix.
                                                 ElevatorObjectID] = viaList;
                                         }
                                     }
                                 }
                                 else
                                 {
-                                    elevatorNZoneList[((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ElevatorObjectID]
-                                        = new List<int> { ((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ScheduleIndex };
-                                    elevatorNpsclList[((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ElevatorObjectID]
-                                        = new List<int> { ((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ClearanceIndex };
+                                    elevatorNZoneList[clearanceLandingMatrix.ElevatorObjectID]
+                                        = new List<int> { clearanceLandingMatrix.ScheduleIndex };
+                                    elevatorNpsclList[clearanceLandingMatrix.ElevatorObjectID]
+                                        = new List<int> { clearanceLandingMatrix.ClearanceIndex };
                                 }
                             }
                             else
                             {
-                                elevatorNZoneList[((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ElevatorObjectID]
-                                    = new List<int> { ((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ScheduleIndex };
-                                elevatorNpsclList[((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ElevatorObjectID]
-                                    = new List<int> { ((JalvaroClearanceLandingMatrix)clearanceLandingMatrix).ClearanceIndex };
+                                elevatorNZoneList[clearanceLandingMatrix.ElevatorObjectID]
+                                    = new List<int> { clearanceLandingMatrix.ScheduleIndex };
+                                elevatorNpsclList[clearanceLandingMatrix.ElevatorObjectID]
+                                    = new List<int> { clearanceLandingMatrix.ClearanceIndex };
                             }
                         }
                     }
@@ -805,20 +805,20 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObej
 
             var unrestrictedZoneNumbers = "";
 
-            var unrestrictedCLNumbers = ((JalvaroUnrestrictedCLM)unrestrictedCLM).UnrestrictedLandingMatrixValues.ToString();
+            var unrestrictedCLNumbers = unrestrictedCLM.UnrestrictedLandingMatrixValues.ToString();
             // The leading "," makes this string always non-empty, so the whitespace checks below
             // always pass.
             unrestrictedZoneNumbers += "," + unrestrictedCLNumbers.TrimStart(',');
 
             //check the CallTypeID == ?, because one call type should not impact another
-            if (((JalvaroUnrestrictedCLM)unrestrictedCLM).CallTypeID == BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.DataServiceObjects.CallType.Car)
+            if (unrestrictedCLM.CallTypeID == BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.DataServiceObjects.CallType.Car)
             {
                 if (!string.IsNullOrWhiteSpace(unrestrictedZoneNumbers))
                 {
                     // Each comma-separated value becomes its own command, e.g. "3,7" produces
                     // Zone_3_Access_Allow and Zone_7_Access_Allow. Its position in the list is
                     // passed along as cl.
-                    var unrestrictedLandingMatrixValues = ((List<string>)((JalvaroUnrestrictedCLM)unrestrictedCLM).UnrestrictedLandingMatrixValues.ToString().Split(',').ToList());
+                    var unrestrictedLandingMatrixValues = unrestrictedCLM.UnrestrictedLandingMatrixValues.ToString().Split(',').ToList();
 
                     for (int cl = 0; cl < unrestrictedLandingMatrixValues.Count; cl++)
                     {
@@ -838,24 +838,24 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObej
                         if (!string.IsNullOrEmpty(commands))
                         {
                             ElevatorDriver.ElevatorInterface.DispatchUnrestrictedZoneAccessData(activeFlag,
-                                ((JalvaroUnrestrictedCLM)unrestrictedCLM).ElevatorObjectID,
-                                0, commands, ((JalvaroUnrestrictedCLM)unrestrictedCLM).
-                                CallTypePort, ((JalvaroUnrestrictedCLM)unrestrictedCLM).
-                                RedundantCallTypePort, ((JalvaroUnrestrictedCLM)unrestrictedCLM).CallTypeID, cl, zonelist);
+                                unrestrictedCLM.ElevatorObjectID,
+                                0, commands, unrestrictedCLM.
+                                CallTypePort, unrestrictedCLM.
+                                RedundantCallTypePort, unrestrictedCLM.CallTypeID, cl, zonelist);
                         }
                     }
                 }
             }
-            else if (((JalvaroUnrestrictedCLM)unrestrictedCLM).CallTypeID == BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.DataServiceObjects.CallType.Landing)
+            else if (unrestrictedCLM.CallTypeID == BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.DataServiceObjects.CallType.Landing)
             {
-                var dsZoneMapCollection = ClientServerConnection.Instance.FindCollection(typeof(JalvaroZoneFloorMapObject), "ElevatorObjectID = ?", new object[] { ((JalvaroUnrestrictedCLM)unrestrictedCLM).ElevatorObjectID }) as DataServiceCollection;
+                var dsZoneMapCollection = ClientServerConnection.Instance.FindCollection(typeof(JalvaroZoneFloorMapObject), "ElevatorObjectID = ?", new object[] { unrestrictedCLM.ElevatorObjectID }) as DataServiceCollection;
                 if (dsZoneMapCollection != null)
                 {
                     if (dsZoneMapCollection.Count > 0)
                     {
                         if (!string.IsNullOrWhiteSpace(unrestrictedZoneNumbers))
                         {
-                            var unrestrictedLandingMatrixValues = ((List<string>)((JalvaroUnrestrictedCLM)unrestrictedCLM).UnrestrictedLandingMatrixValues.ToString().Split(',').ToList());
+                            var unrestrictedLandingMatrixValues = unrestrictedCLM.UnrestrictedLandingMatrixValues.ToString().Split(',').ToList();
 
                             for (int cl = 0; cl < unrestrictedLandingMatrixValues.Count; cl++)
                             {
@@ -881,22 +881,22 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObej
                                             // The free template takes the zone name in place of
                                             // "YY", and the secure template takes it in place of
                                             // "XX".
-                                            commands = ((JalvaroUnrestrictedCLM)unrestrictedCLM).FreeTemplate.
-                                                Replace("YY", ((JalvaroZoneFloorMap)schinderZoneFloorMapObject).ZoneName);
+                                            commands = unrestrictedCLM.FreeTemplate.
+                                                Replace("YY", schinderZoneFloorMapObject.ZoneName);
                                             zonelist = "Free";
                                         }
                                         else
                                         {
-                                            commands = ((JalvaroUnrestrictedCLM)unrestrictedCLM).
-                                                SecureTemplate.Replace("XX", ((JalvaroZoneFloorMap)schinderZoneFloorMapObject).ZoneName);
+                                            commands = unrestrictedCLM.
+                                                SecureTemplate.Replace("XX", schinderZoneFloorMapObject.ZoneName);
                                             zonelist = "Secure";
                                         }
 
                                         if (!string.IsNullOrEmpty(commands))
                                         {
                                             ElevatorDriver.ElevatorInterface.DispatchUnrestrictedZoneAccessData(
-                                                activeFlag, ((JalvaroUnrestrictedCLM)unrestrictedCLM).ElevatorObjectID, 0, commands,
-                                                ((JalvaroUnrestrictedCLM)unrestrictedCLM).CallTypePort, ((JalvaroUnrestrictedCLM)unrestrictedCLM).RedundantCallTypePort, ((JalvaroUnrestrictedCLM)unrestrictedCLM).CallTypeID, cl, zonelist);
+                                                activeFlag, unrestrictedCLM.ElevatorObjectID, 0, commands,
+                                                unrestrictedCLM.CallTypePort, unrestrictedCLM.RedundantCallTypePort, unrestrictedCLM.CallTypeID, cl, zonelist);
                                         }
                                     }
                                 }
@@ -1184,15 +1184,15 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent.ServerObej
                             var zoneFloorMap = item as JalvaroZoneFloorMapObject;
                             if (zoneFloorMap != null)
                             {
-                                if (activeScheduleList.Contains(((JalvaroZoneFloorMap)zoneFloorMap).ZoneNumber.ToString(CultureInfo.InvariantCulture)))
+                                if (activeScheduleList.Contains(zoneFloorMap.ZoneNumber.ToString(CultureInfo.InvariantCulture)))
                                 {
-                                    authorizedZoneNumbers += ((JalvaroZoneFloorMap)zoneFloorMap).ZoneNumber.ToString(CultureInfo.InvariantCulture) + ",";
+                                    authorizedZoneNumbers += zoneFloorMap.ZoneNumber.ToString(CultureInfo.InvariantCulture) + ",";
                                 }
                                 else
                                 {
-                                    unauthorizedZoneNumbers += ((JalvaroZoneFloorMap)zoneFloorMap).ZoneNumber.ToString(CultureInfo.InvariantCulture) + ",";
+                                    unauthorizedZoneNumbers += zoneFloorMap.ZoneNumber.ToString(CultureInfo.InvariantCulture) + ",";
                                 }
-                                allZoneNumbers += ((JalvaroZoneFloorMap)zoneFloorMap).ZoneNumber.ToString(CultureInfo.InvariantCulture) + ",";
+                                allZoneNumbers += zoneFloorMap.ZoneNumber.ToString(CultureInfo.InvariantCulture) + ",";
                             }
                         }
                     }
