@@ -141,7 +141,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
 
         public ICommonTab[] CommonTabs => new LanneDex.CrossFire.Client.Core.ICommonTab[1]
         {
-             new StateImagesPage()
+            new StateImagesPage()
         };
 
         public TabControl CrossfireControlTabControl => GalaxyTabControl;

@@ -83,7 +83,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                             // ObjectID; the query takes one positional parameter.
                             IDataServiceCollection groupObjectPartitionsMapping = ClientServerConnection.Instance.FindCollection(typeof(GroupMember), "GroupID = ?", new object[1]
                             {
-                 group.ObjectID
+                group.ObjectID
                             }) as IDataServiceCollection;
                             if (groupObjectPartitionsMapping != null)
                             {
@@ -255,7 +255,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                         {
                             IDataServiceCollection groupObjectPartitionsMapping = ClientServerConnection.Instance.FindCollection(typeof(GroupMember), "GroupID = ?", new object[1]
                             {
-                 group.ObjectID
+                group.ObjectID
                             }) as IDataServiceCollection;
                             if (groupObjectPartitionsMapping != null)
                             {
@@ -400,7 +400,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                         {
                             IDataServiceCollection groupObjectPartitionsMapping = ClientServerConnection.Instance.FindCollection(typeof(GroupMember), "GroupID = ?", new object[1]
                             {
-                 group.ObjectID
+                group.ObjectID
                             }) as IDataServiceCollection;
                             if (groupObjectPartitionsMapping != null)
                             {
@@ -565,7 +565,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                         {
                             IDataServiceCollection groupObjectPartitionsMapping = ClientServerConnection.Instance.FindCollection(typeof(GroupMember), "GroupID = ?", new object[1]
                             {
-                 group.ObjectID
+                group.ObjectID
                             }) as IDataServiceCollection;
                             if (groupObjectPartitionsMapping != null)
                             {

@@ -51,11 +51,11 @@ namespace BRAVEBEX.Intrusion.Common.ITV2CCureObjects
 				// fails.
 				if (value == null || value.Values == null || value.Values[0] == null)
 				{
-                    this.PartitionID = 1;
+					this.PartitionID = 1;
 				}
 				else
 				{
-                    this.PartitionID = (int)value.Values[0];
+					this.PartitionID = (int)value.Values[0];
 				}
 			}
 		}
@@ -261,7 +261,7 @@ namespace BRAVEBEX.Intrusion.Common.ITV2CCureObjects
 			// must be a boxed int.
 			set
 			{
-                this.DeviceID = (int)value.Values[0];
+				this.DeviceID = (int)value.Values[0];
 			}
 		}
 
@@ -498,7 +498,7 @@ namespace BRAVEBEX.Intrusion.Common.ITV2CCureObjects
 			}
 			set
 			{
-                this.DeviceID = value;
+				this.DeviceID = value;
 			}
 		}
 		
