@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
 using LanneDex.CrossFire.Common.Core;
-using LanneDex.CrossFire.Common.DataServiceLayer;
 using BRAVEBEX.Enterprise.Common.IntrusionObjects;
 using BRAVEBEX.Enterprise.Common.IntrusionEventArgs;
 

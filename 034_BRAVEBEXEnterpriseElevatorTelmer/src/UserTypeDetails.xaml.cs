@@ -10,7 +10,6 @@ using LanneDex.CrossFire.Common.Core;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.CrossFire.Common.Objects;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
-using TORLEVO.Enterprise.Client.Core.Objects;
 using BRAVEBEX.Enterprise.Elevator.Telmerio.LiteObjects;
 using JALBERIO.Unified.Client.Framework.AddIn;
 using JALBERIO.Unified.Client.Framework;

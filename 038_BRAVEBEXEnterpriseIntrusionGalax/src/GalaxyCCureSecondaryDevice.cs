@@ -14,7 +14,6 @@ using LanneDex.CrossFire.Common.Objects;
 using LanneDex.NextGen.Common.SecurityObjects;
 using BRAVEBEX.Enterprise.Common.IntrusionObjects;
 using BRAVEBEX.Enterprise.Intrusion.Galaxy.Common.Objects;
-using ObjectIdentifier = LanneDex.CrossFire.Common.Core.ObjectIdentifier;
 using Partition = LanneDex.CrossFire.Common.Objects.Partition;
 namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureObjects
 {

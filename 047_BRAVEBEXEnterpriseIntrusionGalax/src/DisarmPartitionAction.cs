@@ -2,7 +2,6 @@ using System;
 using GalaxyCCureObjects = BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureObjects;
 using LanneDex.CrossFire.Client.Actions;
 using System.Windows.Forms;
-using LanneDex.CrossFire.Common.Interfaces;
 
 namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureClient
 {  

@@ -1,4 +1,3 @@
-using TORLEVO.Enterprise.Client.Core.Objects;
 using JALBERIO.Unified.Client.Core.Misc;
 using JALBERIO.Unified.Client.Core.Misc.HealthMonitoring;
 using JALBERIO.Unified.Client.Core.MiscControls;

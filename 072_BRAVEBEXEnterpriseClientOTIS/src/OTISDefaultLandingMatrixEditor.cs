@@ -11,7 +11,6 @@ using LanneDex.CrossFire.Common.DataServiceLayer;
 using System.Diagnostics;
 using System.Linq;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
-using BRAVEBEX.Enterprise.Common.ElevatorObjects;
 using BRAVEBEX.Enterprise.OTISDataServiceObjects;
 
 namespace BRAVEBEX.Enterprise.Client.OTIS

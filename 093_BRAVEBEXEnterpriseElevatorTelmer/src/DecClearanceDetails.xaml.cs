@@ -9,7 +9,6 @@ namespace BRAVEBEX.Enterprise.Elevator.Telmerio.ClmAddin
 
     using BRAVEBEX.Enterprise.Elevator.Telmerio.LiteObjects;
     using static BRAVEBEX.Enterprise.Elevator.Telmerio.LiteObjects.Definitions;
-    using TORLEVO.Enterprise.Client.Core.Objects;
     using JALBERIO.Unified.Client.Core.Misc;
     using JALBERIO.Unified.Client.Framework;
     using JALBERIO.Unified.Client.Framework.AddIn;

@@ -12,7 +12,6 @@ using System.Globalization;
 using System.Linq;
 using BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.Objects;
 using PropertyChangedEventArgs = LanneDex.CrossFire.Common.Core.PropertyChangedEventArgs;
-using ObjectIdentifier = LanneDex.CrossFire.Common.Core.ObjectIdentifier;
 
 namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.CCURE.Objects
 {

@@ -11,7 +11,6 @@ using LanneDex.CrossFire.Common.DataServiceLayer;
 using BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent;
 using BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.Objects;
 using BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ProtocolMessages;
-using BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.DataServiceObjects;
 using BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.EventArgs;
 
 namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent

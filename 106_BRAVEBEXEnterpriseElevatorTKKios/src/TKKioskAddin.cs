@@ -1,6 +1,5 @@
 namespace BRAVEBEX.Enterprise.Elevator.TK.KioskAddin
 {
-    using TORLEVO.Enterprise.Client.Core.Objects;
     using JALBERIO.Unified.Client.Core.Misc;
     using JALBERIO.Unified.Client.Core.Misc.HealthMonitoring;
     using JALBERIO.Unified.Client.Core.MiscControls;

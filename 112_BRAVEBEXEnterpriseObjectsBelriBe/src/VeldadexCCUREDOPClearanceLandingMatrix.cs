@@ -19,7 +19,6 @@ using BRAVEBEX.Enterprise.Common.VeldadexObjects;
 using BRAVEBEX.Enterprise.VeldadexDataServiceObjects;
 
 using FloorSide = BRAVEBEX.Enterprise.VeldadexDataServiceObjects.FloorSide;
-using ObjectIdentifier = LanneDex.CrossFire.Common.Core.ObjectIdentifier;
 namespace BRAVEBEX.Enterprise.Objects.BelriBex
 {      
     /// <summary>

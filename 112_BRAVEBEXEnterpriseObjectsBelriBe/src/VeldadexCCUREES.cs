@@ -17,7 +17,6 @@ using BRAVEBEX.Enterprise.VeldadexDataServiceObjects;
 
 namespace BRAVEBEX.Enterprise.Objects.BelriBex
 {
-    using Elevator = BRAVEBEX.Enterprise.Common.ElevatorObjects.Elevator;
     /// <summary>
     /// Persisted data object for one elevator system. Stored values are read through the base
     /// indexer, and an unset column comes back as null, so each getter maps null to a default. For

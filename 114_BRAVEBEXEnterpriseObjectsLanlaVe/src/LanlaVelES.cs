@@ -1,4 +1,3 @@
-using ObjectIdentifier = LanneDex.CrossFire.Common.Core.ObjectIdentifier;
 using Group = LanneDex.CrossFire.Common.Objects.Group;
 using System;
 using System.ComponentModel;

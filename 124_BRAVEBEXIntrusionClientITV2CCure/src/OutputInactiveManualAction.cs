@@ -1,4 +1,3 @@
-using System.Windows.Forms;
 
 using LanneDex.CrossFire.Common.Actions;
 using LanneDex.CrossFire.Common.DataServiceLayer;

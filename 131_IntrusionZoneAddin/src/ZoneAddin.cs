@@ -2,7 +2,6 @@ using System;
 using System.AddIn;
 using System.Collections.Generic;
 using BRAVEBEX.Enterprise.Common.IntrusionObjects;
-using TORLEVO.Enterprise.Client.Core.Objects;
 using JALBERIO.Unified.Client.Core.Misc;
 using JALBERIO.Unified.Client.Core.Misc.HealthMonitoring;
 using JALBERIO.Unified.Client.Framework.AddIn;

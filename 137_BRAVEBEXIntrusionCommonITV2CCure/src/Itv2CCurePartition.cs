@@ -6,7 +6,6 @@ using LanneDex.CrossFire.Common.DataServiceLayer;
 using LanneDex.CrossFire.Common.Shared;
 using LanneDex.CrossFire.Common.Interfaces;
 using LanneDex.CrossFire.Common.ClientInterfaceLayer;
-using ObjectIdentifier = LanneDex.CrossFire.Common.Core.ObjectIdentifier;
 using LanneDex.CrossFire.Common.LogMessageFormats;
 using LanneDex.CrossFire.Common.ObjectDefinitions;
 using BRAVEBEX.Intrusion.Common.ITV2Objects;

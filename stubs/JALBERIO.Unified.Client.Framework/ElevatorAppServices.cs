@@ -1,6 +1,5 @@
 // Stand-in for the JALBERIO framework's two-argument CreateUIElement that the TK kiosk add-in (106) calls on
 // its services (a screen of a lite type and verb, without arguments).
-using System.Data;
 
 namespace JALBERIO.Unified.Client.Framework.Interfaces
 {

@@ -1,4 +1,3 @@
-using TORLEVO.Enterprise.Client.Core.Objects;
 using ConnectedPro.Common.DSC.Objects;
 using ConnectedPro.Common.DSC.Common;
 using JALBERIO.Unified.Client.Core.MiscControls;

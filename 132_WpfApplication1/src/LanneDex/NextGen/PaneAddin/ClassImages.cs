@@ -6,7 +6,6 @@ using System.Windows;
 using JALBERIO.Unified.Client.Core.Misc;
 using LanneDex.CrossFire.Common.DataServiceLayer;
 
-using TORLEVO.Enterprise.Client.Core.Objects;
 using BRAVEBEX.Intrusion.Common.DSC.ClientObjectsLite;
 using JALBERIO.Unified.Client.Core.MiscControls;
 
