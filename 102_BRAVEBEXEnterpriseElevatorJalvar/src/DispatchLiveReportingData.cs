@@ -61,7 +61,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
                     JalvaroElevatorObject ElevatorNames = ElevatorsNames(ElevatorObj.ObjectID);
                     // Any exception from here on is caught below, so a malformed or failing record
                     // stops the rest of this message and the remaining records are not journalled.
-                    xdoc.LoadXml(String.Format(Recivingxml));
+                    xdoc.LoadXml(Recivingxml);
                     // Records are journalled by kind, not in document order: every failed
                     // allocation first, then allocations, access events and availability, whatever
                     // their order in the XML.

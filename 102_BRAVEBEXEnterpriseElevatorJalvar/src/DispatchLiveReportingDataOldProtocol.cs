@@ -94,10 +94,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
                     // remaining nodes in this document are not processed.
                     JalvaroElevatorObject ElevatorNode = ElevatorsNames(ElevatorObj.ObjectID);
 
-                    // String.Format with a single argument treats the text as a format string, so
-                    // a brace in the received XML makes it throw a FormatException before any node
-                    // is read.
-                    xmlDoc.LoadXml(String.Format(Recivingxml));
+                    xmlDoc.LoadXml(Recivingxml);
 
                     // Failedallocation
 

@@ -360,6 +360,20 @@ namespace Integrations.Tests
             Assert.Equal("A2", Item(plain, "Number"));
         }
 
+        [Theory]
+        [InlineData("<Availability state=\"SOM\" car=\"B1\" date=\"2026-12-13\" time=\"11:43:00\" som_code=\"8\" som_name=\"{Fire} Service\"/>", "TagSOMName", "{Fire} Service")]
+        public void Live_report_access_events_and_texts_with_braces_are_journalled(string record, string tag, string value)
+        {
+            f.WaitOnline(f.MainElevator);
+            Assert.True(SpinWait.SpinUntil(() => f.Main.LiveConnections > 0, Wait));
+            string bank = "Bank" + Guid.NewGuid().ToString("N").Substring(0, 8);
+
+            f.Main.SendLiveReport("<?xml version=\"1.0\"?><Report><" + bank + ">" + record + "</" + bank + "></Report>");
+            var entry = JalvaroDriverFixture.WaitForJournal(j => (string)Item(j, "TagBankName") == bank, Wait);
+            Assert.True(entry != null, f.Diag());
+            Assert.Equal(value, Item(entry, tag));
+        }
+
         private static DataServiceObject Find(Type t, int id)
         {
             return ClientServerConnection.Instance.FindObject(new LanneDex.CrossFire.Common.Core.ObjectKey(t, id)) as DataServiceObject;
