@@ -306,7 +306,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
                     }
                     // Access records are selected by this element name exactly as written;
                     // elements spelled differently are not picked up.
-                    foreach (XmlNode NodeData in xdoc.SelectNodes("//Acccess"))
+                    foreach (XmlNode NodeData in xdoc.SelectNodes("//Access"))
                     {
                         LiveReportingAccess Access = new LiveReportingAccess();
                         ZoneExists = null;

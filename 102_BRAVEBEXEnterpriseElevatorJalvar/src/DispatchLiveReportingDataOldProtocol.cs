@@ -304,7 +304,7 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Server.ServerComponent
 
                     //Access
 
-                    foreach (XmlNode xmlNode in xmlDoc.SelectNodes("//Acccess"))
+                    foreach (XmlNode xmlNode in xmlDoc.SelectNodes("//Access"))
                     {
                         LRAdmit.PersonalNo = null;
                         ZoneFrom = null;

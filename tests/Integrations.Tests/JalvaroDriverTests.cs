@@ -361,6 +361,7 @@ namespace Integrations.Tests
         }
 
         [Theory]
+        [InlineData("<Access action=\"Up\" firstname=\"Ann\" lastname=\"Lift\" date=\"2026-12-13\" time=\"11:42:00\" from=\"1\" to=\"2\"/>", "Action", "Up")]
         [InlineData("<Availability state=\"SOM\" car=\"B1\" date=\"2026-12-13\" time=\"11:43:00\" som_code=\"8\" som_name=\"{Fire} Service\"/>", "TagSOMName", "{Fire} Service")]
         public void Live_report_access_events_and_texts_with_braces_are_journalled(string record, string tag, string value)
         {
