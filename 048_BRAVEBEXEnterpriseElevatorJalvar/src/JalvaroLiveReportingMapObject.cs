@@ -33,8 +33,8 @@ namespace BRAVEBEX.Enterprise.Elevator.Jalvaro.Common.Objects
             get
             {
                 object returnValue = this[LiveReportingPortStatusProperty.PropertyName];
-                // An unset live reporting status reads as Registered.
-                return returnValue == null ? LiveReportingStatusEnum.Registered : (LiveReportingStatusEnum)returnValue;
+                // An unset live reporting status reads as Unknown, the column's default.
+                return returnValue == null ? LiveReportingStatusEnum.Unknown : (LiveReportingStatusEnum)returnValue;
             }
             set { this[LiveReportingPortStatusProperty.PropertyName] = value; }
         }
