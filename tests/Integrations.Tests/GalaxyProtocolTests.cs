@@ -280,6 +280,18 @@ namespace Integrations.Tests
         }
 
         [Fact]
+        public void ZoneInformationReply_AZoneWithNoNameKeepsItsTypeAndArea()
+        {
+            // type 02, area byte 01 (area 2), three bytes, name length 00 (no name), supervised flag 01, checksum
+            object context = new ProtocolLayerContext();
+            Dictionary<string, object> values = new GalaxyProtocolLibrary.RemoteProgrammingCommands.ZoneInformationProgrammingResponse()
+                .ParseData(Hex("1185" + "0201000000" + "00" + "01" + "00"), ref context);
+            Assert.Equal(new[] { "2" }, values["AreaNumberList"]);
+            Assert.Single((string[])values["ZoneTypeList"]);
+            Assert.False(values.ContainsKey("ZoneNameList"));
+        }
+
+        [Fact]
         public void UserInformationReply_ANameOfNineOrMoreCharactersIsRead()
         {
             // seven leading bytes, PIN length 05 (PIN 1234 and one skipped byte), name length 0B (10 characters)

@@ -67,12 +67,10 @@ namespace GalaxyProtocolLibrary.RemoteProgrammingCommands
             // 0x05 (6th byte) represents the length of the zone name encoded string.
             int zoneNameLength = Int32.Parse(zoneInformation.Substring(10, 2), NumberStyles.HexNumber);
 
-            // This substring is taken before the length check, so a length of zero gives a
-            // negative count and throws.
-            string zoneName = zoneInformation.Substring(12, (zoneNameLength - 1) * 2);
             // + zoneNameLength represents the actual string defined by the user.
             if (zoneNameLength > 0)
             {
+                string zoneName = zoneInformation.Substring(12, (zoneNameLength - 1) * 2);
                 string strZoneNameString = string.Empty;
 
                 for (int i = 0; i < zoneNameLength - 1; i++)
