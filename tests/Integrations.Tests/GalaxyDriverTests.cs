@@ -311,6 +311,22 @@ namespace Integrations.Tests
             Assert.True(WaitFor(() => JournalOf(area.Name, 9003).Last().Text.TrimEnd('.').EndsWith("is Unset")));
         }
 
+        // The area state as the Galaxy partition lite (111) carries it, through the data contract serializer.
+        [Fact]
+        public void Area_state_of_the_partition_lite_goes_through_the_data_contract_serializer()
+        {
+            var serializer = new System.Runtime.Serialization.DataContractSerializer(typeof(BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.GalaxyLiteObjects.GalaxyModeStatusLiteEnum));
+            foreach (var state in new[] { BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.GalaxyLiteObjects.GalaxyModeStatusLiteEnum.Set, BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.GalaxyLiteObjects.GalaxyModeStatusLiteEnum.DisarmedReady })
+            {
+                using (var stream = new MemoryStream())
+                {
+                    serializer.WriteObject(stream, state);
+                    stream.Position = 0;
+                    Assert.Equal(state, serializer.ReadObject(stream));
+                }
+            }
+        }
+
         [Fact]
         public void Client_output_activate_request_switches_the_output_on_as_the_panel_reports_it()
         {
