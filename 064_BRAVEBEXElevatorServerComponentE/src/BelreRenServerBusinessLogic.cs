@@ -140,12 +140,12 @@ namespace BRAVEBEX.Elevator.ServerComponent.ElleTia
             {
                 // AutoReset is false, so each elapsed handler rearms the timer itself in its
                 // finally block. Clearing the sync flag is what stops the cycle.
-                _heartBeatTimer = new System.Timers.Timer(AppConfigReader.ESHeartbeatIntervalinMiliseconds) { AutoReset = false };
-                // A new timer object is created on every call, but a handler is attached and the
-                // timer started only on the first call after termination. The flag stays true
-                // until TerminateHeartBeatTimer clears it.
+                // A timer is created, given its handler and started only on the first call after
+                // termination; a later call keeps the running timer. The flag stays true until
+                // TerminateHeartBeatTimer clears it.
                 if (!_syncheartbeatInitialized)
                 {
+                    _heartBeatTimer = new System.Timers.Timer(AppConfigReader.ESHeartbeatIntervalinMiliseconds) { AutoReset = false };
                     _heartBeatTimer.Elapsed += heartBeatTimer_Elapsed;
                     _heartBeatTimer.Start();
                 }

@@ -173,6 +173,26 @@ namespace Integrations.Tests
         }
 
         [Fact]
+        public void ES_added_while_heartbeats_run_keeps_the_running_heartbeat_timer()
+        {
+            f.WaitOnline(f.Main);
+            // the state ReInitializeHeartBeat leaves when neither of its mode branches completes
+            typeof(BelreRenServerBusinessLogic).GetField("_heartbeatInitialized", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
+            var es = BelreRenDriverFixture.SeedES("ES6-" + f.Tag, 6);
+            try
+            {
+                Thread.Sleep(1000);
+                int heartbeats = f.ES.Received.Count(r => r.HeartBeat);
+                Thread.Sleep(1000);
+                Assert.True(f.ES.Received.Count(r => r.HeartBeat) > heartbeats, f.Diag());
+            }
+            finally
+            {
+                ClientServerConnection.Instance.DeleteObject(es.ObjectKey);
+            }
+        }
+
+        [Fact]
         public void ES_status_frame_naming_a_new_landing_and_kiosk_creates_their_objects()
         {
             f.WaitOnline(f.Main);
