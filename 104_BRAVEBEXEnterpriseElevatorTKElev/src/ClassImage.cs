@@ -27,8 +27,8 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.ElevatorAddin
             StateImageDescriptionKeys = new[]
             {
                 "ACVS.Enterprise.Client.Core.Objects.IconStateStandard",
-                CommunicationStateEnum.Offline.ToString(),
                 CommunicationStateEnum.Online.ToString(),
+                CommunicationStateEnum.Offline.ToString(),
                 CommunicationStateEnum.Unknown.ToString(),
             };
         }
@@ -46,11 +46,11 @@ namespace BRAVEBEX.Enterprise.Elevator.TK.ElevatorAddin
                     // A status matching none of the three checks leaves the previous key in place.
                     if (esl.CommunicationStatus == CommunicationStateEnum.Offline)
                     {
-                        _currentKey = (int)key.ONLINE_STATUS_ONLINE;
+                        _currentKey = (int)key.ONLINE_STATUS_OFFLINE;
                     }
                     if (esl.CommunicationStatus == CommunicationStateEnum.Online)
                     {
-                        _currentKey = (int)key.ONLINE_STATUS_OFFLINE;
+                        _currentKey = (int)key.ONLINE_STATUS_ONLINE;
                     }
                     if (esl.CommunicationStatus == CommunicationStateEnum.Unknown)
                     {
