@@ -570,11 +570,11 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                 case "BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureObjects.DisarmPartitionCommand":
                     if (eventState == EventStateCode.Active)
                     {
-                         cmdType = CommandType.SetAreas;
+                         cmdType = CommandType.UnsetAreas;
                     }
                     else if (eventState == EventStateCode.Inactive)
                     {
-                        cmdType = CommandType.UnsetAreas;
+                        cmdType = CommandType.SetAreas;
                     }
                     fieldname = "AreaNumberList";
                     break;
@@ -582,11 +582,11 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                 case "BRAVEBEX.Enterprise.Intrusion.Galaxy.CCure.GalaxyCCureObjects.ArmPartitionCommand":
                     if (eventState == EventStateCode.Active)
                     {
-                        cmdType = CommandType.UnsetAreas;
+                        cmdType = CommandType.SetAreas;
                     }
                     else if (eventState == EventStateCode.Inactive)
                     {
-                        cmdType = CommandType.SetAreas;
+                        cmdType = CommandType.UnsetAreas;
                     }
                     fieldname = "AreaNumberList";
                     break;

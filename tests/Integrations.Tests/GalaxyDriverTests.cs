@@ -417,6 +417,26 @@ namespace Integrations.Tests
         }
 
         [Fact]
+        public void Event_going_active_disarms_the_areas_of_its_group_disarm_item_and_going_inactive_arms_them()
+        {
+            var s = driver.Arm;
+            Assert.True(WaitFor(() => Stored(s.Panel).CommandChannelStatus == ChannelStatusEnum.Online));
+            var area = ServerComponentHost.Seed(new StringReader(string.Format("{0} Name={1} Enabled=True Template=False GroupNumber=6 DeviceGUID={2} DeviceID={3}",
+                typeof(Partition).FullName, Unique("area"), s.Panel.GUID, s.Panel.ObjectID))).Single();
+            var group = ServerComponentHost.Seed(new StringReader(typeof(Group).FullName + " Name=" + Unique("group"))).Single();
+            ServerComponentHost.Seed(new StringReader(string.Format("{0} GroupID={1} TargetObjectID={2} GroupType={3}",
+                typeof(GroupMember).FullName, group.ObjectID, area.ObjectID, typeof(GalaxyCCurePartition).FullName)));
+            var xfEvent = ServerComponentHost.Seed(new StringReader(string.Format("{0} Name={1} Enabled=True\n+ {2} TargetType={3} TargetID={4} ActionType={5}",
+                typeof(XFEvent).FullName, Unique("event"), typeof(ActionItem).FullName, typeof(Group).FullName, group.ObjectID, ConstantDefinition.GalaxyDisarmAction))).First();
+
+            Data.UpdateObject(xfEvent.ObjectKey, new[] { "ActiveStatus" }, new object[] { LanneDex.CrossFire.Common.ObjectDefinitions.EventStateCode.Active });
+            Assert.True(WaitFor(() => s.Device.Commands.Contains("Disarm area 6")));
+            Assert.DoesNotContain("Arm area 6", s.Device.Commands);
+            Data.UpdateObject(xfEvent.ObjectKey, new[] { "ActiveStatus" }, new object[] { LanneDex.CrossFire.Common.ObjectDefinitions.EventStateCode.Inactive });
+            Assert.True(WaitFor(() => s.Device.Commands.Contains("Arm area 6")));
+        }
+
+        [Fact]
         public void Panel_coming_online_rearms_the_area_of_an_active_event_and_runs_the_active_schedules_synchronize()
         {
             var s = driver.Reapply;
