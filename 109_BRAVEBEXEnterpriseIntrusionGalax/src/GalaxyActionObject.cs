@@ -695,14 +695,16 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                                             {
                                                 var actionItemsObjs =
                                                     GalaxyActionItemsObject.FindAllActionsInDb4ParentId(
-                                                        journalAction.ObjectID);
+                                                        actionObject.ObjectID);
                                                 if (actionItemsObjs != null && actionItemsObjs.Any())
                                                     foreach (var actionItem in actionItemsObjs)
                                                     {
                                                         var actiondetails = actionItem as GalaxyActionItems;
                                                         if (actiondetails != null && actiondetails.DeviceType != null &&
                                                             actiondetails.DeviceType ==
-                                                            ConstantDefinition.GalaxyPanelActionTargetType)
+                                                            ConstantDefinition.GalaxyPartitionActionTargetType &&
+                                                            partitionGuid == actiondetails.DeviceGUID
+                                                        )
                                                         {
                                                             Task.Run(() =>
                                                             {
@@ -759,14 +761,16 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                                             {
                                                 var actionItemsObjs =
                                                     GalaxyActionItemsObject.FindAllActionsInDb4ParentId(
-                                                        journalAction.ObjectID);
+                                                        actionObject.ObjectID);
                                                 if (actionItemsObjs != null && actionItemsObjs.Any())
                                                     foreach (var actionItem in actionItemsObjs)
                                                     {
                                                         var actiondetails = actionItem as GalaxyActionItems;
                                                         if (actiondetails != null && actiondetails.DeviceType != null &&
                                                             actiondetails.DeviceType ==
-                                                            ConstantDefinition.GalaxyPanelActionTargetType)
+                                                            ConstantDefinition.GalaxyZoneActionTargetType &&
+                                                            zoneGuid == actiondetails.DeviceGUID
+                                                        )
                                                         {
                                                             Task.Run(() =>
                                                             {
@@ -823,14 +827,16 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                                             {
                                                 var actionItemsObjs =
                                                     GalaxyActionItemsObject.FindAllActionsInDb4ParentId(
-                                                        journalAction.ObjectID);
+                                                        actionObject.ObjectID);
                                                 if (actionItemsObjs != null && actionItemsObjs.Any())
                                                     foreach (var actionItem in actionItemsObjs)
                                                     {
                                                         var actiondetails = actionItem as GalaxyActionItems;
                                                         if (actiondetails != null && actiondetails.DeviceType != null &&
                                                             actiondetails.DeviceType ==
-                                                            ConstantDefinition.GalaxyPanelActionTargetType)
+                                                            ConstantDefinition.GalaxyOutputActionTargetType &&
+                                                            outputGuid == actiondetails.DeviceGUID
+                                                        )
                                                         {
                                                             Task.Run(() =>
                                                             {

@@ -437,6 +437,24 @@ namespace Integrations.Tests
         }
 
         [Fact]
+        public void Schedule_actions_for_one_area_run_that_areas_action_items()
+        {
+            var s = driver.Arm;
+            Assert.True(WaitFor(() => Stored(s.Panel).CommandChannelStatus == ChannelStatusEnum.Online));
+            var area = (Partition)ServerComponentHost.Seed(new StringReader(string.Format("{0} Name={1} Enabled=True Template=False GroupNumber=7 DeviceGUID={2} DeviceID={3}",
+                typeof(Partition).FullName, Unique("area"), s.Panel.GUID, s.Panel.ObjectID))).Single();
+            Guid schedule = Guid.NewGuid(), action = Guid.NewGuid();
+            var seeded = ServerComponentHost.Seed(new StringReader(string.Format("{0} GUID={1} Name={2} Active=True\n{3} GUID={4} Name={2}\n{5} ActionGUID={4} SourceGUID={1} EnumValue=Active",
+                typeof(TimeSpec).FullName, schedule, Unique("schedule"), typeof(GalaxyAction).FullName, action, typeof(TORLEVO.Enterprise.Common.EventManagement.JournalActions).FullName)));
+            // Set (0) on the area.
+            ServerComponentHost.Seed(new StringReader(string.Format("{0} ParentObjectID={1} DeviceType={2} DeviceGUID={3} ActionID=0",
+                typeof(GalaxyActionItems).FullName, seeded[1].ObjectID, typeof(GalaxyCCurePartition).FullName, area.GUID)));
+
+            GalaxyActionObject.DoAction4ScheduleOnPartition(area.GUID, area.ObjectID);
+            Assert.True(WaitFor(() => s.Device.Commands.Contains("Arm area 7")));
+        }
+
+        [Fact]
         public void Panel_coming_online_rearms_the_area_of_an_active_event_and_runs_the_active_schedules_synchronize()
         {
             var s = driver.Reapply;
