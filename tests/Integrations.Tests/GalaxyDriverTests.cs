@@ -455,6 +455,19 @@ namespace Integrations.Tests
         }
 
         [Fact]
+        public void Panel_tamper_alarm_and_restoral_without_a_module_set_and_restore_the_panels_tamper_status()
+        {
+            var s = driver.Events;
+            Assert.True(WaitFor(() => s.Device.PollingEvents));
+
+            // A module-type tamper with an empty peripheral modifier is the panel's own.
+            s.Device.ReportEvent("#001234", "NTA/ri01/pi", "A1MAX TAMP");
+            Assert.True(WaitFor(() => Stored(s.Panel).TamperStatus == PanelTamperStatusEnum.Tamper));
+            s.Device.ReportEvent("#001234", "NTR/ri01/pi", "A1MAX TAMP");
+            Assert.True(WaitFor(() => Stored(s.Panel).TamperStatus == PanelTamperStatusEnum.TamperRestored));
+        }
+
+        [Fact]
         public void Panel_coming_online_rearms_the_area_of_an_active_event_and_runs_the_active_schedules_synchronize()
         {
             var s = driver.Reapply;

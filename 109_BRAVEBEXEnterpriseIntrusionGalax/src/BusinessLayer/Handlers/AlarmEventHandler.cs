@@ -370,8 +370,9 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent.BusinessLa
             }
 
             // This check is separate from the zone passes, so it runs whenever Type is the module
-            // resource, whatever happened above.
-            if (galaxyEventInfo.Type == Resources.Module)
+            // resource and a module is named, whatever happened above. An empty PeripheralModifier
+            // is the panel's own tamper, which JournalEventRecord handles.
+            if (galaxyEventInfo.Type == Resources.Module && galaxyEventInfo.PeripheralModifier != string.Empty)
             {
                 // Only the exact text "MISSING" counts as a missing module. Every other module
                 // message is treated as a tamper activation.
@@ -487,7 +488,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent.BusinessLa
                 }
             }
 
-            if (galaxyEventInfo.Type == Resources.Module)
+            if (galaxyEventInfo.Type == Resources.Module && galaxyEventInfo.PeripheralModifier != string.Empty)
             {
                 // Only the exact text "MISSING" means the module has returned. Every other module
                 // message is journalled as a tamper inactivation.
@@ -1570,12 +1571,12 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent.BusinessLa
                         }
                         else
                         {
-                            if (panel.TamperStatus != PanelTamperStatusEnum.TamperRestored)
+                            if (panel.TamperStatus != PanelTamperStatusEnum.Tamper)
                             {
                                 string[] _fields2Update = new string[] { "TamperStatus" };
-                                object[] _values2Update = new object[] { PanelTamperStatusEnum.TamperRestored };
+                                object[] _values2Update = new object[] { PanelTamperStatusEnum.Tamper };
                                 ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Panel.UpdateObject(panel.ObjectKey, _fields2Update, _values2Update);
-                                GalaxyServerComponent.IntrusionFrameworkJournalHelper.JournalPanelTamperStatuActivity(panel, PanelTamperStatusEnum.TamperRestored);
+                                GalaxyServerComponent.IntrusionFrameworkJournalHelper.JournalPanelTamperStatuActivity(panel, PanelTamperStatusEnum.Tamper);
                             }
                         }
                     }
@@ -1615,12 +1616,12 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent.BusinessLa
                         }
                         else
                         {
-                            if (panel.TamperStatus == PanelTamperStatusEnum.TamperRestored)
+                            if (panel.TamperStatus != PanelTamperStatusEnum.TamperRestored)
                             {
                                 string[] _fields2Update = new string[] { "TamperStatus" };
                                 object[] _values2Update = new object[] { PanelTamperStatusEnum.TamperRestored };
                                 ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Panel.UpdateObject(panel.ObjectKey, _fields2Update, _values2Update);
-                                GalaxyServerComponent.IntrusionFrameworkJournalHelper.JournalPanelTamperStatuActivity(panel, PanelTamperStatusEnum.Tamper);
+                                GalaxyServerComponent.IntrusionFrameworkJournalHelper.JournalPanelTamperStatuActivity(panel, PanelTamperStatusEnum.TamperRestored);
                             }
                         }
                     }
