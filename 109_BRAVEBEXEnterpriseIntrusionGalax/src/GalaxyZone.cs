@@ -126,11 +126,11 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent
                                 RenameNamesForObjects(Resources.RIO + deviceNo.ToString() + "-" + panel.Name), 1, panel); //Create galaxy RIO object
                             }
                         }
-                        // Falls back to the ZoneName resource when the panel sent no name or only
-                        // blanks. The zone number, module number and panel name are always
+                        // Falls back to the ZoneName resource when the panel sent no name list, no
+                        // name or only blanks. The zone number, module number and panel name are always
                         // appended, e.g. "Door" for zone "1023" on module 102 gives "Door1023-" +
                         // RIO + "102-" + panel name, cut to 100 characters.
-                        var zoneName = zoneNameList[i] == null
+                        var zoneName = zoneNameList?[i] == null
                                            ? RenameNamesForObjects(Resources.ZoneName + zoneList[i].Trim() + "-" + Resources.RIO + deviceNo.ToString() + "-" + panel.Name)
                                            : RenameNamesForObjects(zoneNameList[i].Trim() == string.Empty
                                                                        ? Resources.ZoneName + zoneList[i].Trim() + "-" + Resources.RIO + deviceNo.ToString() + "-" + panel.Name

@@ -504,9 +504,12 @@ namespace Integrations.Tests
             // Board zone 11, 1161 in the PC-33 gap, module zone 2001, then board zone 1001.
             new GalaxyZone().CreateGalaxyZoneObjects(panel, new[] { "11", "1161", "2001", "1001" }, new[] { "Hall", "Gap", "Store", "Door" },
                 new[] { "Intruder", "Intruder", "Intruder", "Intruder" }, new[] { "01", "01", "01", "01" }, 0, string.Empty, string.Empty);
+            // An unnamed zone's reply carries no name list at all.
+            new GalaxyZone().CreateGalaxyZoneObjects(panel, new[] { "12" }, null, new[] { "Intruder" }, new[] { "01" }, 0, string.Empty, string.Empty);
 
             var numbers = ((DataServiceCollection)Data.FindCollection(typeof(Zone), "DeviceGUID = ?", new object[] { panel.GUID })).Cast<Zone>().Select(z => z.ZoneNumber).ToArray();
             Assert.Contains(11, numbers);
+            Assert.Contains(12, numbers);
             Assert.Contains(2001, numbers);
             Assert.Contains(1001, numbers);
             Assert.DoesNotContain(1161, numbers);
