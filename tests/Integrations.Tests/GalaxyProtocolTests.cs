@@ -160,6 +160,14 @@ namespace Integrations.Tests
             var info = (EventInfo)parser.ParseData(Ascii("A1INTRUDER  1026"), ref context)["GalaxyEventInfo"];
             Assert.Equal("BR", info.EventCode);
             Assert.Equal("Intruder zone restored", info.ActualMessage);
+
+            // a video zone's and a part final zone's restores are described as such
+            foreach (var (zone, description) in new[] { ("VIDEO     1027", "Video zone restored"), ("PRT FINAL 1028", "Partial final zone restored") })
+            {
+                parser.ParseData(Ascii("#001234"), ref context);
+                parser.ParseData(Ascii("NBR" + zone.Substring(10) + "/ri01"), ref context);
+                Assert.Equal(description, ((EventInfo)parser.ParseData(Ascii("A1" + zone), ref context)["GalaxyEventInfo"]).ActualMessage);
+            }
         }
 
         [Fact]

@@ -852,7 +852,7 @@ namespace GalaxyProtocolLibrary.RemoteProgrammingCommands
             }
             else if (message.Contains("PRT FINAL"))
             {
-                eventDescription = Properties.Resources.PartEntryZoneRestored;
+                eventDescription = Properties.Resources.PartFinalZoneRestored;
             }
             else if (message.Contains("PRT ENTRY"))
             {
@@ -864,7 +864,7 @@ namespace GalaxyProtocolLibrary.RemoteProgrammingCommands
             }
             else if (message.Contains("VIDEO") && !message.Contains("VIDEO EXT"))
             {
-                eventDescription = Properties.Resources.VibrationZoneRestored;
+                eventDescription = Properties.Resources.VideoZoneRestored;
             }
             else if (message.Contains("VIDEO EXT"))
             {
