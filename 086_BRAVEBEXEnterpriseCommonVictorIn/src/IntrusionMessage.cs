@@ -23,7 +23,7 @@ namespace BRAVEBEX.Enterprise.Common.VictorIntrusionJournalHelper
         /// <param name="journalHelper">Journal Helper</param>
         public void JournalMessage(IJournalHelper journalHelper)
         {
-            // Every exception in this method is caught below and only its message read, so a
+            // Every exception in this method is caught below and written to the error log, so a
             // failed lookup, cast or send produces no journal entry and nothing reaches the
             // caller.
             try
@@ -34,7 +34,7 @@ namespace BRAVEBEX.Enterprise.Common.VictorIntrusionJournalHelper
 
                 // MessageTime is required: a missing key throws KeyNotFoundException and a
                 // non-DateTime value throws InvalidCastException, and either one drops the entry
-                // silently.
+                // (the failure is logged).
                 DateTime messageTime = (DateTime)journalHelperDictionary["MessageTime"];
                 NotificationType notifictationType = NotificationType.LogItemArrived;
 
@@ -224,8 +224,7 @@ namespace BRAVEBEX.Enterprise.Common.VictorIntrusionJournalHelper
             }
             catch (Exception ex)
             {
-                // The message is read and then discarded; the LogError logger is not called here.
-                string message = ex.Message;
+                LogError.WriteLogEntry(ex.ToString(), System.Diagnostics.EventLogEntryType.Error);
             }
         }
 

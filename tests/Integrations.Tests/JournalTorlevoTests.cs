@@ -234,6 +234,12 @@ namespace Integrations.Tests
             Assert.Equal(NotificationType.LogItemArrived, sent[1].PersistOption);
             var sync = Assert.Single(SentFor(typeof(JournalIntrusionMessage), panel.Name), t => t.MessageFormat is JournalIntrusionMessageFormatString1015);
             Assert.Equal("Synchronizing to panel  on Panel '" + panel.Name + "'", sync.Text);
+
+            // A helper without its MessageTime sends nothing, and the failure is logged.
+            new TorlevoJournalComponent().JournalMessage(Helper("JournalIntrusionMessage", "JournalIntrusionMessageFormatString1015", panel,
+                new Dictionary<string, object> { { "PrimaryDsoObjectName", panel.Name }, { "PrimaryObject", panel } }));
+            Assert.Single(SentFor(typeof(JournalIntrusionMessage), panel.Name), t => t.MessageFormat is JournalIntrusionMessageFormatString1015);
+            Assert.Contains(ErrorLogger.Entries, e => e.Key == "BRAVEBEX.Enterprise.Common.VictorIntrusionJournalHelper.IntrusionMessage" && e.Value.Contains("KeyNotFoundException"));
         }
 
         [Fact]
