@@ -82,11 +82,11 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver
             // AutoReset is false, so the timer fires once per Start. The Elapsed handler
             // re-enables it in its finally block, so the next check starts only after the current
             // one has finished and checks never overlap.
-            sharedTimerOffline = new System.Timers.Timer() { Interval = ElevatorDriver.Instance.AppConfigReader.HbOfflineChkRetryInterval , AutoReset=false };
-            // The Elapsed handler is attached and the timer started only on the first call; the
-            // flag set below stays true afterwards.
+            // The timer is created, its Elapsed handler attached and the timer started only on the
+            // first call; the flag set below stays true afterwards, so a later call keeps that timer.
             if (!sharedTimerOfflineInitialized)
             {
+                sharedTimerOffline = new System.Timers.Timer() { Interval = ElevatorDriver.Instance.AppConfigReader.HbOfflineChkRetryInterval , AutoReset=false };
                 sharedTimerOffline.Elapsed += new System.Timers.ElapsedEventHandler(sharedTimerOffline_Elapsed);
                 sharedTimerOffline.Start();
                 

@@ -251,6 +251,16 @@ namespace Integrations.Tests
             f.Dispatcher.Beating = false;
             var offline = OtisDriverFixture.WaitForJournal(j => j.PrimaryObjectName == f.Es.Name && j != online && Txt(j).Contains("ffline"), Wait);
             Assert.True(offline != null, f.Diag());
+
+            // A system's own offline check, initialised twice, goes on checking after its first round.
+            var other = (OTISCCUREES)OtisDriverFixture.Seed("BRAVEBEX.Enterprise.Objects.OTISCCUREESObjects.OTISCCUREES Name=OTIS-C-{0} ServerIPAddress=127.0.0.9 BackupIPAddress=0.0.0.0 MasterIPAddress=1 Enabled=false Template=false CommunicationStatus=Offline BackupCommunicationStatus=Offline", f.Tag);
+            var system = new ElevatorSystem(other);
+            system.InitializeOffilneCheck();
+            system.InitializeOffilneCheck();
+            Thread.Sleep(1500);
+            ClientServerConnection.Instance.UpdateObject(other.ObjectKey, new[] { "CommunicationStatus" }, new object[] { CommunicationStateEnum.Online });
+            Until(() => ((OTISCCUREES)ClientServerConnection.Instance.FindObject(other.ObjectKey)).CommunicationStatus == CommunicationStateEnum.Offline);
+            Assert.Equal(CommunicationStateEnum.Offline, ((OTISCCUREES)ClientServerConnection.Instance.FindObject(other.ObjectKey)).CommunicationStatus);
         }
     }
 }
