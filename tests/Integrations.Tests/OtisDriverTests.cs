@@ -20,7 +20,7 @@ namespace Integrations.Tests
     public class OtisDriverFixture : IDisposable
     {
         public readonly OtisDispatcher Dispatcher;
-        public readonly OTISCCUREES Es;
+        public readonly OTISCCUREES Es, Disabled;
         public readonly BRAVEBEX.Enterprise.Objects.OTISCCUREESObjects.OTISCCUREDOP Kiosk;
         public readonly DataServiceObject Dec;
         public readonly ServerComponentHost Host = new ServerComponentHost();
@@ -33,6 +33,7 @@ namespace Integrations.Tests
             Dispatcher = new OtisDispatcher(new DispatcherPorts(), 200) { Beating = false };
             Seed("BRAVEBEX.Enterprise.Objects.OTISCCUREESObjects.OTISCCUREICDHeartBeatConfig Name=ICD-{0} MajorICDVersion=2 MinorICDVersion=0 HeartBeatType=2 Encryption=false", Tag);
             Es = (OTISCCUREES)Seed("BRAVEBEX.Enterprise.Objects.OTISCCUREESObjects.OTISCCUREES Name=OTIS-{0} ServerIPAddress=127.0.0.1 BackupIPAddress=0.0.0.0 MasterIPAddress=1 Enabled=true Template=false CommunicationStatus=Offline BackupCommunicationStatus=Offline", Tag);
+            Disabled = (OTISCCUREES)Seed("BRAVEBEX.Enterprise.Objects.OTISCCUREESObjects.OTISCCUREES Name=OTIS-D-{0} ServerIPAddress=127.0.0.8 BackupIPAddress=0.0.0.0 MasterIPAddress=1 Enabled=false Template=false CommunicationStatus=Offline BackupCommunicationStatus=Offline", Tag);
             // A DEC (kiosk) at 127.0.0.1: its address is its default-landing-matrix id (first two octets, 127.0)
             // and kiosk index (last two, 0.1 = 256), as the driver reads it.
             Kiosk = (BRAVEBEX.Enterprise.Objects.OTISCCUREESObjects.OTISCCUREDOP)Seed("BRAVEBEX.Enterprise.Objects.OTISCCUREESObjects.OTISCCUREDOP Name=DEC-{0} KioskIndex=256 DefaultLandingMatrixID=127 ElevatorObjectID={1} ElevatorGUID={2} Enabled=true Template=false CommunicationStatus=Online", Tag, Es.ObjectID, Es.GUID);
@@ -245,6 +246,8 @@ namespace Integrations.Tests
             var online = OtisDriverFixture.WaitForJournal(j => j.PrimaryObjectName == f.Es.Name && Txt(j).Contains("nline"), Wait);
             Assert.True(online != null, f.Diag());
             Assert.Equal(LanneDex.CrossFire.Common.DataServiceLayer.CommunicationStateEnum.Online, Stored().CommunicationStatus);
+            // A system disabled when the driver started is not driven.
+            Assert.False(ElevatorDriver.ElevatorInterface._dictElevatorSystem.ContainsKey(f.Disabled.ObjectID));
             // The driver's own heartbeats reach the dispatcher (unicast, to its heartbeat port).
             Assert.NotNull(f.Dispatcher.WaitFor(p => p.Port == "heartbeat" && p.Type == OTISElevatorProtocolMessages.Messages.PacketType.HeartbeatV2, Wait));
 

@@ -56,9 +56,9 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
         }
 
         /// <summary>
-        /// Every cached system is added here, including disabled ones, unlike ElevatorSystemCreated
-        /// and the Enabled handling, which add only enabled systems. A null result from the cache
-        /// adds nothing.
+        /// Every enabled cached system is added here, as ElevatorSystemCreated and the Enabled
+        /// handling add only enabled systems; the cache holds no templates. A null result from the
+        /// cache adds nothing.
         /// </summary>
         public void InitializeEs()
         {
@@ -67,7 +67,11 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
             {
                 foreach (CoreDSO knownDevice in elevatorSystems)
                 {
-                    ElevatorDriver.ElevatorInterface.AddToEsDictionary(new ElevatorSystem(knownDevice.ToDataServiceObject() as OTISES));
+                    OTISES elevatorSystem = knownDevice.ToDataServiceObject() as OTISES;
+                    if (elevatorSystem.Enabled)
+                    {
+                        ElevatorDriver.ElevatorInterface.AddToEsDictionary(new ElevatorSystem(elevatorSystem));
+                    }
                 }
             }
         }
@@ -143,7 +147,8 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                 {
                     foreach (PropertyChangedEventArgs property in ochanged.ChangedProperties)
                     {
-                        // Enabling adds a fresh ElevatorSystem built from the current record.
+                        // Enabling adds a fresh ElevatorSystem built from the current record, with
+                        // its unicast heartbeat clients.
                         // Disabling first writes Offline to both status fields and only then drops
                         // the dictionary entry, so the stored status does not stay Online for a
                         // system the driver no longer tracks.
@@ -153,6 +158,7 @@ namespace BRAVEBEX.Enterprise.Server.OTISElevatorElevatorDriver.Objects
                             if ((property.NewValue != null) && (bool)property.NewValue)
                             {
                                 ElevatorDriver.ElevatorInterface.AddToEsDictionary(new ElevatorSystem(es));
+                                ElevatorDriver.ElevatorInterface.CommunicationManager.InitializeUnicastcommunication(es.ObjectID);
                             }
                             else
                             {
