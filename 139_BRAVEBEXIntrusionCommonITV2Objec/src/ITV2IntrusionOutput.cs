@@ -37,7 +37,7 @@ namespace BRAVEBEX.Intrusion.Common.ITV2Objects
         {
             get
             {
-                return ActiveStatus == OutputActiveStatusEnum.Inactive ? ActivateDeactivate.Deactivate.ToString() : ActivateDeactivate.Activate.ToString();
+                return ActiveStatus == OutputActiveStatusEnum.Active ? ActivateDeactivate.Deactivate.ToString() : ActivateDeactivate.Activate.ToString();
             }
         }
 

@@ -67,6 +67,31 @@ namespace Integrations.Tests
             Assert.Equal(Itv2OutputTypeLiteEnum.NullPGM, lite.ITV2OutputType);
         }
 
+        // The virtual keypad's output button (046's row reads AllowedAction, 141's handler sends it) toggles the output.
+        [Theory]
+        [InlineData(OutputActiveStatusEnum.Inactive, typeof(BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs.ActivateOutputEventArgs))]
+        [InlineData(OutputActiveStatusEnum.Active, typeof(BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs.DeactivateOutputEventArgs))]
+        public void KeypadOutputButtonSendsTheActionOppositeToTheOutputsState(OutputActiveStatusEnum status, Type sent)
+        {
+            ClientServerConnection.Reset();
+            var partition = (Itv2IntrusionPartition)Data.CreateObject(typeof(Itv2IntrusionPartition));
+            partition.GroupNumber = 1;
+            Data.PersistObject(partition);
+            var output = (Itv2IntrusionOutput)Data.CreateObject(typeof(Itv2IntrusionOutput));
+            output.DeviceID = 7;
+            output.ITV2OutputType = ITV2OutputTypeEnum.CommandOutput2;
+            output.ActiveStatus = status;
+            Data.PersistObject(output);
+            var panel = new DataServiceObject();
+            panel["ObjectID"] = 7;
+
+            BRAVEBEX.Intrusion.Common.Interfaces.ActivateDeactivate action;
+            Enum.TryParse(output.AllowedAction, true, out action);
+            new BRAVEBEX.Intrusion.Common.ITV2VirtualKeyPadImp.CommandOutputActionHandler(panel).ActivateDeactivateOuput(output.OutputID, action);
+
+            Assert.IsType(sent, Data.Engine.Sent.Single().Value);
+        }
+
         // A partition's account number is its panel's; a partition with no panel reads 0.
         [Fact]
         public void PartitionAccountNumberIsItsPanelsAndZeroWithoutAPanel()
