@@ -773,17 +773,14 @@ namespace ITV2ProtocolLibrary
                         return new ITV2ProtocolLibrary.Messages.V129.PartitionBusyStatusNotification();
                     }
                     break;
-                // For this type the factory builds PartitionAlarmInMemoryNotificationMessage, the
-                // same class as the alarm-in-memory case above, not a class named after bypass
-                // status.
                 case Itv2ProtocolMessage.PartitionZoneBypassStatusNotification:
                     if (itv2ProtocolVersion == Itv2ProtocolVersion.V129)
                     {
-                        return new ITV2ProtocolLibrary.Messages.V129.PartitionAlarmInMemoryNotificationMessage();
+                        return new ITV2ProtocolLibrary.Messages.V129.PartitionZoneBypassStatusNotification();
                     }
                     else if (itv2ProtocolVersion == Itv2ProtocolVersion.V202 || itv2ProtocolVersion == Itv2ProtocolVersion.V223)
                     {
-                        return new ITV2ProtocolLibrary.Messages.V129.PartitionAlarmInMemoryNotificationMessage();
+                        return new ITV2ProtocolLibrary.Messages.V129.PartitionZoneBypassStatusNotification();
                     }
                     break;
                 case Itv2ProtocolMessage.PartitionTroubleStatusNotificationMessage:

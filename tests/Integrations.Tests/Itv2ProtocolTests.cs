@@ -138,6 +138,18 @@ namespace Integrations.Tests
         }
 
         [Fact]
+        public void PartitionZoneBypassStatusNotification_IsParsedAsTheBypassStatus()
+        {
+            // Partition 2 (a length byte and the number), then its status: zones are bypassed.
+            byte[] frame = MessageHelper.CreateMessageData(new byte[] { 0x02, 0x5B }, new byte[] { 0x01, 0x02, 0x01 }, false, false, new Itv2ProtocolLayerContext());
+            object host = new Itv2ProtocolLayerContext();
+            Dictionary<string, object> values = Itv2ProtocolMessageFactory.GetMessage(Itv2ProtocolMessage.PartitionZoneBypassStatusNotification, Itv2ProtocolVersion.V129).ParseData(frame, ref host);
+
+            Assert.Equal(2, values["Partition"]);
+            Assert.Equal(PartitionZoneBypassStatusProtocolEnum.ZonesAreBypassed, values["Status"]);
+        }
+
+        [Fact]
         public void HealthCheck_ConsumesOneFrame_AndLeavesTheStartOfTheNextForLater()
         {
             object panel = new Itv2ProtocolLayerContext();
