@@ -19,9 +19,10 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
             try
             {
                 NotificationUtility notificationUtility = new NotificationUtility();
-                // The filter is checked once, with Outputs, before the code is decoded. This
-                // happens for every code, including ones that match no branch.
-                notificationUtility.CheckAlarmFilter(panel.ObjectId, SupportedAlarms.Outputs, out PersistMessage persistMessage);
+                // The filter is checked once, with WirelessDeviceEvents (the panel's device low
+                // battery events), before the code is decoded. This happens for every code,
+                // including ones that match no branch.
+                notificationUtility.CheckAlarmFilter(panel.ObjectId, SupportedAlarms.WirelessDeviceEvents, out PersistMessage persistMessage);
 
                 var existingPanel = ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Panel.FindPanelByObjectId(panel.ObjectId);
                 // The value must be a boxed int. Otherwise this throws and the catch logs it.

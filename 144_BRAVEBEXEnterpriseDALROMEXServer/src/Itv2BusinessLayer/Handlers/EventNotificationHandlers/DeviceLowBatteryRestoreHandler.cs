@@ -20,8 +20,8 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
             try
             {
                 NotificationUtility notificationUtility = new NotificationUtility();
-                // Outputs is filtered once, before decoding, for every event code.
-                notificationUtility.CheckAlarmFilter(panel.ObjectId, SupportedAlarms.Outputs, out PersistMessage persistMessage);
+                // WirelessDeviceEvents is filtered once, before decoding, for every event code.
+                notificationUtility.CheckAlarmFilter(panel.ObjectId, SupportedAlarms.WirelessDeviceEvents, out PersistMessage persistMessage);
 
                 var existingPanel = ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Panel.FindPanelByObjectId(panel.ObjectId);
                 var eventCode = (int)values["EventCode"];
