@@ -3,9 +3,9 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2Commands
     /// <summary>
     /// Members after HANDSHAKE take implicit values counting up by one, so inserting or reordering
     /// one shifts every later number. The last implicit member, VIRTUALZONEWRITECOMMAND, comes out
-    /// as 50, which is why the explicit 51 and 52 that follow line up with the sequence; a new
-    /// implicit member placed before them would collide with 51. COMANDREQUEST is spelled that way
-    /// and must be referenced as written.
+    /// as 51, so the event reporting read takes 56, after the explicit members; a member sharing a
+    /// value would share its name too, as callers send each command by its name. COMANDREQUEST is
+    /// spelled that way and must be referenced as written.
     /// </summary>
     public enum Itv2Commands
     {
@@ -61,7 +61,7 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2Commands
         POLLMESSAGE,
         VIRTUALZONESTATUS,
         VIRTUALZONEWRITECOMMAND,
-        EVENTREPORTINGCONFIGURATIONREADCOMMAND = 51,
+        EVENTREPORTINGCONFIGURATIONREADCOMMAND = 56,
         EVENTREPORTINGCONFIGURATIONWRITECOMMAND = 52,
         ENTERCONFIG = 53,
         EXITCONFIG = 54,
