@@ -152,6 +152,9 @@ namespace BRAVEBEX.Enterprise.DALROMEX.ServerComponent.Itv2BusinessLayer.Handler
                 foreach (KeyValuePair<int, bool> entry in partitionEnableData)
                 {
                     var partition = ServerComponentKnownObjects.Instance.Itv2PersistenceLayerProvider.Partition.FindPartitionByPartitionNumberAndPanelId(entry.Key, intrusionPanel.ObjectID);
+                    // The reply has a bit for every partition of its bytes (1-8 for one byte); one the
+                    // server does not hold is skipped.
+                    if (partition == null) continue;
                     // Two update rows are added per partition, one per property, and all are sent
                     // in a single bulk call after the loop.
                     partitionUpdates.Add(new object[]
