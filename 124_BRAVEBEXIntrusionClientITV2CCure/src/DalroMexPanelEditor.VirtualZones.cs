@@ -29,6 +29,17 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                 // collect all the panel zoneMapping in the Grid
                 GetAllPanelZoneMap();
 
+                // The virtual zone of a vacated slot, found before it turns regular below, carries
+                // the notice to the server when no slot stays mapped.
+                Itv2CCureVirtualZone removedVirtualZone = null;
+                foreach (VirtualZoneMapping vzMap in mappingTobeRemoved)
+                {
+                    if (removedVirtualZone == null)
+                    {
+                        removedVirtualZone = ClientServerConnection.Instance.FindObject(typeof(Itv2CCureVirtualZone), "ZoneNumber = ? and DeviceID =?", vzMap.ZoneNumber, itv2PanelObject.ObjectID) as Itv2CCureVirtualZone;
+                    }
+                }
+
                 // Delete all virtual zones which were replaced with regular zones
 
                 RemoveVirtualZones();
@@ -44,8 +55,8 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                         ChangeZoneFromRegularToVirtual(entry.Value, entry.Key);
                     }
                     // Only the first lookup's result is kept and later rows are not queried again.
-                    // If that first lookup finds nothing, the object stays null and the server
-                    // notify below is skipped.
+                    // If no lookup finds anything, the vacated slot's virtual zone carries the
+                    // server notify below.
                     if (ccureVirtualZone == null)
                     {
                         ccureVirtualZone = ClientServerConnection.Instance.FindObject(typeof(Itv2CCureVirtualZone), "ZoneNumber = ? and DeviceID =?", entry.Value, itv2PanelObject.ObjectID) as Itv2CCureVirtualZone;
@@ -124,6 +135,10 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                     {
                         zoneMap.Add(entry.Key, entry.Value);
                     }
+                }
+                if (ccureVirtualZone == null)
+                {
+                    ccureVirtualZone = removedVirtualZone;
                 }
                 if ((ccureVirtualZone != null) && (zoneMap != null) && (zoneMap.Count > 0))
                 {

@@ -211,6 +211,20 @@ namespace IntrusionPanelAddin
                     return;
                 }
 
+                // The virtual zone of a vacated index, found before it turns regular below, is the
+                // source object of the Notify call when no row stays assigned.
+                CoreDSO removedVirtualZoneDSO = null;
+                foreach (var removedVirtualZone in virtualZonesTobeRemoved)
+                {
+                    if (removedVirtualZoneDSO == null)
+                    {
+                        removedVirtualZoneDSO = ClientServerConnection.Instance.FindCoreDSO(new Itv2VirtualZoneLite().DsoType,
+                                                                               "ZoneNumber = ? and DeviceID = ?",
+                                                                               new object[]{removedVirtualZone.Value,
+                                                                                   panelLite.ObjectID}, false) as CoreDSO;
+                    }
+                }
+
                 // Removals run before rows are converted. A zone taken off one index and put on
                 // another is therefore turned back into a regular zone first, and
                 // ChangeZoneFromRegularToVirtual can then find it as a regular zone.
@@ -233,8 +247,8 @@ namespace IntrusionPanelAddin
                             // This is looked up once, for the first assigned row, after that row's
                             // zone has been converted, so the virtual zone just persisted can be
                             // found. It becomes the source object of the Notify call. If no row is
-                            // assigned it stays null and nothing is sent, even when removals are
-                            // queued.
+                            // assigned it stays null and a vacated index's virtual zone is sent
+                            // instead.
                             virtualZoneConfigDSO = ClientServerConnection.Instance.FindCoreDSO(new Itv2VirtualZoneLite().DsoType,
                                                                                    "ZoneNumber = ? and DeviceID = ?",
                                                                                    new object[]{virtualItem.ZoneNumber,
@@ -290,6 +304,10 @@ namespace IntrusionPanelAddin
                     }
                 }
 
+                if (virtualZoneConfigDSO == null)
+                {
+                    virtualZoneConfigDSO = removedVirtualZoneDSO;
+                }
                 // Notify is sent only with a source object and at least one changed index.
                 if (virtualZoneConfigDSO != null && modifiedVirtualZones != null && modifiedVirtualZones.Count > 0)
                 {

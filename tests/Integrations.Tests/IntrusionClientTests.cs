@@ -143,6 +143,28 @@ namespace Integrations.Tests
             Assert.Equal(34500, stored.AlarmPort);
         }
 
+        [Fact]
+        public void Removing_the_last_virtual_zone_slot_in_the_itv2_panel_editor_tells_the_server_the_slot_is_vacated()
+        {
+            var panel = NewItv2Panel("ITV2 1", "0000000A1234", 34500);
+            panel.OnlineStatus = OnlineStatusEnum.Online;
+            Save(panel);
+            Save(new Itv2CCureVirtualZone { Name = "Vent", ZoneNumber = 6, DeviceID = panel.ObjectID, DeviceGUID = panel.GUID });
+            Save(new Itv2PanelZoneMapping { PanelID = panel.ObjectID, VirtualZoneIndex = 1, ZoneNumber = 6 });
+
+            using (var form = OpenItv2PanelEditor(panel))
+            {
+                Field<DataGridView>(form, "dataGridView2").Rows[0].Selected = true;
+                var tools = Field<ToolStrip>(form, "toolStripVirtualZones");
+                tools.Items["toolStripButtonRemoveZone"].PerformClick();
+                tools.Items["toolStripButtonSaveZone"].PerformClick();
+            }
+
+            var slots = SentArgs().OfType<BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs.CreateVirtualZoneEventArgs>().Single().ZoneInfo;
+            Assert.Equal(new[] { new KeyValuePair<int, int>(1, 0) }, slots);
+            Assert.NotNull(Data.FindObject(typeof(Itv2CCureZone), "ZoneNumber = ?", 6));
+        }
+
         // Job (124): the user editor opens on a stored ITV2 user (its name in the window's name box, which the editor
         // greys) and saves the code typed.
         [Fact]
