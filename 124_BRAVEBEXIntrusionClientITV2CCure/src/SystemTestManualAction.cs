@@ -73,9 +73,13 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                 Itv2CCurePartition itv2CCurePartition = ClientServerConnection.Instance.FindObject(typeof(Itv2CCurePartition), this.partitionIds[0]) as Itv2CCurePartition;
                 if (itv2CCurePartition != null)
                 {
-                    // The callback is registered on the first partition only; if it is not found,
-                    // no test is sent for any partition.
-                    ClientServerConnection.Instance.RegisterObjectKeyClientCallback(typeof(PartitionSystemTestEventArgs), itv2CCurePartition.ObjectKey, new EventHandler(this.SystemTestActionOccured), NotificationReturn.Target);
+                    // The callback is registered on the first partition only, once, on the
+                    // constructor's own call (no event args); if it is not found, no test is sent
+                    // for any partition.
+                    if (e == null)
+                    {
+                        ClientServerConnection.Instance.RegisterObjectKeyClientCallback(typeof(PartitionSystemTestEventArgs), itv2CCurePartition.ObjectKey, new EventHandler(this.SystemTestActionOccured), NotificationReturn.Target);
+                    }
                     foreach (int partitionId in this.partitionIds)
                     {
                         Itv2CCurePartition itv2CCurePartition2 = ClientServerConnection.Instance.FindObject(typeof(Itv2CCurePartition), partitionId) as Itv2CCurePartition;

@@ -251,6 +251,21 @@ namespace Integrations.Tests
         }
 
         [Fact]
+        public void A_system_test_of_listed_partitions_is_sent_again_once_per_echo_not_from_piled_up_callbacks()
+        {
+            var panel = NewItv2Panel("ITV2 1", "0000000A1234", 34500);
+            var partition = Save(new Itv2CCurePartition { Name = "Partition 1", Enabled = true, GroupNumber = 1, DeviceID = panel.ObjectID });
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            var test = new SystemTestManualAction(new List<int> { partition.ObjectID }, "4321");
+            // The server's echo of each test reaches the first partition's callback a tenth of a second on.
+            System.Threading.Thread.Sleep(450);
+            test.UnRegisterObjectKeyClientCallback();
+
+            int tests = SentArgs().OfType<BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs.PartitionSystemTestEventArgs>().Count();
+            Assert.InRange(tests, 1, 1 + watch.ElapsedMilliseconds / 100);
+        }
+
+        [Fact]
         public void Arming_several_partitions_sends_no_arm_request_when_a_later_one_is_not_ready()
         {
             var panel = NewItv2Panel("ITV2 1", "0000000A1234", 34500);
