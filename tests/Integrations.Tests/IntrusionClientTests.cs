@@ -401,6 +401,31 @@ namespace Integrations.Tests
             Assert.Equal(new[] { 2, 3 }, end.Itv2UserIndexIds[panelA.ObjectID]);
         }
 
+        [Fact]
+        public void A_user_import_reports_a_user_the_data_service_refuses_as_rejected_not_created()
+        {
+            var person = new Personnel { Name = "Kay, Ann", LastName = "Kay", FirstName = "Ann", PIN = 2468 };
+            person["Text1"] = "1005";
+            Save(person);
+            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "itv2-import-" + Guid.NewGuid().ToString("N") + ".csv");
+            System.IO.File.WriteAllText(file, "Text1,PANELACCOUNTNUMBER,SYSTEMCONTACT\n1005,0000000D2468,\n");
+            var import = BRAVEBEX.Intrusion.Client.ITV2CCureClient.Import.ImportFileInstanceFactory.Create(Itv2Text("ImportCSV"));
+            import.FileType = Itv2Text("ImportCSV");
+            import.UserSelectedField = "Text1";
+            import.FileName = file;
+            Assert.True(import.Validate(System.Threading.CancellationToken.None).Result && import.Import());
+            // The panels as Validate loaded them: panel 99 has been deleted since, so its user's save is refused.
+            import.SetPanelsForUserImporting(new Dictionary<string, string> { { "0000000D2468", "99" } }, new Dictionary<int, BRAVEBEX.Intrusion.Client.ITV2CCureClient.Import.ImportUserViewModel.IntrusionPanelDataModel>
+                { { 99, new BRAVEBEX.Intrusion.Client.ITV2CCureClient.Import.ImportUserViewModel.IntrusionPanelDataModel { DeviceID = 99, AccessCode = "1234", PanelAccountNumber = "0000000D2468", PanelName = "ITV2 4", MaxUsers = 10, AccessCodelength = 4 } } });
+            var status = new List<string>();
+            EventHandler<string> onStatus = (s, m) => status.Add(m);
+            BRAVEBEX.Intrusion.Client.ITV2CCureClient.Import.ImportUserViewModel.ImportUserDataAccessHelper.ProgressEvent += onStatus;
+            try { import.ProcessUserFromImportFile(0, "Text1", System.Threading.CancellationToken.None).Wait(); }
+            finally { BRAVEBEX.Intrusion.Client.ITV2CCureClient.Import.ImportUserViewModel.ImportUserDataAccessHelper.ProgressEvent -= onStatus; }
+
+            Assert.Contains("1005 - 0000000D2468 - Reject : ITV2 User creation failed", Assert.Single(status));
+        }
+
         // ---------------------------------------------------------------- 047: Galaxy panel editor and actions
 
         private static GalaxyCCurePanel NewGalaxyPanel(string name, string address, int alarmPort)

@@ -14,9 +14,9 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient.Import.ImportUserViewModel
     {
         public string strCommand = "";
 
-        public virtual void execute()
+        public virtual bool execute()
         {
-
+            return true;
         }
 
         public virtual void setUserDetails(string userindex, Itv2UserModel userdetails, string userSelectedPersonnelField)
@@ -69,9 +69,9 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient.Import.ImportUserViewModel
             strCommand = "CreateItv2User";
         }
 
-        public override void execute()
+        public override bool execute()
         {
-            createItV2User(userIndex, itv2UserModel, userselectedField);
+            return createItV2User(userIndex, itv2UserModel, userselectedField);
         }
 
         /// <summary>
@@ -85,8 +85,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient.Import.ImportUserViewModel
         }
 
         /// <summary>
-        /// Failures are traced and reported as false; execute discards that result, so callers
-        /// cannot tell success from failure.
+        /// Failures are traced and reported as false, which execute returns to the caller.
         /// </summary>
         private bool createItV2User(string userindex, Itv2UserModel userdetails, string userSelectedPersonnelField)
         {
@@ -161,8 +160,9 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient.Import.ImportUserViewModel
         /// <summary>
         /// Intentionally does nothing, so the update command is accepted without effect.
         /// </summary>
-        public override void execute()
+        public override bool execute()
         {
+            return true;
         }
 
         public override void setUserDetails(string userindex, Itv2UserModel userdetails, string userSelectedPersonnelField)

@@ -539,9 +539,8 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient.Import.ImportUserViewModel
                                     // fails, the panel limit is 0 or is exhausted.
                                     if (ImportUserActionHelper.GetNextUserIndex(Convert.ToInt32(ItV2UserExistWithExternalID), out cmUserIndex, ValidPanelMapFromDB))
                                     {                                        
-                                        // True here means only that the create command was found
-                                        // and executed. It does not confirm that the object was
-                                        // stored.
+                                        // True here means that the create command was found and
+                                        // the user was stored.
                                         if (createItV2User(cmUserIndex, PersonnelUserMapForCraetion, userSelectedPersonnelField))
                                         {
                                             statusupdateMsg = String.Format(CultureInfo.InvariantCulture, "{0} - {1} - Success : ITV2 User is created successfully", itv2userid, panelAccountNo[listindex]);
@@ -790,7 +789,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient.Import.ImportUserViewModel
 
         /// <summary>
         /// Looks up the CreateItv2User command and runs it with the reserved index. Returns false
-        /// only when there is no model, no invoker, or no command.
+        /// when there is no model, no invoker, or no command, or the user was not stored.
         /// </summary>
         private bool createItV2User(string userindex, BRAVEBEX.Intrusion.Client.ITV2CCureClient.Import.ImportUserViewModel.Itv2UserModel userdetails , string userSelectedPersonnelField)
         {
@@ -800,8 +799,7 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient.Import.ImportUserViewModel
                 if (newcureItv2UserEdit != null)
                 {
                     newcureItv2UserEdit.setUserDetails(userindex, userdetails, userSelectedPersonnelField);
-                    newcureItv2UserEdit.execute();
-                    return true;
+                    return newcureItv2UserEdit.execute();
                 }
             }
 
