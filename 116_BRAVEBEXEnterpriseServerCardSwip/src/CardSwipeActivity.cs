@@ -93,8 +93,8 @@ namespace BRAVEBEX.Enterprise.Server.CardSwipeActivity
             }
             catch (Exception ex)
             {
-                // Only the InnerException is rethrown, and with it the outer exception's details
-                // are dropped.
+                // An exception with an InnerException is rethrown as that inner exception, and with
+                // it the outer exception's details are dropped; one without is rethrown itself.
                 if (ex.InnerException == null)
                 {
                     throw;
