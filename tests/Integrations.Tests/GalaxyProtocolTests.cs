@@ -168,6 +168,11 @@ namespace Integrations.Tests
                 parser.ParseData(Ascii("NBR" + zone.Substring(10) + "/ri01"), ref context);
                 Assert.Equal(description, ((EventInfo)parser.ParseData(Ascii("A1" + zone), ref context)["GalaxyEventInfo"]).ActualMessage);
             }
+
+            // a zone's mask tamper restoral is described as a mask tamper, not a wall tamper
+            parser.ParseData(Ascii("#001234"), ref context);
+            parser.ParseData(Ascii("NTR1026/ri01"), ref context);
+            Assert.Equal("Mask tamper zone restored", ((EventInfo)parser.ParseData(Ascii("A1MASK TAMP"), ref context)["GalaxyEventInfo"]).ActualMessage);
         }
 
         [Fact]

@@ -2222,7 +2222,7 @@ namespace GalaxyProtocolLibrary.RemoteProgrammingCommands
             }
             else if (message.Equals("MASK TAMP") && eventInfo.ZoneNumber != string.Empty)
             {
-                eventDescription = Properties.Resources.Walltamperzonerest;
+                eventDescription = Properties.Resources.Masktamperzonerest;
                 eventInfo.ZoneNumber = "3";
                 type = Properties.Resources.Zone;
             }
