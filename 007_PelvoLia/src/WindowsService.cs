@@ -168,12 +168,14 @@ namespace PelvoLia
 
                     _driverInstance = new BRAVEBEX.Elevator.ServerComponent.ElleTia.ElleTia();
                     _driverInstance.Connect();
-                    // _loaded stays false if construction or Connect throws.
+                    // _loaded stays false if construction or Connect throws, and the service then
+                    // stops, as the connection retry timer is already disposed.
                     _loaded = true;
                 }
                 catch (Exception ex)
                 {
                     Trace.WriteLine("BelreRenElevatorDriverWindowsService.StartProcess got exception as " + ex.Message);
+                    this.Stop();
                 }
             }
         }
