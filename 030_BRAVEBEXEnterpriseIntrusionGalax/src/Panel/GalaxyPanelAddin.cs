@@ -449,10 +449,9 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Victor.AddIns.Panel
                                     verbList.Add(new AddInVerb("GalaxyPanelAddin", dataType, dsoArray, "PanelAddin.Syncronize", ManagedResources.FindResourceString("GalaxySynchronize"), null, 0, true, ExecuteVerbSyncronize));
                                 }
 
-                                // The keypad verb uses the same condition as Synchronize, so an
-                                // online panel that is already Synchronized gets no keypad entry
-                                // in the right-click menu.
-                                if (((ChannelStatusEnum)_dso["CommandChannelStatus"]) == ChannelStatusEnum.Online && ((PanelSynchronizeStatus)_dso["SynchronizationStatus"]) != PanelSynchronizeStatus.Synchronized && ((PanelSynchronizeStatus)_dso["SynchronizationStatus"]) != PanelSynchronizeStatus.Synchronizing)
+                                // The keypad verb is offered for an online panel that is not
+                                // synchronizing, whether or not it is already Synchronized.
+                                if (((ChannelStatusEnum)_dso["CommandChannelStatus"]) == ChannelStatusEnum.Online && ((PanelSynchronizeStatus)_dso["SynchronizationStatus"]) != PanelSynchronizeStatus.Synchronizing)
                                 {
                                     verbList.Add(new AddInVerb("GalaxyPanelAddin", dataType, dsoArray, "PanelAddin.VirtualKeyPad", ManagedResources.FindResourceString("GalaxyVirtualKeyPad"), null, 0, true, ExecuteVerbVirtualKeyPad));
                                 }
