@@ -189,9 +189,10 @@ namespace BRAVEBEX.Intrusion.Common.ITV2VirtualKeyPad
             set
             {
                 _selectedItem = value;
-                // Pushes the selected area number to the action handler; setting null throws when
-                // PartitionNumber is read.
-                _partitionActionHandler.SelectedPartition = _selectedItem.PartitionNumber;
+                // Pushes the selected area number to the action handler; a cleared selection
+                // (null) leaves the handler's area as it was.
+                if (_selectedItem != null)
+                    _partitionActionHandler.SelectedPartition = _selectedItem.PartitionNumber;
             }
         }
     }
