@@ -468,6 +468,18 @@ namespace Integrations.Tests
         }
 
         [Fact]
+        public void Panel_trouble_event_reported_twice_stores_AC_failure_and_journals_it_once_until_its_restoral()
+        {
+            var s = driver.Events;
+            Assert.True(WaitFor(() => s.Device.PollingEvents));
+
+            // An event-type AC trouble twice, then its restoral.
+            s.Device.ReportEvent("#001234", "NAT/ri01/pi", "A1CU FUSE", "#001234", "NAT/ri01/pi", "A1CU FUSE", "#001234", "NAR/ri01/pi", "A1CU FUSE");
+            Assert.True(WaitFor(() => JournalOf(s.Panel.Name, 1001).Any(j => j.Text.EndsWith("is NoTroublesPresent"))));
+            Assert.Single(JournalOf(s.Panel.Name, 1001), j => j.Text.EndsWith("is ACFailure"));
+        }
+
+        [Fact]
         public void Panel_coming_online_rearms_the_area_of_an_active_event_and_runs_the_active_schedules_synchronize()
         {
             var s = driver.Reapply;

@@ -1632,7 +1632,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent.BusinessLa
                         if (panel.TroubleStatus != PanelTroubleStatusEnum.ACFailure)
                         {
                             string[] _fields2Update = new string[] { "TroubleStatus" };
-                            object[] _values2Update = new object[] { PanelTroubleStatusEnum.NoTroublesPresent };
+                            object[] _values2Update = new object[] { PanelTroubleStatusEnum.ACFailure };
                             ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Panel.UpdateObject(panel.ObjectKey, _fields2Update, _values2Update);
                             GalaxyServerComponent.IntrusionFrameworkJournalHelper.JournalPanelTroubleStatuActivity(panel, PanelTroubleStatusEnum.ACFailure);
                         }
@@ -1642,7 +1642,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent.BusinessLa
                         if (panel.TroubleStatus != PanelTroubleStatusEnum.ACFailure)
                         {
                             string[] _fields2Update = new string[] { "TroubleStatus" };
-                            object[] _values2Update = new object[] { PanelTroubleStatusEnum.NoTroublesPresent };
+                            object[] _values2Update = new object[] { PanelTroubleStatusEnum.ACFailure };
                             ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Panel.UpdateObject(panel.ObjectKey, _fields2Update, _values2Update);
                             GalaxyServerComponent.IntrusionFrameworkJournalHelper.JournalPanelTroubleStatuActivity(panel, PanelTroubleStatusEnum.ACFailure);
                         }
@@ -1655,7 +1655,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent.BusinessLa
                         if (panel.TroubleStatus != PanelTroubleStatusEnum.ACFailure)
                         {
                             string[] _fields2Update = new string[] { "TroubleStatus" };
-                            object[] _values2Update = new object[] { PanelTroubleStatusEnum.NoTroublesPresent };
+                            object[] _values2Update = new object[] { PanelTroubleStatusEnum.ACFailure };
                             ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Panel.UpdateObject(panel.ObjectKey, _fields2Update, _values2Update);
                             GalaxyServerComponent.IntrusionFrameworkJournalHelper.JournalPanelTroubleStatuActivity(panel, PanelTroubleStatusEnum.ACFailure);
                         }
