@@ -480,6 +480,22 @@ namespace Integrations.Tests
         }
 
         [Fact]
+        public void Module_missing_then_back_then_missing_again_stores_and_journals_one_module_status_each_time()
+        {
+            var s = driver.Events;
+            Assert.True(WaitFor(() => s.Device.PollingEvents));
+            var module = (SecondaryDevice)ServerComponentHost.Seed(new StringReader(string.Format("{0} Name={1} Template=False DeviceNumber=5 ParentId={2}",
+                typeof(SecondaryDevice).FullName, Unique("module"), s.Panel.ObjectID))).Single();
+
+            // Module 5 missing, back, missing: each event's handler journals it, and the stored status is journaled as it changes.
+            s.Device.ReportEvent("#001234", "NTA/ri01/pi05", "A1MISSING", "#001234", "NTR/ri01/pi05", "A1MISSING", "#001234", "NTA/ri01/pi05", "A1MISSING");
+            Assert.True(WaitFor(() => JournalOf(module.Name, 9003).Length >= 6));
+            Assert.Equal(new[] { "CommunicationFailure", "CommunicationFailure", "MissingSpuriousPackets", "MissingSpuriousPackets", "CommunicationFailure", "CommunicationFailure" },
+                JournalOf(module.Name, 9003).Select(j => j.Text.Split(' ').Last().TrimEnd('.')));
+            Assert.Equal((int)GalaxyDeviceModuleStatus.CommunicationFailure, Stored(module).ModuleStatus);
+        }
+
+        [Fact]
         public void Panel_coming_online_rearms_the_area_of_an_active_event_and_runs_the_active_schedules_synchronize()
         {
             var s = driver.Reapply;

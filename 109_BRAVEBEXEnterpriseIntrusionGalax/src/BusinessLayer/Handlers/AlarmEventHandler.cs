@@ -1557,7 +1557,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent.BusinessLa
                                         GalaxyServerComponent.GalaxyJournalHelperObject.JournalSecondaryDeviceStatusActivity(secondaryDeivice, GalaxyDeviceModuleStatus.CommunicationFailure, JournalType.SecondaryDevice);
                                     }
                                 }
-                                if (secondaryDeivice != null)
+                                else if (secondaryDeivice != null)
                                 {
                                     if (secondaryDeivice.ModuleStatus != (int)GalaxyDeviceModuleStatus.DuplicateReplyPackets)
                                     {
@@ -1602,7 +1602,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent.BusinessLa
                                     }
                                 }
 
-                                if (secondaryDeivice != null)
+                                else if (secondaryDeivice != null)
                                 {
                                     if (secondaryDeivice.ModuleStatus != (int)GalaxyDeviceModuleStatus.ActiveOrOK)
                                     {
