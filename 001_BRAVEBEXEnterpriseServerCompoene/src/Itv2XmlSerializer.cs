@@ -61,11 +61,12 @@ namespace BRAVEBEX.Enterprise.ServerCompoenent.ITV2ImportExport
                 var releaseXmlSerializer = xmlRoot != null
                     ? new XmlSerializer(typeof(T), xmlRoot)
                     : new XmlSerializer(typeof(T));
-                // An exception after this line skips Close, so the stream stays open until it is
-                // finalized.
-                Stream file = new FileStream(fileName, FileMode.Create);
-                releaseXmlSerializer.Serialize(file, actualObject);
-                file.Close();
+                // The using block closes the stream on every path, including when serialization
+                // throws.
+                using (Stream file = new FileStream(fileName, FileMode.Create))
+                {
+                    releaseXmlSerializer.Serialize(file, actualObject);
+                }
                 return true;
             }
             catch (Exception)
@@ -88,11 +89,11 @@ namespace BRAVEBEX.Enterprise.ServerCompoenent.ITV2ImportExport
                     ? new XmlSerializer(typeof(T), xmlRoot)
                     : new XmlSerializer(typeof(T));
 
-                // If Deserialize throws, Close is skipped and the stream stays open.
-                Stream file = new FileStream(fileName, FileMode.Open, FileAccess.Read);
-                var releaseObject = releaseXmlSerializer.Deserialize(file);
-                file.Close();
-                return (T)releaseObject;
+                // The using block closes the stream also when Deserialize throws.
+                using (Stream file = new FileStream(fileName, FileMode.Open, FileAccess.Read))
+                {
+                    return (T)releaseXmlSerializer.Deserialize(file);
+                }
             }
             catch (Exception)
             {
