@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Xml.Serialization;
 
@@ -10,6 +11,25 @@ namespace BRAVEBEX.Enterprise.ServerCompoenent.ITV2ImportExport
     /// </summary>
     public class Itv2XmlSerializer
     {
+        private static readonly Dictionary<Tuple<Type, string>, XmlSerializer> RootSerializers =
+            new Dictionary<Tuple<Type, string>, XmlSerializer>();
+
+        /// <summary>
+        /// XmlSerializer reuses only the serializers built from the type alone; one built with a
+        /// root attribute loads a new assembly each time, so it is built once a type and root name.
+        /// </summary>
+        private static XmlSerializer GetRootSerializer(Type type, XmlRootAttribute xmlRoot)
+        {
+            var key = Tuple.Create(type, xmlRoot.ElementName);
+            lock (RootSerializers)
+            {
+                XmlSerializer serializer;
+                if (!RootSerializers.TryGetValue(key, out serializer))
+                    RootSerializers[key] = serializer = new XmlSerializer(type, xmlRoot);
+                return serializer;
+            }
+        }
+
         public string Serialize<T>(T actualObject, string rootElementName = null)
         {
             if (actualObject == null)
@@ -25,7 +45,7 @@ namespace BRAVEBEX.Enterprise.ServerCompoenent.ITV2ImportExport
                     ? new XmlRootAttribute(rootElementName)
                     : null;
                 var releaseXmlSerializer = xmlRoot != null
-                    ? new XmlSerializer(typeof(T), xmlRoot)
+                    ? GetRootSerializer(typeof(T), xmlRoot)
                     : new XmlSerializer(typeof(T));
                 // An empty prefix mapped to an empty namespace stops the xsi/xsd namespace
                 // declarations from being written on the root.
@@ -59,7 +79,7 @@ namespace BRAVEBEX.Enterprise.ServerCompoenent.ITV2ImportExport
                     ? new XmlRootAttribute(rootElementName)
                     : null;
                 var releaseXmlSerializer = xmlRoot != null
-                    ? new XmlSerializer(typeof(T), xmlRoot)
+                    ? GetRootSerializer(typeof(T), xmlRoot)
                     : new XmlSerializer(typeof(T));
                 // The using block closes the stream on every path, including when serialization
                 // throws.
@@ -86,7 +106,7 @@ namespace BRAVEBEX.Enterprise.ServerCompoenent.ITV2ImportExport
                     ? new XmlRootAttribute(rootElementName)
                     : null;
                 var releaseXmlSerializer = xmlRoot != null
-                    ? new XmlSerializer(typeof(T), xmlRoot)
+                    ? GetRootSerializer(typeof(T), xmlRoot)
                     : new XmlSerializer(typeof(T));
 
                 // The using block closes the stream also when Deserialize throws.
@@ -114,7 +134,7 @@ namespace BRAVEBEX.Enterprise.ServerCompoenent.ITV2ImportExport
                 using (TextReader reader = new StringReader(xmlData))
                 {
                     var encryptionSerializer = !string.IsNullOrEmpty(rootElementName)
-                        ? new XmlSerializer(typeof(T), new XmlRootAttribute(rootElementName))
+                        ? GetRootSerializer(typeof(T), new XmlRootAttribute(rootElementName))
                         : new XmlSerializer(typeof(T));
                     return (T)encryptionSerializer.Deserialize(reader);
                 }
