@@ -71,16 +71,14 @@ namespace TransportLibrary.v2
                 // Lets more than one socket bind the same local port.
                 _socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
 
-                // Port 0 means no bind here. Connect then replaces this socket with a new one and
-                // connects it to the remote end point.
-                if (_localPortNumber2Bind != 0)
-                {
-                    System.Net.EndPoint localEp = new IPEndPoint(_localIpAddress, _localPortNumber2Bind);
+                // Port 0 binds a port the OS chooses; the port bound is kept, as Connect tells this
+                // bound form from the remote-server form by a port other than 0.
+                System.Net.EndPoint localEp = new IPEndPoint(_localIpAddress, _localPortNumber2Bind);
 
-                    if (!_socket.Connected)
-                    {
-                        _socket.Bind(localEp);
-                    }
+                if (!_socket.Connected)
+                {
+                    _socket.Bind(localEp);
+                    _localPortNumber2Bind = ((IPEndPoint)_socket.LocalEndPoint).Port;
                 }
             }
             catch (Exception e)

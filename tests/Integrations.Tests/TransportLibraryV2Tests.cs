@@ -292,6 +292,28 @@ namespace Integrations.Tests
             Assert.False(portIsFree(clientPort));
             client.Disconnect();
             Assert.True(portIsFree(clientPort));
+
+            // port 0: bound to a port the OS chooses on its local address, it sends and receives there
+            client = ClientConnectionUdp.GetClientConnection(new Dictionary<string, object>
+            {
+                { ConnectionParamsNames.CONNECTION_TYPE, ConnectionType.UdpClient },
+                { ConnectionParamsNames.LOCALUDP_PORT_SEND_LISTEN, 0 },
+                { ConnectionParamsNames.LOCALUDP_IPAddress, "127.0.0.1" }
+            });
+            var got = new ManualResetEventSlim();
+            client.DataReceived = (c, b, n) => got.Set();
+            Assert.True(client.Connect());
+            using (var peer = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp) { ReceiveTimeout = 5000 })
+            {
+                peer.Bind(new IPEndPoint(IPAddress.Loopback, 0));
+                client.SendData(new byte[] { 1 }, peer.LocalEndPoint);
+                EndPoint from = new IPEndPoint(IPAddress.Any, 0);
+                peer.ReceiveFrom(new byte[8], ref from);
+                Assert.Equal(IPAddress.Loopback, ((IPEndPoint)from).Address);
+                peer.SendTo(new byte[] { 2 }, from);
+                Assert.True(got.Wait(5000));
+            }
+            client.Disconnect();
         }
     }
 }
