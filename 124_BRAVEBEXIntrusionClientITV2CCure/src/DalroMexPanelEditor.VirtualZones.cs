@@ -26,6 +26,21 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                     return;
                 }
 
+                // Nothing is persisted before these checks, as the panel could not be told. The
+                // pending removals are kept, so a later save still vacates their slots.
+                if(itv2PanelObject.OnlineStatus != OnlineStatusEnum.Online)
+                {
+                    System.Windows.Forms.MessageBox.Show(BRAVEBEX.Intrusion.Client.ITV2CCureClient.Properties.Resources.MessagePanelNotOnlineVZ,
+                                        BRAVEBEX.Intrusion.Client.ITV2CCureClient.Properties.Resources.MessageBoxCaption,
+                                        System.Windows.Forms.MessageBoxButtons.OK,
+                                        System.Windows.Forms.MessageBoxIcon.Warning);
+                     return;
+                }
+                if (DoNotProceed())
+                {
+                    return;
+                }
+
                 // collect all the panel zoneMapping in the Grid
                 GetAllPanelZoneMap();
 
@@ -96,24 +111,6 @@ namespace BRAVEBEX.Intrusion.Client.ITV2CCureClient
                             }
                         }
                     }
-                }
-                // The database changes above are already persisted at this point. An offline panel
-                // only skips programming the panel.
-                if(itv2PanelObject.OnlineStatus != OnlineStatusEnum.Online)
-                {
-                    System.Windows.Forms.MessageBox.Show(BRAVEBEX.Intrusion.Client.ITV2CCureClient.Properties.Resources.MessagePanelNotOnlineVZ,
-                                        BRAVEBEX.Intrusion.Client.ITV2CCureClient.Properties.Resources.MessageBoxCaption,
-                                        System.Windows.Forms.MessageBoxButtons.OK,
-                                        System.Windows.Forms.MessageBoxIcon.Warning);
-                     // The pending-removal lists are cleared on every exit path, so removals are
-                     // not reported again on the next save.
-                     ClearRemovedVirtualZones();
-                     return;
-                }
-                if (DoNotProceed())
-                {
-                    ClearRemovedVirtualZones();
-                    return;
                 }
                 //Write virtual Zone Properties to panel and CCure Database
                 Dictionary<int, int> zoneMap = new Dictionary<int, int>();

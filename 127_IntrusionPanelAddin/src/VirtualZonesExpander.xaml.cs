@@ -197,8 +197,9 @@ namespace IntrusionPanelAddin
             }
         }
         /// <summary>
-        /// Removals, conversions and mapping records are persisted first. The server is then
-        /// notified once with every changed index.
+        /// Nothing is saved while the panel is offline or synchronizing. Otherwise removals,
+        /// conversions and mapping records are persisted first. The server is then notified once
+        /// with every changed index.
         /// </summary>
         void SaveVirtualZoneMapping(object sender, RoutedEventArgs e)
         {
@@ -207,6 +208,22 @@ namespace IntrusionPanelAddin
                 // With an empty grid nothing is saved, and removals queued by deleting every row
                 // stay pending.
                 if (VirtualZoneGridView.Items.Count == 0 | panelLite == null)
+                {
+                    return;
+                }
+
+                // The online check and the synchronization check come before anything is
+                // persisted, as the panel could not be told. The pending removals are kept, so a
+                // later send still reports their indices as emptied.
+                if (panelLite.OnlineStatus != OnlineStatusLiteEnum.Online)
+                {
+                    GuiStaticLibrary.DisplayMessageBox(ManagedResources.FindResourceString("Itv2PanelVirtualZoneMappingError"),
+                                                      (string)ManagedResources.FindResource("DalroMexPanelMessageBoxCaption"), 
+                                                       MessageBoxButton.OK, 
+                                                       MessageBoxImage.Warning);
+                    return;
+                }
+                if (DoNotProceed())
                 {
                     return;
                 }
@@ -263,23 +280,6 @@ namespace IntrusionPanelAddin
                             tempDictionary[virtualItem.Index] = virtualItem.ZoneNumber;
                         }
                     }
-                }
-                // By this point the removals and the regular-to-virtual conversions are already
-                // persisted. The online check and the synchronization check only stop the server
-                // notification. In both cases the pending removals are dropped.
-                if (panelLite.OnlineStatus != OnlineStatusLiteEnum.Online)
-                {
-                    GuiStaticLibrary.DisplayMessageBox(ManagedResources.FindResourceString("Itv2PanelVirtualZoneMappingError"),
-                                                      (string)ManagedResources.FindResource("DalroMexPanelMessageBoxCaption"), 
-                                                       MessageBoxButton.OK, 
-                                                       MessageBoxImage.Warning);
-                    virtualZonesTobeRemoved.Clear();
-                    return;
-                }
-                if (DoNotProceed())
-                {
-                    virtualZonesTobeRemoved.Clear();
-                    return;
                 }
                 // The payload starts from the queued removals, which RemoveVirtualZones has set to
                 // 0, and then takes every assigned grid row, so a row's zone number wins over a 0

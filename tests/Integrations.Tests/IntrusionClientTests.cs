@@ -144,11 +144,9 @@ namespace Integrations.Tests
         }
 
         [Fact]
-        public void Removing_the_last_virtual_zone_slot_in_the_itv2_panel_editor_tells_the_server_the_slot_is_vacated()
+        public void Removing_the_last_virtual_zone_slot_in_the_itv2_panel_editor_waits_while_the_panel_is_offline_then_tells_the_server_the_slot_is_vacated()
         {
             var panel = NewItv2Panel("ITV2 1", "0000000A1234", 34500);
-            panel.OnlineStatus = OnlineStatusEnum.Online;
-            Save(panel);
             Save(new Itv2CCureVirtualZone { Name = "Vent", ZoneNumber = 6, DeviceID = panel.ObjectID, DeviceGUID = panel.GUID });
             Save(new Itv2PanelZoneMapping { PanelID = panel.ObjectID, VirtualZoneIndex = 1, ZoneNumber = 6 });
 
@@ -157,12 +155,20 @@ namespace Integrations.Tests
                 Field<DataGridView>(form, "dataGridView2").Rows[0].Selected = true;
                 var tools = Field<ToolStrip>(form, "toolStripVirtualZones");
                 tools.Items["toolStripButtonRemoveZone"].PerformClick();
+                // An offline panel's save stores nothing and keeps the removal for a later save.
+                DismissingMessageBoxes(() => tools.Items["toolStripButtonSaveZone"].PerformClick());
+                Assert.Empty(SentArgs());
+                Assert.NotNull(Data.FindObject(typeof(Itv2PanelZoneMapping), "VirtualZoneIndex = ?", 1));
+                Assert.NotNull(Data.FindObject(typeof(Itv2CCureVirtualZone), "ZoneNumber = ?", 6));
+
+                ((Itv2CCurePanel)typeof(DalroMexPanelEditor).GetField("itv2PanelObject", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(form.Editor)).OnlineStatus = OnlineStatusEnum.Online;
                 tools.Items["toolStripButtonSaveZone"].PerformClick();
             }
 
             var slots = SentArgs().OfType<BRAVEBEX.Enterprise.DALROMEX.RENBELIXEventArgs.CreateVirtualZoneEventArgs>().Single().ZoneInfo;
             Assert.Equal(new[] { new KeyValuePair<int, int>(1, 0) }, slots);
             Assert.NotNull(Data.FindObject(typeof(Itv2CCureZone), "ZoneNumber = ?", 6));
+            Assert.Null(Data.FindObject(typeof(Itv2PanelZoneMapping), "VirtualZoneIndex = ?", 1));
         }
 
         // Job (124): the user editor opens on a stored ITV2 user (its name in the window's name box, which the editor
