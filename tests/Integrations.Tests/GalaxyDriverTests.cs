@@ -465,6 +465,15 @@ namespace Integrations.Tests
             Assert.True(WaitFor(() => Stored(s.Panel).TamperStatus == PanelTamperStatusEnum.Tamper));
             s.Device.ReportEvent("#001234", "NTR/ri01/pi", "A1MAX TAMP");
             Assert.True(WaitFor(() => Stored(s.Panel).TamperStatus == PanelTamperStatusEnum.TamperRestored));
+
+            // A zone's short-circuit tamper and its restoral.
+            var zone = (Zone)ServerComponentHost.Seed(new StringReader(string.Format("{0} Name={1} Enabled=True Template=False ZoneNumber=1002 DeviceGUID={2} DeviceID={3}",
+                typeof(Zone).FullName, Unique("zone"), s.Panel.GUID, s.Panel.ObjectID))).Single();
+            s.Device.ReportEvent("#001234", "NTA1002/ri01/id005", "A1TAMP S/C");
+            Assert.True(WaitFor(() => Stored(zone).InputStateStatus == InputStateStatusEnum.ALARM));
+            s.Device.ReportEvent("#001234", "NTR1002/ri01/id005", "A1TAMP S/C");
+            Assert.True(WaitFor(() => Stored(zone).InputStateStatus == InputStateStatusEnum.OK));
+            Assert.Equal(new[] { "JournalLogStateSubCode_ShortCircuit.", "JournalLogStateSubCode_ShortCircuitRestored." }, JournalOf(zone.Name, 9004).Select(j => j.Text.Split(' ').Last()));
         }
 
         [Fact]

@@ -310,7 +310,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent.BusinessLa
                             ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Zone.UpdateObject(zone.ObjectKey, new string[] { "InputStateStatus", "GalaxyInputHardwareStatus", "GalaxyInputSupervisionStatus" },
                                                             new object[] { InputStateStatusEnum.ALARM, GalaxyInputHardwareStatusEnum.ShortCircuit, GalaxyInputSupervisionStatusEnum.Tamper });
 
-                            GalaxyServerComponent.GalaxyJournalHelperObject.JournalStatusActivity(zone, Resources.JournalLogStateSubCode_ShortCircuitRestored, JournalType.Zone);
+                            GalaxyServerComponent.GalaxyJournalHelperObject.JournalStatusActivity(zone, Resources.JournalLogStateSubCode_ShortCircuit, JournalType.Zone);
                         }
                     }
 
@@ -335,7 +335,7 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent.BusinessLa
                             ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Zone.UpdateObject(zone.ObjectKey, new string[] { "InputStateStatus", "GalaxyInputHardwareStatus", "GalaxyInputSupervisionStatus" },
                                                             new object[] { InputStateStatusEnum.ALARM, GalaxyInputHardwareStatusEnum.OpenCircuit, GalaxyInputSupervisionStatusEnum.Tamper });
 
-                            GalaxyServerComponent.GalaxyJournalHelperObject.JournalStatusActivity(zone, Resources.JournalLogStateSubCode_OpenCircuitRestored, JournalType.Zone);
+                            GalaxyServerComponent.GalaxyJournalHelperObject.JournalStatusActivity(zone, Resources.JournalLogStateSubCode_OpenCircuit, JournalType.Zone);
                         }
                     }
                 }
@@ -402,8 +402,8 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent.BusinessLa
         }
 
         /// <summary>
-        /// This mirrors ProcessTamperAlarmEvent. The generic zone pass and the module pass restore
-        /// the normal state, and the flag has the same meaning as in the alarm method.
+        /// This mirrors ProcessTamperAlarmEvent. The zone passes and the module pass restore the
+        /// normal state, and the flag has the same meaning as in the alarm method.
         /// </summary>
         private void ProcessTamperRestorEvent(EventInfo galaxyEventInfo, Panel panel)
         {
@@ -422,11 +422,11 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent.BusinessLa
                     if (zone != null && zone.Enabled == true)
                     {
 
-                        if (zone.InputStateStatus != InputStateStatusEnum.ALARM || zone.GalaxyInputHardwareStatus != GalaxyInputHardwareStatusEnum.ShortCircuit ||
-                                zone.GalaxyInputSupervisionStatus != GalaxyInputSupervisionStatusEnum.Tamper)
+                        if (zone.InputStateStatus != InputStateStatusEnum.OK || zone.GalaxyInputHardwareStatus != GalaxyInputHardwareStatusEnum.Closed ||
+                                zone.GalaxyInputSupervisionStatus != GalaxyInputSupervisionStatusEnum.BalancedResistor)
                         {
                             ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Zone.UpdateObject(zone.ObjectKey, new string[] { "InputStateStatus", "GalaxyInputHardwareStatus", "GalaxyInputSupervisionStatus" },
-                                                            new object[] { InputStateStatusEnum.ALARM, GalaxyInputHardwareStatusEnum.ShortCircuit, GalaxyInputSupervisionStatusEnum.Tamper });
+                                                            new object[] { InputStateStatusEnum.OK, GalaxyInputHardwareStatusEnum.Closed, GalaxyInputSupervisionStatusEnum.BalancedResistor });
 
                             GalaxyServerComponent.GalaxyJournalHelperObject.JournalStatusActivity(zone, Resources.JournalLogStateSubCode_ShortCircuitRestored, JournalType.Zone);
                         }
@@ -447,11 +447,11 @@ namespace BRAVEBEX.Enterprise.Intrusion.Galaxy.Server.ServerComponent.BusinessLa
                     if (zone != null && zone.Enabled == true)
                     {
 
-                        if (zone.InputStateStatus != InputStateStatusEnum.ALARM || zone.GalaxyInputHardwareStatus != GalaxyInputHardwareStatusEnum.OpenCircuit ||
-                                zone.GalaxyInputSupervisionStatus != GalaxyInputSupervisionStatusEnum.Tamper)
+                        if (zone.InputStateStatus != InputStateStatusEnum.OK || zone.GalaxyInputHardwareStatus != GalaxyInputHardwareStatusEnum.Closed ||
+                                zone.GalaxyInputSupervisionStatus != GalaxyInputSupervisionStatusEnum.BalancedResistor)
                         {
                             ServerComponentKnownObjects.Instance.GalaxyPersistenceLayerProvider.Zone.UpdateObject(zone.ObjectKey, new string[] { "InputStateStatus", "GalaxyInputHardwareStatus", "GalaxyInputSupervisionStatus" },
-                                                            new object[] { InputStateStatusEnum.ALARM, GalaxyInputHardwareStatusEnum.OpenCircuit, GalaxyInputSupervisionStatusEnum.Tamper });
+                                                            new object[] { InputStateStatusEnum.OK, GalaxyInputHardwareStatusEnum.Closed, GalaxyInputSupervisionStatusEnum.BalancedResistor });
 
                             GalaxyServerComponent.GalaxyJournalHelperObject.JournalStatusActivity(zone, Resources.JournalLogStateSubCode_OpenCircuitRestored, JournalType.Zone);
                         }
