@@ -350,10 +350,27 @@ namespace Integrations.Tests
             Assert.Equal(new[] { "No", "Yes" }, user.SCN);
         }
 
+        /// <summary>
+        /// Mono's WinForms context posts to one control, made on the thread that first built a control, and a test may run
+        /// on another thread, where the editor's awaits would never resume. Under this context they resume as PumpUntil pumps.
+        /// </summary>
+        private sealed class PumpedContext : System.Threading.SynchronizationContext
+        {
+            internal readonly System.Collections.Concurrent.ConcurrentQueue<Action> Posted = new System.Collections.Concurrent.ConcurrentQueue<Action>();
+            public override void Post(System.Threading.SendOrPostCallback d, object state) { Posted.Enqueue(() => d(state)); }
+        }
+
         private static void PumpUntil(Func<bool> done)
         {
             var until = DateTime.UtcNow.AddSeconds(10);
-            while (!done() && DateTime.UtcNow < until) { Application.DoEvents(); System.Threading.Thread.Sleep(10); }
+            var context = System.Threading.SynchronizationContext.Current as PumpedContext;
+            Action posted;
+            while (!done() && DateTime.UtcNow < until)
+            {
+                Application.DoEvents();
+                while (context != null && context.Posted.TryDequeue(out posted)) posted();
+                System.Threading.Thread.Sleep(10);
+            }
             Assert.True(done());
         }
 
@@ -377,21 +394,32 @@ namespace Integrations.Tests
             var host = new ClientComponentHost(typeof(BRAVEBEX.Intrusion.Client.ITV2CCureClient.DalroMexUserImportConfigurationClient.DalroMexUserImportConfigurationClientComponent).FullName);
             host.Select(Save(new Itv2CCureUserImportConfiguration { Name = "User import" }));
 
-            using (var form = (ClientComponentForm)host.Run())
+            var previous = System.Threading.SynchronizationContext.Current;
+            WindowsFormsSynchronizationContext.AutoInstall = false;
+            System.Threading.SynchronizationContext.SetSynchronizationContext(new PumpedContext());
+            try
             {
-                Application.DoEvents();
-                Field<RadioButton>(form, "csvradiobutton").Checked = true;
-                Field<TextBox>(form, "FileNameTextbox").Text = file;
-                Field<TextBox>(form, "fieldSelectionTextBox").Text = "Text1";
-                Field<Button>(form, "validatebutton").PerformClick();
-                PumpUntil(() => Field<Button>(form, "Importbutton").Enabled);
-                Field<Button>(form, "Importbutton").PerformClick();
-                PumpUntil(() => Field<Label>(form, "ImportProgressstatuslabel").Text.StartsWith("Import Completed"));
+                using (var form = (ClientComponentForm)host.Run())
+                {
+                    Application.DoEvents();
+                    Field<RadioButton>(form, "csvradiobutton").Checked = true;
+                    Field<TextBox>(form, "FileNameTextbox").Text = file;
+                    Field<TextBox>(form, "fieldSelectionTextBox").Text = "Text1";
+                    Field<Button>(form, "validatebutton").PerformClick();
+                    PumpUntil(() => Field<Button>(form, "Importbutton").Enabled);
+                    Field<Button>(form, "Importbutton").PerformClick();
+                    PumpUntil(() => Field<Label>(form, "ImportProgressstatuslabel").Text.StartsWith("Import Completed"));
 
-                Assert.StartsWith("Import Completed: Created = 3, Updated =0, Rejected = 2", Field<Label>(form, "ImportProgressstatuslabel").Text);
-                var log = (List<string>)typeof(DalroMexUserImportConfigurationEditor).GetField("importstatusList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(form.Editor);
-                Assert.Contains(log, l => l.Contains("1003 - 0000000C9999 - Reject: Unidentified/Invalid panel account number"));
-                Assert.Contains(log, l => l.Contains("1004 - 0000000A1234 - Reject:  Personnel pin is invalid/duplicate pin"));
+                    Assert.StartsWith("Import Completed: Created = 3, Updated =0, Rejected = 2", Field<Label>(form, "ImportProgressstatuslabel").Text);
+                    var log = (List<string>)typeof(DalroMexUserImportConfigurationEditor).GetField("importstatusList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(form.Editor);
+                    Assert.Contains(log, l => l.Contains("1003 - 0000000C9999 - Reject: Unidentified/Invalid panel account number"));
+                    Assert.Contains(log, l => l.Contains("1004 - 0000000A1234 - Reject:  Personnel pin is invalid/duplicate pin"));
+                }
+            }
+            finally
+            {
+                WindowsFormsSynchronizationContext.AutoInstall = true;
+                System.Threading.SynchronizationContext.SetSynchronizationContext(previous);
             }
 
             var onA = PanelUsers(panelA).Where(u => u.Name != "Holder").OrderBy(u => u.UserIndex).ToArray();
